@@ -1,0 +1,30 @@
+using KarambaCommon;
+using KarambaCommon.Toolkit;
+using KarambaCommon.Utilities;
+using Rhino.Geometry;
+using System;
+
+namespace ZenviNia
+{
+    internal class ggPluginBasic
+    {
+        internal static string strCmdPref = "welreTix";
+        public static Guid mPlugInID = new Guid("{05F9404F-634F-42B7-8F1D-383E521DD3AA}");
+        internal static string abrev = "ETABS";
+        internal static string mExt = ".edb";
+        internal static string mExtText = ".e2k";
+        internal static string fileDesc = "ETABS Structural Data (*.e2k)";
+        /// <summary>
+        /// The part before the bar is the text shown in a file dialog and the part after it is the
+        /// filter pattern.
+        /// </summary>
+        internal static string dlgFileDesc = "ETABS Structural Data (*.e2k)|*.e2k";
+        internal static string mStrModelType = "ETABS";
+        internal static string mStrModelTypeAbrev = "ETABS";
+        /// <summary>
+        /// Both command names are built from strCmdPref at type initialisation, so changing the
+        /// prefix changes them too.
+        /// </summary>
+        internal static string mLicRequest = strCmdPref + "ZZLicenseRequest", mSupportRequest = strCmdPref + "ZZSupportRequest";
+    }
+}

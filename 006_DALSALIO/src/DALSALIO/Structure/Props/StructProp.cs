@@ -1,0 +1,166 @@
+using System;
+
+using DALSALIO.Structure.Materials;
+using GGL.Structure.Props;
+using DALSALIO.Structure.StructLists;
+using DALSALIO.Structure.Preprocessing;
+
+namespace DALSALIO.Structure.Props
+{
+    /// <summary>
+    /// Abstract representation of Items (AreaProp, FrameProp etc...) which is possibly not present in a certain model, although
+    /// the geometry has its assigned ID's. Such lightweight prop's will be listed in the attribute list for membeers.
+    /// At the same time - when the model finally is found to contain ethe given prop definition the obj's will be replaced by a
+    /// full Prop derivative.
+    /// </summary>
+    public abstract class StructProp : StructObj, IStructProperty
+    {
+
+        #region Abstract Properties
+
+
+        /// <summary>
+        /// name of the material
+        /// </summary>
+        public string Material
+        {
+            get { return getMaterial(); }
+            // Setting a name leaves mMaterialID as it is, so a stored positive ID still wins on
+            // get.
+            set { mStrMaterial = value; }
+        }
+        #endregion
+
+        #region Members
+        /// <summary>
+        /// Not serialized/deserialized
+        /// </summary>
+        internal int mMaterialID;
+
+        /// <summary>
+        /// -1 marks that no layer is assigned yet.
+        /// </summary>
+        protected int mIndCLLayer = -1;
+        protected int mInd3DLayer = -1;
+        #endregion
+
+        #region Constructors
+        /// <summary>
+        /// copy constructor calls the copy constructor of StructObj
+        /// </summary>
+        /// <param name="prop"></param>
+        protected StructProp(StructProp prop) : base(prop)
+        {
+            this.mStrMaterial = prop.mStrMaterial;
+        }
+        /// <summary>
+        /// Takes material, ID, name and Uuid from the interface; mMaterialID stays 0.
+        /// </summary>
+        protected StructProp(IStructProperty p)
+        {
+            this.mStrMaterial = p.Material;
+            this.mID = p.ID;
+            this.mName = p.Name;
+            this.mGlobalID = p.Uuid;
+        }
+        protected StructProp()
+        {
+
+        }
+        protected StructProp(int id):base(id,"")
+        {
+            
+        }
+         
+        protected StructProp(int id, string name) : base(id, name)
+        {
+
+        }
+        /// <summary>
+        /// basic constructor
+        /// </summary>
+        /// <param name="ID">ID number</param>
+        /// <param name="name">The name </param>
+        protected StructProp(int ID, string name, StructMaterial.StandardMaterials sm) : base(ID, name)
+        {
+            this.mStrMaterial = sm.ToString();
+        }
+        /// <summary>
+        /// basic constructor
+        /// </summary>
+        /// <param name="ID">ID number</param>
+        /// <param name="name">The name </param>
+        protected StructProp(int ID, string name, StructMaterial sm) : base(ID, name)
+        {
+            // With a null material both the material ID and the name stay at their defaults.
+            if (sm == null)
+                return;
+            mMaterialID = sm.mID;
+            this.mStrMaterial = sm.mName;
+            
+        }
+
+        protected StructProp(int ID, string name, string material) : base(ID, name)
+        {
+            // An empty string keeps the default of "", so this early return matches simply
+            // assigning it.
+            if (material == "")
+                return;
+            
+            this.mStrMaterial = material; 
+
+        }
+
+
+        #endregion 
+        public  override string ToString()
+        {
+            return "";
+        }
+
+        #region Internal methods
+        /// <summary>
+        /// Zero-pads the ID to a set width before "_" and the name. Example: prefixLength 3 and mID
+        /// 42 gives 3 - 1 = 2 zeros, so "0042_name".
+        /// </summary>
+        protected virtual string genName(int prefixLength)
+        {
+            string name;
+
+            string pre = "";
+
+            // Log10 of 0 is negative infinity, so the loop condition is never true and mID 0 gets
+            // no padding.
+            for (int i = 0; i < prefixLength - Math.Floor(Math.Log10((double)mID)); i++)
+                pre += "0";
+
+            name = pre + mID + "_" + mName;
+
+            return name;
+
+        }
+
+        #endregion
+
+        #region Abstract methods
+        protected virtual string getMaterial()
+        {
+            // Needs mModel to be set; the list lookup is skipped when the ID is 0 or negative.
+            if (mMaterialID > 0)
+            {
+                var mat = mModel.mLists.Materials[mMaterialID];
+                // An entry with no name falls back to the stored string.
+                if (mat != null && !string.IsNullOrEmpty(mat.mName))
+                    return mat.mName;
+            }
+
+            return this.mStrMaterial;
+        }
+        protected string mStrMaterial = "";
+
+        #endregion
+
+
+
+    }
+}

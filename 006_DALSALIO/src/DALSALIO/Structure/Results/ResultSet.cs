@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+
+namespace DALSALIO.Structure.Results
+{
+    /// <summary>
+    /// This is the base of all result sets. mIDs, mCase, mResult and mUnit name what the values
+    /// belong to.
+    /// </summary>
+    public class ResultSet
+    {
+        public List<int> mIDs;//构件ID，从0开始
+        public string mCase;//工况
+        public string mResult;//结果
+        public string mUnit;//单位
+        public ResultSet()
+        { }
+        public ResultSet(List<int> ids, string caseID, string result, string unit)
+        {
+            mIDs = ids;
+            mCase = caseID;
+            mResult = result;
+            mUnit = unit;
+        }
+        public override string ToString()
+        {
+            // aev.qms(8305) is placed between the result, the case and the unit.
+            return mResult + aev.qms(8305) + mCase + aev.qms(8305) + mUnit;
+        }
+    }
+}

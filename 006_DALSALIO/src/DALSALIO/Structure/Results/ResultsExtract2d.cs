@@ -1,0 +1,122 @@
+using ETABS2015;
+using GGL;
+using DALSALIO.Structure.SAP;
+using System.Collections.Generic;
+
+namespace DALSALIO.Structure.Results
+{
+    /// <summary>
+    /// Base for extractors of 2D area results; the option value picks what gets read.
+    /// </summary>
+    public abstract class ResultsExtract2d : ResultsExtract
+    {
+        internal Results2DOption mOptions;
+
+        public ResultsExtract2d() : base() { }
+        public ResultsExtract2d(List<int> elements, int resultcase, Results2DOption opt, bool combo, StructModelBase mb) : base(elements, resultcase, combo, mb)
+        {
+
+            this.mOptions = opt; 
+        }
+
+
+        /// <summary>
+        /// shell stress results of an area for one load case
+        /// </summary>
+        internal class AreaStressShell
+        {
+            internal SAPLoadCase lcase;
+            internal List<double> S11Top, S22Top, S12Top, S11Bot, S22Bot, S12Bot, SMaxTop, SMinTop, SMaxBot, SMinBot, SAngleTop, SAngleBot, SVMTop, SVMBot, S13Avg, S23Avg, SMaxAvg, SAngleAvg;
+
+            /// <summary>
+            /// Parameters map in order to lcase and then S11Top through SMaxAvg; there is no
+            /// parameter for SAngleAvg, so it stays null.
+            /// </summary>
+            internal AreaStressShell(SAPLoadCase a, List<double> b, List<double> c, List<double> d, List<double> e, List<double> f, List<double> g, List<double> h, List<double> i, List<double> j, List<double> k, List<double> l, List<double> m, List<double> n, List<double> o, List<double> p, List<double> q, List<double> r)
+            {
+                lcase = a;
+                S11Top = b;
+                S22Top = c;
+                S12Top = d;
+                S11Bot = e;
+                S22Bot = f;
+                S12Bot = g;
+                SMaxTop = h;
+                SMinTop = i;
+                SMaxBot = j;
+                SMinBot = k;
+                SAngleTop = l;
+                SAngleBot = m;
+                SVMTop = n;
+                SVMBot = o;
+                S13Avg = p;
+                S23Avg = q;
+                SMaxAvg = r;
+            }
+
+            /// <summary>
+            /// ind indexes the model's load case list; null is returned on any failure.
+            /// </summary>
+            internal static AreaStressShell extractStress(cSapModel model, StructModelBase mModel, SAPArea grp, int ind)
+            {
+                // Clears earlier output selections so only the one case chosen below is reported;
+                // otherwise rows from other cases would mix in.
+                int ret = model.Results.Setup.DeselectAllCasesAndCombosForOutput();
+                SAPLoadCase lc;
+
+                lc = mModel.mLists.LoadCases[ind];
+                if (lc == null)
+                    return null;
+
+                // Cases are chosen by name, so lc.mName must match a case name in the analysis
+                // model.
+                ret = model.Results.Setup.SetCaseSelectedForOutput(lc.mName, true);
+
+                if (ret != 0)
+                {
+                    ggBasic.printMessage("error on setting case selected for output: " + lc.mName);
+                    return null;
+                }
+                // These one-element arrays only give the ref parameters a starting value; the API
+                // call sets the result count and the array contents.
+                int NumberResults = 1;
+                string[] Obj = new string[1];
+                string[] Elm = new string[1];
+                string[] PointElm = new string[1];
+                string[] loadCase = new string[1];
+                string[] StepType = new string[1];
+                double[] StepNum = new double[1];
+                double[] S11Top = new double[1];
+                double[] S22Top = new double[1];
+                double[] S12Top = new double[1];
+                double[] S11Bot = new double[1];
+                double[] S22Bot = new double[1];
+                double[] S12Bot = new double[1];
+                double[] SMaxTop = new double[1];
+                double[] SMinTop = new double[1];
+                double[] SMaxBot = new double[1];
+                double[] SMinBot = new double[1];
+                double[] SAngleTop = new double[1];
+                double[] SAngleBot = new double[1];
+                double[] SVMTop = new double[1];
+                double[] SVMBot = new double[1];
+                double[] S13Avg = new double[1];
+                double[] S23Avg = new double[1];
+                double[] SMaxAvg = new double[1];
+                double[] SAngleAvg = new double[1];
+
+                // The area name is looked up as an element; the reference arguments mix top,
+                // bottom and average values, so keep this order.
+                ret = model.Results.AreaStressShell(grp.mName, ETABS2015.eItemTypeElm.Element, ref NumberResults, ref Obj, ref Elm, ref PointElm, ref loadCase, ref StepType, ref StepNum, ref S11Top, ref S22Top, ref S12Top, ref SMaxTop, ref SMinTop, ref SAngleTop, ref SVMTop,
+                   ref S11Bot, ref S22Bot, ref S12Bot, ref SMaxBot, ref SMinBot, ref SAngleBot, ref SVMBot, ref S13Avg, ref S23Avg, ref SMaxAvg, ref SAngleAvg);
+
+                // Each array is copied into a new List, so later use does not depend on the arrays
+                // passed by reference.
+                if (ret == 0)
+                    return new AreaStressShell(lc, new List<double>(S11Top), new List<double>(S22Top), new List<double>(S12Top), new List<double>(S11Bot), new List<double>(S22Bot), new List<double>(S12Bot), new List<double>(SMaxTop), new List<double>(SMinTop), new List<double>(SMaxBot), new List<double>(SMinBot), new List<double>(SAngleTop), new List<double>(SAngleBot), new List<double>(SVMTop), new List<double>(SVMBot), new List<double>(S13Avg), new List<double>(S23Avg), new List<double>(SMaxAvg));
+
+                return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using DALSALIO.Structure.SAP;
+using System.Collections.Generic;
+
+namespace DALSALIO.Structure.Results
+{
+    /// <summary>
+    /// Adds only forwarding constructors to ResultsExtract.
+    /// </summary>
+    public abstract class SAPResultsExtract : ResultsExtract
+    {
+
+        public SAPResultsExtract() : base() { }
+        public SAPResultsExtract(List<int> ids, int resultcase, bool combo, StructModelBase mb) : base(ids, resultcase,  combo,mb) { }
+ 
+
+    }
+}

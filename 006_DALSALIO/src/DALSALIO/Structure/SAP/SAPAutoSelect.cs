@@ -1,0 +1,102 @@
+using ETABS2015;
+using DALSALIO.Structure.Props;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace DALSALIO.Structure.SAP
+{
+  public class SAPAutoSelect : SAPSect
+  {
+    public SAPAutoSelect()
+    {
+    }
+
+    /// <summary>
+    /// Only candidate IDs are stored. Names are resolved when the section is written.
+    /// </summary>
+    public SAPAutoSelect(string name, List<StructPropSec> candidates, int initialIndex, string notes, SAPAutoSelect.Type type)
+    {
+      mName = name;
+      mInitialIndex = initialIndex;
+      for (int num = 0; num < candidates.Count; num++)
+      {
+        mCandidateIDs.Add(candidates[num].mID);
+      }
+      mNotes = notes;
+      mSelectType = type;
+    }
+
+    internal override bool updateCOM(cSapModel model, double scaleFac, double loadFac)
+    {
+      string[] array = new string[mCandidateIDs.Count];
+      for (int i = 0; i < mCandidateIDs.Count; i++)
+      {
+        // A missing candidate leaves a null entry in the names array, while the full count is
+        // still sent.
+        StructPropSec structPropSec = mModel.akf.isd[mCandidateIDs[i]];
+        if (structPropSec != null)
+        {
+          array[i] = structPropSec.mName;
+        }
+      }
+      string startSection = aev.qms(11662);
+      // A negative initial index keeps the default start section. A non-negative index must be
+      // below the candidate count.
+      if (mInitialIndex >= 0)
+      {
+        startSection = array[mInitialIndex];
+      }
+      if (mSelectType == SAPAutoSelect.Type.STEEL)
+      {
+        // A non-zero return means failure, which is only reported by a message. Other select types
+        // write nothing.
+        if (model.PropFrame.SetAutoSelectSteel(mName, mCandidateIDs.Count, ref array, startSection, mNotes, "") != 0)
+        {
+          ggBasic.printMessage(aev.qms(13580));
+        }
+      }
+      return true;
+    }
+
+    public override void initSection(bool genGeometry)
+    {
+      int index;
+      if (mInitialIndex >= 0)
+      {
+        index = mInitialIndex;
+      }
+      else
+      {
+        // With no initial index, the middle candidate is used. For 5 candidates, 5 / 2 gives index
+        // 2. With an empty list this indexing throws.
+        index = mCandidateIDs.Count / 2;
+      }
+      StructPropSec structPropSec = mModel.akf.isd[mCandidateIDs[index]];
+      // If the candidate cannot be found, the base initialisation is skipped.
+      if (structPropSec == null)
+      {
+        return;
+      }
+      structPropSec.initSection(genGeometry);
+      awu = structPropSec.awu;
+      axb = false;
+      base.initSection(genGeometry);
+    }
+
+    internal SAPAutoSelect.Type mSelectType = SAPAutoSelect.Type.STEEL;
+
+    internal List<int> mCandidateIDs = new List<int>();
+
+    internal int mInitialIndex = -1;
+
+    internal string mNotes = "";
+
+    public enum Type
+    {
+      STEEL,
+      COLDFORMED,
+      ALUMINIUM
+    }
+  }
+}

@@ -1,0 +1,83 @@
+namespace DALSALIO.Structure.SAP
+{
+    using DALSALIO.Structure.StructLoads;
+    using System;
+    using System.Collections.Generic;
+    using System.Runtime.CompilerServices;
+    using System.Windows.Forms;
+
+    /// <summary>
+    /// Linear static load case: parallel lists of load pattern IDs and their scale factors, kept
+    /// the same length by the constructor.
+    /// </summary>
+    public class SAPLoadCase : StructAnalysisCase
+    {
+        internal List<int> mLoadPatterns = new List<int>();
+        internal List<double> mLoadFactors = new List<double>();
+
+        public SAPLoadCase()
+        {
+        }
+
+        public SAPLoadCase(string name, List<SAPLoadPattern> patterns, List<double> factors) : base(0, name, 0, "")
+        {
+            if (factors == null)
+            {
+                // With no factors given, every pattern is applied at full scale (factor 1.0).
+                for (int i = 0; i < patterns.Count; i++)
+                {
+                    this.mLoadPatterns.Add(patterns[i].mID);
+                    this.mLoadFactors.Add(1.0);
+                }
+            }
+            else
+            {
+                for (int i = 0; i < patterns.Count; i++)
+                {
+                    this.mLoadPatterns.Add(patterns[i].mID);
+                    // Missing factors default to 1.0, so a factor list shorter than the pattern
+                    // list is accepted; extra factors are ignored.
+                    this.mLoadFactors.Add((i < factors.Count) ? factors[i] : 1.0);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The "-Default" suffix is stripped from the name in the written model text.
+        /// </summary>
+        public override string ToString() =>
+            ("LOADCASE " + this.mName.Replace("-Default", "") + " TYPE LINSTATIC");
+
+        internal virtual bool updateCOM(ETABS2015.cSapModel model)
+        {
+            try
+            {
+                // The case must exist before loads can be assigned to it by name.
+                model.LoadCases.StaticLinear.SetCase(this.mName);
+                if (this.mLoadPatterns.Count > 0)
+                {
+                    string[] textArray2 = new string[this.mLoadPatterns.Count];
+                    double[] numArray = new double[this.mLoadPatterns.Count];
+                    string[] textArray3 = new string[this.mLoadPatterns.Count];
+                    for (int i = 0; i < this.mLoadPatterns.Count; i++)
+                    {
+                        // Pattern IDs are resolved against the model's pattern table at send time,
+                        // so each stored ID must still exist there.
+                        SAPLoadPattern pattern = base.mModel.Data.LoadPatterns[this.mLoadPatterns[i]];
+                        textArray2[i] = pattern.mName;
+                        textArray3[i] = "Linear Static";
+                        numArray[i] = this.mLoadFactors[i];
+                    }
+                    model.LoadCases.StaticLinear.SetLoads(this.mName, this.mLoadPatterns.Count, ref textArray3, ref textArray2, ref numArray);
+                }
+                // Any API exception is reported as a message and turned into a false return.
+                return true;
+            }
+            catch (Exception exception)
+            {
+                ggBasic.printMessage(exception.Message);
+                return false;
+            }
+        }
+    }
+}

@@ -1,0 +1,186 @@
+using System;
+using DALSALIO.Structure.StructLoads;
+
+namespace DALSALIO.Structure.SAP
+{
+    /// <summary>
+    /// ETABS2015 load pattern.
+    /// Assignment done separately.
+    /// </summary>
+    public class SAPLoadPattern : StructLoadCase 
+    {
+        /// <summary>
+        /// Omitted TYPE2 and database id functionality from StructLoadCase, since SAP 
+        /// does not make use of it.
+        /// </summary>
+        public enum LOADTYPE {
+            /// <summary>
+            /// Numbering starts at 1, and updateCOM casts these values directly to the API's
+            /// pattern type, so their order must match that enum.
+            /// </summary>
+            DEAD = 1,
+            SUPERDEAD,
+            LIVE,
+            REDUCELIVE,
+            QUAKE,
+            WIND,
+            SNOW,
+            OTHER,
+            MOVE,
+            TEMPERATURE,
+            ROOFLIVE,
+            NOTIONAL,
+            PATTERNLIVE,
+            WAVE,
+            BRAKING,
+            CENTRIFUGAL,
+            FRICTION,
+            ICE,
+            WINDONLIVELOAD,
+            HORIZONTALEARTHPRESSURE,
+            VERTICALEARTHPRESSURE,
+            EARTHSURCHARGE,
+            DOWNDRAG,
+            VEHICLECOLLISION,
+            VESSELCOLLISION,
+            TEMPERATUREGRADIENT,
+            SETTLEMENT,
+            SHRINKAGE,
+            CREEP,
+            WATERLOADPRESSURE,
+            LIVELOADSURCHARGE,
+            LOCKEDINFORCES
+        };
+        /// <summary>
+        /// Target load case type for ETABS2015.
+        /// </summary>
+        internal LOADTYPE mLoadType = LOADTYPE.OTHER;
+
+        /// <summary>
+        /// Self weight multiplier of the load pattern.
+        /// </summary>
+        internal double mSelfWeightMltpr;
+
+        /// <summary>
+        /// Default constructor.
+        /// </summary>
+        public SAPLoadPattern() { }
+
+        /// <summary>
+        /// Full constructor.
+        /// </summary>
+        /// <param name="caseID"></param>
+        /// <param name="name"></param>
+        /// <param name="type"></param>
+        /// <param name="slfwght"></param>
+        public SAPLoadPattern(int caseID, string name, LOADTYPE type, double slfwght)
+            : base(caseID, name) {
+
+                mLoadType = type;
+                mSelfWeightMltpr = slfwght;
+        }
+
+        /// <summary>
+        /// Custom string output for text file export.
+        /// </summary>
+        /// <returns></returns>
+        public override string ToString() {
+
+            // Neutral separators are removed so the quoted name stays one field; the self-weight
+            // multiplier uses the dot number format.
+            return "LoadPattern=\"" + mName.Replace(UI.REX.ggBasic.NeutralSeparator.ToString(),"")
+                + "\" Type="    + mLoadType
+                + " SelfWtMult=" + mSelfWeightMltpr.ToString(UI.REX.ggBasic.niDOT)
+                ;
+
+        }
+
+        //-------------------------------------------------------
+        // Methods accessing the ETABS API
+        //-------------------------------------------------------
+
+        /// <summary>
+        /// Writes ETABS load pattern definitions into the model of the program.
+        /// Loads of an existing pattern of the same name are deleted instead.
+        /// </summary>     
+        /// <param name="model"></param>
+        /// <returns></returns>
+        internal bool updateCOM(ETABS2015.cSapModel model) {
+
+            try
+            {
+                // The buffer is filled by reference from the API call.
+                string[] myNameList = new string[0]; // reset buffer string array
+                int nameExistingCnt = 0;
+                model.LoadPatterns.GetNameList(ref nameExistingCnt, ref myNameList);
+                System.Collections.Generic.HashSet<String> namesLoadPatt = new System.Collections.Generic.HashSet<string>(myNameList);
+
+                // An existing pattern is not re-created; its point, frame and area loads are
+                // cleared instead, so the pattern's type and multiplier stay as they were.
+                if (namesLoadPatt.Contains(Name))
+                {
+                    ETABS2015.cSelect etabsSel = model.SelectObj;
+                    // All objects are selected so the deletions apply to the whole model.
+                    etabsSel.All(false);
+
+                    model.PointObj.DeleteLoadForce("", mName, ETABS2015.eItemType.SelectedObjects);
+                    model.FrameObj.DeleteLoadDistributed("", mName, ETABS2015.eItemType.SelectedObjects);
+                    // Area loads are deleted by object type rather than by selection, unlike the
+                    // point and frame loads.
+                    model.AreaObj.DeleteLoadUniform("", mName, ETABS2015.eItemType.Objects);
+                    etabsSel.ClearSelection();
+
+                    return true;
+                }
+                ETABS2015.eLoadPatternType loadType = (ETABS2015.eLoadPatternType)mLoadType;
+                // A nonzero API result means the pattern was not added.
+                if (model.LoadPatterns.Add(mName, loadType, mSelfWeightMltpr, false) != 0) {
+
+                    UI.REX.ggBasic.printMessage("api failure to store load patterns " + mName);
+                    return false;
+                }
+                return true;
+            }
+            catch (Exception ex) {
+                // Exceptions are reported and the method returns false.
+                UI.REX.ggBasic.printMessage(ex.Message);
+            }
+            return false;
+        }  // end of updateAPI
+
+        /// <summary>
+        /// Produces IFC file output. Load type conversion.
+        /// </summary>
+        internal static LOADTYPE Convert(IFC.IfcActionSourceTypeEnum type)
+        {
+            switch (type)
+            {
+                case IFC.IfcActionSourceTypeEnum.DEAD_LOAD_G: 
+                    return LOADTYPE.DEAD;
+                // Completion loads have no direct counterpart and become OTHER, as do unmatched
+                // sources.
+                case IFC.IfcActionSourceTypeEnum.COMPLETION_G1: 
+                    return LOADTYPE.OTHER;
+                case IFC.IfcActionSourceTypeEnum.LIVE_LOAD_Q: 
+                    return LOADTYPE.LIVE;
+                case IFC.IfcActionSourceTypeEnum.SNOW_S:
+                    return LOADTYPE.SNOW;
+                case IFC.IfcActionSourceTypeEnum.WIND_W:
+                    return LOADTYPE.WIND;
+                case IFC.IfcActionSourceTypeEnum.PRESTRESSING_P:
+                    return LOADTYPE.LOCKEDINFORCES;
+                case IFC.IfcActionSourceTypeEnum.SETTLEMENT_U:
+                    return LOADTYPE.SETTLEMENT;
+                case IFC.IfcActionSourceTypeEnum.TEMPERATURE_T:
+                    return LOADTYPE.TEMPERATURE;
+                case IFC.IfcActionSourceTypeEnum.EARTHQUAKE_E:
+                    return LOADTYPE.QUAKE;
+                case IFC.IfcActionSourceTypeEnum.CREEP:
+                    return LOADTYPE.CREEP;
+                case IFC.IfcActionSourceTypeEnum.SHRINKAGE:
+                    return LOADTYPE.SHRINKAGE;
+            }
+            return LOADTYPE.OTHER;
+        }
+    } // end of class
+} // end of namespace
