@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Grasshopper.Kernel;
-using Rhino.PlugIns;
+using Rhino.PlugIns; using ZenviNia.GH.Structure;
 
 namespace ZenviNia.GH
 {
