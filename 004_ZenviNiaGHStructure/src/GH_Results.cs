@@ -12,15 +12,15 @@ namespace ZenviNia.GH.Structure
     /// One wrapper serves every frame utilisation summary subtype, so consumers must inspect
     /// Value's runtime type to tell steel from cold-formed.
     /// </summary>
-    public class GH_ResultSetFrameUtilisationSummary : GH_GG_Goo<SAPResultsSetFrameUtilisationSummary>
+    public class GH_ResultSetFrameUtilisationSummary : GH_GG_Goo<SAPResultsSetFramUtilisationSummary>
     {
         /// <summary>
         /// The parameterless form starts from a steel summary. This compiles only because that type
-        /// is assignable to SAPResultsSetFrameUtilisationSummary. The converter below also routes
+        /// is assignable to SAPResultsSetFramUtilisationSummary. The converter below also routes
         /// cold-formed summaries into this same wrapper.
         /// </summary>
         public GH_ResultSetFrameUtilisationSummary() : base(new SAPResultsSetSteelUtilisationSummary()) { }
-        public GH_ResultSetFrameUtilisationSummary(SAPResultsSetFrameUtilisationSummary a) : base(a) { }
+        public GH_ResultSetFrameUtilisationSummary(SAPResultsSetFramUtilisationSummary a) : base(a) { }
         public GH_ResultSetFrameUtilisationSummary(GH_ResultSetFrameUtilisationSummary a) : base(a.Value) { }
         /// <summary>
         /// Duplicate goes through the copy constructor, so it receives whatever a.Value holds; it

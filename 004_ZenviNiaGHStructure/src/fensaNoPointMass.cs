@@ -81,10 +81,10 @@ namespace ZenviNia.GH.Structure
         protected override void RegisterInputParams(GH_InputParamManager pManager)
         {
             pManager.AddGenericParameter("Link Prop", "L", "Single Joint Links at Support", GH_ParamAccess.item);
-            string[] enumNames = System.Enum.GetNames(typeof(CARTAXIS));
+            string[] enumNames = System.Enum.GetNames(typeof(AXIS));
             // Defaults to the Y axis. The input lists the enum names, and the integer is cast
-            // straight to CARTAXIS.
-            pManager.AddIntegerParameter("Axial Direction", "A", "Link Direction " + valroLixBasic.summarizeEnum(enumNames), GH_ParamAccess.item, (int)CARTAXIS.Y);
+            // straight to AXIS.
+            pManager.AddIntegerParameter("Axial Direction", "A", "Link Direction " + valroLixBasic.summarizeEnum(enumNames), GH_ParamAccess.item, (int)AXIS.Y);
             valroLixBasic.setIntParameterWithEnum(pManager[1] as Grasshopper.Kernel.Parameters.Param_Integer, enumNames);
             pManager.AddBooleanParameter("Negative Dirc", "N", "If True Direction will be Negative, else positive", GH_ParamAccess.item, false);
             pManager.AddNumberParameter("Axis 2 Angle", "A", "Axis 2 Angle in Degress", GH_ParamAccess.item, 0);
@@ -102,11 +102,11 @@ namespace ZenviNia.GH.Structure
                 // and no message.
                 if (ghsx.Value is SAPSectLink l)
                 {
-                    CARTAXIS a = CARTAXIS.Y;
+                    AXIS a = AXIS.Y;
                     int ini = 0;
                     if (DA.GetData(1, ref ini))
                     {
-                        try { a = (CARTAXIS)ini; }
+                        try { a = (AXIS)ini; }
                         catch (Exception) { }
                     }
                     bool neg = false;

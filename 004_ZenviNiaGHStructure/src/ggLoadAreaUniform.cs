@@ -27,8 +27,8 @@ namespace ZenviNia.GH.Structure
             pManager.AddGenericParameter("LoadPattern", "P", "Load Pattern", GH_ParamAccess.item);
             pManager.AddGenericParameter("Loaded Elements", "E", "Loaded Elements", GH_ParamAccess.item);
             pManager.AddNumberParameter("Load Pressure", "P", "Load Pressure", GH_ParamAccess.item);
-            string[] types = Enum.GetNames(typeof(CARTAXIS ));
-            pManager.AddIntegerParameter("Direction", "D", "Direction " + valroLixBasic.summarizeEnum(types), GH_ParamAccess.item, (int)CARTAXIS.Z);
+            string[] types = Enum.GetNames(typeof(AXIS ));
+            pManager.AddIntegerParameter("Direction", "D", "Direction " + valroLixBasic.summarizeEnum(types), GH_ParamAccess.item, (int)AXIS.Z);
             // Index 3 must stay the Direction parameter, otherwise the enum value list is attached
             // to the wrong input.
             valroLixBasic.setIntParameterWithEnum(pManager[3] as Param_Integer, types);
@@ -59,11 +59,11 @@ namespace ZenviNia.GH.Structure
                 {
                     int input = 0;
                     StructLoads.AxisReference axisRef = StructLoads.AxisReference.Global;
-                    CARTAXIS dir = CARTAXIS.Z;
+                    AXIS dir = AXIS.Z;
                     // An int cast to an enum does not throw, so an out-of-range value passes
-                    // through as an undefined CARTAXIS rather than falling back to Z.
+                    // through as an undefined AXIS rather than falling back to Z.
                     if (DA.GetData(3, ref input))
-                        try { dir = (CARTAXIS)input; }
+                        try { dir = (AXIS)input; }
                         catch (Exception ) { }
                     bool local = false, projected = false;
                     // Index 5 is Projected and index 4 is Local Axis; the reading order does not

@@ -1,4 +1,4 @@
-namespace DALSALIO
+namespace ZenviNia
 {
     public enum ACCEPT
     {

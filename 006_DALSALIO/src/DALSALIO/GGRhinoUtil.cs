@@ -1,8 +1,8 @@
-namespace DALSALIO
+namespace ZenviNia
 {
-    using DALSALIO.DALSALIORhino;
-    using DALSALIO.Properties;
-    using DALSALIO.Structure;
+    using ZenviNia.GGRhino;
+    using ZenviNia.Properties;
+    using ZenviNia.Structure;
     using RMA.OpenNURBS;
     using RMA.Rhino;
     using Rhino;
@@ -56,7 +56,7 @@ namespace DALSALIO
                 // list processing.
                 ssiUtilListApply.mProcessLists = true;
                 startEventWatcher();
-                GGRhino.LoadPlugInToolbarCollection();
+                GGRhino.GGRhino.LoadPlugInToolbarCollection();
                 DateTime today = DateTime.Today;
                 // The decoded stamp is read as yyyyMMdd: four year digits, two month digits, and
                 // the rest as the day. A stamp of another shape throws and falls into the catch

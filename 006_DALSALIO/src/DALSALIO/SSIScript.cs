@@ -5,9 +5,9 @@ using Rhino.Commands;
 using Rhino.Geometry;
 using Rhino.DocObjects;
 
-using DALSALIO.DALSALIORhino;
+using ZenviNia.GGRhino;
 
-namespace DALSALIO
+namespace ZenviNia
 {
     /// <summary>
     /// Exposed to COM so external scripts can call these methods. Points and vectors arrive as
@@ -47,7 +47,7 @@ namespace DALSALIO
         /// </summary>
         public string elemCentLineUUIDid(int id)
         {
-            DALSALIO.Structure.SAP.SAPElem sAPElem = SSIPlugin.mActor.mData.mSAPElements[id];
+            ZenviNia.Structure.SAP.SAPElem sAPElem = SSIPlugin.mActor.mData.mSAPElements[id];
             if (sAPElem != null)
             {
                 return sAPElem.mGlobalID.ToString();
@@ -57,7 +57,7 @@ namespace DALSALIO
 
         public string elemCentLineUUID(string name)
         {
-            DALSALIO.Structure.SAP.SAPElem sAPElem = SSIPlugin.mActor.mData.mSAPElements.getByName(name);
+            ZenviNia.Structure.SAP.SAPElem sAPElem = SSIPlugin.mActor.mData.mSAPElements.getByName(name);
             if (sAPElem != null)
             {
                 return sAPElem.mGlobalID.ToString();
@@ -71,7 +71,7 @@ namespace DALSALIO
         /// </summary>
         public string getElemNodeUUID(string name, int pos)
         {
-            DALSALIO.Structure.SAP.SAPElem sAPElem = SSIPlugin.mActor.mData.mSAPElements.getByName(name);
+            ZenviNia.Structure.SAP.SAPElem sAPElem = SSIPlugin.mActor.mData.mSAPElements.getByName(name);
             if (sAPElem != null)
             {
                 SAPNode nodebyuid;
@@ -126,7 +126,7 @@ namespace DALSALIO
                 Point3d point3d = new Point3d(x, y, z);
                 // Script coordinates are in the CAD frame and are converted before they are
                 // stored.
-                point3d.Transform(GGRhino.mXformFromCAD);
+                point3d.Transform(GGRhino.GGRhino.mXformFromCAD);
                 SAPNode nodebyuid = SSIPlugin.mActor.mData.mSAPNodes[id];
                 if (nodebyuid == null)
                 {
@@ -154,7 +154,7 @@ namespace DALSALIO
                 double y = (double)array.GetValue(1);
                 double z = (double)array.GetValue(2);
                 Point3d point3d = new Point3d(x, y, z);
-                point3d.Transform(GGRhino.mXformFromCAD);
+                point3d.Transform(GGRhino.GGRhino.mXformFromCAD);
                 int num = SSIPlugin.mActor.mData.mSAPNodes.getNextId(1);
                 SAPNode value = new SAPNode(num, point3d);
                 SSIPlugin.mActor.mData.mSAPNodes.add(value);
@@ -166,7 +166,7 @@ namespace DALSALIO
         public int addNodeName(string name, object varPoint)
         {
             Point3d point = convertArrPoint(varPoint);
-            point.Transform(GGRhino.mXformFromCAD);
+            point.Transform(GGRhino.GGRhino.mXformFromCAD);
             int num = SSIPlugin.mActor.mData.mSAPNodes.getNextId(1);
             SAPNode value = new SAPNode(num, point);
             value.mName = name;
@@ -181,7 +181,7 @@ namespace DALSALIO
         public int addBeam(string name, string property, int startNode, int endNode, int orientNode)
         {
             int num = SSIPlugin.mActor.mData.mSAPElements.getNextId(1);
-            DALSALIO.Structure.SAP.SAPSect sAPSect = SSIPlugin.mActor.mData.mSAPSections.establishByName(property);
+            ZenviNia.Structure.SAP.SAPSect sAPSect = SSIPlugin.mActor.mData.mSAPSections.establishByName(property);
             if (sAPSect != null)
             {
                 sAPSect.check();
@@ -197,7 +197,7 @@ namespace DALSALIO
         public int addBeamNodeNames(string name, string property, string startNodeName, string endNodeName, string orientNodeName)
         {
             int num = SSIPlugin.mActor.mData.mSAPElements.getNextId(1);
-            DALSALIO.Structure.SAP.SAPSect sAPSect = SSIPlugin.mActor.mData.mSAPSections.establishByName(property);
+            ZenviNia.Structure.SAP.SAPSect sAPSect = SSIPlugin.mActor.mData.mSAPSections.establishByName(property);
             if (sAPSect != null)
             {
                 sAPSect.check();
@@ -245,7 +245,7 @@ namespace DALSALIO
         public int addBeamEccOrientNode(string strName, string strProp, object varVecOff1, object varVecOff2, object varVecOrient, string startNodeName, string endNodeName)
         {
             int num = SSIPlugin.mActor.mData.mSAPElements.getNextId(1);
-            DALSALIO.Structure.SAP.SAPSect sAPSect = SSIPlugin.mActor.mData.mSAPSections.establishByName(strProp);
+            ZenviNia.Structure.SAP.SAPSect sAPSect = SSIPlugin.mActor.mData.mSAPSections.establishByName(strProp);
             if (sAPSect != null)
             {
                 sAPSect.check();
@@ -271,14 +271,14 @@ namespace DALSALIO
                 Vector3d vector3d = convertArrVector(varVecOrient);
                 // Vector3d.Transform applies only the linear part, so the frame's translation does
                 // not shift vectors.
-                vector3d.Transform(GGRhino.mXformFromCAD);
+                vector3d.Transform(GGRhino.GGRhino.mXformFromCAD);
                 updateOrient(sAPElem, vector3d);
                 SSIPlugin.mActor.mData.addElemSpecific(sAPElem);
                 sAPElem.mOffsets = new Vector3d[2];
                 vector3d = convertArrVector(varVecOff1);
-                vector3d.Transform(GGRhino.mXformFromCAD);
+                vector3d.Transform(GGRhino.GGRhino.mXformFromCAD);
                 Vector3d vector3d2 = convertArrVector(varVecOff2);
-                vector3d2.Transform(GGRhino.mXformFromCAD);
+                vector3d2.Transform(GGRhino.GGRhino.mXformFromCAD);
                 updateoffset(sAPElem, vector3d, vector3d2);
             }
             return num;
@@ -287,7 +287,7 @@ namespace DALSALIO
         public int addBeamEccOrientNodeRelease(string strName, string strProp, object varVecOff1, object varVecOff2, object varVecOrient, string startNodeName, string endNodeName, string release1, string release2)
         {
             int num = SSIPlugin.mActor.mData.mSAPElements.getNextId(1);
-            DALSALIO.Structure.SAP.SAPSect sAPSect = SSIPlugin.mActor.mData.mSAPSections.establishByName(strProp);
+            ZenviNia.Structure.SAP.SAPSect sAPSect = SSIPlugin.mActor.mData.mSAPSections.establishByName(strProp);
             if (sAPSect != null)
             {
                 sAPSect.check();
@@ -312,7 +312,7 @@ namespace DALSALIO
                 sAPElem.mName = strName;
                 SSIPlugin.mActor.mData.addElemSpecific(sAPElem);
                 Vector3d vector3d = convertArrVector(varVecOrient);
-                Transform mXformFromCAD = GGRhino.mXformFromCAD;
+                Transform mXformFromCAD = GGRhino.GGRhino.mXformFromCAD;
                 vector3d.Transform(mXformFromCAD);
                 updateOrient(sAPElem, vector3d);
                 vector3d = convertArrVector(varVecOff1);
@@ -331,7 +331,7 @@ namespace DALSALIO
         public int addBeamCoords(string name, string property, object varPointStart, object varPointEnd, object varDirVec)
         {
             int num = SSIPlugin.mActor.mData.mSAPElements.getNextId(1);
-            DALSALIO.Structure.SAP.SAPSect sAPSect = SSIPlugin.mActor.mData.mSAPSections.establishByName(property);
+            ZenviNia.Structure.SAP.SAPSect sAPSect = SSIPlugin.mActor.mData.mSAPSections.establishByName(property);
             if (sAPSect != null)
             {
                 sAPSect.check();
@@ -339,7 +339,7 @@ namespace DALSALIO
                 int z = 1;
                 bool isPreloaded = false;
                 Point3d point = convertArrPoint(varPointStart);
-                Transform mXformFromCAD = GGRhino.mXformFromCAD;
+                Transform mXformFromCAD = GGRhino.GGRhino.mXformFromCAD;
                 point.Transform(mXformFromCAD);
                 int id2 = SSIPlugin.mActor.mData.getOrCreateByPoint(point, ref z, out isPreloaded).mID;
                 point = convertArrPoint(varPointEnd);
@@ -379,7 +379,7 @@ namespace DALSALIO
         /// Index 0 holds off1 and index 1 holds off2. Both are value copies because Vector3d is a
         /// struct. Any earlier offsets array is replaced.
         /// </summary>
-        private bool updateoffset(DALSALIO.Structure.SAP.SAPElem elem, Vector3d off1, Vector3d off2)
+        private bool updateoffset(ZenviNia.Structure.SAP.SAPElem elem, Vector3d off1, Vector3d off2)
         {
             elem.mOffsets = new Vector3d[2]
             {
@@ -393,7 +393,7 @@ namespace DALSALIO
         /// The angle is computed from the element plane's X and Y axes and dir, then stored in
         /// degrees. A result of 1.5708 radians becomes about 90.
         /// </summary>
-        private bool updateOrient(DALSALIO.Structure.SAP.SAPElem elem, Vector3d dir)
+        private bool updateOrient(ZenviNia.Structure.SAP.SAPElem elem, Vector3d dir)
         {
             Plane orientation = elem.getOrientation();
             double num = Geometry.BasicOpenNurbs.calcAngleBetweenVectors(orientation.XAxis, orientation.YAxis, dir);
@@ -401,12 +401,12 @@ namespace DALSALIO
             return true;
         }
 
-        private bool updateRelease(DALSALIO.Structure.SAP.SAPElem elem, GGL.Structure.Elements.StructElementRelease release1, GGL.Structure.Elements.StructElementRelease release2)
+        private bool updateRelease(ZenviNia.Structure.SAP.SAPElem elem, ZenviNia.Structure.Elements.StructElementRelease release1, ZenviNia.Structure.Elements.StructElementRelease release2)
         {
-            elem.mReleases = new DALSALIO.Structure.Elements.StructElementRelease[2]
+            elem.mReleases = new ZenviNia.Structure.Elements.StructElementRelease[2]
             {
-                new DALSALIO.Structure.Elements.StructElementRelease(release1.z, release1.x, release1.y, release1.zz, release1.xx, release1.yy),
-                new DALSALIO.Structure.Elements.StructElementRelease(release2.z, release2.x, release2.y, release2.zz, release2.xx, release2.yy)
+                new ZenviNia.Structure.Elements.StructElementRelease(release1.z, release1.x, release1.y, release1.zz, release1.xx, release1.yy),
+                new ZenviNia.Structure.Elements.StructElementRelease(release2.z, release2.x, release2.y, release2.zz, release2.xx, release2.yy)
             };
             return true;
         }

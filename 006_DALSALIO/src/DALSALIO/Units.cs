@@ -1,6 +1,6 @@
 using System;
 
-namespace DALSALIO
+namespace ZenviNia
 {
 	/// <summary>
 	/// Represents a class that handles all the unit conversion.

@@ -1,4 +1,4 @@
-namespace DALSALIO
+namespace ZenviNia
 {
     /// <summary>
     /// Applies a property to the selected objects by running the plugin command

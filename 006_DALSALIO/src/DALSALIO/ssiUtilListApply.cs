@@ -1,6 +1,6 @@
-namespace DALSALIO
+namespace ZenviNia
 {
-    using DALSALIO.Structure;
+    using ZenviNia.Structure;
     using Rhino;
     using System;
 

@@ -5,18 +5,18 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using GGContentShare;
-using DALSALIO.Structure;
-using DALSALIO.Structure.Elements;
-using DALSALIO.Structure.Props;
-using DALSALIO.Structure.StructLoads;
-using DALSALIO.DALSALIORhino;
-using DALSALIO.Geometry;
-using DALSALIO.Structure.StructLists;
-using DALSALIO.Structure.Results;
-using DALSALIO.IFC;
-using DALSALIO.Structure.SAP;
+using ZenviNia.Structure;
+using ZenviNia.Structure.Elements;
+using ZenviNia.Structure.Props;
+using ZenviNia.Structure.StructLoads;
+using ZenviNia.GGRhino;
+using ZenviNia.Geometry;
+using ZenviNia.Structure.StructLists;
+using ZenviNia.Structure.Results;
+using ZenviNia.IFC;
+using ZenviNia.Structure.SAP;
 
-namespace DALSALIO
+namespace ZenviNia
 {
     /// <summary>
     /// A library for managing structural analysis models in Grasshopper
@@ -240,7 +240,7 @@ namespace DALSALIO
                 var geo = results[i] as GeometryBase;
                 if (geo != null)
                 {
-                    geo.Transform(GGRhino.mXformToCAD);
+                    geo.Transform(GGRhino.GGRhino.mXformToCAD);
                 }
                 else
                 {
@@ -249,7 +249,7 @@ namespace DALSALIO
                         for (int j = 0; j < result.mLocations.Count; ++j)
                         {
                             var pta = result.mLocations[j];
-                            pta.Transform(GGRhino.mXformToCAD);
+                            pta.Transform(GGRhino.GGRhino.mXformToCAD);
                             // Point3d is a value type, so the transformed copy has to be written
                             // back into the list.
                             result.mLocations[j] = pta;
@@ -345,7 +345,7 @@ namespace DALSALIO
         /// </summary>
         public static void BakeToIFC()
         {
-            STPModelData ret = mModel.bakeModel(DALSALIO.IFC.Schema.IFC4A1, true, true, "", "");
+            STPModelData ret = mModel.bakeModel(ZenviNia.IFC.Schema.IFC4A1, true, true, "", "");
             ret.WriteFile();
         }
 
@@ -498,7 +498,7 @@ namespace DALSALIO
             if (pt.IsValid)
                 cpt = new Rhino.Geometry.Point3d(pt.X, pt.Y, pt.Z);
             if (scaleToSI)
-                cpt.Transform(GGRhino.mXformFromCAD);
+                cpt.Transform(GGRhino.GGRhino.mXformFromCAD);
             // Ids start at 1. A loID of 0 or below asks for the lowest free id.
             int id = Math.Max(1, loID);//the lowest id is one
 
@@ -506,7 +506,7 @@ namespace DALSALIO
 
             // The tolerance is in document units and node points are in SI, so it is scaled the
             // same way as the point when scaleToSI is set.
-            SAPNode nn = mModel.Database.findOrAddNode(cpt, ref id, tol * (scaleToSI ? GGRhino.mScaleFromCAD : 1.0), out bExisting);
+            SAPNode nn = mModel.Database.findOrAddNode(cpt, ref id, tol * (scaleToSI ? GGRhino.GGRhino.mScaleFromCAD : 1.0), out bExisting);
 
             // A node found within tolerance is taken over by the scripting session even if it came
             // from the document.
@@ -576,10 +576,10 @@ namespace DALSALIO
         /// </summary>
         /// <param name="node"></param>
         /// <returns></returns>
-        public static DALSALIO.Structure.IStructNode duplicatePoint(IStructNode node)
+        public static ZenviNia.Structure.IStructNode duplicatePoint(IStructNode node)
         {
-            DALSALIO.Structure.StructNode n = mModel.Database.Points[node.ID];
-            return null == n ? new DALSALIO.Structure.StructNode(node) : new Structure.StructNode(n);
+            ZenviNia.Structure.StructNode n = mModel.Database.Points[node.ID];
+            return null == n ? new ZenviNia.Structure.StructNode(node) : new Structure.StructNode(n);
         }
 
         /// <summary>
@@ -587,13 +587,13 @@ namespace DALSALIO
         /// </summary>
         /// <param name="node"></param>
         /// <returns></returns>
-        public static System.Guid bakePoint(DALSALIO.Structure.IStructNode node)
+        public static System.Guid bakePoint(ZenviNia.Structure.IStructNode node)
         {
             var prev = GlobalSettings.Current.bSharedDatabase;
             // The returned state is not kept and the watcher is left untouched here.
             if (!prev)
                 GGRhinoUtil.mEventWatcher.IsDisabled();
-            DALSALIO.Structure.StructNode n = mModel.Database.Points[node.ID];
+            ZenviNia.Structure.StructNode n = mModel.Database.Points[node.ID];
             if (n == null)
             {
                 n = new Structure.StructNode(node);
@@ -615,14 +615,14 @@ namespace DALSALIO
         /// <param name="loID"></param>
         /// <param name="tol"></param>
         /// <returns></returns>
-        public static IStructNode allocatePoint(Rhino.Geometry.Point3d pt, DALSALIO.Structure.IStructNodeAtts atts, int loID, double tol)
+        public static IStructNode allocatePoint(Rhino.Geometry.Point3d pt, ZenviNia.Structure.IStructNodeAtts atts, int loID, double tol)
         {
             validateBullAnt();
             var ptc = default(Rhino.Geometry.Point3d);
             if (pt.IsValid)
                 ptc = new Rhino.Geometry.Point3d(pt.X, pt.Y, pt.Z);
 
-            ptc.Transform(GGRhino.mXformFromCAD);
+            ptc.Transform(GGRhino.GGRhino.mXformFromCAD);
             int id = Math.Max(1, loID);//the lowest id is one
             bool bExisting = false;
             var nn = mModel.Database.findOrAddPoint(ptc, ref id, tol, out bExisting);
@@ -659,7 +659,7 @@ namespace DALSALIO
         internal static SAPFrame genBeam(StructElem.StructCurveElemAtts atts, int propID, int nodeIDOne, int nodeIDTwo, Rhino.Geometry.Point3d nPt1, Rhino.Geometry.Point3d nPt2, Rhino.Geometry.Curve cl, int nodeIDOrient, Rhino.Geometry.Point3d ptOrient, Double angle)
         {
             validateBullAnt();
-            var pposis = GGRhino.getScaleFromCAD();
+            var pposis = GGRhino.GGRhino.getScaleFromCAD();
             // This id is fixed before any nodes are allocated. id is then reused below as the
             // lowest node id for the end nodes.
             var id = mModel.Database.Beams.nextID(Math.Max(1, atts.mLowID));//the lowest id is one
@@ -673,7 +673,7 @@ namespace DALSALIO
             var loc = Point3d.Unset;
 
             id = Math.Max(1, atts.mLowID);//the lowest id is one
-            var ttol = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.mScaleFromCAD;
+            var ttol = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.GGRhino.mScaleFromCAD;
             Vector3d os = Vector3d.Unset, oe = Vector3d.Unset;
             SAPNode ns = null, ne = null;
             // A non-positive end id means the end comes from a point. The node may snap to an
@@ -729,26 +729,26 @@ namespace DALSALIO
                 ns = (SAPNode)allocateNode(loc, null, Plane.Unset, id, 0, atts.mCoincTol, true);
                 sid = ns.mID;
                 var nsf2 = ns.PointSI;
-                loc *= GGRhino.mScaleFromCAD;
+                loc *= GGRhino.GGRhino.mScaleFromCAD;
                 // ttol is already in SI and is scaled again here, so this threshold differs from
                 // the one used for the point ends.
-                if (nsf2.DistanceTo(loc) > ttol * GGRhino.mScaleFromCAD)
+                if (nsf2.DistanceTo(loc) > ttol * GGRhino.GGRhino.mScaleFromCAD)
                     os = loc - nsf2;
 
                 loc = cl.PointAtEnd;
                 ne = (SAPNode)allocateNode(loc, null, Plane.Unset, id, 0, atts.mCoincTol, true);
                 eid = ne.mID;
                 var nsf3 = ne.PointSI;
-                loc *= GGRhino.mScaleFromCAD;
-                if (nsf3.DistanceTo(loc) > ttol * GGRhino.mScaleFromCAD)
+                loc *= GGRhino.GGRhino.mScaleFromCAD;
+                if (nsf3.DistanceTo(loc) > ttol * GGRhino.GGRhino.mScaleFromCAD)
                     oe = loc - nsf3;
 
                 // A curved centre line is stored as an arc through its start, length midpoint and
                 // end, all in SI.
                 if (!cl.IsLinear(mModel.mTolerance))
                 {
-                    bm.mMidPoint = cl.PointAtNormalizedLength(0.5) * GGRhino.mScaleFromCAD;
-                    bm.mCL = new ArcCurve(new Arc(cl.PointAtStart * GGRhino.mScaleFromCAD, bm.mMidPoint, cl.PointAtEnd * GGRhino.mScaleFromCAD));
+                    bm.mMidPoint = cl.PointAtNormalizedLength(0.5) * GGRhino.GGRhino.mScaleFromCAD;
+                    bm.mCL = new ArcCurve(new Arc(cl.PointAtStart * GGRhino.GGRhino.mScaleFromCAD, bm.mMidPoint, cl.PointAtEnd * GGRhino.GGRhino.mScaleFromCAD));
                 }
             }
 
@@ -817,7 +817,7 @@ namespace DALSALIO
             else
                 bm.mRotation = angle;
             bm.setAtts(atts);
-            bm.mStatus = DALSALIO.Structure.StructObj.STATUS.VIRTUALGH;
+            bm.mStatus = ZenviNia.Structure.StructObj.STATUS.VIRTUALGH;
             return bm;
         }
 
@@ -864,9 +864,9 @@ namespace DALSALIO
                 if (n == null)
                     return null;
                 Point3d p = n.PointSI;
-                p.Transform(GGRhino.mXformToCAD);
+                p.Transform(GGRhino.GGRhino.mXformToCAD);
                 p.Transform(xform);
-                p.Transform(GGRhino.mXformFromCAD);
+                p.Transform(GGRhino.GGRhino.mXformFromCAD);
                 // The transformed start point is kept so the orientation vector below is measured
                 // from the new start.
                 Point3d pt = p;
@@ -878,17 +878,17 @@ namespace DALSALIO
                 if (n == null)
                     return null;
                 p = n.PointSI;
-                p.Transform(GGRhino.mXformToCAD);
+                p.Transform(GGRhino.GGRhino.mXformToCAD);
                 p.Transform(xform);
-                p.Transform(GGRhino.mXformFromCAD);
+                p.Transform(GGRhino.GGRhino.mXformFromCAD);
                 BT.mNodeIDs[1] = allocateNode(p, new StructNode.StructNodeAtts(n.mColor, n.mRestraint, n.mSupport, n.mName, n.mNotes, loNode), loNode, tol, false).ID;
                 if (BT.mOrientNodeID > 0)
                 {
                     n = mModel.Database.Nodes[BT.mOrientNodeID];
                     p = n.PointSI;
-                    p.Transform(GGRhino.mXformToCAD);
+                    p.Transform(GGRhino.GGRhino.mXformToCAD);
                     p.Transform(xform);
-                    p.Transform(GGRhino.mXformFromCAD);
+                    p.Transform(GGRhino.GGRhino.mXformFromCAD);
                     BT.mOrientNodeID = allocateNode(p, new StructNode.StructNodeAtts(n.mColor, n.mRestraint, n.mSupport, n.mName, n.mNotes, loNode), loNode, tol, false).ID;
                 }
                 else
@@ -898,9 +898,9 @@ namespace DALSALIO
                     // orientation vector.
                     var pl = b.getOrientation();
 
-                    p = GGRhino.mScaleToCAD * (pl.Origin + pl.ZAxis);
+                    p = GGRhino.GGRhino.mScaleToCAD * (pl.Origin + pl.ZAxis);
                     p.Transform(xform);
-                    p = GGRhino.mScaleFromCAD * p;
+                    p = GGRhino.GGRhino.mScaleFromCAD * p;
                     var v = p - pt;
                     BT.setOrientationVector(v, 0);
                 }
@@ -920,7 +920,7 @@ namespace DALSALIO
         /// </summary>
         /// <param name="elem"></param>
         /// <returns></returns>
-        public static System.Guid bakeElement(DALSALIO.Structure.Elements.IStructElement elem)
+        public static System.Guid bakeElement(ZenviNia.Structure.Elements.IStructElement elem)
         {
             var prev = GlobalSettings.Current.bSharedDatabase;
             bool prevKill = true;
@@ -1003,7 +1003,7 @@ namespace DALSALIO
         /// <param name="cl"></param>
         /// <param name="atts"></param>
         /// <returns></returns>
-        public static IStructLine allocateLine(int nodeIDOne, int nodeIDTwo, Point3d nPt1, Point3d nPt2, Curve cl, DALSALIO.Structure.Elements.LineAttributes atts)
+        public static IStructLine allocateLine(int nodeIDOne, int nodeIDTwo, Point3d nPt1, Point3d nPt2, Curve cl, ZenviNia.Structure.Elements.LineAttributes atts)
         {
             string mes = "";
             if (LicenseCheck.Check(ref mes) != LicenseCheck.Result.Valid)
@@ -1014,7 +1014,7 @@ namespace DALSALIO
             }
             try
             {
-                var pposis = GGRhino.getScaleFromCAD();
+                var pposis = GGRhino.GGRhino.getScaleFromCAD();
                 var sid = nodeIDOne;
                 var eid = nodeIDTwo;
                 var oid = 0;
@@ -1048,7 +1048,7 @@ namespace DALSALIO
                     // document units.
                     var pline = cl.DuplicateCurve();
 
-                    pline.Transform(GGRhino.mXformFromCAD);
+                    pline.Transform(GGRhino.GGRhino.mXformFromCAD);
                     var nsv = mModel.Database.findOrAddNodeAt(pline.PointAtStart, ref id, out bExisting);
                     sid = nsv.mID;
                     if (bExisting)
@@ -1087,7 +1087,7 @@ namespace DALSALIO
         /// </summary>
         /// <param name="line"></param>
         /// <returns></returns>
-        public static DALSALIO.Structure.IStructLine duplicateLine(IStructLine line)
+        public static ZenviNia.Structure.IStructLine duplicateLine(IStructLine line)
         {
             StructLine l = mModel.Database.Lines[line.ID];
             return null == l ? new StructLine(line) : new StructLine(l);
@@ -1161,7 +1161,7 @@ namespace DALSALIO
         /// <param name="name"></param>
         /// <param name="elevation"></param>
         /// <returns></returns>
-        public static DALSALIO.Structure.IStructObj allocateStorey(string name, double elevation)
+        public static ZenviNia.Structure.IStructObj allocateStorey(string name, double elevation)
         {
             if (LicenseCheck.CheckBasic() != LicenseCheck.Result.Valid)
             {
@@ -1257,11 +1257,11 @@ namespace DALSALIO
             var elems = new List<IStructFiniteElement>(mesh.Faces.Count);
 
             var prevKill = false;
-            var sconversam = GGRhino.mScaleFromCAD;
+            var sconversam = GGRhino.GGRhino.mScaleFromCAD;
             var tt = tol * sconversam;
 
 
-            var atts = new DALSALIO.Structure.Elements.StructElem.StructFiniteElemAtts(lowElemID, "", groupID, System.Drawing.Color.Empty, dummy, lowNodeID, null, null, 0, 0);
+            var atts = new ZenviNia.Structure.Elements.StructElem.StructFiniteElemAtts(lowElemID, "", groupID, System.Drawing.Color.Empty, dummy, lowNodeID, null, null, 0, 0);
 
 
             // Every mesh vertex becomes or reuses a node within tolerance, with its reference
@@ -1368,7 +1368,7 @@ namespace DALSALIO
         /// <param name="direction">Optional local axis direction</param>
         /// <param name="nodes">The nodes of the area</param>
         /// <returns></returns>
-        public static DALSALIO.Structure.SAP.SAPArea allocateArea(Struct2DProp prop, Polyline perim, Vector3d direction, out List<IStructNode> nodes)
+        public static ZenviNia.Structure.SAP.SAPArea allocateArea(Struct2DProp prop, Polyline perim, Vector3d direction, out List<IStructNode> nodes)
         {
             nodes = new List<IStructNode>(4);
             // Unlike most methods, a failed licence check here returns null instead of throwing.
@@ -1463,7 +1463,7 @@ namespace DALSALIO
                 var tid = nodeIDThree;
                 var fid = nodeIDFour;
 
-                var pposis = GGRhino.mScaleFromCAD;
+                var pposis = GGRhino.GGRhino.mScaleFromCAD;
                 var lo = lowNodeID;
                 // Becomes false when any positive node id is not in the database. That blocks the
                 // fold test further down.
@@ -1705,9 +1705,9 @@ namespace DALSALIO
         /// </summary>
         /// <param name="elem"></param>
         /// <returns></returns>
-        public static DALSALIO.Structure.Elements.IStructFiniteElement duplicateFE(DALSALIO.Structure.Elements.IStructFiniteElement elem)
+        public static ZenviNia.Structure.Elements.IStructFiniteElement duplicateFE(ZenviNia.Structure.Elements.IStructFiniteElement elem)
         {
-            DALSALIO.Structure.SAP.SAPArea b = mModel.Database.Areas[elem.ID];
+            ZenviNia.Structure.SAP.SAPArea b = mModel.Database.Areas[elem.ID];
             return null == b ? new Structure.SAP.SAPArea(elem) : new Structure.SAP.SAPArea((IStructFiniteElement)b);
         }
 
@@ -1716,16 +1716,16 @@ namespace DALSALIO
         /// </summary>
         /// <param name="elem"></param>
         /// <returns></returns>
-        public static System.Guid bakeFE(DALSALIO.Structure.Elements.IStructFiniteElement elem)
+        public static System.Guid bakeFE(ZenviNia.Structure.Elements.IStructFiniteElement elem)
         {
             var prev = GlobalSettings.Current.bSharedDatabase;
             bool prevKill = true;
             if (!prev)
                 prevKill = GGRhinoUtil.mEventWatcher.IsDisabled();
-            DALSALIO.Structure.SAP.SAPArea f = mModel.Database.Areas[elem.ID];
+            ZenviNia.Structure.SAP.SAPArea f = mModel.Database.Areas[elem.ID];
             if (f == null)
             {
-                f = new DALSALIO.Structure.SAP.SAPArea(elem);
+                f = new ZenviNia.Structure.SAP.SAPArea(elem);
                 mModel.Database.addArea(f);
             }
             if (GlobalSettings.Current.bSharedDatabase)
@@ -1755,7 +1755,7 @@ namespace DALSALIO
         /// <param name="id"></param>
         public static void releaseFE(int id)
         {
-            DALSALIO.Structure.SAP.SAPArea f = mModel.Database.Areas[id];
+            ZenviNia.Structure.SAP.SAPArea f = mModel.Database.Areas[id];
             if (f == null)
                 return;
             List<int> nodes = new List<int>();
@@ -1970,7 +1970,7 @@ namespace DALSALIO
             {
                 var pc = tribAreaPerims[i]; if (pc != null)
                 {
-                    pc.Transform(GGRhino.mXformToCAD);
+                    pc.Transform(GGRhino.GGRhino.mXformToCAD);
                     tribAreaPerims[i] = pc;
                 }
             }
@@ -2098,7 +2098,7 @@ namespace DALSALIO
         /// <param name="lc"></param>
         /// <param name="dir"></param>
         /// <returns></returns>
-        public static List<StructLoad> allocateLoadNode(DALSALIO.Structure.IStructNode node, StructLoadCase lc, Vector3d dir)
+        public static List<StructLoad> allocateLoadNode(ZenviNia.Structure.IStructNode node, StructLoadCase lc, Vector3d dir)
         {
             validate();
             var ret = new List<StructLoad>();
@@ -2148,7 +2148,7 @@ namespace DALSALIO
         /// <param name="axis"></param>
         /// <param name="val"></param>
         /// <returns></returns>
-        public static StructLoad allocateLoadAreaUniform(DALSALIO.Structure.Elements.IStructFiniteElement area, StructLoadCase lc, AxisReference axisRef, bool projected, DALSALIO.Structure.CARTAXIS axis, double val)
+        public static StructLoad allocateLoadAreaUniform(ZenviNia.Structure.Elements.IStructFiniteElement area, StructLoadCase lc, AxisReference axisRef, bool projected, ZenviNia.Structure.AXIS axis, double val)
         {
             if (LicenseCheck.CheckBasic() != LicenseCheck.Result.Valid)
             {
@@ -2174,7 +2174,7 @@ namespace DALSALIO
         /// <param name="axis"></param>
         /// <param name="val"></param>
         /// <returns></returns>
-        public static List<StructLoad> allocateLoadAreaUniform(IStructList elems, StructLoadCase lc, AxisReference axisRef, bool projected, DALSALIO.Structure.CARTAXIS axis, double val)
+        public static List<StructLoad> allocateLoadAreaUniform(IStructList elems, StructLoadCase lc, AxisReference axisRef, bool projected, ZenviNia.Structure.AXIS axis, double val)
         {
             if (LicenseCheck.CheckBasic() != LicenseCheck.Result.Valid)
             {
@@ -2277,7 +2277,7 @@ namespace DALSALIO
         /// <param name="lc"></param>
         /// <param name="dir"></param>
         /// <returns></returns>
-        public static List<StructLoad> allocateLoadSettlements(DALSALIO.Structure.IStructNode node, StructLoadCase lc, Vector3d dir)
+        public static List<StructLoad> allocateLoadSettlements(ZenviNia.Structure.IStructNode node, StructLoadCase lc, Vector3d dir)
         {
             validate();
             var ret = new List<StructLoad>();
@@ -2310,7 +2310,7 @@ namespace DALSALIO
             }
             return ret;
         }
-        public static List<StructLoad> allocateLoadNodeDisplacement(DALSALIO.Structure.IStructNode node, StructLoadCase lc, Vector3d dir)
+        public static List<StructLoad> allocateLoadNodeDisplacement(ZenviNia.Structure.IStructNode node, StructLoadCase lc, Vector3d dir)
         {
             validate();
             var ret = new List<StructLoad>();
@@ -2492,7 +2492,7 @@ namespace DALSALIO
         /// <param name="lc"></param>
         /// <param name="load"></param>
         /// <returns></returns>
-        public static DALSALIO.Structure.StructLoads.StructLoad allocateLoadBeamLackOfFit(IStructList elems, StructLoadCase lc, double load)
+        public static ZenviNia.Structure.StructLoads.StructLoad allocateLoadBeamLackOfFit(IStructList elems, StructLoadCase lc, double load)
         {
             validate();
             StructLoad b = new SAPLoadBeamLackOfFit(Strings.String_Quote + elems.Name + Strings.String_Quote, lc.mID, load);
@@ -2509,7 +2509,7 @@ namespace DALSALIO
         /// <param name="lc"></param>
         /// <param name="load"></param>
         /// <returns></returns>
-        public static DALSALIO.Structure.StructLoads.StructLoad allocateLoadBeamLackOfFit(IStructBeam beam, StructLoadCase lc, double load)
+        public static ZenviNia.Structure.StructLoads.StructLoad allocateLoadBeamLackOfFit(IStructBeam beam, StructLoadCase lc, double load)
         {
             validate();
             var sid = beam.ID;
@@ -2527,7 +2527,7 @@ namespace DALSALIO
         /// <param name="lc"></param>
         /// <param name="load"></param>
         /// <returns></returns>
-        public static DALSALIO.Structure.StructLoads.StructLoad allocateLoadBeamPrestress(IStructList elems, StructLoadCase lc, double load)
+        public static ZenviNia.Structure.StructLoads.StructLoad allocateLoadBeamPrestress(IStructList elems, StructLoadCase lc, double load)
         {
             validate();
             StructLoad b = new StructLoadBeamPrestress(Strings.String_Quote + elems.Name + Strings.String_Quote, lc.mID, load);
@@ -2545,7 +2545,7 @@ namespace DALSALIO
         /// <param name="lc"></param>
         /// <param name="load"></param>
         /// <returns></returns>
-        public static DALSALIO.Structure.StructLoads.StructLoad allocateLoadBeamPrestress(IStructBeam beam, StructLoadCase lc, double load)
+        public static ZenviNia.Structure.StructLoads.StructLoad allocateLoadBeamPrestress(IStructBeam beam, StructLoadCase lc, double load)
         {
             validate();
             var sid = beam.ID;
@@ -2563,7 +2563,7 @@ namespace DALSALIO
         /// <param name="lc"></param>
         /// <param name="load"></param>
         /// <returns></returns>
-        public static DALSALIO.Structure.StructLoads.StructLoad allocateLoadBeamStrain(IStructList elems, StructLoadCase lc, double load)
+        public static ZenviNia.Structure.StructLoads.StructLoad allocateLoadBeamStrain(IStructList elems, StructLoadCase lc, double load)
         {
             validate();
             StructLoad b = new StructLoadBeamStrain(Strings.String_Quote + elems.Name + Strings.String_Quote, lc.mID, load);
@@ -2581,7 +2581,7 @@ namespace DALSALIO
         /// <param name="lc"></param>
         /// <param name="load"></param>
         /// <returns></returns>
-        public static DALSALIO.Structure.StructLoads.StructLoad allocateLoadBeamStrain(IStructBeam beam, StructLoadCase lc, double load)
+        public static ZenviNia.Structure.StructLoads.StructLoad allocateLoadBeamStrain(IStructBeam beam, StructLoadCase lc, double load)
         {
             validate();
             var sid = beam.ID;
@@ -2679,7 +2679,7 @@ namespace DALSALIO
         /// <param name="gradient"></param>
         /// <param name="load"></param>
         /// <returns></returns>
-        public static StructLoad allocateLoadAreaThermal(DALSALIO.Structure.Elements.IStructFiniteElement area, StructLoadCase lc, bool gradient, double load)
+        public static StructLoad allocateLoadAreaThermal(ZenviNia.Structure.Elements.IStructFiniteElement area, StructLoadCase lc, bool gradient, double load)
         {
             if (LicenseCheck.CheckBasic() != LicenseCheck.Result.Valid)
             {
@@ -2717,12 +2717,12 @@ namespace DALSALIO
         /// <param name="material">The material to apply to the entire profile</param>
         /// <param name="filename">Filename</param>
         /// <returns>The section, or null if the profile could not be applied</returns>
-        public static DALSALIO.Structure.SAP.SAPSect allocateSection(GGL.Structure.Props.IStructProfile profile, string name, StructMaterial material, string filename, StructPropSec.Parameters prms)
+        public static ZenviNia.Structure.SAP.SAPSect allocateSection(ZenviNia.Structure.Props.IStructProfile profile, string name, StructMaterial material, string filename, StructPropSec.Parameters prms)
         {
             validateBullAnt();
 
             var prev_lo = mModel.Database.Sections.Last + 1;
-            var ttol = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.mScaleFromCAD;
+            var ttol = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.GGRhino.mScaleFromCAD;
             // Section names match without regard to case. A match with the same profile within
             // tolerance and the same material is reused. Any other match throws so a name never
             // carries two definitions.
@@ -2758,13 +2758,13 @@ namespace DALSALIO
         /// <param name="filename"></param>
         /// <param name="prms"></param>
         /// <returns></returns>
-        public static DALSALIO.Structure.SAP.SAPSect allocateSection(string profile, string name, StructMaterial material, string filename, StructPropSec.Parameters prms)
+        public static ZenviNia.Structure.SAP.SAPSect allocateSection(string profile, string name, StructMaterial material, string filename, StructPropSec.Parameters prms)
         {
             validateBullAnt();
 
             StructBaseProperties bb = StructBaseProperties.Parse(profile);
             var prev_lo = mModel.Database.Sections.Last + 1;
-            var ttol = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.mScaleFromCAD;
+            var ttol = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.GGRhino.mScaleFromCAD;
             for (int i = 1; i < prev_lo; ++i)
             {
                 var acs = mModel.Database.Sections[i];
@@ -2800,7 +2800,7 @@ namespace DALSALIO
         /// <param name="var33">Internal parameters used for 1D and 2D shape transition, none or linear</param>
         /// <param name="var22"> Internal parameters used for 1D and 2D shape transition, none or linear</param>
         /// <returns>The section</returns>
-        public static SAPSect allocateTaperedSection(string name, List<GGL.Structure.Props.IStructCrossSectProfile> starts, List<GGL.Structure.Props.IStructCrossSectProfile> ends, List<double> lengths, List<bool> types, List<SapSectNonPrismatic.Variation> var33, List<SapSectNonPrismatic.Variation> var22, StructPropSec.Parameters prms)
+        public static SAPSect allocateTaperedSection(string name, List<ZenviNia.Structure.Props.IStructCrossSectProfile> starts, List<ZenviNia.Structure.Props.IStructCrossSectProfile> ends, List<double> lengths, List<bool> types, List<SapSectNonPrismatic.Variation> var33, List<SapSectNonPrismatic.Variation> var22, StructPropSec.Parameters prms)
         {
             if (LicenseCheck.CheckAdvanced() != LicenseCheck.Result.Valid)
             {
@@ -2844,7 +2844,7 @@ namespace DALSALIO
         /// <param name="r3">Radius of gyration</param>
         /// <param name="prms">Internal parameters </param>
         /// <returns>The section</returns>
-        public static DALSALIO.Structure.SAP.SAPSect allocateGeneralSection(string name, StructMaterial material, double d, double w, double a, double s2, double s3, double t, double i22, double i33, double s22, double s33, double z22, double z33, double r2, double r3, StructPropSec.Parameters prms)
+        public static ZenviNia.Structure.SAP.SAPSect allocateGeneralSection(string name, StructMaterial material, double d, double w, double a, double s2, double s3, double t, double i22, double i33, double s22, double s33, double z22, double z33, double r2, double r3, StructPropSec.Parameters prms)
         {
             if (LicenseCheck.CheckAdvanced() != LicenseCheck.Result.Valid)
             {
@@ -2951,7 +2951,7 @@ namespace DALSALIO
         public static StructObj allocateSoapStress1Prop(int id, string name, int axis, double stress)
         {
             validate();
-            var o = new DALSALIO.Structure.Props.StructSoapStress1D(id, name, axis, stress);
+            var o = new ZenviNia.Structure.Props.StructSoapStress1D(id, name, axis, stress);
             o.mStatus = StructObj.STATUS.VIRTUALGH;
 
             mModel.Database.SoapStresses1D.add(o);
@@ -2965,7 +2965,7 @@ namespace DALSALIO
         public static StructObj allocateSoapStress2Prop(int id, string name, double stressX, double stressY)
         {
             validate();
-            var o = new DALSALIO.Structure.Props.StructSoapStress2D(id, name, stressX, stressY);
+            var o = new ZenviNia.Structure.Props.StructSoapStress2D(id, name, stressX, stressY);
             o.mStatus = StructObj.STATUS.VIRTUALGH;
 
             mModel.Database.SoapStresses2D.add(o);
@@ -2997,7 +2997,7 @@ namespace DALSALIO
             {
                 for (int i = 1; i <= prev_lo; ++i)
                 {
-                    var sc = (mModel.Database.Materials[i]) as DALSALIO.Structure.SAP.SapMaterialLibrary;
+                    var sc = (mModel.Database.Materials[i]) as ZenviNia.Structure.SAP.SAPMaterialLibrary;
                     if (sc != null && string.Compare(name, sc.mName, true) == 0)
                         return sc;
                 }
@@ -3006,7 +3006,7 @@ namespace DALSALIO
             {
                 for (int i = 1; i <= prev_lo; ++i)
                 {
-                    var sc = (mModel.Database.Materials[i]) as DALSALIO.Structure.SAP.SapMaterialLibrary;
+                    var sc = (mModel.Database.Materials[i]) as ZenviNia.Structure.SAP.SAPMaterialLibrary;
                     if (sc != null && string.Compare(region, sc.mRegion, true) == 0 && string.Compare(name, sc.mName, true) == 0)
                         return sc;
                 }
@@ -3014,7 +3014,7 @@ namespace DALSALIO
 
             // A material not yet in the model is taken from the library and given the next free
             // id.
-            DALSALIO.Structure.SAP.SapMaterialLibrary m = DALSALIO.Structure.SAP.SapMaterialLibrary.FindLibraryMaterial(region, name);
+            ZenviNia.Structure.SAP.SAPMaterialLibrary m = ZenviNia.Structure.SAP.SAPMaterialLibrary.FindLibraryMaterial(region, name);
             if (m == null)
                 return null;
             m.mID = mModel.Database.Materials.nextID(1);
@@ -3029,11 +3029,11 @@ namespace DALSALIO
         /// </summary>
         /// <param name="s">A steel material</param>
         /// <returns>The material</returns>
-        public static StructMaterial allocateSteel(DALSALIO.Structure.SAP.SapMaterial.SapMaterialStdSteel s)
+        public static StructMaterial allocateSteel(ZenviNia.Structure.SAP.SapMaterial.SapMaterialStdSteel s)
         {
             validate();
 
-            var name = DALSALIO.Structure.SAP.SapMaterial.getName(s);
+            var name = ZenviNia.Structure.SAP.SapMaterial.getName(s);
             return allocateLibraryMaterial("", name);
         }
 
@@ -3042,10 +3042,10 @@ namespace DALSALIO
         /// </summary>
         /// <param name="s">A concrete material</param>
         /// <returns>The material</returns>
-        public static StructMaterial allocateConcrete(DALSALIO.Structure.SAP.SapMaterial.SapMaterialStdConcrete s)
+        public static StructMaterial allocateConcrete(ZenviNia.Structure.SAP.SapMaterial.SapMaterialStdConcrete s)
         {
             validate();
-            var names = DALSALIO.Structure.SAP.SapMaterial.getName(s);
+            var names = ZenviNia.Structure.SAP.SapMaterial.getName(s);
             if (names != null)
                 return allocateLibraryMaterial(names.Item1, names.Item2);
             return null;
@@ -3056,7 +3056,7 @@ namespace DALSALIO
         /// </summary>
         /// <param name="a">An aluminium material</param>
         /// <returns>The material</returns>
-        public static StructMaterial allocateAluminium(DALSALIO.Structure.SAP.SapMaterial.SapMaterialStdAluminium a)
+        public static StructMaterial allocateAluminium(ZenviNia.Structure.SAP.SapMaterial.SapMaterialStdAluminium a)
         {
             validate();
             // The enum name is split on hyphens and must have exactly three parts. The last two
@@ -3073,7 +3073,7 @@ namespace DALSALIO
         /// </summary>
         /// <param name="c">A cold formed material</param>
         /// <returns>The material</returns>
-        public static StructMaterial allocateColdFormed(DALSALIO.Structure.SAP.SapMaterial.SapMaterialStdColdFormed c)
+        public static StructMaterial allocateColdFormed(ZenviNia.Structure.SAP.SapMaterial.SapMaterialStdColdFormed c)
         {
             validate();
             var names = (c.ToString()).Split(StructModelBase.String_Hyphen.ToCharArray());
@@ -3088,7 +3088,7 @@ namespace DALSALIO
         /// </summary>
         /// <param name="r">A rebar like material</param>
         /// <returns>The material</returns>
-        public static StructMaterial allocateRebar(DALSALIO.Structure.SAP.SapMaterial.SapMaterialStdRebar r)
+        public static StructMaterial allocateRebar(ZenviNia.Structure.SAP.SapMaterial.SapMaterialStdRebar r)
         {
             validate();
             var names = (r.ToString()).Split(StructModelBase.String_Hyphen.ToCharArray());
@@ -3102,7 +3102,7 @@ namespace DALSALIO
         /// </summary>
         /// <param name="t">A tendon material</param>
         /// <returns>The material</returns>
-        public static StructMaterial allocateTendon(DALSALIO.Structure.SAP.SapMaterial.SapMaterialStdTendon t)
+        public static StructMaterial allocateTendon(ZenviNia.Structure.SAP.SapMaterial.SapMaterialStdTendon t)
         {
             validate();
             var names = (t.ToString()).Split(StructModelBase.String_Hyphen.ToCharArray());

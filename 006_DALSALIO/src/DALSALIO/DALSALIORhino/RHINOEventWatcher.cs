@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using DALSALIO.Structure.SAP;
-using DALSALIO.Structure;
-using DALSALIO.Structure.Elements;
-using DALSALIO.Structure.ID3D;
-using DALSALIO.Structure.Loads;
+using ZenviNia.Structure.SAP;
+using ZenviNia.Structure;
+using ZenviNia.Structure.Elements;
+using ZenviNia.Structure.ID3D;
+using ZenviNia.Structure.Loads;
 
 using Rhino;
 using Rhino.Geometry;
@@ -15,7 +15,7 @@ using Rhino.Geometry.Intersect;
 using ggraph.util;
 using ggraph.db;
 
-namespace DALSALIO.DALSALIORhino
+namespace ZenviNia.GGRhino
 {
     /// <summary>
     /// This object monitors the rhinoceros document for changes such as the addition / deletetion of obejcts and document information

@@ -1,6 +1,6 @@
 using System;
 
-namespace DALSALIO.IFC
+namespace ZenviNia.IFC
 {
     /// <summary>
     /// Converts GUIDs to IFC-compatible base-64 strings

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using DALSALIO.DALSALIORhino;
+using ZenviNia.GGRhino;
 using System;
 
-namespace DALSALIO.IFC
+namespace ZenviNia.IFC
 {
     /// <summary>
     /// A building in the spatial hierarchy; it serializes its elevations and postal address link

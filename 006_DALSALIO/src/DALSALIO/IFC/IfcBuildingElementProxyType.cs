@@ -2,7 +2,7 @@ using Rhino.Geometry;
 using System.Collections.Generic;
 using System;
 
-namespace DALSALIO.IFC
+namespace ZenviNia.IFC
 {
     public class IfcBuildingElementProxyType : IfcBuildingElementType
     {

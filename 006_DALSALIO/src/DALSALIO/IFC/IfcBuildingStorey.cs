@@ -1,12 +1,12 @@
-using DALSALIO.DALSALIORhino;
-using DALSALIO.Structure;
+using ZenviNia.GGRhino;
+using ZenviNia.Structure;
 using Rhino;
 using Rhino.DocObjects;
 using Rhino.Geometry;
 using System.Collections.Generic;
 using System;
 
-namespace DALSALIO.IFC
+namespace ZenviNia.IFC
 {
     public class IfcBuildingStorey : IfcSpatialStructureElement
     {
@@ -158,7 +158,7 @@ namespace DALSALIO.IFC
                         }
                         // The plane height is the elevation converted to CAD units; with no model
                         // the SI scale counts as 1.
-                        int index = RhinoDoc.ActiveDoc.NamedConstructionPlanes.Add(Name, new Rhino.Geometry.Plane(new Point3d(0, 0, mElevation * GGRhino.mScaleToCAD * (mModel == null ? 1 : mModel.ScaleSI)), Vector3d.XAxis, Vector3d.YAxis));
+                        int index = RhinoDoc.ActiveDoc.NamedConstructionPlanes.Add(Name, new Rhino.Geometry.Plane(new Point3d(0, 0, mElevation * GGRhino.GGRhino.mScaleToCAD * (mModel == null ? 1 : mModel.ScaleSI)), Vector3d.XAxis, Vector3d.YAxis));
                         mConstructionPlane = RhinoDoc.ActiveDoc.NamedConstructionPlanes[index];
                     }
                     catch (Exception e) { }

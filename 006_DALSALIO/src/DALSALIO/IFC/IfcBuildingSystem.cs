@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System;
 
-namespace DALSALIO.IFC
+namespace ZenviNia.IFC
 {
     public class IfcBuildingSystem : IfcSystem
     {

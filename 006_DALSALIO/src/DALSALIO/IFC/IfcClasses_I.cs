@@ -1,6 +1,6 @@
 using Rhino.DocObjects;
 using Rhino.Geometry;
-namespace DALSALIO.IFC
+namespace ZenviNia.IFC
 {
     /// <summary>
     /// an export target

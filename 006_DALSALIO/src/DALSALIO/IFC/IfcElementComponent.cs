@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace DALSALIO.IFC
+namespace ZenviNia.IFC
 {
     /// <summary>
     /// Base for small parts attached to elements; the enum lists the concrete subtypes.

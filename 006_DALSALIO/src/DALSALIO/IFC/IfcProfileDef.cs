@@ -4,11 +4,11 @@ using System.ComponentModel;
 
 using Rhino.Geometry;
 
-using DALSALIO.Structure.Props;
+using ZenviNia.Structure.Props;
 
-using DALRONEX.Structure.Props;
+using ZenviNia.Structure.Props;
 
-namespace DALSALIO.IFC {
+namespace ZenviNia.IFC {
   /// <summary>
   /// Base type for all profile definitions. It holds the profile type and name, caches outline
   /// curves and extrusions in precise and simplified variants, and converts to and from structural
@@ -120,7 +120,7 @@ namespace DALSALIO.IFC {
           var psecPrecise = new Structure.Props.StructPropSec(0, mProfileName) {
             UseOffset = false,
             Properties = GetProperties(),
-            InsertPoint = isParameterized() ? DALRONEX.Structure.Props.InsertPoint.Top : DALRONEX.Structure.Props.InsertPoint.Center
+            InsertPoint = isParameterized() ? ZenviNia.Structure.Props.InsertPoint.Top : ZenviNia.Structure.Props.InsertPoint.Center
           };
           psecPrecise.initSection(true);
           if (psecPrecise == null) return null;
@@ -145,7 +145,7 @@ namespace DALSALIO.IFC {
           var psec = new Structure.Props.StructPropSec(0, mProfileName) {
             UseOffset = false,
             Properties = GetProperties(),
-            InsertPoint = isParameterized() ? DALRONEX.Structure.Props.InsertPoint.Top : DALRONEX.Structure.Props.InsertPoint.Center
+            InsertPoint = isParameterized() ? ZenviNia.Structure.Props.InsertPoint.Top : ZenviNia.Structure.Props.InsertPoint.Center
           };
           psec.initSection(true);
           if (psec == null) return null;
@@ -223,7 +223,7 @@ namespace DALSALIO.IFC {
       Structure.Props.StructPropSec psec = new Structure.Props.StructPropSec(0, mProfileName) {
         UseOffset = false,
         Properties = GetProperties(),
-        InsertPoint = isParameterized() ? DALRONEX.Structure.Props.InsertPoint.Top : DALRONEX.Structure.Props.InsertPoint.Center
+        InsertPoint = isParameterized() ? ZenviNia.Structure.Props.InsertPoint.Top : ZenviNia.Structure.Props.InsertPoint.Center
       };
       psec.initSection(true);
       if (psec == null) return;

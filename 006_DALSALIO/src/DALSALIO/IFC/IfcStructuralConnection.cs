@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using DALSALIO.Structure;
+using ZenviNia.Structure;
 
-namespace DALSALIO.IFC
+namespace ZenviNia.IFC
 {
     /// <summary>
     /// A connection keeps its boundary condition only as an entity index, so it stays 0 until a

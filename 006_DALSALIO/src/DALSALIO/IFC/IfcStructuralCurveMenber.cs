@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Rhino.Geometry;
-using DALSALIO;
-using DALSALIO.Structure;
-using DALSALIO.Structure.Elements;
+using ZenviNia;
+using ZenviNia.Structure;
+using ZenviNia.Structure.Elements;
 
-namespace DALSALIO.IFC
+namespace ZenviNia.IFC
 {
     /// <summary>
     /// mAxis is an entity index for the local axis direction; 0 means no direction was given.

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
 using Rhino.Geometry;
-using DALSALIO;
-using DALSALIO.Structure;
+using ZenviNia;
+using ZenviNia.Structure;
 
-namespace DALSALIO.IFC
+namespace ZenviNia.IFC
 {
     /// <summary>
     /// Base for analysis-model items; ID mirrors the numeric id given at construction and is what a

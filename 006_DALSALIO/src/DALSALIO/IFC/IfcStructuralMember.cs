@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using Rhino.Geometry;
-using DALSALIO;
-using DALSALIO.Structure;
+using ZenviNia;
+using ZenviNia.Structure;
 
-namespace DALSALIO.IFC
+namespace ZenviNia.IFC
 {
     /// <summary>
     /// Members register in the parent model's Members list on construction; Name falls back to a

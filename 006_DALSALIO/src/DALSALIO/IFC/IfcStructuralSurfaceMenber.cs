@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using Rhino.Geometry;
-using DALSALIO;
-using DALSALIO.Structure;
+using ZenviNia;
+using ZenviNia.Structure;
 
-namespace DALSALIO.IFC
+namespace ZenviNia.IFC
 {
     /// <summary>
     /// Per-edge settings shaped like the curve member end parameters.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace DALSALIO.IFC
+namespace ZenviNia.IFC
 {
     public class IfcSystem : IfcGroup
     {

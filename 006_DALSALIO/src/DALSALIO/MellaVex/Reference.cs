@@ -1,4 +1,4 @@
-namespace DALSALIO.MellaVex {
+namespace ZenviNia.MellaVex {
     
     
     /// <summary>

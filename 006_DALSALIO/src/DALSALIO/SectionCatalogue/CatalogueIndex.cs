@@ -1,8 +1,8 @@
 using System;
 
-using DALSALIO;
+using ZenviNia;
 
-namespace DALSALIO.SectionCatalogue
+namespace ZenviNia.SectionCatalogue
 {
     /// <summary>
     /// Index for finding various properties in catalogue

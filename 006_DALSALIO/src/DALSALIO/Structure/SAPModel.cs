@@ -5,13 +5,13 @@ using System.Text;
 using Rhino;
 using Rhino.Geometry;
 using Rhino.Runtime;
-using YM = ETABS2015;
+using YM = ETABSv1;
 using System.Windows.Forms;
-using Rg = DALSALIO.Structure;
-using SAP = DALSALIO.Structure.SAP;
-using Rp = DALSALIO.Structure.Props;
+using Rg = ZenviNia.Structure;
+using SAP = ZenviNia.Structure.SAP;
+using Rp = ZenviNia.Structure.Props;
 
-namespace DALSALIO.Structure
+namespace ZenviNia.Structure
 {
     public class SAPModel : StructModelBase
     {
@@ -758,8 +758,8 @@ namespace DALSALIO.Structure
                         ref nColor, ref sNotes, ref sGUID) == 0)
                     {
                         id = akf.isd.ify(id);
-                        var lvStartSections = new List<GGL.Structure.Props.IStructCrossSectProfile>(nn);
-                        var lvEndSections = new List<GGL.Structure.Props.IStructCrossSectProfile>(nn);
+                        var lvStartSections = new List<ZenviNia.Structure.Props.IStructCrossSectProfile>(nn);
+                        var lvEndSections = new List<ZenviNia.Structure.Props.IStructCrossSectProfile>(nn);
                         var lvIsFirst = new List<bool>(nn);
                         var lvStartVariations = new List<SAP.SapSectNonPrismatic.Variation>(nCount);
                         var lvEndVariations = new List<SAP.SapSectNonPrismatic.Variation>(nCount);
@@ -769,8 +769,8 @@ namespace DALSALIO.Structure
                             // Segment end sections are looked up by name among the sections
                             // already imported. Non-prismatic properties must therefore stay after
                             // all the prismatic kinds.
-                            lvStartSections.Add((GGL.Structure.Props.IStructCrossSectProfile)akf.isd.getByName(lvStartSect[k]));
-                            lvEndSections.Add((GGL.Structure.Props.IStructCrossSectProfile)akf.isd.getByName(lvEndSect[k]));
+                            lvStartSections.Add((ZenviNia.Structure.Props.IStructCrossSectProfile)akf.isd.getByName(lvStartSect[k]));
+                            lvEndSections.Add((ZenviNia.Structure.Props.IStructCrossSectProfile)akf.isd.getByName(lvEndSect[k]));
                             lvIsFirst.Add( Convert.ToBoolean( lvTypes[k]));
                             // The API variation codes are 1-based and the Variation enum is
                             // 0-based, hence the minus one.
@@ -889,26 +889,26 @@ namespace DALSALIO.Structure
                     {
                         // Shell thickness is stored unscaled, both as membrane and as bending
                         // thickness.
-                        Rg.SAP.SapShell lvsect = new Rg.SAP.SapShell(akf.ise.atg(1), name, vv2, false, sString1, 0,
-                            dThickness, dThickness, System.Drawing.Color.FromArgb(nColor), (Rg.SAP.SapShell.PROP_SHELL_MOD)null);
+                        Rg.SAP.SAPShell lvsect = new Rg.SAP.SAPShell(akf.ise.atg(1), name, vv2, false, sString1, 0,
+                            dThickness, dThickness, System.Drawing.Color.FromArgb(nColor), (Rg.SAP.SAPShell.PROP_SHELL_MOD)null);
                         lvsect.mStatus = a;
                         akf.ise.atk(lvsect);
                     }
                     else if (StructModelBase.aks.SapModel.PropArea.GetSlab(name, ref vv1, ref vv2, ref sString1,
                         ref dThickness, ref nColor, ref sNotes, ref sGUID) == 0)
                     {
-                        Rg.SAP.SapShell lvsect = new Rg.SAP.SapShell(akf.ise.atg(1), name, vv2, false, sString1, 0,
-                            dThickness, dThickness, System.Drawing.Color.FromArgb(nColor), (Rg.SAP.SapShell.PROP_SHELL_MOD)null);
-                        lvsect.mAreaType = Rg.SAP.SapShell.AreaType.Slab;
+                        Rg.SAP.SAPShell lvsect = new Rg.SAP.SAPShell(akf.ise.atg(1), name, vv2, false, sString1, 0,
+                            dThickness, dThickness, System.Drawing.Color.FromArgb(nColor), (Rg.SAP.SAPShell.PROP_SHELL_MOD)null);
+                        lvsect.mAreaType = Rg.SAP.SAPShell.AreaType.Slab;
                         lvsect.mStatus = a;
                         akf.ise.atk(lvsect);
                     }
                     else if (StructModelBase.aks.SapModel.PropArea.GetDeck(name, ref vv3, ref vv2, ref sString1,
                         ref dThickness, ref nColor, ref sNotes, ref sGUID) == 0)
                     {
-                        Rg.SAP.SapShell lvsect = new Rg.SAP.SapShell(akf.ise.atg(1), name, vv2, false, sString1, 0,
-                            dThickness, dThickness, System.Drawing.Color.FromArgb(nColor), (Rg.SAP.SapShell.PROP_SHELL_MOD)null);
-                        lvsect.mAreaType = Rg.SAP.SapShell.AreaType.Slab;
+                        Rg.SAP.SAPShell lvsect = new Rg.SAP.SAPShell(akf.ise.atg(1), name, vv2, false, sString1, 0,
+                            dThickness, dThickness, System.Drawing.Color.FromArgb(nColor), (Rg.SAP.SAPShell.PROP_SHELL_MOD)null);
+                        lvsect.mAreaType = Rg.SAP.SAPShell.AreaType.Slab;
                         lvsect.mStatus = a;
                         akf.ise.atk(lvsect);
                     }
@@ -987,7 +987,7 @@ namespace DALSALIO.Structure
 
             #region Frames
             MyArrayStr = new string[1];
-            List<SapElem> lvNewFrames = new List<SapElem>();
+            List<SAPElem> lvNewFrames = new List<SAPElem>();
             if (StructModelBase.aks.SapModel.FrameObj.GetNameList(ref nCount, ref MyArrayStr) == 0)
             {
                 for (int j = 0; j < nCount; j++)
@@ -1017,7 +1017,7 @@ namespace DALSALIO.Structure
 
                     // The placeholder end nodes and section (-2, -3, -4) remain when the joint or
                     // section lookups below fail.
-                    SapElem lvElem = new SapElem(lvID, -2, -3, -4);
+                    SAPElem lvElem = new SAPElem(lvID, -2, -3, -4);
                     lvElem.mName = name;
                     lvElem.mStatus = a;
                     
@@ -1212,11 +1212,11 @@ namespace DALSALIO.Structure
                     int mType = (int)myType.GetValue(j);
                     // The load direction code maps 1 to X and 2 to Y. Every other value, including
                     // gravity directions, maps to Z.
-                    CARTAXIS lvRefGC = (mType == 2) ? CARTAXIS.Y :
-                        (mType == 1) ? CARTAXIS.X : CARTAXIS.Z;
+                    AXIS lvRefGC = (mType == 2) ? AXIS.Y :
+                        (mType == 1) ? AXIS.X : AXIS.Z;
                     // lvArea and lvPattern are not null-checked. This covers areas skipped as
                     // Deck, which were never added to ith, and names that failed to import.
-                    SapAreaUniformLoad lvAreaLoad = new SapAreaUniformLoad(lvArea.mID, lvPattern.mID,
+                    SAPLoadAreaUniform lvAreaLoad = new SAPLoadAreaUniform(lvArea.mID, lvPattern.mID,
                         dShellLoadFactor *(double)f1.GetValue(j), StructLoads.AxisReference.GLOBAL, false, lvRefGC);
                     lvLoadID = lvAreaLoad.mID = akf.ita.atg(lvLoadID);
                     akf.ita.atk(lvAreaLoad);
@@ -1286,7 +1286,7 @@ namespace DALSALIO.Structure
                             }
                             else if (itm == 2)
                             {
-                                SapElem lvElem = akf.isi.atf(grp);
+                                SAPElem lvElem = akf.isi.atf(grp);
                                 if (lvElem != null)
                                     lvMembers.Add(lvElem);
                             }

@@ -1,16 +1,16 @@
 using System;
 using System.Collections.Generic;
 using Rhino.Geometry;
-using GGL.Structure.Elements;
-using GGL.Structure.SAP;
-using GGL.Structure.Props;
+using ZenviNia.Structure.Elements;
+using ZenviNia.Structure.SAP;
+using ZenviNia.Structure.Props;
 
-using DALSALIO;
-using DALSALIO.Structure;
-using gg = DALSALIO.DALSALIORhino.GGRhino;
+using ZenviNia;
+using ZenviNia.Structure;
+using gg = ZenviNia.GGRhino.GGRhino;
 using Geom = Rhino.Geometry;
 
-namespace DALSALIO.Structure
+namespace ZenviNia.Structure
 {
     /// <summary> 構造体面クラス。</summary>
     /// 
@@ -120,7 +120,7 @@ namespace DALSALIO.Structure
             double tol = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance;
 
             {
-                double freq = DALSALIORhino.GGRhino.mScaleFromCAD;
+                double freq = GGRhino.GGRhino.mScaleFromCAD;
                 {
                     if (this.mPolyline != null)
                     {
@@ -161,13 +161,13 @@ namespace DALSALIO.Structure
             // be made.
             if (face != null)
             {
-                face.Transform(DALSALIORhino.GGRhino.mXformToCAD);
+                face.Transform(GGRhino.GGRhino.mXformToCAD);
                 this.mGlobalID = Rhino.RhinoDoc.ActiveDoc.Objects.AddBrep(face, a1);
                 return true;
             }
             else if (perim != null)
             {
-                perim.Transform(DALSALIORhino.GGRhino.mXformToCAD);
+                perim.Transform(GGRhino.GGRhino.mXformToCAD);
                 this.mGlobalID = Rhino.RhinoDoc.ActiveDoc.Objects.AddCurve(perim, a1);
                 return true;
             }
@@ -218,8 +218,8 @@ namespace DALSALIO.Structure
 
                 // The extrusion runs before the CAD transform, so the tolerance is scaled by
                 // mScaleFromCAD to match model units.
-                face = aea.jko(face, th * n1, true, Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * DALSALIORhino.GGRhino.mScaleFromCAD);
-                face.Transform(DALSALIORhino.GGRhino.mXformToCAD);
+                face = aea.jko(face, th * n1, true, Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.GGRhino.mScaleFromCAD);
+                face.Transform(GGRhino.GGRhino.mXformToCAD);
 
                 this.mUuid3d = Rhino.RhinoDoc.ActiveDoc.Objects.AddBrep(face, a1);
                 if(this.mUuid3d == Guid.Empty)

@@ -5,7 +5,7 @@ using System.Runtime.Serialization;
 
 using Rhino.Geometry;
 
-namespace DALSALIO.Structure
+namespace ZenviNia.Structure
 {
     /// <summary>
     /// Class defining structural axes - base class

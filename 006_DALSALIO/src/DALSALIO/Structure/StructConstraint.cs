@@ -1,9 +1,9 @@
-using DALSALIO.Structure.StructLists;
-using DALSALIO.Structure.Preprocessing;
+using ZenviNia.Structure.StructLists;
+using ZenviNia.Structure.Preprocessing;
 
-using GGL.IO;
-using GGL;
-namespace DALSALIO.Structure
+using ZenviNia.IO;
+using ZenviNia;
+namespace ZenviNia.Structure
 {
     /// <summary>
     /// Base type for constraints; it has no members of its own beyond those of StructObj.

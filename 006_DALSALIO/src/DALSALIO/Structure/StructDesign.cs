@@ -1,22 +1,22 @@
 using System;
 using System.Collections.Generic;
-using GGL.Structure;
-using GGL.Structure.SAP;
-using GGL.Structure.Props;
+using ZenviNia.Structure;
+using ZenviNia.Structure.SAP;
+using ZenviNia.Structure.Props;
 
 using ggUI = ggRhinoUI.ggRhinoUILib;
-using ggio = GGL.aaIO.ggIOLib;
-using fensano = GGL.Interops.SAP;
-using ggl = GGL.GGLib.ggL;
-using cts = GGL.Structure.Katanan;
-using aeae = GGL.aaGeneral.aaExtensionMethods;
+using ggio = ZenviNia.aaIO.ggIOLib;
+using fensano = ZenviNia.Interops.SAP;
+using ggl = ZenviNia.GGLib.ggL;
+using cts = ZenviNia.Structure.Katanan;
+using aeae = ZenviNia.aaGeneral.aaExtensionMethods;
 
-using sll = DALSALIO.Structure.StructLists;
-using elB1 = DALSALIO.Structure.Elements.IStructBeam;
+using sll = ZenviNia.Structure.StructLists;
+using elB1 = ZenviNia.Structure.Elements.IStructBeam;
 
 
 
-namespace DALSALIO.Structure
+namespace ZenviNia.Structure
 {
 	/// <summary> Design Class </summary>
 	/// 
@@ -62,7 +62,7 @@ namespace DALSALIO.Structure
 		}
 		#endregion
 
-		internal bool runSteelDesign(ETABS2015.cSapModel sapModel, double lenScale, List<string> passed, List<string> failed, List<elB1> sections)
+		internal bool runSteelDesign(ETABSv1.cSapModel sapModel, double lenScale, List<string> passed, List<string> failed, List<elB1> sections)
 		{
 
 			// The code must be set before groups, combos and targets are registered; the result
@@ -121,7 +121,7 @@ namespace DALSALIO.Structure
 	}
 	public class Objectives
 	{
-		internal virtual bool updateCOM(ETABS2015.cSapModel model, double lenScale)
+		internal virtual bool updateCOM(ETABSv1.cSapModel model, double lenScale)
 		{
 			return false;
 		}
@@ -144,7 +144,7 @@ namespace DALSALIO.Structure
 		}
 		#endregion
 
-		internal override bool updateCOM(ETABS2015.cSapModel model, double lenScale)
+		internal override bool updateCOM(ETABSv1.cSapModel model, double lenScale)
 		{
 			SAP.SAPLoadPattern sLP = aco.isb.akf.isz[this.mLoadCaseID];
 			StructLoads.StructLoadCase sLC = sLP;
@@ -198,7 +198,7 @@ namespace DALSALIO.Structure
 
 		#endregion
 
-		internal override bool updateCOM(ETABS2015.cSapModel model, double lenScale)
+		internal override bool updateCOM(ETABSv1.cSapModel model, double lenScale)
 		{
 			SAP.SAPLoadPattern sLP = aco.isb.akf.isz[this.mLoadCaseID];
 			StructLoads.StructLoadCase sLC = sLP;

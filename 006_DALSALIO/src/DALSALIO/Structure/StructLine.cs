@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Rhino.Geometry;
-using DALSALIO.DALSALIORhino;
-namespace DALSALIO.Structure
+using ZenviNia.GGRhino;
+namespace ZenviNia.Structure
 {
 	/// <summary>
 	/// Structural line class for FEA analysis, inherits StructObj
@@ -40,7 +40,7 @@ namespace DALSALIO.Structure
 				Curve curve = getCurve();
 				if (curve == null)
 					return null;
-				curve.Transform(GGRhino.mXformToCAD);
+				curve.Transform(GGRhino.GGRhino.mXformToCAD);
 				return curve;
 			}
 		}
@@ -116,7 +116,7 @@ namespace DALSALIO.Structure
 			Curve crv = getCurve();
 			if (crv == null)
 				return false;
-			crv.Transform(GGRhino.mXformToCAD);
+			crv.Transform(GGRhino.GGRhino.mXformToCAD);
 			Rhino.DocObjects.ObjectAttributes attrib = Rhino.RhinoDoc.ActiveDoc.CreateDefaultAttributes();
 			attrib.Name = StructModelBase.akd + "line" + mID;
 			attrib.SetUserString(StructModelBase.ake, examinableName);

@@ -2,7 +2,7 @@ using System.Xml.Serialization;
 using System.Runtime.Serialization;
 using System.Drawing.Design;
 
-namespace DALSALIO.Structure
+namespace ZenviNia.Structure
 {
     /// <summary>
     /// An isotropic elastic material that round-trips through a single space-separated "MATERIAL"

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 
-using DALSALIO.IFC;
-using ETABS2015;
+using ZenviNia.IFC;
+using ETABSv1;
 
-namespace DALSALIO.Structure
+namespace ZenviNia.Structure
 {
     /// <summary>
     /// Contains the information needed to describe a generic Material for a FrameSection.

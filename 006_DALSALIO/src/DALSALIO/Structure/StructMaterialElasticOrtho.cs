@@ -1,6 +1,6 @@
 using Rhino.Geometry;
 
-namespace DALSALIO.Structure
+namespace ZenviNia.Structure
 {
     /// <summary>
     /// Orthotropic elastic material. The base class keeps the x-direction values (E, ν, G, α). This

@@ -12,12 +12,12 @@ using Rhino.DocObjects;
 using Rhino.Geometry;
 using Rhino.Input;
 using Rhino.Input.Custom;
-using DALSALIO.DALSALIORhino;
-using StructElem = DALSALIO.Structure.Elements.StructElem;
-using StructPropSec = DALSALIO.Structure.Props.StructPropSec;
-using StructList = DALSALIO.Structure.StructLists.StructList;
-using StructListType = DALSALIO.Structure.StructLists.StructListType;
-namespace DALSALIO.Structure
+using ZenviNia.GGRhino;
+using StructElem = ZenviNia.Structure.Elements.StructElem;
+using StructPropSec = ZenviNia.Structure.Props.StructPropSec;
+using StructList = ZenviNia.Structure.StructLists.StructList;
+using StructListType = ZenviNia.Structure.StructLists.StructListType;
+namespace ZenviNia.Structure
 {
 	public class StructModelBase
 	{
@@ -30,8 +30,8 @@ namespace DALSALIO.Structure
 		internal static string mDataFileName = aev.qms(11472);
 		internal static string mLayerName = aev.qms(11445);
 		internal static string mUserStringKey = aev.qms(11445);
-		private static DALSALIO.SectionCatalogue.StructCatalogueCollection mCatalogueInstance = null;
-		internal static ETABS2015.cOAPI mEtabs = null;
+		private static ZenviNia.SectionCatalogue.StructCatalogueCollection mCatalogueInstance = null;
+		internal static ETABSv1.cOAPI mEtabs = null;
 		internal aed mHistory = new aed(new List<aeb>(0), false);
 		internal acu mTools = new acu();
 		internal bool mUsePrefixedNames = true;
@@ -64,15 +64,15 @@ namespace DALSALIO.Structure
 		{
 			// Replaces the lazily created catalogue, so the next read of mCatalogue returns the
 			// new instance.
-			mCatalogueInstance = new DALSALIO.SectionCatalogue.StructCatalogueCollection();
+			mCatalogueInstance = new ZenviNia.SectionCatalogue.StructCatalogueCollection();
 		}
-		public static DALSALIO.SectionCatalogue.StructCatalogueCollection mCatalogue
+		public static ZenviNia.SectionCatalogue.StructCatalogueCollection mCatalogue
 		{
 			get
 			{
 				if (mCatalogueInstance == null)
 				{
-					mCatalogueInstance = new DALSALIO.SectionCatalogue.StructCatalogueCollection();
+					mCatalogueInstance = new ZenviNia.SectionCatalogue.StructCatalogueCollection();
 				}
 				return mCatalogueInstance;
 			}
@@ -264,7 +264,7 @@ namespace DALSALIO.Structure
 				int layerIndex = mLayers.iuy.LayerIndex;
 				for (int i = 0; i < qqn; i++)
 				{
-					DALSALIO.Structure.SAP.SAPArea sAPArea = this.mData.ith[loadLines[i]];
+					ZenviNia.Structure.SAP.SAPArea sAPArea = this.mData.ith[loadLines[i]];
 					if (sAPArea != null && mOptions.optDrawCL)
 					{
 						Guid mGlobalID2 = sAPArea.mGlobalID;
@@ -328,7 +328,7 @@ namespace DALSALIO.Structure
 					qqn = loadLines.Count;
 					for (int i = 0; i < qqn; i++)
 					{
-						DALSALIO.Structure.SAP.SAPArea sAPArea = this.mData.ith[loadLines[i]];
+						ZenviNia.Structure.SAP.SAPArea sAPArea = this.mData.ith[loadLines[i]];
 						if (sAPArea != null)
 						{
 							sAPArea.rhDraw3d();
@@ -538,7 +538,7 @@ namespace DALSALIO.Structure
 						qqn = this.mData.ith.qqn;
 						for (int i = 1; i <= qqn; i++)
 						{
-							DALSALIO.Structure.SAP.SAPArea sAPArea = this.mData.ith[i];
+							ZenviNia.Structure.SAP.SAPArea sAPArea = this.mData.ith[i];
 							if (sAPArea != null)
 							{
 								sAPArea.rhCLDraw(mLayers.iuy.LayerIndex);
@@ -566,7 +566,7 @@ namespace DALSALIO.Structure
 						qqn = this.mData.ith.qqn;
 						for (int i = 1; i <= qqn; i++)
 						{
-							DALSALIO.Structure.SAP.SAPArea sAPArea = this.mData.ith[i];
+							ZenviNia.Structure.SAP.SAPArea sAPArea = this.mData.ith[i];
 							if (sAPArea != null)
 							{
 								sAPArea.rhCLDraw(mLayers.iuy.LayerIndex);
@@ -604,7 +604,7 @@ namespace DALSALIO.Structure
 						qqn = this.mData.ith.qqn;
 						for (int i = 1; i <= qqn; i++)
 						{
-							DALSALIO.Structure.SAP.SAPArea sAPArea = this.mData.ith[i];
+							ZenviNia.Structure.SAP.SAPArea sAPArea = this.mData.ith[i];
 							if (sAPArea != null)
 							{
 								sAPArea.rhCLDraw(mLayers.iuy.LayerIndex);
@@ -638,7 +638,7 @@ namespace DALSALIO.Structure
 						qqn = this.mData.ith.qqn;
 						for (int i = 1; i <= qqn; i++)
 						{
-							DALSALIO.Structure.SAP.SAPArea sAPArea = this.mData.ith[i];
+							ZenviNia.Structure.SAP.SAPArea sAPArea = this.mData.ith[i];
 							if (sAPArea != null)
 							{
 								sAPArea.rhCLDraw(mLayers.iuy.LayerIndex);
@@ -763,7 +763,7 @@ namespace DALSALIO.Structure
 					qqn = this.mData.ith.qqn + 1;
 					for (int i = 1; i < qqn; i++)
 					{
-						DALSALIO.Structure.SAP.SAPArea sAPArea = this.mData.ith[i];
+						ZenviNia.Structure.SAP.SAPArea sAPArea = this.mData.ith[i];
 						if (sAPArea != null)
 						{
 							sAPArea.rhDraw3d();
@@ -812,7 +812,7 @@ namespace DALSALIO.Structure
 					qqn = this.mData.ith.qqn;
 					for (int i = 1; i <= qqn; i++)
 					{
-						DALSALIO.Structure.SAP.SAPArea sAPArea2 = this.mData.ith[i];
+						ZenviNia.Structure.SAP.SAPArea sAPArea2 = this.mData.ith[i];
 						if (sAPArea2 != null)
 						{
 							sAPArea2.rhDraw3d();
@@ -829,7 +829,7 @@ namespace DALSALIO.Structure
 			// Contour sub-layers are applied only on paths that do not return early at the limit.
 			if (mOptions.optContourLayers)
 			{
-				GGRhino.contourSubLayers(mLayers.iux, true, 0.0, 1.0);
+				GGRhino.GGRhino.contourSubLayers(mLayers.iux, true, 0.0, 1.0);
 			}
 			RhinoDoc.ActiveDoc.Views.Redraw();
 			return true;
@@ -846,7 +846,7 @@ namespace DALSALIO.Structure
 					text = this.StripLayerTag(text);
 					if (text != "")
 					{
-						GGRhino.findLayer(text, mLayers.iux, true);
+						GGRhino.GGRhino.findLayer(text, mLayers.iux, true);
 					}
 				}
 			}
@@ -878,7 +878,7 @@ namespace DALSALIO.Structure
 					{
 						string otherListname = structList.ara(this.mData.itm);
 						string[] array = StructList.arj(otherListname);
-						Layer layer = GGRhino.findLayer(text, mLayers.iux, true);
+						Layer layer = GGRhino.GGRhino.findLayer(text, mLayers.iux, true);
 						foreach (string text2 in array)
 						{
 							// Only entries that start with the marker character are section ids.
@@ -931,7 +931,7 @@ namespace DALSALIO.Structure
 				if (structElem.afk[0] == checkStoryId)
 				{
 					Curve centLine = structElem.getCentLine();
-					centLine.Transform(GGRhino.mXformToCAD);
+					centLine.Transform(GGRhino.GGRhino.mXformToCAD);
 					if (centLine.PointAtEnd.DistanceTo(wherEndPt) < mOptions.dNodeTol)
 					{
 						Vector3d vector3d = centLine.TangentAtEnd;
@@ -963,7 +963,7 @@ namespace DALSALIO.Structure
 				if (structElem.afk[1] == checkStoryId)
 				{
 					Curve centLine2 = structElem.getCentLine();
-					centLine2.Transform(GGRhino.mXformToCAD);
+					centLine2.Transform(GGRhino.GGRhino.mXformToCAD);
 					if (centLine2.PointAtEnd.DistanceTo(wherEndPt) < mOptions.dNodeTol)
 					{
 						Vector3d vector3d3 = centLine2.PointAtEnd - centLine2.PointAtStart;
@@ -1020,7 +1020,7 @@ namespace DALSALIO.Structure
 			qqn = this.mData.ise.qqn;
 			for (int i = 1; i <= qqn; i++)
 			{
-				DALSALIO.Structure.Props.Struct2DProp struct2DProp = this.mData.ise[i];
+				ZenviNia.Structure.Props.Struct2DProp struct2DProp = this.mData.ise[i];
 				if (struct2DProp != null && struct2DProp.mStatus == StructObj.STATUS.DOC)
 				{
 					text = text + struct2DProp.ToString() + aev.qms(8298);
@@ -1345,7 +1345,7 @@ namespace DALSALIO.Structure
 											point = pointObject.PointGeometry.Location;
 											// The picked location is converted from CAD space into
 											// model space before the geometric test.
-											point.Transform(GGRhino.mXformFromCAD);
+											point.Transform(GGRhino.GGRhino.mXformFromCAD);
 										}
 										string[] keys = new string[] { aev.qms(8305) + node.mID + aev.qms(8305) };
 										List<Point3d> points = new List<Point3d> { point };
@@ -1808,12 +1808,12 @@ namespace DALSALIO.Structure
 		internal void StartEtabs(bool model3dOnly)
 		{
 			// The cast relies on SAPModel.UNITS and eUnits having the same numeric values.
-			ETABS2015.eUnits eunits = (ETABS2015.eUnits)this.mUnits;
+			ETABSv1.eUnits eunits = (ETABSv1.eUnits)this.mUnits;
 			// The API assembly is loaded from a path under Program Files, and the application
 			// object is created from it by name.
 			string text = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), aev.qms(10274), aev.qms(10297), aev.qms(10318));
 			Assembly assembly = Assembly.LoadFrom(text);
-			mEtabs = (ETABS2015.cOAPI)assembly.CreateInstance(aev.qms(10324));
+			mEtabs = (ETABSv1.cOAPI)assembly.CreateInstance(aev.qms(10324));
 			mEtabs.ApplicationStart();
 			// A new blank model is made only in 3D-only mode. Otherwise the instance starts with
 			// no model.
@@ -1842,7 +1842,7 @@ namespace DALSALIO.Structure
 			int num = this.mData.isd.Last + 1;
 			for (int i = 1; i < num; i++)
 			{
-				DALSALIO.Structure.SAP.SAPSect sAPSect = this.mData.isd[i];
+				ZenviNia.Structure.SAP.SAPSect sAPSect = this.mData.isd[i];
 				if (sAPSect != null && sAPSect.mStatus == StructObj.STATUS.VIRTUALEXT)
 				{
 					this.mData.isd[sAPSect.mID] = null;
@@ -1851,7 +1851,7 @@ namespace DALSALIO.Structure
 			num = this.mData.ise.qqn + 1;
 			for (int i = 1; i < num; i++)
 			{
-				DALSALIO.Structure.Props.Struct2DProp struct2DProp = this.mData.ise[i];
+				ZenviNia.Structure.Props.Struct2DProp struct2DProp = this.mData.ise[i];
 				if (struct2DProp != null && struct2DProp.mStatus == StructObj.STATUS.VIRTUALEXT)
 				{
 					this.mData.ise.atl(struct2DProp.mID, false);
@@ -1869,7 +1869,7 @@ namespace DALSALIO.Structure
 			num = this.mData.ith.qqn + 1;
 			for (int i = 1; i < num; i++)
 			{
-				DALSALIO.Structure.SAP.SAPArea sAPArea = this.mData.ith[i];
+				ZenviNia.Structure.SAP.SAPArea sAPArea = this.mData.ith[i];
 				if (sAPArea != null && sAPArea.mStatus == StructObj.STATUS.VIRTUALEXT)
 				{
 					this.mData.iuq(sAPArea, false);
@@ -1887,7 +1887,7 @@ namespace DALSALIO.Structure
 			num = this.mData.isz.qqn + 1;
 			for (int i = 1; i < num; i++)
 			{
-				DALSALIO.Structure.StructLoads.StructLoadCase structLoadCase = this.mData.isz[i];
+				ZenviNia.Structure.StructLoads.StructLoadCase structLoadCase = this.mData.isz[i];
 				if (structLoadCase != null && structLoadCase.mStatus == StructObj.STATUS.VIRTUALEXT)
 				{
 					this.mData.isz.atl(structLoadCase.mID, false);
@@ -1896,7 +1896,7 @@ namespace DALSALIO.Structure
 			num = this.mData.itc.qqn + 1;
 			for (int i = 1; i < num; i++)
 			{
-				DALSALIO.Structure.StructLoads.StructAnalysisCase structAnalysisCase = this.mData.itc[i];
+				ZenviNia.Structure.StructLoads.StructAnalysisCase structAnalysisCase = this.mData.itc[i];
 				if (structAnalysisCase != null && structAnalysisCase.mStatus == StructObj.STATUS.VIRTUALEXT)
 				{
 					this.mData.itc.atl(structAnalysisCase.mID, false);
@@ -1945,11 +1945,11 @@ namespace DALSALIO.Structure
 				ggBasic.warningsOLE(true);
 			}
 		}
-		internal bool RunDesign(List<StructDesign> designs, List<string> createCombo, List<string> designCombo, List<DALSALIO.Structure.Elements.IStructBeam> designLines)
+		internal bool RunDesign(List<StructDesign> designs, List<string> createCombo, List<string> designCombo, List<ZenviNia.Structure.Elements.IStructBeam> designLines)
 		{
 			double lengthFactor = 1.0;
 			double forceFactor = 1.0;
-			GetUnitFactors((ETABS2015.eUnits)this.mUnits, out lengthFactor, out forceFactor);
+			GetUnitFactors((ETABSv1.eUnits)this.mUnits, out lengthFactor, out forceFactor);
 			for (int i = 0; i < designs.Count; i++)
 			{
 				if (designs[i] != null)
@@ -1959,7 +1959,7 @@ namespace DALSALIO.Structure
 			}
 			return true;
 		}
-		internal bool RunAnalysis(string nomeFile, List<DALSALIO.Structure.SAP.SAPLoadCase> cassiDaAnalizzare, StructNodeRestraint restraints, DALSALIO.Structure.SAP.SAPSolverOptions solverOptions, ref string errorMessage)
+		internal bool RunAnalysis(string nomeFile, List<ZenviNia.Structure.SAP.SAPLoadCase> cassiDaAnalizzare, StructNodeRestraint restraints, ZenviNia.Structure.SAP.SAPSolverOptions solverOptions, ref string errorMessage)
 		{
 			string text = nomeFile;
 			ggBasic.warningsOLE(false);
@@ -2027,7 +2027,7 @@ namespace DALSALIO.Structure
 			ggBasic.warningsOLE(true);
 			return true;
 		}
-		internal bool ExtractResults(List<DALSALIO.Structure.Results.ResultsExtract> extractResul, List<object> resultsForReport, ref string errorMessage)
+		internal bool ExtractResults(List<ZenviNia.Structure.Results.ResultsExtract> extractResul, List<object> resultsForReport, ref string errorMessage)
 		{
 			ggBasic.warningsOLE(false);
 			if (mEtabs == null)
@@ -2091,10 +2091,10 @@ namespace DALSALIO.Structure
 			{
 				// The type tests run in order: 1D force extracts first, then 2D principal stress,
 				// then the generic extract.
-				DALSALIO.Structure.Results.Results1dForceExtract results1dForceExtract = extractResul[i] as DALSALIO.Structure.Results.Results1dForceExtract;
+				ZenviNia.Structure.Results.Results1dForceExtract results1dForceExtract = extractResul[i] as ZenviNia.Structure.Results.Results1dForceExtract;
 				if (results1dForceExtract != null)
 				{
-					List<DALSALIO.Structure.Results.ResultSet1dElements> list = results1dForceExtract.extractResultList(mEtabs.SapModel, forceUnit, lengthUnit);
+					List<ZenviNia.Structure.Results.ResultSet1dElements> list = results1dForceExtract.extractResultList(mEtabs.SapModel, forceUnit, lengthUnit);
 					for (int k = 0; k < list.Count; k++)
 					{
 						resultsForReport.Add(list[k]);
@@ -2102,7 +2102,7 @@ namespace DALSALIO.Structure
 				}
 				else
 				{
-					DALSALIO.Structure.Results.Results2dPrincipalStress results2dPrincipalStress = extractResul[i] as DALSALIO.Structure.Results.Results2dPrincipalStress;
+					ZenviNia.Structure.Results.Results2dPrincipalStress results2dPrincipalStress = extractResul[i] as ZenviNia.Structure.Results.Results2dPrincipalStress;
 					if (results2dPrincipalStress != null)
 					{
 						resultsForReport.Add(results2dPrincipalStress.extractResultList(mEtabs.SapModel));
@@ -2153,68 +2153,68 @@ namespace DALSALIO.Structure
 		/// 1000 and 0.001, so 2 m becomes 2000 and 5000 N becomes 5. An unlisted unit prints a
 		/// message and returns false, with both factors left at 1.
 		/// </summary>
-		internal static bool GetUnitFactors(ETABS2015.eUnits unitaFino, out double eFactor, out double forceFactor)
+		internal static bool GetUnitFactors(ETABSv1.eUnits unitaFino, out double eFactor, out double forceFactor)
 		{
 			eFactor = 1.0;
 			forceFactor = 1.0;
 			switch (unitaFino)
 			{
-			case ETABS2015.eUnits.kgf_cm_C:
+			case ETABSv1.eUnits.kgf_cm_C:
 				eFactor = 100.0;
 				forceFactor = 0.10197162129779283;
 				break;
-			case ETABS2015.eUnits.kgf_mm_C:
+			case ETABSv1.eUnits.kgf_mm_C:
 				eFactor = 1000.0;
 				forceFactor = 0.10197162129779283;
 				break;
-			case ETABS2015.eUnits.kgf_m_C:
+			case ETABSv1.eUnits.kgf_m_C:
 				forceFactor = 0.10197162129779283;
 				break;
-			case ETABS2015.eUnits.kip_ft_F:
+			case ETABSv1.eUnits.kip_ft_F:
 				eFactor = 3.28084;
 				forceFactor = 0.000224809;
 				break;
-			case ETABS2015.eUnits.kip_in_F:
+			case ETABSv1.eUnits.kip_in_F:
 				eFactor = 39.37007874;
 				forceFactor = 0.000224809;
 				break;
-			case ETABS2015.eUnits.kN_m_C:
+			case ETABSv1.eUnits.kN_m_C:
 				forceFactor = 0.001;
 				break;
-			case ETABS2015.eUnits.kN_cm_C:
+			case ETABSv1.eUnits.kN_cm_C:
 				eFactor = 100.0;
 				forceFactor = 0.001;
 				break;
-			case ETABS2015.eUnits.kN_mm_C:
+			case ETABSv1.eUnits.kN_mm_C:
 				eFactor = 1000.0;
 				forceFactor = 0.001;
 				break;
-			case ETABS2015.eUnits.lb_ft_F:
+			case ETABSv1.eUnits.lb_ft_F:
 				eFactor = 3.28084;
 				forceFactor = 0.22480894387;
 				break;
-			case ETABS2015.eUnits.lb_in_F:
+			case ETABSv1.eUnits.lb_in_F:
 				eFactor = 39.37007874;
 				forceFactor = 0.22480894387;
 				break;
-			case ETABS2015.eUnits.N_cm_C:
+			case ETABSv1.eUnits.N_cm_C:
 				eFactor = 100.0;
 				break;
-			case ETABS2015.eUnits.N_mm_C:
+			case ETABSv1.eUnits.N_mm_C:
 				eFactor = 1000.0;
 				break;
-			case ETABS2015.eUnits.Ton_cm_C:
+			case ETABSv1.eUnits.Ton_cm_C:
 				eFactor = 100.0;
 				forceFactor = 0.000101972;
 				break;
-			case ETABS2015.eUnits.Ton_mm_C:
+			case ETABSv1.eUnits.Ton_mm_C:
 				eFactor = 1000.0;
 				forceFactor = 0.000101972;
 				break;
-			case ETABS2015.eUnits.Ton_m_C:
+			case ETABSv1.eUnits.Ton_m_C:
 				forceFactor = 0.000101972;
 				break;
-			case ETABS2015.eUnits.N_m_C:
+			case ETABSv1.eUnits.N_m_C:
 				break;
 			default:
 				ggBasic.printMessage(aev.qms(10655) + unitaFino.ToString() + aev.qms(10677));
@@ -2226,7 +2226,7 @@ namespace DALSALIO.Structure
 		/// Each category adds one string list to the result, in the order of the loops below. When
 		/// allAll is false, only objects whose status is not DOC are collected.
 		/// </summary>
-		internal List<List<string>> CollectModel(bool allAll, List<IStructNode> nodi, List<DALSALIO.Structure.Elements.IStructBeam> travi, List<DALSALIO.Structure.Elements.IStructFiniteElement> gusci, List<StructMaterial> materials, List<StructPropSec> sezioni, List<DALSALIO.Structure.Props.Struct2DProp> sezioni2d, List<StructList> strutturaListe, List<DALSALIO.Structure.SAP.SAPLoadCase> loadcase)
+		internal List<List<string>> CollectModel(bool allAll, List<IStructNode> nodi, List<ZenviNia.Structure.Elements.IStructBeam> travi, List<ZenviNia.Structure.Elements.IStructFiniteElement> gusci, List<StructMaterial> materials, List<StructPropSec> sezioni, List<ZenviNia.Structure.Props.Struct2DProp> sezioni2d, List<StructList> strutturaListe, List<ZenviNia.Structure.SAP.SAPLoadCase> loadcase)
 		{
 			int qqn = this.mData.isn.qqn;
 			List<List<string>> list = new List<List<string>>();
@@ -2245,7 +2245,7 @@ namespace DALSALIO.Structure
 			list2 = new List<string>(qqn + 1);
 			for (int i = 1; i <= qqn; i++)
 			{
-				DALSALIO.Structure.SAP.SAPSect sAPSect = this.mData.isd[i];
+				ZenviNia.Structure.SAP.SAPSect sAPSect = this.mData.isd[i];
 				if (sAPSect != null && (allAll || sAPSect.mStatus != StructObj.STATUS.DOC))
 				{
 					sezioni.Add((StructPropSec)sAPSect);
@@ -2257,10 +2257,10 @@ namespace DALSALIO.Structure
 			list2 = new List<string>(qqn + 1);
 			for (int i = 1; i <= qqn; i++)
 			{
-				DALSALIO.Structure.SAP.SAPAreaProp sAPAreaProp = this.mData.ise[i];
+				ZenviNia.Structure.SAP.SAPAreaProp sAPAreaProp = this.mData.ise[i];
 				if (sAPAreaProp != null && (allAll || sAPAreaProp.mStatus != StructObj.STATUS.DOC))
 				{
-					sezioni2d.Add((DALSALIO.Structure.Props.Struct2DProp)sAPAreaProp);
+					sezioni2d.Add((ZenviNia.Structure.Props.Struct2DProp)sAPAreaProp);
 					list2.Add(sAPAreaProp.ToString());
 				}
 			}
@@ -2272,7 +2272,7 @@ namespace DALSALIO.Structure
 				j elem = this.mData.isi[i];
 				if (elem != null && (allAll || elem.mStatus != StructObj.STATUS.DOC))
 				{
-					travi.Add((DALSALIO.Structure.Elements.IStructBeam)elem);
+					travi.Add((ZenviNia.Structure.Elements.IStructBeam)elem);
 					list2.Add(elem.ToString());
 				}
 			}
@@ -2280,10 +2280,10 @@ namespace DALSALIO.Structure
 			qqn = this.mData.ith.qqn + 1;
 			for (int i = 1; i < qqn; i++)
 			{
-				DALSALIO.Structure.SAP.SAPArea sAPArea = this.mData.ith[i];
+				ZenviNia.Structure.SAP.SAPArea sAPArea = this.mData.ith[i];
 				if (sAPArea != null && (allAll || sAPArea.mStatus != StructObj.STATUS.DOC))
 				{
-					gusci.Add((DALSALIO.Structure.Elements.IStructFiniteElement)sAPArea);
+					gusci.Add((ZenviNia.Structure.Elements.IStructFiniteElement)sAPArea);
 					list2.Add(sAPArea.ToString());
 				}
 			}
@@ -2304,7 +2304,7 @@ namespace DALSALIO.Structure
 			list2 = new List<string>(qqn + 1);
 			for (int i = 1; i <= qqn; i++)
 			{
-				DALSALIO.Structure.SAP.SAPLoadCase sAPLoadCase = this.mData.itc[i];
+				ZenviNia.Structure.SAP.SAPLoadCase sAPLoadCase = this.mData.itc[i];
 				if (sAPLoadCase != null && (allAll || sAPLoadCase.mStatus != StructObj.STATUS.DOC))
 				{
 					loadcase.Add(sAPLoadCase);
@@ -2346,7 +2346,7 @@ namespace DALSALIO.Structure
 			try
 			{
 				ggBasic.warningsOLE(false);
-				ETABS2015.eUnits units = (ETABS2015.eUnits)this.mUnits;
+				ETABSv1.eUnits units = (ETABSv1.eUnits)this.mUnits;
 				try
 				{
 					if (mEtabs != null)
@@ -2450,7 +2450,7 @@ namespace DALSALIO.Structure
 								num4 = ParseNumberAt(text2, 7);
 								if (num4 > 0)
 								{
-									DALSALIO.Structure.SAP.SAPElem structElem = this.mData.isi[num4];
+									ZenviNia.Structure.SAP.SAPElem structElem = this.mData.isi[num4];
 									if (structElem == null)
 									{
 										if (mEtabs.SapModel.FrameObj.Delete(text2, StructObj.mObjectItem) != 0)
@@ -2471,7 +2471,7 @@ namespace DALSALIO.Structure
 						}
 						else
 						{
-							DALSALIO.Structure.SAP.SAPElem structElem2 = this.mData.isi.atf(text2);
+							ZenviNia.Structure.SAP.SAPElem structElem2 = this.mData.isi.atf(text2);
 							if (structElem2 != null)
 							{
 								structElem2.ahv = true;
@@ -2492,7 +2492,7 @@ namespace DALSALIO.Structure
 								num4 = ParseNumberAt(nome, 7);
 								if (num4 > 0)
 								{
-									DALSALIO.Structure.SAP.SAPElem structElem3 = this.mData.isi[num4];
+									ZenviNia.Structure.SAP.SAPElem structElem3 = this.mData.isi[num4];
 									if (structElem3 == null)
 									{
 										if (mEtabs.SapModel.LinkObj.Delete(nome, StructObj.mObjectItem) != 0)
@@ -2513,7 +2513,7 @@ namespace DALSALIO.Structure
 						}
 						else
 						{
-							DALSALIO.Structure.SAP.SAPElem structElem4 = this.mData.isi.atf(nome);
+							ZenviNia.Structure.SAP.SAPElem structElem4 = this.mData.isi.atf(nome);
 							if (structElem4 != null)
 							{
 								structElem4.ahv = true;
@@ -2612,14 +2612,14 @@ namespace DALSALIO.Structure
 			HashSet<string> hashSet = new HashSet<string>();
 			// Existing steel and concrete material names are collected, and materials already
 			// present are not sent again. array2 is replaced by each call.
-			if (mEtabs.SapModel.PropMaterial.GetNameList(ref num2, ref array2, ETABS2015.eMatType.Steel) == 0)
+			if (mEtabs.SapModel.PropMaterial.GetNameList(ref num2, ref array2, ETABSv1.eMatType.Steel) == 0)
 			{
 				foreach (string item in array2)
 				{
 					hashSet.Add(item);
 				}
 			}
-			if (mEtabs.SapModel.PropMaterial.GetNameList(ref num2, ref array2, ETABS2015.eMatType.Concrete) == 0)
+			if (mEtabs.SapModel.PropMaterial.GetNameList(ref num2, ref array2, ETABSv1.eMatType.Concrete) == 0)
 			{
 				foreach (string item2 in array2)
 				{
@@ -2660,7 +2660,7 @@ namespace DALSALIO.Structure
 			int baked = 0;
 			for (int i = 1; i < total; i++)
 			{
-				DALSALIO.Structure.SAP.SAPSect sAPSect = this.mData.isd[i];
+				ZenviNia.Structure.SAP.SAPSect sAPSect = this.mData.isd[i];
 				// Dummy sections are never baked. A section whose name already exists as a frame
 				// property goes only to the clipboard text.
 				if (sAPSect != null && (bake.mForce || bake.mAll || sAPSect.mStatus == StructObj.STATUS.VIRTUALGH) && !sAPSect.mDummy)
@@ -2689,7 +2689,7 @@ namespace DALSALIO.Structure
 			total = this.mData.ise.qqn + 1;
 			for (int i = 1; i < total; i++)
 			{
-				DALSALIO.Structure.SAP.SAPAreaProp sAPAreaProp = this.mData.ise[i];
+				ZenviNia.Structure.SAP.SAPAreaProp sAPAreaProp = this.mData.ise[i];
 				if (sAPAreaProp != null && (bake.mAll || bake.mForce || sAPAreaProp.mStatus == StructObj.STATUS.VIRTUALGH))
 				{
 					string text = sAPAreaProp.ToString();
@@ -2840,7 +2840,7 @@ namespace DALSALIO.Structure
 			int qqn = this.mData.itl.qqn + 1;
 			for (int i = 1; i < qqn; i++)
 			{
-				DALSALIO.Structure.SAP.SAPConstraint sAPConstraint = this.mData.itl[i];
+				ZenviNia.Structure.SAP.SAPConstraint sAPConstraint = this.mData.itl[i];
 				sAPConstraint.updateCOM(mEtabs.SapModel);
 			}
 		}
@@ -2876,7 +2876,7 @@ namespace DALSALIO.Structure
 			}
 			for (int i = 1; i < qqn; i++)
 			{
-				DALSALIO.Structure.SAP.SAPArea sAPArea = this.mData.ith[i];
+				ZenviNia.Structure.SAP.SAPArea sAPArea = this.mData.ith[i];
 				if (sAPArea == null || (sAPArea.mStatus != StructObj.STATUS.VIRTUALGH && !bake.mAll))
 				{
 					continue;
@@ -2984,7 +2984,7 @@ namespace DALSALIO.Structure
 			int qqn = this.mData.itc.qqn + 1;
 			for (int i = 1; i < qqn; i++)
 			{
-				DALSALIO.Structure.SAP.SAPLoadCase sAPLoadCase = this.mData.itc[i];
+				ZenviNia.Structure.SAP.SAPLoadCase sAPLoadCase = this.mData.itc[i];
 				if (sAPLoadCase != null)
 				{
 					string text = sAPLoadCase.ToString();
@@ -3007,7 +3007,7 @@ namespace DALSALIO.Structure
 			num = 0;
 			for (int i = 1; i < qqn; i++)
 			{
-				DALSALIO.Structure.StructLoads.StructLoadCaseCombination structLoadCaseCombination = this.mData.itb[i];
+				ZenviNia.Structure.StructLoads.StructLoadCaseCombination structLoadCaseCombination = this.mData.itb[i];
 				if (structLoadCaseCombination != null)
 				{
 					string text2 = structLoadCaseCombination.ToString();
@@ -3036,7 +3036,7 @@ namespace DALSALIO.Structure
 			int qqn = this.mData.isz.qqn + 1;
 			for (int i = 1; i < qqn; i++)
 			{
-				DALSALIO.Structure.SAP.SAPLoadPattern sAPLoadPattern = this.mData.isz[i];
+				ZenviNia.Structure.SAP.SAPLoadPattern sAPLoadPattern = this.mData.isz[i];
 				if (sAPLoadPattern == null || sAPLoadPattern.mDummy)
 				{
 					continue;
@@ -3075,7 +3075,7 @@ namespace DALSALIO.Structure
 			qqn = this.mData.ita.qqn + 1;
 			for (int i = 1; i < qqn; i++)
 			{
-				DALSALIO.Structure.StructLoads.StructLoad structLoad = this.mData.ita[i];
+				ZenviNia.Structure.StructLoads.StructLoad structLoad = this.mData.ita[i];
 				if (structLoad.mStatus == StructObj.STATUS.VIRTUALGH || bake.mAll)
 				{
 					string text2 = structLoad.ToString();
@@ -3144,7 +3144,7 @@ namespace DALSALIO.Structure
 			ggBasic.printMessage(aev.qms(11179));
 			return true;
 		}
-		internal DALSALIO.IFC.STPModelData ExportIfc(DALSALIO.IFC.Schema schema, bool ifcExportSapAnalysis, bool allPlusAnalysis, string entityMapFile, string typeMapFile)
+		internal ZenviNia.IFC.STPModelData ExportIfc(ZenviNia.IFC.Schema schema, bool ifcExportSapAnalysis, bool allPlusAnalysis, string entityMapFile, string typeMapFile)
 		{
 			mAttributesMapping.Clear();
 			mEntitiesMapping.Clear();
@@ -3191,7 +3191,7 @@ namespace DALSALIO.Structure
 			}
 
 			string clipText = "";
-			DALSALIO.IFC.STPModelData modello = new DALSALIO.IFC.STPModelData(true, schema);
+			ZenviNia.IFC.STPModelData modello = new ZenviNia.IFC.STPModelData(true, schema);
 			string siteName = aev.qms(11192);
 			string projectName = aev.qms(11217);
 			string buildingName = aev.qms(11255);
@@ -3200,9 +3200,9 @@ namespace DALSALIO.Structure
 
 			// Initial capacity only. The list grows past 800 as needed.
 			List<int> lisut = new List<int>(800);
-			DALSALIO.IFC.IfcSite localSite = new DALSALIO.IFC.IfcSite(modello, siteName, lisut) { Description = textDescription };
-			new DALSALIO.IFC.IfcProject(localSite, projectName, Units.Length.m, lisut);
-			DALSALIO.IFC.IfcBuilding localBuilding = new DALSALIO.IFC.IfcBuilding(localSite, buildingName, (DALSALIO.IFC.IfcRepresentationItem)null, lisut) { Description = ifcModelDescription };
+			ZenviNia.IFC.IfcSite localSite = new ZenviNia.IFC.IfcSite(modello, siteName, lisut) { Description = textDescription };
+			new ZenviNia.IFC.IfcProject(localSite, projectName, Units.Length.m, lisut);
+			ZenviNia.IFC.IfcBuilding localBuilding = new ZenviNia.IFC.IfcBuilding(localSite, buildingName, (ZenviNia.IFC.IfcRepresentationItem)null, lisut) { Description = ifcModelDescription };
 			int qqn = mData.isk.qqn + 1;
 			List<nm> newGridsU = new List<nm>();
 			List<nm> newGridsV = new List<nm>();
@@ -3229,16 +3229,16 @@ namespace DALSALIO.Structure
 			}
 			if (newGridsU.Count > 0 || newGridsV.Count > 0)
 			{
-				new DALSALIO.IFC.IfcGrid(localBuilding, newGridsU, newGridsV, (List<nm>)null, new List<int>());
+				new ZenviNia.IFC.IfcGrid(localBuilding, newGridsU, newGridsV, (List<nm>)null, new List<int>());
 			}
 			int qqn2 = mData.isu.qqn + 1;
-			List<DALSALIO.IFC.IfcBuildingStorey> arsStorey = new List<DALSALIO.IFC.IfcBuildingStorey>();
+			List<ZenviNia.IFC.IfcBuildingStorey> arsStorey = new List<ZenviNia.IFC.IfcBuildingStorey>();
 			for (int i = 1; i < qqn2; i++)
 			{
 				adb level = mData.isu[i];
 				if (level != null && level.iys)
 				{
-					arsStorey.Add(new DALSALIO.IFC.IfcBuildingStorey(localBuilding, level.Name, level.iym));
+					arsStorey.Add(new ZenviNia.IFC.IfcBuildingStorey(localBuilding, level.Name, level.iym));
 				}
 			}
 			int iMat = mData.isw.qqn + 1;
@@ -3251,10 +3251,10 @@ namespace DALSALIO.Structure
 				}
 			}
 
-			DALSALIO.IFC.IfcStructuralAnalysisModel localStructuralAnalysisModel = null;
+			ZenviNia.IFC.IfcStructuralAnalysisModel localStructuralAnalysisModel = null;
 			if (allPlusAnalysis)
 			{
-				localStructuralAnalysisModel = new DALSALIO.IFC.IfcStructuralAnalysisModel(localBuilding, "", DALSALIO.IFC.IfcAnalysisModelTypeEnum.LOADING_3D, lisut);
+				localStructuralAnalysisModel = new ZenviNia.IFC.IfcStructuralAnalysisModel(localBuilding, "", ZenviNia.IFC.IfcAnalysisModelTypeEnum.LOADING_3D, lisut);
 				qqn2 = mData.isn.qqn + 1;
 				for (int i = 1; i < qqn2; i++)
 				{
@@ -3308,7 +3308,7 @@ namespace DALSALIO.Structure
 			qqn2 = mData.ith.qqn + 1;
 			for (int i = 1; i < qqn2; i++)
 			{
-				DALSALIO.Structure.SAP.SAPArea sAPArea = mData.ith[i];
+				ZenviNia.Structure.SAP.SAPArea sAPArea = mData.ith[i];
 				if (sAPArea != null)
 				{
 					sAPArea.aip(modello, localBuilding, localStructuralAnalysisModel);
@@ -3319,7 +3319,7 @@ namespace DALSALIO.Structure
 				qqn2 = mData.isz.qqn + 1;
 				for (int i = 1; i < qqn2; i++)
 				{
-					DALSALIO.Structure.SAP.SAPLoadPattern sAPLoadPattern = mData.isz[i];
+					ZenviNia.Structure.SAP.SAPLoadPattern sAPLoadPattern = mData.isz[i];
 					if (sAPLoadPattern != null)
 					{
 						sAPLoadPattern.genIFC(modello, localStructuralAnalysisModel, lisut);
@@ -3328,7 +3328,7 @@ namespace DALSALIO.Structure
 				qqn2 = mData.ita.qqn + 1;
 				for (int i = 1; i < qqn2; i++)
 				{
-					DALSALIO.Structure.StructLoads.StructLoad structLoad = mData.ita[i];
+					ZenviNia.Structure.StructLoads.StructLoad structLoad = mData.ita[i];
 					if (structLoad != null)
 					{
 						// The load case is found by indexing isz with mCaseId.
@@ -3338,7 +3338,7 @@ namespace DALSALIO.Structure
 				qqn2 = mData.itb.qqn + 1;
 				for (int i = 1; i < qqn2; i++)
 				{
-					DALSALIO.Structure.StructLoads.StructLoadCaseCombination structLoadCaseCombination = mData.itb[i];
+					ZenviNia.Structure.StructLoads.StructLoadCaseCombination structLoadCaseCombination = mData.itb[i];
 					if (structLoadCaseCombination != null)
 					{
 						structLoadCaseCombination.genIFC(modello, localStructuralAnalysisModel, lisut);
@@ -3469,17 +3469,17 @@ namespace DALSALIO.Structure
 					{
 						continue;
 					}
-					DALSALIO.Structure.SAP.SAPArea sAPArea = DALSALIO.Structure.SAP.SAPArea.ain(array, this, 1.0);
+					ZenviNia.Structure.SAP.SAPArea sAPArea = ZenviNia.Structure.SAP.SAPArea.ain(array, this, 1.0);
 					if (sAPArea != null)
 					{
 						continue;
 					}
-					DALSALIO.Structure.SAP.SAPSect sAPSect = DALSALIO.Structure.SAP.SAPSect.ayv(this, array, num);
+					ZenviNia.Structure.SAP.SAPSect sAPSect = ZenviNia.Structure.SAP.SAPSect.ayv(this, array, num);
 					if (sAPSect != null)
 					{
 						continue;
 					}
-					DALSALIO.Structure.SAP.SAPAreaProp sAPAreaProp = DALSALIO.Structure.SAP.SAPAreaProp.Parse(this, text);
+					ZenviNia.Structure.SAP.SAPAreaProp sAPAreaProp = ZenviNia.Structure.SAP.SAPAreaProp.Parse(this, text);
 					if (sAPAreaProp != null)
 					{
 						this.mData.ise.atk(sAPAreaProp);
@@ -3552,7 +3552,7 @@ namespace DALSALIO.Structure
 			/// The node tree tolerance is the document tolerance scaled into the model units.
 			/// </summary>
 			internal al<StructNode> mNewNodes = new al<StructNode>(0);
-			internal DALSALIO.Geometry.NodeOctTree mNodeTree = new DALSALIO.Geometry.NodeOctTree(RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.mScaleFromCAD);
+			internal ZenviNia.Geometry.NodeOctTree mNodeTree = new ZenviNia.Geometry.NodeOctTree(RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.GGRhino.mScaleFromCAD);
 			internal BakeOptions(bool displayingStructureCAD, bool writeToClipoard, bool CVTemplate, bool eraseAnalytical)
 			{
 				this.mDisplaying = displayingStructureCAD;

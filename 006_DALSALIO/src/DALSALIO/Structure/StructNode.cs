@@ -8,12 +8,12 @@ using Rhino.Geometry;
 
 using System.Drawing;
 using Rhino.DocObjects.Tables;
-using ETABS2015;
-using DALSALIO.IFC;
+using ETABSv1;
+using ZenviNia.IFC;
 
-using DALSALIO.DALSALIORhino;
+using ZenviNia.GGRhino;
 
-namespace DALSALIO.Structure
+namespace ZenviNia.Structure
 {
     /// <summary>
     /// Contains information about a Node within a structural model 
@@ -45,8 +45,8 @@ namespace DALSALIO.Structure
         /// </summary>
         public Point3d Point
         {
-            get { return mModelPt * GGRhino.mScaleToCAD; }
-            set { mModelPt = value * GGRhino.mScaleFromCAD; }
+            get { return mModelPt * GGRhino.GGRhino.mScaleToCAD; }
+            set { mModelPt = value * GGRhino.GGRhino.mScaleFromCAD; }
         }
         internal Point3d mModelPt
         {
@@ -66,10 +66,10 @@ namespace DALSALIO.Structure
                     Point3d pt = ptobj.PointGeometry.Location;
                     // The drawn location is in CAD coordinates; it is brought back into model
                     // space first so the difference from mPt is a model-space offset.
-                    pt.Transform(GGRhino.mXformFromCAD);
+                    pt.Transform(GGRhino.GGRhino.mXformFromCAD);
                     // The offset is scaled back to CAD units, because the translation is applied
                     // to the CAD object.
-                    Transform xform = Transform.Translation((mPt - pt) * GGRhino.mScaleToCAD);
+                    Transform xform = Transform.Translation((mPt - pt) * GGRhino.GGRhino.mScaleToCAD);
 
                   // The object keeps its GUID across this move, since deleteOriginal is true.
                   RhinoDoc.ActiveDoc.Objects.Transform(mGlobalID, xform, true);
@@ -249,7 +249,7 @@ namespace DALSALIO.Structure
 
             // mPt is a copy of the struct, so transforming it leaves the model coordinate
             // unchanged.
-            pt.Transform(GGRhino.mXformToCAD); // convert to CAD units and coordinate system
+            pt.Transform(GGRhino.GGRhino.mXformToCAD); // convert to CAD units and coordinate system
 
             ObjectAttributes atts = RhinoDoc.ActiveDoc.CreateDefaultAttributes();
             atts.LayerIndex = StructModelBase.sLayers.mLayerNodes.LayerIndex;

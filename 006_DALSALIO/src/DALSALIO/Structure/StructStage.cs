@@ -1,8 +1,8 @@
 using System;
 using System.Drawing;
-using DALSALIO.Structure.StructLists;
+using ZenviNia.Structure.StructLists;
 
-namespace DALSALIO.Structure
+namespace ZenviNia.Structure
 {
 	/// <summary>
 	/// Stage construction data

@@ -102,9 +102,9 @@ namespace ZenviNia.Structure
             // ahead of any broader type it derives from.
             foreach (ResultsExtract extract in extractors)
             {
-                if (extract is Results.ResultsExtract1dForce e1d)
+                if (extract is Results.Results1dForceExtract e1d)
                     rows.Add(e1d.Extract1dForces(EtabsApi.SapModel, sForce, sLength));
-                else if (extract is Results.ResultsExtract2dPrincipalStress ePrincipalStress)
+                else if (extract is Results.Results2dPrincipalStress ePrincipalStress)
                     rows.Add(new List<object>() { ePrincipalStress.ExtractPrincipalStresses(EtabsApi.SapModel) });
                 else if (extract is Results.ResultsExtract2d e2d)
                     rows.Add(e2d.Extract2dResults(EtabsApi.SapModel, sForce, sLength));

@@ -317,55 +317,55 @@ namespace ZenviNia.Structure
                     // Load types 1 to 3 are local axes, 4 to 6 global, 7 to 9 global projected,
                     // and 10 is gravity (minus Z). Any other value falls into the projected
                     // gravity branch.
-                    CARTAXIS ax = itype == 1 ? CARTAXIS.X : itype == 2 ? CARTAXIS.Y : CARTAXIS.Z;
+                    AXIS ax = itype == 1 ? AXIS.X : itype == 2 ? AXIS.Y : AXIS.Z;
                     double factorX = 1;
                     bool projected = false;
                     if (itype == 1)
                     {
                         axisReference = StructLoads.AxisReference.LOCAL;
-                        ax = CARTAXIS.X;
+                        ax = AXIS.X;
                     }
                     else if (itype == 2)
                     {
                         axisReference = StructLoads.AxisReference.LOCAL;
-                        ax = CARTAXIS.Y;
+                        ax = AXIS.Y;
                     }
                     else if (itype == 3)
                     {
                         axisReference = StructLoads.AxisReference.LOCAL;
-                        ax = CARTAXIS.Z;
+                        ax = AXIS.Z;
                     }
                     else if (itype == 4)
-                        ax = CARTAXIS.X;
+                        ax = AXIS.X;
                     else if (itype == 5)
-                        ax = CARTAXIS.Y;
+                        ax = AXIS.Y;
                     else if (itype == 6)
-                        ax = CARTAXIS.Z;
+                        ax = AXIS.Z;
                     else if (itype == 7)
                     {
-                        ax = CARTAXIS.X;
+                        ax = AXIS.X;
                         projected = true;
                     }
                     else if (itype == 8)
                     {
-                        ax = CARTAXIS.Y;
+                        ax = AXIS.Y;
                         projected = true;
                     }
                     else if (itype == 9)
                     {
-                        ax = CARTAXIS.Z;
+                        ax = AXIS.Z;
                         projected = true;
                     }
                     else if (itype == 10)
                     {
-                        ax = CARTAXIS.Z;
+                        ax = AXIS.Z;
                         // Gravity is stored as negative Z, so a positive gravity value becomes a
                         // downward load.
                         factorX = -1;
                     }
                     else
                     {
-                        ax = CARTAXIS.Z;
+                        ax = AXIS.Z;
                         factorX = -1;
                         projected = true;
                     }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace DALSALIO.Structure.Elements
+namespace ZenviNia.Structure.Elements
 {
     /// <summary>
     /// Holds generic information about GSA element types
@@ -11,13 +11,13 @@ namespace DALSALIO.Structure.Elements
         /// The seven GSA element types treated as linear; the list is public and mutable, so any
         /// caller that edits it changes the set for every user.
         /// </summary>
-        public static List<DALSALIO.Structure.GSA.GSAELEMTYPE> LinearElementTypes = new List<DALSALIO.Structure.GSA.GSAELEMTYPE>(
-            new DALSALIO.Structure.GSA.GSAELEMTYPE[]
+        public static List<ZenviNia.Structure.GSA.GSAELEMTYPE> LinearElementTypes = new List<ZenviNia.Structure.GSA.GSAELEMTYPE>(
+            new ZenviNia.Structure.GSA.GSAELEMTYPE[]
             {
-                DALSALIO.Structure.GSA.GSAELEMTYPE.BEAM, DALSALIO.Structure.GSA.GSAELEMTYPE.CABLE,
-                DALSALIO.Structure.GSA.GSAELEMTYPE.COLUMN, DALSALIO.Structure.GSA.GSAELEMTYPE.LINK,
-                DALSALIO.Structure.GSA.GSAELEMTYPE.SPACER, DALSALIO.Structure.GSA.GSAELEMTYPE.STRUT,
-                DALSALIO.Structure.GSA.GSAELEMTYPE.TIE
+                ZenviNia.Structure.GSA.GSAELEMTYPE.BEAM, ZenviNia.Structure.GSA.GSAELEMTYPE.CABLE,
+                ZenviNia.Structure.GSA.GSAELEMTYPE.COLUMN, ZenviNia.Structure.GSA.GSAELEMTYPE.LINK,
+                ZenviNia.Structure.GSA.GSAELEMTYPE.SPACER, ZenviNia.Structure.GSA.GSAELEMTYPE.STRUT,
+                ZenviNia.Structure.GSA.GSAELEMTYPE.TIE
             }
         );
     }

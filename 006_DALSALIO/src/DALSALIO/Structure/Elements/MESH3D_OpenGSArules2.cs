@@ -1,8 +1,8 @@
 using System.Drawing;
 
-using DALSALIO.Structure.GSA;
+using ZenviNia.Structure.GSA;
 
-namespace DALSALIO.Structure.Elements
+namespace ZenviNia.Structure.Elements
 {
     /// <summary>
     /// Meshing and support attributes of a line
@@ -48,7 +48,7 @@ namespace DALSALIO.Structure.Elements
         }
     }
 }
-namespace DALSALIO.Structure.GSA
+namespace ZenviNia.Structure.GSA
 {
     /// <summary>
     /// Tools used for meshing
@@ -129,7 +129,7 @@ namespace DALSALIO.Structure.GSA
         }
     }
 }
-namespace DALSALIO.Structure
+namespace ZenviNia.Structure
 {
     #region GENERIC NODE DEFINITIONS
 

@@ -1,14 +1,14 @@
-namespace DALSALIO.Structure.Elements
+namespace ZenviNia.Structure.Elements
 {
-    using ETABS2015;
+    using ETABSv1;
     using GGD;
-    using GGL.Structure.Props;
-    using DALSALIO.Geometry;
-    using DALSALIO.DALSALIORhino;
-    using DALSALIO.IFC;
-    using DALSALIO.Structure;
-    using DALSALIO.Structure.Props;
-    using DALSALIO.Structure.SAP;
+    using ZenviNia.Structure.Props;
+    using ZenviNia.Geometry;
+    using ZenviNia.GGRhino;
+    using ZenviNia.IFC;
+    using ZenviNia.Structure;
+    using ZenviNia.Structure.Props;
+    using ZenviNia.Structure.SAP;
     using IgCore;
     using Rhino;
     using Rhino.Collections;
@@ -117,7 +117,7 @@ namespace DALSALIO.Structure.Elements
                 }
                 // Vertices are collected in model units, and the whole mesh is converted to
                 // document units only once at the end.
-                mesh.Transform(GGRhino.mXformToCAD);
+                mesh.Transform(GGRhino.GGRhino.mXformToCAD);
                 return mesh;
             }
         }
@@ -132,7 +132,7 @@ namespace DALSALIO.Structure.Elements
                     return null;
                 }
                 // getCentLine returns a fresh copy here, so transforming it leaves mCL unchanged.
-                centLine.Transform(GGRhino.mXformToCAD);
+                centLine.Transform(GGRhino.GGRhino.mXformToCAD);
                 return centLine;
             }
             set
@@ -147,7 +147,7 @@ namespace DALSALIO.Structure.Elements
                 // this element. The duplicate receives the same mXformToCAD transform that the
                 // getter applies to its copy.
                 this.mCL = curve.DuplicateCurve();
-                this.mCL.Transform(GGRhino.mXformToCAD);
+                this.mCL.Transform(GGRhino.GGRhino.mXformToCAD);
             }
         }
 
@@ -158,7 +158,7 @@ namespace DALSALIO.Structure.Elements
                 Mesh meshRep = this.getMeshRep();
                 if (meshRep != null)
                 {
-                    meshRep.Transform(GGRhino.mXformToCAD);
+                    meshRep.Transform(GGRhino.GGRhino.mXformToCAD);
                 }
                 return meshRep;
             }
@@ -835,7 +835,7 @@ namespace DALSALIO.Structure.Elements
                 {
                     return new Point3d();
                 }
-                centLine.Transform(GGRhino.mXformToCAD);
+                centLine.Transform(GGRhino.GGRhino.mXformToCAD);
                 // For a frame, the point lies 30% of the way along the chord. Example: a 10-unit
                 // member gives the point 3 units from its start.
                 Vector3d vectord = centLine.PointAtEnd - centLine.PointAtStart;
@@ -860,7 +860,7 @@ namespace DALSALIO.Structure.Elements
             }
             // The coordinates are summed and the sum is scaled by mScaleToCAD/n. A missing node
             // adds nothing but is still counted in n, which pulls the point toward the origin.
-            double num4 = GGRhino.mScaleToCAD / ((double) num2);
+            double num4 = GGRhino.GGRhino.mScaleToCAD / ((double) num2);
             return new Point3d((num4 * zero.X), (num4 * zero.Y), (num4 * zero.Z));
         }
 
@@ -1135,7 +1135,7 @@ namespace DALSALIO.Structure.Elements
         {
             if (this.mElemType == ELEMTYPE.AREA)
             {
-                DALSALIO.Structure.Props.Struct2DProp prop = base.mModel.akf.ise[this.mPropID];
+                ZenviNia.Structure.Props.Struct2DProp prop = base.mModel.akf.ise[this.mPropID];
                 StructNode node = base.mModel.akf.isn[this.mNodes[0]];
                 if (node == null)
                 {
@@ -1372,7 +1372,7 @@ namespace DALSALIO.Structure.Elements
             Curve curve2 = section.ayg(centLine, plane.Origin + plane.ZAxis, this.mRotation);
             if (curve2 != null)
             {
-                curve2.Transform(GGRhino.mXformToCAD);
+                curve2.Transform(GGRhino.GGRhino.mXformToCAD);
             }
             return curve2;
         }
@@ -1395,7 +1395,7 @@ namespace DALSALIO.Structure.Elements
                 section.awz = false;
                 section.Fillets = false;
             }
-            GeometryBase geometry = section.sweepProfileSI(centLine, plane.Origin + plane.ZAxis, this.mRotation, Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.mScaleFromCAD, accurate, this.getInsertPoint());
+            GeometryBase geometry = section.sweepProfileSI(centLine, plane.Origin + plane.ZAxis, this.mRotation, Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.GGRhino.mScaleFromCAD, accurate, this.getInsertPoint());
             section.Cap = cap;
             section.Fillets = fillets;
             if (geometry == null)
@@ -1438,7 +1438,7 @@ namespace DALSALIO.Structure.Elements
                 }
                 Plane plane = this.getOrientation();
                 double absoluteTolerance = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance;
-                absoluteTolerance *= GGRhino.mScaleFromCAD;
+                absoluteTolerance *= GGRhino.GGRhino.mScaleFromCAD;
                 // Curved members are swept and meshed. Straight members reuse the section's
                 // prebuilt mesh, which avoids a sweep.
                 if (!centLine.IsLinear(absoluteTolerance))
@@ -1798,7 +1798,7 @@ namespace DALSALIO.Structure.Elements
                     breps[4] = this.createPlanarFace(numArray);
                     numArray = new int[] { this.mNodes[3], this.mNodes[0], this.mNodes[4], this.mNodes[7] };
                     breps[5] = this.createPlanarFace(numArray);
-                    item = Brep.JoinBreps(breps, RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.mScaleFromCAD)[0];
+                    item = Brep.JoinBreps(breps, RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.GGRhino.mScaleFromCAD)[0];
                     return item;
                 }
             }
@@ -1871,7 +1871,7 @@ namespace DALSALIO.Structure.Elements
             }
             else
             {
-                DALSALIO.Structure.Props.Struct2DProp prop2 = base.mModel.akf.ise.ate(this.mPropID);
+                ZenviNia.Structure.Props.Struct2DProp prop2 = base.mModel.akf.ise.ate(this.mPropID);
                 if (prop2 != null)
                 {
                     attributes.LayerIndex = prop2.get3DLayer();
@@ -1956,7 +1956,7 @@ namespace DALSALIO.Structure.Elements
             {
                 return this.mID;
             }
-            double tol = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.mScaleFromCAD;
+            double tol = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.GGRhino.mScaleFromCAD;
             if (this.mElemType == ELEMTYPE.AREA)
             {
                 // The element's own shell thickness is used first. When it is zero or less, the
@@ -1967,7 +1967,7 @@ namespace DALSALIO.Structure.Elements
                 attributes2.LayerIndex = StructModelBase.ajr.iux.LayerIndex;
                 if (thickness <= 0.0)
                 {
-                    DALSALIO.Structure.Props.Struct2DProp prop = base.mModel.akf.ise.ate(this.mPropID);
+                    ZenviNia.Structure.Props.Struct2DProp prop = base.mModel.akf.ise.ate(this.mPropID);
                     if (prop == null)
                     {
                         return base.mID;
@@ -2006,7 +2006,7 @@ namespace DALSALIO.Structure.Elements
                 {
                     geometry = HostAppHelper.jkn(geometry, thickness, tol);
                 }
-                geometry.Transform(GGRhino.mXformToCAD);
+                geometry.Transform(GGRhino.GGRhino.mXformToCAD);
                 base.mUuid3d = Rhino.RhinoDoc.ActiveDoc.Objects.AddBrep(geometry, attributes2);
                 // The link to the solid is written onto the element's centreline object, found by
                 // the element's global ID.
@@ -2021,7 +2021,7 @@ namespace DALSALIO.Structure.Elements
             {
                 return base.mID;
             }
-            DALSALIO.Structure.Props.StructPropSec prop2 = base.mModel.akf.isd[this.mPropID];
+            ZenviNia.Structure.Props.StructPropSec prop2 = base.mModel.akf.isd[this.mPropID];
             if (prop2 == null)
             {
                 return base.mID;
@@ -2063,7 +2063,7 @@ namespace DALSALIO.Structure.Elements
                         }
                         // The end mitre of a tapered run is taken from the last piece's joint with
                         // its successor.
-                        DALSALIO.Structure.Props.StructPropSec prop4 = base.mModel.akf.isd[base.mModel.akf.isi[lastID].mPropID];
+                        ZenviNia.Structure.Props.StructPropSec prop4 = base.mModel.akf.isd[base.mModel.akf.isi[lastID].mPropID];
                         if (prop4.axf.jaf)
                         {
                             mtGeomEnd = base.mModel.akf.isi[lastID].calcMitre(false);
@@ -2103,7 +2103,7 @@ namespace DALSALIO.Structure.Elements
                             {
                                 mtGeomStart = this.calcMitre(true);
                             }
-                            DALSALIO.Structure.Props.StructPropSec prop5 = base.mModel.akf.isd[base.mModel.akf.isi[lastID].mPropID];
+                            ZenviNia.Structure.Props.StructPropSec prop5 = base.mModel.akf.isd[base.mModel.akf.isi[lastID].mPropID];
                             if (prop5.axf.jaf)
                             {
                                 mtGeomEnd = this.calcMitre(false);
@@ -2153,7 +2153,7 @@ namespace DALSALIO.Structure.Elements
 
         private bool drawSwept(Curve cl, double tol)
         {
-            double mScaleToCAD = GGRhino.mScaleToCAD;
+            double mScaleToCAD = GGRhino.GGRhino.mScaleToCAD;
             StructPropSec prop = base.mModel.akf.isd[this.mPropID];
             if (prop != null)
             {
@@ -2168,7 +2168,7 @@ namespace DALSALIO.Structure.Elements
                     {
                         return false;
                     }
-                    geometry.Transform(GGRhino.mXformToCAD);
+                    geometry.Transform(GGRhino.GGRhino.mXformToCAD);
                     if (geometry is Mesh)
                     {
                         base.mUuid3d = Rhino.RhinoDoc.ActiveDoc.Objects.AddMesh((Mesh) geometry, atts);
@@ -2202,7 +2202,7 @@ namespace DALSALIO.Structure.Elements
                 if (StructModelBase.ajq.optDrawMeshElements)
                 {
                     Mesh chs = this.getMeshRep();
-                    chs.Transform(GGRhino.mXformToCAD);
+                    chs.Transform(GGRhino.GGRhino.mXformToCAD);
                     base.mUuid3d = Rhino.RhinoDoc.ActiveDoc.Objects.AddMesh(chs, atts);
                     if (Rhino.RhinoDoc.ActiveDoc.Objects.Find(base.mUuid3d) == null)
                     {
@@ -2248,7 +2248,7 @@ namespace DALSALIO.Structure.Elements
         internal bool drawLoftedRun(int nextID, MitreGeom mtGeomStart, MitreGeom mtGeomEnd)
         {
             double absoluteTolerance = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance;
-            absoluteTolerance *= GGRhino.mScaleFromCAD;
+            absoluteTolerance *= GGRhino.GGRhino.mScaleFromCAD;
             List<Point3d> points = new List<Point3d>();
             // The loft path passes through the start and then each piece's end node, with offsets
             // added. The start offset is added whenever offsets exist.
@@ -2293,7 +2293,7 @@ namespace DALSALIO.Structure.Elements
             // smooth line along the tapered run.
             NurbsCurve curve = NurbsCurve.Create(false, 3, points);
             List<Curve> list = new List<Curve>();
-            DALSALIO.Structure.Props.StructPropSec prop = base.mModel.akf.isd[this.mPropID];
+            ZenviNia.Structure.Props.StructPropSec prop = base.mModel.akf.isd[this.mPropID];
             double axz = prop.axf.jai;
             if (mtGeomStart != null)
             {
@@ -2315,7 +2315,7 @@ namespace DALSALIO.Structure.Elements
             Curve curve6 = base.mModel.akf.isi[mID + 1].getCentLine();
             point = curve6.PointAt(0.5);
             double num5 = pointAtStart.DistanceTo(point);
-            DALSALIO.Structure.Props.StructBaseProperties props = prop.awu;
+            ZenviNia.Structure.Props.StructBaseProperties props = prop.awu;
             elem = base.mModel.akf.isi[mID + 1];
             Curve curve2 = null;
             if (elem.mPropID == prop.mID)
@@ -2325,7 +2325,7 @@ namespace DALSALIO.Structure.Elements
             else
             {
                 StructPropSec sec = base.mModel.akf.isd[elem.mPropID];
-                DALSALIO.Structure.Props.StructBaseProperties pPB = sec.awu;
+                ZenviNia.Structure.Props.StructBaseProperties pPB = sec.awu;
                 // The start profile is the outer profile of the morphed section. When the next
                 // piece has the same section, the section's own profile is used.
                 curve2 = props.morph2DProfile(pPB, num5 / num4, absoluteTolerance).getOuterProfileCurveSI(prop.IP, true);
@@ -2408,7 +2408,7 @@ namespace DALSALIO.Structure.Elements
             Point3d point4 = curve4.PointAt(0.5);
             num4 = point.DistanceTo(point4);
             num5 = point3.DistanceTo(point4);
-            DALSALIO.Structure.Props.StructBaseProperties props2 = prop.awu;
+            ZenviNia.Structure.Props.StructBaseProperties props2 = prop.awu;
             StructPropSec sec2 = base.mModel.akf.isd[elem3.mPropID];
             if (prop.mID == sec2.mID)
             {
@@ -2416,7 +2416,7 @@ namespace DALSALIO.Structure.Elements
             }
             else
             {
-                DALSALIO.Structure.Props.StructBaseProperties properties4 = sec2.awu;
+                ZenviNia.Structure.Props.StructBaseProperties properties4 = sec2.awu;
                 // The end profile is extrapolated from the last section relative to the one before
                 // it, using the same distance ratio as at the start.
                 curve2 = props2.morph2DProfile(properties4, num5 / num4, absoluteTolerance).getOuterProfileCurveSI(prop.IP, true);
@@ -2427,7 +2427,7 @@ namespace DALSALIO.Structure.Elements
             }
             curve2.Transform(xform);
             list.Add(curve2);
-            Brep geometry = GGRhino.loftCurves(list, absoluteTolerance);
+            Brep geometry = GGRhino.GGRhino.loftCurves(list, absoluteTolerance);
             if (geometry == null)
             {
                 ggBasic.printMessage("G" + base.mID + " -> skipping");
@@ -2453,7 +2453,7 @@ namespace DALSALIO.Structure.Elements
                     geometry = resultArray[1];
                 }
             }
-            geometry.Transform(GGRhino.mXformToCAD);
+            geometry.Transform(GGRhino.GGRhino.mXformToCAD);
             ObjectAttributes atts = this.createAttributes(nextID);
             base.mUuid3d = Rhino.RhinoDoc.ActiveDoc.Objects.AddBrep(geometry, atts);
             return true;
@@ -2471,7 +2471,7 @@ namespace DALSALIO.Structure.Elements
             if (StructModelBase.ajq.optDrawMeshElements)
             {
                 Transform orientationTransform = this.getOrientationTransform(1.0);
-                DALSALIO.Structure.Props.StructPropSec prop = base.mModel.akf.isd[this.mPropID];
+                ZenviNia.Structure.Props.StructPropSec prop = base.mModel.akf.isd[this.mPropID];
                 Mesh chs = prop.axv();
                 if (chs == null)
                 {
@@ -2482,7 +2482,7 @@ namespace DALSALIO.Structure.Elements
                     chs.Transform(this.mSectTransform);
                 }
                 chs.Transform(orientationTransform);
-                chs.Transform(GGRhino.mXformToCAD);
+                chs.Transform(GGRhino.GGRhino.mXformToCAD);
                 base.mUuid3d = Rhino.RhinoDoc.ActiveDoc.Objects.AddMesh(chs, atts);
                 return true;
             }
@@ -2493,7 +2493,7 @@ namespace DALSALIO.Structure.Elements
         internal Brep createTaperedBrep()
         {
             double absoluteTolerance = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance;
-            absoluteTolerance *= GGRhino.mScaleFromCAD;
+            absoluteTolerance *= GGRhino.GGRhino.mScaleFromCAD;
             StructPropSec section = base.mModel.akf.isd[this.mPropID];
             List<Curve> list = new List<Curve>(2);
             Transform t = this.getOrientationTransform(1.0);
@@ -2512,22 +2512,22 @@ namespace DALSALIO.Structure.Elements
             // The end profile is moved by the member length along local X before the orientation
             // transform is applied.
             list[1].Transform(t * transform4);
-            Brep b = GGRhino.loftCurves(list, absoluteTolerance);
+            Brep b = GGRhino.GGRhino.loftCurves(list, absoluteTolerance);
             if (b == null)
             {
                 return null;
             }
-            b.Transform(GGRhino.mXformToCAD);
+            b.Transform(GGRhino.GGRhino.mXformToCAD);
             return b;
         }
 
         internal Guid addExtrusion(double length, MitreGeom mtGeomStart, MitreGeom mtGeomEnd, ObjectAttributes atts, InsertPoint insertPoint)
         {
-            DALSALIO.Structure.Props.StructPropSec prop = base.mModel.akf.isd[this.mPropID];
+            ZenviNia.Structure.Props.StructPropSec prop = base.mModel.akf.isd[this.mPropID];
             // Start and end extensions are converted to document units, and the path starts behind
             // the origin by the start extension.
-            double num = (prop.axf.jai * GGRhino.mScaleToCAD);
-            double num2 = (prop.axf.jaj * GGRhino.mScaleToCAD);
+            double num = (prop.axf.jai * GGRhino.GGRhino.mScaleToCAD);
+            double num2 = (prop.axf.jaj * GGRhino.GGRhino.mScaleToCAD);
             List<Curve> mainCurves = prop.axy(insertPoint);
             if (mainCurves == null)
             {
@@ -2536,8 +2536,8 @@ namespace DALSALIO.Structure.Elements
             Plane plane = this.getOrientation();
             Point3d start = plane.Origin - (plane.XAxis * num);
             Point3d end = plane.Origin + (plane.XAxis * (length + num2));
-            start.Transform(GGRhino.mXformToCAD);
-            end.Transform(GGRhino.mXformToCAD);
+            start.Transform(GGRhino.GGRhino.mXformToCAD);
+            end.Transform(GGRhino.GGRhino.mXformToCAD);
             Extrusion extrusion = new Extrusion();
             // The up direction comes from the local Z axis, so the profile keeps the member
             // orientation.
@@ -2545,7 +2545,7 @@ namespace DALSALIO.Structure.Elements
             Curve item = mainCurves[0];
             // Profiles are stored in the YZ plane. The change of basis maps them into the XY plane
             // the extrusion expects, and then into document units.
-            Transform transform = GGRhino.mXformToCAD * Transform.ChangeBasis(Rhino.Geometry.Plane.WorldXY, Rhino.Geometry.Plane.WorldYZ);
+            Transform transform = GGRhino.GGRhino.mXformToCAD * Transform.ChangeBasis(Rhino.Geometry.Plane.WorldXY, Rhino.Geometry.Plane.WorldYZ);
             item.Transform(transform);
             // The first curve is the outer boundary. All further curves become holes.
             extrusion.SetOuterProfile(item, prop.awz);
@@ -2580,21 +2580,21 @@ namespace DALSALIO.Structure.Elements
         internal Brep createMitredBrep(double length, MitreGeom mtGeomStart, MitreGeom mtGeomEnd, bool endMorphIsAtStart)
         {
             double absoluteTolerance = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance;
-            absoluteTolerance *= GGRhino.mScaleFromCAD;
+            absoluteTolerance *= GGRhino.GGRhino.mScaleFromCAD;
             StructPropSec section = base.mModel.akf.isd[this.mPropID];
-            double axx = section.axf.jai * GGRhino.mScaleToCAD;
-            double axy = section.axf.jaj * GGRhino.mScaleToCAD;
+            double axx = section.axf.jai * GGRhino.GGRhino.mScaleToCAD;
+            double axy = section.axf.jaj * GGRhino.GGRhino.mScaleToCAD;
             if (mtGeomStart != null)
             {
-                axx += (section.awu.getWidth() / Math.Atan(mtGeomStart.mAngle)) * GGRhino.mScaleToCAD;
+                axx += (section.awu.getWidth() / Math.Atan(mtGeomStart.mAngle)) * GGRhino.GGRhino.mScaleToCAD;
             }
             if (mtGeomEnd != null)
             {
-                axy += (section.awu.getWidth() / Math.Atan(mtGeomEnd.mAngle)) * GGRhino.mScaleToCAD;
+                axy += (section.awu.getWidth() / Math.Atan(mtGeomEnd.mAngle)) * GGRhino.GGRhino.mScaleToCAD;
             }
-            Transform transform = Transform.Scale(Rhino.Geometry.Plane.WorldXY, (length * GGRhino.mScaleToCAD) + axx + axy, 1.0, 1.0);
+            Transform transform = Transform.Scale(Rhino.Geometry.Plane.WorldXY, (length * GGRhino.GGRhino.mScaleToCAD) + axx + axy, 1.0, 1.0);
             Transform transform2 = Transform.Translation(-axx, 0.0, 0.0);
-            Transform orientationTransform = this.getOrientationTransform(GGRhino.mScaleToCAD);
+            Transform orientationTransform = this.getOrientationTransform(GGRhino.GGRhino.mScaleToCAD);
             if (!orientationTransform.IsValid)
             {
                 return null;
@@ -2695,7 +2695,7 @@ namespace DALSALIO.Structure.Elements
             {
                 return false;
             }
-            DALSALIO.Structure.Props.StructPropSec prop = beamUnderTest.mModel.akf.isd[elem2.mPropID];
+            ZenviNia.Structure.Props.StructPropSec prop = beamUnderTest.mModel.akf.isd[elem2.mPropID];
             if (prop == null)
             {
                 return false;
@@ -2776,7 +2776,7 @@ namespace DALSALIO.Structure.Elements
             {
                 return false;
             }
-            DALSALIO.Structure.Props.StructPropSec prop = beamUnderTest.mModel.akf.isd[elem2.mPropID];
+            ZenviNia.Structure.Props.StructPropSec prop = beamUnderTest.mModel.akf.isd[elem2.mPropID];
             if (prop == null)
             {
                 return false;
@@ -2868,7 +2868,7 @@ namespace DALSALIO.Structure.Elements
             ObjectAttributes atts = Rhino.RhinoDoc.ActiveDoc.CreateDefaultAttributes();
             atts.LayerIndex = layerIndex;
             this.setObjectAtts(atts);
-            DALSALIO.Structure.Props.StructPropSec prop = base.mModel.akf.isd[this.mPropID];
+            ZenviNia.Structure.Props.StructPropSec prop = base.mModel.akf.isd[this.mPropID];
             // The section colour is applied first, and an element colour overrides it.
             if ((prop != null) && (prop.mColor != Color.Empty))
             {
@@ -2887,7 +2887,7 @@ namespace DALSALIO.Structure.Elements
                 {
                     return true;
                 }
-                brep.Transform(GGRhino.mXformToCAD);
+                brep.Transform(GGRhino.GGRhino.mXformToCAD);
                 base.mGlobalID = Rhino.RhinoDoc.ActiveDoc.Objects.AddBrep(brep, atts);
                 return true;
             }
@@ -2913,7 +2913,7 @@ namespace DALSALIO.Structure.Elements
                 ggBasic.printMessage(string.Concat(new object[] { "Invalid frame element on element ", base.mID, " , nodes (", this.mNodes[0], ",", this.mNodes[1], ") -> skipping" }));
                 return false;
             }
-            curve.Transform(GGRhino.mXformToCAD);
+            curve.Transform(GGRhino.GGRhino.mXformToCAD);
             // Frames shorter than the document tolerance after conversion are skipped, because a
             // zero-length curve cannot be drawn.
             if (curve.PointAtStart.DistanceTo(curve.PointAtEnd) < Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance)
@@ -2943,7 +2943,7 @@ namespace DALSALIO.Structure.Elements
                         return false;
                     }
                     g.Transform(orientationTransform);
-                    g.Transform(GGRhino.mXformToCAD);
+                    g.Transform(GGRhino.GGRhino.mXformToCAD);
                     ObjectAttributes attributes = Rhino.RhinoDoc.ActiveDoc.CreateDefaultAttributes();
                     attributes.Name = StructModelBase.akd + "." + this.getType() + "." + base.mID;
                     base.mUuid3d = Rhino.RhinoDoc.ActiveDoc.Objects.AddBrep(g, attributes);
@@ -2955,7 +2955,7 @@ namespace DALSALIO.Structure.Elements
         internal MitreGeom calcMitre(bool start)
         {
             double absoluteTolerance = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance;
-            absoluteTolerance *= GGRhino.mScaleFromCAD;
+            absoluteTolerance *= GGRhino.GGRhino.mScaleFromCAD;
             Curve cl = this.getCentLine();
             Vector3d incoming;
             Vector3d outgoing;
@@ -3085,7 +3085,7 @@ namespace DALSALIO.Structure.Elements
             }
             if (this.mElemType == ELEMTYPE.CURVE)
             {
-                DALSALIO.Structure.Props.StructPropSec section = base.mModel.akf.isd[this.mPropID];
+                ZenviNia.Structure.Props.StructPropSec section = base.mModel.akf.isd[this.mPropID];
                 if (section == null)
                 {
                     ggBasic.printMessage("No section for beam " + this.mID + "." + this.mName);

@@ -4,14 +4,14 @@ using System.Linq;
 using System.Windows.Forms;
 
 
-using GGL.Structure.Props;
+using ZenviNia.Structure.Props;
 using Rhino;
 using Rhino.Geometry;
 
 
-using DALSALIO.DALSALIORhino;
+using ZenviNia.GGRhino;
 
-namespace DALSALIO.Structure.Props
+namespace ZenviNia.Structure.Props
 {
     public class GeomXsect : IStructCrossSectGeom
     {
@@ -665,7 +665,7 @@ namespace DALSALIO.Structure.Props
             {
                 // The move is skipped when the centroid is already within the model tolerance,
                 // scaled from CAD units, of the origin.
-                if (centroidOffset.Length > RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.mScaleFromCAD)
+                if (centroidOffset.Length > RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.GGRhino.mScaleFromCAD)
                 {
                     Transform toCentroid = Transform.Translation(centroidOffset);
                     TransformGeometry(toCentroid);

@@ -1,6 +1,6 @@
-using DALSALIO;
-using DALSALIO.DALSALIORhino;
-using DALSALIO.IFC;
+using ZenviNia;
+using ZenviNia.GGRhino;
+using ZenviNia.IFC;
 using Rhino;
 using Rhino.DocObjects;
 using Rhino.Geometry;
@@ -9,7 +9,7 @@ using System;
 using System.Drawing;
 using System.Linq;
 
-namespace DALSALIO.Structure.Props
+namespace ZenviNia.Structure.Props
 {
   /// <summary>
   /// Shell or area section property: thickness, added mass, and bending and in-plane stiffness
@@ -134,7 +134,7 @@ namespace DALSALIO.Structure.Props
         // 2.
         double num = Math.Log10(Math.Max(mModel.akf.ise.qqn, 1));
         int layerIndex = (int)Math.Floor(num);
-        mInd3DLayer = GGRhino.findLayer(genName(layerIndex), StructModelBase.ajr.iux, true, mColor).LayerIndex;
+        mInd3DLayer = GGRhino.GGRhino.findLayer(genName(layerIndex), StructModelBase.ajr.iux, true, mColor).LayerIndex;
       }
       return mInd3DLayer;
     }

@@ -1,12 +1,12 @@
 using System;
 using Rhino.Geometry;
-using DALRONEX.Structure.Props;
+using ZenviNia.Structure.Props;
 using dalsaLioCommon;
 using ggResourceLibrary;
-using ETABS2015;
+using ETABSv1;
 
 
-namespace DALSALIO.Structure.Props
+namespace ZenviNia.Structure.Props
 {
     //---------------------------------------------------------------------------------
     /// <summary>Cross section base class of a type with two understood dimensions.</summary>

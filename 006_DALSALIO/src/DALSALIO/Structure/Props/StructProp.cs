@@ -1,11 +1,11 @@
 using System;
 
-using DALSALIO.Structure.Materials;
-using GGL.Structure.Props;
-using DALSALIO.Structure.StructLists;
-using DALSALIO.Structure.Preprocessing;
+using ZenviNia.Structure.Materials;
+using ZenviNia.Structure.Props;
+using ZenviNia.Structure.StructLists;
+using ZenviNia.Structure.Preprocessing;
 
-namespace DALSALIO.Structure.Props
+namespace ZenviNia.Structure.Props
 {
     /// <summary>
     /// Abstract representation of Items (AreaProp, FrameProp etc...) which is possibly not present in a certain model, although

@@ -1,4 +1,4 @@
-using GGL.Structure.Props;
+using ZenviNia.Structure.Props;
 using Rhino.Geometry;
 using Rhino.Runtime;
 using System;
@@ -6,19 +6,19 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using Rhino.DocObjects;
-using DALSALIO.Structure.Elements;
-using DALSALIO.IFC;
-using DALSALIO.Geometry;
+using ZenviNia.Structure.Elements;
+using ZenviNia.IFC;
+using ZenviNia.Geometry;
 using Rhino.Collections;
 using System.Security.Permissions;
 using System.ComponentModel;
-using DALSALIO.Infrastructure;
+using ZenviNia.Infrastructure;
 using System.Drawing;
 using System.Globalization;
-using DALSALIO.Structure.SAP;
-using DALSALIO.DALSALIORhino;
+using ZenviNia.Structure.SAP;
+using ZenviNia.GGRhino;
 
-namespace DALSALIO.Structure.Props
+namespace ZenviNia.Structure.Props
 {
     /// <summary>
     /// Cross-section property of a member. The section is held in one of two forms. One is a
@@ -53,11 +53,11 @@ namespace DALSALIO.Structure.Props
             internal string mNotes = "";
             internal double mTol;
             internal System.Drawing.Color mColor = System.Drawing.Color.Empty;
-            internal DALSALIO.Structure.SAP.SAPSect.Cardinal mCardinal = DALSALIO.Structure.SAP.SAPSect.Cardinal.SHEARCENT;
+            internal ZenviNia.Structure.SAP.SAPSect.Cardinal mCardinal = ZenviNia.Structure.SAP.SAPSect.Cardinal.SHEARCENT;
             internal StructPropSec.PROP_SEC_MOD mMod;
             internal System.Guid mGuid = System.Guid.Empty;
             /// <remarks/>
-            public Parameters(StructPropSec.PROP_SEC_MOD mod , string notes, System.Guid guid, double tol, System.Drawing.Color col, DALSALIO.Structure.SAP.SAPSect.Cardinal ip)
+            public Parameters(StructPropSec.PROP_SEC_MOD mod , string notes, System.Guid guid, double tol, System.Drawing.Color col, ZenviNia.Structure.SAP.SAPSect.Cardinal ip)
             {
                 this.mCardinal = ip;
                 this.mNotes = notes;
@@ -144,10 +144,10 @@ namespace DALSALIO.Structure.Props
 		internal bool mParseDef = true;
 		/// <remarks/>
 		internal string mDef = "";
-        internal GGL.Structure.Props.InsertPoint mIP = GGL.Structure.Props.InsertPoint.CENTROID;
+        internal ZenviNia.Structure.Props.InsertPoint mIP = ZenviNia.Structure.Props.InsertPoint.CENTROID;
         private Rhino.DocObjects.InstanceDefinition mBlockDefinition = null;
         internal adg mSectOptions = new adg();
-        internal DALSALIO.IFC.IfcMaterialProfileSet mMaterialProfileSet = null;
+        internal ZenviNia.IFC.IfcMaterialProfileSet mMaterialProfileSet = null;
         private double mDepth;
 
         private double mDepthB;
@@ -164,7 +164,7 @@ namespace DALSALIO.Structure.Props
                 Rhino.Geometry.Brep b = getFace();
                 if (b == null) return null;
                 // The face is moved from SI into CAD units before it is returned.
-                b.Transform(GGRhino.mXformToCAD);
+                b.Transform(GGRhino.GGRhino.mXformToCAD);
                 return b;
             }
         }
@@ -244,7 +244,7 @@ namespace DALSALIO.Structure.Props
 			}
 		}
         /// <remarks/>
-        public GGL.Structure.Props.InsertPoint IP
+        public ZenviNia.Structure.Props.InsertPoint IP
         {
             get
             {
@@ -458,21 +458,21 @@ namespace DALSALIO.Structure.Props
             if (this.mSectProps != null) this.mSectProps.computeAttributes();
         }
 
-        internal virtual DALSALIO.IFC.IfcMaterialProfileSet GetMaterialProfileSet(STPModelData md ,  StructModelBase m , List<int> genData)
+        internal virtual ZenviNia.IFC.IfcMaterialProfileSet GetMaterialProfileSet(STPModelData md ,  StructModelBase m , List<int> genData)
         {
             if (this.mMaterialProfileSet != null)
                 return this.mMaterialProfileSet;
             // The profile set is built once and cached. Later calls return the same object even if
             // the section has changed since.
-            return this.mMaterialProfileSet = new DALSALIO.IFC.IfcMaterialProfileSet(this.mName, this.GetMaterialProfile(md, m, genData), genData);
+            return this.mMaterialProfileSet = new ZenviNia.IFC.IfcMaterialProfileSet(this.mName, this.GetMaterialProfile(md, m, genData), genData);
         }
 
-        internal DALSALIO.IFC.IfcMaterialProfile GetMaterialProfile(STPModelData md, StructModelBase model)
+        internal ZenviNia.IFC.IfcMaterialProfile GetMaterialProfile(STPModelData md, StructModelBase model)
             {
                 return GetMaterialProfile(md, model, new List<int>());
             }
 
-        internal DALSALIO.IFC.IfcMaterialProfile GetMaterialProfile(STPModelData md, StructModelBase model, List<int> genData)
+        internal ZenviNia.IFC.IfcMaterialProfile GetMaterialProfile(STPModelData md, StructModelBase model, List<int> genData)
             {
             bool flag = !this.mInitialised;
             if (flag)
@@ -865,10 +865,10 @@ namespace DALSALIO.Structure.Props
 
         internal List<Curve> getProfileCurves()
         {
-            return this.getProfileCurves(GGL.Structure.Props.InsertPoint.UNKNOWN);
+            return this.getProfileCurves(ZenviNia.Structure.Props.InsertPoint.UNKNOWN);
         }
 
-        internal List<Curve> getProfileCurves(GGL.Structure.Props.InsertPoint ip)
+        internal List<Curve> getProfileCurves(ZenviNia.Structure.Props.InsertPoint ip)
         {
 
             bool flag = !this.mInitialised;
@@ -974,7 +974,7 @@ namespace DALSALIO.Structure.Props
             }
             // The created object is turned into a block under the encoded name. The definition is
             // then looked up again so it can be cached.
-            GGRhino.createBlock(rhinoObject, encodedName, layer);
+            GGRhino.GGRhino.createBlock(rhinoObject, encodedName, layer);
             this.mBlockDefinition = Rhino.RhinoDoc.ActiveDoc.InstanceDefinitions.Find(encodedName, true);
             return this.mBlockDefinition;
         }
@@ -1281,7 +1281,7 @@ namespace DALSALIO.Structure.Props
             else
             {
                 LineCurve lineCurve = new LineCurve(line);
-                double scaleToCAD = GGRhino.mScaleToCAD;
+                double scaleToCAD = GGRhino.GGRhino.mScaleToCAD;
                 // The plane is built at the start of the line from the orientation point and
                 // angle. Its Z axis becomes the extrusion's up direction.
                 Plane plane = adq.jfr(lineCurve.Domain.Min, orientPoint, orientAngle, lineCurve);
@@ -1373,7 +1373,7 @@ namespace DALSALIO.Structure.Props
                 Point3d midPoint = plane.Origin;
                 // The origin is converted from CAD to SI so the section can be placed in SI. The
                 // whole result is then converted back with mXformToCAD.
-                midPoint.Transform(GGRhino.mXformFromCAD);
+                midPoint.Transform(GGRhino.GGRhino.mXformFromCAD);
                 plane = new Plane(midPoint, plane.XAxis, plane.YAxis);
                 Transform xform = Transform.ChangeBasis(plane, Plane.WorldXY);
                 if (outline)
@@ -1386,7 +1386,7 @@ namespace DALSALIO.Structure.Props
                     }
                     else
                     {
-                        profile.Transform(GGRhino.mXformToCAD * xform);
+                        profile.Transform(GGRhino.GGRhino.mXformToCAD * xform);
                         result = profile;
                     }
                 }
@@ -1400,7 +1400,7 @@ namespace DALSALIO.Structure.Props
                     }
                     else
                     {
-                        brep.Transform(GGRhino.mXformToCAD * xform);
+                        brep.Transform(GGRhino.GGRhino.mXformToCAD * xform);
                         result = brep;
                     }
                 }
@@ -1541,7 +1541,7 @@ namespace DALSALIO.Structure.Props
                                     // plane. Both the sweep and the cap loops depend on this
                                     // placement.
                                     curve.Transform(xform);
-                                    brep2 = GGRhino.mySweep1(pathCurve, curve, false, Vector3d.Unset, tol);
+                                    brep2 = GGRhino.GGRhino.mySweep1(pathCurve, curve, false, Vector3d.Unset, tol);
                                     bool flag7 = brep2 == null;
                                     if (flag7)
                                     {
@@ -1650,7 +1650,7 @@ namespace DALSALIO.Structure.Props
 				double d = Math.Log10 (Math.Max(mModel.akf.isd.Last , 1));
 				int r = (int) Math.Floor(d);
 				
-				mInd3DLayer = GGRhino.findLayer(genName(r).Replace(aev.qms(8303),  "").Replace(aev.qms(8298)  , "") , StructModelBase.ajr.iux , true , mColor).LayerIndex;
+				mInd3DLayer = GGRhino.GGRhino.findLayer(genName(r).Replace(aev.qms(8303),  "").Replace(aev.qms(8298)  , "") , StructModelBase.ajr.iux , true , mColor).LayerIndex;
 			}
 			return mInd3DLayer;
 		}
@@ -1659,7 +1659,7 @@ namespace DALSALIO.Structure.Props
         /// <summary>
         /// Returns the insertion point matching an IFC cardinal point
         /// </summary>
-        internal static InsertPoint insertPointFromCardinal(DALSALIO.IFC.IfcCardinalPointReference cardinal)
+        internal static InsertPoint insertPointFromCardinal(ZenviNia.IFC.IfcCardinalPointReference cardinal)
         {
             // Cardinal points without a match map to MID.
             switch (cardinal)
@@ -1714,7 +1714,7 @@ namespace DALSALIO.Structure.Props
         /// <summary>
         /// Returns the IFC cardinal point matching an insertion point
         /// </summary>
-        internal static IfcCardinalPointReference cardinalFromInsertPoint(GGL.Structure.Props.InsertPoint ip)
+        internal static IfcCardinalPointReference cardinalFromInsertPoint(ZenviNia.Structure.Props.InsertPoint ip)
         {
             // Insertion points without a match, UNKNOWN included, map to MID.
             switch (ip)

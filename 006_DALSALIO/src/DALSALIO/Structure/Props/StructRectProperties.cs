@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using Rhino.Geometry;
-using DALRONEX.Structure.Props;
+using ZenviNia.Structure.Props;
 using dalsaLioCommon;
 using ggResourceLibrary;
-using ETABS2015;
-using DALSALIO.IFC;
+using ETABSv1;
+using ZenviNia.IFC;
 
-namespace DALSALIO.Structure.Props
+namespace ZenviNia.Structure.Props
 {
     //---------------------------------------------------------------------------------
     /// <summary>Cross section class of a type with two understood dimensions</summary>

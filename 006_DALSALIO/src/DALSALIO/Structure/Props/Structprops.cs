@@ -1,7 +1,7 @@
 using System.Xml.Serialization;
 using System.Runtime.Serialization;
 
-namespace DALSALIO.Structure.Props
+namespace ZenviNia.Structure.Props
 {
     /// <summary>
     /// a definition of 1-D density to be applied as a soap

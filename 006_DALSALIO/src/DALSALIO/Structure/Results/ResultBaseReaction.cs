@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 using Rhino;
 using Rhino.Geometry;
-namespace DALSALIO.Structure.Results
+namespace ZenviNia.Structure.Results
 {
     /// <summary>
     /// Total base reaction forces and moments for one case. It has no per-element values, so the ID

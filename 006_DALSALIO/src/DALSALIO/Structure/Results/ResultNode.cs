@@ -1,8 +1,8 @@
 using System;
 using Rhino.Geometry;
-using DALSALIO;
+using ZenviNia;
 
-namespace DALSALIO.Structure.Results
+namespace ZenviNia.Structure.Results
 {
 	/// <summary>
 	/// A base class for a result of a node or element in a load case.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace DALSALIO.Structure.Results
+namespace ZenviNia.Structure.Results
 {
     /// <summary>
     /// This is the base of all result sets. mIDs, mCase, mResult and mUnit name what the values

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace DALSALIO.Structure.Results
+namespace ZenviNia.Structure.Results
 {
     /// <summary>
     /// 会提取弯矩，剪力，轴力等，计算所有的值，找到上下限，并记录在内部

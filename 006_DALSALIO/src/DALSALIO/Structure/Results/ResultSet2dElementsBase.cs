@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-namespace DALSALIO.Structure.Results
+namespace ZenviNia.Structure.Results
 {
     /// <summary>
     /// ItemForce应力/应变等

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-namespace DALSALIO.Structure.Results
+namespace ZenviNia.Structure.Results
 {
     /// <summary>
     /// Modal results for one case, with one entry per mode in each list.

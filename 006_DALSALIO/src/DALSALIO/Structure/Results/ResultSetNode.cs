@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Rhino.Geometry;
 
-namespace DALSALIO.Structure.Results
+namespace ZenviNia.Structure.Results
 {
     /// <summary>
     /// Node results as vectors, with an overall max and min vector.

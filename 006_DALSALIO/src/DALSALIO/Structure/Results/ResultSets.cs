@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Rhino.Geometry;
 
-namespace DALSALIO.Structure.Results
+namespace ZenviNia.Structure.Results
 {
 	/// <summary>
 	/// A class to store all the results for 2d elements.

@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
-using ETABS2015;
+using ETABSv1;
 
 using Rhino.Geometry;
 
-using DALSALIO.Structure.StructLoads;
+using ZenviNia.Structure.StructLoads;
 
-namespace DALSALIO.Structure.Results
+namespace ZenviNia.Structure.Results
 {
     //Fx,Fy,Fz,Mxx,Myy,Mzz,Max,Min
     /// <summary>
@@ -174,7 +174,7 @@ namespace DALSALIO.Structure.Results
                 // The frame is found through isi by its ID and queried by its name as an element.
                 Structure.j frame = (Structure.j)mModel.akf.isi[mIDs[element]];
 
-                int outRet = model.Results.FrameForce(frame.mName, ETABS2015.eItemTypeElm.Element, ref mNumberResults,
+                int outRet = model.Results.FrameForce(frame.mName, ETABSv1.eItemTypeElm.Element, ref mNumberResults,
                     ref Obj,
                     ref ObjSta,
                     ref Elm,
@@ -193,7 +193,7 @@ namespace DALSALIO.Structure.Results
                     // A frame that reports a single station adds nothing to any set.
                     if (mNumberResults > 1)
                     {
-                        if (mOpt.mInteresting)
+                        if (mOpt.mIntermediate)
                         {
                             // The first and last positions come from the frame's afk values and
                             // the interior positions from ElmSta. For 5 stations this gives
@@ -217,7 +217,7 @@ namespace DALSALIO.Structure.Results
                                 List<double> results = new List<double>(mNumberResults);
                                 // In absolute mode both the stored values and the running max and
                                 // min use magnitudes. For example, -8 is stored as 8.
-                                if (mOpt.mAbsolute)
+                                if (mOpt.AbsoluteValues)
                                 {
                                     for (int i = 0; i < mNumberResults; ++i)
                                     {
@@ -248,7 +248,7 @@ namespace DALSALIO.Structure.Results
                                 double max = ry.mMax;
                                 double min = ry.mMin;
                                 List<double> results = new List<double>(mNumberResults);
-                                if (mOpt.mAbsolute)
+                                if (mOpt.AbsoluteValues)
                                 {
                                     for (int i = 0; i < mNumberResults; ++i)
                                     {
@@ -279,7 +279,7 @@ namespace DALSALIO.Structure.Results
                                 double max = rz.mMax;
                                 double min = rz.mMin;
                                 List<double> results = new List<double>(mNumberResults);
-                                if (mOpt.mAbsolute)
+                                if (mOpt.AbsoluteValues)
                                 {
                                     for (int i = 0; i < mNumberResults; ++i)
                                     {
@@ -311,7 +311,7 @@ namespace DALSALIO.Structure.Results
                                 double max = xx.mMax;
                                 double min = xx.mMin;
                                 List<double> results = new List<double>(mNumberResults);
-                                if (mOpt.mAbsolute)
+                                if (mOpt.AbsoluteValues)
                                 {
                                     for (int i = 0; i < mNumberResults; ++i)
                                     {
@@ -343,7 +343,7 @@ namespace DALSALIO.Structure.Results
                                 double max = yy.mMax;
                                 double min = yy.mMin;
                                 List<double> results = new List<double>(mNumberResults);
-                                if (mOpt.mAbsolute)
+                                if (mOpt.AbsoluteValues)
                                 {
                                     for (int i = 0; i < mNumberResults; ++i)
                                     {
@@ -374,7 +374,7 @@ namespace DALSALIO.Structure.Results
                                 double max = zz.mMax;
                                 double min = zz.mMin;
                                 List<double> results = new List<double>(mNumberResults);
-                                if (mOpt.mAbsolute)
+                                if (mOpt.AbsoluteValues)
                                 {
                                     for (int i = 0; i < mNumberResults; ++i)
                                     {
@@ -416,7 +416,7 @@ namespace DALSALIO.Structure.Results
                                 double max = rx.mMax;
                                 double min = rx.mMin;
                                 List<double> results = new List<double>(mNumberResults);
-                                if (mOpt.mAbsolute)
+                                if (mOpt.AbsoluteValues)
                                 {
                                     double val = Math.Abs((double)P.GetValue(0));
                                     min = Math.Min(min, val);
@@ -448,7 +448,7 @@ namespace DALSALIO.Structure.Results
                                 double max = ry.mMax;
                                 double min = ry.mMin;
                                 List<double> results = new List<double>(mNumberResults);
-                                if (mOpt.mAbsolute)
+                                if (mOpt.AbsoluteValues)
                                 {
                                     double val = Math.Abs((double)V2.GetValue(0));
                                     min = Math.Min(min, val);
@@ -480,7 +480,7 @@ namespace DALSALIO.Structure.Results
                                 double max = rz.mMax;
                                 double min = rz.mMin;
                                 List<double> results = new List<double>(mNumberResults);
-                                if (mOpt.mAbsolute)
+                                if (mOpt.AbsoluteValues)
                                 {
                                     double val = Math.Abs((double)V3.GetValue(0));
                                     min = Math.Min(min, val);
@@ -512,7 +512,7 @@ namespace DALSALIO.Structure.Results
                                 double max = xx.mMax;
                                 double min = xx.mMin;
                                 List<double> results = new List<double>(mNumberResults);
-                                if (mOpt.mAbsolute)
+                                if (mOpt.AbsoluteValues)
                                 {
                                     double val = Math.Abs((double)T.GetValue(0));
                                     min = Math.Min(min, val);
@@ -545,7 +545,7 @@ namespace DALSALIO.Structure.Results
                                 double max = yy.mMax;
                                 double min = yy.mMin;
                                 List<double> results = new List<double>(mNumberResults);
-                                if (mOpt.mAbsolute)
+                                if (mOpt.AbsoluteValues)
                                 {
                                     double val = Math.Abs((double)M2.GetValue(0));
                                     min = Math.Min(min, val);
@@ -577,7 +577,7 @@ namespace DALSALIO.Structure.Results
                                 double max = zz.mMax;
                                 double min = zz.mMin;
                                 List<double> results = new List<double>(mNumberResults);
-                                if (mOpt.mAbsolute)
+                                if (mOpt.AbsoluteValues)
                                 {
                                     double val = Math.Abs((double)M3.GetValue(0));
                                     min = Math.Min(min, val);

@@ -1,15 +1,15 @@
 using System;
 using System.Collections.Generic;
-using ETABS2015;
+using ETABSv1;
 using ggBasic;
-using DALSALIO.Structure.GGPoint;
-using DALSALIO.Structure.SAP;
-using DALSALIO.Structure.StructLoads;
-using DALSALIO.Structure.Structure;
+using ZenviNia.Structure.GGPoint;
+using ZenviNia.Structure.SAP;
+using ZenviNia.Structure.StructLoads;
+using ZenviNia.Structure.Structure;
 using Rhino.Geometry;
-using DALSALIO.Structure.FormFinding;
+using ZenviNia.Structure.FormFinding;
 
-namespace DALSALIO.Structure.Results
+namespace ZenviNia.Structure.Results
 {
     /// <summary>
     /// Class with functions to extract Principal stresses for the Areas at the Top and Bottom
@@ -78,7 +78,7 @@ namespace DALSALIO.Structure.Results
                     List<double> nt2 = ass.S12Top;
                     // Top-face results are used by default; only when avy.mTop is false are all
                     // three lists swapped to the bottom face.
-                    if (!avy.mTop)
+                    if (!avy.Top)
                     {
                         ang = ass.SAngleBot;
                         nt1 = ass.S11Bot;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace DALSALIO.Structure.Results
+namespace ZenviNia.Structure.Results
 {
     /// <summary>
     /// Base for reading results from the analysis model for a result case and a set of IDs.
@@ -33,7 +33,7 @@ namespace DALSALIO.Structure.Results
             this.mIDs.Add(id);
             this.mModel = mb;
         }
-         internal abstract object extractResult(ETABS2015.cSapModel model);
+         internal abstract object extractResult(ETABSv1.cSapModel model);
 
     }
 }

@@ -1,9 +1,9 @@
-using ETABS2015;
-using GGL;
-using DALSALIO.Structure.SAP;
+using ETABSv1;
+using ZenviNia;
+using ZenviNia.Structure.SAP;
 using System.Collections.Generic;
 
-namespace DALSALIO.Structure.Results
+namespace ZenviNia.Structure.Results
 {
     /// <summary>
     /// Base for extractors of 2D area results; the option value picks what gets read.
@@ -107,7 +107,7 @@ namespace DALSALIO.Structure.Results
 
                 // The area name is looked up as an element; the reference arguments mix top,
                 // bottom and average values, so keep this order.
-                ret = model.Results.AreaStressShell(grp.mName, ETABS2015.eItemTypeElm.Element, ref NumberResults, ref Obj, ref Elm, ref PointElm, ref loadCase, ref StepType, ref StepNum, ref S11Top, ref S22Top, ref S12Top, ref SMaxTop, ref SMinTop, ref SAngleTop, ref SVMTop,
+                ret = model.Results.AreaStressShell(grp.mName, ETABSv1.eItemTypeElm.Element, ref NumberResults, ref Obj, ref Elm, ref PointElm, ref loadCase, ref StepType, ref StepNum, ref S11Top, ref S22Top, ref S12Top, ref SMaxTop, ref SMinTop, ref SAngleTop, ref SVMTop,
                    ref S11Bot, ref S22Bot, ref S12Bot, ref SMaxBot, ref SMinBot, ref SAngleBot, ref SVMBot, ref S13Avg, ref S23Avg, ref SMaxAvg, ref SAngleAvg);
 
                 // Each array is copied into a new List, so later use does not depend on the arrays

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using Rhino.Geometry;
-using ETABS2015;
+using ETABSv1;
 
-using DALSALIO.Structure.SAP;
-namespace DALSALIO.Structure.Results
+using ZenviNia.Structure.SAP;
+namespace ZenviNia.Structure.Results
 {
     /// <summary>
     /// Reads modal periods, mass participation ratios, participation factors and mode shapes for

@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
-using ETABS2015;
+using ETABSv1;
 using ggBasic;
-using DALSALIO.Structure.SAP;
-using DALSALIO.Structure.StructLoads;
-using DALSALIO.Structure.Structure;
+using ZenviNia.Structure.SAP;
+using ZenviNia.Structure.StructLoads;
+using ZenviNia.Structure.Structure;
 using Rhino.Geometry;
 
-namespace DALSALIO.Structure.Results
+namespace ZenviNia.Structure.Results
 {
     /// <summary>
     /// Reads the reaction force at each support node for one case or combination and tracks the

@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
-using ETABS2015;
+using ETABSv1;
 using ggBasic;
-using DALSALIO.Structure.SAP;
-using DALSALIO.Structure.StructLoads;
-using DALSALIO.Structure.Structure;
+using ZenviNia.Structure.SAP;
+using ZenviNia.Structure.StructLoads;
+using ZenviNia.Structure.Structure;
 using Rhino.Geometry;
 
-namespace DALSALIO.Structure.Results
+namespace ZenviNia.Structure.Results
 {
     /// <summary>
     /// Moment counterpart of ResultsExtractNodeReactionF; it builds its vectors from M1, M2 and M3
@@ -34,7 +34,7 @@ namespace DALSALIO.Structure.Results
         /// </summary>
         /// <param name="model">an ETABS model</param>
         /// <returns>ResultSetNode</returns>
-        internal override object extractResult(ETABS2015.cSapModel model)
+        internal override object extractResult(ETABSv1.cSapModel model)
         {
             // Clear the previous output selection so that only this case or combination
             // contributes to the reactions.

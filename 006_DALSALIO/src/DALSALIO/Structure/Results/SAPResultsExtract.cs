@@ -1,7 +1,7 @@
-using DALSALIO.Structure.SAP;
+using ZenviNia.Structure.SAP;
 using System.Collections.Generic;
 
-namespace DALSALIO.Structure.Results
+namespace ZenviNia.Structure.Results
 {
     /// <summary>
     /// Adds only forwarding constructors to ResultsExtract.

@@ -1,31 +1,21 @@
 using System;
-using DALSALIO.Structure;
+using ZenviNia.Structure;
 using System.Collections.Generic;
 using System.Linq;
 using Rhino.Geometry;
-using ETABS2015;
+using ETABSv1;
 
-namespace DALSALIO.Structure.Results
+namespace ZenviNia.Structure.Results
 {
     /// <summary>
     /// Options for setting up a query on the results model
     /// </summary>
-    public class Results1DOption
+    public partial class Results1DOption
     {
-        internal bool mAbsolute = false;
-        internal bool mInteresting;
-        /// <summary>
-        /// The default range 0 to 1 selects the whole normalised range.
-        /// </summary>
-        internal double mFloor = 0;
-        internal double mCeiling = 1;
-
-        public Results1DOption() { }
-
         public Results1DOption(bool absoluteVals, bool interesting)
         {
-            mAbsolute = absoluteVals;
-            mInteresting = interesting;
+            AbsoluteValues = absoluteVals;
+            mIntermediate = interesting;
         }
             
     }   
@@ -33,27 +23,8 @@ namespace DALSALIO.Structure.Results
     /// <summary>
     /// Options for setting up a query on the 2d results model
     /// </summary>
-    public class Results2DOption
+    public partial class Results2DOption
     {
-        internal bool mAbsolute = false;
-        /// <summary>value to looks at</summary>
-        internal bool mTop = true;
-        internal double mFloor = 0;
-        internal double mCeiling = 1;
-
-
-        public Results2DOption() { }
-
-        public Results2DOption(bool top, bool absoluteVals, double floor, double ceiling)
-        {
-            mTop = top;
-
-            mAbsolute = absoluteVals;
-            // The range is clamped to 0..1. For example, (−0.5, 1.2) becomes (0, 1). Floor is not
-            // checked against ceiling.
-            mFloor = Math.Max(0, floor);
-            mCeiling = Math.Min(ceiling, 1);
-        }
     }
 
     //extraction of values
@@ -61,17 +32,8 @@ namespace DALSALIO.Structure.Results
     /// <summary>
     /// Extract Design results for 1D elements
     /// </summary>
-    public abstract class ResultsExtract1d : ResultsExtract
+    public abstract partial class ResultsExtract1d : ResultsExtract
     {
-        internal Results1DOption mOption;
-
-        public ResultsExtract1d() { }
-
-        public ResultsExtract1d(List<int> elements, int resultcase, Results1DOption opt, bool combo, StructModelBase mb) :
-            base(elements, resultcase, combo, mb)
-        {
-            mOption = opt;
-        }
     }
 
     public class ResultsExtractNodeDisplacement : ResultsExtract
@@ -153,7 +115,7 @@ namespace DALSALIO.Structure.Results
                 n = mModel.mData.mNodes[mIDs[i]];
 
                 //Generated joints first
-                ret = model.Results.JointDispl(n.mName, ETABS2015.eItemTypeElm.Element, ref bob,
+                ret = model.Results.JointDispl(n.mName, ETABSv1.eItemTypeElm.Element, ref bob,
                     ref ss1, ref ss2, ref ss3, ref ss4, ref stepNum, ref x, ref y, ref z, ref rotx, ref roty, ref rotz);
 
                 if (ret == 0)
@@ -182,7 +144,7 @@ namespace DALSALIO.Structure.Results
 
                 // Remaining nodes are queried as object-level joints. Failures and empty results
                 // are silently skipped.
-                ret = model.Results.JointDispl(n.mName, ETABS2015.eItemTypeElm.ObjectElm, ref bob,
+                ret = model.Results.JointDispl(n.mName, ETABSv1.eItemTypeElm.ObjectElm, ref bob,
                     ref ss1, ref ss2, ref ss3, ref ss4, ref stepNum, ref x, ref y, ref z, ref rotx, ref roty, ref rotz);
 
                 if (ret == 0 && bob > 0)

@@ -1,12 +1,12 @@
-using ETABS2015;
-using DALSALIO;
-using DALSALIO.DALSALIORhino;
-using DALSALIO.IFC;
-using DALSALIO.Structure.Props;
+using ETABSv1;
+using ZenviNia;
+using ZenviNia.GGRhino;
+using ZenviNia.IFC;
+using ZenviNia.Structure.Props;
 using Rhino.Display;
 using Rhino.Geometry;
 
-namespace DALSALIO.Structure.SAP
+namespace ZenviNia.Structure.SAP
 {
   public class SAPAreaProp : Struct2DProp
   {

@@ -1,10 +1,10 @@
-using ETABS2015;
-using DALSALIO.Structure.Props;
+using ETABSv1;
+using ZenviNia.Structure.Props;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace DALSALIO.Structure.SAP
+namespace ZenviNia.Structure.SAP
 {
   public class SAPAutoSelect : SAPSect
   {

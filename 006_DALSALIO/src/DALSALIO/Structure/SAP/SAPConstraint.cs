@@ -1,10 +1,10 @@
-using ETABS2015;
+using ETABSv1;
 
-using GGL;
-using GGL.Structure;
-using DALSALIO.Structure.StructLists;
+using ZenviNia;
+using ZenviNia.Structure;
+using ZenviNia.Structure.StructLists;
 
-namespace DALSALIO.Structure.SAP
+namespace ZenviNia.Structure.SAP
 {
     /// <summary>
     /// Constraint of SAP-software

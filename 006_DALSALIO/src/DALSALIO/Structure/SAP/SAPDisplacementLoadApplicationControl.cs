@@ -1,4 +1,4 @@
-namespace DALSALIO.Structure.SAP
+namespace ZenviNia.Structure.SAP
 {
     using System.Runtime.CompilerServices;
 
@@ -16,7 +16,7 @@ namespace DALSALIO.Structure.SAP
             this.mDisplacement = displacement;
         }
 
-        internal override bool updateCOM(ETABS2015.cSapModel model, string lcName)
+        internal override bool updateCOM(ETABSv1.cSapModel model, string lcName)
         {
             // Code 2 selects displacement control. The conjugate flag is mapped as true to 1 and
             // false to 2.

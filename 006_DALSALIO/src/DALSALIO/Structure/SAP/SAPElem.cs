@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using DALSALIO.Structure.Elements;
-using DALSALIO.IFC;
+using ZenviNia.Structure.Elements;
+using ZenviNia.IFC;
 using Rhino.Geometry;
 
-namespace DALSALIO.Structure.SAP
+namespace ZenviNia.Structure.SAP
 {
     /// <summary>
     /// Derived from StructElem to store SAP2000-specific attributes for import/export functionality.
@@ -212,7 +212,7 @@ namespace DALSALIO.Structure.SAP
         /// </summary>
         /// <param name="model"></param>
         /// <returns></returns>
-        internal override bool updateCOM(ETABS2015.cSapModel model, double scaleFac) {
+        internal override bool updateCOM(ETABSv1.cSapModel model, double scaleFac) {
 
             SAPAreaProp prop = mModel.Components.AreaProps[mPropID];
             // Property name "1" is used when no property is found under mPropID.
@@ -235,7 +235,7 @@ namespace DALSALIO.Structure.SAP
 
             // A nonzero API result is only reported; the method still returns true.
             if (sap!=0) {    // if surface property assignment failed
-                DALSALIO.UI.REX.ggBasic.printMessage("SAP2K error occured in surface " 
+                ZenviNia.UI.REX.ggBasic.printMessage("SAP2K error occured in surface " 
                     + mName);
             }
             return true;
@@ -248,14 +248,14 @@ namespace DALSALIO.Structure.SAP
         /// <param name="model"></param>
         /// <param name="groupSAP">assigning ETABS/SAP2K group</param>
         /// <returns></returns>
-        internal bool setGroup(ETABS2015.cSapModel model, string groupSAP) {
+        internal bool setGroup(ETABSv1.cSapModel model, string groupSAP) {
 
             // A zero result from the API means success.
             int n = model.AreaObj.SetGroupAssign(mName, groupSAP, false, StructObj.mObjectItem);
             if (n == 0) return true;
             // In silent mode a failed assignment is reported as success and prints nothing.
             if (mSilent) return true;
-            DALSALIO.UI.REX.ggBasic.printMessage("Assigning " + groupSAP + " failed for " + mName);
+            ZenviNia.UI.REX.ggBasic.printMessage("Assigning " + groupSAP + " failed for " + mName);
             return false;
         }
 
@@ -277,7 +277,7 @@ namespace DALSALIO.Structure.SAP
                 Point3d vertB = mModel.Components.Nodes[NodeB].Location;
                 Point3d vertC = mModel.Components.Nodes[NodeC].Location;
                 // Rhino's absolute tolerance is scaled into model units by the CAD scale factor.
-                double tol = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * DALSALIO.DALSALIORhino.GGRhino.mScaleFromCAD;
+                double tol = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * ZenviNia.GGRhino.GGRhino.mScaleFromCAD;
                 // A three-node element becomes a triangular face; any other count uses only the
                 // first four nodes.
                 if (this.mNodes.Length == 3)
@@ -373,7 +373,7 @@ namespace DALSALIO.Structure.SAP
         /// </summary>
         /// <param name="model"></param>
         /// <returns></returns>
-        internal bool updateCOM(ETABS2015.cSapModel model)
+        internal bool updateCOM(ETABSv1.cSapModel model)
         {
             // Always returns false; nothing is written to the model.
             return false;

@@ -1,4 +1,4 @@
-namespace DALSALIO.Structure.SAP
+namespace ZenviNia.Structure.SAP
 {
     using System.Runtime.CompilerServices;
 
@@ -20,7 +20,7 @@ namespace DALSALIO.Structure.SAP
             this.mDof = dof;
         }
 
-        internal virtual bool updateCOM(ETABS2015.cSapModel model, string lcName)
+        internal virtual bool updateCOM(ETABSv1.cSapModel model, string lcName)
         {
             // The monitored node must be set, because its name is read here. The DOF is made
             // one-based, so U1 is sent as 1.

@@ -1,6 +1,6 @@
-namespace DALSALIO.Structure.SAP
+namespace ZenviNia.Structure.SAP
 {
-    using DALSALIO.Structure.StructLoads;
+    using ZenviNia.Structure.StructLoads;
     using System;
     using System.Collections.Generic;
     using System.Runtime.CompilerServices;
@@ -48,7 +48,7 @@ namespace DALSALIO.Structure.SAP
         public override string ToString() =>
             ("LOADCASE " + this.mName.Replace("-Default", "") + " TYPE LINSTATIC");
 
-        internal virtual bool updateCOM(ETABS2015.cSapModel model)
+        internal virtual bool updateCOM(ETABSv1.cSapModel model)
         {
             try
             {

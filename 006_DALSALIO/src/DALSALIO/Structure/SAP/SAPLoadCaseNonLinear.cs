@@ -1,4 +1,4 @@
-namespace DALSALIO.Structure.SAP
+namespace ZenviNia.Structure.SAP
 {
     using System;
     using System.Collections.Generic;
@@ -40,7 +40,7 @@ namespace DALSALIO.Structure.SAP
         /// <summary>
         /// Unlike the linear case, no exception is caught here, so API failures reach the caller.
         /// </summary>
-        internal override bool updateCOM(ETABS2015.cSapModel model)
+        internal override bool updateCOM(ETABSv1.cSapModel model)
         {
             // The case is created first because every later call refers to it by name.
             model.LoadCases.StaticNonlinear.SetCase(this.mName);

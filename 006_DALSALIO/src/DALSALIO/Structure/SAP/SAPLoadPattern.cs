@@ -1,10 +1,10 @@
 using System;
-using DALSALIO.Structure.StructLoads;
+using ZenviNia.Structure.StructLoads;
 
-namespace DALSALIO.Structure.SAP
+namespace ZenviNia.Structure.SAP
 {
     /// <summary>
-    /// ETABS2015 load pattern.
+    /// ETABSv1 load pattern.
     /// Assignment done separately.
     /// </summary>
     public class SAPLoadPattern : StructLoadCase 
@@ -52,7 +52,7 @@ namespace DALSALIO.Structure.SAP
             LOCKEDINFORCES
         };
         /// <summary>
-        /// Target load case type for ETABS2015.
+        /// Target load case type for ETABSv1.
         /// </summary>
         internal LOADTYPE mLoadType = LOADTYPE.OTHER;
 
@@ -105,7 +105,7 @@ namespace DALSALIO.Structure.SAP
         /// </summary>     
         /// <param name="model"></param>
         /// <returns></returns>
-        internal bool updateCOM(ETABS2015.cSapModel model) {
+        internal bool updateCOM(ETABSv1.cSapModel model) {
 
             try
             {
@@ -119,20 +119,20 @@ namespace DALSALIO.Structure.SAP
                 // cleared instead, so the pattern's type and multiplier stay as they were.
                 if (namesLoadPatt.Contains(Name))
                 {
-                    ETABS2015.cSelect etabsSel = model.SelectObj;
+                    ETABSv1.cSelect etabsSel = model.SelectObj;
                     // All objects are selected so the deletions apply to the whole model.
                     etabsSel.All(false);
 
-                    model.PointObj.DeleteLoadForce("", mName, ETABS2015.eItemType.SelectedObjects);
-                    model.FrameObj.DeleteLoadDistributed("", mName, ETABS2015.eItemType.SelectedObjects);
+                    model.PointObj.DeleteLoadForce("", mName, ETABSv1.eItemType.SelectedObjects);
+                    model.FrameObj.DeleteLoadDistributed("", mName, ETABSv1.eItemType.SelectedObjects);
                     // Area loads are deleted by object type rather than by selection, unlike the
                     // point and frame loads.
-                    model.AreaObj.DeleteLoadUniform("", mName, ETABS2015.eItemType.Objects);
+                    model.AreaObj.DeleteLoadUniform("", mName, ETABSv1.eItemType.Objects);
                     etabsSel.ClearSelection();
 
                     return true;
                 }
-                ETABS2015.eLoadPatternType loadType = (ETABS2015.eLoadPatternType)mLoadType;
+                ETABSv1.eLoadPatternType loadType = (ETABSv1.eLoadPatternType)mLoadType;
                 // A nonzero API result means the pattern was not added.
                 if (model.LoadPatterns.Add(mName, loadType, mSelfWeightMltpr, false) != 0) {
 

@@ -1,4 +1,4 @@
-namespace DALSALIO.Structure.SAP
+namespace ZenviNia.Structure.SAP
 {
     using System.Runtime.CompilerServices;
 
@@ -42,7 +42,7 @@ namespace DALSALIO.Structure.SAP
         /// between the Newton-Raphson tolerance and the event tolerance, not next to the iteration
         /// counts.
         /// </summary>
-        internal bool updateCOM(ETABS2015.cSapModel model, string lcName)
+        internal bool updateCOM(ETABSv1.cSapModel model, string lcName)
         {
             model.LoadCases.StaticNonlinear.SetSolControlParameters(lcName, this.mMaxTotalSteps, this.mMaxFailedSubSteps, this.mMaxIterCS, this.mMaxIterNR, this.mTolConvD, this.mUseEventStepping, this.mTolEventD, this.mMaxLineSearchPerlter, this.mTolLineSearch, this.mLineSearchStepFact);
             return true;

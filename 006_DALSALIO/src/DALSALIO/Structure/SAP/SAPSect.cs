@@ -1,15 +1,15 @@
-using ETABS2015;
-using DALRONEX;
-using DALRONEX.Structure;
-using DALRONEX.Structure.Props;
-using DALSALIO.IFC;
+using ETABSv1;
+using ZenviNia;
+using ZenviNia.Structure;
+using ZenviNia.Structure.Props;
+using ZenviNia.IFC;
 using Rhino.Geometry;
 using System;
 using System.Globalization;
 using System.Linq;
-using DALSALIO.Structure.Props;
+using ZenviNia.Structure.Props;
 
-namespace DALSALIO.Structure.SAP
+namespace ZenviNia.Structure.SAP
 {
     /// <summary>
     /// Frame section that converts itself between text records, the analysis program's frame

@@ -1,4 +1,4 @@
-namespace DALSALIO.Structure.SAP
+namespace ZenviNia.Structure.SAP
 {
     using System.Runtime.CompilerServices;
 
@@ -24,7 +24,7 @@ namespace DALSALIO.Structure.SAP
             this.mNoStop = noStop;
         }
 
-        internal bool updateCOM(ETABS2015.cSapModel model, string lcName)
+        internal bool updateCOM(ETABSv1.cSapModel model, string lcName)
         {
             // The argument order is tolerance, iterations, acceleration, no-stop, which differs
             // from the field declaration order.

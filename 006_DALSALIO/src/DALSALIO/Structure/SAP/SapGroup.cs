@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 
-using DALSALIO.Structure.StructLists;
+using ZenviNia.Structure.StructLists;
  
 
-namespace DALSALIO.Structure.SAP
+namespace ZenviNia.Structure.SAP
 {
     /// <summary>
     /// Member-type list of structure objects carried over to the analysis model as one group; it
@@ -13,7 +13,7 @@ namespace DALSALIO.Structure.SAP
     {
         internal List<StructObj> mObjects = new List<StructObj>();
 
-        internal SapGroup(int id, string name, List<DALSALIO.Structure.StructObj> objs)
+        internal SapGroup(int id, string name, List<ZenviNia.Structure.StructObj> objs)
             : base(id, name, StructListType.MEMBER, "")
         {
             // Stores the caller's list as it is, so later changes to that list show up here too.

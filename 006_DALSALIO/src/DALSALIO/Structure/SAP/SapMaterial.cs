@@ -1,11 +1,11 @@
 using System;
 using System.Runtime.InteropServices;
 
-using ETABS2015;
+using ETABSv1;
 
 using Rhino.Geometry;
 
-namespace DALSALIO.Structure.SAP
+namespace ZenviNia.Structure.SAP
 {
     /// <summary>
     /// Material that is written to the analysis model as an isotropic material with no design type.

@@ -3,10 +3,10 @@ using System.IO;
 using System.Collections.Generic;
 using System.Xml;
 
-using ETABS2015;
+using ETABSv1;
 using Rhino.Geometry;
 
-namespace DALSALIO.Structure.SAP
+namespace ZenviNia.Structure.SAP
 {
     /// <summary>
     /// Library material taken from the analysis program's installed grade files. It is created by

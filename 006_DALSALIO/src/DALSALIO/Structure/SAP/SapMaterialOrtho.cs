@@ -1,8 +1,8 @@
-using ETABS2015;
+using ETABSv1;
 
 using Rhino.Geometry;
 
-namespace DALSALIO.Structure.SAP
+namespace ZenviNia.Structure.SAP
 {
     /// <summary>
     /// Orthotropic material for the analysis model. Its type is always UNDEF and its damping is

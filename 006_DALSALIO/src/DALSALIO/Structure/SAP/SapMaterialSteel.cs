@@ -1,13 +1,13 @@
 using System;
 using System.Drawing;
 
-using GGL.Structure;
-using DALSALIO.Structure.StructLists;
-using ETABS2015;
+using ZenviNia.Structure;
+using ZenviNia.Structure.StructLists;
+using ETABSv1;
  
 
 
-namespace DALSALIO.Structure.SAP
+namespace ZenviNia.Structure.SAP
 {
     public class SapMaterialSteel : SapMaterial
     {

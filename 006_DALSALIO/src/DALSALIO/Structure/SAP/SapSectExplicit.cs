@@ -1,4 +1,4 @@
-namespace DALSALIO.Structure.SAP
+namespace ZenviNia.Structure.SAP
 {
     /// <summary>
     /// Adds no behaviour of its own over SAPSect.

@@ -1,13 +1,13 @@
-using ETABS2015;
-using DALRONEX.Structure;
-using DALRONEX.Structure.Props;
-using DALSALIO.IFC;
+using ETABSv1;
+using ZenviNia.Structure;
+using ZenviNia.Structure.Props;
+using ZenviNia.IFC;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DALSALIO.Structure.Props;
+using ZenviNia.Structure.Props;
 
-namespace DALSALIO.Structure.SAP
+namespace ZenviNia.Structure.SAP
 {
     /// <summary>
     /// Tapered section defined by segments. Each index across the arrays describes one segment, so

@@ -1,11 +1,11 @@
-using ETABS2015;
-using DALSALIO;
-using DALSALIO.IFC;
-using DALSALIO.Structure.Props;
+using ETABSv1;
+using ZenviNia;
+using ZenviNia.IFC;
+using ZenviNia.Structure.Props;
 using System;
 using System.Drawing;
 
-namespace DALSALIO.Structure.SAP
+namespace ZenviNia.Structure.SAP
 {
   public class SapShell : SAPAreaProp
   {
@@ -59,19 +59,19 @@ namespace DALSALIO.Structure.SAP
         // An empty GUID string is sent when none was assigned.
         string guid = (mGlobalID == Guid.Empty) ? "" : mGlobalID.ToString();
         // Thickness is scaled into model units by scaleFac, for example 0.2 times 1000 gives 200.
-        num = model.PropArea.SetSlab(mName, ETABS2015.eSlabType.Slab, mShellType, str, mThickness * scaleFac, localInt, "", guid);
+        num = model.PropArea.SetSlab(mName, ETABSv1.eSlabType.Slab, mShellType, str, mThickness * scaleFac, localInt, "", guid);
         // A non-zero return means the slab call failed. A drop-panel section is then written with
         // fixed values and a message is printed.
         if (num != 0)
         {
-          num = model.PropArea.SetSlab(aev.qms(13555), ETABS2015.eSlabType.Drop, ETABS2015.eShellType.ShellThin, aev.qms(12290), 14.2, -1, "", "");
+          num = model.PropArea.SetSlab(aev.qms(13555), ETABSv1.eSlabType.Drop, ETABSv1.eShellType.ShellThin, aev.qms(12290), 14.2, -1, "", "");
           ggBasic.printMessage(aev.qms(13573));
         }
       }
       else if (mAreaType == SapShell.AreaType.Wall)
       {
         string guid = (mGlobalID == Guid.Empty) ? "" : mGlobalID.ToString();
-        num = model.PropArea.SetWall(mName, ETABS2015.eWallPropType.Specified, mShellType, str, mThickness * scaleFac, localInt, "", guid);
+        num = model.PropArea.SetWall(mName, ETABSv1.eWallPropType.Specified, mShellType, str, mThickness * scaleFac, localInt, "", guid);
       }
       // Modifiers are applied by name, so they fall on whichever section was set under mName.
       if (mMod != null)

@@ -1,4 +1,4 @@
-namespace DALSALIO.Structure.StructLists
+namespace ZenviNia.Structure.StructLists
 {
 	/// <summary>
 	/// This class for the ETABS list filters / active filters

@@ -5,7 +5,7 @@ using System.Globalization;
 using System.Linq;
 using Rhino.Geometry;
 
-namespace DALSALIO.Structure.StructLists
+namespace ZenviNia.Structure.StructLists
 {
   public class StructList : StructObj, IStructList
   {
@@ -131,7 +131,7 @@ namespace DALSALIO.Structure.StructLists
     /// is -1 when none is set. A nonzero return from SetGroup is treated as failure, and the name
     /// is reported.
     /// </summary>
-    internal bool defineGroup(ETABS2015.cSapModel sapModel)
+    internal bool defineGroup(ETABSv1.cSapModel sapModel)
     {
       string empty = this.mName;
       int OverwriteFrameSimple = -1;
@@ -153,7 +153,7 @@ namespace DALSALIO.Structure.StructLists
     /// Joints report failures one by one. Lists of other types are left unchanged, and the method
     /// still returns true.
     /// </summary>
-    internal bool assignGroup(ETABS2015.cSapModel sapModel)
+    internal bool assignGroup(ETABSv1.cSapModel sapModel)
     {
       if (this.mListType == StructListType.JOINT)
       {
@@ -176,7 +176,7 @@ namespace DALSALIO.Structure.StructLists
         return true;
       for (int index = 0; index < this.mIDs.Count; ++index)
       {
-        DALSALIO.Structure.SAP.SAPArea sapArea = this.mModel.akf.ith[this.mIDs[index]];
+        ZenviNia.Structure.SAP.SAPArea sapArea = this.mModel.akf.ith[this.mIDs[index]];
         if (sapArea != null) sapArea.aio(sapModel, this.mName);
       }
       return true;
@@ -275,7 +275,7 @@ namespace DALSALIO.Structure.StructLists
           int elemCount = this.mModel.akf.isi.qqn;
           for (int index1 = 1; index1 <= elemCount; ++index1)
           {
-            DALSALIO.Structure.Elements.StructElem elem = this.mModel.akf.isi[index1];
+            ZenviNia.Structure.Elements.StructElem elem = this.mModel.akf.isi[index1];
             if (elem != null && this.containsElem(elem))
               intList.Add(index1);
           }
@@ -436,7 +436,7 @@ namespace DALSALIO.Structure.StructLists
     /// Only element lists can match. Numeric lists match on the id alone, and geometric lists never
     /// match here. Other lists are searched with the id, group, section and type keys.
     /// </summary>
-    internal bool containsElem(DALSALIO.Structure.Elements.StructElem elem)
+    internal bool containsElem(ZenviNia.Structure.Elements.StructElem elem)
     {
       switch (this.mListType)
       {
@@ -446,7 +446,7 @@ namespace DALSALIO.Structure.StructLists
           if (this.mIsGeometric)
             return false;
           string str1 = aev.qms(12777);
-          if (elem.afv == DALSALIO.Structure.Elements.StructElem.ELEMTYPE.AREA)
+          if (elem.afv == ZenviNia.Structure.Elements.StructElem.ELEMTYPE.AREA)
             str1 = aev.qms(12790);
           string[] strArray = new string[5]
           {
@@ -910,7 +910,7 @@ namespace DALSALIO.Structure.StructLists
         {
           for (int i = 1; i <= n; ++i)
           {
-            DALSALIO.Structure.SAP.SAPElem sapElem = aco.isb.akf.isi[i];
+            ZenviNia.Structure.SAP.SAPElem sapElem = aco.isb.akf.isi[i];
             flagArray[i] = sapElem != null && list.containsElem(sapElem);
           }
         }
@@ -1126,7 +1126,7 @@ namespace DALSALIO.Structure.StructLists
 
       internal class ListLine
       {
-        internal CARTAXIS mAxis;
+        internal AXIS mAxis;
         internal Point3d mPoint;
 
         /// <summary>
@@ -1146,23 +1146,23 @@ namespace DALSALIO.Structure.StructLists
             return false;
           if (string.Compare(token.Substring(0, 1), aev.qms(8713), true) == 0)
           {
-            line = new StructList.ListRecursive.ListLine(CARTAXIS.X, structNode.qqj);
+            line = new StructList.ListRecursive.ListLine(AXIS.X, structNode.qqj);
             return true;
           }
           if (string.Compare(token.Substring(0, 2), aev.qms(8727), true) == 0)
           {
-            line = new StructList.ListRecursive.ListLine(CARTAXIS.Y, structNode.qqj);
+            line = new StructList.ListRecursive.ListLine(AXIS.Y, structNode.qqj);
             return true;
           }
           if (string.Compare(token.Substring(0, 2), aev.qms(8725), true) == 0)
           {
-            line = new StructList.ListRecursive.ListLine(CARTAXIS.Z, structNode.qqj);
+            line = new StructList.ListRecursive.ListLine(AXIS.Z, structNode.qqj);
             return true;
           }
           return false;
         }
 
-        internal ListLine(CARTAXIS axis, Point3d point)
+        internal ListLine(AXIS axis, Point3d point)
         {
           mAxis = axis;
           this.mPoint = new Point3d(point.X, point.Y, point.Z);
@@ -1174,9 +1174,9 @@ namespace DALSALIO.Structure.StructLists
         /// </summary>
         internal bool contains(Point3d point, double tolerance)
         {
-          if (this.mAxis != CARTAXIS.X)
+          if (this.mAxis != AXIS.X)
           {
-            if (this.mAxis != CARTAXIS.Y)
+            if (this.mAxis != AXIS.Y)
               return Math.Abs(this.mPoint.Z - point.Z) < tolerance;
             return Math.Abs(this.mPoint.Y - point.Y) < tolerance;
           }

@@ -1,4 +1,4 @@
-namespace DALSALIO.Structure.StructLoads
+namespace ZenviNia.Structure.StructLoads
 {
     /// <summary>
     /// Stores the setup of a structural analysis model in GSA terminology

@@ -1,11 +1,11 @@
-using DALSALIO.IFC;
-using DALSALIO.IFC.IFCSectionPropertyData;
-using DALSALIO.Structure.StructLists;
+using ZenviNia.IFC;
+using ZenviNia.IFC.IFCSectionPropertyData;
+using ZenviNia.Structure.StructLists;
 using Rhino.Geometry;
-using DALSALIO.DALSALIORhino;
-using ETABS2015;
+using ZenviNia.GGRhino;
+using ETABSv1;
 
-namespace DALSALIO.Structure.StructLoads
+namespace ZenviNia.Structure.StructLoads
 {
 	/// <summary>
 	/// This is data transfer form from sap2000

@@ -1,9 +1,9 @@
-namespace DALSALIO.Structure.StructLoads
+namespace ZenviNia.Structure.StructLoads
 {
-    using DALSALIO.IFC;
-    using DALSALIO.Structure;
-    using DALSALIO.Structure.Elements;
-    using DALSALIO.Structure.StructLists;
+    using ZenviNia.IFC;
+    using ZenviNia.Structure;
+    using ZenviNia.Structure.Elements;
+    using ZenviNia.Structure.StructLists;
     using ggStructuralSystemElements;
     using Rhino.Geometry;
     using System;
@@ -137,7 +137,7 @@ namespace DALSALIO.Structure.StructLoads
         /// Load types that can be sent to the analysis program override this; the base version only
         /// reports failure.
         /// </summary>
-        internal virtual bool updateCOM(ETABS2015.cSapModel model, double lenFactor, double forceFactor)
+        internal virtual bool updateCOM(ETABSv1.cSapModel model, double lenFactor, double forceFactor)
         {
             ggBasic.printMessage("Unknown Error!!");
             return false;

@@ -1,9 +1,9 @@
 using System;
 
-using DALSALIO.Structure.Elements;
-using DALSALIO.IFC;
+using ZenviNia.Structure.Elements;
+using ZenviNia.IFC;
 
-namespace DALSALIO.Structure.StructLoads
+namespace ZenviNia.Structure.StructLoads
 {
   public partial class StructLoad2DFace : StructLoadDist
   {
@@ -35,19 +35,19 @@ namespace DALSALIO.Structure.StructLoads
 					{
 						bool projection = (ACCEPT)Enum.Parse(typeof(ACCEPT), fields[5]) == ACCEPT.YES;
 
-						// Local because inheritance does not work on CARTAXIS
+						// Local because inheritance does not work on AXIS
 						if (fields[4] == StringTable.Get(10023))
             {
               // Local loads take three values and an optional fourth that defaults to 0 when the
               // line is short.
               return new StructLoad2DFaceLocal( fields[1], int.Parse( fields[2] ), (AxisReference)Enum.Parse( typeof( AxisReference ), fields[3] ), projection,
-                     (CARTAXIS)Enum.Parse( typeof( CARTAXIS ), fields[6] ), double.Parse( fields[7], ggBasic.ni ), double.Parse( fields[8], ggBasic.ni ), double.Parse( fields[9], ggBasic.ni ),
+                     (AXIS)Enum.Parse( typeof( AXIS ), fields[6] ), double.Parse( fields[7], ggBasic.ni ), double.Parse( fields[8], ggBasic.ni ), double.Parse( fields[9], ggBasic.ni ),
                      fields.Length > 10 ? double.Parse( fields[10], ggBasic.ni ) : 0 ) { mSID = StructModelBase.Parser.parseSID( fields[0] ) };
 						}
 						else // Global
 						{
 							return new StructLoad2DFace(fields[1], int.Parse(fields[2]), (AxisReference)Enum.Parse(typeof(AxisReference), fields[3]), projection,
-											(CARTAXIS)Enum.Parse(typeof(CARTAXIS), fields[6]), double.Parse(fields[7], ggBasic.ni)) { mSID = StructModelBase.Parser.parseSID(fields[0]) };
+											(AXIS)Enum.Parse(typeof(AXIS), fields[6]), double.Parse(fields[7], ggBasic.ni)) { mSID = StructModelBase.Parser.parseSID(fields[0]) };
 
 						}
 					}
@@ -58,7 +58,7 @@ namespace DALSALIO.Structure.StructLoads
 						if (fields[5] == StringTable.Get(10023))
 						{
                 StructLoad2DFaceLocal load2DF = new StructLoad2DFaceLocal( fields[2], int.Parse( fields[3] ), (AxisReference)Enum.Parse( typeof( AxisReference ), fields[4] ), projection,
-                     (CARTAXIS)Enum.Parse( typeof( CARTAXIS ), fields[7] ), double.Parse( fields[8], ggBasic.ni ), double.Parse( fields[9], ggBasic.ni ), double.Parse( fields[10], ggBasic.ni ),
+                     (AXIS)Enum.Parse( typeof( AXIS ), fields[7] ), double.Parse( fields[8], ggBasic.ni ), double.Parse( fields[9], ggBasic.ni ), double.Parse( fields[10], ggBasic.ni ),
                      fields.Length > 11 ? double.Parse( fields[11], ggBasic.ni ) : 0 );
                 load2DF.mSID = StructModelBase.Parser.parseSID(fields[0]);
                 load2DF.Name = fields[1];
@@ -67,7 +67,7 @@ namespace DALSALIO.Structure.StructLoads
 						else
 						{
               StructLoad2DFace load2DF = new StructLoad2DFace( fields[2], int.Parse( fields[3] ), (AxisReference)Enum.Parse( typeof( AxisReference ), fields[4] ), projection,
-                     (CARTAXIS)Enum.Parse( typeof( CARTAXIS ), fields[7] ), double.Parse( fields[8], ggBasic.ni ) );
+                     (AXIS)Enum.Parse( typeof( AXIS ), fields[7] ), double.Parse( fields[8], ggBasic.ni ) );
 
               load2DF.mSID = StructModelBase.Parser.parseSID(fields[0]);
               load2DF.Name = fields[1];

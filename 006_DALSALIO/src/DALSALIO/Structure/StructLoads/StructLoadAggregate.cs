@@ -1,4 +1,4 @@
-namespace DALSALIO.Structure.StructLoads
+namespace ZenviNia.Structure.StructLoads
 {
     /// <summary>
     /// Adds no state of its own; identity and name live entirely in StructObj.

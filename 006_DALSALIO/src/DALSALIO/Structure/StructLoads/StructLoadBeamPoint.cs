@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Rhino.Geometry;
-using DALSALIO.Structure.Elements;
-using DALSALIO.IFC;
+using ZenviNia.Structure.Elements;
+using ZenviNia.IFC;
 
 
-namespace DALSALIO.Structure.StructLoads
+namespace ZenviNia.Structure.StructLoads
 {
   public class StructLoadBeamPoint : StructLoadDist
   { 
@@ -121,7 +121,7 @@ namespace DALSALIO.Structure.StructLoads
 		/// </summary>
 		internal override void genIFC( IfcStructuralAnalysisModel sam, IfcStructuralLoadCase c, System.Collections.Generic.List<int> genData )
     {
-      List<int> list = getIDs( DALSALIO.Structure.StructLists.StructListType.ELEMENT );
+      List<int> list = getIDs( ZenviNia.Structure.StructLists.StructListType.ELEMENT );
 
 			if ( list != null )
 			{

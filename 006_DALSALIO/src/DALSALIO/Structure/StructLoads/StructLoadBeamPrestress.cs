@@ -1,9 +1,9 @@
-using DALSALIO.Structure.StructLists;
+using ZenviNia.Structure.StructLists;
 using Rhino.Geometry;
-using DALSALIO.DALSALIORhino;
-using ETABS2015;
+using ZenviNia.GGRhino;
+using ETABSv1;
 
-namespace DALSALIO.Structure.StructLoads
+namespace ZenviNia.Structure.StructLoads
 {
   /// <summary>
   /// This class represent for structural beam prestress load

@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
-using DALSALIO.IFC;
-using DALSALIO.IFC.IFCSectionPropertyData;
-using DALSALIO.Structure.StructLists;
+using ZenviNia.IFC;
+using ZenviNia.IFC.IFCSectionPropertyData;
+using ZenviNia.Structure.StructLists;
 using Rhino.Geometry;
-using DALSALIO.DALSALIORhino;
-using ETABS2015;
+using ZenviNia.GGRhino;
+using ETABSv1;
 
-namespace DALSALIO.Structure.StructLoads
+namespace ZenviNia.Structure.StructLoads
 {
   /// <summary>
   /// Structural object class with load

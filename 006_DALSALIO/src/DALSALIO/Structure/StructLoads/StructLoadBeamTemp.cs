@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 
-using DALSALIO.Structure;
-using DALSALIO.IFC;
-using DALSALIO.Structure.StructLoads;
-using DALSALIO.Structure.Elements;
+using ZenviNia.Structure;
+using ZenviNia.IFC;
+using ZenviNia.Structure.StructLoads;
+using ZenviNia.Structure.Elements;
 
-namespace DALSALIO.Structure.StructLoads
+namespace ZenviNia.Structure.StructLoads
 {
     /// <summary>
     /// Beam temperature load: a uniform value, or two position/value pairs.
@@ -138,7 +138,7 @@ namespace DALSALIO.Structure.StructLoads
         {
             // A name equal to the table default is exported as an empty name.
             IfcStructuralLoadTemperature load = new IfcStructuralLoadTemperature( sam.Database, mName == StringTable.Get(10006) ? "" : mName, mLoad, 0, 0, genData );
-            lc.addCurveActions( mName, getCurveMembers(), load, true, false, DALSALIO.IFC.IfcStructuralCurveActivityTypeEnum.CONST, genData );
+            lc.addCurveActions( mName, getCurveMembers(), load, true, false, ZenviNia.IFC.IfcStructuralCurveActivityTypeEnum.CONST, genData );
         }
         #endregion
     }

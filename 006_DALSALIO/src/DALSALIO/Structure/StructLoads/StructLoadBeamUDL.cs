@@ -1,6 +1,6 @@
-namespace DALSALIO.Structure.StructLoads
+namespace ZenviNia.Structure.StructLoads
 {
-    using DALSALIO.IFC;
+    using ZenviNia.IFC;
     using Rhino.Geometry;
     using System;
     using System.Collections.Generic;

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using DALSALIO.IFC;
+using ZenviNia.IFC;
 
-namespace DALSALIO.Structure.StructLoads
+namespace ZenviNia.Structure.StructLoads
 {
     /// <summary>
     /// Sorts point, line and surface loads applied to a structure

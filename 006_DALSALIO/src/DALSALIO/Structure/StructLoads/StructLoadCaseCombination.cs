@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using DALSALIO.IFC;
-using DALSALIO.Structure.StructLists;
+using ZenviNia.IFC;
+using ZenviNia.Structure.StructLists;
 
-namespace DALSALIO.Structure.StructLoads
+namespace ZenviNia.Structure.StructLoads
 {
 	/// <summary>
 	/// Analysis cases data
@@ -53,7 +53,7 @@ namespace DALSALIO.Structure.StructLoads
 			}
 		}
 
-		internal bool updateCOM(ETABS2015.cSapModel model)
+		internal bool updateCOM(ETABSv1.cSapModel model)
 		{
       // Only the name and type are sent, so the cases, combinations and factors here are not
       // transferred by this call. The result code of Add is ignored and true is always returned.

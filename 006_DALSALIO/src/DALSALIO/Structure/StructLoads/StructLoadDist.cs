@@ -1,6 +1,6 @@
-namespace DALSALIO.Structure.StructLoads
+namespace ZenviNia.Structure.StructLoads
 {
-    using DALSALIO.Structure;
+    using ZenviNia.Structure;
     using Rhino.Geometry;
     using System.Runtime.CompilerServices;
 

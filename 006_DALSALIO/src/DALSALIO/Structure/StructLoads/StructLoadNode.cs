@@ -1,8 +1,8 @@
-namespace DALSALIO.Structure.StructLoads
+namespace ZenviNia.Structure.StructLoads
 {
-    using DALSALIO.IFC;
-    using DALSALIO.Structure;
-    using DALSALIO.Structure.StructLists;
+    using ZenviNia.IFC;
+    using ZenviNia.Structure;
+    using ZenviNia.Structure.StructLists;
     using Rhino.Geometry;
     using System.Collections.Generic;
     using System.Runtime.CompilerServices;

@@ -1,10 +1,10 @@
 using System;
 using Rhino.Geometry;
-using DALSALIO.Structure.StructLists;
-using DALSALIO.IFC;
-using ETABS2015;
+using ZenviNia.Structure.StructLists;
+using ZenviNia.IFC;
+using ETABSv1;
 
-namespace DALSALIO.Structure.StructLoads
+namespace ZenviNia.Structure.StructLoads
 {
 	/// <summary>
 	/// Structural object class with load

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
-using DALSALIO.Structure.StructLists;
-using ETABS2015;
+using ZenviNia.Structure.StructLists;
+using ETABSv1;
 
 
-namespace DALSALIO.Structure.StructLoads
+namespace ZenviNia.Structure.StructLoads
 {
 	/// <summary>
 	/// Save analysises option

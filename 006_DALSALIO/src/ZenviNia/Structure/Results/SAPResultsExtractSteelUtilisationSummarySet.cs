@@ -45,7 +45,7 @@ namespace ZenviNia.Structure.Results
                         minRatio = ratio;
                     // ratioType is shifted down by one to match the zero-based RatioType enum, so
                     // a code of 1 maps to the first member.
-                    rs.mRatioType.Add(((SAPResultsSetFrameUtilisationSummary.RatioType)(ratioType[0] - 1)).ToString());
+                    rs.mRatioType.Add(((SAPResultsSetFramUtilisationSummary.RatioType)(ratioType[0] - 1)).ToString());
                     rs.mCases.Add(combo[0]);
                     // Error and warning lines are appended flat, so they do not stay index-aligned
                     // with mIDs when a frame returns more or fewer than one.

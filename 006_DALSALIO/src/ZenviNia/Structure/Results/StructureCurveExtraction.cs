@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 
 namespace ZenviNia.Structure.Results
 {
-    public class Results1DOption
+    public partial class Results1DOption
     {
         internal bool AbsoluteValues = false;
         public bool mIntermediate = false;
@@ -22,7 +22,7 @@ namespace ZenviNia.Structure.Results
             AbsoluteValues = absoluteVals;
         }
     }
-    public class Results2DOption
+    public partial class Results2DOption
     {
         internal bool Top = true, AbsoluteValues = false;
         /// <summary>

@@ -145,7 +145,7 @@ namespace ZenviNia.Structure.Results
     /// <summary>
     /// Base for line-element result queries that also carry 1D output options.
     /// </summary>
-    public abstract class ResultsExtract1d : ResultsExtract
+    public abstract partial class ResultsExtract1d : ResultsExtract
     {
         internal Results1DOption Options;
         public ResultsExtract1d()

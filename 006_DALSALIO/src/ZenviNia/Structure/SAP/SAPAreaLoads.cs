@@ -37,7 +37,7 @@ namespace ZenviNia.Structure.SAP
    /// </summary>
    public class SAPLoadAreaUniform : StructLoads.StructLoad2DFace
    {
-      internal SAPLoadAreaUniform(int id, int appliedTo, double load, StructLoads.AxisReference axisRef, bool projected, CARTAXIS dir) : base(id, appliedTo, axisRef, projected, dir, load)
+      internal SAPLoadAreaUniform(int id, int appliedTo, double load, StructLoads.AxisReference axisRef, bool projected, AXIS dir) : base(id, appliedTo, axisRef, projected, dir, load)
       { }
       internal override bool ApplyToModel(ETABSv1.cSapModel model, double lengthFactor, double scale)
       {

@@ -41,7 +41,7 @@ namespace ZenviNia.Structure.SAP
         /// Link-property spring. It stores only the link's name, so the link itself must exist in
         /// the model under that name.
         /// </summary>
-        public SAPLineSpring(SAPSectLink link, CARTAXIS direction, bool dirNegative, double angle, bool replace)
+        public SAPLineSpring(SAPSectLink link, AXIS direction, bool dirNegative, double angle, bool replace)
         {
             SpringKind = SPRINGTYPE.LINK_PROP;
             LinkName = link.Name;
@@ -53,7 +53,7 @@ namespace ZenviNia.Structure.SAP
         /// <summary>
         /// Simple-stiffness spring. SiScale is the only value added here beyond the base.
         /// </summary>
-        public SAPLineSpring(double stifness, SIMPLESPRINGTYPE springType, CARTAXIS direction, bool dirNegative, bool replace, bool siScale): 
+        public SAPLineSpring(double stifness, SIMPLESPRINGTYPE springType, AXIS direction, bool dirNegative, bool replace, bool siScale): 
             base(stifness, springType, direction, dirNegative, replace)
         {
             SiScale = siScale;

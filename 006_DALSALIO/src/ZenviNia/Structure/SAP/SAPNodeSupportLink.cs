@@ -6,11 +6,11 @@ namespace ZenviNia.Structure.SAP
 		/// <summary>
 		/// The defaults give a link along positive Z with no angle.
 		/// </summary>
-		public CARTAXIS mDirection = CARTAXIS.Z;
+		public AXIS mDirection = AXIS.Z;
 		public bool mNegativeDirc = false;
 		public double mAngle = 0;
 		public SAPNodeSupportLink() { }
-		public SAPNodeSupportLink(string linkname, CARTAXIS dirc, bool negativeDirc, double angle)
+		public SAPNodeSupportLink(string linkname, AXIS dirc, bool negativeDirc, double angle)
 		{
 			mLinkName = linkname; mDirection = dirc; mAngle = angle; mNegativeDirc = negativeDirc;
 		}

@@ -16,7 +16,7 @@ namespace ZenviNia.Structure.SAP
         internal bool Outward = true;
         public SAPSolidSpring() { }
         public SAPSolidSpring(double stifness, SIMPLESPRINGTYPE springType, int face, bool outward): 
-            base(stifness, springType, CARTAXIS.X, false, true)
+            base(stifness, springType, AXIS.X, false, true)
         {
             Face = face;
             Outward = outward;

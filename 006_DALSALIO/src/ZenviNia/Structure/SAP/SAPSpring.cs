@@ -15,7 +15,7 @@ namespace ZenviNia.Structure.SAP
         internal string LinkName = "";
         internal SIMPLESPRINGTYPE SpringType;
         internal double Stiffness;
-        internal CARTAXIS Direction;
+        internal AXIS Direction;
         internal bool DirectionNegative;
         internal double Angle;
         internal string Tag = "Global";
@@ -26,7 +26,7 @@ namespace ZenviNia.Structure.SAP
         /// The defaults are reset before the arguments are applied, so the Replace argument wins
         /// over the true set a few lines up.
         /// </summary>
-        public SAPSpring(double stifness, SIMPLESPRINGTYPE springType, CARTAXIS direction, bool dirNegative, bool replace)
+        public SAPSpring(double stifness, SIMPLESPRINGTYPE springType, AXIS direction, bool dirNegative, bool replace)
         {
             SpringKind = SPRINGTYPE.SIMPLE_SPRING;
             LinkName = "";
