@@ -24,12 +24,12 @@ namespace ZenviNia.Structure
 		internal static StructDocOptions mOptions = new StructDocOptions();
 		internal static acr mLayers = new acr();
 		internal static an mReader;
-		internal static string mTitle = aev.qms(11445);
-		internal static string mSubtitle = aev.qms(11441);
-		internal static string mVersion = aev.qms(11452);
-		internal static string mDataFileName = aev.qms(11472);
-		internal static string mLayerName = aev.qms(11445);
-		internal static string mUserStringKey = aev.qms(11445);
+		internal static string mTitle = StringTable.Get(11445);
+		internal static string mSubtitle = StringTable.Get(11441);
+		internal static string mVersion = StringTable.Get(11452);
+		internal static string mDataFileName = StringTable.Get(11472);
+		internal static string mLayerName = StringTable.Get(11445);
+		internal static string mUserStringKey = StringTable.Get(11445);
 		private static ZenviNia.SectionCatalogue.StructCatalogueCollection mCatalogueInstance = null;
 		internal static ETABSv1.cOAPI mEtabs = null;
 		internal aed mHistory = new aed(new List<aeb>(0), false);
@@ -108,7 +108,7 @@ namespace ZenviNia.Structure
 				this.mHistory.Enabled = false;
 				if (mOptions.optMultipleModel)
 				{
-					mLayers.ivh(mLayerName + aev.qms(8305) + this.mData.isf, true);
+					mLayers.ivh(mLayerName + StringTable.Get(8305) + this.mData.isf, true);
 				}
 				else
 				{
@@ -133,7 +133,7 @@ namespace ZenviNia.Structure
 				ak node = this.mData.isn[i];
 				if (node != null)
 				{
-					text = text + node.ToString() + aev.qms(8298);
+					text = text + node.ToString() + StringTable.Get(8298);
 				}
 			}
 			qqn = this.mData.isi.qqn;
@@ -142,7 +142,7 @@ namespace ZenviNia.Structure
 				StructElem structElem = this.mData.isi[i];
 				if (structElem != null)
 				{
-					text = text + structElem.ToString() + aev.qms(8298);
+					text = text + structElem.ToString() + StringTable.Get(8298);
 				}
 			}
 			return text;
@@ -236,7 +236,7 @@ namespace ZenviNia.Structure
 								// The user string is split, and fields 1 and 2 are read as an
 								// inclusive range of element ids that are added to the redraw set.
 								// int.Parse throws if either field is not a number.
-								string[] array = userString.Split(aev.qms(8327).ToCharArray());
+								string[] array = userString.Split(StringTable.Get(8327).ToCharArray());
 								if (array.Length >= 3)
 								{
 									int first = int.Parse(array[1]);
@@ -427,7 +427,7 @@ namespace ZenviNia.Structure
 						drawn++;
 						if (drawn > limit)
 						{
-							ggBasic.printMessage(aev.qms(10039) + limit + aev.qms(10070));
+							ggBasic.printMessage(StringTable.Get(10039) + limit + StringTable.Get(10070));
 							return true;
 						}
 					}
@@ -698,13 +698,13 @@ namespace ZenviNia.Structure
 						// The plane starts at the grid's start point, its x axis follows the
 						// curve's start tangent, and its y axis points along world Z.
 						Plane plane = new Plane(pointAtStart, pointAtStart + curve.TangentAt(curve.Domain.Min), pointAtStart + new Vector3d(0.0, 0.0, 1.0));
-						string text = aev.qms(10078) + grid.mName;
+						string text = StringTable.Get(10078) + grid.mName;
 						// An existing named construction plane with this name is updated in place,
 						// so running the draw again creates no duplicates.
 						int num = RhinoDoc.ActiveDoc.NamedConstructionPlanes.Find(text);
 						if (num < 0)
 						{
-							RhinoDoc.ActiveDoc.NamedConstructionPlanes.Add(aev.qms(10078) + grid.mName, plane);
+							RhinoDoc.ActiveDoc.NamedConstructionPlanes.Add(StringTable.Get(10078) + grid.mName, plane);
 						}
 						else
 						{
@@ -801,7 +801,7 @@ namespace ZenviNia.Structure
 							drawn += i - start + 1;
 							if (drawn > limit)
 							{
-								ggBasic.printMessage(aev.qms(10039) + limit + aev.qms(10072));
+								ggBasic.printMessage(StringTable.Get(10039) + limit + StringTable.Get(10072));
 								return true;
 							}
 						}
@@ -819,7 +819,7 @@ namespace ZenviNia.Structure
 							drawn++;
 							if (drawn > limit)
 							{
-								ggBasic.printMessage(aev.qms(10039) + limit + aev.qms(10093));
+								ggBasic.printMessage(StringTable.Get(10039) + limit + StringTable.Get(10093));
 								return true;
 							}
 						}
@@ -854,7 +854,7 @@ namespace ZenviNia.Structure
 		}
 		private string StripLayerTag(string LayerName)
 		{
-			int num = LayerName.IndexOf(aev.qms(10097), StringComparison.InvariantCultureIgnoreCase);
+			int num = LayerName.IndexOf(StringTable.Get(10097), StringComparison.InvariantCultureIgnoreCase);
 			if (0 <= num)
 			{
 				// Removes the 5 characters of the matched tag and joins the text around it. For
@@ -884,7 +884,7 @@ namespace ZenviNia.Structure
 							// Only entries that start with the marker character are section ids.
 							// The rest of the entry must be an integer, or int.Parse throws. Ids
 							// above isd.Last are skipped.
-							if (1 <= text2.Length && text2.Substring(0, 1) == aev.qms(10107))
+							if (1 <= text2.Length && text2.Substring(0, 1) == StringTable.Get(10107))
 							{
 								int num = int.Parse(text2.Substring(1));
 								if (num <= this.mData.isd.Last)
@@ -1005,7 +1005,7 @@ namespace ZenviNia.Structure
 				StructList structList = this.mData.itm[i];
 				if (structList != null)
 				{
-					text = text + structList.ToString() + aev.qms(8298);
+					text = text + structList.ToString() + StringTable.Get(8298);
 				}
 			}
 			qqn = this.mData.isd.Last;
@@ -1014,7 +1014,7 @@ namespace ZenviNia.Structure
 				StructPropSec structPropSec = this.mData.isd[i];
 				if (structPropSec != null && structPropSec.mStatus == StructObj.STATUS.DOC)
 				{
-					text = text + structPropSec.ToString() + aev.qms(8298);
+					text = text + structPropSec.ToString() + StringTable.Get(8298);
 				}
 			}
 			qqn = this.mData.ise.qqn;
@@ -1023,7 +1023,7 @@ namespace ZenviNia.Structure
 				ZenviNia.Structure.Props.Struct2DProp struct2DProp = this.mData.ise[i];
 				if (struct2DProp != null && struct2DProp.mStatus == StructObj.STATUS.DOC)
 				{
-					text = text + struct2DProp.ToString() + aev.qms(8298);
+					text = text + struct2DProp.ToString() + StringTable.Get(8298);
 				}
 			}
 			qqn = this.mData.iss.qqn;
@@ -1032,7 +1032,7 @@ namespace ZenviNia.Structure
 				ade item = this.mData.iss[i];
 				if (item != null)
 				{
-					text = text + item.ToString() + aev.qms(8298);
+					text = text + item.ToString() + StringTable.Get(8298);
 				}
 			}
 			qqn = this.mData.isw.qqn;
@@ -1041,7 +1041,7 @@ namespace ZenviNia.Structure
 				StructMaterial structMaterial = this.mData.isw[i];
 				if (structMaterial != null && structMaterial.mStatus == StructObj.STATUS.DOC)
 				{
-					text = text + structMaterial.ToString() + aev.qms(8298);
+					text = text + structMaterial.ToString() + StringTable.Get(8298);
 				}
 			}
 			return text;
@@ -1056,7 +1056,7 @@ namespace ZenviNia.Structure
 				text = rhinoObject.Attributes.GetUserString(mUserStringKey);
 				if (text != null)
 				{
-					string text2 = text.Split(aev.qms(8298).ToCharArray())[0];
+					string text2 = text.Split(StringTable.Get(8298).ToCharArray())[0];
 					j elem = j.Parse(text2, this);
 					if (elem != null)
 					{
@@ -1131,7 +1131,7 @@ namespace ZenviNia.Structure
 						text = rhinoObject.Attributes.GetUserString(mUserStringKey);
 						if (text != null)
 						{
-							text = text.Split(aev.qms(8298).ToCharArray())[0];
+							text = text.Split(StringTable.Get(8298).ToCharArray())[0];
 							searchlist = StructList.SEARCHLIST.NOTFOUND;
 							ak node = ak.Parse(this, text);
 							if (node != null)
@@ -1140,7 +1140,7 @@ namespace ZenviNia.Structure
 								// part of another.
 								searchlist = searched.ass(node.mID, new string[]
 								{
-									aev.qms(8305) + node.mID + aev.qms(8305)
+									StringTable.Get(8305) + node.mID + StringTable.Get(8305)
 								});
 								if (searchlist == StructList.SEARCHLIST.INCLUDED)
 								{
@@ -1169,7 +1169,7 @@ namespace ZenviNia.Structure
 							text = rhinoObject2.Attributes.GetUserString(mUserStringKey);
 							if (text != null)
 							{
-								text = text.Split(aev.qms(8298).ToCharArray())[0];
+								text = text.Split(StringTable.Get(8298).ToCharArray())[0];
 								j elem = j.Parse(text, this);
 								searchlist = StructList.SEARCHLIST.NOTFOUND;
 								if (elem != null)
@@ -1214,7 +1214,7 @@ namespace ZenviNia.Structure
 						text = rhinoObject3.Attributes.GetUserString(mUserStringKey);
 						if (text != null)
 						{
-							text = text.Split(aev.qms(8298).ToCharArray())[0];
+							text = text.Split(StringTable.Get(8298).ToCharArray())[0];
 							StructElem structElem = j.Parse(text, this);
 							if (structElem != null)
 							{
@@ -1225,7 +1225,7 @@ namespace ZenviNia.Structure
 								}
 								searchlist = searched2.ass(structElem.mID, new string[]
 								{
-									aev.qms(8305) + structElem.mID + aev.qms(8305)
+									StringTable.Get(8305) + structElem.mID + StringTable.Get(8305)
 								});
 								if (searchlist == StructList.SEARCHLIST.INCLUDED)
 								{
@@ -1261,7 +1261,7 @@ namespace ZenviNia.Structure
 							text = rhinoObject4.Attributes.GetUserString(mUserStringKey);
 							if (!string.IsNullOrEmpty(text))
 							{
-								text = text.Split(aev.qms(8298).ToCharArray())[0];
+								text = text.Split(StringTable.Get(8298).ToCharArray())[0];
 								ak node = ak.Parse(this, text);
 								if (node != null)
 								{
@@ -1300,7 +1300,7 @@ namespace ZenviNia.Structure
 							StructNode node = this.mData.isn[n];
 							if (node != null)
 							{
-								string[] keys = new string[] { aev.qms(8305) + n + aev.qms(8305) };
+								string[] keys = new string[] { StringTable.Get(8305) + n + StringTable.Get(8305) };
 								List<Point3d> points = new List<Point3d> { node.qqj };
 								if (aList.arf(keys, points, pointTol) == StructList.SEARCHLIST.INCLUDED)
 								{
@@ -1313,7 +1313,7 @@ namespace ZenviNia.Structure
 							text = rhinoObject5.Attributes.GetUserString(mUserStringKey);
 							if (text != null)
 							{
-								text = text.Split(aev.qms(8298).ToCharArray())[0];
+								text = text.Split(StringTable.Get(8298).ToCharArray())[0];
 								ak node = ak.Parse(this, text);
 								if (node != null)
 								{
@@ -1347,7 +1347,7 @@ namespace ZenviNia.Structure
 											// model space before the geometric test.
 											point.Transform(GGRhino.GGRhino.mXformFromCAD);
 										}
-										string[] keys = new string[] { aev.qms(8305) + node.mID + aev.qms(8305) };
+										string[] keys = new string[] { StringTable.Get(8305) + node.mID + StringTable.Get(8305) };
 										List<Point3d> points = new List<Point3d> { point };
 										searchlist = aList.arf(keys, points, mOptions.dNodeTol);
 									}
@@ -1376,7 +1376,7 @@ namespace ZenviNia.Structure
 								text = rhinoObject6.Attributes.GetUserString(mUserStringKey);
 								if (!string.IsNullOrEmpty(text))
 								{
-									text = text.Split(aev.qms(8298).ToCharArray())[0];
+									text = text.Split(StringTable.Get(8298).ToCharArray())[0];
 									j elem = j.Parse(text, this);
 									searchlist = StructList.SEARCHLIST.NOTFOUND;
 									if (elem != null)
@@ -1430,7 +1430,7 @@ namespace ZenviNia.Structure
 							text = rhinoObject9.Attributes.GetUserString(mUserStringKey);
 							if (text != null)
 							{
-								text = text.Split(aev.qms(8298).ToCharArray())[0];
+								text = text.Split(StringTable.Get(8298).ToCharArray())[0];
 								searchlist = StructList.SEARCHLIST.NOTFOUND;
 								j elem = j.Parse(text, this);
 								if (elem != null)
@@ -1473,7 +1473,7 @@ namespace ZenviNia.Structure
 								text = rhinoObject10.Attributes.GetUserString(mUserStringKey);
 								if (!string.IsNullOrEmpty(text))
 								{
-									text = text.Split(aev.qms(8298).ToCharArray())[0];
+									text = text.Split(StringTable.Get(8298).ToCharArray())[0];
 									ak node = ak.Parse(this, text);
 									if (node != null)
 									{
@@ -1498,7 +1498,7 @@ namespace ZenviNia.Structure
 						StructNode node = this.mData.isn[n];
 						if (node != null)
 						{
-							string[] keys = new string[] { aev.qms(8305) + n + aev.qms(8305) };
+							string[] keys = new string[] { StringTable.Get(8305) + n + StringTable.Get(8305) };
 							if (aList.are(keys) == StructList.SEARCHLIST.INCLUDED)
 							{
 								searched.asq(n);
@@ -1510,14 +1510,14 @@ namespace ZenviNia.Structure
 						text = rhinoObject11.Attributes.GetUserString(mUserStringKey);
 						if (!string.IsNullOrEmpty(text))
 						{
-							text = text.Split(aev.qms(8298).ToCharArray())[0];
+							text = text.Split(StringTable.Get(8298).ToCharArray())[0];
 							searchlist = StructList.SEARCHLIST.NOTFOUND;
 							ak node = ak.Parse(this, text);
 							if (node != null)
 							{
 								searchlist = searched.ass(node.mID, new string[]
 								{
-									aev.qms(8305) + node.mID + aev.qms(8305)
+									StringTable.Get(8305) + node.mID + StringTable.Get(8305)
 								});
 								if (searchlist == StructList.SEARCHLIST.INCLUDED)
 								{
@@ -1544,7 +1544,7 @@ namespace ZenviNia.Structure
 							text = rhinoObject12.Attributes.GetUserString(mUserStringKey);
 							if (!string.IsNullOrEmpty(text))
 							{
-								text = text.Split(aev.qms(8298).ToCharArray())[0];
+								text = text.Split(StringTable.Get(8298).ToCharArray())[0];
 								j elem = j.Parse(text, this);
 								searchlist = StructList.SEARCHLIST.NOTFOUND;
 								if (elem != null)
@@ -1590,7 +1590,7 @@ namespace ZenviNia.Structure
 						text = rhinoObject13.Attributes.GetUserString(mUserStringKey);
 						if (text != null)
 						{
-							text = text.Split(aev.qms(8298).ToCharArray())[0];
+							text = text.Split(StringTable.Get(8298).ToCharArray())[0];
 							searchlist = StructList.SEARCHLIST.NOTFOUND;
 							j elem = j.Parse(text, this);
 							if (elem != null)
@@ -1633,7 +1633,7 @@ namespace ZenviNia.Structure
 							text = rhinoObject14.Attributes.GetUserString(mUserStringKey);
 							if (text != null)
 							{
-								text = text.Split(aev.qms(8298).ToCharArray())[0];
+								text = text.Split(StringTable.Get(8298).ToCharArray())[0];
 								ak node = ak.Parse(this, text);
 								if (node != null)
 								{
@@ -1651,7 +1651,7 @@ namespace ZenviNia.Structure
 					}
 				}
 			}
-			ggBasic.printMessage(aev.qms(10105));
+			ggBasic.printMessage(StringTable.Get(10105));
 			RhinoDoc.ActiveDoc.Views.Redraw();
 			return true;
 		}
@@ -1663,7 +1663,7 @@ namespace ZenviNia.Structure
 			// unchanged.
 			if (listName == "")
 			{
-				ListDlg listDlg = new ListDlg(sortedListNames, select ? aev.qms(10150) : aev.qms(10140), aev.qms(10159), select ? aev.qms(10174) : aev.qms(10153), true);
+				ListDlg listDlg = new ListDlg(sortedListNames, select ? StringTable.Get(10150) : StringTable.Get(10140), StringTable.Get(10159), select ? StringTable.Get(10174) : StringTable.Get(10153), true);
 				DialogResult dialogResult = listDlg.ShowDialog();
 				if (dialogResult != DialogResult.OK)
 				{
@@ -1685,7 +1685,7 @@ namespace ZenviNia.Structure
 			StructList structList;
 			if (num > upperBound)
 			{
-				structList = new StructList(0, aev.qms(10178), listType, listName);
+				structList = new StructList(0, StringTable.Get(10178), listType, listName);
 			}
 			else
 			{
@@ -1707,24 +1707,24 @@ namespace ZenviNia.Structure
 				return interpretOptions.DialogResult == DialogResult.OK;
 			}
 			GetOption getOption = new GetOption();
-			getOption.SetCommandPrompt(aev.qms(10187));
+			getOption.SetCommandPrompt(StringTable.Get(10187));
 			getOption.AcceptNothing(true);
-			OptionToggle optionToggle = new OptionToggle(mOptions.optDrawNodes, aev.qms(8858), aev.qms(8871));
-			OptionToggle optionToggle2 = new OptionToggle(mOptions.optDrawCL, aev.qms(8858), aev.qms(8871));
-			OptionToggle optionToggle3 = new OptionToggle(mOptions.optDrawCLon3dLayer, aev.qms(8858), aev.qms(8871));
-			OptionToggle optionToggle4 = new OptionToggle(mOptions.optDraw3D, aev.qms(8858), aev.qms(8871));
-			OptionToggle optionToggle5 = new OptionToggle(mOptions.optDraw3DbyLayer, aev.qms(8858), aev.qms(8871));
+			OptionToggle optionToggle = new OptionToggle(mOptions.optDrawNodes, StringTable.Get(8858), StringTable.Get(8871));
+			OptionToggle optionToggle2 = new OptionToggle(mOptions.optDrawCL, StringTable.Get(8858), StringTable.Get(8871));
+			OptionToggle optionToggle3 = new OptionToggle(mOptions.optDrawCLon3dLayer, StringTable.Get(8858), StringTable.Get(8871));
+			OptionToggle optionToggle4 = new OptionToggle(mOptions.optDraw3D, StringTable.Get(8858), StringTable.Get(8871));
+			OptionToggle optionToggle5 = new OptionToggle(mOptions.optDraw3DbyLayer, StringTable.Get(8858), StringTable.Get(8871));
 			// Options are cleared and added again on every pass, and each change is stored at
 			// once. Enter with nothing typed returns true, and Cancel or any other result returns
 			// false.
 			while (true)
 			{
 				getOption.ClearCommandOptions();
-				int num = getOption.AddOptionToggle(aev.qms(10203), ref optionToggle);
-				int num2 = getOption.AddOptionToggle(aev.qms(10209), ref optionToggle2);
-				int num3 = getOption.AddOptionToggle(aev.qms(10218), ref optionToggle3);
-				int num4 = getOption.AddOptionToggle(aev.qms(10236), ref optionToggle4);
-				int num5 = getOption.AddOptionToggle(aev.qms(10245), ref optionToggle5);
+				int num = getOption.AddOptionToggle(StringTable.Get(10203), ref optionToggle);
+				int num2 = getOption.AddOptionToggle(StringTable.Get(10209), ref optionToggle2);
+				int num3 = getOption.AddOptionToggle(StringTable.Get(10218), ref optionToggle3);
+				int num4 = getOption.AddOptionToggle(StringTable.Get(10236), ref optionToggle4);
+				int num5 = getOption.AddOptionToggle(StringTable.Get(10245), ref optionToggle5);
 				GetResult result = getOption.Get();
 				if (result == GetResult.Nothing)
 				{
@@ -1770,7 +1770,7 @@ namespace ZenviNia.Structure
 			{
 				return false;
 			}
-			ggBasic.printMessage(aev.qms(10263));
+			ggBasic.printMessage(StringTable.Get(10263));
 			List<string> list = new List<string>();
 			// A file is read only for preview together with allOrNothing. Otherwise the list stays
 			// empty.
@@ -1811,9 +1811,9 @@ namespace ZenviNia.Structure
 			ETABSv1.eUnits eunits = (ETABSv1.eUnits)this.mUnits;
 			// The API assembly is loaded from a path under Program Files, and the application
 			// object is created from it by name.
-			string text = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), aev.qms(10274), aev.qms(10297), aev.qms(10318));
+			string text = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), StringTable.Get(10274), StringTable.Get(10297), StringTable.Get(10318));
 			Assembly assembly = Assembly.LoadFrom(text);
-			mEtabs = (ETABSv1.cOAPI)assembly.CreateInstance(aev.qms(10324));
+			mEtabs = (ETABSv1.cOAPI)assembly.CreateInstance(StringTable.Get(10324));
 			mEtabs.ApplicationStart();
 			// A new blank model is made only in 3D-only mode. Otherwise the instance starts with
 			// no model.
@@ -1910,7 +1910,7 @@ namespace ZenviNia.Structure
 			{
 				OpenFileDialog openFileDialog = new OpenFileDialog();
 				openFileDialog.CheckFileExists = true;
-				openFileDialog.Filter = aev.qms(10346);
+				openFileDialog.Filter = StringTable.Get(10346);
 				if (openFileDialog.ShowDialog() != DialogResult.OK)
 				{
 					return false;
@@ -1924,10 +1924,10 @@ namespace ZenviNia.Structure
 			}
 			if (mEtabs.SapModel.File.OpenFile(text) != 0)
 			{
-				ggBasic.printMessage(aev.qms(10383) + text);
+				ggBasic.printMessage(StringTable.Get(10383) + text);
 				return false;
 			}
-			ggBasic.printMessage(text + aev.qms(10384));
+			ggBasic.printMessage(text + StringTable.Get(10384));
 			ggBasic.warningsOLE(true);
 			return true;
 		}
@@ -1935,13 +1935,13 @@ namespace ZenviNia.Structure
 		{
 			OpenFileDialog openFileDialog = new OpenFileDialog();
 			openFileDialog.CheckFileExists = true;
-			openFileDialog.Filter = aev.qms(10346);
+			openFileDialog.Filter = StringTable.Get(10346);
 			if (openFileDialog.ShowDialog() == DialogResult.OK)
 			{
 				ggBasic.warningsOLE(false);
 				this.StartEtabs(false);
 				mEtabs.SapModel.File.OpenFile(openFileDialog.FileName);
-				ggBasic.printMessage(openFileDialog.FileName + aev.qms(10384));
+				ggBasic.printMessage(openFileDialog.FileName + StringTable.Get(10384));
 				ggBasic.warningsOLE(true);
 			}
 		}
@@ -1965,23 +1965,23 @@ namespace ZenviNia.Structure
 			ggBasic.warningsOLE(false);
 			if (mEtabs == null)
 			{
-				errorMessage = aev.qms(10418);
+				errorMessage = StringTable.Get(10418);
 				return false;
 			}
 			// With no file name, the model is saved to a fixed file under the user's application
 			// data folder. errorMessage reports that path, but the run carries on.
 			if (string.IsNullOrEmpty(text))
 			{
-				if (text == null || !text.EndsWith(aev.qms(10460), true, CultureInfo.CurrentCulture))
+				if (text == null || !text.EndsWith(StringTable.Get(10460), true, CultureInfo.CurrentCulture))
 				{
-					string text2 = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), aev.qms(10471));
+					string text2 = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), StringTable.Get(10471));
 					if (!Directory.Exists(text2))
 					{
 						Directory.CreateDirectory(text2);
 					}
-					text = Path.Combine(text2, aev.qms(10475));
+					text = Path.Combine(text2, StringTable.Get(10475));
 				}
-				errorMessage = aev.qms(10495) + text + aev.qms(8303);
+				errorMessage = StringTable.Get(10495) + text + StringTable.Get(8303);
 			}
 			mEtabs.SapModel.File.Save(text);
 			mEtabs.SapModel.Analyze.SetSolverOption_1((int)solverOptions.mNature, (int)solverOptions.mProcess, solverOptions.m32, solverOptions.mStiffnessCase);
@@ -2011,16 +2011,16 @@ namespace ZenviNia.Structure
 			}
 			if (mEtabs.SapModel.Analyze.RunAnalysis() == 0)
 			{
-				ggBasic.printMessage(aev.qms(10522));
+				ggBasic.printMessage(StringTable.Get(10522));
 			}
 			else
 			{
-				ggBasic.printMessage(aev.qms(10545));
+				ggBasic.printMessage(StringTable.Get(10545));
 				return false;
 			}
 			// A second save after the run happens only when the given name ends with the expected
 			// extension.
-			if (!string.IsNullOrEmpty(nomeFile) && nomeFile.EndsWith(aev.qms(10460), true, CultureInfo.CurrentCulture))
+			if (!string.IsNullOrEmpty(nomeFile) && nomeFile.EndsWith(StringTable.Get(10460), true, CultureInfo.CurrentCulture))
 			{
 				mEtabs.SapModel.File.Save(nomeFile);
 			}
@@ -2032,59 +2032,59 @@ namespace ZenviNia.Structure
 			ggBasic.warningsOLE(false);
 			if (mEtabs == null)
 			{
-				errorMessage = aev.qms(10569);
+				errorMessage = StringTable.Get(10569);
 				return false;
 			}
-			string lengthUnit = aev.qms(10611);
-			string forceUnit = aev.qms(10609);
+			string lengthUnit = StringTable.Get(10611);
+			string forceUnit = StringTable.Get(10609);
 			// Units not listed keep the default length and force labels.
 			switch (this.mUnits)
 			{
 			case SAPModel.UNITS.kgf_cm_C:
-				lengthUnit = aev.qms(10623);
-				forceUnit = aev.qms(10620);
+				lengthUnit = StringTable.Get(10623);
+				forceUnit = StringTable.Get(10620);
 				break;
 			case SAPModel.UNITS.kgf_mm_C:
-				lengthUnit = aev.qms(10616);
-				forceUnit = aev.qms(10620);
+				lengthUnit = StringTable.Get(10616);
+				forceUnit = StringTable.Get(10620);
 				break;
 			case SAPModel.UNITS.kip_ft_F:
-				lengthUnit = aev.qms(10629);
-				forceUnit = aev.qms(10627);
+				lengthUnit = StringTable.Get(10629);
+				forceUnit = StringTable.Get(10627);
 				break;
 			case SAPModel.UNITS.kip_in_F:
-				lengthUnit = aev.qms(10639);
-				forceUnit = aev.qms(10627);
+				lengthUnit = StringTable.Get(10639);
+				forceUnit = StringTable.Get(10627);
 				break;
 			case SAPModel.UNITS.kN_cm_C:
-				lengthUnit = aev.qms(10623);
-				forceUnit = aev.qms(10636);
+				lengthUnit = StringTable.Get(10623);
+				forceUnit = StringTable.Get(10636);
 				break;
 			case SAPModel.UNITS.kN_mm_C:
-				lengthUnit = aev.qms(10616);
-				forceUnit = aev.qms(10636);
+				lengthUnit = StringTable.Get(10616);
+				forceUnit = StringTable.Get(10636);
 				break;
 			case SAPModel.UNITS.lb_ft_F:
-				lengthUnit = aev.qms(10633);
-				forceUnit = aev.qms(10646);
+				lengthUnit = StringTable.Get(10633);
+				forceUnit = StringTable.Get(10646);
 				break;
 			case SAPModel.UNITS.lb_in_F:
-				lengthUnit = aev.qms(10639);
-				forceUnit = aev.qms(10646);
+				lengthUnit = StringTable.Get(10639);
+				forceUnit = StringTable.Get(10646);
 				break;
 			case SAPModel.UNITS.N_cm_C:
-				lengthUnit = aev.qms(10623);
+				lengthUnit = StringTable.Get(10623);
 				break;
 			case SAPModel.UNITS.N_mm_C:
-				lengthUnit = aev.qms(10616);
+				lengthUnit = StringTable.Get(10616);
 				break;
 			case SAPModel.UNITS.Ton_cm_C:
-				lengthUnit = aev.qms(10623);
-				forceUnit = aev.qms(10643);
+				lengthUnit = StringTable.Get(10623);
+				forceUnit = StringTable.Get(10643);
 				break;
 			case SAPModel.UNITS.Ton_mm_C:
-				lengthUnit = aev.qms(10616);
-				forceUnit = aev.qms(10643);
+				lengthUnit = StringTable.Get(10616);
+				forceUnit = StringTable.Get(10643);
 				break;
 			}
 			for (int i = 0; i < extractResul.Count; i++)
@@ -2217,7 +2217,7 @@ namespace ZenviNia.Structure
 			case ETABSv1.eUnits.N_m_C:
 				break;
 			default:
-				ggBasic.printMessage(aev.qms(10655) + unitaFino.ToString() + aev.qms(10677));
+				ggBasic.printMessage(StringTable.Get(10655) + unitaFino.ToString() + StringTable.Get(10677));
 				return false;
 			}
 			return true;
@@ -2399,7 +2399,7 @@ namespace ZenviNia.Structure
 							num4 = ParseNumberAt(text, 5);
 							if (num4 > 0)
 							{
-								mEtabs.SapModel.PointObj.GetCoordCartesian(text, ref num5, ref num6, ref num7, aev.qms(9916));
+								mEtabs.SapModel.PointObj.GetCoordCartesian(text, ref num5, ref num6, ref num7, StringTable.Get(9916));
 								// Coordinates come back in the target units, so they are divided
 								// by the length factor to return to model units before going into
 								// the node tree.
@@ -2445,7 +2445,7 @@ namespace ZenviNia.Structure
 							// Frame and link names carry the element id after 7 characters. A
 							// prefixed object with no matching element is deleted. A matching one
 							// is flagged, and its old name is kept when it was renamed.
-							if (text2.StartsWith(aev.qms(9360), true, CultureInfo.CurrentCulture))
+							if (text2.StartsWith(StringTable.Get(9360), true, CultureInfo.CurrentCulture))
 							{
 								num4 = ParseNumberAt(text2, 7);
 								if (num4 > 0)
@@ -2455,7 +2455,7 @@ namespace ZenviNia.Structure
 									{
 										if (mEtabs.SapModel.FrameObj.Delete(text2, StructObj.mObjectItem) != 0)
 										{
-											ggBasic.printMessage(aev.qms(10695) + text2);
+											ggBasic.printMessage(StringTable.Get(10695) + text2);
 										}
 									}
 									else
@@ -2487,7 +2487,7 @@ namespace ZenviNia.Structure
 						string nome = value[i];
 						if (aco.isb.mUsePrefixedNames)
 						{
-							if (nome.StartsWith(aev.qms(9360), true, CultureInfo.CurrentCulture))
+							if (nome.StartsWith(StringTable.Get(9360), true, CultureInfo.CurrentCulture))
 							{
 								num4 = ParseNumberAt(nome, 7);
 								if (num4 > 0)
@@ -2497,7 +2497,7 @@ namespace ZenviNia.Structure
 									{
 										if (mEtabs.SapModel.LinkObj.Delete(nome, StructObj.mObjectItem) != 0)
 										{
-											ggBasic.printMessage(aev.qms(10695) + nome);
+											ggBasic.printMessage(StringTable.Get(10695) + nome);
 										}
 									}
 									else
@@ -2530,7 +2530,7 @@ namespace ZenviNia.Structure
 						// Area names carry their id after 5 characters. An id with no area in ith
 						// is deleted. When an area does exist, the flag is set on the isi element
 						// with the same id.
-						if (nome2.StartsWith(aev.qms(9360), true, CultureInfo.CurrentCulture))
+						if (nome2.StartsWith(StringTable.Get(9360), true, CultureInfo.CurrentCulture))
 						{
 							num4 = ParseNumberAt(nome2, 5);
 							if (num4 > 0)
@@ -2573,7 +2573,7 @@ namespace ZenviNia.Structure
 					for (int i = 0; i < num8; i++)
 					{
 						string text3 = value[i];
-						if (!string.IsNullOrEmpty(text3) && text3.StartsWith(aev.qms(9360), true, CultureInfo.CurrentCulture))
+						if (!string.IsNullOrEmpty(text3) && text3.StartsWith(StringTable.Get(9360), true, CultureInfo.CurrentCulture))
 						{
 							int num10 = mEtabs.SapModel.PointObj.GetCommonTo(text3, ref num9);
 							if (num10 == 0 && num9 == 0)
@@ -2600,7 +2600,7 @@ namespace ZenviNia.Structure
 			}
 			catch (Exception ex2)
 			{
-				ggBasic.printMessage(ex2.Message + aev.qms(8298));
+				ggBasic.printMessage(ex2.Message + StringTable.Get(8298));
 			}
 			ggBasic.warningsOLE(true);
 		}
@@ -2642,11 +2642,11 @@ namespace ZenviNia.Structure
 				num2++;
 				if (bake.mClip != null)
 				{
-					bake.mClip.Append(text + aev.qms(8303));
+					bake.mClip.Append(text + StringTable.Get(8303));
 				}
 				structMaterial.updateCOM(mEtabs.SapModel, bake.mLengthFactor, bake.mForceFactor);
 			}
-			bake.mLog.Append(aev.qms(10786) + num2);
+			bake.mLog.Append(StringTable.Get(10786) + num2);
 		}
 		private void BakeSections(BakeOptions bake)
 		{
@@ -2672,7 +2672,7 @@ namespace ZenviNia.Structure
 						baked++;
 						if (bake.mClip != null)
 						{
-							bake.mClip.Append(text + aev.qms(8303));
+							bake.mClip.Append(text + StringTable.Get(8303));
 						}
 						if (!frameNames.Contains(sAPSect.Name))
 						{
@@ -2683,7 +2683,7 @@ namespace ZenviNia.Structure
 			}
 			if (baked > 0)
 			{
-				bake.mLog.Append(aev.qms(10815) + baked);
+				bake.mLog.Append(StringTable.Get(10815) + baked);
 			}
 			baked = 0;
 			total = this.mData.ise.qqn + 1;
@@ -2698,7 +2698,7 @@ namespace ZenviNia.Structure
 						baked++;
 						if (bake.mClip != null)
 						{
-							bake.mClip.Append(text + aev.qms(8303));
+							bake.mClip.Append(text + StringTable.Get(8303));
 						}
 						if (!areaNames.Contains(sAPAreaProp.Name))
 						{
@@ -2709,7 +2709,7 @@ namespace ZenviNia.Structure
 			}
 			if (baked > 0)
 			{
-				bake.mLog.Append(aev.qms(10837) + baked);
+				bake.mLog.Append(StringTable.Get(10837) + baked);
 			}
 		}
 		private void BakeStories(BakeOptions bake)
@@ -2792,7 +2792,7 @@ namespace ZenviNia.Structure
 				}
 				if (mEtabs.SapModel.Story.SetStories(names, storyElevations, storyHeights, master, similar, spliceFlags, splice) != 0)
 				{
-					ggBasic.printMessage(aev.qms(10848));
+					ggBasic.printMessage(StringTable.Get(10848));
 				}
 			}
 			count = this.mData.ist.qqn;
@@ -2805,13 +2805,13 @@ namespace ZenviNia.Structure
 					string text = axis.ToString();
 					if (bake.mClip != null)
 					{
-						bake.mClip.Append(text + aev.qms(8303));
+						bake.mClip.Append(text + StringTable.Get(8303));
 					}
 				}
 			}
 			if (axes > 0)
 			{
-				bake.mLog.Append(aev.qms(10886) + axes);
+				bake.mLog.Append(StringTable.Get(10886) + axes);
 			}
 		}
 		private void BakeNodes(BakeOptions bake)
@@ -2829,11 +2829,11 @@ namespace ZenviNia.Structure
 				string text = node.ToString();
 				if (bake.mClip != null)
 				{
-					bake.mClip.Append(text + aev.qms(8303));
+					bake.mClip.Append(text + StringTable.Get(8303));
 				}
 				node.apj(mEtabs.SapModel, bake.mNodeTree, bake.mNewNodes, bake.mLengthFactor);
 			}
-			bake.mLog.Append(aev.qms(10903) + num);
+			bake.mLog.Append(StringTable.Get(10903) + num);
 		}
 		private void BakeConstraints(BakeOptions bake)
 		{
@@ -2859,11 +2859,11 @@ namespace ZenviNia.Structure
 				string text = structElem.ToString();
 				if (bake.mClip != null)
 				{
-					bake.mClip.Append(text + aev.qms(8303));
+					bake.mClip.Append(text + StringTable.Get(8303));
 				}
 				structElem.updateCOM(mEtabs.SapModel, bake.mLengthFactor);
 			}
-			bake.mLog.Append(aev.qms(10904) + num);
+			bake.mLog.Append(StringTable.Get(10904) + num);
 		}
 		private void BakeAreas(BakeOptions bake)
 		{
@@ -2884,11 +2884,11 @@ namespace ZenviNia.Structure
 				num2++;
 				if (bake.mClip != null)
 				{
-					bake.mClip.Append(sAPArea.ToString() + aev.qms(8303));
+					bake.mClip.Append(sAPArea.ToString() + StringTable.Get(8303));
 				}
 				sAPArea.updateCOM(mEtabs.SapModel, bake.mLengthFactor);
 			}
-			bake.mLog.Append(aev.qms(10934) + num2);
+			bake.mLog.Append(StringTable.Get(10934) + num2);
 		}
 		private void BakeGrids(BakeOptions bake)
 		{
@@ -2906,13 +2906,13 @@ namespace ZenviNia.Structure
 					string text = structLine.ToString();
 					if (bake.mClip != null)
 					{
-						bake.mClip.Append(text + aev.qms(8303));
+						bake.mClip.Append(text + StringTable.Get(8303));
 					}
 				}
 			}
 			if (num > 0)
 			{
-				bake.mLog.Append(aev.qms(10946) + num);
+				bake.mLog.Append(StringTable.Get(10946) + num);
 			}
 			num = 0;
 			qqn = this.mData.isv.qqn + 1;
@@ -2925,13 +2925,13 @@ namespace ZenviNia.Structure
 					string text2 = structArea.ToString();
 					if (bake.mClip != null)
 					{
-						bake.mClip.Append(text2 + aev.qms(8303));
+						bake.mClip.Append(text2 + StringTable.Get(8303));
 					}
 				}
 			}
 			if (num > 0)
 			{
-				bake.mLog.Append(aev.qms(10963) + num);
+				bake.mLog.Append(StringTable.Get(10963) + num);
 			}
 		}
 		private void BakeGroups(BakeOptions bake)
@@ -2968,14 +2968,14 @@ namespace ZenviNia.Structure
 					string text = structList.ToString();
 					if (bake.mClip != null)
 					{
-						bake.mClip.Append(text + aev.qms(8303));
+						bake.mClip.Append(text + StringTable.Get(8303));
 					}
 					structList.aqp(mEtabs.SapModel);
 				}
 			}
 			if (num > 0)
 			{
-				bake.mLog.Append(aev.qms(10980) + num);
+				bake.mLog.Append(StringTable.Get(10980) + num);
 			}
 		}
 		private void BakeLoadCases(BakeOptions bake)
@@ -2992,7 +2992,7 @@ namespace ZenviNia.Structure
 					{
 						if (bake.mClip != null)
 						{
-							bake.mClip.Append(text + aev.qms(8303));
+							bake.mClip.Append(text + StringTable.Get(8303));
 						}
 						sAPLoadCase.updateCOM(mEtabs.SapModel);
 						num++;
@@ -3001,7 +3001,7 @@ namespace ZenviNia.Structure
 			}
 			if (num > 0)
 			{
-				bake.mLog.Append(aev.qms(10997) + num);
+				bake.mLog.Append(StringTable.Get(10997) + num);
 			}
 			qqn = this.mData.itb.qqn + 1;
 			num = 0;
@@ -3015,7 +3015,7 @@ namespace ZenviNia.Structure
 					{
 						if (bake.mClip != null)
 						{
-							bake.mClip.Append(text2 + aev.qms(8303));
+							bake.mClip.Append(text2 + StringTable.Get(8303));
 						}
 						structLoadCaseCombination.updateCOM(mEtabs.SapModel);
 						num++;
@@ -3024,7 +3024,7 @@ namespace ZenviNia.Structure
 			}
 			if (num > 0)
 			{
-				bake.mLog.Append(aev.qms(11010) + num);
+				bake.mLog.Append(StringTable.Get(11010) + num);
 			}
 		}
 		private void BakeLoads(BakeOptions bake)
@@ -3049,7 +3049,7 @@ namespace ZenviNia.Structure
 				num++;
 				if (bake.mClip != null)
 				{
-					bake.mClip.Append(text + aev.qms(8303));
+					bake.mClip.Append(text + StringTable.Get(8303));
 				}
 				bool exists = false;
 				// Load pattern names are compared without case. Existing patterns go only to the
@@ -3069,7 +3069,7 @@ namespace ZenviNia.Structure
 			}
 			if (num > 0)
 			{
-				bake.mLog.Append(aev.qms(11032) + num);
+				bake.mLog.Append(StringTable.Get(11032) + num);
 			}
 			num = 0;
 			qqn = this.mData.ita.qqn + 1;
@@ -3081,7 +3081,7 @@ namespace ZenviNia.Structure
 					string text2 = structLoad.ToString();
 					if (bake.mClip != null)
 					{
-						bake.mClip.Append(text2 + aev.qms(8303));
+						bake.mClip.Append(text2 + StringTable.Get(8303));
 					}
 					structLoad.updateCOM(mEtabs.SapModel, bake.mLengthFactor, bake.mForceFactor);
 					num++;
@@ -3089,7 +3089,7 @@ namespace ZenviNia.Structure
 			}
 			if (num > 0)
 			{
-				bake.mLog.Append(aev.qms(11056) + num);
+				bake.mLog.Append(StringTable.Get(11056) + num);
 			}
 		}
 		internal bool LoadModel(List<string> datalines, bool doDraw, StructObj.STATUS status)
@@ -3129,7 +3129,7 @@ namespace ZenviNia.Structure
 				((SAPModel)aco.isb).anp(status, "");
 			}
 			// The number format comes from a fixed culture and is not restored after drawing.
-			CultureInfo cultureInfo = new CultureInfo(aev.qms(11079));
+			CultureInfo cultureInfo = new CultureInfo(StringTable.Get(11079));
 			ggBasic.ni = (NumberFormatInfo)cultureInfo.NumberFormat.Clone();
 			aco.isb.DrawModel();
 			if (watcherWasOn)
@@ -3139,9 +3139,9 @@ namespace ZenviNia.Structure
 			aco.isb.mData.iuv();
 			if (!mOptions.optDeleteExisting)
 			{
-				ggBasic.printMessage(aev.qms(11073));
+				ggBasic.printMessage(StringTable.Get(11073));
 			}
-			ggBasic.printMessage(aev.qms(11179));
+			ggBasic.printMessage(StringTable.Get(11179));
 			return true;
 		}
 		internal ZenviNia.IFC.STPModelData ExportIfc(ZenviNia.IFC.Schema schema, bool ifcExportSapAnalysis, bool allPlusAnalysis, string entityMapFile, string typeMapFile)
@@ -3160,7 +3160,7 @@ namespace ZenviNia.Structure
 					line = line.Trim();
 					if (line.Length > 0 && line[0] != '#')
 					{
-						string[] strUser = line.Split(aev.qms(11195).ToCharArray());
+						string[] strUser = line.Split(StringTable.Get(11195).ToCharArray());
 						if (strUser.Length == 2)
 						{
 							mAttributesMapping.Add(strUser[0].ToLower().Trim(), strUser[1].Trim());
@@ -3179,7 +3179,7 @@ namespace ZenviNia.Structure
 					line = line.Trim();
 					if (line.Length > 0 && line[0] != '#')
 					{
-						string[] strUser = line.Split(aev.qms(11195).ToCharArray());
+						string[] strUser = line.Split(StringTable.Get(11195).ToCharArray());
 						if (strUser.Length == 2)
 						{
 							mEntitiesMapping.Add(strUser[0].ToLower().Trim(), strUser[1].Trim());
@@ -3192,11 +3192,11 @@ namespace ZenviNia.Structure
 
 			string clipText = "";
 			ZenviNia.IFC.STPModelData modello = new ZenviNia.IFC.STPModelData(true, schema);
-			string siteName = aev.qms(11192);
-			string projectName = aev.qms(11217);
-			string buildingName = aev.qms(11255);
+			string siteName = StringTable.Get(11192);
+			string projectName = StringTable.Get(11217);
+			string buildingName = StringTable.Get(11255);
 			string textDescription = "";
-			string ifcModelDescription = aev.qms(11276);
+			string ifcModelDescription = StringTable.Get(11276);
 
 			// Initial capacity only. The list grows past 800 as needed.
 			List<int> lisut = new List<int>(800);
@@ -3397,9 +3397,9 @@ namespace ZenviNia.Structure
 			{
 				return;
 			}
-			string message = aev.qms(11300);
-			message = message + aeh.jlr + aev.qms(11388);
-			MessageBox.Show(message, aev.qms(11420), MessageBoxButtons.OK);
+			string message = StringTable.Get(11300);
+			message = message + aeh.jlr + StringTable.Get(11388);
+			MessageBox.Show(message, StringTable.Get(11420), MessageBoxButtons.OK);
 		}
 		internal Result Reset(bool doDraw)
 		{
@@ -3516,7 +3516,7 @@ namespace ZenviNia.Structure
 		}
 		internal virtual string GetInfoText()
 		{
-			return GetInfoText(aev.qms(11437));
+			return GetInfoText(StringTable.Get(11437));
 		}
 		internal virtual string GetInfoText(string callingLib)
 		{

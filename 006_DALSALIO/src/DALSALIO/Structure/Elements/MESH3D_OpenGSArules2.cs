@@ -187,7 +187,7 @@ namespace ZenviNia.Structure
         {
             // Emits one character per degree of freedom in X, Y, Z, XX, YY, ZZ order, chosen by
             // whether that freedom is fixed, so the result is always six characters long.
-            return (X ? aev.qms(11860) : aev.qms(11858)) + (Y ? aev.qms(11860) : aev.qms(11858)) + (Z ? aev.qms(11860) : aev.qms(11858)) + (XX ? aev.qms(11860) : aev.qms(11858)) + (YY ? aev.qms(11860) : aev.qms(11858)) + (ZZ ? aev.qms(11860) : aev.qms(11858));
+            return (X ? StringTable.Get(11860) : StringTable.Get(11858)) + (Y ? StringTable.Get(11860) : StringTable.Get(11858)) + (Z ? StringTable.Get(11860) : StringTable.Get(11858)) + (XX ? StringTable.Get(11860) : StringTable.Get(11858)) + (YY ? StringTable.Get(11860) : StringTable.Get(11858)) + (ZZ ? StringTable.Get(11860) : StringTable.Get(11858));
         }
     }
 

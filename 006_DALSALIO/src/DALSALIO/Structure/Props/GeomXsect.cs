@@ -631,7 +631,7 @@ namespace ZenviNia.Structure.Props
                 }
                 else
                 {
-                    ggBasic.printMessage(aev.qms(117557));
+                    ggBasic.printMessage(StringTable.Get(117557));
                 }
 
                 box = filletedSectBrep.GetBoundingBox(true);

@@ -90,36 +90,36 @@ namespace ZenviNia.Structure.Props
     public override string ToString()
     {
       object[] array = new object[16];
-      array[0] = aev.qms(13518);
+      array[0] = StringTable.Get(13518);
       array[1] = mID;
-      array[2] = aev.qms(8327);
+      array[2] = StringTable.Get(8327);
       array[3] = mName;
-      array[4] = aev.qms(8327);
+      array[4] = StringTable.Get(8327);
       array[5] = ggBasic.colorString(mColor);
-      array[6] = (mGlobalAxis ? aev.qms(13533) : aev.qms(13525));
+      array[6] = (mGlobalAxis ? StringTable.Get(13533) : StringTable.Get(13525));
       array[7] = getMaterial();
-      array[8] = aev.qms(8327);
+      array[8] = StringTable.Get(8327);
       array[9] = mPropType.ToString();
-      array[10] = aev.qms(8327);
+      array[10] = StringTable.Get(8327);
       array[11] = mThickness.ToString(ggBasic.ni);
-      array[12] = aev.qms(8327);
+      array[12] = StringTable.Get(8327);
       array[13] = mMass.ToString(ggBasic.ni);
-      array[14] = aev.qms(8327);
+      array[14] = StringTable.Get(8327);
       array[15] = mBending.ToString(ggBasic.ni);
       string text = string.Concat(array);
       if (mPercentBending)
       {
-        text = text + aev.qms(13540) + mInPlane.ToString(ggBasic.ni);
+        text = text + StringTable.Get(13540) + mInPlane.ToString(ggBasic.ni);
       }
       else
       {
-        text = text + aev.qms(8327) + mInPlane.ToString(ggBasic.ni);
+        text = text + StringTable.Get(8327) + mInPlane.ToString(ggBasic.ni);
       }
       if (mPercentInPlane)
       {
-        text += aev.qms(9974);
+        text += StringTable.Get(9974);
       }
-      return text + aev.qms(13537);
+      return text + StringTable.Get(13537);
     }
 
     /// <summary>

@@ -399,7 +399,7 @@ namespace ZenviNia.Structure.Props
 
         private void init()
         {
-            mKeyWord = aev.qms(12995);
+            mKeyWord = StringTable.Get(12995);
             this.Fillets = true;
         }
         /// <remarks/>
@@ -415,8 +415,8 @@ namespace ZenviNia.Structure.Props
         {
             // Both markers are removed first. The leading run of letters becomes the family name
             // and the rest stays as the size text.
-            string str = def.Replace(aev.qms(8305), "");
-            str = str.Replace(aev.qms(12871), "");
+            string str = def.Replace(StringTable.Get(8305), "");
+            str = str.Replace(StringTable.Get(12871), "");
             if (str == "") return;
             string named = "";
             string rest = "";
@@ -434,12 +434,12 @@ namespace ZenviNia.Structure.Props
             // When the name starts with this prefix, the prefix is moved ahead of the size text.
             // The remaining letters are placed after it, and the prefix alone becomes the family
             // name.
-            if (named.StartsWith(aev.qms(13002), true, CultureInfo.CurrentCulture))
+            if (named.StartsWith(StringTable.Get(13002), true, CultureInfo.CurrentCulture))
             {
-                str = aev.qms(13002) + rest + named.Substring(2);
-                named = aev.qms(13002);
+                str = StringTable.Get(13002) + rest + named.Substring(2);
+                named = StringTable.Get(13002);
             }
-            Def = aev.qms(13015) + named + aev.qms(8305) + str;
+            Def = StringTable.Get(13015) + named + StringTable.Get(8305) + str;
             mParseDef = true;
         }
         /// <remarks/>
@@ -525,7 +525,7 @@ namespace ZenviNia.Structure.Props
             int ip;
             // The remaining steps read section options from keywords inside the member name. The
             // matching ignores case, and each keyword is followed by its value at a fixed offset.
-            if ((ip = str.IndexOf(aev.qms(13010), StringComparison.InvariantCultureIgnoreCase)) >= 0)
+            if ((ip = str.IndexOf(StringTable.Get(13010), StringComparison.InvariantCultureIgnoreCase)) >= 0)
             {
                 mSectOptions.jab = true;
                 ip = ip + 4;
@@ -534,58 +534,58 @@ namespace ZenviNia.Structure.Props
                     int jt;
                     // This scans forward to the first character that matches the marker and is not
                     // a digit. Everything from there on holds the vector.
-                    if (string.Compare(str.Substring(ip, 1), aev.qms(13021), true) == 0 && !int.TryParse(str.Substring(ip, 1), out jt)) break;
+                    if (string.Compare(str.Substring(ip, 1), StringTable.Get(13021), true) == 0 && !int.TryParse(str.Substring(ip, 1), out jt)) break;
                     ip++;
                 }
                 if (ip < str.Length)
                 {
-                    if (string.Compare(str.Substring(ip, 1), aev.qms(13021), true) == 0)
+                    if (string.Compare(str.Substring(ip, 1), StringTable.Get(13021), true) == 0)
                     {
                         mSectOptions.jag = false;
                         ip++;
                     }
                     // The vector text is split on the separator and parsed with the invariant dot
                     // format. It must supply at least three parts.
-                    string[] it = str.Substring(ip).Split(aev.qms(11541).ToCharArray());
+                    string[] it = str.Substring(ip).Split(StringTable.Get(11541).ToCharArray());
                     mSectOptions.jah = new Vector3d(double.Parse(it[0] , ggBasic.niDOT) , double.Parse(it[1], ggBasic.niDOT), double.Parse(it[2], ggBasic.niDOT));
                 }
             }
-            if ((ip = str.IndexOf(aev.qms(13019), StringComparison.InvariantCultureIgnoreCase)) >= 0)
+            if ((ip = str.IndexOf(StringTable.Get(13019), StringComparison.InvariantCultureIgnoreCase)) >= 0)
             {
                 int jq = 0;
                 mSectOptions.jai = ggBasic.extractInitialNumber(str.Substring(ip + 5), ref jq);
             }
-            if ((ip = str.IndexOf(aev.qms(13029), StringComparison.InvariantCultureIgnoreCase)) >= 0)
+            if ((ip = str.IndexOf(StringTable.Get(13029), StringComparison.InvariantCultureIgnoreCase)) >= 0)
             {
                 int jq = 0;
                 mSectOptions.jaj = ggBasic.extractInitialNumber(str.Substring(ip + 5), ref jq);
             }
-            if (str.IndexOf(aev.qms(13039), StringComparison.InvariantCultureIgnoreCase) >= 0) mSectOptions.jad = true;
-            if (str.IndexOf(aev.qms(13034), StringComparison.InvariantCultureIgnoreCase) >= 0) mSectOptions.jac = true;
-            if ((ip = str.IndexOf(aev.qms(13044), StringComparison.InvariantCultureIgnoreCase)) >= 0)
+            if (str.IndexOf(StringTable.Get(13039), StringComparison.InvariantCultureIgnoreCase) >= 0) mSectOptions.jad = true;
+            if (str.IndexOf(StringTable.Get(13034), StringComparison.InvariantCultureIgnoreCase) >= 0) mSectOptions.jac = true;
+            if ((ip = str.IndexOf(StringTable.Get(13044), StringComparison.InvariantCultureIgnoreCase)) >= 0)
                 mSectOptions.jae = true;
-            if ((ip = str.IndexOf(aev.qms(13054), StringComparison.InvariantCultureIgnoreCase)) >= 0)
+            if ((ip = str.IndexOf(StringTable.Get(13054), StringComparison.InvariantCultureIgnoreCase)) >= 0)
                 mSectOptions.jaf = true;
-            if ((ip = str.IndexOf(aev.qms(13048), StringComparison.InvariantCultureIgnoreCase)) >= 0)
+            if ((ip = str.IndexOf(StringTable.Get(13048), StringComparison.InvariantCultureIgnoreCase)) >= 0)
             {
                 int jq = 0;
                 // This keyword stores the same option as the one above, but negated. For example,
                 // a value of 25 becomes -25.
                 mSectOptions.jai = -1.0 * ggBasic.extractInitialNumber(str.Substring(ip + 5), ref jq);
             }
-            if ((ip = str.IndexOf(aev.qms(13058), StringComparison.InvariantCultureIgnoreCase)) >= 0)
+            if ((ip = str.IndexOf(StringTable.Get(13058), StringComparison.InvariantCultureIgnoreCase)) >= 0)
             {
                 int jq = 0;
                 mSectOptions.jaj = -1.0 * ggBasic.extractInitialNumber(str.Substring(ip + 5), ref jq);
             }
-            if ((ip = str.IndexOf(aev.qms(13068), StringComparison.InvariantCultureIgnoreCase)) >= 0)
+            if ((ip = str.IndexOf(StringTable.Get(13068), StringComparison.InvariantCultureIgnoreCase)) >= 0)
             {
                 int jq = 0;
                 mSectOptions.jak = ggBasic.extractInitialNumber(str.Substring(ip + 4), ref jq);
             }
-            if (str.IndexOf(aev.qms(13079), StringComparison.InvariantCultureIgnoreCase) >= 0) mSectOptions.jal = true;
-            if (str.IndexOf(aev.qms(13074), StringComparison.InvariantCultureIgnoreCase) >= 0) mSectOptions.jam = false;
-            if (str.IndexOf(aev.qms(13085), StringComparison.InvariantCultureIgnoreCase) >= 0) this.mCap = false;
+            if (str.IndexOf(StringTable.Get(13079), StringComparison.InvariantCultureIgnoreCase) >= 0) mSectOptions.jal = true;
+            if (str.IndexOf(StringTable.Get(13074), StringComparison.InvariantCultureIgnoreCase) >= 0) mSectOptions.jam = false;
+            if (str.IndexOf(StringTable.Get(13085), StringComparison.InvariantCultureIgnoreCase) >= 0) this.mCap = false;
 
                     
             // The document tolerance is read here and written back after geometry generation. This
@@ -602,7 +602,7 @@ namespace ZenviNia.Structure.Props
                     if (this.mSectProps != null)
                         this.mSectProps.genGeomXSect(Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance);
                     else
-                        ggBasic.printMessage(string.Concat(new object[] { aev.qms(13080), mID, aev.qms(13103), Def }));
+                        ggBasic.printMessage(string.Concat(new object[] { StringTable.Get(13080), mID, StringTable.Get(13103), Def }));
                 } catch (Exception) { }
             }
             Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance = fac;
@@ -624,7 +624,7 @@ namespace ZenviNia.Structure.Props
 		/// <remarks/>
 		internal static StructPropSec Parse(string str)
 		{
-			string[] strings = str.Split(aev.qms(8327).ToCharArray());
+			string[] strings = str.Split(StringTable.Get(8327).ToCharArray());
 			return Parse(strings);
 		}
 		/// <remarks/>
@@ -632,7 +632,7 @@ namespace ZenviNia.Structure.Props
 		{
             if (astr == null) return null;
             string ks = StructModelBase.aju.getKeyWord(astr[0]);
-			if (string.Compare(ks , aev.qms(12995), true) == 0 || string.Compare(ks , aev.qms(13143), true) == 0)
+			if (string.Compare(ks , StringTable.Get(12995), true) == 0 || string.Compare(ks , StringTable.Get(13143), true) == 0)
 			{
 				var l = new StructPropSec();
 				l.initFromFields(astr);
@@ -650,7 +650,7 @@ namespace ZenviNia.Structure.Props
             var le = arrText.GetUpperBound(0);
             if (le < 0) return;
             String keyword = StructModelBase.aju.getKeyWord(arrText[0]);
-            if (string.Compare(keyword, aev.qms(12995), true) == 0)
+            if (string.Compare(keyword, StringTable.Get(12995), true) == 0)
             {
                 mID = Int32.Parse(arrText[i++]);
                 mName = arrText[i++];
@@ -667,7 +667,7 @@ namespace ZenviNia.Structure.Props
                     // The explicit values are only read when fields remain after the cost.
                     if (i < le)
                     {
-                        if (string.Compare(arrText[i++] , aev.qms(13150) , true )==0)
+                        if (string.Compare(arrText[i++] , StringTable.Get(13150) , true )==0)
                         {
                             mIsExplicit = true;
                             if (mSectProps == null)
@@ -686,7 +686,7 @@ namespace ZenviNia.Structure.Props
                 }
                 catch (Exception) { }
             }
-            else if (string.Compare(StructModelBase.aju.getKeyWord(arrText[0]), aev.qms(13143), true) == 0)
+            else if (string.Compare(StructModelBase.aju.getKeyWord(arrText[0]), StringTable.Get(13143), true) == 0)
             {
                 mID = Int32.Parse(arrText[i++]);
                 mName = arrText[i++];
@@ -713,7 +713,7 @@ namespace ZenviNia.Structure.Props
             // Insertion point, cap and mesh settings come from the code word attached to the
             // keyword, not from the positional fields.
             String codeWord = StructModelBase.aju.aum(arrText[0]);
-            String sData = StructModelBase.aju.aun(codeWord, aev.qms(13145));
+            String sData = StructModelBase.aju.aun(codeWord, StringTable.Get(13145));
             try
             {
                 if (sData != null)
@@ -723,10 +723,10 @@ namespace ZenviNia.Structure.Props
                 }
             } catch (Exception) { }
 
-            if (StructModelBase.aju.aun(codeWord, aev.qms(13155)) != null)
+            if (StructModelBase.aju.aun(codeWord, StringTable.Get(13155)) != null)
                     mCap = false;
 
-            if (StructModelBase.aju.aun(codeWord, aev.qms(13162)) != null)
+            if (StructModelBase.aju.aun(codeWord, StringTable.Get(13162)) != null)
                     Mesh = true;
             // The code word is kept so ToString can write the same options back.
             mSID = codeWord;
@@ -744,36 +744,36 @@ namespace ZenviNia.Structure.Props
             // virtual.
             if (mSID != "" || !(mIP == InsertPoint.CENTROID && mCap && !Mesh && mStatus != STATUS.VIRTUALGH))
                 {
-                    if (mIP != InsertPoint.CENTROID) mSID = StructModelBase.aju.aup(mSID, aev.qms(13145), mIP.ToString());
-                    if (!mCap) mSID = StructModelBase.aju.aup(mSID, aev.qms(13155), ""); 
-                        else mSID = StructModelBase.aju.auo(mSID, aev.qms(13155));
-                    if (Mesh) mSID = StructModelBase.aju.aup(mSID, aev.qms(13162), "");
-                        else mSID = StructModelBase.aju.auo(mSID, aev.qms(13162));
-                    if (mStatus == STATUS.VIRTUALGH) mSID = StructModelBase.aju.aup(mSID , aev.qms(9360) , aev.qms(8305));
-                    s = s + aev.qms(9371) + mSID;
+                    if (mIP != InsertPoint.CENTROID) mSID = StructModelBase.aju.aup(mSID, StringTable.Get(13145), mIP.ToString());
+                    if (!mCap) mSID = StructModelBase.aju.aup(mSID, StringTable.Get(13155), ""); 
+                        else mSID = StructModelBase.aju.auo(mSID, StringTable.Get(13155));
+                    if (Mesh) mSID = StructModelBase.aju.aup(mSID, StringTable.Get(13162), "");
+                        else mSID = StructModelBase.aju.auo(mSID, StringTable.Get(13162));
+                    if (mStatus == STATUS.VIRTUALGH) mSID = StructModelBase.aju.aup(mSID , StringTable.Get(9360) , StringTable.Get(8305));
+                    s = s + StringTable.Get(9371) + mSID;
                 }
-            s = s + aev.qms(8327) + mID + aev.qms(8327) + mName 
-				+ aev.qms(8327) + ggBasic.colorString(mColor)
-				+ aev.qms(8327) + getMaterial()
-				+ aev.qms(8327) + mDef
-				+ aev.qms(8327) + mPrincipal.ToString()
-				+ aev.qms(8327) + mSecType.ToString()
-				+ aev.qms(8327) + mCost.ToString(ggBasic.ni);
+            s = s + StringTable.Get(8327) + mID + StringTable.Get(8327) + mName 
+				+ StringTable.Get(8327) + ggBasic.colorString(mColor)
+				+ StringTable.Get(8327) + getMaterial()
+				+ StringTable.Get(8327) + mDef
+				+ StringTable.Get(8327) + mPrincipal.ToString()
+				+ StringTable.Get(8327) + mSecType.ToString()
+				+ StringTable.Get(8327) + mCost.ToString(ggBasic.ni);
 			if (mIsExplicit)
 			{
                 var iBase = mSectProps;
                 // Shear areas are written as ratios to the area, and initFromFields multiplies
                 // them back by A. For example, A = 50 and Asy = 40 are written as 0.8.
-                s = s + aev.qms(13170) + iBase.A.ToString(ggBasic.ni) + aev.qms(8327) + iBase.Iyy.ToString(ggBasic.ni) + aev.qms(8327) + iBase.Izz.ToString(ggBasic.ni) + aev.qms(8327) + iBase.It.ToString(ggBasic.ni) + aev.qms(8327) + (iBase.Asy / iBase.A).ToString(ggBasic.ni) + aev.qms(8327) + (iBase.Asz / iBase.A).ToString(ggBasic.ni);
+                s = s + StringTable.Get(13170) + iBase.A.ToString(ggBasic.ni) + StringTable.Get(8327) + iBase.Iyy.ToString(ggBasic.ni) + StringTable.Get(8327) + iBase.Izz.ToString(ggBasic.ni) + StringTable.Get(8327) + iBase.It.ToString(ggBasic.ni) + StringTable.Get(8327) + (iBase.Asy / iBase.A).ToString(ggBasic.ni) + StringTable.Get(8327) + (iBase.Asz / iBase.A).ToString(ggBasic.ni);
             }
             else
-                s = s + aev.qms(13179); 
+                s = s + StringTable.Get(13179); 
 			// mMod is only dereferenced when mIsModified is set. The constructors that set the
 			// flag also assign mMod.
 			if (mIsModified)
-				s = s + aev.qms(13186) + mMod.ToString();
+				s = s + StringTable.Get(13186) + mMod.ToString();
 			else
-                s = s + aev.qms(13207); 
+                s = s + StringTable.Get(13207); 
 			return s;
 		}
 
@@ -788,23 +788,23 @@ namespace ZenviNia.Structure.Props
 			{
                 mKeyWord,
                 c,
-                aev.qms(10107),
+                StringTable.Get(10107),
                 mID,
                 c,
-                mName.Replace(aev.qms(8305), aev.qms(8300)),
+                mName.Replace(StringTable.Get(8305), StringTable.Get(8300)),
                 c,
                 Def,
                 c,
                 mIP.ToString()
             });
-            if (!mCap) name = name + c + aev.qms(13210);
-            if (Mesh) name = name + c + aev.qms(13220);
+            if (!mCap) name = name + c + StringTable.Get(13210);
+            if (Mesh) name = name + c + StringTable.Get(13220);
             return name;
 		}
 
         protected override string genName(int prefixLength)
         {
-            return base.genName(prefixLength) + aev.qms(8305) + Def;
+            return base.genName(prefixLength) + StringTable.Get(8305) + Def;
 		}
 
         internal double getDepth()
@@ -1040,7 +1040,7 @@ namespace ZenviNia.Structure.Props
             {
                 StructAngleDoubleProperties structAngleDoubleProperties = profile as StructAngleDoubleProperties;
                 this.mSectProps = new StructAngleDoubleProperties(structAngleDoubleProperties);
-                this.mDef = aev.qms(13231);
+                this.mDef = StringTable.Get(13231);
                 this.mParseDef = false;
                 return true;
             }
@@ -1061,7 +1061,7 @@ namespace ZenviNia.Structure.Props
             {
                 StructChannelDoubleProperties structChannelDoubleProperties = profile as StructChannelDoubleProperties;
                 this.mSectProps = new StructChannelDoubleProperties(structChannelDoubleProperties);
-                this.mDef = aev.qms(13235);
+                this.mDef = StringTable.Get(13235);
                 this.mParseDef = false;
                 return true;
             }
@@ -1650,7 +1650,7 @@ namespace ZenviNia.Structure.Props
 				double d = Math.Log10 (Math.Max(mModel.akf.isd.Last , 1));
 				int r = (int) Math.Floor(d);
 				
-				mInd3DLayer = GGRhino.GGRhino.findLayer(genName(r).Replace(aev.qms(8303),  "").Replace(aev.qms(8298)  , "") , StructModelBase.ajr.iux , true , mColor).LayerIndex;
+				mInd3DLayer = GGRhino.GGRhino.findLayer(genName(r).Replace(StringTable.Get(8303),  "").Replace(StringTable.Get(8298)  , "") , StructModelBase.ajr.iux , true , mColor).LayerIndex;
 			}
 			return mInd3DLayer;
 		}

@@ -23,8 +23,8 @@ namespace ZenviNia.Structure.Results
         }
         public override string ToString()
         {
-            // aev.qms(8305) is placed between the result, the case and the unit.
-            return mResult + aev.qms(8305) + mCase + aev.qms(8305) + mUnit;
+            // StringTable.Get(8305) is placed between the result, the case and the unit.
+            return mResult + StringTable.Get(8305) + mCase + StringTable.Get(8305) + mUnit;
         }
     }
 }

@@ -65,7 +65,7 @@ namespace ZenviNia.Structure.Results
 		/// <summary>
 		/// Creates a new instance of the ResultSet2dElementsPrincipalStress class.
 		/// </summary>
-		public ResultSet2dElementsPrincipalStress( List<Int32> ids, String caseID, List<Point3d> locations, List<Vector3d> dirMax, List<Vector3d> dirMin, List<Double> maxStresses, List<Double> minStresses ) : base( ids, caseID, aev.qms(120250), "", 0d, 0d )
+		public ResultSet2dElementsPrincipalStress( List<Int32> ids, String caseID, List<Point3d> locations, List<Vector3d> dirMax, List<Vector3d> dirMin, List<Double> maxStresses, List<Double> minStresses ) : base( ids, caseID, StringTable.Get(120250), "", 0d, 0d )
 			{
 			// These are reference assignments and are not copied; all five lists should have the
 			// same length.

@@ -84,7 +84,7 @@ namespace ZenviNia.Structure.Results
                 // here and no partial data is returned.
                 if (retCombo != 0)
                 {
-                    ggBasic.printMessage(aev.qms(120037) + csa.mName);
+                    ggBasic.printMessage(StringTable.Get(120037) + csa.mName);
                     return null;
                 }
             }
@@ -100,7 +100,7 @@ namespace ZenviNia.Structure.Results
                 retCombo = model.Results.Setup.SetCaseSelectedForOutput(csa.mName, true);
                 if (retCombo != 0)
                 {
-                    ggBasic.printMessage(aev.qms(12957) +
+                    ggBasic.printMessage(StringTable.Get(12957) +
                         csa.mName);
                     return null;
                 }
@@ -135,35 +135,35 @@ namespace ZenviNia.Structure.Results
             if (mFx)
             {
                 // The label text comes from aev.qms. The unit is the force unit alone.
-                rx = new ResultSet1dElements(mIDs, csa.mName, aev.qms(120239), forceUnit);
+                rx = new ResultSet1dElements(mIDs, csa.mName, StringTable.Get(120239), forceUnit);
                 data.Add(rx);
             }
             if (mFy)
             {
-                ry = new ResultSet1dElements(mIDs, csa.mName, aev.qms(120236), forceUnit);
+                ry = new ResultSet1dElements(mIDs, csa.mName, StringTable.Get(120236), forceUnit);
                 data.Add(ry);
 
             }
             if (mFz)
             {
-                rz = new ResultSet1dElements(mIDs, csa.mName, aev.qms(120233), forceUnit);
+                rz = new ResultSet1dElements(mIDs, csa.mName, StringTable.Get(120233), forceUnit);
                 data.Add(rz);
             }
             if (mMxx)
             {
                 // The moment unit is the force unit joined to the length unit. For example, "kN"
                 // and "m" give "kNm".
-                xx = new ResultSet1dElements(mIDs, csa.mName, aev.qms(120246), forceUnit + lengthUnit);
+                xx = new ResultSet1dElements(mIDs, csa.mName, StringTable.Get(120246), forceUnit + lengthUnit);
                 data.Add(xx);
             }
             if (mMyy)
             {
-                yy = new ResultSet1dElements(mIDs, csa.mName, aev.qms(120242), forceUnit + lengthUnit);
+                yy = new ResultSet1dElements(mIDs, csa.mName, StringTable.Get(120242), forceUnit + lengthUnit);
                 data.Add(yy);
             }
             if (mMzz)
             {
-                zz = new ResultSet1dElements(mIDs, csa.mName, aev.qms(120254), forceUnit + lengthUnit);
+                zz = new ResultSet1dElements(mIDs, csa.mName, StringTable.Get(120254), forceUnit + lengthUnit);
                 data.Add(zz);
             }
             // The inner lists of each set are appended only for frames that return more than one
@@ -611,7 +611,7 @@ namespace ZenviNia.Structure.Results
                 {
                     // A failed frame is reported and skipped, and the loop goes on to the next
                     // element.
-                    ggBasic.printMessage(aev.qms(120149) + frame.mName);
+                    ggBasic.printMessage(StringTable.Get(120149) + frame.mName);
                 }
             }
             // The list is empty when no component flag was set.

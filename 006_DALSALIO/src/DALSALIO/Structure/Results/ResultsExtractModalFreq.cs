@@ -125,7 +125,7 @@ namespace ZenviNia.Structure.Results
 
             // This call overwrites modes and numberresults. The modes array passed to
             // ResultSetModalFreq holds whatever ModeShape returned when the call ran.
-            int outRet = model.Results.ModeShape(aev.qms(11751), eItemTypeElm.GroupElm, ref numberresults,
+            int outRet = model.Results.ModeShape(StringTable.Get(11751), eItemTypeElm.GroupElm, ref numberresults,
                  ref obj, ref node, ref loadCases, ref stepType, ref modes,
                              ref U1, ref U2, ref U3, ref R1, ref R2, ref R3);
             List<List<Point3d>> PointMode = new List<List<Point3d>>();

@@ -40,7 +40,7 @@ namespace ZenviNia.Structure.SAP
           array[i] = structPropSec.mName;
         }
       }
-      string startSection = aev.qms(11662);
+      string startSection = StringTable.Get(11662);
       // A negative initial index keeps the default start section. A non-negative index must be
       // below the candidate count.
       if (mInitialIndex >= 0)
@@ -53,7 +53,7 @@ namespace ZenviNia.Structure.SAP
         // write nothing.
         if (model.PropFrame.SetAutoSelectSteel(mName, mCandidateIDs.Count, ref array, startSection, mNotes, "") != 0)
         {
-          ggBasic.printMessage(aev.qms(13580));
+          ggBasic.printMessage(StringTable.Get(13580));
         }
       }
       return true;

@@ -64,8 +64,8 @@ namespace ZenviNia.Structure.SAP
         // fixed values and a message is printed.
         if (num != 0)
         {
-          num = model.PropArea.SetSlab(aev.qms(13555), ETABSv1.eSlabType.Drop, ETABSv1.eShellType.ShellThin, aev.qms(12290), 14.2, -1, "", "");
-          ggBasic.printMessage(aev.qms(13573));
+          num = model.PropArea.SetSlab(StringTable.Get(13555), ETABSv1.eSlabType.Drop, ETABSv1.eShellType.ShellThin, StringTable.Get(12290), 14.2, -1, "", "");
+          ggBasic.printMessage(StringTable.Get(13573));
         }
       }
       else if (mAreaType == SapShell.AreaType.Wall)

@@ -62,7 +62,7 @@ namespace ZenviNia.Structure.StructLists
       this.mListType = type;
       string str = ids[0].ToString();
       for (int index = 1; index < ids.Count; ++index)
-        str = str + aev.qms(8305) + ids[index];
+        str = str + StringTable.Get(8305) + ids[index];
       this.mDef = str;
       this.mIsExpanded = false;
     }
@@ -100,7 +100,7 @@ namespace ZenviNia.Structure.StructLists
       if (fields != null)
       {
         string keyWord = StructModelBase.aju.getKeyWord(fields[0]);
-        if (string.Compare(keyWord, aev.qms(12661), true) == 0)
+        if (string.Compare(keyWord, StringTable.Get(12661), true) == 0)
         {
           StructListType structListType = (StructListType)Enum.Parse(typeof(StructListType), fields[3]);
           if (fields.GetUpperBound(0) < 4)
@@ -115,13 +115,13 @@ namespace ZenviNia.Structure.StructLists
     {
       return string.Concat(new object[8]
       {
-        aev.qms(12656),
+        StringTable.Get(12656),
         this.mID,
-        aev.qms(8327),
+        StringTable.Get(8327),
         this.mName,
-        aev.qms(8327),
+        StringTable.Get(8327),
         this.mListType.ToString(),
-        aev.qms(8327),
+        StringTable.Get(8327),
         this.mDef
       });
     }
@@ -141,7 +141,7 @@ namespace ZenviNia.Structure.StructLists
       sapModel.SelectObj.ClearSelection();
       if (sapModel.GroupDef.SetGroup(empty, OverwriteFrameSimple, this.mListOptions.mSelect, this.mListOptions.mCut, this.mListOptions.mSteelDes, this.mListOptions.mConcrDes, this.mListOptions.mAlumDes, this.mListOptions.mColdFormDes, this.mListOptions.mNLActive, this.mListOptions.mBridgeActive, this.mListOptions.mAutoSeis, this.mListOptions.mAutoWind, this.mListOptions.mMassWeight) != 0)
       {
-        ggBasic.printMessage(aev.qms(12666) + empty);
+        ggBasic.printMessage(StringTable.Get(12666) + empty);
         return false;
       }
       this.mName = empty;
@@ -161,7 +161,7 @@ namespace ZenviNia.Structure.StructLists
         {
           StructObj structObj = (StructObj)this.mModel.akf.isn[id];
           if (structObj != null && sapModel.PointObj.SetGroupAssign(structObj.mName, this.mName, false, StructObj.mObjectItem) != 0)
-            ggBasic.printMessage(aev.qms(8925) + this.mName + aev.qms(8305) + structObj.mName);
+            ggBasic.printMessage(StringTable.Get(8925) + this.mName + StringTable.Get(8305) + structObj.mName);
         }
       }
       if (this.mListType == StructListType.ELEMENT)
@@ -258,7 +258,7 @@ namespace ZenviNia.Structure.StructLists
         int result;
         if (!int.TryParse(strArray[index1], out result))
         {
-          if (string.Compare(strArray[index1], aev.qms(12702)) == 0 || string.Compare(strArray[index1], aev.qms(12700)) == 0)
+          if (string.Compare(strArray[index1], StringTable.Get(12702)) == 0 || string.Compare(strArray[index1], StringTable.Get(12700)) == 0)
             continue;
           intList.Clear();
           flag = false;
@@ -297,7 +297,7 @@ namespace ZenviNia.Structure.StructLists
     {
       if (!this.mIsExpanded)
         this.expand(library);
-      if (this.mExpanded.Contains(aev.qms(12698)) || this.mExpanded.Contains(aev.qms(12711)) || (this.mExpanded.Contains(aev.qms(12708)) || this.mExpanded.Contains(aev.qms(12705))) || (this.mExpanded.Contains(aev.qms(12718)) || this.mExpanded.Contains(aev.qms(12715)) || (this.mExpanded.Contains(aev.qms(12712)) || this.mExpanded.Contains(aev.qms(12725)))) || this.mExpanded.Contains(aev.qms(12722)) || this.mExpanded.Contains(aev.qms(12735)))
+      if (this.mExpanded.Contains(StringTable.Get(12698)) || this.mExpanded.Contains(StringTable.Get(12711)) || (this.mExpanded.Contains(StringTable.Get(12708)) || this.mExpanded.Contains(StringTable.Get(12705))) || (this.mExpanded.Contains(StringTable.Get(12718)) || this.mExpanded.Contains(StringTable.Get(12715)) || (this.mExpanded.Contains(StringTable.Get(12712)) || this.mExpanded.Contains(StringTable.Get(12725)))) || this.mExpanded.Contains(StringTable.Get(12722)) || this.mExpanded.Contains(StringTable.Get(12735)))
         return true;
       return false;
     }
@@ -307,7 +307,7 @@ namespace ZenviNia.Structure.StructLists
       string[] strArray = StructList.tokenize(this.mDef);
       this.mDef = "";
       for (int index = 0; index <= strArray.GetUpperBound(0); ++index)
-        strArray[index].StartsWith(aev.qms(8927));
+        strArray[index].StartsWith(StringTable.Get(8927));
       return true;
     }
 
@@ -342,13 +342,13 @@ namespace ZenviNia.Structure.StructLists
       if (token.Length > 2)
       {
         string strA = token.Substring(0, 2);
-        if (string.Compare(strA, aev.qms(12698), true) == 0 || string.Compare(strA, aev.qms(12711), true) == 0 || string.Compare(strA, aev.qms(12708), true) == 0 || string.Compare(strA, aev.qms(12705), true) == 0 || string.Compare(strA, aev.qms(12718), true) == 0 || string.Compare(strA, aev.qms(12715), true) == 0)
+        if (string.Compare(strA, StringTable.Get(12698), true) == 0 || string.Compare(strA, StringTable.Get(12711), true) == 0 || string.Compare(strA, StringTable.Get(12708), true) == 0 || string.Compare(strA, StringTable.Get(12705), true) == 0 || string.Compare(strA, StringTable.Get(12718), true) == 0 || string.Compare(strA, StringTable.Get(12715), true) == 0)
           return true;
       }
       if (token.Length > 1)
       {
         string strB = token.Substring(0, 1);
-        if (string.Compare(strB, aev.qms(8713), true) == 0 || string.Compare(strB, aev.qms(8727), true) == 0 || string.Compare(strB, aev.qms(8727), true) == 0)
+        if (string.Compare(strB, StringTable.Get(8713), true) == 0 || string.Compare(strB, StringTable.Get(8727), true) == 0 || string.Compare(strB, StringTable.Get(8727), true) == 0)
           return true;
       }
       return false;
@@ -364,22 +364,22 @@ namespace ZenviNia.Structure.StructLists
       if (!this.mIsExpanded)
       {
         this.mIsExpanded = true;
-        this.mExpanded = aev.qms(8305);
+        this.mExpanded = StringTable.Get(8305);
         if (!string.IsNullOrEmpty(this.mDef))
         {
           // On this prefix, or on an empty definition, a fixed marker is returned, but mExpanded
           // stays at just the separator.
-          if (this.mDef.StartsWith(aev.qms(11740), true, CultureInfo.CurrentCulture))
-            return aev.qms(12731);
+          if (this.mDef.StartsWith(StringTable.Get(11740), true, CultureInfo.CurrentCulture))
+            return StringTable.Get(12731);
           string[] strArray = StructList.tokenize(this.mDef);
-          if (string.Compare(aev.qms(12728), strArray[0], true) == 0)
+          if (string.Compare(StringTable.Get(12728), strArray[0], true) == 0)
           {
-            this.mExpanded += aev.qms(12740);
+            this.mExpanded += StringTable.Get(12740);
           }
           this.mExpanded += StructList.expandTokens(strArray, true, library);
         }
         else
-          return aev.qms(12731);
+          return StringTable.Get(12731);
       }
       return this.mExpanded;
     }
@@ -392,7 +392,7 @@ namespace ZenviNia.Structure.StructLists
     {
       return this.search(new string[1]
       {
-        aev.qms(8305) + id.ToString() + aev.qms(8305)
+        StringTable.Get(8305) + id.ToString() + StringTable.Get(8305)
       });
     }
 
@@ -427,7 +427,7 @@ namespace ZenviNia.Structure.StructLists
       this.buildSearch();
       this.mIsGeometric = this.isGeometric(library);
       if (this.mIsGeometric)
-        ggBasic.printMessage(aev.qms(12751));
+        ggBasic.printMessage(StringTable.Get(12751));
       this.mIsNumeric = this.isNumeric(library);
       return true;
     }
@@ -442,19 +442,19 @@ namespace ZenviNia.Structure.StructLists
       {
         case StructListType.ELEMENT:
           if (this.mIsNumeric)
-            return this.mRecursive.search(new string[1] { (aev.qms(8305) + elem.mID.ToString() + aev.qms(8305)) }) == StructList.SEARCHLIST.INCLUDED;
+            return this.mRecursive.search(new string[1] { (StringTable.Get(8305) + elem.mID.ToString() + StringTable.Get(8305)) }) == StructList.SEARCHLIST.INCLUDED;
           if (this.mIsGeometric)
             return false;
-          string str1 = aev.qms(12777);
+          string str1 = StringTable.Get(12777);
           if (elem.afv == ZenviNia.Structure.Elements.StructElem.ELEMTYPE.AREA)
-            str1 = aev.qms(12790);
+            str1 = StringTable.Get(12790);
           string[] strArray = new string[5]
           {
-            aev.qms(8305) + elem.mID + aev.qms(8305),
-            aev.qms(12787) + elem.mGroupID + aev.qms(8305),
-            aev.qms(12784) + elem.afl + aev.qms(8305),
-            aev.qms(8305) + str1 + elem.afl + aev.qms(8305),
-            aev.qms(12797)
+            StringTable.Get(8305) + elem.mID + StringTable.Get(8305),
+            StringTable.Get(12787) + elem.mGroupID + StringTable.Get(8305),
+            StringTable.Get(12784) + elem.afl + StringTable.Get(8305),
+            StringTable.Get(8305) + str1 + elem.afl + StringTable.Get(8305),
+            StringTable.Get(12797)
           };
           return this.mRecursive.search(strArray) == StructList.SEARCHLIST.INCLUDED;
       }
@@ -476,14 +476,14 @@ namespace ZenviNia.Structure.StructLists
         {
           if (str1 != "")
             arrayList.Add(str1);
-          arrayList.Add(aev.qms(12702));
+          arrayList.Add(StringTable.Get(12702));
           str1 = "";
         }
         else if (def[index] == ')')
         {
           if (str1 != "")
             arrayList.Add(str1);
-          arrayList.Add(aev.qms(12700));
+          arrayList.Add(StringTable.Get(12700));
           str1 = "";
         }
         else if (def[index] == '"')
@@ -491,10 +491,10 @@ namespace ZenviNia.Structure.StructLists
           // This skips the opening quote. The outer loop's ++ then moves past the closing quote
           // that the while loop stops on.
           ++index;
-          string str2 = aev.qms(8927);
+          string str2 = StringTable.Get(8927);
           while (index < def.Length && def[index] != '"')
             str2 = str2 + def[index++];
-          arrayList.Add(str2 + aev.qms(8927));
+          arrayList.Add(str2 + StringTable.Get(8927));
           str1 = "";
         }
         else if (def[index] == ' ')
@@ -521,9 +521,9 @@ namespace ZenviNia.Structure.StructLists
       int index;
       for (index = start + 1; index <= tokens.GetUpperBound(0); ++index)
       {
-        if (string.Compare(tokens[index], aev.qms(12702), true) == 0)
+        if (string.Compare(tokens[index], StringTable.Get(12702), true) == 0)
           ++num1;
-        if (string.Compare(tokens[index], aev.qms(12700), true) == 0)
+        if (string.Compare(tokens[index], StringTable.Get(12700), true) == 0)
         {
           if (num1 == 0)
             return index;
@@ -567,13 +567,13 @@ namespace ZenviNia.Structure.StructLists
       {
         if (StructList.isGeometricToken(strArray[index1]))
         {
-          result = result + strArray[index1] + aev.qms(8305);
+          result = result + strArray[index1] + StringTable.Get(8305);
           continue;
         }
         StructList.listToken listToken1 = StructList.parseToken(strArray[index1]);
         if (listToken1 == null)
         {
-          result = result + strArray[index1] + aev.qms(8305);
+          result = result + strArray[index1] + StringTable.Get(8305);
           continue;
         }
         // The fourth token is checked first, so most non-runs are rejected after a single parse.
@@ -598,7 +598,7 @@ namespace ZenviNia.Structure.StructLists
         }
         if (!isSequence)
         {
-          result = result + listToken1.mPrefix + listToken1.mNumber + aev.qms(8305);
+          result = result + listToken1.mPrefix + listToken1.mNumber + StringTable.Get(8305);
           continue;
         }
         int last = listToken4.mNumber;
@@ -613,24 +613,24 @@ namespace ZenviNia.Structure.StructLists
         }
         if (last < listToken1.mNumber)
         {
-          result = result + listToken1.mPrefix + last.ToString() + aev.qms(8305);
+          result = result + listToken1.mPrefix + last.ToString() + StringTable.Get(8305);
           step = -step;
           last = listToken1.mNumber;
         }
         else
         {
-          result = result + listToken1.mPrefix + listToken1.mNumber + aev.qms(8305);
+          result = result + listToken1.mPrefix + listToken1.mNumber + StringTable.Get(8305);
         }
         // The inner loop stops one token past the run, and the outer loop's ++ would skip that
         // token, so the index is moved back here.
         --index1;
-        result = result + aev.qms(12792) + listToken1.mPrefix + last.ToString() + aev.qms(8305);
+        result = result + StringTable.Get(12792) + listToken1.mPrefix + last.ToString() + StringTable.Get(8305);
         // A step of 1 is implied, so the step marker is written only for other steps.
         if (step != 1)
-          result = result + aev.qms(12804) + step.ToString() + aev.qms(8305);
+          result = result + StringTable.Get(12804) + step.ToString() + StringTable.Get(8305);
       }
       for (; index1 <= upper; ++index1)
-        result = result + strArray[index1] + aev.qms(8305);
+        result = result + strArray[index1] + StringTable.Get(8305);
       return result;
     }
 
@@ -643,7 +643,7 @@ namespace ZenviNia.Structure.StructLists
     internal static string expandTokens(string[] tokens, bool resolveLists, StructList.ListLibrary library)
     {
       int upper = tokens.GetUpperBound(0);
-      string result = aev.qms(8305);
+      string result = StringTable.Get(8305);
       bool mod = false;
       bool flag = false;
       for (int index = 0; index <= upper; ++index)
@@ -653,29 +653,29 @@ namespace ZenviNia.Structure.StructLists
           continue;
         // These keywords are copied through. The exclusion keyword may also open extra text, which
         // is closed after the next numeric token is emitted.
-        if (string.Compare(str2, aev.qms(12814), true) == 0)
+        if (string.Compare(str2, StringTable.Get(12814), true) == 0)
         {
-          result = result + aev.qms(8305) + str2;
+          result = result + StringTable.Get(8305) + str2;
         }
-        else if (string.Compare(str2, aev.qms(12810), true) == 0)
+        else if (string.Compare(str2, StringTable.Get(12810), true) == 0)
         {
-          result = result + aev.qms(12822);
+          result = result + StringTable.Get(12822);
           mod = true;
-          if (index + 2 <= upper && string.Compare(tokens[index + 2], aev.qms(12817), true) == 0)
+          if (index + 2 <= upper && string.Compare(tokens[index + 2], StringTable.Get(12817), true) == 0)
           {
             flag = true;
-            result += aev.qms(12830);
+            result += StringTable.Get(12830);
           }
         }
-        else if (string.Compare(str2, aev.qms(12702), true) == 0)
+        else if (string.Compare(str2, StringTable.Get(12702), true) == 0)
         {
-          result = result + aev.qms(8305) + str2;
+          result = result + StringTable.Get(8305) + str2;
         }
-        else if (string.Compare(str2, aev.qms(12700), true) == 0)
+        else if (string.Compare(str2, StringTable.Get(12700), true) == 0)
         {
-          result = result + aev.qms(8305) + str2;
+          result = result + StringTable.Get(8305) + str2;
         }
-        else if (str2.StartsWith(aev.qms(8927)))
+        else if (str2.StartsWith(StringTable.Get(8927)))
         {
           // Quoted names are replaced by the named list's own expansion only when resolveLists is
           // set and a library is given. A name that is not found is dropped. Without resolution
@@ -684,14 +684,14 @@ namespace ZenviNia.Structure.StructLists
           {
             StructList structList = library.atf(str2.Substring(1, str2.Length - 2));
             if (structList != null)
-              result = result + aev.qms(12827) + structList.expand(library) + aev.qms(12839);
+              result = result + StringTable.Get(12827) + structList.expand(library) + StringTable.Get(12839);
           }
           else
-            result = result + aev.qms(8305) + str2;
+            result = result + StringTable.Get(8305) + str2;
         }
         else if (StructList.isGeometricToken(str2))
         {
-          result = result + aev.qms(8305) + str2;
+          result = result + StringTable.Get(8305) + str2;
         }
         else
         {
@@ -706,9 +706,9 @@ namespace ZenviNia.Structure.StructLists
           // The range marker must be at index + 1 and its end at index + 2. The step marker and
           // its value are at + 3 and + 4. skip moves index past the tokens that were used, so they
           // are not expanded again.
-          if (index + 2 <= upper && string.Compare(tokens[index + 1], aev.qms(12835), true) == 0)
+          if (index + 2 <= upper && string.Compare(tokens[index + 1], StringTable.Get(12835), true) == 0)
           {
-            if (index + 4 <= upper && string.Compare(tokens[index + 3], aev.qms(12832), true) == 0)
+            if (index + 4 <= upper && string.Compare(tokens[index + 3], StringTable.Get(12832), true) == 0)
             {
               step = int.Parse(tokens[index + 4]);
               skip += 2;
@@ -720,35 +720,35 @@ namespace ZenviNia.Structure.StructLists
           index += skip;
           // This prefix refers to other lists by number. With resolveLists set, each numbered list
           // in the range is expanded from the library and wrapped in the nesting markers.
-          if (string.Compare(prefix, aev.qms(12843), true) == 0)
+          if (string.Compare(prefix, StringTable.Get(12843), true) == 0)
           {
             if (resolveLists)
             {
               if (step == 0)
               {
-                result = result + aev.qms(12827) + library[listToken1.mNumber].expand(library) + aev.qms(12839);
+                result = result + StringTable.Get(12827) + library[listToken1.mNumber].expand(library) + StringTable.Get(12839);
               }
               else
               {
                 for (int number = listToken1.mNumber; number <= last; number += step)
-                  result = result + aev.qms(12827) + library[number].expand(library) + aev.qms(12839);
+                  result = result + StringTable.Get(12827) + library[number].expand(library) + StringTable.Get(12839);
               }
             }
             else
             {
               if (step == 0)
               {
-                result = result + aev.qms(8305) + prefix + listToken1.mNumber.ToString();
+                result = result + StringTable.Get(8305) + prefix + listToken1.mNumber.ToString();
               }
               else
               {
                 for (int number = listToken1.mNumber; number <= last; number += step)
-                  result = result + aev.qms(8305) + prefix + number.ToString();
+                  result = result + StringTable.Get(8305) + prefix + number.ToString();
               }
               if (mod)
               {
                 if (flag)
-                  result += aev.qms(12841);
+                  result += StringTable.Get(12841);
                 flag = false;
                 mod = false;
               }
@@ -758,24 +758,24 @@ namespace ZenviNia.Structure.StructLists
           {
             if (step == 0)
             {
-              result = result + aev.qms(8305) + prefix + listToken1.mNumber.ToString();
+              result = result + StringTable.Get(8305) + prefix + listToken1.mNumber.ToString();
             }
             else
             {
               for (int number = listToken1.mNumber; number <= last; number += step)
-                result = result + aev.qms(8305) + prefix + number.ToString();
+                result = result + StringTable.Get(8305) + prefix + number.ToString();
             }
             if (mod)
             {
               if (flag)
-                result += aev.qms(12841);
+                result += StringTable.Get(12841);
               flag = false;
               mod = false;
             }
           }
         }
       }
-      result += aev.qms(8305);
+      result += StringTable.Get(8305);
       return result;
     }
 
@@ -792,18 +792,18 @@ namespace ZenviNia.Structure.StructLists
         string str = strArray1[index1];
         if (!string.IsNullOrEmpty(str))
         {
-          if (str.StartsWith(aev.qms(8927)))
+          if (str.StartsWith(StringTable.Get(8927)))
           {
-            StructList structList = library.atf(str.Replace(aev.qms(8927), ""));
+            StructList structList = library.atf(str.Replace(StringTable.Get(8927), ""));
             if (structList != null)
             {
-              result = result + aev.qms(12843) + structList.mID + aev.qms(8305);
+              result = result + StringTable.Get(12843) + structList.mID + StringTable.Get(8305);
               continue;
             }
-            result = result + str + aev.qms(8305);
+            result = result + str + StringTable.Get(8305);
             continue;
           }
-          result = result + str + aev.qms(8305);
+          result = result + str + StringTable.Get(8305);
         }
       }
       return result;
@@ -822,18 +822,18 @@ namespace ZenviNia.Structure.StructLists
         string str = strArray1[index1];
         if (!string.IsNullOrEmpty(str))
         {
-          if (str.StartsWith(aev.qms(12843)))
+          if (str.StartsWith(StringTable.Get(12843)))
           {
             StructList structList = library[int.Parse(str.Substring(1))];
             if (structList != null)
             {
-              result = result + aev.qms(8927) + structList.mName + aev.qms(12854);
+              result = result + StringTable.Get(8927) + structList.mName + StringTable.Get(12854);
               continue;
             }
-            result = result + str + aev.qms(8305);
+            result = result + str + StringTable.Get(8305);
             continue;
           }
-          result = result + str + aev.qms(8305);
+          result = result + str + StringTable.Get(8305);
         }
       }
       return result;
@@ -933,7 +933,7 @@ namespace ZenviNia.Structure.StructLists
     {
       internal StructList.ListRecursive mExcluded;
       internal StructList.ListRecursive mNext;
-      internal string mText = aev.qms(8305);
+      internal string mText = StringTable.Get(8305);
       internal List<StructList.ListRecursive.ListLine> mLines = new List<StructList.ListRecursive.ListLine>();
       internal List<StructList.ListRecursive.ListPlane> mPlanes = new List<StructList.ListRecursive.ListPlane>();
 
@@ -947,7 +947,7 @@ namespace ZenviNia.Structure.StructLists
         int length = tokens.Length;
         if (tokens == null)
         {
-          this.mText = aev.qms(8305);
+          this.mText = StringTable.Get(8305);
         }
         else
         {
@@ -955,13 +955,13 @@ namespace ZenviNia.Structure.StructLists
           int num;
           for (num = start; num < end; ++num)
           {
-            if (string.Compare(aev.qms(12728), tokens[num], true) == 0)
+            if (string.Compare(StringTable.Get(12728), tokens[num], true) == 0)
             {
               flag = true;
               this.addTokens(tokens, start, num - 1);
-              while (string.Compare(aev.qms(12728), tokens[num], true) == 0)
+              while (string.Compare(StringTable.Get(12728), tokens[num], true) == 0)
               {
-                if (num + 1 < length && tokens[num + 1] == aev.qms(12702))
+                if (num + 1 < length && tokens[num + 1] == StringTable.Get(12702))
                 {
                   // For a group, the excluded tokens lie strictly inside the parentheses, and
                   // scanning resumes after the closing one.
@@ -999,7 +999,7 @@ namespace ZenviNia.Structure.StructLists
           else if (StructList.ListRecursive.ListLine.tryParse(str, out listLine))
             this.mLines.Add(listLine);
           else
-            this.mText = this.mText + str + aev.qms(8305);
+            this.mText = this.mText + str + StringTable.Get(8305);
         }
         return true;
       }
@@ -1030,7 +1030,7 @@ namespace ZenviNia.Structure.StructLists
               else
               {
                 StructList.ListRecursive listRecursive = this.mExcluded;
-                listRecursive.mText = listRecursive.mText + str + aev.qms(8305);
+                listRecursive.mText = listRecursive.mText + str + StringTable.Get(8305);
               }
             }
           }
@@ -1060,7 +1060,7 @@ namespace ZenviNia.Structure.StructLists
           return StructList.SEARCHLIST.NOTFOUND;
         for (int index = 0; index < keys.Length; ++index)
         {
-          if (0 <= this.mText.IndexOf(aev.qms(11751), StringComparison.InvariantCultureIgnoreCase))
+          if (0 <= this.mText.IndexOf(StringTable.Get(11751), StringComparison.InvariantCultureIgnoreCase))
             return StructList.SEARCHLIST.INCLUDED;
           if (0 <= this.mText.IndexOf(keys[index], StringComparison.InvariantCultureIgnoreCase))
             return StructList.SEARCHLIST.INCLUDED;
@@ -1115,7 +1115,7 @@ namespace ZenviNia.Structure.StructLists
             // The text holds tokens each followed by the separator, and keys are padded with the
             // same separator on both sides. A substring match therefore does not let "1" match
             // "12". The marker checked first matches every key.
-            if (0 <= this.mText.IndexOf(aev.qms(11751), StringComparison.InvariantCultureIgnoreCase))
+            if (0 <= this.mText.IndexOf(StringTable.Get(11751), StringComparison.InvariantCultureIgnoreCase))
               return StructList.SEARCHLIST.INCLUDED;
             if (0 <= this.mText.IndexOf(keys[index], StringComparison.InvariantCultureIgnoreCase))
               return StructList.SEARCHLIST.INCLUDED;
@@ -1144,17 +1144,17 @@ namespace ZenviNia.Structure.StructLists
           StructNode structNode = aco.isb.akf.isn[result];
           if (structNode == null)
             return false;
-          if (string.Compare(token.Substring(0, 1), aev.qms(8713), true) == 0)
+          if (string.Compare(token.Substring(0, 1), StringTable.Get(8713), true) == 0)
           {
             line = new StructList.ListRecursive.ListLine(AXIS.X, structNode.qqj);
             return true;
           }
-          if (string.Compare(token.Substring(0, 2), aev.qms(8727), true) == 0)
+          if (string.Compare(token.Substring(0, 2), StringTable.Get(8727), true) == 0)
           {
             line = new StructList.ListRecursive.ListLine(AXIS.Y, structNode.qqj);
             return true;
           }
-          if (string.Compare(token.Substring(0, 2), aev.qms(8725), true) == 0)
+          if (string.Compare(token.Substring(0, 2), StringTable.Get(8725), true) == 0)
           {
             line = new StructList.ListRecursive.ListLine(AXIS.Z, structNode.qqj);
             return true;
@@ -1206,22 +1206,22 @@ namespace ZenviNia.Structure.StructLists
           StructNode structNode = aco.isb.akf.isn[result];
           if (structNode == null)
             return false;
-          if (string.Compare(token.Substring(0, 2), aev.qms(12698), true) == 0 || string.Compare(token.Substring(0, 2), aev.qms(12711), true) == 0)
+          if (string.Compare(token.Substring(0, 2), StringTable.Get(12698), true) == 0 || string.Compare(token.Substring(0, 2), StringTable.Get(12711), true) == 0)
           {
             plane = new StructList.ListRecursive.ListPlane(StructList.ListRecursive.ListPlaneTYPE.XY, structNode.qqj);
             return true;
           }
-          else if (string.Compare(token.Substring(0, 2), aev.qms(12708), true) == 0 || string.Compare(token.Substring(0, 2), aev.qms(12705), true) == 0)
+          else if (string.Compare(token.Substring(0, 2), StringTable.Get(12708), true) == 0 || string.Compare(token.Substring(0, 2), StringTable.Get(12705), true) == 0)
           {
             plane = new StructList.ListRecursive.ListPlane(StructList.ListRecursive.ListPlaneTYPE.YZ, structNode.qqj);
             return true;
           }
-          else if (string.Compare(token.Substring(0, 2), aev.qms(12718), true) == 0)
+          else if (string.Compare(token.Substring(0, 2), StringTable.Get(12718), true) == 0)
           {
             plane = new StructList.ListRecursive.ListPlane(StructList.ListRecursive.ListPlaneTYPE.YZ, structNode.qqj);
             return true;
           }
-          else if (string.Compare(token.Substring(0, 2), aev.qms(12715), true) == 0)
+          else if (string.Compare(token.Substring(0, 2), StringTable.Get(12715), true) == 0)
           {
             plane = new StructList.ListRecursive.ListPlane(StructList.ListRecursive.ListPlaneTYPE.YZ, structNode.qqj);
             return true;
