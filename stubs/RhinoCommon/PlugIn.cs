@@ -1,5 +1,5 @@
 // Stand-in for RhinoCommon's plug-in registry (Rhino.PlugIns): a plug-in is a class deriving
-// from PlugIn whose GuidAttribute is its id; the host loads it with LoadPlugIn.
+// from PlugIn whose GuidAttribute is its id; the host loads it with LoadPlugIns.
 using System;
 using System.Collections.Generic;
 using System.Linq;
