@@ -1,7 +1,9 @@
-// Stand-in for Grasshopper's component and document servers: categories are recorded, documents
-// are added and removed by the host, and the document events are raised.
+// Stand-in for Grasshopper's component and document servers and the document: categories are
+// recorded, documents are added and removed by the host (raising the events), and a document
+// holds objects and solves them.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Grasshopper.Kernel
 {
@@ -38,11 +40,32 @@ namespace Grasshopper.Kernel
         }
     }
 
+    public enum GH_ProcessStep { PreProcess, Process, PostProcess }
+
+    /// <summary>A document: objects in the order added; a solution solves its components in that order.</summary>
     public class GH_Document
     {
         static ulong mNextId = 1;
         /// <summary>A number no other document of this session has.</summary>
         public ulong RuntimeID { get; } = mNextId++;
         public string FilePath { get; set; } = "";
+        readonly List<GH_DocumentObject> mObjects = new List<GH_DocumentObject>();
+        public IList<GH_DocumentObject> Objects { get { return mObjects.AsReadOnly(); } }
+        public GH_ProcessStep SolutionState { get; private set; } = GH_ProcessStep.PreProcess;
+
+        public void AddObject(GH_DocumentObject obj)
+        {
+            obj.mDocument = this;
+            mObjects.Add(obj);
+        }
+
+        /// <summary>Solves every component (Solve: clear, collect, compute); asked during a solution, it does nothing.</summary>
+        public void NewSolution(bool expireAllObjects)
+        {
+            if (SolutionState == GH_ProcessStep.Process) return;
+            SolutionState = GH_ProcessStep.Process;
+            try { foreach (GH_Component c in mObjects.OfType<GH_Component>().ToList()) c.Solve(); }
+            finally { SolutionState = GH_ProcessStep.PostProcess; }
+        }
     }
 }
