@@ -73,7 +73,7 @@ namespace ZenviNia.GH.Structure
 						// The thickness is scaled from drawing units to model units and used for
 						// both the membrane and bending thickness arguments.
 						double factor = t * GGRhino.GGRhino.mScaleFromCAD;
-						SAPShell p = new SAPShell(iName.Value, ShellType.MEMBRANE, false, mat.Value, 0, factor, factor, col, modifiers);
+						SAPShell p = new SAPShell(iName.Value, ShellType.Membrane, false, mat.Value, 0, factor, factor, col, modifiers);
 						p.mAreaType = SAPShell.AreaType.DECK;
 						p.mDeckType = decktype;
 						GH_2DProfileDefinition deck = null;

@@ -43,7 +43,7 @@ namespace ZenviNia.GH.Structure
             pManager.AddNumberParameter("Thickness", "t", "Thickness of 2D Property", GH_ParamAccess.item);
             pManager.AddGenericParameter("Material", "M", "Material", GH_ParamAccess.item);
             string[] iNames = Enum.GetNames(typeof(ShellType));
-            pManager.AddIntegerParameter("Shell Type", "T", "Shell Type " + valroLixBasic.summarizeEnum(iNames), GH_ParamAccess.item, (int)ShellType.SHELLTHICK);
+            pManager.AddIntegerParameter("Shell Type", "T", "Shell Type " + valroLixBasic.summarizeEnum(iNames), GH_ParamAccess.item, (int)ShellType.ShellThick);
             valroLixBasic.setIntParameterWithEnum(pManager[3] as Param_Integer, iNames);
             pManager.AddGenericParameter("Color", "C", "Color", GH_ParamAccess.item);
             pManager.AddGenericParameter("Modifiers", "M", "Modifiers", GH_ParamAccess.item);
@@ -70,7 +70,7 @@ namespace ZenviNia.GH.Structure
                     GH_StructMaterial mat = null;
                     if (DA.GetData(2, ref mat))
                     {
-                        ShellType shellType = ShellType.SHELLTHICK;
+                        ShellType shellType = ShellType.ShellThick;
                         int j = 0;
                         // If no shell type arrives, SHELLTHICK is kept. An out-of-range integer is
                         // not caught, since an enum cast never throws.
@@ -138,7 +138,7 @@ namespace ZenviNia.GH.Structure
 			pManager.AddNumberParameter("Thickness", "t", "Thickness of 2D Property", GH_ParamAccess.item);
 			pManager.AddGenericParameter("Material", "M", "Material", GH_ParamAccess.item);
 			string[] iNames = Enum.GetNames(typeof(ShellType));
-			pManager.AddIntegerParameter("Shell Type", "T", "Shell Type " + valroLixBasic.summarizeEnum(iNames), GH_ParamAccess.item, (int)ShellType.SHELLTHICK);
+			pManager.AddIntegerParameter("Shell Type", "T", "Shell Type " + valroLixBasic.summarizeEnum(iNames), GH_ParamAccess.item, (int)ShellType.ShellThick);
 			valroLixBasic.setIntParameterWithEnum(pManager[3] as Param_Integer, iNames);
 			pManager.AddGenericParameter("Color", "C", "Color", GH_ParamAccess.item);
 			pManager.AddGenericParameter("Modifiers", "M", "Modifiers", GH_ParamAccess.item);
@@ -160,7 +160,7 @@ namespace ZenviNia.GH.Structure
 					GH_StructMaterial mat = null;
 					if (DA.GetData(2, ref mat))
 					{
-						ShellType shellType = ShellType.SHELLTHICK;
+						ShellType shellType = ShellType.ShellThick;
 						int j = 0;
 						if (DA.GetData(3, ref j))
 						{
@@ -217,7 +217,7 @@ namespace ZenviNia.GH.Structure
 			pManager.AddNumberParameter("Thickness", "t", "Thickness of 2D Property", GH_ParamAccess.item);
 			pManager.AddGenericParameter("Material", "M", "Material", GH_ParamAccess.item);
 			string[] iNames = Enum.GetNames(typeof(ShellType));
-			pManager.AddIntegerParameter("Shell Type", "T", "Shell Type " + valroLixBasic.summarizeEnum(iNames), GH_ParamAccess.item, (int)ShellType.SHELLTHICK);
+			pManager.AddIntegerParameter("Shell Type", "T", "Shell Type " + valroLixBasic.summarizeEnum(iNames), GH_ParamAccess.item, (int)ShellType.ShellThick);
 			valroLixBasic.setIntParameterWithEnum(pManager[3] as Param_Integer, iNames);
 			pManager.AddGenericParameter("Color", "C", "Color", GH_ParamAccess.item);
 			pManager[4].Optional = true;
@@ -238,7 +238,7 @@ namespace ZenviNia.GH.Structure
 					GH_StructMaterial mat = null;
 					if (DA.GetData(2, ref mat))
 					{
-						ShellType shellType = ShellType.SHELLTHICK;
+						ShellType shellType = ShellType.ShellThick;
 						int j = 0;
 						if (DA.GetData(3, ref j))
 						{

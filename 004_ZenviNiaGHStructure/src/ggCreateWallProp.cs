@@ -40,7 +40,7 @@ namespace ZenviNia.GH.Structure
             pManager.AddNumberParameter("Thickness", "t", "Thickness of 2D Property", GH_ParamAccess.item);
             pManager.AddGenericParameter("Material", "M", "Material", GH_ParamAccess.item);
             string[] iNames = Enum.GetNames(typeof(ShellType));
-            pManager.AddIntegerParameter("Shell Type", "T", "Shell Type " + valroLixBasic.summarizeEnum(iNames), GH_ParamAccess.item, (int)ShellType.SHELLTHICK);
+            pManager.AddIntegerParameter("Shell Type", "T", "Shell Type " + valroLixBasic.summarizeEnum(iNames), GH_ParamAccess.item, (int)ShellType.ShellThick);
             valroLixBasic.setIntParameterWithEnum(pManager[3] as Param_Integer, iNames);
             pManager.AddGenericParameter("Color", "C", "Color", GH_ParamAccess.item);
             pManager.AddGenericParameter("Modifiers", "M", "Modifiers", GH_ParamAccess.item);
@@ -64,7 +64,7 @@ namespace ZenviNia.GH.Structure
                     GH_StructMaterial mat = null;
                     if (DA.GetData(2, ref mat))
                     {
-                        ShellType shellType = ShellType.SHELLTHICK;
+                        ShellType shellType = ShellType.ShellThick;
                         int j = 0;
                         // If no shell type arrives, SHELLTHICK is kept, and an out-of-range
                         // integer stays as an undefined value because the cast never throws.

@@ -58,7 +58,7 @@ namespace ZenviNia.GH.Structure
                 if (DA.GetData(2, ref force))
                 {
                     int input = 0;
-                    StructLoads.AxisReference axisRef = StructLoads.AxisReference.Global;
+                    StructLoads.AxisReference axisRef = StructLoads.AxisReference.GLOBAL;
                     AXIS dir = AXIS.Z;
                     // An int cast to an enum does not throw, so an out-of-range value passes
                     // through as an undefined AXIS rather than falling back to Z.
@@ -84,7 +84,7 @@ namespace ZenviNia.GH.Structure
 
 
                     if (local)
-                        axisRef = StructLoads.AxisReference.Local;
+                        axisRef = StructLoads.AxisReference.LOCAL;
 
                     // Lists are checked before single areas and finite elements; each branch
                     // returns, so only the first matching type is used.

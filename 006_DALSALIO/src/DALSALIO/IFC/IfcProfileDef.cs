@@ -120,7 +120,7 @@ namespace ZenviNia.IFC {
           var psecPrecise = new Structure.Props.StructPropSec(0, mProfileName) {
             UseOffset = false,
             Properties = GetProperties(),
-            InsertPoint = isParameterized() ? ZenviNia.Structure.Props.InsertPoint.Top : ZenviNia.Structure.Props.InsertPoint.Center
+            InsertPoint = isParameterized() ? ZenviNia.Structure.Props.InsertPoint.TOPMID : ZenviNia.Structure.Props.InsertPoint.MID
           };
           psecPrecise.initSection(true);
           if (psecPrecise == null) return null;
@@ -145,7 +145,7 @@ namespace ZenviNia.IFC {
           var psec = new Structure.Props.StructPropSec(0, mProfileName) {
             UseOffset = false,
             Properties = GetProperties(),
-            InsertPoint = isParameterized() ? ZenviNia.Structure.Props.InsertPoint.Top : ZenviNia.Structure.Props.InsertPoint.Center
+            InsertPoint = isParameterized() ? ZenviNia.Structure.Props.InsertPoint.TOPMID : ZenviNia.Structure.Props.InsertPoint.MID
           };
           psec.initSection(true);
           if (psec == null) return null;
@@ -223,7 +223,7 @@ namespace ZenviNia.IFC {
       Structure.Props.StructPropSec psec = new Structure.Props.StructPropSec(0, mProfileName) {
         UseOffset = false,
         Properties = GetProperties(),
-        InsertPoint = isParameterized() ? ZenviNia.Structure.Props.InsertPoint.Top : ZenviNia.Structure.Props.InsertPoint.Center
+        InsertPoint = isParameterized() ? ZenviNia.Structure.Props.InsertPoint.TOPMID : ZenviNia.Structure.Props.InsertPoint.MID
       };
       psec.initSection(true);
       if (psec == null) return;

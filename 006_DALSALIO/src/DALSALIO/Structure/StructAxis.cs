@@ -29,7 +29,7 @@ namespace ZenviNia.Structure
         /// <summary>Full constructor with node parameters</summary>
         internal StructAxis(int id, string name, STRUCTAXISTYPE type, Plane plane)
         {
-            mID = id; mName = name;
+            ID = id; Name = name;
             mType = type;
             mPlane = plane;
         }
@@ -52,7 +52,7 @@ namespace ZenviNia.Structure
             // Needs at least 13 fields: keyword, id, name, type, origin xyz, x vector, second
             // vector. A short array throws.
             for (int i = 1; i <= arrText.GetUpperBound(0); i++)
-                if (string.Compare(StructModelBase.TextTools.getKeyWord(arrText[0]), "GENERALCOORD", true) == 0)
+                if (string.Compare(TextTools.getKeyWord(arrText[0]), "GENERALCOORD", true) == 0)
                 {
                     Point3d origin = new Point3d(
                         double.Parse(arrText[4], ggBasic.emptyCulture) * scale,
@@ -86,13 +86,13 @@ namespace ZenviNia.Structure
             string outstr = "GENERALCOORD";
 
             // The SID is written only when it is non-empty, or when the object is a VIRTUALGH one.
-            if (mSID != "" || mStatus == STATUS.VIRTUALGH)
+            if (mSID != "" || Status == STATUS.VIRTUALGH)
             {
-                if (mStatus == STATUS.VIRTUALGH)
+                if (Status == STATUS.VIRTUALGH)
                 {
                     // For virtual objects the prefix is removed from the "from" reference. This
                     // rewrites mSID itself, so calling ToString changes the object.
-                    mSID = StructModelBase.TextTools.replaceText(mSID, "from " + StructModel.VIRTUALGHPREFIX, "from ");
+                    mSID = TextTools.replaceText(mSID, "from " + StructureModel.VIRTUALGHPREFIX, "from ");
                 }
 
                 outstr += " " + mSID;
@@ -105,8 +105,8 @@ namespace ZenviNia.Structure
             Vector3d vz = mPlane.YAxis;
 
             outstr += " " +
-               mID + " " +
-               mName + " " +
+               ID + " " +
+               Name + " " +
                mType.ToString() + " " +
                origin.X.ToString(ggBasic.emptyCulture) + " " +
                origin.Y.ToString(ggBasic.emptyCulture) + " " +

@@ -118,12 +118,12 @@ namespace ZenviNia.Structure
 				return false;
 			crv.Transform(GGRhino.GGRhino.mXformToCAD);
 			Rhino.DocObjects.ObjectAttributes attrib = Rhino.RhinoDoc.ActiveDoc.CreateDefaultAttributes();
-			attrib.Name = StructModelBase.akd + "line" + mID;
-			attrib.SetUserString(StructModelBase.ake, examinableName);
-			attrib.LayerIndex = StructModelBase.ajr.ivb.LayerIndex;
+			attrib.Name = StructureModel.mLayerName + "line" + ID;
+			attrib.SetUserString(StructureModel.mUserStringKey, examinableName);
+			attrib.LayerIndex = ProjectContext.layers.mLayerLines.LayerIndex;
 			// Keeps the new document object's id, which a later deleteObj presumably uses to
 			// remove this curve before it is redrawn.
-			mGlobalID = Rhino.RhinoDoc.ActiveDoc.Objects.AddCurve(crv, attrib);
+			Guid = Rhino.RhinoDoc.ActiveDoc.Objects.AddCurve(crv, attrib);
 			return true;
 		}
 		/// <summary>
@@ -146,20 +146,20 @@ namespace ZenviNia.Structure
 				// node id missing from the lookup is not handled here.
 				if (mNodeIDs[0] > 0)
 				{
-					StructNode node = mModel.akf.isn[mNodeIDs[0]];
-					pt = node.qqj;
+					StructNode node = ProjectContext.ModelRegistry.Nodes[mNodeIDs[0]];
+					pt = node.mModelPt;
 				}
 				if (mNodeIDs[1] > 0)
 				{
-					StructNode node = mModel.akf.isn[mNodeIDs[1]];
-					pt1 = node.qqj;
+					StructNode node = ProjectContext.ModelRegistry.Nodes[mNodeIDs[1]];
+					pt1 = node.mModelPt;
 				}
 				// Only arrays with at least three entries carry a third node, used by the
 				// ARC_THIRD_PT type.
 				if (mNodeIDs.GetUpperBound(0) > 1 && mNodeIDs[2] > 0)
 				{
-					StructNode node = mModel.akf.isn[mNodeIDs[2]];
-					pt2 = node.qqj;
+					StructNode node = ProjectContext.ModelRegistry.Nodes[mNodeIDs[2]];
+					pt2 = node.mModelPt;
 				}
 			}
 			if (mLineType == LINETYPE.LINE)
@@ -170,7 +170,7 @@ namespace ZenviNia.Structure
 			// points are ignored, and a radius of zero or less gives null.
 			if (mRadius > 0)
 				return new ArcCurve(new Circle(new Plane(mCenter, mNormal), mRadius));
-			ggBasic.printMessage("Could not generate coordinates for line: " + mID + ", no two node id's or center point");
+			ggBasic.printMessage("Could not generate coordinates for line: " + ID + ", no two node id's or center point");
 			return null;
 		}
 		/// <summary>

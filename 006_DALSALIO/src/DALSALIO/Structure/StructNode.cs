@@ -57,7 +57,7 @@ namespace ZenviNia.Structure
             {
                 mPt = value;
                 //update rhino Point
-                RhinoObject rhobj = RhinoDoc.ActiveDoc.Objects.Find(mGlobalID);
+                RhinoObject rhobj = RhinoDoc.ActiveDoc.Objects.Find(Guid);
                 // When nothing is drawn yet, or the GUID refers to some other kind of object, only
                 // the stored point changes.
                 if(rhobj is PointObject)
@@ -72,7 +72,7 @@ namespace ZenviNia.Structure
                     Transform xform = Transform.Translation((mPt - pt) * GGRhino.GGRhino.mScaleToCAD);
 
                   // The object keeps its GUID across this move, since deleteOriginal is true.
-                  RhinoDoc.ActiveDoc.Objects.Transform(mGlobalID, xform, true);
+                  RhinoDoc.ActiveDoc.Objects.Transform(Guid, xform, true);
                 }
             }
         }
@@ -119,7 +119,7 @@ namespace ZenviNia.Structure
         /// </summary>
         internal StructNode(int id, Point3d pt, int constraint, StructNodeRestraint restr, StructNodeSupport stiff)
         {
-            mID = id;
+            ID = id;
             mModelPt = pt;
             if (restr != null) mRestraint = restr.Duplicate();
             if (stiff != null) mSupportStiffness = stiff.Duplicate();
@@ -136,8 +136,8 @@ namespace ZenviNia.Structure
             {
                 // Double quotes and "<?>" are stripped from the name, because ToString-style
                 // records are comma separated text.
-                this.mName = atts.Name.Replace("\"", "");
-                this.mName = mName.Replace("<?>", "");
+                this.Name = atts.Name.Replace("\"", "");
+                this.Name = Name.Replace("<?>", "");
             }
             if (atts.Restraint != null)
                 this.mRestraint = atts.Restraint.Duplicate();
@@ -149,12 +149,12 @@ namespace ZenviNia.Structure
             return;
         }
 
-        internal static StructNode Parse(StructModelBase m, String str)
+        internal static StructNode Parse(StructureModel m, String str)
         {
             return Parse(m, getFields(str));
         }
 
-        internal static StructNode Parse(StructModelBase m, string[] arrText)
+        internal static StructNode Parse(StructureModel m, string[] arrText)
         {
             return Parse(m, arrText, 1, 1);
         }
@@ -165,7 +165,7 @@ namespace ZenviNia.Structure
         /// but not applied. A first field that is not "Node" (ignoring case) returns null. Short or
         /// malformed fields throw from indexing or parse.
         /// </summary>
-        internal static StructNode Parse(StructModelBase m, string[] arrText, double dimFactor, double forceFactor)
+        internal static StructNode Parse(StructureModel m, string[] arrText, double dimFactor, double forceFactor)
         {
             if (arrText == null || String.Compare(arrText[0], "Node", true) != 0)
                 return null;
@@ -183,7 +183,7 @@ namespace ZenviNia.Structure
         /// </summary>
         public override string ToString()
         {
-            return "Node" + ", " + mID + ", " + mPt.X.ToString(ggBasic.ni) + ", " + mPt.Y.ToString(ggBasic.ni) + ", " + mPt.Z.ToString(ggBasic.ni);
+            return "Node" + ", " + ID + ", " + mPt.X.ToString(ggBasic.ni) + ", " + mPt.Y.ToString(ggBasic.ni) + ", " + mPt.Z.ToString(ggBasic.ni);
         }
 
         /// <summary>
@@ -218,14 +218,14 @@ namespace ZenviNia.Structure
         /// </summary>
         public override string genName()
         {
-            if (!string.IsNullOrEmpty(mName))
-                return mName;
-            return StructModelBase.akd + "_" + mID;
+            if (!string.IsNullOrEmpty(Name))
+                return Name;
+            return StructureModel.mLayerName + "_" + ID;
         }
 
         public override string genNamePref()
         {
-            return StructModelBase.akd + "_";
+            return StructureModel.mLayerName + "_";
         }
 
         /// <summary>
@@ -236,12 +236,12 @@ namespace ZenviNia.Structure
         internal virtual bool rhDraw()
         {
             bool ghgen;
-            ghgen = abj.idt.bSharedDatabase;
+            ghgen = GlobalSettings.Current.bSharedDatabase;
 
-            if (ghgen && mStatus != STATUS.CHANGED)
+            if (ghgen && Status != STATUS.CHANGED)
                 return false;
 
-            RhinoObject rhobj = RhinoDoc.ActiveDoc.Objects.Find(mGlobalID);
+            RhinoObject rhobj = RhinoDoc.ActiveDoc.Objects.Find(Guid);
             if (rhobj != null)
                 RhinoDoc.ActiveDoc.Objects.Delete(rhobj.Id, true);
 
@@ -252,7 +252,7 @@ namespace ZenviNia.Structure
             pt.Transform(GGRhino.GGRhino.mXformToCAD); // convert to CAD units and coordinate system
 
             ObjectAttributes atts = RhinoDoc.ActiveDoc.CreateDefaultAttributes();
-            atts.LayerIndex = StructModelBase.sLayers.mLayerNodes.LayerIndex;
+            atts.LayerIndex = ProjectContext.layers.mLayerNodes.LayerIndex;
 
             if (this.mColor != System.Drawing.Color.Empty)
             {
@@ -265,7 +265,7 @@ namespace ZenviNia.Structure
             atts.SetUserString(mGHgenKey, "r");
 
             // AddPoint issues a new GUID, which replaces the old one held by the node.
-            mGlobalID = RhinoDoc.ActiveDoc.Objects.AddPoint(pt, atts);
+            Guid = RhinoDoc.ActiveDoc.Objects.AddPoint(pt, atts);
             mRhDrawn = true;
 
             return true;
@@ -277,15 +277,15 @@ namespace ZenviNia.Structure
         /// </summary>
         public override bool deleteObj(bool removeHigher)
         {
-            if (mModel != null)
-                mModel.mModelPointsModelView.deleteLinkedNode(mID, false);
+            if (ProjectContext != null)
+                ProjectContext.mModelPointsModelView.deleteLinkedNode(ID, false);
             return base.deleteObj(removeHigher);
         }
 
         public override bool deleteObj()
         {
-            if (mModel != null)
-                mModel.mModelPointsModelView.deleteLinkedNode(mID, false);
+            if (ProjectContext != null)
+                ProjectContext.mModelPointsModelView.deleteLinkedNode(ID, false);
             return base.deleteObj();
         }
 
@@ -376,17 +376,17 @@ namespace ZenviNia.Structure
 
             if ((mRestraint != null && (mRestraint.X || mRestraint.Y || mRestraint.Z ||
                 mRestraint.XX || mRestraint.YY || mRestraint.ZZ)))
-                nc = new IfcBoundaryNodeCondition(m, mName, new wo(mRestraint.X),
+                nc = new IfcBoundaryNodeCondition(m, Name, new wo(mRestraint.X),
                     new wo(mRestraint.Y), new wo(mRestraint.Z), new vh(mRestraint.XX),
                     new vh(mRestraint.YY), new vh(mRestraint.ZZ), mGroups);
 
             Point3d pt = mPt;
             // The IFC object reuses the Rhino GUID, and the node ID goes into its description.
-            mIfcConnection = new IfcStructuralPointConnection(a, pt, nc, null, mID, mGroups)
+            mIfcConnection = new IfcStructuralPointConnection(a, pt, nc, null, ID, mGroups)
             {
-                Guid = mGlobalID,
-                Name = mName,
-                Description = mID.ToString()
+                Guid = Guid,
+                Name = Name,
+                Description = ID.ToString()
             };
             return mIfcConnection;
         }
@@ -399,8 +399,8 @@ namespace ZenviNia.Structure
         {
             foreach (int iMembr in mRefActions)
             {
-                StructSlaveSpatialFrameAssoc sss = mModel.amm.astsfaStructSlaveMembr[iMembr];
-                if (sss != null && sss.inz(mID))
+                StructSlaveSpatialFrameAssoc sss = ProjectContext.ModelRegistry.astsfaStructSlaveMembr[iMembr];
+                if (sss != null && sss.hasNode(mID))
                     return sss;
             }
             return null;
@@ -410,8 +410,8 @@ namespace ZenviNia.Structure
         {
             foreach (int iNode in mRefConstrPlanes)
             {
-                StructMasterSpatialNodeAssoc sms = mModel.amm.asmsnaStructMastrNode[iNode];
-                if (sms != null && sms.ikg(nID))
+                StructMasterSpatialNodeAssoc sms = ProjectContext.ModelRegistry.asmsnaStructMastrNode[iNode];
+                if (sms != null && sms.hasNode(nID))
                     return sms;
             }
             return null;

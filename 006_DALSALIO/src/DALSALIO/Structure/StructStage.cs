@@ -35,7 +35,7 @@ namespace ZenviNia.Structure
 				return null;
 			// Reads arrText[0] without a length check, so an empty array throws rather than
 			// returning null.
-			string keyword = StructModelBase.aju.getKeyWord(arrText[0]);
+			string keyword = TextTools.getKeyWord(arrText[0]);
 			if (string.Compare(keyword, "StageData", true) != 0)
 			{
 				return null;
@@ -55,8 +55,8 @@ namespace ZenviNia.Structure
 			// is rewritten through aup and stored back, so calling ToString changes the object.
 			if (mSID != "")
 			{
-				if (mStatus == STATUS.VIRTUALGH)
-					mSID = StructModelBase.aju.aup(mSID, "pp", "00");
+				if (Status == STATUS.VIRTUALGH)
+					mSID = TextTools.replaceText(mSID, "pp", "00");
 				s = s + "/" + mSID;
 			}
 			else
@@ -64,7 +64,7 @@ namespace ZenviNia.Structure
 				// With an empty SID, NEW and VIRTUALGH omit the SID field altogether. Every other
 				// status writes an empty field, giving "StageData//id/...", so the field count
 				// depends on status.
-				switch (mStatus)
+				switch (Status)
 				{
 					case STATUS.NEW:
 					case STATUS.VIRTUALGH:
@@ -77,7 +77,7 @@ namespace ZenviNia.Structure
 			}
 			// The field order is id, name, attributes, list definition. The name and list must not
 			// contain '/', or a reader splitting on it will see extra fields.
-			return s + "/" + mID + "/" + mName + "/" + getObjAtts() + "/" + mListDef;
+			return s + "/" + ID + "/" + Name + "/" + getObjAtts() + "/" + mListDef;
 		}
 	}
 
@@ -115,7 +115,7 @@ namespace ZenviNia.Structure
 		{
 			if (arrText == null)
 				return null;
-			string keyword = StructModelBase.aju.getKeyWord(arrText[0]);
+			string keyword = TextTools.getKeyWord(arrText[0]);
 			if (string.Compare(keyword, "StagePropData", true) != 0)
 			{
 				return null;
@@ -136,13 +136,13 @@ namespace ZenviNia.Structure
 			string s = "StagePropData";
 			if (mSID != "")
 			{
-				if (mStatus == STATUS.VIRTUALGH)
-					mSID = StructModelBase.aju.aup(mSID, "pp", "00");
+				if (Status == STATUS.VIRTUALGH)
+					mSID = TextTools.replaceText(mSID, "pp", "00");
 				s = s + "/" + mSID;
 			}
 			else
 			{
-				switch (mStatus)
+				switch (Status)
 				{
 					case STATUS.NEW:
 					case STATUS.VIRTUALGH:
@@ -153,7 +153,7 @@ namespace ZenviNia.Structure
 						break;
 				}
 			}
-			return s + "/" + mID + "/" + mType.ToString().Replace("$$", "#") + "/" + mElemProp + "/" + mStageProp;
+			return s + "/" + ID + "/" + mType.ToString().Replace("$$", "#") + "/" + mElemProp + "/" + mStageProp;
 		}
 	}
 }

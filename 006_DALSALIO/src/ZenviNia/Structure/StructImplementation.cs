@@ -76,17 +76,17 @@ namespace ZenviNia.Structure
             SectionName = a.SectionName;
             Name = a.Name;
         }
-        internal StructArea(int id, int iProp, int[] c, StructureAnalysisModel m)
+        internal StructArea(int id, int iProp, int[] c, StructureModel m)
             : base(id)
         {
             PropId = iProp;
             // Thickness and section name are filled only when the shell property exists. The
             // section name is taken from the property's material name.
-            SAPAreaProp sap = m.Model.ShellsById[iProp];
+            SAPAreaProp sap = m.ModelRegistry.Props2D[iProp];
             if (sap != null)
             {
                 Thickness = sap.mThickness;
-                StructMaterial mmm = m.Model.Materials[sap.mMatIndex];
+                StructMaterial mmm = m.ModelRegistry.Materials[sap.mMatIndex];
                 if (mmm != null)
                     SectionName = mmm.Name;
             }
@@ -95,7 +95,7 @@ namespace ZenviNia.Structure
 
             mNodeIDs.AddRange(c);
         }
-        internal static StructArea Parse(string strDef, StructureAnalysisModel sm, double scale)
+        internal static StructArea Parse(string strDef, StructureModel sm, double scale)
         {
             return null;
         }
@@ -109,7 +109,7 @@ namespace ZenviNia.Structure
         {
         }
 
-        internal StructArea(int id, int idd, Polyline c, StructureAnalysisModel m)
+        internal StructArea(int id, int idd, Polyline c, StructureModel m)
             : base(id)
         {
             PropId = idd;
@@ -120,7 +120,7 @@ namespace ZenviNia.Structure
                 // For example, 5 closed points give 4 node IDs.
                 int count = mPerimeter.Count - (mPerimeter.IsClosed ? 1 : 0);
                 for (int i = 0; i < count; i++)
-                    mNodeIDs.Add(m.Model.FindNode(mPerimeter[i]).ID);
+                    mNodeIDs.Add(m.ModelRegistry.FindNode(mPerimeter[i]).ID);
             }
         }
         /// <summary>
@@ -131,7 +131,7 @@ namespace ZenviNia.Structure
         {
             return new StructArea(ID, PropId, mPerimeter, ProjectContext);
         }
-        internal static StructArea Parse(string str, StructureAnalysisModel model)
+        internal static StructArea Parse(string str, StructureModel model)
         {
             return null;
         }
@@ -182,9 +182,9 @@ namespace ZenviNia.Structure
             Curve surface = null;
             Brep b = BuildFace(ref surface);
             ObjectAttributes oa = doc.CreateDefaultAttributes();
-            oa.Name = StructureAnalysisModel.FifthSetting + " ID: " + ID.ToString();
-            oa.SetUserString(StructureAnalysisModel.LicenseKey, ToString());
-            oa.LayerIndex = StructureModel.mModel.g3d.LayerIndex;
+            oa.Name = StructureModel.mLayerName + " ID: " + ID.ToString();
+            oa.SetUserString(StructureModel.mUserStringKey, ToString());
+            oa.LayerIndex = ProjectContext.layers.m_3d.LayerIndex;
             if (b != null)
             {
                 b.Transform(GGRhino.GGRhino.mXformToCAD);
@@ -213,7 +213,7 @@ namespace ZenviNia.Structure
             if (b == null)
                 return false;
             double thick = 0;
-            int index = StructureModel.mModel.g3d.LayerIndex;
+            int index = ProjectContext.layers.m_3d.LayerIndex;
             // An explicit Thickness takes precedence. Otherwise the shell property's thickness
             // and, optionally, its 3D layer are used. A zero result draws nothing and returns
             // false.
@@ -221,10 +221,10 @@ namespace ZenviNia.Structure
                 thick = Thickness;
             else if (PropId > 0)
             {
-                Struct2DProp wp = ProjectContext.Model.ShellsById.getByID(PropId);
+                Struct2DProp wp = ProjectContext.ModelRegistry.Props2D.getByID(PropId);
                 if (wp != null)
                 {
-                    if (StructureModel.mSettings.optDraw3DbyLayer)
+                    if (StructureModel.DesignModel.optDraw3DbyLayer)
                         index = wp.get3DLayer(doc);
                     thick = wp.mThickness;
                 }
@@ -232,8 +232,8 @@ namespace ZenviNia.Structure
             if (b != null && thick > 0)
             {
                 ObjectAttributes oa = doc.CreateDefaultAttributes();
-                oa.Name = StructureAnalysisModel.FifthSetting + " ID: " + ID.ToString();
-                oa.SetUserString(StructureAnalysisModel.LicenseKey, ToString());
+                oa.Name = StructureModel.mLayerName + " ID: " + ID.ToString();
+                oa.SetUserString(StructureModel.mUserStringKey, ToString());
                 oa.LayerIndex = index;
                 // The normal is taken at the middle of the face domain and unitized, so the
                 // extrusion depth equals thick exactly.
@@ -317,7 +317,7 @@ internal class TiedInterface : StructObj
     }
     internal static TiedInterface Parse(string str)
     {
-        List<string> vals = getFields(str);
+        List<string> vals = getFields(str)?.ToList();
         return FromFields(vals);
     }
     internal static TiedInterface FromFields(List<string> vals)
@@ -386,14 +386,14 @@ namespace ZenviNia.Structure
                     s.DesignSteel.SetGroup("ALL", true);
                 else
                 {
-                    StructList b = ProjectContext.Model.Lists[ListIds[i]];
+                    StructList b = ProjectContext.ModelRegistry.Lists[ListIds[i]];
                     s.DesignSteel.SetGroup(b.Name, true);
                 }
             }
             for (int i = 0; i < StrengthComboIds.Count; i++)
-                s.DesignSteel.SetComboStrength(ProjectContext.Model.Combinations[StrengthComboIds[i]].Name, true);
+                s.DesignSteel.SetComboStrength(ProjectContext.ModelRegistry.LoadCombinations[StrengthComboIds[i]].Name, true);
             for (int i = 0; i < DeflectionComboIds.Count; i++)
-                s.DesignSteel.SetComboDeflection(ProjectContext.Model.Combinations[DeflectionComboIds[i]].Name, true);
+                s.DesignSteel.SetComboDeflection(ProjectContext.ModelRegistry.LoadCombinations[DeflectionComboIds[i]].Name, true);
 
             s.DesignSteel.StartDesign();
             int num = 0, numPass = 0, numFail = 0;
@@ -413,7 +413,7 @@ namespace ZenviNia.Structure
             for (int i = 0; i < num; i++)
             {
                 string Name = outputStrings[i];
-                SAP.SAPFrame sf = ProjectContext.Model.Frames.getByName(Name);
+                SAP.SAPFrame sf = ProjectContext.ModelRegistry.Elements2.getByName(Name) as SAP.SAPFrame;
                 la.Add(sf);
             }
 
@@ -422,7 +422,7 @@ namespace ZenviNia.Structure
     }
     public class Objectives
     {
-        internal virtual bool ApplyObjective(ETABSv1.cSapModel m, double glf , StructureAnalysisModel sm)
+        internal virtual bool ApplyObjective(ETABSv1.cSapModel m, double glf , StructureModel sm)
         {
             return false;
         }
@@ -439,9 +439,9 @@ namespace ZenviNia.Structure
             NodeIds = nodes.ConvertAll(x => x.ID);
             Displacements = disp;
         }
-        internal override bool ApplyObjective(ETABSv1.cSapModel m, double glf, StructureAnalysisModel sm)
+        internal override bool ApplyObjective(ETABSv1.cSapModel m, double glf, StructureModel sm)
         {
-            SAP.SAPLoadPattern lpt = sm.Model.LoadPatterns[LoadCaseId];
+            SAP.SAPLoadPattern lpt = sm.ModelRegistry.LoadPatterns[LoadCaseId];
             StructLoadCase lc = lpt;
             if (lc == null || NodeIds.Count <= 0)
                 return false;
@@ -452,7 +452,7 @@ namespace ZenviNia.Structure
             for (int j = 0; j < NodeIds.Count; j++)
             {
                 LCName[j] = lc.Name;
-                LoadPattern[j] = sm.Model.Nodes[NodeIds[j]].Name;
+                LoadPattern[j] = sm.ModelRegistry.Nodes[NodeIds[j]].Name;
                 // Each target displacement is scaled by glf. With glf 2 and a displacement of
                 // 0.01, the ratio passed is 0.02. Displacements must have at least as many entries
                 // as NodeIds.
@@ -484,9 +484,9 @@ namespace ZenviNia.Structure
                     ModeIds.Add(next++);
             }
         }
-        internal override bool ApplyObjective(ETABSv1.cSapModel m, double glf, StructureAnalysisModel sm)
+        internal override bool ApplyObjective(ETABSv1.cSapModel m, double glf, StructureModel sm)
         {
-            SAP.SAPLoadPattern lpt = sm.Model.LoadPatterns[LoadCaseId];
+            SAP.SAPLoadPattern lpt = sm.ModelRegistry.LoadPatterns[LoadCaseId];
             StructLoadCase lc = lpt;
             if (lc == null || Periods.Count <= 0)
                 return false;
@@ -524,7 +524,7 @@ internal class FrameRelease : StructObj
     }
     internal static FrameRelease Parse(string str)
     {
-        return ParseFields(getFields(str));
+        return ParseFields(getFields(str)?.ToList());
     }
     internal static FrameRelease ParseFields(List<string> vals)
     {

@@ -404,7 +404,7 @@ namespace ZenviNia.Structure
 			a = ModelRegistry.Elements2.Last + 1;
 			for (int i = 1; i < a; i++)
 			{
-				SAPFrame sps = ModelRegistry.Elements2[i];
+				SAPFrame sps = ModelRegistry.Elements2[i] as SAPFrame;
 				if ((sps != null) && (sps.Status == StructObj.STATUS.EXTERNAL))
 					ModelRegistry.RemoveFrame(sps, false);
 			}

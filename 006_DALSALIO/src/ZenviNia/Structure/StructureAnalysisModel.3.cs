@@ -15,7 +15,7 @@ namespace ZenviNia.Structure
         internal bool ImportModel(StructObj.STATUS status, ImportOptions options, List<string> warnings)
         {            
             // cuf is set before any import runs, so each later step sees this value.
-            cuf = 1e-05;
+            mImportTolerance = 1e-05;
             cSapModel sapModel = EtabsApi.SapModel;
             ggBasic.printMessage("Connected to ETABS - Active model file " + EtabsApi.SapModel.GetModelFilename(true));
             
@@ -28,18 +28,18 @@ namespace ZenviNia.Structure
             ScaleFactors f = GetScaleFactors(fu, fl, ft);
             // The session's units map to internal values through f; m and newton are the
             // reciprocals, so they give the session value of one internal length or force unit.
-            double m = 1 / f.sqt;
-            double newton = 1 / f.sqv;
+            double m = 1 / f.LengthFactor;
+            double newton = 1 / f.ForceFactor;
             // The mass factor is the force factor divided by the 9.8061 gravity constant and by
             // length cubed, which makes it a per-volume mass, so it suits the weight per volume
             // from GetWeightAndMass.
             double kg = newton / 9.8061 / m / m / m;
-            // Stress converts as force over length squared; this value is stored in squ, while the
-            // material conversions below build their own factor from sqv and sqt.
+            // Stress converts as force over length squared; this value is stored in StressFactor, while the
+            // material conversions below build their own factor from ForceFactor and LengthFactor.
             double pa = m * m;
             // ff replaces f for every later import, so each step converts through these reciprocal
             // factors and not through the raw ones from GetScaleFactors.
-            ScaleFactors ff = new ScaleFactors() { sqt = m, sqv = newton, sqx = kg, squ = pa };
+            ScaleFactors ff = new ScaleFactors() { LengthFactor = m, ForceFactor = newton, MassFactor = kg, StressFactor = pa };
             ImportMaterials(ff, status, warnings);//Materials
             ImportSections(ff, status, warnings);
             // Each step from here on is wrapped on its own, so a thrown exception adds one warning
@@ -105,12 +105,12 @@ namespace ZenviNia.Structure
                         EtabsApi.SapModel.PropMaterial.GetMPIsotropic(name, ref e, ref u, ref a, ref c, t);
                         EtabsApi.SapModel.PropMaterial.GetWeightAndMass(name, ref w, ref m, t);
                         // Modulus and shear modulus are force over length squared, so each is
-                        // scaled by sqv over sqt squared; weight uses sqx.
+                        // scaled by ForceFactor over LengthFactor squared; weight uses MassFactor.
                         SAP.SapMaterial sm = new SAP.SapMaterial(index++, name, 
-                            e * ff.sqv / ff.sqt / ff.sqt, u, c * ff.sqv / ff.sqt / ff.sqt, w * ff.sqx, a, 0);
+                            e * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, u, c * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, w * ff.MassFactor, a, 0);
                         sm.Status = status;
                         sm.ctl = StructMaterial.MaterialTypes.STEEL;
-                        ModelRegistry.cwm.Add(sm);
+                        ModelRegistry.Materials.Add(sm);
                     }
                 }
                 catch (Exception r) { warnings.Add("Retrieval material " + name + " failed " + r.Message); }
@@ -129,10 +129,10 @@ namespace ZenviNia.Structure
                         EtabsApi.SapModel.PropMaterial.GetMPIsotropic(name, ref e, ref u, ref a, ref c, t);
                         EtabsApi.SapModel.PropMaterial.GetWeightAndMass(name, ref w, ref m, t);
                         SAP.SapMaterial sm = new SAP.SapMaterial(index++, name, 
-                            e * ff.sqv / ff.sqt / ff.sqt, u, c * ff.sqv / ff.sqt / ff.sqt, w * ff.sqx, a, 0);
+                            e * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, u, c * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, w * ff.MassFactor, a, 0);
                         sm.Status = status;
                         sm.ctl = StructMaterial.MaterialTypes.CONCRETE;
-                        ModelRegistry.cwm.Add(sm);
+                        ModelRegistry.Materials.Add(sm);
                     }
                     catch (Exception r) { warnings.Add("Retrieval material " + name + " failed " + r.Message); }
 
@@ -152,10 +152,10 @@ namespace ZenviNia.Structure
                         EtabsApi.SapModel.PropMaterial.GetMPIsotropic(name, ref e, ref u, ref a, ref c);
                         EtabsApi.SapModel.PropMaterial.GetWeightAndMass(name, ref w, ref m, t);
                         SAP.SapMaterial sm = new SAP.SapMaterial(index++, name, 
-                            e * ff.sqv / ff.sqt / ff.sqt, u, c * ff.sqv / ff.sqt / ff.sqt, w * ff.sqx, a, 0);
+                            e * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, u, c * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, w * ff.MassFactor, a, 0);
                         sm.Status = status;
                         sm.ctl = StructMaterial.MaterialTypes.ALUMINIUM;
-                        ModelRegistry.cwm.Add(sm);
+                        ModelRegistry.Materials.Add(sm);
                     }
                     catch (Exception r) { warnings.Add("Retrieval material " + name + " failed " + r.Message); }
 
@@ -174,12 +174,12 @@ namespace ZenviNia.Structure
                         EtabsApi.SapModel.PropMaterial.GetMPIsotropic(name, ref e, ref u, ref a, ref c);
                         EtabsApi.SapModel.PropMaterial.GetWeightAndMass(name, ref w, ref m, t);
                         SAP.SapMaterial sm = new SAP.SapMaterial(index++, name,
-                            e * ff.sqv / ff.sqt / ff.sqt, u, c * ff.sqv / ff.sqt / ff.sqt, w * ff.sqx, a, 0);
+                            e * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, u, c * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, w * ff.MassFactor, a, 0);
                         sm.Status = status;
                         // Cold-formed, rebar and tendon materials are all stored with the STEEL
                         // type.
                         sm.ctl = StructMaterial.MaterialTypes.STEEL;
-                        ModelRegistry.cwm.Add(sm);
+                        ModelRegistry.Materials.Add(sm);
                     }
                     catch (Exception r) { warnings.Add("Retrieval material " + name + " failed " + r.Message); }
 
@@ -196,10 +196,10 @@ namespace ZenviNia.Structure
                         EtabsApi.SapModel.PropMaterial.GetMPIsotropic(name, ref e, ref u, ref a, ref c, t);
                         EtabsApi.SapModel.PropMaterial.GetWeightAndMass(name, ref w, ref m, t);
                         SAP.SapMaterial sm = new SAP.SapMaterial(index++, name, 
-                            e * ff.sqv / ff.sqt / ff.sqt, u, c * ff.sqv / ff.sqt / ff.sqt, w * ff.sqx, a, 0);
+                            e * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, u, c * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, w * ff.MassFactor, a, 0);
                         sm.Status = status;
                         sm.ctl = StructMaterial.MaterialTypes.STEEL;
-                        ModelRegistry.cwm.Add(sm);
+                        ModelRegistry.Materials.Add(sm);
                     }
                     catch (Exception r) { warnings.Add("Retrieval material " + name + " failed " + r.Message); }
 
@@ -216,10 +216,10 @@ namespace ZenviNia.Structure
                         EtabsApi.SapModel.PropMaterial.GetMPIsotropic(name, ref e, ref u, ref a, ref c, t);
                         EtabsApi.SapModel.PropMaterial.GetWeightAndMass(name, ref w, ref m, t);
                         SAP.SapMaterial sm = new SAP.SapMaterial(index++, name,
-                            e * ff.sqv / ff.sqt / ff.sqt, u, c * ff.sqv / ff.sqt / ff.sqt, w * ff.sqx, a, 0);
+                            e * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, u, c * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, w * ff.MassFactor, a, 0);
                         sm.Status = status;
                         sm.ctl = StructMaterial.MaterialTypes.STEEL;
-                        ModelRegistry.cwm.Add(sm);
+                        ModelRegistry.Materials.Add(sm);
                     }
                     catch (Exception r) { warnings.Add("Retrieval material " + name + " failed " + r.Message); }
 
@@ -236,12 +236,12 @@ namespace ZenviNia.Structure
                         EtabsApi.SapModel.PropMaterial.GetMPIsotropic(name, ref e, ref u, ref a, ref c, t);
                         EtabsApi.SapModel.PropMaterial.GetWeightAndMass(name, ref w, ref m, t);
                         SAP.SapMaterial sm = new SAP.SapMaterial(index++, name, 
-                            e * ff.sqv / ff.sqt / ff.sqt, u, c * ff.sqv / ff.sqt / ff.sqt, w * ff.sqx, a, 0);
+                            e * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, u, c * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, w * ff.MassFactor, a, 0);
                         sm.Status = status;
                         // Materials of the NoDesign type are kept with an UNDEF material type, not
                         // dropped.
                         sm.ctl = StructMaterial.MaterialTypes.UNDEF;
-                        ModelRegistry.cwm.Add(sm);
+                        ModelRegistry.Materials.Add(sm);
                     }
                     catch (Exception r) { warnings.Add("Retrieval material " + name + " failed " + r.Message); }
 

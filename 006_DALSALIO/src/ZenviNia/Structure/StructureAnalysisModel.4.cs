@@ -79,8 +79,8 @@ namespace ZenviNia.Structure
                     // global. Otherwise both stories stay null.
                     if (!isGlobalXYRZ)
                     {
-                        bsMin = ModelRegistry.BuildingStories.getByName(bubbleLocStoryLabel);
-                        bsMax = ModelRegistry.BuildingStories.getByName(XYZBubbleLocWRTStoryOrAbove);
+                        bsMin = ModelRegistry.Levels.getByName(bubbleLocStoryLabel);
+                        bsMax = ModelRegistry.Levels.getByName(XYZBubbleLocWRTStoryOrAbove);
                     }
                     ZenviNia.Structure.SAP.SAPGridAxis ga = new ZenviNia.Structure.SAP.SAPGridAxis(1+ ngsIndex, gridSystemName, STRUCTAXISTYPE.CART, p, bsMin, bsMax);
                     ga.Status = status;
@@ -144,7 +144,7 @@ namespace ZenviNia.Structure
             string[] cn = new string[1];
             // This seeds the search. Each later call returns the next free id starting from the
             // previous one, so ids climb without hitting existing constraints.
-            int id = ModelRegistry.Constraints.getIDandUpdate(1);
+            int id = ModelRegistry.Constraints.maxIndex(1);
             int ret = EtabsApi.SapModel.Diaphragm.GetNameList(ref number, ref cn);
             // A non-zero return code from ETABS means no diaphragms are imported, but the method
             // still returns true.
@@ -154,7 +154,7 @@ namespace ZenviNia.Structure
                 {
                     ZenviNia.Structure.SAP.SAPConstraintDiaphragm cd = new ZenviNia.Structure.SAP.SAPConstraintDiaphragm(cn[i]);
                     cd.Status = status;
-                    id = cd.iD = ModelRegistry.Constraints.getIDandUpdate(id);
+                    id = cd.ID = ModelRegistry.Constraints.maxIndex(id);
                     ModelRegistry.Constraints.Add(cd);
                 }
             }
@@ -211,7 +211,7 @@ namespace ZenviNia.Structure
                         bool[] rests = new bool[6];
                         ret = EtabsApi.SapModel.PointObj.GetRestraint(stringID, ref rests);
                         if (ret == 0 && rests.Length == 6)
-                            n.Restraints = new StructNodeRestraint( (bool)rests.GetValue(0), (bool)rests.GetValue(1), (bool)rests.GetValue(2), (bool)rests.GetValue(3), (bool)rests.GetValue(4), (bool)rests.GetValue(5));
+                            n.Restraint = new StructNodeRestraint( (bool)rests.GetValue(0), (bool)rests.GetValue(1), (bool)rests.GetValue(2), (bool)rests.GetValue(3), (bool)rests.GetValue(4), (bool)rests.GetValue(5));
                         double[] spring = new double[6];
                         ret = EtabsApi.SapModel.PointObj.GetSpring(stringID, ref spring);
                         if (ret == 0 && spring.Length == 6)
@@ -220,7 +220,7 @@ namespace ZenviNia.Structure
                             // divided by the length factor. For example, force ×1000 and length
                             // ×1000 gives a factor of 1.
                             double f2 = sf.ForceFactor / sf.LengthFactor;
-                            n.Supports = new StructNodeSupport((double)spring.GetValue(0) * f2, (double)spring.GetValue(1) * f2, (double)spring.GetValue(2) * f2, (double)spring.GetValue(3) * f2, (double)spring.GetValue(4) * f2, (double)spring.GetValue(5) * f2);
+                            n.mSupportStiffness = new StructNodeSupport((double)spring.GetValue(0) * f2, (double)spring.GetValue(1) * f2, (double)spring.GetValue(2) * f2, (double)spring.GetValue(3) * f2, (double)spring.GetValue(4) * f2, (double)spring.GetValue(5) * f2);
                         }
                         // Nodes with no numeric id, or whose id is already taken, are held back.
                         // They are numbered only after every labelled node is in, so they cannot
@@ -244,7 +244,7 @@ namespace ZenviNia.Structure
             for (int i = 0; i < nodesWithoutLabels.Count; ++i)
             {
                 FrameSection n = nodesWithoutLabels[i];
-                id = n.iD = ModelRegistry.Nodes.getIDandUpdate(id);
+                id = n.ID = ModelRegistry.Nodes.maxIndex(id);
                 ModelRegistry.Nodes.Add(n);
             }
             ModelRegistry.Nodes.checkMinimised();
@@ -321,12 +321,12 @@ namespace ZenviNia.Structure
                                 if (sn1 == null)
                                     ggBasic.printMessage("Reference node missing, Node:" + pStart);
                                 else
-                                    bb.m_Nodes[0] = sn1.iD;
+                                    bb.m_Nodes[0] = sn1.ID;
                                 sn1 = ModelRegistry.Nodes.getByName(pEnd);
                                 if (sn1 == null)
                                     ggBasic.printMessage("Reference node missing, Node:" + pEnd);
                                 else
-                                    bb.m_Nodes[1] = sn1.iD;
+                                    bb.m_Nodes[1] = sn1.ID;
                             }
                             ret = frameObj.GetSection(stringID, ref pSection, ref sAutoSelect);
                             if (ret == 0)
@@ -339,14 +339,14 @@ namespace ZenviNia.Structure
                                     ZenviNia.Structure.SAP.SAPSect sp = ModelRegistry.Sections.getByName(pSection);
                                     if (sp == null)
                                     {
-                                        sp = new ZenviNia.Structure.SAP.SAPSect(ModelRegistry.Sections.getIDandUpdate(1), pSection, "");
+                                        sp = new ZenviNia.Structure.SAP.SAPSect(ModelRegistry.Sections.maxIndex(1), pSection, "");
                                         sp.m_bIsExplicit = false;
                                         sp.Status = status;
-                                        bb.m_Section = sp.iD;
+                                        bb.m_Section = sp.ID;
                                         ModelRegistry.Sections.Add(sp);
                                     }
                                     else
-                                        bb.m_Section = sp.iD;
+                                        bb.m_Section = sp.ID;
                                 }
                             }
                            
@@ -381,7 +381,7 @@ namespace ZenviNia.Structure
                             if (id == -1 || ModelRegistry.Elements2[id] != null)
                                 frames.Add(bb);
                             else
-                                ModelRegistry.addFrame(bb);
+                                ModelRegistry.addElement(bb);
 
                             bool[] startReleases = new bool[] { } ,endReleases = new bool[] { };
                             double[] startRleaseOffset= new double[] { }, endRleaseOffset = new double[] { };
@@ -468,12 +468,12 @@ namespace ZenviNia.Structure
                             if (sn1 == null)
                                 ggBasic.printMessage("Reference node missing, Node:" + pStart);
                             else
-                                bb.m_Nodes[0] = sn1.iD;
+                                bb.m_Nodes[0] = sn1.ID;
                             sn1 = ModelRegistry.Nodes.getByName(pEnd);
                             if (sn1 == null)
                                 ggBasic.printMessage("Reference node missing, Node:" + pEnd);
                             else
-                                bb.m_Nodes[1] = sn1.iD;
+                                bb.m_Nodes[1] = sn1.ID;
                         }
                         // The link property name is read into pStart, which overwrites the start
                         // node name. So the message below reports pEnd, the end node name.
@@ -486,12 +486,12 @@ namespace ZenviNia.Structure
                                 ggBasic.printMessage("Reference section missing, " + pStart + " for element " + pEnd);
                                 // An unknown link property creates an explicit section flagged as
                                 // a missing reference, so it can be seen after the import.
-                                sp = new ZenviNia.Structure.SAP.SAPSect(ModelRegistry.Sections.getIDandUpdate(1), pStart);
+                                sp = new ZenviNia.Structure.SAP.SAPSect(ModelRegistry.Sections.maxIndex(1), pStart);
                                 sp.mIsExplicit = true;
                                 sp.IsMissingReference = true;
                                 ModelRegistry.Sections.Add(sp);
                             }
-                            bb.m_Section = sp.iD;
+                            bb.m_Section = sp.ID;
                         }
                         double angle = 0;
                         bool isAdvanced = true;
@@ -504,7 +504,7 @@ namespace ZenviNia.Structure
                         if (id == -1 || ModelRegistry.Elements2[id] != null)
                             frames.Add(bb);
                         else
-                            ModelRegistry.addFrame(bb);
+                            ModelRegistry.addElement(bb);
                     }
                     catch (System.Exception ex)
                     {
@@ -519,8 +519,8 @@ namespace ZenviNia.Structure
             for (int i = 0; i < frames.Count; ++i)
             {
                 ZenviNia.Structure.SAP.SAPFrame f = frames[i];
-                fid = f.iD = ModelRegistry.Elements2.getIDandUpdate(fid);
-                ModelRegistry.addFrame(f);
+                fid = f.ID = ModelRegistry.Elements2.maxIndex(fid);
+                ModelRegistry.addElement(f);
             }
             ModelRegistry.Elements2.checkMinimised();
             return true;
@@ -555,9 +555,9 @@ namespace ZenviNia.Structure
                             // Areas with more than four corners become polyline areas. Triangles
                             // and quads both use the four-slot area type.
                             if (NumberPoints > 4)
-                                s = new PolylineArea(ModelRegistry.Areas.getIDandUpdate(1), -1, new int[NumberPoints]);
+                                s = new PolylineArea(ModelRegistry.Areas.maxIndex(1), -1, new int[NumberPoints]);
                             else
-                                s = new ZenviNia.Structure.SAP.SAPArea(ModelRegistry.Areas.getIDandUpdate(1), -1, new int[4]);
+                                s = new ZenviNia.Structure.SAP.SAPArea(ModelRegistry.Areas.maxIndex(1), -1, new int[4]);
                             s.Name = stringID;
                             s.Status = status;
                             s.nP = NumberPoints;
@@ -568,7 +568,7 @@ namespace ZenviNia.Structure
                             {
                                 FrameSection sn1 = ModelRegistry.Nodes.getByName((string)pts.GetValue(p));
                                 if (sn1 != null)
-                                    s.m_Nodes[p] = sn1.iD;
+                                    s.m_Nodes[p] = sn1.ID;
                             }
                         }
                         string guid = "";
@@ -587,9 +587,9 @@ namespace ZenviNia.Structure
                                 saps.Add(s);
                             else
                             {
-                                ZenviNia.Structure.SAP.SAPAreaProp sp = ModelRegistry.AreaSections.getByName(pName);
+                                ZenviNia.Structure.SAP.SAPAreaProp sp = ModelRegistry.Props2D.getByName(pName);
                                 if (sp != null)
-                                    s.m_Section = sp.iD;
+                                    s.m_Section = sp.ID;
                             }
                         }
                         int EdgeConstraintExists = 0;
@@ -630,11 +630,11 @@ namespace ZenviNia.Structure
                         // case-sensitive "None". The Piers and Spandrels registries must already
                         // contain the label.
                         if (ret == 0 && string.Compare(pierLabel, "None") != 0)
-                            s.mPierLabel = ModelRegistry.Piers.getByName(pierLabel).ID;
+                            s.mPierLabel = ModelRegistry.PierLabels.getByName(pierLabel).ID;
                         string spandrelLabel = "";
                         ret = areaObj.GetSpandrel(stringID, ref spandrelLabel);
                         if (ret == 0 && string.Compare(spandrelLabel, "None") != 0)
-                            s.mSpandrelLabel = ModelRegistry.Spandrels.getByName(spandrelLabel).ID;
+                            s.mSpandrelLabel = ModelRegistry.SpandrelLabels.getByName(spandrelLabel).ID;
 
                         areaObj.GetLabelFromName(stringID, ref s.Label, ref s.Storey);
 
@@ -671,7 +671,7 @@ namespace ZenviNia.Structure
                     double sw = 0;
                     EtabsApi.SapModel.LoadPatterns.GetSelfWTMultiplier(stringID, ref sw);
                     ZenviNia.Structure.SAP.SAPLoadPattern.LOADTYPE lt = ZenviNia.Structure.SAP.SAPLoadPattern.FromEtabsLoadType(lpType);
-                    ZenviNia.Structure.SAP.SAPLoadPattern lp = new ZenviNia.Structure.SAP.SAPLoadPattern(ModelRegistry.LoadPatterns.getIDandUpdate(1), stringID, lt, sw);                        
+                    ZenviNia.Structure.SAP.SAPLoadPattern lp = new ZenviNia.Structure.SAP.SAPLoadPattern(ModelRegistry.LoadPatterns.maxIndex(1), stringID, lt, sw);                        
                     lp.Status = status;
                     ModelRegistry.LoadPatterns.Add(lp);
                 }
@@ -728,7 +728,7 @@ namespace ZenviNia.Structure
                         rs.Status = status;
                         // The list index passed to the constructor is replaced here by the next
                         // free registry id.
-                        rs.iD =  ModelRegistry.ResponseSpectra.getIDandUpdate(1);
+                        rs.ID =  ModelRegistry.ResponseSpectra.maxIndex(1);
                         ModelRegistry.ResponseSpectra.Add(rs);
                     }
                 }

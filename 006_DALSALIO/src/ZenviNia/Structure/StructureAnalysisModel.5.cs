@@ -52,7 +52,7 @@ namespace ZenviNia.Structure
                             }
                         // Each case takes the next free index from maxIndex(1) at the time it is
                         // added.
-                        ModelRegistry.LoadCases.Add(new SAPLoadCaseStatic(strName, loadPatterns, values) { index = ModelRegistry.LoadCases.maxIndex(1), Status = t});
+                        ModelRegistry.LoadCases.Add(new SAPLoadCaseStatic(strName, loadPatterns, values) { ID = ModelRegistry.LoadCases.maxIndex(1), Status = t});
                         continue;
                     }
                     else if (type == ET.eLoadCaseType.NonlinearStatic)
@@ -111,7 +111,7 @@ namespace ZenviNia.Structure
                         // initialCase is resolved against cases already added in this loop, so an
                         // initial case listed after this one resolves to null; a case that is not
                         // nonlinear also becomes null through the "as" cast.
-                        ModelRegistry.LoadCases.Add(new SAPLoadCaseNonLinear(strName, gn, initialCase == null ? null : ModelRegistry.LoadCases.getByName(initialCase) as SAPLoadCaseNonLinear, ac, so, targetForce, hu, loadPatterns, values) { index = ModelRegistry.LoadCases.maxIndex(1), Status= t});
+                        ModelRegistry.LoadCases.Add(new SAPLoadCaseNonLinear(strName, gn, initialCase == null ? null : ModelRegistry.LoadCases.getByName(initialCase) as SAPLoadCaseNonLinear, ac, so, targetForce, hu, loadPatterns, values) { ID = ModelRegistry.LoadCases.maxIndex(1), Status= t});
                         continue;
                     }
                     else if (type == ET.eLoadCaseType.Buckling)
@@ -121,7 +121,7 @@ namespace ZenviNia.Structure
                         // Modal cases with subtype 2 are left out; every other modal subtype
                         // becomes an eigen case.
                         if(subType != 2)
-                            ModelRegistry.LoadCases.Add(new SAPLoadCaseModalEigen(strName) { index = ModelRegistry.LoadCases.maxIndex(1), Status = t });
+                            ModelRegistry.LoadCases.Add(new SAPLoadCaseModalEigen(strName) { ID = ModelRegistry.LoadCases.maxIndex(1), Status = t });
                         continue;
                     }
                     else if (type == ET.eLoadCaseType.ResponseSpectrum)
@@ -169,7 +169,7 @@ namespace ZenviNia.Structure
                         // null.
                         if (modalCase != null)
                             mod = ModelRegistry.LoadCases.getByName(modalCase) as SAPLoadCaseModal;
-                        ModelRegistry.LoadCases.Add(new SAPLoadCaseResponseSpectrum(strName, ct, mod, funcs, earthquake_factor, dampConstant) { index = ModelRegistry.LoadCases.maxIndex(1), Status = t});
+                        ModelRegistry.LoadCases.Add(new SAPLoadCaseResponseSpectrum(strName, ct, mod, funcs, earthquake_factor, dampConstant) { ID = ModelRegistry.LoadCases.maxIndex(1), Status = t});
                         continue;
                     }
                     }
@@ -298,15 +298,15 @@ namespace ZenviNia.Structure
                     // Forces scale by factorF and moments by factorL, matching the arguments as
                     // written. A node or pattern missing from the registry throws here and ends
                     // the whole import.
-                    ModelRegistry.Loads.Add(new StructLoads.StructLoadNode(lp.index, node.index, sf.factorF * new Vector3d((double)F1.GetValue(i), (double)F2.GetValue(i), (double)F3.GetValue(i)),
-                        sf.factorL * new Vector3d((double)M1.GetValue(i), (double)M2.GetValue(i), (double)M3.GetValue(i))) { index = id = ModelRegistry.Loads.maxIndex(id) });
+                    ModelRegistry.Loads.Add(new StructLoads.StructLoadNode(lp.ID, node.ID, sf.ForceFactor * new Vector3d((double)F1.GetValue(i), (double)F2.GetValue(i), (double)F3.GetValue(i)),
+                        sf.LengthFactor * new Vector3d((double)M1.GetValue(i), (double)M2.GetValue(i), (double)M3.GetValue(i))) { ID = id = ModelRegistry.Loads.maxIndex(id) });
                 }
             }
             if (SapModel.AreaObj.GetLoadUniform(StringTable.Lookup(22693), ref b, ref c, ref LoadPat, ref CSys, ref MyType, ref F1, ET.eItemType.Group) == 0)
             {
                 // An area pressure is force over length squared. For example, factorF 1000 and
                 // factorL 1000 give 1000/1000/1000 = 0.001.
-                double factor = (sf.factorF / sf.factorL / sf.factorL);
+                double factor = (sf.ForceFactor / sf.LengthFactor / sf.LengthFactor);
                 for (int i = 0; i < b; i++)
                 {
                     name = (string)c.GetValue(i);
@@ -369,8 +369,8 @@ namespace ZenviNia.Structure
                         factorX = -1;
                         projected = true;
                     }
-                    SAPLoadAreaUniform al = new SAPLoadAreaUniform(area.index, lp.index, factor * (double)F1.GetValue(i)*factorX, axisReference , projected, ax);
-                    al.index = id = ModelRegistry.Loads.maxIndex(id);
+                    SAPLoadAreaUniform al = new SAPLoadAreaUniform(area.ID, lp.ID, factor * (double)F1.GetValue(i)*factorX, axisReference , projected, ax);
+                    al.ID = id = ModelRegistry.Loads.maxIndex(id);
                     ModelRegistry.Loads.Add(al);
                 }
             }
@@ -383,12 +383,12 @@ namespace ZenviNia.Structure
             {
                 // A line load is force over length, so with factorF 1000 and factorL 1000 the
                 // factor is 1.
-                double factor = sf.factorF / sf.factorL;
+                double factor = sf.ForceFactor / sf.LengthFactor;
                 for (int i = 0; i < b; i++)
                 {
                     name = (string)c.GetValue(i);
                     SAPLoadPattern lp = GetOrLoadPattern((string)LoadPat.GetValue(i), lps);
-                    SAPFrame bs = ModelRegistry.Elements2.getByName(name);
+                    SAPFrame bs = ModelRegistry.Elements2.getByName(name) as SAPFrame;
                     int itype = (int)MyType.GetValue(i);
                     bool projected = false;
                     StructLoads.AxisReference axisReference = StructLoads.AxisReference.GLOBAL;
@@ -458,21 +458,21 @@ namespace ZenviNia.Structure
                     // 1) and both end values agree within 1e-5. Anything else is kept as a
                     // trapezoid with distances scaled by factorL.
                     if (x < .000000001 && Math.Abs(y - 1.0) < 0.000000001 && Math.Abs(factor1 - factor2) < 0.00001)
-                        al = new StructLoads.StructLoadBeamUDL(bs.index, lp, axisReference, projected, ct, factor * factor1 * factorX);
+                        al = new StructLoads.StructLoadBeamUDL(bs.ID, lp, axisReference, projected, ct, factor * factor1 * factorX);
                     else
-                        al = new StructLoadBeamTrapezoid(lp.index, bs.index, axisReference, projected, ct, myType * sf.factorL, factor * factor1 * factorX, cSys * sf.factorL, factor * factor2 * factorX);
-                    al.index = id = ModelRegistry.Loads.maxIndex(id);
+                        al = new StructLoadBeamTrapezoid(lp.ID, bs.ID, axisReference, projected, ct, myType * sf.LengthFactor, factor * factor1 * factorX, cSys * sf.LengthFactor, factor * factor2 * factorX);
+                    al.ID = id = ModelRegistry.Loads.maxIndex(id);
                     ModelRegistry.Loads.Add(al);
                 }
             }
             if (SapModel.FrameObj.GetLoadPoint(StringTable.Lookup(22693), ref b, ref c, ref LoadPat, ref rd, ref CSys, ref MyType, ref rx, ref MinF, ref F1, ET.eItemType.Group) == 0)
             {
-                double factor = sf.factorF;
+                double factor = sf.ForceFactor;
                 for (int i = 0; i < b; i++)
                 {
                     name = (string)c.GetValue(i);
                     SAPLoadPattern lp = GetOrLoadPattern((string)LoadPat.GetValue(i), lps);
-                    SAPFrame bs = ModelRegistry.Elements2.getByName(name);
+                    SAPFrame bs = ModelRegistry.Elements2.getByName(name) as SAPFrame;
                     int itype = (int)MyType.GetValue(i);
                     bool projected = false;
                     StructLoads.AxisReference axisReference = StructLoads.AxisReference.GLOBAL;
@@ -525,8 +525,8 @@ namespace ZenviNia.Structure
                     }
                     // MinF holds the absolute distance of the point load, scaled by length. The
                     // load value is a plain force, scaled by factorF only.
-                    StructLoads.StructLoadBeamPoint al = new StructLoads.StructLoadBeamPoint(lp.index, bs.index, axisReference, projected, ct, (double)MinF.GetValue(i) * sf.factorL, factor * (double)F1.GetValue(i) * factorX);
-                    al.index = id = ModelRegistry.Loads.maxIndex(id);
+                    StructLoads.StructLoadBeamPoint al = new StructLoads.StructLoadBeamPoint(lp.ID, bs.ID, axisReference, projected, ct, (double)MinF.GetValue(i) * sf.LengthFactor, factor * (double)F1.GetValue(i) * factorX);
+                    al.ID = id = ModelRegistry.Loads.maxIndex(id);
                     ModelRegistry.Loads.Add(al);
                 }
             }
@@ -537,14 +537,14 @@ namespace ZenviNia.Structure
                 {
                     name = (string)c.GetValue(i);
                     SAPLoadPattern lp = GetOrLoadPattern((string)LoadPat.GetValue(i), lps);
-                    SAPFrame bs = ModelRegistry.Elements2.getByName(name);
+                    SAPFrame bs = ModelRegistry.Elements2.getByName(name) as SAPFrame;
                     double value = (double)F1.GetValue(i);
                     int iRef = (int)rd.GetValue(i);
                     // Reference 1 maps to D, reference 2 to G, and any other value to Temp.
                     // Temperature values are stored without unit scaling.
                     StructLoads.StructLoadBeamTemp.TYPE refType = iRef == 1 ? StructLoads.StructLoadBeamTemp.TYPE.D : iRef == 2 ? StructLoads.StructLoadBeamTemp.TYPE.G : StructLoads.StructLoadBeamTemp.TYPE.Temp;
-                    StructLoads.StructLoadBeamTemp al = new StructLoads.StructLoadBeamTemp(lp.index, bs.index, value, refType);
-                    al.index = id = ModelRegistry.Loads.maxIndex(id);
+                    StructLoads.StructLoadBeamTemp al = new StructLoads.StructLoadBeamTemp(lp.ID, bs.ID, value, refType);
+                    al.ID = id = ModelRegistry.Loads.maxIndex(id);
                     ModelRegistry.Loads.Add(al);
                 }
             }
@@ -557,7 +557,7 @@ namespace ZenviNia.Structure
             if (s.Rows.Count > 0)
             {
                 int uniformSetID = 1;
-                double factor = (sf.factorF / sf.factorL / sf.factorL);
+                double factor = (sf.ForceFactor / sf.LengthFactor / sf.LengthFactor);
                 foreach (TableRow tt in s.Rows)
                 {
                     string set = "", lc = "", sf2 = "";
@@ -646,13 +646,13 @@ namespace ZenviNia.Structure
                         string child = objName.GetValue(i) as string;
                         if (t2 == 1)
                         {
-                            StructNode n = ModelRegistry.StructNodes.getByName(child);
+                            StructNode n = ModelRegistry.Nodes.getByName(child);
                             if (n != null)
                                 nodes.Add(n.ID);
                         }
                         else if (t2 == 2)
                         {
-                            SAPFrame n = ModelRegistry.Elements2.getByName(child);
+                            SAPFrame n = ModelRegistry.Elements2.getByName(child) as SAPFrame;
                             if (n != null)
                                 Bs.Add(n.ID);
                         }
@@ -671,8 +671,8 @@ namespace ZenviNia.Structure
 
                     // The group is added even when none of its members were found, so it can be
                     // empty.
-                    StructLists.StructList d = new StructLists.StructList(ModelRegistry.Groups.maxIndex(1), name, nodes, Bs, plate);
-                    ModelRegistry.Groups.Add(d);
+                    StructLists.StructList d = new StructLists.StructList(ModelRegistry.Lists.maxIndex(1), name, nodes, Bs, plate);
+                    ModelRegistry.Lists.Add(d);
 
                 }
             }

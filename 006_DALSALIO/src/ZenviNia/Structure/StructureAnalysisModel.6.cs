@@ -78,9 +78,9 @@ namespace ZenviNia.Structure
                             // index Last + 1 only if it is missing.
                             if (mat == null || String.Compare(mat.Name, matname, true) != 0)
                             {
-                                mat = ModelRegistry.maMaterials[matname] as StructMaterialElasticIso;
+                                mat = ModelRegistry.Materials[matname] as StructMaterialElasticIso;
                                 if (mat == null)
-                                    ModelRegistry.maMaterials.Add(mat = new StructMaterialElasticIso(ModelRegistry.maMaterials.Last + 1) { Name = matname });
+                                    ModelRegistry.Materials.Add(mat = new StructMaterialElasticIso(ModelRegistry.Materials.Last + 1) { Name = matname });
                             }
                             // After the keyword and name, the tokens are key/value pairs, so j
                             // steps by 2 and the value is at j + 1.
@@ -131,8 +131,8 @@ namespace ZenviNia.Structure
                             // Patterns get sequential IDs and are found by name when load cases
                             // are read. A case can only refer to patterns whose block came earlier
                             // in the file.
-                            SAPLoadPattern lc = new SAPLoadPattern(ModelRegistry.mdcSAPLoadPatterns.Last + 1, name, type, sw);
-                            ModelRegistry.mdcSAPLoadPatterns.Add(lc);
+                            SAPLoadPattern lc = new SAPLoadPattern(ModelRegistry.LoadPatterns.Last + 1, name, type, sw);
+                            ModelRegistry.LoadPatterns.Add(lc);
                         }
                         line = strLines[++i].Trim();
                     }
@@ -160,8 +160,8 @@ namespace ZenviNia.Structure
                                     lc = new SAPLoadCaseModalEigen() { Name = casename };
                                 if (lc != null)
                                 {
-                                    lc.Index = ModelRegistry.mdcLoadCases.Last + 1;
-                                    ModelRegistry.mdcLoadCases.Add(lc);
+                                    lc.Index = ModelRegistry.LoadCases.Last + 1;
+                                    ModelRegistry.LoadCases.Add(lc);
                                     // After each pattern keyword comes a pattern name, optionally
                                     // followed by the factor keyword and a number. "name, keyword,
                                     // 1.2" adds the pattern with factor 1.2; a bare name adds it
@@ -172,7 +172,7 @@ namespace ZenviNia.Structure
                                         {
                                             j++;
                                             string loadname = items[j];
-                                            SAPLoadPattern lctype = ModelRegistry.mdcSAPLoadPatterns[loadname];
+                                            SAPLoadPattern lctype = ModelRegistry.LoadPatterns[loadname];
                                             if (lctype != null)
                                             {
                                                 double factor = 1;
@@ -285,13 +285,13 @@ namespace ZenviNia.Structure
                         doc.Views.Redraw();
                 }
             }
-            if (ModelRegistry.mcdicLines.Last > 0 && DesignModel.optDrawLines)
+            if (ModelRegistry.Lines.Last > 0 && DesignModel.optDrawLines)
                 DrawLines(doc);
-            if (ModelRegistry.mcdicAreas.Last > 0 && DesignModel.optDrawArea)
+            if (ModelRegistry.Planes.Last > 0 && DesignModel.optDrawArea)
                 DrawAreas(doc);
             if (ModelRegistry.mcdicPolyLine.Last > 0)
                 DrawPolyLines(doc);
-            if (ModelRegistry.mcdicGridLines.Last > 0)
+            if (ModelRegistry.GridLines.Last > 0)
                 DrawGridLines(doc);
             if (bEvents)
                 GGRhinoUtil.Instance.eventManager.ResumeEvents(true);
@@ -314,7 +314,7 @@ namespace ZenviNia.Structure
                     StructNode sn = ModelRegistry.Nodes[i];
                     if (sn == null)
                         continue;
-                    sn.draw(doc);
+                    sn.rhDraw();
                     iCount++;
                     if (iCount > iLimit)
                     {
@@ -332,7 +332,7 @@ namespace ZenviNia.Structure
                 {
                     StructNode sn = ModelRegistry.Nodes[i];
                     if (sn != null)
-                        sn.draw(doc);
+                        sn.rhDraw();
                 }
                 return true;
             }
@@ -345,7 +345,7 @@ namespace ZenviNia.Structure
             bool[] lstbCL = new bool[iNum + 1];
             for (int i = 1; i <= iFrameCount; i += 1)
             {
-                SAPFrame sf = ModelRegistry.Elements2[i];
+                SAPFrame sf = ModelRegistry.Elements2[i] as SAPFrame;
                 if (sf != null)
                 {
                     // When dummy nodes are not drawn, nodes of centre-line-only frames go into
@@ -353,14 +353,14 @@ namespace ZenviNia.Structure
                     if (sf.mbCLOnly && !DesignModel.optDrawDummyNodes)
                         for (int j = 0, jend = sf.miaNodes.GetUpperBound(0); j <= jend; j++)
                         {
-                            int iid = sf.miaNodes[j];
+                            int iid = sf.mNodes[j];
                             if (iid <= iNum && iid >= 0)
                                 lstbCL[iid] = true;
                         }
                     else
                         for (int j = 0, jend = sf.miaNodes.GetUpperBound(0); j <= jend; j++)
                         {
-                            int iid = sf.miaNodes[j];
+                            int iid = sf.mNodes[j];
                             if (iid <= iNum && iid >= 0)
                                 lstbUsed[iid] = true;
                         }
@@ -392,7 +392,7 @@ namespace ZenviNia.Structure
                 FrameSection sn = ModelRegistry.Nodes[i];
                 if (sn != null)
                     if (lstbUsed[i] || (bDraw && lstbCL[i]) || (!lstbCL[i] && bUnUsed))
-                        sn.draw(doc);
+                        sn.rhDraw();
             }
 
             return true;
@@ -414,13 +414,13 @@ namespace ZenviNia.Structure
                 // section isn't found. Otherwise all frames share the 2D centre-line layer.
                 if (bLayers)
                 {
-                    StructPropSec sp = ModelRegistry.Sections[sf.mdic];
+                    StructPropSec sp = ModelRegistry.Sections[sf.mPropID];
                     if (sp != null)
                         t = sp.get3DLayer(doc);
                 }
                 else
                     t = layers.m_cl_2d.LayerIndex;
-                sf.drawCL(doc, t);
+                sf.rhCLDraw(t);
                 // Without a valid key, frame drawing stops after 151 frames and returns false, and
                 // the area pass is skipped.
                 if (!bValid)
@@ -451,12 +451,12 @@ namespace ZenviNia.Structure
         }
         internal bool DrawLines(RhinoDoc doc)
         {
-            int iCount = ModelRegistry.mcdicLines.Last;
+            int iCount = ModelRegistry.Lines.Last;
             for (int i = 1; i <= iCount; i++)
             {
-                StructLine sl = ModelRegistry.mcdicLines[i];
+                StructLine sl = ModelRegistry.Lines[i];
                 if (sl != null)
-                    sl.draw(doc);
+                    sl.addCentLine();
             }
             doc.Views.Redraw();
             return true;
@@ -475,10 +475,10 @@ namespace ZenviNia.Structure
         }
         internal bool DrawGridLines(RhinoDoc doc)
         {
-            int iCount = ModelRegistry.mcdicGridLines.Last;
+            int iCount = ModelRegistry.GridLines.Last;
             for (int i = 1; i <= iCount; i++)
             {
-                StructGridLine gl = ModelRegistry.mcdicGridLines[i];
+                StructGridLine gl = ModelRegistry.GridLines[i];
                 if (gl == null)
                     continue;
                 gl.draw(doc);
@@ -504,10 +504,10 @@ namespace ZenviNia.Structure
         }
         internal bool DrawAreas(RhinoDoc doc)
         {
-            int iCount = ModelRegistry.mcdicAreas.Last;
+            int iCount = ModelRegistry.Planes.Last;
             for (int i = 1; i <= iCount; i++)
             {
-                StructArea sa = ModelRegistry.mcdicAreas[i];
+                StructArea sa = ModelRegistry.Planes[i];
                 if (sa == null)
                     continue;
                 sa.AddToDocument(doc);
@@ -527,7 +527,7 @@ namespace ZenviNia.Structure
                 int iBeamCount = ModelRegistry.Elements2.Last;
                 for (int i = 1; i <= iBeamCount; i++)
                 {
-                    SAPFrame fr = ModelRegistry.Elements2[i];
+                    SAPFrame fr = ModelRegistry.Elements2[i] as SAPFrame;
                     if (fr == null)
                         continue;
                     if (fr.isColumn())
@@ -595,9 +595,9 @@ namespace ZenviNia.Structure
                 if (sf == null || !sf.bCLVisible()) continue;
                 if (sf.Index == iCount) continue;
 
-                if (sf.miaNodes[0] == nodeID)
+                if (sf.mNodes[0] == nodeID)
                 {
-                    Curve c = sf.src; c.Transform(GGRhino.GGRhino.mXformToCAD);
+                    Curve c = sf.getCentLine(); c.Transform(GGRhino.GGRhino.mXformToCAD);
                     if (c.PointAtEnd.DistanceTo(p3d) < DesignModel.dNodeTol)
                     {
                         Vector3d vEnd = c.TangentAtEnd;
@@ -620,9 +620,9 @@ namespace ZenviNia.Structure
                     }
 
                 }
-                if (sf.miaNodes[1] == nodeID)
+                if (sf.mNodes[1] == nodeID)
                 {
-                    Curve c = sf.src; c.Transform(GGRhino.GGRhino.mXformToCAD);
+                    Curve c = sf.getCentLine(); c.Transform(GGRhino.GGRhino.mXformToCAD);
                     if (c.PointAtEnd.DistanceTo(p3d) < DesignModel.dNodeTol)
                     {
                         Vector3d v = c.PointAtEnd - c.PointAtStart; v.Unitize();
@@ -671,7 +671,7 @@ namespace ZenviNia.Structure
                     if (f != null)
                     {
                         doc.Objects.Show(rhobj, true);
-                        SAPFrame f2 = ModelRegistry.Elements2[f.Index];
+                        SAPFrame f2 = ModelRegistry.Elements2[f.Index] as SAPFrame;
                         if (f2 != null)
                             doc.Objects.Show(f2.LinkedObjectId, true);
                     }

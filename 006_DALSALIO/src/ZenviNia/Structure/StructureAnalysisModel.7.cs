@@ -52,11 +52,11 @@ namespace ZenviNia.Structure
                 strings.Add(mat.ToString());
             }
 
-            last = ModelRegistry.Shells.Last;
+            last = ModelRegistry.Props2D.Last;
             strings = new List<string>(last + 1);
             for (int i = 1; i <= last; i++)
             {
-                SAPShell shell = ModelRegistry.Shells[i];
+                SAPShell shell = ModelRegistry.Props2D[i];
                 if (shell == null)
                     continue;
                 shellProps.Add(shell);
@@ -68,7 +68,7 @@ namespace ZenviNia.Structure
             strings = new List<string>(last + 1);
             for (int i = 1; i <= last; i++)
             {
-                SAPFrame frame = ModelRegistry.Elements2[i];
+                SAPFrame frame = ModelRegistry.Elements2[i] as SAPFrame;
                 if (frame == null)
                     continue;
                 beams.Add(frame);
@@ -191,13 +191,13 @@ namespace ZenviNia.Structure
         {
             // In multiple-model mode the display state is updated without deleting objects, and a
             // preview is created only when deletion is also requested and a preview layer exists.
-            if (StructureModel.ImportOptions.optMultipleModel)
+            if (StructureModel.DesignModel.optMultipleModel)
             {
                 int count = UpdateDisplayState(aDoc, false);
-                if (StructureModel.ImportOptions.optDeleteExisting && StructureModel.ImportState.PreviewLayer != null)
+                if (StructureModel.DesignModel.optDeleteExisting && StructureModel.ImportState.PreviewLayer != null)
                     LayerAssigner.createWorkSessionPreview(this, StructureModel.ImportState.PreviewLayer, aDoc);
             }
-            else if (StructureModel.ImportOptions.optDeleteExisting)
+            else if (StructureModel.DesignModel.optDeleteExisting)
                 UpdateDisplayState(aDoc, true);
             else if (aDoc != null)
             {
@@ -226,7 +226,7 @@ namespace ZenviNia.Structure
             if (vb)
                 GGRhinoUtil.Instance.mResponse.getResult(true);
             // The first message is printed only when existing objects were kept.
-            if (!StructureModel.ImportOptions.optDeleteExisting)
+            if (!StructureModel.DesignModel.optDeleteExisting)
                 ggBasic.printMessage(StringTable.Lookup(35819));
             ggBasic.printMessage(StringTable.Lookup(35920));
             return true;
@@ -369,7 +369,7 @@ namespace ZenviNia.Structure
                 // Cached references from an earlier conversion are cleared so this run builds
                 // fresh entities in the new database.
                 sframe.mIfcElement = null;
-                sframe.mIfcStructuralMember = null;
+                sframe.mIfcStructMember = null;
                 if (options.GenerateStructureAnalysis)
                     sframe.ToIfcStructuralMember(analysis, options, temp);
                 // All frames get a structural member first. Only non-nested frames are collected,
@@ -387,7 +387,7 @@ namespace ZenviNia.Structure
                 if (area == null)
                     continue;
                 area.mIfcElement = null;
-                area.mIfcStructuralMember = null;
+                area.mIfcStructMember = null;
                 area.ToIfcStructuralMember(analysis, options, temp);
                 area.convertElement(building, options, temp, surfaceHelper);
             }
@@ -401,7 +401,7 @@ namespace ZenviNia.Structure
                     storey = building;
                 foreach (var kvp in sp.FaceSetsByIdSecond)
                 {
-                    SAPShell sh = ModelRegistry.Shells[kvp.Key];
+                    SAPShell sh = ModelRegistry.Props2D[kvp.Key];
                     // Face sets whose shell or shell material cannot be found are skipped.
                     StructMaterial mat = sh == null ? null : ModelRegistry.Materials[sh.mMatIndex];
                     if (mat == null)

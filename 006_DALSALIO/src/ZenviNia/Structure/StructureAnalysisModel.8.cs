@@ -161,7 +161,7 @@ namespace ZenviNia.Structure
 
 			internal double forceScale = 1.0;
 
-			internal ZenviNia.Geometry.NodeOctree nodeOctree = new ZenviNia.Geometry.NodeOctree(StructureModel.Tolerances.pointTol);
+			internal ZenviNia.Geometry.NodeOctree nodeOctree = new ZenviNia.Geometry.NodeOctree(StructureModel.DesignModel.pointTol);
 
 			/// <summary>
 			/// Without a model, the node array is built against a null owner; the internal
@@ -495,11 +495,11 @@ namespace ZenviNia.Structure
 
 		private void BakeStructLists(BakeOptions a)
 		{
-			int last = ModelRegistry.StructLists.Last;
+			int last = ModelRegistry.Lists.Last;
 			int num3 = 0;
 			for (int i = 1; i <= last; i++)
 			{
-				ZenviNia.Structure.StructLists.StructList structList = ModelRegistry.StructLists[i];
+				ZenviNia.Structure.StructLists.StructList structList = ModelRegistry.Lists[i];
 				if (structList != null && (structList.Status == StructObj.STATUS.INTERNAL || a.BakeAll))
 				{
 					num3++;

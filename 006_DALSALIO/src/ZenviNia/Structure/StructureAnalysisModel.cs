@@ -25,7 +25,7 @@ namespace ZenviNia.Structure
     {
         internal static string FirstSetting = StringTable.Lookup(6477), SaveFileExtension = StringTable.Lookup(6483);
         internal static string DefaultModelFolder = StringTable.Lookup(6495), FourthSetting = StringTable.Lookup(6512);
-        internal static string FifthSetting = StringTable.Lookup(6551), LicenseKey = StringTable.Lookup(6578);
+        internal static string FifthSetting = mLayerName, LicenseKey = mUserStringKey;
         internal static string SapVersion = StringTable.Lookup(6542);
 
         internal static cOAPI EtabsApi = null;
@@ -53,7 +53,7 @@ namespace ZenviNia.Structure
             {
                 // The initialized flag tells the caller that a new instance was started here, as
                 // opposed to an existing one being reused.
-                cet(options.LicenseLevel, false, options.AttachToInstance, ref message);
+                InitializeModel(options.LicenseLevel, false, options.AttachToInstance, ref message);
                 initialized = true;
             }
 
@@ -71,7 +71,7 @@ namespace ZenviNia.Structure
             if (newModel || options.NewFile || string.IsNullOrEmpty(templatePath) == false)
             {
                 if (string.IsNullOrEmpty(templatePath) == false)
-                    cfa(templatePath);
+                    OpenModelFile(templatePath);
                 else
                 {
                     // The API's eUnits enum is assumed to sit one step above this model's Units
@@ -99,7 +99,7 @@ namespace ZenviNia.Structure
             double asq = 1, mtoModel = 1;
             // The scales computed here are stored in options, so that every later bake and mesh
             // write converts with the same factors.
-            cfg((ETABSv1.eUnits)((int)this.Units + 1), out asq, out mtoModel);
+            GetUnitFactors((ETABSv1.eUnits)((int)this.Units + 1), out asq, out mtoModel);
             options.lengthScale = asq;
             options.forceScale = mtoModel;
 
@@ -116,7 +116,7 @@ namespace ZenviNia.Structure
                     string key = names.GetValue(j) as string;
                     if (this.UseExistingObjects)
                     {
-                        int nodeID = cff(key, 5);
+                        int nodeID = ParseTrailingNumber(key, 5);
                         if (nodeID > 0)
                         {
                             EtabsApi.SapModel.PointObj.GetCoordCartesian(key, ref xval, ref yval, ref zval, StringTable.Lookup(9350));
@@ -128,12 +128,12 @@ namespace ZenviNia.Structure
                             if (ste == null)
                             {
                                 ste = new StructNode(nodeID, coor);
-                                ste.dax = key;
+                                ste.UniqueName = key;
                                 options.nodes.Add(ste);
-                                EtabsApi.SapModel.PointObj.SetSpecialPoint(key, false, StructObj.dbg);
+                                EtabsApi.SapModel.PointObj.SetSpecialPoint(key, false, StructObj.DefaultItemType);
                             }
-                            else if (ste.dax != key)
-                                ste.dbi = key;
+                            else if (ste.UniqueName != key)
+                                ste.mOldName = key;
                         }
                     }
                     else
@@ -141,9 +141,9 @@ namespace ZenviNia.Structure
                         FrameSection pNode = ModelRegistry.Nodes.getByName(key);
                         if (pNode != null)
                         {
-                            StructNode newNode = new StructNode(pNode.ID, pNode.sqs);
+                            StructNode newNode = new StructNode(pNode.ID, pNode.mModelPt);
                             options.nodes.Add(newNode);
-                            EtabsApi.SapModel.PointObj.SetSpecialPoint(key, false, StructObj.dbg);
+                            EtabsApi.SapModel.PointObj.SetSpecialPoint(key, false, StructObj.DefaultItemType);
                         }
                     }
                 }
@@ -162,15 +162,15 @@ namespace ZenviNia.Structure
                         // left alone.
                         if (key.StartsWith(StringTable.Lookup(9368), true, System.Globalization.CultureInfo.CurrentCulture))
                         {
-                            int beamID = cff(key, 7);
+                            int beamID = ParseTrailingNumber(key, 7);
                             if (beamID > 0)
                             {
-                                SAPElem memData = ModelRegistry.Elements2[beamID];
+                                SAPElem memData = ModelRegistry.Elements2[beamID] as SAPElem;
                                 if (memData == null)
                                 {
                                     // A failed delete is only reported, and the loop goes on with
                                     // the remaining frames.
-                                    int ret = EtabsApi.SapModel.FrameObj.Delete(key, StructObj.dbg);
+                                    int ret = EtabsApi.SapModel.FrameObj.Delete(key, StructObj.DefaultItemType);
                                     if (ret != 0)
                                         ggBasic.printMessage(StringTable.Lookup(6184) + key);
                                 }
@@ -178,15 +178,15 @@ namespace ZenviNia.Structure
                                 {
                                     // Flagged marks elements that already exist in the model.
                                     memData.Flagged = true;
-                                    if (memData.dax != key)
-                                        memData.dbi = key;
+                                    if (memData.UniqueName != key)
+                                        memData.mOldName = key;
                                 }
                             }
                         }
                     }
                     else
                     {
-                        SAPElem memData = ModelRegistry.Elements2.getByName(key);
+                        SAPElem memData = ModelRegistry.Elements2.getByName(key) as SAPElem;
                         if (memData != null)
                             memData.Flagged = true;
                     }
@@ -202,31 +202,31 @@ namespace ZenviNia.Structure
                     {
                         if (key.StartsWith(StringTable.Lookup(9368), true, System.Globalization.CultureInfo.CurrentCulture))
                         {
-                            int memberID = cff(key, 7);
+                            int memberID = ParseTrailingNumber(key, 7);
                             if (memberID > 0)
                             {
-                                SAPElem memData = ModelRegistry.Elements2[memberID];
+                                SAPElem memData = ModelRegistry.Elements2[memberID] as SAPElem;
                                 if (memData == null)
                                 {
                                     // Links follow the same rule as frames: generated links with
                                     // no registry element are deleted, and surviving ones are
                                     // flagged.
-                                    int ret = EtabsApi.SapModel.LinkObj.Delete(key, StructObj.dbg);
+                                    int ret = EtabsApi.SapModel.LinkObj.Delete(key, StructObj.DefaultItemType);
                                     if (ret != 0)
                                         ggBasic.printMessage(StringTable.Lookup(6184) + key);
                                 }
                                 else
                                 {
                                     memData.Flagged = true;
-                                    if (memData.dax != key)
-                                        memData.dbi = key;
+                                    if (memData.UniqueName != key)
+                                        memData.mOldName = key;
                                 }
                             }
                         }
                     }
                     else
                     {
-                        SAPElem memData = ModelRegistry.Elements2.getByName(key);
+                        SAPElem memData = ModelRegistry.Elements2.getByName(key) as SAPElem;
                         if (memData != null)
                             memData.Flagged = true;
                     }
@@ -241,11 +241,11 @@ namespace ZenviNia.Structure
                     // flagged through Elements2 under the same ID.
                     if (key.StartsWith(StringTable.Lookup(9368), true, System.Globalization.CultureInfo.CurrentCulture))
                     {
-                        int panelID = cff(key, 5);
+                        int panelID = ParseTrailingNumber(key, 5);
                         if (panelID > 0)
                         {
                             if (ModelRegistry.Areas[panelID] == null)
-                                EtabsApi.SapModel.AreaObj.Delete(key, StructObj.dbg);
+                                EtabsApi.SapModel.AreaObj.Delete(key, StructObj.DefaultItemType);
                             else if (ModelRegistry.Elements2[panelID] != null)
                                 ModelRegistry.Elements2[panelID].Flagged = true;
                         }
@@ -451,8 +451,8 @@ namespace ZenviNia.Structure
                 int pos = L1.IndexOf(StringTable.Lookup(7387));
                 string[] parts = L1.Substring(0, pos).Split(StringTable.Lookup(7383).ToCharArray());
                 // The unit token is assumed to be the second field after the marker. The parsed SI
-                // factor is also cached in cuj.sqt as a side effect.
-                return (cuj.sqt = UnitConversion.getXformUnitToSI(parts[1]));
+                // factor is also cached in mUnitScale.LengthFactor as a side effect.
+                return (mUnitScale.LengthFactor = UnitConversion.getXformUnitToSI(parts[1]));
             }
             // A return of -1 means the marker was not found in the line.
             return -1;
@@ -463,24 +463,24 @@ namespace ZenviNia.Structure
         {
             ScaleFactors x = new ScaleFactors();
             if (force == eForce.kip)
-                x.sqv = 0.00022480894387;
+                x.ForceFactor = 0.00022480894387;
             else if (force == eForce.kN)
-                x.sqv = 0.001;
+                x.ForceFactor = 0.001;
             else if (force == eForce.lb)
-                x.sqv = 0.22480894387;
+                x.ForceFactor = 0.22480894387;
             else if (force == eForce.tonf)
-                x.sqv = 0.001;
+                x.ForceFactor = 0.001;
 
             if (length == eLength.cm)
-                x.sqt = 100;
+                x.LengthFactor = 100;
             else if (length == eLength.ft)
-                x.sqt = 3.28084;
+                x.LengthFactor = 3.28084;
             else if (length == eLength.inch)
-                x.sqt = 39.3708;
+                x.LengthFactor = 39.3708;
             else if (length == eLength.micron)
-                x.sqt = 1e6;
+                x.LengthFactor = 1e6;
             else if (length == eLength.mm)
-                x.sqt = 1000;
+                x.LengthFactor = 1000;
             return x;
         }
 
@@ -489,33 +489,33 @@ namespace ZenviNia.Structure
             switch (units)
             {
                 case eUnits.kgf_cm_C:
-                    return new ScaleFactors() { sqt = 100 };
+                    return new ScaleFactors() { LengthFactor = 100 };
                 case eUnits.kgf_mm_C:
-                    return new ScaleFactors() { sqt = 1000 };
+                    return new ScaleFactors() { LengthFactor = 1000 };
                 case eUnits.kip_ft_F:
-                    return new ScaleFactors() { sqv = 0.00022480894387, sqt = 3.28084 };
+                    return new ScaleFactors() { ForceFactor = 0.00022480894387, LengthFactor = 3.28084 };
                 case eUnits.kip_in_F:
-                    return new ScaleFactors() { sqv = 0.00022480894387, sqt = 39.3708 };
+                    return new ScaleFactors() { ForceFactor = 0.00022480894387, LengthFactor = 39.3708 };
                 case eUnits.kN_cm_C:
-                    return new ScaleFactors() { sqv = 0.001, sqt = 100 };
+                    return new ScaleFactors() { ForceFactor = 0.001, LengthFactor = 100 };
                 case eUnits.kN_mm_C:
-                    return new ScaleFactors() { sqv = 0.001, sqt = 1000 };
+                    return new ScaleFactors() { ForceFactor = 0.001, LengthFactor = 1000 };
                 case eUnits.kN_m_C:
-                    return new ScaleFactors() { sqv = 0.001 };
+                    return new ScaleFactors() { ForceFactor = 0.001 };
                 case eUnits.lb_ft_F:
-                    return new ScaleFactors() { sqv = 0.22480894387, sqt = 3.28084 };
-                // Unit scale factors multiply SI values (N, m) into model units; sqt is length and
-                // sqv is force, for example kN_m_C gives sqv = 0.001, so 5000 N becomes 5 kN.
+                    return new ScaleFactors() { ForceFactor = 0.22480894387, LengthFactor = 3.28084 };
+                // Unit scale factors multiply SI values (N, m) into model units; LengthFactor is length and
+                // ForceFactor is force, for example kN_m_C gives ForceFactor = 0.001, so 5000 N becomes 5 kN.
                 case eUnits.lb_in_F:
-                    return new ScaleFactors() { sqv = 0.22480894387, sqt = 39.3708 };
+                    return new ScaleFactors() { ForceFactor = 0.22480894387, LengthFactor = 39.3708 };
                 case eUnits.N_cm_C:
-                    return new ScaleFactors() { sqt = 100 };
+                    return new ScaleFactors() { LengthFactor = 100 };
                 case eUnits.N_mm_C:
-                    return new ScaleFactors() { sqt = 1000 };
+                    return new ScaleFactors() { LengthFactor = 1000 };
                 case eUnits.Ton_cm_C:
-                    return new ScaleFactors() { sqt = 100 };
+                    return new ScaleFactors() { LengthFactor = 100 };
                 case eUnits.Ton_mm_C:
-                    return new ScaleFactors() { sqt = 1000 };
+                    return new ScaleFactors() { LengthFactor = 1000 };
                 default:
                     return new ScaleFactors();
             }
@@ -552,20 +552,20 @@ namespace ZenviNia.Structure
             cOAPI oCOAPI = EtabsApi;
             if (oCOAPI == null)
             {
-                cet(level, false, attachToInstance, ref message);
+                InitializeModel(level, false, attachToInstance, ref message);
             }
             try
             {
-                return cez(level, attachToInstance, path);
+                return BrowseForModel(level, attachToInstance, path);
             }
             catch
             { }
             try
             {
                 EtabsApi = null;
-                cet(level, false, attachToInstance, ref message);
+                InitializeModel(level, false, attachToInstance, ref message);
                 if (EtabsApi != null)
-                    return cez(level, attachToInstance, path);
+                    return BrowseForModel(level, attachToInstance, path);
             }
             catch
             { }
@@ -580,7 +580,7 @@ namespace ZenviNia.Structure
             cOAPI oCOAPI = EtabsApi;
             if (oCOAPI == null)
             {
-                cet(level, true, false, ref omessage);
+                InitializeModel(level, true, false, ref omessage);
                 if (!string.IsNullOrEmpty(omessage))
                     ggBasic.printMessage(omessage);
             }
@@ -588,8 +588,8 @@ namespace ZenviNia.Structure
             // the scale factors, not this model's Units.
             ScaleFactors sf = GetScaleFactorsForUnits(EtabsApi.SapModel.GetPresentUnits());
             BakeOptions a3 = new BakeOptions(this, true, false, false, false);
-            double asq = a3.lengthScale = sf.sqt;
-            a3.forceScale = sf.sqv;
+            double asq = a3.lengthScale = sf.LengthFactor;
+            a3.forceScale = sf.ForceFactor;
             BakeFactory b = new BakeFactory(EtabsApi.SapModel);
 
             int count = ModelRegistry.Sections.Last;
@@ -605,7 +605,7 @@ namespace ZenviNia.Structure
                     ardbg = ggBasic.ToRGB(memberSection.dbc);
 
                 // Sections are baked first, because members baked later refer to them by name.
-                memberSection.dth.__nac604c3ff41ee254e6d5d064(EtabsApi.SapModel, memberSection.dax, memberSection.Material, ardbg, memberSection.fms, memberSection.Guid == Guid.Empty ? "" : memberSection.Guid.ToString(), a3, b);
+                memberSection.dth.__nac604c3ff41ee254e6d5d064(EtabsApi.SapModel, memberSection.UniqueName, memberSection.Material, ardbg, memberSection.fms, memberSection.Guid == Guid.Empty ? "" : memberSection.Guid.ToString(), a3, b);
             }
 
             EtabsApi.SapModel.GetPresentCoordSystem();
@@ -615,12 +615,12 @@ namespace ZenviNia.Structure
                 FrameSection localNode = ModelRegistry.Nodes[i];
                 if (localNode == null)
                     continue;
-                Point3d coor = localNode.sqs;
-                string key = localNode.dax;
+                Point3d coor = localNode.mModelPt;
+                string key = localNode.UniqueName;
                 // AddCartesian may rename the point and writes the final name back into dax.
                 // Restraints below use the name captured before the call.
-                int ret = EtabsApi.SapModel.PointObj.AddCartesian(coor.X * asq, coor.Y * asq, coor.Z * asq, ref localNode.dax, localNode.dax, StringTable.Lookup(7377), true, 0);
-                StructNodeRestraint restraints = localNode.crl;
+                int ret = EtabsApi.SapModel.PointObj.AddCartesian(coor.X * asq, coor.Y * asq, coor.Z * asq, ref localNode.UniqueName, localNode.UniqueName, StringTable.Lookup(7377), true, 0);
+                StructNodeRestraint restraints = localNode.Restraint;
                 if (restraints != null)
                 {
                     // Restraints are only set when at least one direction is fixed. Points that
@@ -628,7 +628,7 @@ namespace ZenviNia.Structure
                     if (restraints.X || restraints.Y || restraints.Z || restraints.XX || restraints.YY || restraints.ZZ)
                     {
                         bool[] restr = new bool[] { restraints.X, restraints.Y, restraints.Z, restraints.XX, restraints.YY, restraints.ZZ };
-                        EtabsApi.SapModel.PointObj.SetRestraint(key, ref restr, StructObj.dbg);
+                        EtabsApi.SapModel.PointObj.SetRestraint(key, ref restr, StructObj.DefaultItemType);
                     }
                 }
             }
@@ -636,7 +636,7 @@ namespace ZenviNia.Structure
             count = ModelRegistry.Elements2.Last;
             for (int i = 1; i <= count; ++i)
             {
-                SAPElem memberData = ModelRegistry.Elements2[i];
+                SAPElem memberData = ModelRegistry.Elements2[i] as SAPElem;
                 if (memberData != null)
                     memberData.BakeToEtabs(EtabsApi.SapModel, a3, b);
             }
@@ -657,7 +657,7 @@ namespace ZenviNia.Structure
         internal bool ProcessDesigns(List<StructDesign> designs, List<string> names, List<string> messages, List<IStructBeam> beams)
         {
             double asq = 1, mtoModel = 1;
-            bool r = cfg(Units, out asq, out mtoModel);
+            bool r = setFactors(Units, out asq, out mtoModel);
             for (int i = 0; i < designs.Count; i++)
             {
                 if (designs[i] == null)
@@ -781,8 +781,8 @@ namespace ZenviNia.Structure
                 ret = EtabsApi.SapModel.Analyze.SetRunCaseFlag("", false, true);
                 foreach (SAPLoadCase lc in cases)
                 {
-                    ret = EtabsApi.SapModel.Analyze.DeleteResults(lc.dax, false);
-                    ret = EtabsApi.SapModel.Analyze.SetRunCaseFlag(lc.dax, true, false);
+                    ret = EtabsApi.SapModel.Analyze.DeleteResults(lc.UniqueName, false);
+                    ret = EtabsApi.SapModel.Analyze.SetRunCaseFlag(lc.UniqueName, true, false);
                 }
             }
 

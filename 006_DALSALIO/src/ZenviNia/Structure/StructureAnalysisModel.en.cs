@@ -104,8 +104,8 @@ namespace ZenviNia.Structure
                                     {
                                     if (EtabsApi.SapModel.PointObj.GetCommonTo(name, ref cAssoc) == 0 && cAssoc == 0)
                                         {
-                                        EtabsApi.SapModel.PointObj.DeleteRestraint(name, StructObj.ItemTypeObjects);
-                                        EtabsApi.SapModel.PointObj.DeleteSpecialPoint(name, StructObj.ItemTypeObjects);
+                                        EtabsApi.SapModel.PointObj.DeleteRestraint(name, StructObj.DefaultItemType);
+                                        EtabsApi.SapModel.PointObj.DeleteSpecialPoint(name, StructObj.DefaultItemType);
                                         }
                                     }
                                 }
@@ -406,10 +406,10 @@ namespace ZenviNia.Structure
                     }
                 List<SAPShell> areasOneWayWalls = new List<SAPShell>(), areasDecking = new List<SAPShell>();
                 numSectFPs = 0;
-                modNumSect = ModelRegistry.Shells.Last + 1;
+                modNumSect = ModelRegistry.Props2D.Last + 1;
                 for (int l1 = 1; l1 < modNumSect; ++l1)
                     {
-                    SAPShell SAPSolid = ModelRegistry.Shells[l1];
+                    SAPShell SAPSolid = ModelRegistry.Props2D[l1];
                     if (SAPSolid == null || (!options.BakeAll && SAPSolid.Status != StructObj.STATUS.NEW))
                         { continue; }
                     string ss = SAPSolid.ToString();
@@ -458,7 +458,7 @@ namespace ZenviNia.Structure
         /// </summary>
         private void BakeStoriesAndGrids(StructureAnalysisModel.BakeOptions options, StructureAnalysisModel.BakeFactory factory)
             {
-            int modNumPts = ModelRegistry.Stories.Last, numDone = 0;
+            int modNumPts = ModelRegistry.Levels.Last, numDone = 0;
             ETABSv1.cStory api = EtabsApi.SapModel.Story;
             double fUnit = options.lengthScale;
             List<BuildingStory> stories = new List<BuildingStory>();
@@ -489,7 +489,7 @@ namespace ZenviNia.Structure
                 }
             for (int j = 1; j <= modNumPts; j++)
                 {
-                BuildingStory bs = ModelRegistry.Stories[j];
+                BuildingStory bs = ModelRegistry.Levels[j];
                 if (bs != null)
                     {
                     BuildingStory existingStory;

@@ -98,14 +98,14 @@ namespace ZenviNia.Structure.Elements
                 Mesh mesh = new Mesh();
                 for (int i = 0; i < num3; i++)
                 {
-                    StructNode node = base.mModel.akf.isn[this.mNodes[i]];
+                    StructNode node = ProjectContext.ModelRegistry.Nodes[this.mNodes[i]];
                     if (node == null)
                     {
                         // One missing node aborts the face entirely rather than drawing a partial
                         // polygon.
                         return null;
                     }
-                    mesh.Vertices.Add(node.qqj);
+                    mesh.Vertices.Add(node.mModelPt);
                 }
                 if (num3 == 3)
                 {
@@ -117,7 +117,7 @@ namespace ZenviNia.Structure.Elements
                 }
                 // Vertices are collected in model units, and the whole mesh is converted to
                 // document units only once at the end.
-                mesh.Transform(GGRhino.GGRhino.mXformToCAD);
+                mesh.Transform(GGRhino.mXformToCAD);
                 return mesh;
             }
         }
@@ -132,7 +132,7 @@ namespace ZenviNia.Structure.Elements
                     return null;
                 }
                 // getCentLine returns a fresh copy here, so transforming it leaves mCL unchanged.
-                centLine.Transform(GGRhino.GGRhino.mXformToCAD);
+                centLine.Transform(GGRhino.mXformToCAD);
                 return centLine;
             }
             set
@@ -147,7 +147,7 @@ namespace ZenviNia.Structure.Elements
                 // this element. The duplicate receives the same mXformToCAD transform that the
                 // getter applies to its copy.
                 this.mCL = curve.DuplicateCurve();
-                this.mCL.Transform(GGRhino.GGRhino.mXformToCAD);
+                this.mCL.Transform(GGRhino.mXformToCAD);
             }
         }
 
@@ -158,7 +158,7 @@ namespace ZenviNia.Structure.Elements
                 Mesh meshRep = this.getMeshRep();
                 if (meshRep != null)
                 {
-                    meshRep.Transform(GGRhino.GGRhino.mXformToCAD);
+                    meshRep.Transform(GGRhino.mXformToCAD);
                 }
                 return meshRep;
             }
@@ -430,7 +430,7 @@ namespace ZenviNia.Structure.Elements
             // The name is written unescaped. A comma inside it would shift every later field by
             // one.
             return string.Concat(new object[] { 
-                "0,", this.mID, ",", (this.mGlobalID == Guid.Empty) ? "" : this.mGlobalID.ToString(), ",", this.mName, ",", this.mSID, ",", Convert.ToInt16(this.mDummy), ",", str, ",", this.mPropID, 
+                "0,", ID, ",", (Guid == Guid.Empty) ? "" : Guid.ToString(), ",", Name, ",", this.mSID, ",", Convert.ToInt16(this.mDummy), ",", str, ",", this.mPropID, 
                 ",", base.mGroupID, ",", this.mCode, ",", this.mOrientNode, ",", this.mRotation.ToString(ggBasic.niDOT), ",", str2, ",", str3, 
                 ",", this.mInsertPoint.ToString(), ",", BasicOpenNurbs.XFormToString(this.mSectTransform), ",", (int) this.mOrientionAxisWhenVertical, ",", (int) this.mOrientationAxisWhenNonVertical, 
                 ",", BasicOpenNurbs.VecToString(this.mVerticalDirection), ",", BasicOpenNurbs.VecToString(this.mDefaultDirectionWhenVertical), ",", BasicOpenNurbs.VecToString(this.mDefaultDirectionWhenNonVertical)
@@ -442,7 +442,7 @@ namespace ZenviNia.Structure.Elements
             return this.ToBaseString();
         }
 
-        internal static StructElem Parse(string str, StructModelBase sm)
+        internal static StructElem Parse(string str, StructureModel sm)
         {
             // Only records tagged "0," are element records. Any other line gives null.
             if (str.StartsWith("0,"))
@@ -460,20 +460,20 @@ namespace ZenviNia.Structure.Elements
             // Fields 0 to 5 have fixed positions. The running index starts at 6, where the node
             // count is.
             int num7 = 6;
-            base.mID = int.Parse(fields[1]);
+            ID = int.Parse(fields[1]);
             if (!string.IsNullOrEmpty(fields[2]))
             {
                 // An unreadable GUID is ignored and the field keeps its previous value. The
                 // remaining fields are still read.
                 try
                 {
-                    base.mGlobalID = new Guid(fields[2]);
+                    Guid = new Guid(fields[2]);
                 }
                 catch (Exception)
                 {
                 }
             }
-            base.mName = fields[3];
+            Name = fields[3];
             base.mSID = fields[4];
             base.mDummy = Convert.ToBoolean(int.Parse(fields[5]));
             // A count of zero or less leaves the existing array in place. No entries are read, and
@@ -715,7 +715,7 @@ namespace ZenviNia.Structure.Elements
             // model flag ajv is set.
             if (atts == null)
             {
-                base.mName = String.Concat(new object[] {mModel.ajv ? "x" : "", mID});
+                Name = String.Concat(new object[] {ProjectContext.mUsePrefixedNames ? "x" : "", ID});
                 return;
             }
 
@@ -723,30 +723,30 @@ namespace ZenviNia.Structure.Elements
 
             base.mGroupID = atts.mGroup;
 
-            if (mModel.ajv)
+            if (ProjectContext.mUsePrefixedNames)
             {
                 // With the ajv flag set, the name is "x" plus the ID, followed by "." and the
                 // given name when one exists.
-                mName = String.Concat(new object[] {"x", mID, (atts != null) && !string.IsNullOrEmpty(atts.mName) ? ("." + atts.mName) : ""});
+                Name = String.Concat(new object[] {"x", ID, (atts != null) && !string.IsNullOrEmpty(atts.mName) ? ("." + atts.mName) : ""});
             }
             else if (!string.IsNullOrEmpty(atts.mName))
             {
                 // A given name already used by a different element is prefixed with this ID and a
                 // dot to keep names distinct. When no element holds the name, it is used as given.
                 // When the holder is this element, the current name is left as it is.
-                j j2 = mModel.akf.isi.atf(atts.mName);
+                StructElem j2 = ProjectContext.ModelRegistry.Elements2.getByName(atts.mName);
                 if (j2 == null)
                 {
-                    base.mName = atts.mName;
+                    Name = atts.mName;
                 }
                 else if ((object) j2 != this)
                 {
-                    base.mName = String.Concat(new object[] {mID, ".", atts.mName});
+                    Name = String.Concat(new object[] {ID, ".", atts.mName});
                 }
             }
             else
             {
-                base.mName = mID.ToString();
+                Name = ID.ToString();
             }
 
             mDummy = atts.mDummy;
@@ -835,7 +835,7 @@ namespace ZenviNia.Structure.Elements
                 {
                     return new Point3d();
                 }
-                centLine.Transform(GGRhino.GGRhino.mXformToCAD);
+                centLine.Transform(GGRhino.mXformToCAD);
                 // For a frame, the point lies 30% of the way along the chord. Example: a 10-unit
                 // member gives the point 3 units from its start.
                 Vector3d vectord = centLine.PointAtEnd - centLine.PointAtStart;
@@ -852,15 +852,15 @@ namespace ZenviNia.Structure.Elements
             Point3d zero = new Point3d();
             for (int i = 0; i < num2; i++)
             {
-                StructNode node = base.mModel.akf.isn[this.mNodes[i]];
+                StructNode node = ProjectContext.ModelRegistry.Nodes[this.mNodes[i]];
                 if (node != null)
                 {
-                    zero += node.qqj;
+                    zero += node.mModelPt;
                 }
             }
             // The coordinates are summed and the sum is scaled by mScaleToCAD/n. A missing node
             // adds nothing but is still counted in n, which pulls the point toward the origin.
-            double num4 = GGRhino.GGRhino.mScaleToCAD / ((double) num2);
+            double num4 = GGRhino.mScaleToCAD / ((double) num2);
             return new Point3d((num4 * zero.X), (num4 * zero.Y), (num4 * zero.Z));
         }
 
@@ -903,25 +903,25 @@ namespace ZenviNia.Structure.Elements
             {
                 return Plane.Unset;
             }
-            Struct2DProp prop = base.mModel.akf.ise[this.mPropID];
-            StructNode node = base.mModel.akf.isn[this.mNodes[0]];
+            Struct2DProp prop = ProjectContext.ModelRegistry.Props2D[this.mPropID];
+            StructNode node = ProjectContext.ModelRegistry.Nodes[this.mNodes[0]];
             if (node == null)
             {
                 return Plane.Unset;
             }
-            Point3d pt0 = node.qqj;
-            node = base.mModel.akf.isn[this.mNodes[1]];
+            Point3d pt0 = node.mModelPt;
+            node = ProjectContext.ModelRegistry.Nodes[this.mNodes[1]];
             if (node == null)
             {
                 return Plane.Unset;
             }
-            Point3d pt1 = node.qqj;
-            node = base.mModel.akf.isn[this.mNodes[2]];
+            Point3d pt1 = node.mModelPt;
+            node = ProjectContext.ModelRegistry.Nodes[this.mNodes[2]];
             if (node == null)
             {
                 return Plane.Unset;
             }
-            Point3d pt2 = node.qqj;
+            Point3d pt2 = node.mModelPt;
             // Without a fourth corner, pt3 equals pt0. The second diagonal then runs from pt1 back
             // to pt0, so the same cross product serves for triangles.
             Point3d pt3 = pt0;
@@ -930,10 +930,10 @@ namespace ZenviNia.Structure.Elements
             bool isQuad = (this.mNodes.GetUpperBound(0) > 2) && ((this.mNodeCount == 0) || (this.mNodeCount > 3));
             if (isQuad)
             {
-                node = base.mModel.akf.isn[this.mNodes[3]];
+                node = ProjectContext.ModelRegistry.Nodes[this.mNodes[3]];
                 if (node != null)
                 {
-                    pt3 = node.qqj;
+                    pt3 = node.mModelPt;
                 }
             }
             // Offsets are added per corner and only where they are set. The fourth offset applies
@@ -995,7 +995,7 @@ namespace ZenviNia.Structure.Elements
             // When the normal's angle to global X has a cosine above the model threshold akh
             // (compared as an absolute value here), the axes are built from global Z. Otherwise
             // they are built from global X.
-            if (Math.Abs(Math.Cos(angle)) > base.mModel.akh)
+            if (Math.Abs(Math.Cos(angle)) > ProjectContext.dPI)
             {
                 Vector3d horizontal = Vector3d.CrossProduct(normal, Vector3d.ZAxis);
                 Vector3d upward = Vector3d.CrossProduct(horizontal, normal);
@@ -1012,32 +1012,32 @@ namespace ZenviNia.Structure.Elements
             {
                 return Plane.Unset;
             }
-            StructNode node = base.mModel.akf.isn[this.mNodes[0]];
+            StructNode node = ProjectContext.ModelRegistry.Nodes[this.mNodes[0]];
             if (node == null)
             {
                 return Plane.Unset;
             }
-            Point3d pt0 = node.qqj;
-            node = base.mModel.akf.isn[this.mNodes[1]];
+            Point3d pt0 = node.mModelPt;
+            node = ProjectContext.ModelRegistry.Nodes[this.mNodes[1]];
             if (node == null)
             {
                 return Plane.Unset;
             }
-            Point3d pt1 = node.qqj;
-            node = base.mModel.akf.isn[this.mNodes[2]];
+            Point3d pt1 = node.mModelPt;
+            node = ProjectContext.ModelRegistry.Nodes[this.mNodes[2]];
             if (node == null)
             {
                 return Plane.Unset;
             }
-            Point3d pt2 = node.qqj;
+            Point3d pt2 = node.mModelPt;
             Point3d pt3 = pt0;
             bool isQuad = (this.mNodes.GetUpperBound(0) > 2) && ((this.mNodeCount == 0) || (this.mNodeCount > 3));
             if (isQuad)
             {
-                node = base.mModel.akf.isn[this.mNodes[3]];
+                node = ProjectContext.ModelRegistry.Nodes[this.mNodes[3]];
                 if (node != null)
                 {
-                    pt3 = node.qqj;
+                    pt3 = node.mModelPt;
                 }
             }
             if (this.mOffsets != null)
@@ -1085,7 +1085,7 @@ namespace ZenviNia.Structure.Elements
             double angle = BasicOpenNurbs.calcAngleBetweenVectors(Vector3d.XAxis, normal);
             // Unlike getAreaPlane, the cosine is not made absolute here, so a normal pointing
             // along negative X takes the second branch.
-            if (Math.Cos(angle) > base.mModel.akh)
+            if (Math.Cos(angle) > ProjectContext.dPI)
             {
                 Vector3d horizontal = Vector3d.CrossProduct(normal, Vector3d.ZAxis);
                 horizontal.Unitize();
@@ -1128,41 +1128,41 @@ namespace ZenviNia.Structure.Elements
             // All orientation settings of the element are passed in: vector, rotation, vertical
             // test direction, and the default directions and axes for vertical and non-vertical
             // members.
-            return adq.jfs(origin, xPoint, orientPt, this.mOrientVector, this.mRotation, this.mVerticalDirection, this.mDefaultDirectionWhenVertical, this.mOrientionAxisWhenVertical, this.mDefaultDirectionWhenNonVertical, this.mOrientationAxisWhenNonVertical);
+            return ElementGeometry.calcPlane(origin, xPoint, orientPt, this.mOrientVector, this.mRotation, this.mVerticalDirection, this.mDefaultDirectionWhenVertical, this.mOrientionAxisWhenVertical, this.mDefaultDirectionWhenNonVertical, this.mOrientationAxisWhenNonVertical);
         }
 
         internal virtual Plane getOrientation()
         {
             if (this.mElemType == ELEMTYPE.AREA)
             {
-                ZenviNia.Structure.Props.Struct2DProp prop = base.mModel.akf.ise[this.mPropID];
-                StructNode node = base.mModel.akf.isn[this.mNodes[0]];
+                ZenviNia.Structure.Props.Struct2DProp prop = ProjectContext.ModelRegistry.Props2D[this.mPropID];
+                StructNode node = ProjectContext.ModelRegistry.Nodes[this.mNodes[0]];
                 if (node == null)
                 {
                     return Plane.Unset;
                 }
-                Point3d qqj = node.qqj;
-                node = base.mModel.akf.isn[this.mNodes[1]];
+                Point3d mModelPt = node.mModelPt;
+                node = ProjectContext.ModelRegistry.Nodes[this.mNodes[1]];
                 if (node == null)
                 {
                     return Plane.Unset;
                 }
-                Point3d item = node.qqj;
-                node = base.mModel.akf.isn[this.mNodes[2]];
+                Point3d item = node.mModelPt;
+                node = ProjectContext.ModelRegistry.Nodes[this.mNodes[2]];
                 if (node == null)
                 {
                     return Plane.Unset;
                 }
-                Point3d point4 = node.qqj;
-                Point3d point5 = qqj;
+                Point3d point4 = node.mModelPt;
+                Point3d point5 = mModelPt;
                 int upperBound = this.mNodes.GetUpperBound(0);
                 bool flag = (upperBound > 2) && ((this.mNodeCount == 0) || (this.mNodeCount > 3));
                 if (flag)
                 {
-                    node = base.mModel.akf.isn[this.mNodes[3]];
+                    node = ProjectContext.ModelRegistry.Nodes[this.mNodes[3]];
                     if (node != null)
                     {
-                        point5 = node.qqj;
+                        point5 = node.mModelPt;
                     }
                 }
                 if (this.mOffsets != null)
@@ -1173,7 +1173,7 @@ namespace ZenviNia.Structure.Elements
                         Vector3d stTempVec = this.mOffsets[0];
                         if (stTempVec != Vector3d.Unset)
                         {
-                            qqj = qqj + stTempVec;
+                            mModelPt = mModelPt + stTempVec;
                         }
                         if (num2 > 0)
                         {
@@ -1201,7 +1201,7 @@ namespace ZenviNia.Structure.Elements
                         }
                     }
                 }
-                Vector3d vectord2 = point4 - qqj;
+                Vector3d vectord2 = point4 - mModelPt;
                 Vector3d vectord3 = point5 - item;
                 vectord2.Unitize();
                 vectord3.Unitize();
@@ -1211,7 +1211,7 @@ namespace ZenviNia.Structure.Elements
                 // A missing property is treated like local axes: X along edge 0-1.
                 if ((prop == null) || !prop.mGlobalAxis)
                 {
-                    Vector3d vectord5 = item - qqj;
+                    Vector3d vectord5 = item - mModelPt;
                     vectord5.Unitize();
                     Vector3d z = Vector3d.CrossProduct(vectord4, vectord5);
                     // For shells, the rotation in degrees turns the in-plane axes about the
@@ -1225,7 +1225,7 @@ namespace ZenviNia.Structure.Elements
                     return new Plane(origin, vectord5, z);
                 }
                 double num3 = BasicOpenNurbs.calcAngleBetweenVectors(Vector3d.XAxis, vectord4);
-                if (Math.Cos(num3) > base.mModel.akh)
+                if (Math.Cos(num3) > ProjectContext.dPI)
                 {
                     Vector3d vectord7 = Vector3d.CrossProduct(vectord4, Vector3d.ZAxis);
                     vectord7.Unitize();
@@ -1262,12 +1262,12 @@ namespace ZenviNia.Structure.Elements
             // Unset.
             if (this.mOrientNode > 0)
             {
-                StructNode node2 = base.mModel.akf.isn[this.mOrientNode];
+                StructNode node2 = ProjectContext.ModelRegistry.Nodes[this.mOrientNode];
                 if (node2 == null)
                 {
                     return Plane.Unset;
                 }
-                atZAxis = node2.qqj;
+                atZAxis = node2.mModelPt;
             }
             // Types other than CURVE and AREA, such as MASS, get no orientation.
             if (this.mElemType != ELEMTYPE.CURVE)
@@ -1312,18 +1312,18 @@ namespace ZenviNia.Structure.Elements
                 {
                     return Line.Unset;
                 }
-                StructNode node3 = base.mModel.akf.isn[this.mNodes[0]];
+                StructNode node3 = ProjectContext.ModelRegistry.Nodes[this.mNodes[0]];
                 if (node3 == null)
                 {
                     return Line.Unset;
                 }
-                start = node3.qqj;
-                node3 = base.mModel.akf.isn[this.mNodes[1]];
+                start = node3.mModelPt;
+                node3 = ProjectContext.ModelRegistry.Nodes[this.mNodes[1]];
                 if (node3 == null)
                 {
                     return Line.Unset;
                 }
-                end = node3.qqj;
+                end = node3.mModelPt;
             }
             Point3d from = start;
             Point3d to = end;
@@ -1346,7 +1346,7 @@ namespace ZenviNia.Structure.Elements
 
         internal virtual InsertPoint getInsertPoint()
         {
-            return InsertPoint.Centroid;
+            return InsertPoint.CENTROID;
         }
 
         internal Curve getSweptProfile()
@@ -1356,7 +1356,7 @@ namespace ZenviNia.Structure.Elements
             {
                 return null;
             }
-            StructPropSec section = base.mModel.akf.isd[this.mPropID];
+            StructPropSec section = ProjectContext.ModelRegistry.Sections[this.mPropID];
             if (section == null)
             {
                 return null;
@@ -1372,14 +1372,14 @@ namespace ZenviNia.Structure.Elements
             Curve curve2 = section.ayg(centLine, plane.Origin + plane.ZAxis, this.mRotation);
             if (curve2 != null)
             {
-                curve2.Transform(GGRhino.GGRhino.mXformToCAD);
+                curve2.Transform(GGRhino.mXformToCAD);
             }
             return curve2;
         }
 
         internal virtual Brep getBrep(bool accurate)
         {
-            StructPropSec section = base.mModel.akf.isd[this.mPropID];
+            StructPropSec section = ProjectContext.ModelRegistry.Sections[this.mPropID];
             if (section == null)
             {
                 return null;
@@ -1395,7 +1395,7 @@ namespace ZenviNia.Structure.Elements
                 section.awz = false;
                 section.Fillets = false;
             }
-            GeometryBase geometry = section.sweepProfileSI(centLine, plane.Origin + plane.ZAxis, this.mRotation, Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.GGRhino.mScaleFromCAD, accurate, this.getInsertPoint());
+            GeometryBase geometry = section.sweepProfileSI(centLine, plane.Origin + plane.ZAxis, this.mRotation, Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.mScaleFromCAD, accurate, this.getInsertPoint());
             section.Cap = cap;
             section.Fillets = fillets;
             if (geometry == null)
@@ -1431,14 +1431,14 @@ namespace ZenviNia.Structure.Elements
                 {
                     return null;
                 }
-                StructPropSec section = base.mModel.akf.isd[this.mPropID];
+                StructPropSec section = ProjectContext.ModelRegistry.Sections[this.mPropID];
                 if (section == null)
                 {
                     return null;
                 }
                 Plane plane = this.getOrientation();
                 double absoluteTolerance = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance;
-                absoluteTolerance *= GGRhino.GGRhino.mScaleFromCAD;
+                absoluteTolerance *= GGRhino.mScaleFromCAD;
                 // Curved members are swept and meshed. Straight members reuse the section's
                 // prebuilt mesh, which avoids a sweep.
                 if (!centLine.IsLinear(absoluteTolerance))
@@ -1513,13 +1513,13 @@ namespace ZenviNia.Structure.Elements
             int upperBound = this.mNodes.GetUpperBound(0);
             for (int i = 0; i <= upperBound; i++)
             {
-                StructNode node = base.mModel.akf.isn[this.mNodes[i]];
+                StructNode node = ProjectContext.ModelRegistry.Nodes[this.mNodes[i]];
                 if (node == null)
                 {
                     // One missing node gives null for the whole list, never a shorter list.
                     return null;
                 }
-                list.Add(node.qqj);
+                list.Add(node.mModelPt);
             }
             return list;
         }
@@ -1532,7 +1532,7 @@ namespace ZenviNia.Structure.Elements
             {
                 return Point3d.Unset;
             }
-            return base.mModel.akf.isn[this.mNodes[nodeOrder]].qqj;
+            return ProjectContext.ModelRegistry.Nodes[this.mNodes[nodeOrder]].mModelPt;
         }
 
         internal void mergeCollinear()
@@ -1542,17 +1542,17 @@ namespace ZenviNia.Structure.Elements
                 LineCurve curve = this.getCentLine() as LineCurve;
                 if (curve != null)
                 {
-                    StructNode node = base.mModel.akf.isn[this.mNodes[0]];
-                    StructNode node2 = base.mModel.akf.isn[this.mNodes[1]];
+                    StructNode node = ProjectContext.ModelRegistry.Nodes[this.mNodes[0]];
+                    StructNode node2 = ProjectContext.ModelRegistry.Nodes[this.mNodes[1]];
                     Plane plane = this.getOrientation();
                     // The end node is searched first and the start node second. Each successful
                     // merge returns at once after recursing, so one call never merges at both ends
                     // in the same pass.
-                    foreach (int num in node2.anu)
+                    foreach (int num in node2.mRefElems)
                     {
-                        if (num != base.mID)
+                        if (num != ID)
                         {
-                            j other = base.mModel.akf.isi[num];
+                            StructElem other = ProjectContext.ModelRegistry.Elements2[num];
                             if ((other != null) && (other.mPropID == this.mPropID))
                             {
                                 LineCurve curve2 = other.getCentLine() as LineCurve;
@@ -1609,7 +1609,7 @@ namespace ZenviNia.Structure.Elements
                                                 }
                                             }
                                             this.mNodes[1] = other.mNodes[flag ? 0 : 1];
-                                            base.mModel.akf.ius(other, false);
+                                            ProjectContext.ModelRegistry.RemoveFrame(other, false);
                                             this.mergeCollinear();
                                             return;
                                         }
@@ -1618,11 +1618,11 @@ namespace ZenviNia.Structure.Elements
                             }
                         }
                     }
-                    foreach (int num in node.anu)
+                    foreach (int num in node.mRefElems)
                     {
-                        if (num != base.mID)
+                        if (num != ID)
                         {
-                            j other = base.mModel.akf.isi[num];
+                            StructElem other = ProjectContext.ModelRegistry.Elements2[num];
                             if ((other != null) && (other.mPropID == this.mPropID))
                             {
                                 LineCurve curve3 = other.getCentLine() as LineCurve;
@@ -1663,7 +1663,7 @@ namespace ZenviNia.Structure.Elements
                                                 }
                                             }
                                             this.mNodes[0] = other.mNodes[flag ? 1 : 0];
-                                            base.mModel.akf.ius(other, false);
+                                            ProjectContext.ModelRegistry.RemoveFrame(other, false);
                                             this.mergeCollinear();
                                             return;
                                         }
@@ -1703,18 +1703,18 @@ namespace ZenviNia.Structure.Elements
                 {
                     return null;
                 }
-                StructNode node = base.mModel.akf.isn[this.mNodes[0]];
+                StructNode node = ProjectContext.ModelRegistry.Nodes[this.mNodes[0]];
                 if (node == null)
                 {
                     return null;
                 }
-                start = node.qqj;
-                node = base.mModel.akf.isn[this.mNodes[1]];
+                start = node.mModelPt;
+                node = ProjectContext.ModelRegistry.Nodes[this.mNodes[1]];
                 if (node == null)
                 {
                     return null;
                 }
-                end = node.qqj;
+                end = node.mModelPt;
             }
             Point3d from = start;
             Point3d to = end;
@@ -1743,22 +1743,22 @@ namespace ZenviNia.Structure.Elements
             List<Point3d> breakdown = new List<Point3d>(length);
             for (int i = 0; i < (length - 1); i++)
             {
-                StructNode node = base.mModel.akf.isn[nodes[i]];
+                StructNode node = ProjectContext.ModelRegistry.Nodes[nodes[i]];
                 if (node == null)
                 {
                     return null;
                 }
-                breakdown.Add(node.qqj);
+                breakdown.Add(node.mModelPt);
             }
             int index = nodes[length - 1];
             if ((index != 0) && (index != nodes[length - 2]))
             {
-                StructNode node2 = base.mModel.akf.isn[index];
+                StructNode node2 = ProjectContext.ModelRegistry.Nodes[index];
                 if (node2 == null)
                 {
                     return null;
                 }
-                breakdown.Add(node2.qqj);
+                breakdown.Add(node2.mModelPt);
             }
             Curve[] curveArray = new Curve[] { new PolylineCurve(breakdown) };
             // Only the first planar surface built from the outline is returned.
@@ -1798,7 +1798,7 @@ namespace ZenviNia.Structure.Elements
                     breps[4] = this.createPlanarFace(numArray);
                     numArray = new int[] { this.mNodes[3], this.mNodes[0], this.mNodes[4], this.mNodes[7] };
                     breps[5] = this.createPlanarFace(numArray);
-                    item = Brep.JoinBreps(breps, RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.GGRhino.mScaleFromCAD)[0];
+                    item = Brep.JoinBreps(breps, RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.mScaleFromCAD)[0];
                     return item;
                 }
             }
@@ -1840,10 +1840,10 @@ namespace ZenviNia.Structure.Elements
             // The link text is "t:" followed by this ID and the ID of the element whose data the
             // drawn object stands for. When the two differ, both names are joined with "_:_" so
             // the run shows its range.
-            attributes.SetUserString(GGConstants.SAP_GUID, "t:" + this.mID + "," + ifcID);
-            if (ifcID != this.mID)
+            attributes.SetUserString(GGConstants.SAP_GUID, "t:" + ID + "," + ifcID);
+            if (ifcID != ID)
             {
-                StructElem item = base.mModel.akf.isi[ifcID];
+                StructElem item = ProjectContext.ModelRegistry.Elements2[ifcID];
                 if (item != null)
                 {
                     attributes.Name = attributes.Name + "_:_" + item.genName();
@@ -1855,7 +1855,7 @@ namespace ZenviNia.Structure.Elements
             }
             if (this.mElemType == ELEMTYPE.CURVE)
             {
-                StructPropSec prop = base.mModel.akf.isd[this.mPropID];
+                StructPropSec prop = ProjectContext.ModelRegistry.Sections[this.mPropID];
                 if (prop != null)
                 {
                     // Frames take layer, colour and section definition from their section. Other
@@ -1871,7 +1871,7 @@ namespace ZenviNia.Structure.Elements
             }
             else
             {
-                ZenviNia.Structure.Props.Struct2DProp prop2 = base.mModel.akf.ise.ate(this.mPropID);
+                ZenviNia.Structure.Props.Struct2DProp prop2 = ProjectContext.ModelRegistry.Props2D.getByID(this.mPropID);
                 if (prop2 != null)
                 {
                     attributes.LayerIndex = prop2.get3DLayer();
@@ -1921,7 +1921,7 @@ namespace ZenviNia.Structure.Elements
             int num2 = int.Parse(strArray[2]);
             for (int i = num; i <= num2; i++)
             {
-                if (i != this.mID)
+                if (i != ID)
                 {
                     list.Add(i);
                 }
@@ -1937,47 +1937,47 @@ namespace ZenviNia.Structure.Elements
         {
             // With a shared database, elements whose status is not OK are left as they are,
             // without deleting the existing object.
-            if (abj.idt.bSharedDatabase && (this.mStatus != STATUS.OK))
+            if (GlobalSettings.Current.bSharedDatabase && (Status != STATUS.OK))
             {
-                return this.mID;
+                return ID;
             }
             MitreGeom mtGeomStart = null;
             MitreGeom mtGeomEnd = null;
-            int lastID = base.mID;
+            int lastID = ID;
             bool flag = false;
             // The old solid is deleted before any check, so a dummy or volume element ends up with
             // no solid at all.
             this.deleteRhinoObj();
             if (this.mDummy)
             {
-                return this.mID;
+                return ID;
             }
             if (this.mElemType == ELEMTYPE.VOLUME)
             {
-                return this.mID;
+                return ID;
             }
-            double tol = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.GGRhino.mScaleFromCAD;
+            double tol = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.mScaleFromCAD;
             if (this.mElemType == ELEMTYPE.AREA)
             {
                 // The element's own shell thickness is used first. When it is zero or less, the
                 // property thickness and layer are used, and a property without thickness draws
                 // nothing.
                 double thickness = this.mShellThickness;
-                ObjectAttributes attributes2 = this.createAttributes(this.mID);
-                attributes2.LayerIndex = StructModelBase.ajr.iux.LayerIndex;
+                ObjectAttributes attributes2 = this.createAttributes(ID);
+                attributes2.LayerIndex = ProjectContext.layers.m_3d.LayerIndex;
                 if (thickness <= 0.0)
                 {
-                    ZenviNia.Structure.Props.Struct2DProp prop = base.mModel.akf.ise.ate(this.mPropID);
+                    ZenviNia.Structure.Props.Struct2DProp prop = ProjectContext.ModelRegistry.Props2D.getByID(this.mPropID);
                     if (prop == null)
                     {
-                        return base.mID;
+                        return ID;
                     }
                     thickness = prop.mThickness;
                     attributes2.LayerIndex = prop.get3DLayer();
                 }
                 if (thickness <= 0.0)
                 {
-                    return base.mID;
+                    return ID;
                 }
                 List<Point3d> breakdown = new List<Point3d>();
                 int num2 = 0;
@@ -1991,45 +1991,45 @@ namespace ZenviNia.Structure.Elements
                 }
                 for (int i = 0; i < num2; i++)
                 {
-                    Point3d qqj = base.mModel.akf.isn[this.mNodes[i]].qqj;
-                    breakdown.Add(qqj);
+                    Point3d mModelPt = ProjectContext.ModelRegistry.Nodes[this.mNodes[i]].mModelPt;
+                    breakdown.Add(mModelPt);
                 }
                 // The corner outline is filled as a planar surface, then thickened by the shell
                 // thickness within the tolerance.
                 Brep geometry = Brep.CreatePlanarBreps(new PolylineCurve(breakdown))[0];
                 if (geometry == null)
                 {
-                    ggBasic.printMessage("Invalid surface on element " + base.mID + " -> skipping");
-                    return base.mID;
+                    ggBasic.printMessage("Invalid surface on element " + ID + " -> skipping");
+                    return ID;
                 }
                 if (thickness > 0.0)
                 {
                     geometry = HostAppHelper.jkn(geometry, thickness, tol);
                 }
-                geometry.Transform(GGRhino.GGRhino.mXformToCAD);
+                geometry.Transform(GGRhino.mXformToCAD);
                 base.mUuid3d = Rhino.RhinoDoc.ActiveDoc.Objects.AddBrep(geometry, attributes2);
                 // The link to the solid is written onto the element's centreline object, found by
                 // the element's global ID.
-                RhinoObject obj2 = Rhino.RhinoDoc.ActiveDoc.Objects.Find(base.mGlobalID);
+                RhinoObject obj2 = Rhino.RhinoDoc.ActiveDoc.Objects.Find(Guid);
                 ObjectAttributes atts = obj2.Attributes;
                 atts.SetUserString(GGConstants.SAP_3DGUID, base.mUuid3d.ToString());
                 atts.LayerIndex = atts.LayerIndex;
                 Rhino.RhinoDoc.ActiveDoc.Objects.ModifyAttributes(obj2, atts, true);
-                return base.mID;
+                return ID;
             }
             if (this.mElemType != ELEMTYPE.CURVE)
             {
-                return base.mID;
+                return ID;
             }
-            ZenviNia.Structure.Props.StructPropSec prop2 = base.mModel.akf.isd[this.mPropID];
+            ZenviNia.Structure.Props.StructPropSec prop2 = ProjectContext.ModelRegistry.Sections[this.mPropID];
             if (prop2 == null)
             {
-                return base.mID;
+                return ID;
             }
             // Sections whose flag jam is not set get no solid.
             if (!prop2.axf.jam)
             {
-                return base.mID;
+                return ID;
             }
             Curve cl = this.getCentLine();
             // Curved members are always swept individually, never joined into runs.
@@ -2040,21 +2040,21 @@ namespace ZenviNia.Structure.Elements
             }
             else if (prop2.axu() != null)
             {
-                int count = base.mModel.akf.isi.qqn;
+                int count = ProjectContext.ModelRegistry.Elements2.Last;
                 if (!prop2.axf.jal)
                 {
                     // Tapered runs: while each following ID continues this member with a
                     // compatible section, the pieces' solids are removed and one lofted solid is
                     // drawn for the whole run.
-                    if (prop2.axf.jad && !StructModelBase.ajq.optDrawMeshElements && (this.mStatus == STATUS.OK) && isTaperContinuation(this))
+                    if (prop2.axf.jad && !StructureModel.DesignModel.optDrawMeshElements && (Status == STATUS.OK) && isTaperContinuation(this))
                     {
-                        StructElem elem = base.mModel.akf.isi[++lastID];
+                        StructElem elem = ProjectContext.ModelRegistry.Elements2[++lastID];
                         // lastID stops at the collection count, and the element at lastID is taken
                         // as the last piece of the run.
                         while ((lastID < count) && isTaperContinuation(elem))
                         {
                             elem.deleteRhinoObj();
-                            elem = base.mModel.akf.isi[++lastID];
+                            elem = ProjectContext.ModelRegistry.Elements2[++lastID];
                         }
                         elem.deleteRhinoObj();
                         if (prop2.axf.jae)
@@ -2063,20 +2063,20 @@ namespace ZenviNia.Structure.Elements
                         }
                         // The end mitre of a tapered run is taken from the last piece's joint with
                         // its successor.
-                        ZenviNia.Structure.Props.StructPropSec prop4 = base.mModel.akf.isd[base.mModel.akf.isi[lastID].mPropID];
+                        ZenviNia.Structure.Props.StructPropSec prop4 = ProjectContext.ModelRegistry.Sections[ProjectContext.ModelRegistry.Elements2[lastID].mPropID];
                         if (prop4.axf.jaf)
                         {
-                            mtGeomEnd = base.mModel.akf.isi[lastID].calcMitre(false);
+                            mtGeomEnd = ProjectContext.ModelRegistry.Elements2[lastID].calcMitre(false);
                         }
                         this.drawLoftedRun(lastID, mtGeomStart, mtGeomEnd);
                         flag = true;
                     }
-                    if (!flag && (this.mStatus == STATUS.OK))
+                    if (!flag && (Status == STATUS.OK))
                     {
                         Curve curve2 = this.getCentLine();
                         if (curve2 == null)
                         {
-                            return base.mID;
+                            return ID;
                         }
                         Vector3d vectord = curve2.PointAtEnd - curve2.PointAtStart;
                         vectord.Unitize();
@@ -2086,7 +2086,7 @@ namespace ZenviNia.Structure.Elements
                         // are merged into one extrusion, measured from this start.
                         if (StructElem.isStraightContinuation(this, pointAtStart, vectord, num7))
                         {
-                            StructElem elem2 = base.mModel.akf.isi[++lastID];
+                            StructElem elem2 = ProjectContext.ModelRegistry.Elements2[++lastID];
                             curve2 = elem2.getCentLine();
                             // The running length includes each piece read, and the next piece is
                             // tested against the line position this length predicts.
@@ -2094,7 +2094,7 @@ namespace ZenviNia.Structure.Elements
                             while ((lastID < count) && StructElem.isStraightContinuation(elem2, pointAtStart, vectord, num7))
                             {
                                 elem2.deleteRhinoObj();
-                                elem2 = base.mModel.akf.isi[++lastID];
+                                elem2 = ProjectContext.ModelRegistry.Elements2[++lastID];
                                 curve2 = elem2.getCentLine();
                                 num7 += curve2.GetLength();
                             }
@@ -2103,7 +2103,7 @@ namespace ZenviNia.Structure.Elements
                             {
                                 mtGeomStart = this.calcMitre(true);
                             }
-                            ZenviNia.Structure.Props.StructPropSec prop5 = base.mModel.akf.isd[base.mModel.akf.isi[lastID].mPropID];
+                            ZenviNia.Structure.Props.StructPropSec prop5 = ProjectContext.ModelRegistry.Sections[ProjectContext.ModelRegistry.Elements2[lastID].mPropID];
                             if (prop5.axf.jaf)
                             {
                                 mtGeomEnd = this.calcMitre(false);
@@ -2122,11 +2122,11 @@ namespace ZenviNia.Structure.Elements
             }
             // Every element in the run, this one included, points to the same solid. The link is
             // written on each centreline object.
-            for (int id = base.mID; id <= lastID; id++)
+            for (int id = ID; id <= lastID; id++)
             {
-                StructElem elem6 = base.mModel.akf.isi[id];
+                StructElem elem6 = ProjectContext.ModelRegistry.Elements2[id];
                 elem6.mUuid3d = base.mUuid3d;
-                RhinoObject obj3 = Rhino.RhinoDoc.ActiveDoc.Objects.Find(elem6.mGlobalID);
+                RhinoObject obj3 = Rhino.RhinoDoc.ActiveDoc.Objects.Find(elem6.Guid);
                 if (obj3 != null)
                 {
                     ObjectAttributes attributes3 = obj3.Attributes;
@@ -2142,7 +2142,7 @@ namespace ZenviNia.Structure.Elements
 
         protected Brep getSweptBrep(Curve cl, double tol)
         {
-            SAPSect prop = base.mModel.akf.isd[this.mPropID];
+            SAPSect prop = ProjectContext.ModelRegistry.Sections[this.mPropID];
             if (prop == null)
             {
                 return null;
@@ -2153,22 +2153,22 @@ namespace ZenviNia.Structure.Elements
 
         private bool drawSwept(Curve cl, double tol)
         {
-            double mScaleToCAD = GGRhino.GGRhino.mScaleToCAD;
-            StructPropSec prop = base.mModel.akf.isd[this.mPropID];
+            double mScaleToCAD = GGRhino.mScaleToCAD;
+            StructPropSec prop = ProjectContext.ModelRegistry.Sections[this.mPropID];
             if (prop != null)
             {
                 adg axf = prop.axf;
-                ObjectAttributes atts = this.createAttributes(base.mID);
+                ObjectAttributes atts = this.createAttributes(ID);
                 atts.LayerIndex = prop.get3DLayer();
                 if (!cl.IsLinear())
                 {
                     Plane plane = this.getOrientation();
-                    GeometryBase geometry = prop.sweepProfileSI(cl, plane.Origin + plane.ZAxis, this.mRotation, tol, StructModelBase.ajq.optSimpleProfiles, this.getInsertPoint());
+                    GeometryBase geometry = prop.sweepProfileSI(cl, plane.Origin + plane.ZAxis, this.mRotation, tol, StructureModel.DesignModel.optSimpleProfiles, this.getInsertPoint());
                     if (geometry == null)
                     {
                         return false;
                     }
-                    geometry.Transform(GGRhino.GGRhino.mXformToCAD);
+                    geometry.Transform(GGRhino.mXformToCAD);
                     if (geometry is Mesh)
                     {
                         base.mUuid3d = Rhino.RhinoDoc.ActiveDoc.Objects.AddMesh((Mesh) geometry, atts);
@@ -2179,7 +2179,7 @@ namespace ZenviNia.Structure.Elements
                     }
                     if (Rhino.RhinoDoc.ActiveDoc.Objects.Find(base.mUuid3d) != null)
                     {
-                        RhinoObject obj2 = Rhino.RhinoDoc.ActiveDoc.Objects.Find(base.mGlobalID);
+                        RhinoObject obj2 = Rhino.RhinoDoc.ActiveDoc.Objects.Find(Guid);
                         if (obj2 != null)
                         {
                             ObjectAttributes attributes = obj2.Attributes.Duplicate();
@@ -2199,16 +2199,16 @@ namespace ZenviNia.Structure.Elements
                     return false;
                 }
                 // Mesh display mode draws the section mesh instead of an extrusion.
-                if (StructModelBase.ajq.optDrawMeshElements)
+                if (StructureModel.DesignModel.optDrawMeshElements)
                 {
                     Mesh chs = this.getMeshRep();
-                    chs.Transform(GGRhino.GGRhino.mXformToCAD);
+                    chs.Transform(GGRhino.mXformToCAD);
                     base.mUuid3d = Rhino.RhinoDoc.ActiveDoc.Objects.AddMesh(chs, atts);
                     if (Rhino.RhinoDoc.ActiveDoc.Objects.Find(base.mUuid3d) == null)
                     {
                         return false;
                     }
-                    RhinoObject obj3 = Rhino.RhinoDoc.ActiveDoc.Objects.Find(base.mGlobalID);
+                    RhinoObject obj3 = Rhino.RhinoDoc.ActiveDoc.Objects.Find(Guid);
                     ObjectAttributes atts4 = obj3.Attributes.Duplicate();
                     atts4.SetUserString(GGConstants.SAP_3DGUID, base.mUuid3d.ToString());
                     atts4.LayerIndex = atts4.LayerIndex;
@@ -2232,7 +2232,7 @@ namespace ZenviNia.Structure.Elements
                 {
                     return false;
                 }
-                RhinoObject obj4 = Rhino.RhinoDoc.ActiveDoc.Objects.Find(base.mGlobalID);
+                RhinoObject obj4 = Rhino.RhinoDoc.ActiveDoc.Objects.Find(Guid);
                 if (obj4 != null)
                 {
                     ObjectAttributes atts3 = obj4.Attributes.Duplicate();
@@ -2248,42 +2248,42 @@ namespace ZenviNia.Structure.Elements
         internal bool drawLoftedRun(int nextID, MitreGeom mtGeomStart, MitreGeom mtGeomEnd)
         {
             double absoluteTolerance = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance;
-            absoluteTolerance *= GGRhino.GGRhino.mScaleFromCAD;
+            absoluteTolerance *= GGRhino.mScaleFromCAD;
             List<Point3d> points = new List<Point3d>();
             // The loft path passes through the start and then each piece's end node, with offsets
             // added. The start offset is added whenever offsets exist.
             int num2 = this.mNodes[0];
-            StructNode node = base.mModel.akf.isn[num2];
+            StructNode node = ProjectContext.ModelRegistry.Nodes[num2];
             if (node == null)
             {
                 return false;
             }
-            Point3d stTempVec = node.qqj;
+            Point3d stTempVec = node.mModelPt;
             if (this.mOffsets != null)
             {
                 stTempVec += this.mOffsets[0];
             }
             points.Add(stTempVec);
             int n;
-            for (n = base.mID; n < nextID; n++)
+            for (n = ID; n < nextID; n++)
             {
-                StructElem elem2 = base.mModel.akf.isi[n];
+                StructElem elem2 = ProjectContext.ModelRegistry.Elements2[n];
                 num2 = elem2.mNodes[1];
-                stTempVec = base.mModel.akf.isn[num2].qqj;
+                stTempVec = ProjectContext.ModelRegistry.Nodes[num2].mModelPt;
                 if (elem2.mOffsets != null)
                 {
                     stTempVec += elem2.mOffsets[1];
                 }
                 points.Add(stTempVec);
             }
-            StructElem elem = base.mModel.akf.isi[n];
+            StructElem elem = ProjectContext.ModelRegistry.Elements2[n];
             num2 = elem.mNodes[1];
-            node = base.mModel.akf.isn[num2];
+            node = ProjectContext.ModelRegistry.Nodes[num2];
             if (node == null)
             {
                 return false;
             }
-            stTempVec = node.qqj;
+            stTempVec = node.mModelPt;
             if (elem.mOffsets != null)
             {
                 stTempVec += elem.mOffsets[1];
@@ -2293,7 +2293,7 @@ namespace ZenviNia.Structure.Elements
             // smooth line along the tapered run.
             NurbsCurve curve = NurbsCurve.Create(false, 3, points);
             List<Curve> list = new List<Curve>();
-            ZenviNia.Structure.Props.StructPropSec prop = base.mModel.akf.isd[this.mPropID];
+            ZenviNia.Structure.Props.StructPropSec prop = ProjectContext.ModelRegistry.Sections[this.mPropID];
             double axz = prop.axf.jai;
             if (mtGeomStart != null)
             {
@@ -2305,26 +2305,26 @@ namespace ZenviNia.Structure.Elements
             Curve item = curve.DuplicateCurve();
             item.Extend(CurveEnd.Start, axz, CurveExtensionStyle.Smooth);
             Curve curve3 = this.getCentLine();
-            Curve curve4 = base.mModel.akf.isi[mID + 1].getCentLine();
+            Curve curve4 = ProjectContext.ModelRegistry.Elements2[ID + 1].getCentLine();
             Point3d point = curve4.PointAt(curve4.Domain.Mid);
             // The ratio of the distance from the extended start to the next piece's midpoint over
             // the distance between the two midpoints sets how far the first profile is
             // extrapolated from this section toward the next.
             double num4 = curve3.PointAt(curve3.Domain.Mid).DistanceTo(point);
             Point3d pointAtStart = item.PointAtStart;
-            Curve curve6 = base.mModel.akf.isi[mID + 1].getCentLine();
+            Curve curve6 = ProjectContext.ModelRegistry.Elements2[ID + 1].getCentLine();
             point = curve6.PointAt(0.5);
             double num5 = pointAtStart.DistanceTo(point);
             ZenviNia.Structure.Props.StructBaseProperties props = prop.awu;
-            elem = base.mModel.akf.isi[mID + 1];
+            elem = ProjectContext.ModelRegistry.Elements2[ID + 1];
             Curve curve2 = null;
-            if (elem.mPropID == prop.mID)
+            if (elem.mPropID == prop.ID)
             {
                 curve2 = prop.axu();
             }
             else
             {
-                StructPropSec sec = base.mModel.akf.isd[elem.mPropID];
+                StructPropSec sec = ProjectContext.ModelRegistry.Sections[elem.mPropID];
                 ZenviNia.Structure.Props.StructBaseProperties pPB = sec.awu;
                 // The start profile is the outer profile of the morphed section. When the next
                 // piece has the same section, the section's own profile is used.
@@ -2335,40 +2335,40 @@ namespace ZenviNia.Structure.Elements
                 curve2.Transform(elem.mSectTransform);
             }
             Point3d atZAxis = Point3d.Unset;
-            node = base.mModel.akf.isn[this.mOrientNode];
+            node = ProjectContext.ModelRegistry.Nodes[this.mOrientNode];
             if (node != null)
             {
-                atZAxis = node.qqj;
+                atZAxis = node.mModelPt;
             }
             Plane plane = this.getPlaneAt(item.Domain.Min, atZAxis, item);
             Transform xform = Transform.ChangeBasis(plane, Rhino.Geometry.Plane.WorldXY);
             curve2.Transform(xform);
             list.Add(curve2);
-            stTempVec = base.mModel.akf.isn[this.mNodes[0]].qqj;
+            stTempVec = ProjectContext.ModelRegistry.Nodes[this.mNodes[0]].mModelPt;
             // Each piece's rotation is applied in turn while its profile plane is computed. The
             // original rotation is restored after the last plane.
             double rotation = this.mRotation;
-            for (n = this.mID; n <= nextID; n++)
+            for (n = ID; n <= nextID; n++)
             {
-                elem = base.mModel.akf.isi[n];
+                elem = ProjectContext.ModelRegistry.Elements2[n];
                 this.mRotation = elem.mRotation;
-                Point3d to = base.mModel.akf.isn[elem.mNodes[1]].qqj;
+                Point3d to = ProjectContext.ModelRegistry.Nodes[elem.mNodes[1]].mModelPt;
                 if (elem.mOffsets != null)
                 {
                     to = to + elem.mOffsets[1];
                 }
                 Point3d item2 = BasicOpenNurbs.calcMidPoint(stTempVec, to);
-                prop = base.mModel.akf.isd[elem.mPropID];
+                prop = ProjectContext.ModelRegistry.Sections[elem.mPropID];
                 curve2 = prop.axu();
                 if (elem.mSectTransform.IsValid)
                 {
                     curve2.Transform(elem.mSectTransform);
                 }
                 atZAxis = Point3d.Unset;
-                node = base.mModel.akf.isn[elem.mOrientNode];
+                node = ProjectContext.ModelRegistry.Nodes[elem.mOrientNode];
                 if (node != null)
                 {
-                    atZAxis = node.qqj;
+                    atZAxis = node.mModelPt;
                 }
                 double t = 0.0;
                 // Each intermediate profile sits at the point on the path closest to the midpoint
@@ -2380,8 +2380,8 @@ namespace ZenviNia.Structure.Elements
                 list.Add(curve2);
                 stTempVec = to;
             }
-            StructElem lastElem = base.mModel.akf.isi[nextID];
-            prop = base.mModel.akf.isd[lastElem.mPropID];
+            StructElem lastElem = ProjectContext.ModelRegistry.Elements2[nextID];
+            prop = ProjectContext.ModelRegistry.Sections[lastElem.mPropID];
             double num7 = prop.axf.jaj;
             if (mtGeomEnd != null)
             {
@@ -2390,10 +2390,10 @@ namespace ZenviNia.Structure.Elements
             }
             item.Extend(CurveEnd.End, num7, CurveExtensionStyle.Smooth);
             atZAxis = Point3d.Unset;
-            node = base.mModel.akf.isn[lastElem.mOrientNode];
+            node = ProjectContext.ModelRegistry.Nodes[lastElem.mOrientNode];
             if (node != null)
             {
-                atZAxis = node.qqj;
+                atZAxis = node.mModelPt;
             }
             this.mRotation = lastElem.mRotation;
             // The end plane is taken at the extended parameter on the unextended path curve.
@@ -2403,14 +2403,14 @@ namespace ZenviNia.Structure.Elements
             Point3d point3 = item.PointAtEnd;
             curve4 = lastElem.getCentLine();
             point = curve4.PointAt(0.5);
-            StructElem elem3 = base.mModel.akf.isi[nextID - 1];
+            StructElem elem3 = ProjectContext.ModelRegistry.Elements2[nextID - 1];
             curve4 = elem3.getCentLine();
             Point3d point4 = curve4.PointAt(0.5);
             num4 = point.DistanceTo(point4);
             num5 = point3.DistanceTo(point4);
             ZenviNia.Structure.Props.StructBaseProperties props2 = prop.awu;
-            StructPropSec sec2 = base.mModel.akf.isd[elem3.mPropID];
-            if (prop.mID == sec2.mID)
+            StructPropSec sec2 = ProjectContext.ModelRegistry.Sections[elem3.mPropID];
+            if (prop.ID == sec2.ID)
             {
                 curve2 = prop.axu().DuplicateCurve();
             }
@@ -2427,10 +2427,10 @@ namespace ZenviNia.Structure.Elements
             }
             curve2.Transform(xform);
             list.Add(curve2);
-            Brep geometry = GGRhino.GGRhino.loftCurves(list, absoluteTolerance);
+            Brep geometry = GGRhino.loftCurves(list, absoluteTolerance);
             if (geometry == null)
             {
-                ggBasic.printMessage("G" + base.mID + " -> skipping");
+                ggBasic.printMessage("G" + ID + " -> skipping");
                 return false;
             }
             if ((mtGeomStart != null) || (mtGeomEnd != null))
@@ -2453,7 +2453,7 @@ namespace ZenviNia.Structure.Elements
                     geometry = resultArray[1];
                 }
             }
-            geometry.Transform(GGRhino.GGRhino.mXformToCAD);
+            geometry.Transform(GGRhino.mXformToCAD);
             ObjectAttributes atts = this.createAttributes(nextID);
             base.mUuid3d = Rhino.RhinoDoc.ActiveDoc.Objects.AddBrep(geometry, atts);
             return true;
@@ -2462,16 +2462,16 @@ namespace ZenviNia.Structure.Elements
         internal bool drawExtrudedRun(int nextID, MitreGeom mtGeomStart, MitreGeom mtGeomEnd)
         {
             Curve cl = this.getCentLine();
-            Curve curve2 = base.mModel.akf.isi[nextID].getCentLine();
+            Curve curve2 = ProjectContext.ModelRegistry.Elements2[nextID].getCentLine();
             Point3d pointAtEnd = curve2.PointAtEnd;
             // The extrusion length is the straight distance from this start to the end of the last
             // piece of the run.
             double num = pointAtEnd.DistanceTo(cl.PointAtStart);
             ObjectAttributes atts = this.createAttributes(nextID);
-            if (StructModelBase.ajq.optDrawMeshElements)
+            if (StructureModel.DesignModel.optDrawMeshElements)
             {
                 Transform orientationTransform = this.getOrientationTransform(1.0);
-                ZenviNia.Structure.Props.StructPropSec prop = base.mModel.akf.isd[this.mPropID];
+                ZenviNia.Structure.Props.StructPropSec prop = ProjectContext.ModelRegistry.Sections[this.mPropID];
                 Mesh chs = prop.axv();
                 if (chs == null)
                 {
@@ -2482,7 +2482,7 @@ namespace ZenviNia.Structure.Elements
                     chs.Transform(this.mSectTransform);
                 }
                 chs.Transform(orientationTransform);
-                chs.Transform(GGRhino.GGRhino.mXformToCAD);
+                chs.Transform(GGRhino.mXformToCAD);
                 base.mUuid3d = Rhino.RhinoDoc.ActiveDoc.Objects.AddMesh(chs, atts);
                 return true;
             }
@@ -2493,8 +2493,8 @@ namespace ZenviNia.Structure.Elements
         internal Brep createTaperedBrep()
         {
             double absoluteTolerance = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance;
-            absoluteTolerance *= GGRhino.GGRhino.mScaleFromCAD;
-            StructPropSec section = base.mModel.akf.isd[this.mPropID];
+            absoluteTolerance *= GGRhino.mScaleFromCAD;
+            StructPropSec section = ProjectContext.ModelRegistry.Sections[this.mPropID];
             List<Curve> list = new List<Curve>(2);
             Transform t = this.getOrientationTransform(1.0);
             if (!t.IsValid)
@@ -2512,22 +2512,22 @@ namespace ZenviNia.Structure.Elements
             // The end profile is moved by the member length along local X before the orientation
             // transform is applied.
             list[1].Transform(t * transform4);
-            Brep b = GGRhino.GGRhino.loftCurves(list, absoluteTolerance);
+            Brep b = GGRhino.loftCurves(list, absoluteTolerance);
             if (b == null)
             {
                 return null;
             }
-            b.Transform(GGRhino.GGRhino.mXformToCAD);
+            b.Transform(GGRhino.mXformToCAD);
             return b;
         }
 
         internal Guid addExtrusion(double length, MitreGeom mtGeomStart, MitreGeom mtGeomEnd, ObjectAttributes atts, InsertPoint insertPoint)
         {
-            ZenviNia.Structure.Props.StructPropSec prop = base.mModel.akf.isd[this.mPropID];
+            ZenviNia.Structure.Props.StructPropSec prop = ProjectContext.ModelRegistry.Sections[this.mPropID];
             // Start and end extensions are converted to document units, and the path starts behind
             // the origin by the start extension.
-            double num = (prop.axf.jai * GGRhino.GGRhino.mScaleToCAD);
-            double num2 = (prop.axf.jaj * GGRhino.GGRhino.mScaleToCAD);
+            double num = (prop.axf.jai * GGRhino.mScaleToCAD);
+            double num2 = (prop.axf.jaj * GGRhino.mScaleToCAD);
             List<Curve> mainCurves = prop.axy(insertPoint);
             if (mainCurves == null)
             {
@@ -2536,8 +2536,8 @@ namespace ZenviNia.Structure.Elements
             Plane plane = this.getOrientation();
             Point3d start = plane.Origin - (plane.XAxis * num);
             Point3d end = plane.Origin + (plane.XAxis * (length + num2));
-            start.Transform(GGRhino.GGRhino.mXformToCAD);
-            end.Transform(GGRhino.GGRhino.mXformToCAD);
+            start.Transform(GGRhino.mXformToCAD);
+            end.Transform(GGRhino.mXformToCAD);
             Extrusion extrusion = new Extrusion();
             // The up direction comes from the local Z axis, so the profile keeps the member
             // orientation.
@@ -2545,7 +2545,7 @@ namespace ZenviNia.Structure.Elements
             Curve item = mainCurves[0];
             // Profiles are stored in the YZ plane. The change of basis maps them into the XY plane
             // the extrusion expects, and then into document units.
-            Transform transform = GGRhino.GGRhino.mXformToCAD * Transform.ChangeBasis(Rhino.Geometry.Plane.WorldXY, Rhino.Geometry.Plane.WorldYZ);
+            Transform transform = GGRhino.mXformToCAD * Transform.ChangeBasis(Rhino.Geometry.Plane.WorldXY, Rhino.Geometry.Plane.WorldYZ);
             item.Transform(transform);
             // The first curve is the outer boundary. All further curves become holes.
             extrusion.SetOuterProfile(item, prop.awz);
@@ -2580,21 +2580,21 @@ namespace ZenviNia.Structure.Elements
         internal Brep createMitredBrep(double length, MitreGeom mtGeomStart, MitreGeom mtGeomEnd, bool endMorphIsAtStart)
         {
             double absoluteTolerance = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance;
-            absoluteTolerance *= GGRhino.GGRhino.mScaleFromCAD;
-            StructPropSec section = base.mModel.akf.isd[this.mPropID];
-            double axx = section.axf.jai * GGRhino.GGRhino.mScaleToCAD;
-            double axy = section.axf.jaj * GGRhino.GGRhino.mScaleToCAD;
+            absoluteTolerance *= GGRhino.mScaleFromCAD;
+            StructPropSec section = ProjectContext.ModelRegistry.Sections[this.mPropID];
+            double axx = section.axf.jai * GGRhino.mScaleToCAD;
+            double axy = section.axf.jaj * GGRhino.mScaleToCAD;
             if (mtGeomStart != null)
             {
-                axx += (section.awu.getWidth() / Math.Atan(mtGeomStart.mAngle)) * GGRhino.GGRhino.mScaleToCAD;
+                axx += (section.awu.getWidth() / Math.Atan(mtGeomStart.mAngle)) * GGRhino.mScaleToCAD;
             }
             if (mtGeomEnd != null)
             {
-                axy += (section.awu.getWidth() / Math.Atan(mtGeomEnd.mAngle)) * GGRhino.GGRhino.mScaleToCAD;
+                axy += (section.awu.getWidth() / Math.Atan(mtGeomEnd.mAngle)) * GGRhino.mScaleToCAD;
             }
-            Transform transform = Transform.Scale(Rhino.Geometry.Plane.WorldXY, (length * GGRhino.GGRhino.mScaleToCAD) + axx + axy, 1.0, 1.0);
+            Transform transform = Transform.Scale(Rhino.Geometry.Plane.WorldXY, (length * GGRhino.mScaleToCAD) + axx + axy, 1.0, 1.0);
             Transform transform2 = Transform.Translation(-axx, 0.0, 0.0);
-            Transform orientationTransform = this.getOrientationTransform(GGRhino.GGRhino.mScaleToCAD);
+            Transform orientationTransform = this.getOrientationTransform(GGRhino.mScaleToCAD);
             if (!orientationTransform.IsValid)
             {
                 return null;
@@ -2674,16 +2674,16 @@ namespace ZenviNia.Structure.Elements
         /// </summary>
         internal static bool isTaperContinuation(StructElem beamUnderTest)
         {
-            if (beamUnderTest.mID >= beamUnderTest.mModel.akf.isi.qqn)
+            if (beamUnderTest.ID >= beamUnderTest.ProjectContext.ModelRegistry.Elements2.Last)
             {
                 return false;
             }
-            StructElem elem2 = beamUnderTest.mModel.akf.isi[beamUnderTest.mID + 1];
+            StructElem elem2 = beamUnderTest.ProjectContext.ModelRegistry.Elements2[beamUnderTest.ID + 1];
             if (elem2 == null)
             {
                 return false;
             }
-            if (elem2.mStatus != STATUS.OK)
+            if (elem2.Status != STATUS.OK)
             {
                 return false;
             }
@@ -2695,7 +2695,7 @@ namespace ZenviNia.Structure.Elements
             {
                 return false;
             }
-            ZenviNia.Structure.Props.StructPropSec prop = beamUnderTest.mModel.akf.isd[elem2.mPropID];
+            ZenviNia.Structure.Props.StructPropSec prop = beamUnderTest.ProjectContext.ModelRegistry.Sections[elem2.mPropID];
             if (prop == null)
             {
                 return false;
@@ -2720,7 +2720,7 @@ namespace ZenviNia.Structure.Elements
             {
                 return false;
             }
-            if (Math.Abs(beamUnderTest.mPropID - elem2.mPropID) > beamUnderTest.mModel.akl)
+            if (Math.Abs(beamUnderTest.mPropID - elem2.mPropID) > beamUnderTest.ProjectContext.mStartId)
             {
                 return false;
             }
@@ -2732,7 +2732,7 @@ namespace ZenviNia.Structure.Elements
             Curve curve2 = elem2.getCentLine();
             Point3d pointAtEnd = centLine.PointAtEnd;
             double num2 = pointAtEnd.DistanceTo(curve2.PointAtStart);
-            if (num2 > StructModelBase.ajq.dNodeTol)
+            if (num2 > StructureModel.DesignModel.dNodeTol)
             {
                 return false;
             }
@@ -2740,7 +2740,7 @@ namespace ZenviNia.Structure.Elements
             // to the next end, so the two pieces are nearly in line.
             Line line = new Line(centLine.PointAtStart, curve2.PointAtEnd);
             double tolerance = line.ClosestPoint(centLine.PointAtEnd, true).DistanceTo(centLine.PointAtEnd);
-            if (tolerance > StructModelBase.ajq.dNodeTol)
+            if (tolerance > StructureModel.DesignModel.dNodeTol)
             {
                 return false;
             }
@@ -2755,16 +2755,16 @@ namespace ZenviNia.Structure.Elements
         /// </summary>
         internal static bool isStraightContinuation(StructElem beamUnderTest, Point3d origSt, Vector3d vNorm, double xDist)
         {
-            if (beamUnderTest.mID >= beamUnderTest.mModel.akf.isi.qqn)
+            if (beamUnderTest.ID >= beamUnderTest.ProjectContext.ModelRegistry.Elements2.Last)
             {
                 return false;
             }
-            StructElem elem2 = beamUnderTest.mModel.akf.isi[beamUnderTest.mID + 1];
+            StructElem elem2 = beamUnderTest.ProjectContext.ModelRegistry.Elements2[beamUnderTest.ID + 1];
             if (elem2 == null)
             {
                 return false;
             }
-            if (elem2.mStatus != STATUS.OK)
+            if (elem2.Status != STATUS.OK)
             {
                 return false;
             }
@@ -2776,7 +2776,7 @@ namespace ZenviNia.Structure.Elements
             {
                 return false;
             }
-            ZenviNia.Structure.Props.StructPropSec prop = beamUnderTest.mModel.akf.isd[elem2.mPropID];
+            ZenviNia.Structure.Props.StructPropSec prop = beamUnderTest.ProjectContext.ModelRegistry.Sections[elem2.mPropID];
             if (prop == null)
             {
                 return false;
@@ -2801,7 +2801,7 @@ namespace ZenviNia.Structure.Elements
             }
             Point3d pointAtEnd = centLine.PointAtEnd;
             double num2 = pointAtEnd.DistanceTo(curve2.PointAtStart);
-            if (num2 > StructModelBase.ajq.pointTol)
+            if (num2 > StructureModel.DesignModel.pointTol)
             {
                 return false;
             }
@@ -2813,7 +2813,7 @@ namespace ZenviNia.Structure.Elements
             Point3d strongPt = origSt + (vNorm * (xDist + length));
             pointAtEnd = curve2.PointAtEnd;
             double num3 = pointAtEnd.DistanceTo(strongPt);
-            if (num3 > StructModelBase.ajq.pointTol)
+            if (num3 > StructureModel.DesignModel.pointTol)
             {
                 return false;
             }
@@ -2839,36 +2839,36 @@ namespace ZenviNia.Structure.Elements
 
         public override string genName()
         {
-            if (string.IsNullOrEmpty(base.mName))
+            if (string.IsNullOrEmpty(Name))
             {
                 // An unnamed element gets the model prefix, type letter and ID, joined by dots.
-                return string.Concat(new object[] { StructModelBase.akd, ".", this.getType(), ".", base.mID });
+                return string.Concat(new object[] { StructureModel.mLayerName, ".", this.getType(), ".", ID });
             }
-            return base.mName;
+            return Name;
         }
 
         public override string genNamePref()
         {
-            return (StructModelBase.akd + "." + this.getType());
+            return (StructureModel.mLayerName + "." + this.getType());
         }
 
         internal virtual bool rhCLDraw(int layerIndex)
         {
-            if (abj.idt.bSharedDatabase && (this.mStatus != STATUS.OK))
+            if (GlobalSettings.Current.bSharedDatabase && (Status != STATUS.OK))
             {
                 return false;
             }
             // The old centreline object is always deleted, even when nothing new is drawn
             // afterwards.
-            Rhino.RhinoDoc.ActiveDoc.Objects.Delete(base.mGlobalID, true);
-            if (this.mDummy && !StructModelBase.ajq.optDrawDummy)
+            Rhino.RhinoDoc.ActiveDoc.Objects.Delete(Guid, true);
+            if (this.mDummy && !StructureModel.DesignModel.optDrawDummy)
             {
                 return false;
             }
             ObjectAttributes atts = Rhino.RhinoDoc.ActiveDoc.CreateDefaultAttributes();
             atts.LayerIndex = layerIndex;
             this.setObjectAtts(atts);
-            ZenviNia.Structure.Props.StructPropSec prop = base.mModel.akf.isd[this.mPropID];
+            ZenviNia.Structure.Props.StructPropSec prop = ProjectContext.ModelRegistry.Sections[this.mPropID];
             // The section colour is applied first, and an element colour overrides it.
             if ((prop != null) && (prop.mColor != Color.Empty))
             {
@@ -2887,41 +2887,41 @@ namespace ZenviNia.Structure.Elements
                 {
                     return true;
                 }
-                brep.Transform(GGRhino.GGRhino.mXformToCAD);
-                base.mGlobalID = Rhino.RhinoDoc.ActiveDoc.Objects.AddBrep(brep, atts);
+                brep.Transform(GGRhino.mXformToCAD);
+                Guid = Rhino.RhinoDoc.ActiveDoc.Objects.AddBrep(brep, atts);
                 return true;
             }
             if (this.mElemType == ELEMTYPE.AREA)
             {
-                if (!StructModelBase.ajq.optDraw2DCL)
+                if (!StructureModel.DesignModel.optDraw2DCL)
                 {
                     return false;
                 }
                 Mesh mesh3 = this.Face;
                 if (mesh3 == null)
                 {
-                    ggBasic.printMessage("Invalid shell element on element " + this.mID + " -> skipping");
+                    ggBasic.printMessage("Invalid shell element on element " + ID + " -> skipping");
                     return false;
                 }
                 Mesh geometry = mesh3.DuplicateMesh();
-                base.mGlobalID = Rhino.RhinoDoc.ActiveDoc.Objects.AddMesh(geometry, atts);
+                Guid = Rhino.RhinoDoc.ActiveDoc.Objects.AddMesh(geometry, atts);
                 return true;
             }
             Curve curve = this.getCentLine();
             if (curve == null)
             {
-                ggBasic.printMessage(string.Concat(new object[] { "Invalid frame element on element ", base.mID, " , nodes (", this.mNodes[0], ",", this.mNodes[1], ") -> skipping" }));
+                ggBasic.printMessage(string.Concat(new object[] { "Invalid frame element on element ", ID, " , nodes (", this.mNodes[0], ",", this.mNodes[1], ") -> skipping" }));
                 return false;
             }
-            curve.Transform(GGRhino.GGRhino.mXformToCAD);
+            curve.Transform(GGRhino.mXformToCAD);
             // Frames shorter than the document tolerance after conversion are skipped, because a
             // zero-length curve cannot be drawn.
             if (curve.PointAtStart.DistanceTo(curve.PointAtEnd) < Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance)
             {
-                ggBasic.printMessage(string.Concat(new object[] { "Invalid frame element on element ", base.mID, " Points Joined -> skipping" }));
+                ggBasic.printMessage(string.Concat(new object[] { "Invalid frame element on element ", ID, " Points Joined -> skipping" }));
                 return false;
             }
-            base.mGlobalID = Rhino.RhinoDoc.ActiveDoc.Objects.AddCurve(curve, atts);
+            Guid = Rhino.RhinoDoc.ActiveDoc.Objects.AddCurve(curve, atts);
             return true;
         }
 
@@ -2929,7 +2929,7 @@ namespace ZenviNia.Structure.Elements
         {
             if (this.mElemType == ELEMTYPE.CURVE)
             {
-                StructPropSec section = base.mModel.akf.isd[this.mPropID];
+                StructPropSec section = ProjectContext.ModelRegistry.Sections[this.mPropID];
                 if ((section != null) && (section.axu() != null))
                 {
                     Transform orientationTransform = this.getOrientationTransform(1.0);
@@ -2943,9 +2943,9 @@ namespace ZenviNia.Structure.Elements
                         return false;
                     }
                     g.Transform(orientationTransform);
-                    g.Transform(GGRhino.GGRhino.mXformToCAD);
+                    g.Transform(GGRhino.mXformToCAD);
                     ObjectAttributes attributes = Rhino.RhinoDoc.ActiveDoc.CreateDefaultAttributes();
-                    attributes.Name = StructModelBase.akd + "." + this.getType() + "." + base.mID;
+                    attributes.Name = StructureModel.mLayerName + "." + this.getType() + "." + ID;
                     base.mUuid3d = Rhino.RhinoDoc.ActiveDoc.Objects.AddBrep(g, attributes);
                 }
             }
@@ -2955,14 +2955,14 @@ namespace ZenviNia.Structure.Elements
         internal MitreGeom calcMitre(bool start)
         {
             double absoluteTolerance = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance;
-            absoluteTolerance *= GGRhino.GGRhino.mScaleFromCAD;
+            absoluteTolerance *= GGRhino.mScaleFromCAD;
             Curve cl = this.getCentLine();
             Vector3d incoming;
             Vector3d outgoing;
             Point3d origin;
             if (start)
             {
-                StructElem previous = base.mModel.akf.isi[this.mID - 1];
+                StructElem previous = ProjectContext.ModelRegistry.Elements2[ID - 1];
                 if (previous == null)
                 {
                     return null;
@@ -2973,7 +2973,7 @@ namespace ZenviNia.Structure.Elements
                 {
                     return null;
                 }
-                // The start mitre is built only with the element of ID mID-1, and only when that
+                // The start mitre is built only with the element of ID ID-1, and only when that
                 // element's end meets this start within the model tolerance converted to model
                 // units.
                 incoming = prevLine.TangentAtEnd * -1.0;
@@ -2981,13 +2981,13 @@ namespace ZenviNia.Structure.Elements
             }
             else
             {
-                // The end mitre needs the element of ID mID+1. No mitre is returned for the last
+                // The end mitre needs the element of ID ID+1. No mitre is returned for the last
                 // element in the collection.
-                if (this.mID >= base.mModel.akf.isi.qqn)
+                if (ID >= ProjectContext.ModelRegistry.Elements2.Last)
                 {
                     return null;
                 }
-                StructElem next = base.mModel.akf.isi[this.mID + 1];
+                StructElem next = ProjectContext.ModelRegistry.Elements2[ID + 1];
                 if (next == null)
                 {
                     return null;
@@ -3078,22 +3078,22 @@ namespace ZenviNia.Structure.Elements
 
         internal IfcBuildingElement createIfcElement(STPModelData ifcStp, IfcProduct ifcp, string colKeyword, bool allowTypeRecycle, IfcStructuralAnalysisModel ifcAnalysisModel, List<int> matIDs)
         {
-            string name = this.mName;
+            string name = Name;
             if (string.IsNullOrEmpty(name))
             {
-                name = "G" + this.mID;
+                name = "G" + ID;
             }
             if (this.mElemType == ELEMTYPE.CURVE)
             {
-                ZenviNia.Structure.Props.StructPropSec section = base.mModel.akf.isd[this.mPropID];
+                ZenviNia.Structure.Props.StructPropSec section = ProjectContext.ModelRegistry.Sections[this.mPropID];
                 if (section == null)
                 {
-                    ggBasic.printMessage("No section for beam " + this.mID + "." + this.mName);
+                    ggBasic.printMessage("No section for beam " + ID + "." + Name);
                     return null;
                 }
                 Line line = this.getLine();
                 Plane plane = this.getOrientation();
-                IfcCardinalPointReference ifcSectRef = SAPSect.ayr(((j) this).aif);
+                IfcCardinalPointReference ifcSectRef = SAPSect.IfcFromCardinal(((StructElem) this).aif);
                 Vector3d ifcAxisVector = plane.YAxis;
                 Vector3d vectord2 = line.To - line.From;
                 IfcStructuralCurveTypeEnum rigidJoinedMember = this.getIfcStructCurveType();
@@ -3113,18 +3113,18 @@ namespace ZenviNia.Structure.Elements
                     startTranslationalOffset = this.mOffsets[0];
                     endTranslationalOffset = this.mOffsets[1];
                 }
-                IfcMaterialProfileSet set = section.GetMaterialProfileSet(ifcStp, base.mModel, matIDs);
+                IfcMaterialProfileSet set = section.GetMaterialProfileSet(ifcStp, ProjectContext, matIDs);
 
-                StructNode node = base.mModel.akf.isn[this.mNodes[0]];
-                StructNode node2 = base.mModel.akf.isn[this.mNodes[1]];
+                StructNode node = ProjectContext.ModelRegistry.Nodes[this.mNodes[0]];
+                StructNode node2 = ProjectContext.ModelRegistry.Nodes[this.mNodes[1]];
                 // An element that already has a building element only gets a new analysis member,
                 // and the existing element is returned.
                 if (this.mIfcElement != null)
                 {
                     if (ifcAnalysisModel != null)
                     {
-                        mIfcStructMember = new IfcStructuralCurveMember(ifcAnalysisModel, this.mIfcElement, node.aob, startTranslationalOffset, node2.aob, endTranslationalOffset, rigidJoinedMember, ifcAxisVector, params2, params3, this.mID, matIDs);
-                        mIfcStructMember.Name = this.mName;
+                        mIfcStructMember = new IfcStructuralCurveMember(ifcAnalysisModel, this.mIfcElement, node.mIfcConnection, startTranslationalOffset, node2.mIfcConnection, endTranslationalOffset, rigidJoinedMember, ifcAxisVector, params2, params3, ID, matIDs);
+                        mIfcStructMember.Name = Name;
                     }
                     return this.mIfcElement;
                 }
@@ -3146,30 +3146,30 @@ namespace ZenviNia.Structure.Elements
                         // so every member of that section shares one type.
                         if (section.mColumnType == null)
                         {
-                            section.mColumnType = new IfcColumnType(section.mName, set, IfcColumnTypeEnum.COLUMN, matIDs);
+                            section.mColumnType = new IfcColumnType(section.Name, set, IfcColumnTypeEnum.COLUMN, matIDs);
                         }
                         IfcColumnStandardCase case2 = new IfcColumnStandardCase(ifcp, section.mColumnType, line, ifcAxisVector, ifcSectRef, null, matIDs);
-                        case2.Guid = this.mGlobalID;
+                        case2.Guid = Guid;
                         case2.Name = name;
                         if (ifcAnalysisModel != null)
                         {
-                            mIfcStructMember = new IfcStructuralCurveMember(ifcAnalysisModel, case2, node.aob, startTranslationalOffset, node2.aob, endTranslationalOffset, rigidJoinedMember, ifcAxisVector, params2, params3, this.mID, matIDs);
-                            mIfcStructMember.Name = this.mName;
+                            mIfcStructMember = new IfcStructuralCurveMember(ifcAnalysisModel, case2, node.mIfcConnection, startTranslationalOffset, node2.mIfcConnection, endTranslationalOffset, rigidJoinedMember, ifcAxisVector, params2, params3, ID, matIDs);
+                            mIfcStructMember.Name = Name;
                             mIfcStructMember.Description = "COLUMN_STRUCT_MEMBER";
                         }
                         return case2;
                     }
                     if (section.mBraceType == null)
                     {
-                        section.mBraceType = new IfcMemberType(section.mName, set, IfcMemberTypeEnum.BRACE, matIDs);
+                        section.mBraceType = new IfcMemberType(section.Name, set, IfcMemberTypeEnum.BRACE, matIDs);
                     }
                     IfcMemberStandardCase case3 = new IfcMemberStandardCase(ifcp, section.mBraceType, line, ifcAxisVector, ifcSectRef, null, matIDs);
-                    case3.Guid = this.mGlobalID;
+                    case3.Guid = Guid;
                     case3.Name = name;
                     if (ifcAnalysisModel != null)
                     {
-                        mIfcStructMember = new IfcStructuralCurveMember(ifcAnalysisModel, case3, node.aob, startTranslationalOffset, node2.aob, endTranslationalOffset, rigidJoinedMember, ifcAxisVector, params2, params3, this.mID, matIDs);
-                        mIfcStructMember.Name = this.mName;
+                        mIfcStructMember = new IfcStructuralCurveMember(ifcAnalysisModel, case3, node.mIfcConnection, startTranslationalOffset, node2.mIfcConnection, endTranslationalOffset, rigidJoinedMember, ifcAxisVector, params2, params3, ID, matIDs);
+                        mIfcStructMember.Name = Name;
                         mIfcStructMember.Description = "BRACE_STRUCT_MEMBER";
                     }
                     return case3;
@@ -3181,21 +3181,21 @@ namespace ZenviNia.Structure.Elements
                 {
                     if (section.mBeamType == null)
                     {
-                        section.mBeamType = new IfcBeamType(section.mName, set, IfcBeamTypeEnum.BEAM, matIDs);
+                        section.mBeamType = new IfcBeamType(section.Name, set, IfcBeamTypeEnum.BEAM, matIDs);
                     }
                     beam = new IfcBeamStandardCase(ifcp, section.mBeamType, line, ifcAxisVector, ifcSectRef, null, matIDs);
-                    beam.Guid = this.mGlobalID;
+                    beam.Guid = Guid;
                     beam.Name = name;
                     if (ifcAnalysisModel != null)
                     {
-                        mIfcStructMember = new IfcStructuralCurveMember(ifcAnalysisModel, beam, node.aob, startTranslationalOffset, node2.aob, endTranslationalOffset, rigidJoinedMember, ifcAxisVector, params2, params3, this.mID);
-                        mIfcStructMember.Name = this.mName;
+                        mIfcStructMember = new IfcStructuralCurveMember(ifcAnalysisModel, beam, node.mIfcConnection, startTranslationalOffset, node2.mIfcConnection, endTranslationalOffset, rigidJoinedMember, ifcAxisVector, params2, params3, ID);
+                        mIfcStructMember.Name = Name;
                     }
                     return beam;
                 }
                 if (section.mColumnType == null)
                 {
-                    section.mColumnType = new IfcColumnType(section.mName, set, IfcColumnTypeEnum.COLUMN, matIDs);
+                    section.mColumnType = new IfcColumnType(section.Name, set, IfcColumnTypeEnum.COLUMN, matIDs);
                 }
                 // Columns are always written bottom to top.
                 if (line.From.Z > line.To.Z)
@@ -3203,12 +3203,12 @@ namespace ZenviNia.Structure.Elements
                     line = new Line(line.To, line.From);
                 }
                 IfcColumnStandardCase case4 = new IfcColumnStandardCase(ifcp, section.mColumnType, line, ifcAxisVector, ifcSectRef, null, matIDs);
-                case4.Guid = this.mGlobalID;
+                case4.Guid = Guid;
                 case4.Name = name;
                 if (ifcAnalysisModel != null)
                 {
-                    mIfcStructMember = new IfcStructuralCurveMember(ifcAnalysisModel, case4, node.aob, startTranslationalOffset, node2.aob, endTranslationalOffset, rigidJoinedMember, ifcAxisVector, params2, params3, this.mID, matIDs);
-                    mIfcStructMember.Name = this.mName;
+                    mIfcStructMember = new IfcStructuralCurveMember(ifcAnalysisModel, case4, node.mIfcConnection, startTranslationalOffset, node2.mIfcConnection, endTranslationalOffset, rigidJoinedMember, ifcAxisVector, params2, params3, ID, matIDs);
+                    mIfcStructMember.Name = Name;
                     mIfcStructMember.Description = "COLUMN_STRUCT_MEMBER";
                 }
                 return case4;

@@ -538,7 +538,7 @@ namespace ZenviNia.Structure.Props
 
             // NotSet leaves the mesh where it is. The brep and curve getters map NotSet to the
             // identity transform instead.
-            if (ip != InsertPoint.NotSet)
+            if (ip != InsertPoint.UNKNOWN)
                 mesh.Transform(GetInsertTransform(ip));
 
             return mesh;
@@ -568,7 +568,7 @@ namespace ZenviNia.Structure.Props
                 outer =  sharpCurves[0].DuplicateCurve();
             }
 
-            if (ip != InsertPoint.NotSet)
+            if (ip != InsertPoint.UNKNOWN)
                 outer.Transform(GetInsertTransform(ip));
 
             return outer;
@@ -588,7 +588,7 @@ namespace ZenviNia.Structure.Props
                 source = sharpCurves;
             }
 
-            if (ip == InsertPoint.NotSet)
+            if (ip == InsertPoint.UNKNOWN)
             {
                 for (int i = 0; i < source.Count; i++)
                 {
@@ -723,27 +723,27 @@ namespace ZenviNia.Structure.Props
         {
             switch (insertPoint)
             {
-                case InsertPoint.Centroid:
+                case InsertPoint.CENTROID:
                     return Transform.Translation(centroidOffset);
-                case InsertPoint.TopCentre:
+                case InsertPoint.TOPMID:
                     return Transform.Translation(topCentreOffset);
-                case InsertPoint.BottomCentre:
+                case InsertPoint.BOTMID:
                     return Transform.Translation(bottomCentreOffset);
-                case InsertPoint.CentreCentre:
+                case InsertPoint.MID:
                     return Transform.Translation(centreOffset);
 
-                case InsertPoint.TopLeft:
+                case InsertPoint.TOPLEFT:
                     return Transform.Translation(topLeftOffset);
-                case InsertPoint.BottomLeft:
+                case InsertPoint.BOTLEFT:
                     return Transform.Translation(bottomLeftOffset);
-                case InsertPoint.TopRight:
+                case InsertPoint.TOPRIGHT:
                     return Transform.Translation(topRightOffset);
-                case InsertPoint.BottomRight:
+                case InsertPoint.BOTRIGHT:
                     return Transform.Translation(bottomRightOffset);
 
-                case InsertPoint.LeftCentre:
+                case InsertPoint.MIDLEFT:
                     return Transform.Translation(leftCentreOffset);
-                case InsertPoint.RightCentre:
+                case InsertPoint.MIDRIGHT:
                     return Transform.Translation(rightCentreOffset);
             }
             return Transform.Scale(Plane.WorldXY, 1, 1, 1);

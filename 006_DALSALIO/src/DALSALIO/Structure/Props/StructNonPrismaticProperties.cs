@@ -23,19 +23,19 @@ namespace ZenviNia.Structure.Props
             Transform x1;
             x1 = (Transform.Translation(new Vector3d(1, 0, 0)));
             Curve cv1, cv2;
-            cv1 = this.mStartSect.GetOuterProfileCurve(ZenviNia.Structure.Props.InsertPoint.Centroid, false);
-            cv2 = this.mEndSect.GetOuterProfileCurve(ZenviNia.Structure.Props.InsertPoint.Centroid, false);
+            cv1 = this.mStartSect.GetOuterProfileCurve(ZenviNia.Structure.Props.InsertPoint.CENTROID, false);
+            cv2 = this.mEndSect.GetOuterProfileCurve(ZenviNia.Structure.Props.InsertPoint.CENTROID, false);
             // Only the end curves are moved along x by one unit; the start curves stay at the
             // origin, so every loft spans exactly the unit length.
             cv2.Transform(x1);
 
             //! vertical sects
-            var ab1 = this.mStartSect.GetSectCurves(ZenviNia.Structure.Props.InsertPoint.Centroid, true);
-            var ab2 = this.mEndSect.GetSectCurves(ZenviNia.Structure.Props.InsertPoint.Centroid, true);
+            var ab1 = this.mStartSect.GetSectCurves(ZenviNia.Structure.Props.InsertPoint.CENTROID, true);
+            var ab2 = this.mEndSect.GetSectCurves(ZenviNia.Structure.Props.InsertPoint.CENTROID, true);
 
             //! horizontal sects
-            var ab3 = this.mStartSect.GetSectCurves(ZenviNia.Structure.Props.InsertPoint.Centroid, false);
-            var ab4 = this.mEndSect.GetSectCurves(ZenviNia.Structure.Props.InsertPoint.Centroid, false);
+            var ab3 = this.mStartSect.GetSectCurves(ZenviNia.Structure.Props.InsertPoint.CENTROID, false);
+            var ab4 = this.mEndSect.GetSectCurves(ZenviNia.Structure.Props.InsertPoint.CENTROID, false);
 
             var a1 = new List<Curve>();
             Brep[] os = null;

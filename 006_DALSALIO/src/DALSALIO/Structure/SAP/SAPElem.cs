@@ -235,7 +235,7 @@ namespace ZenviNia.Structure.SAP
 
             // A nonzero API result is only reported; the method still returns true.
             if (sap!=0) {    // if surface property assignment failed
-                ZenviNia.UI.REX.ggBasic.printMessage("SAP2K error occured in surface " 
+                ZenviNia.ggBasic.printMessage("SAP2K error occured in surface " 
                     + mName);
             }
             return true;
@@ -255,7 +255,7 @@ namespace ZenviNia.Structure.SAP
             if (n == 0) return true;
             // In silent mode a failed assignment is reported as success and prints nothing.
             if (mSilent) return true;
-            ZenviNia.UI.REX.ggBasic.printMessage("Assigning " + groupSAP + " failed for " + mName);
+            ZenviNia.ggBasic.printMessage("Assigning " + groupSAP + " failed for " + mName);
             return false;
         }
 

@@ -88,9 +88,9 @@ namespace ZenviNia.Structure.SAP
 
             // Neutral separators are removed so the quoted name stays one field; the self-weight
             // multiplier uses the dot number format.
-            return "LoadPattern=\"" + mName.Replace(UI.REX.ggBasic.NeutralSeparator.ToString(),"")
+            return "LoadPattern=\"" + mName.Replace(ggBasic.NeutralSeparator.ToString(),"")
                 + "\" Type="    + mLoadType
-                + " SelfWtMult=" + mSelfWeightMltpr.ToString(UI.REX.ggBasic.niDOT)
+                + " SelfWtMult=" + mSelfWeightMltpr.ToString(ggBasic.niDOT)
                 ;
 
         }
@@ -136,14 +136,14 @@ namespace ZenviNia.Structure.SAP
                 // A nonzero API result means the pattern was not added.
                 if (model.LoadPatterns.Add(mName, loadType, mSelfWeightMltpr, false) != 0) {
 
-                    UI.REX.ggBasic.printMessage("api failure to store load patterns " + mName);
+                    ggBasic.printMessage("api failure to store load patterns " + mName);
                     return false;
                 }
                 return true;
             }
             catch (Exception ex) {
                 // Exceptions are reported and the method returns false.
-                UI.REX.ggBasic.printMessage(ex.Message);
+                ggBasic.printMessage(ex.Message);
             }
             return false;
         }  // end of updateAPI

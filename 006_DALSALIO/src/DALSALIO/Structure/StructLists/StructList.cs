@@ -155,7 +155,7 @@ namespace ZenviNia.Structure.StructLists
     /// </summary>
     internal bool assignGroup(ETABSv1.cSapModel sapModel)
     {
-      if (this.mListType == StructListType.JOINT)
+      if (this.mListType == StructListType.NODE)
       {
         foreach (int id in this.mIDs)
         {
@@ -216,7 +216,7 @@ namespace ZenviNia.Structure.StructLists
       List<StructObj> structObjList = new List<StructObj>();
       switch (this.mListType)
       {
-        case StructListType.JOINT:
+        case StructListType.NODE:
           foreach (int index in ids)
           {
             if (this.mModel.akf.isn[index] != null)
@@ -280,7 +280,7 @@ namespace ZenviNia.Structure.StructLists
               intList.Add(index1);
           }
           break;
-        case StructListType.JOINT:
+        case StructListType.NODE:
           int nodeCount = this.mModel.akf.isn.qqn;
           for (int index1 = 1; index1 <= nodeCount; ++index1)
           {
@@ -889,7 +889,7 @@ namespace ZenviNia.Structure.StructLists
         int n = 0;
         if (list.mListType == StructListType.ELEMENT)
           n = aco.isb.akf.isi.qqn;
-        if (list.mListType == StructListType.JOINT)
+        if (list.mListType == StructListType.NODE)
           n = aco.isb.akf.isn.qqn;
         bool[] flagArray = new bool[n + 1];
         if (list.isNumeric(this))

@@ -1,0 +1,7 @@
+namespace ZenviNia.Structure.GSA
+{
+    /// <summary>
+    /// GSA mesh-generation setting.
+    /// </summary>
+    public enum MESHGENSS { NO }
+}

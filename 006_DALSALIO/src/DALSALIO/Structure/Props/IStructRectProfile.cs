@@ -1,0 +1,7 @@
+namespace ZenviNia.Structure.Props
+{
+    /// <summary>
+    /// A solid rectangle.
+    /// </summary>
+    public interface IStructRectProfile : IStructProfileTyp { }
+}

@@ -1,0 +1,64 @@
+using System;
+
+namespace ZenviNia.Structure
+{
+    /// <summary>
+    /// The model: its data store, tolerances and Rhino layers. StructureAnalysisModel adds the
+    /// link to the analysis program.
+    /// </summary>
+    public class StructureModel
+    {
+        /// <summary>
+        /// Drawing options and tolerances of the document, shared by every model.
+        /// </summary>
+        internal static StructDocOptions DesignModel = new StructDocOptions();
+        /// <summary>
+        /// Name of the model's parent layer, prefix of its object names, and user-string key of
+        /// the records kept on Rhino objects.
+        /// </summary>
+        internal static string mLayerName = StringTable.Get(11445), mUserStringKey = StringTable.Get(11445);
+        /// <summary>
+        /// Prefix of the names of objects made by Grasshopper components.
+        /// </summary>
+        internal static string VIRTUALGHPREFIX = StringTable.Get(9360);
+
+        internal ModelData ModelRegistry;
+        internal ModelLayers layers = new ModelLayers();
+        internal string Name = "";
+        internal double dPointTol = 0.001;
+        /// <summary>
+        /// Cosine of the angle tolerance: directions closer than this are parallel.
+        /// </summary>
+        internal double dPI = Math.Cos(Math.PI / 180.0);
+        /// <summary>
+        /// Names objects with an "x" before the id when set.
+        /// </summary>
+        internal bool mUsePrefixedNames = true;
+        /// <summary>
+        /// Largest difference of section ids along one tapered run of elements.
+        /// </summary>
+        internal int mStartId = 1;
+        /// <summary>
+        /// The unit scale last read from a model file, and the tolerance an import works to.
+        /// </summary>
+        internal ScaleFactors mUnitScale = new ScaleFactors();
+        internal double mImportTolerance;
+
+        /// <summary>
+        /// tol: distance within which a point is an existing node, in model units.
+        /// </summary>
+        internal StructureModel(double tol)
+        {
+            ModelRegistry = new ModelData(this, tol);
+        }
+
+        /// <summary>
+        /// Factors between the analysis program's units and model units: length, force, mass per
+        /// volume and stress.
+        /// </summary>
+        internal class ScaleFactors
+        {
+            internal double LengthFactor = 1, ForceFactor = 1, MassFactor = 1, StressFactor = 1;
+        }
+    }
+}
