@@ -3,8 +3,8 @@ using GH_IO.Serialization;
 using Grasshopper.Kernel;
 using ZenviNia.Structure;
 using ZenviNia.Structure.SAP;
-using ZenviNia.GHSAP;
-using ZenviNia.ETABS;
+
+
 using Grasshopper.Kernel.Types.Transforms;
 using System.Collections.Generic;
 using Grasshopper.Kernel.Types;

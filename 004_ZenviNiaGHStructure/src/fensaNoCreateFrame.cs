@@ -6,7 +6,7 @@ using ZenviNia.Structure;
 using Rhino.Geometry;
 using Grasshopper.Kernel.Types;
 using ZenviNia.Structure.Elements;
-using ZenviNia.GH.Rhino;
+
 using ZenviNia.GGRhino;
 
 namespace ZenviNia.GH.Structure

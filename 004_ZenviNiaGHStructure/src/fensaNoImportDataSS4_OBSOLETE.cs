@@ -5,7 +5,7 @@ using GH_IO.Serialization;
 using Grasshopper.Kernel;
 using Rhino.Geometry;
 using ZenviNia.Structure;
-using ZenviNia.Utility;
+using SAP = ZenviNia.Structure.SAP; using Elements = ZenviNia.Structure.Elements; using Props = ZenviNia.Structure.Props; using StructLists = ZenviNia.Structure.StructLists; using StructLoads = ZenviNia.Structure.StructLoads;
 using Grasshopper.Kernel.Parameters;
 
 namespace ZenviNia.GH.Structure

@@ -8,7 +8,7 @@ using Rhino.Geometry;
 using ZenviNia.GGRhino;
 using ZenviNia.Structure;
 using ZenviNia.Structure.SAP;
-using static ZenviNia.Structure.SAP.SAPProps;
+
 
 namespace ZenviNia.GH.Structure
 {

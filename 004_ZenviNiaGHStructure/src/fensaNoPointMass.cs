@@ -3,12 +3,12 @@ using Grasshopper.Kernel;
 using ZenviNia.Structure;
 using System;
 using System.Drawing;
-using ZenviNia.Structure.Collections;
+
 using ZenviNia.Structure.Props;
 using ZenviNia.Structure.SAP;
 using System.Collections.Generic;
 using System.Linq;
-using CsiApiGh;
+
 
 namespace ZenviNia.GH.Structure
 {

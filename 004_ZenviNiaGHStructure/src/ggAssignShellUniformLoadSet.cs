@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Grasshopper.Kernel;
 using ZenviNia.Structure;
-using ZenviNia.Structure.SAP;
+using ZenviNia.Structure.SAP; using StructLists = ZenviNia.Structure.StructLists; using StructLoads = ZenviNia.Structure.StructLoads;
 using Grasshopper.Kernel.Types;
 using Grasshopper.Kernel.Parameters;
 using System.Drawing;

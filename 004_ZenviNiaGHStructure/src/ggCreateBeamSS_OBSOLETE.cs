@@ -12,7 +12,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Rhino.Commands;
 using Rhino.Render;
-using static Rhino.DocObjects.ObjectTable;
+
 namespace ZenviNia.GH.Structure {
 	public class ggCreateBeamSS_OBSOLETE : valroLixCompStructureElement {
 		public ggCreateBeamSS_OBSOLETE() : base(valroLix.mPref + "CreateFrame", "ggFE", "Create Structural Frame Element") { }

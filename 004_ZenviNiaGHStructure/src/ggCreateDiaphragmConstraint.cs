@@ -5,7 +5,7 @@ using System.Drawing;
 using ZenviNia.Structure;
 using ZenviNia.Structure.StructLists;
 using ZenviNia.Structure.SAP;
-using CsiApiGh;
+
 
 namespace ZenviNia.GH.Structure
 {

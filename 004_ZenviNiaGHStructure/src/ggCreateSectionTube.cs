@@ -2,7 +2,7 @@ using System;
 using GH_IO.Serialization;
 using Grasshopper.Kernel;
 using ZenviNia.Structure;
-using ZenviNia.STD;
+
 using ZenviNia.Structure.Props;
 using ZenviNia.GGRhino;
 using ZenviNia.Structure.SAP;

@@ -5,10 +5,10 @@ using System;
 using System.Drawing;
 using ZenviNia.Structure;
 using GH_IO.Serialization;
-using ZenviNia.STD;
+
 using Grasshopper.Kernel.Attributes;
 using Grasshopper.Kernel.Types;
-using ZenviNia.Structure.Loading;
+
 using ZenviNia.Structure.SAP;
 
 namespace ZenviNia.GH.Structure

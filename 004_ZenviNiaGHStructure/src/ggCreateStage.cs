@@ -6,9 +6,9 @@ using System;
 using System.Drawing;
 using System.Collections.Generic;
 using System.Linq;
-using ZenviNia.Structure.Loading;
+
 using ZenviNia.Structure.SAP;
-using CsiApiGh;
+
 
 namespace ZenviNia.GH.Structure
 {

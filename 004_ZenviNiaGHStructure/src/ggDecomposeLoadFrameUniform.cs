@@ -2,7 +2,7 @@ using System;
 using Grasshopper.Kernel;
 using ZenviNia.Structure;
 using ZenviNia.Structure.Elements;
-using ZenviNia.Structure.SAP;
+using ZenviNia.Structure.SAP; using StructLoads = ZenviNia.Structure.StructLoads;
 using Grasshopper.Kernel.Parameters;
 using System.Drawing;
 

@@ -5,7 +5,7 @@ using ZenviNia.Structure;
 using Grasshopper.Kernel.Parameters;
 using System.Drawing;
 using Grasshopper.Kernel.Types;
-using ZenviNia.Structure.SAP;
+using ZenviNia.Structure.SAP; using StructLists = ZenviNia.Structure.StructLists; using StructLoads = ZenviNia.Structure.StructLoads;
 
 namespace ZenviNia.GH.Structure
 {

@@ -7,7 +7,7 @@ using Rhino.Geometry;
 using ZenviNia.Structure;
 using ZenviNia.GGRhino;
 using Grasshopper.Kernel.Parameters;
-using ZenviNia.Grasshopper;
+using SAP = ZenviNia.Structure.SAP;
 
 namespace ZenviNia.GH.Structure
 {

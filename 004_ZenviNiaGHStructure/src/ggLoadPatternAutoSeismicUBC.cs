@@ -3,7 +3,7 @@ using Grasshopper.Kernel;
 using GH_IO.Serialization;
 using ZenviNia.Structure;
 using ZenviNia.Structure.SAP;
-using Grasshopper.Kernel.Types;
+using Grasshopper.Kernel.Types; using Grasshopper.Kernel.Parameters;
 namespace ZenviNia.GH.Structure
 {
     /// <summary>

@@ -14,7 +14,7 @@ using Grasshopper.Kernel.Special;
 using Grasshopper.Kernel.Data;
 
 using ZenviNia.Structure;
-using Element = ZenviNia.Structure.Element;
+using Results = ZenviNia.Structure.Results;
 
 namespace ZenviNia.GH.Structure
 {
@@ -52,7 +52,7 @@ namespace ZenviNia.GH.Structure
             // stays empty for this iteration.
             if (DA.GetData(0, ref gqRes))
             {
-                Structure.Results.ResultSetStorey res = gqRes.Value;
+                Results.ResultSetStorey res = gqRes.Value;
                 DA.SetDataList(0, res.mIDs);
                 // Case, result, unit and step are single values on the result set. They are
                 // wrapped in one-item lists so these outputs stay list-typed like the IDs output.

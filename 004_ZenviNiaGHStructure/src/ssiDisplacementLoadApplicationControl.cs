@@ -5,7 +5,7 @@ using System;
 using System.Drawing;
 using ZenviNia.Structure;
 using GH_IO.Serialization;
-using ZenviNia.STD;
+
 using Grasshopper.Kernel.Attributes;
 using Grasshopper.Kernel.Types;
 using ZenviNia.Structure.SAP;

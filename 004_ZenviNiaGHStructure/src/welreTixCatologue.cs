@@ -5,9 +5,9 @@ using GH_IO.Serialization;
 using System.Windows.Forms;
 using Rhino.Geometry;
 using ZenviNia.Structure;
-using ZenviNia.STD;
+
 using ZenviNia.Structure.Props;
-using ZenviNia.Structure.Loading;
+
 using ZenviNia.Structure.SAP;
 using Rhino;
 

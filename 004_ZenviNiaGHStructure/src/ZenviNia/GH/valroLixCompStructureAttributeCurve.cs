@@ -2,8 +2,8 @@ using Grasshopper;
 using Grasshopper.Kernel;
 using GH_IO.Serialization;
 
-using ggData;
-using ggStruct;
+using ZenviNia.GH.Structure;
+
 using gg = ZenviNia.Structure;
 
 namespace ZenviNia.GH

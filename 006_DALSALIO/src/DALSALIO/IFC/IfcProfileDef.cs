@@ -86,7 +86,7 @@ namespace ZenviNia.IFC {
       p.mProfileName = arrFields[ipos++].Replace("'", "");
     }
     internal override string STPData() {
-      return base.STPData() + peh + mProfileType.ToString() + (mProfileName == "" ? KnownStrings.fqk : peh + mProfileName + "'");
+      return base.STPData() + "." + mProfileType.ToString() + ".," + (mProfileName == "" ? "$" : "'" + mProfileName + "'");
     }
     /// <summary>
     /// Names are compared case-insensitively, so two profiles that differ only in letter case count
@@ -212,7 +212,7 @@ namespace ZenviNia.IFC {
         if (!ocv.IsClosed && ocv.IsClosable(IfcSettings.Tolerance)) {
           ocv.SetEndPoint(ocv.PointAtStart);
         }
-        mExtrusionSimp = IfcExtrudedAreaSolid.ckq(new Curve[] { ocv }, new Vector3d(0, 0, 1), false, IfcSettings.Tolerance);
+        mExtrusionSimp = IfcExtrudedAreaSolid.Extrude(new Curve[] { ocv }, new Vector3d(0, 0, 1), false, IfcSettings.Tolerance);
         if (mExtrusionSimp == null || !mExtrusionSimp.IsValid) return null;
       }
       Brep ex2 = mExtrusionSimp.DuplicateBrep();

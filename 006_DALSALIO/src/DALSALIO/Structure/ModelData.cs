@@ -24,6 +24,10 @@ namespace ZenviNia.Structure
         internal readonly StructureArray<StructAxis> GridAxes;
         internal readonly StructureArray<StructSlaveSpatialFrameAssoc> astsfaStructSlaveMembr;
         internal readonly StructureArray<StructMasterSpatialNodeAssoc> asmsnaStructMastrNode;
+        internal readonly StructureArray<SAP.SAPSect> Sections;
+        internal readonly StructureArray<SAP.SAPShell> Props2D;
+        internal readonly StructureArray<StructMaterial> Materials;
+        internal readonly StructureArray<SAP.SAPPointSpringProp> PointSprings;
 
         internal ModelData(StructureModel model, double tol)
         {
@@ -34,6 +38,10 @@ namespace ZenviNia.Structure
             GridAxes = new StructureArray<StructAxis>(model);
             astsfaStructSlaveMembr = new StructureArray<StructSlaveSpatialFrameAssoc>(model);
             asmsnaStructMastrNode = new StructureArray<StructMasterSpatialNodeAssoc>(model);
+            Sections = new StructureArray<SAP.SAPSect>(model);
+            Props2D = new StructureArray<SAP.SAPShell>(model);
+            Materials = new StructureArray<StructMaterial>(model);
+            PointSprings = new StructureArray<SAP.SAPPointSpringProp>(model);
         }
 
         /// <summary>
@@ -48,6 +56,10 @@ namespace ZenviNia.Structure
             foreach (StructAxis o in copy.GridAxes) GridAxes.Add(o);
             foreach (StructSlaveSpatialFrameAssoc o in copy.astsfaStructSlaveMembr) astsfaStructSlaveMembr.Add(o);
             foreach (StructMasterSpatialNodeAssoc o in copy.asmsnaStructMastrNode) asmsnaStructMastrNode.Add(o);
+            foreach (SAP.SAPSect o in copy.Sections) Sections.Add(o);
+            foreach (SAP.SAPShell o in copy.Props2D) Props2D.Add(o);
+            foreach (StructMaterial o in copy.Materials) Materials.Add(o);
+            foreach (SAP.SAPPointSpringProp o in copy.PointSprings) PointSprings.Add(o);
         }
 
         /// <summary>

@@ -376,9 +376,9 @@ namespace ZenviNia.Structure
 
             if ((mRestraint != null && (mRestraint.X || mRestraint.Y || mRestraint.Z ||
                 mRestraint.XX || mRestraint.YY || mRestraint.ZZ)))
-                nc = new IfcBoundaryNodeCondition(m, Name, new wo(mRestraint.X),
-                    new wo(mRestraint.Y), new wo(mRestraint.Z), new vh(mRestraint.XX),
-                    new vh(mRestraint.YY), new vh(mRestraint.ZZ), mGroups);
+                nc = new IfcBoundaryNodeCondition(m, Name, new IfcTranslationalStiffnessSelect(mRestraint.X),
+                    new IfcTranslationalStiffnessSelect(mRestraint.Y), new IfcTranslationalStiffnessSelect(mRestraint.Z), new IfcRotationalStiffnessSelect(mRestraint.XX),
+                    new IfcRotationalStiffnessSelect(mRestraint.YY), new IfcRotationalStiffnessSelect(mRestraint.ZZ), mGroups);
 
             Point3d pt = mPt;
             // The IFC object reuses the Rhino GUID, and the node ID goes into its description.

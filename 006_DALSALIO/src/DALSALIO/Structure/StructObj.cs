@@ -46,6 +46,10 @@ namespace ZenviNia.Structure
         /// Text id with the options of the record this object was read from.
         /// </summary>
         internal string mSID = "";
+        /// <summary>
+        /// Keyword that starts this object's text record.
+        /// </summary>
+        internal string mKeyWord = "";
         internal bool mDummy;
         internal int mGroupID;
         internal Color mColor = Color.Empty;

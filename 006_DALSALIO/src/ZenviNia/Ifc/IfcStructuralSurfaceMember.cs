@@ -76,7 +76,7 @@ namespace ZenviNia.Ifc
         {
             // Field order is the predefined type as a dotted enumeration, then the optional
             // thickness. ParseSTEP reads them in this same order.
-            return base.BuildStringSTEP(release) + "." + mPredefinedType.ToString() + ".," + ZenviNia.STEP.ParserSTEP.DoubleOptionalToString(thicknessValue);
+            return base.BuildStringSTEP(release) + ",." + mPredefinedType.ToString() + ".," + ZenviNia.STEP.ParserSTEP.DoubleOptionalToString(thicknessValue);
         }
         internal override void ParseSTEP(string str, ref int pos, ReleaseVersion schema, int nesting, System.Collections.Concurrent.ConcurrentDictionary<int, BaseClassIfc> dictionary)
         {

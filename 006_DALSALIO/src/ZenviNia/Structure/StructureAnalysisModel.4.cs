@@ -204,7 +204,7 @@ namespace ZenviNia.Structure
                         else if (!int.TryParse(stringID, out intID))
                             intID = -1;
                         FrameSection n = new FrameSection(intID, new Point3d(x * sf.LengthFactor, y * sf.LengthFactor, z * sf.LengthFactor));
-                        n.ApplicationEntityText = stringID;
+                        n.UniqueName = stringID;
                         n.Status = status;
                         // Restraints and springs are applied only when ETABS succeeds and returns
                         // all six degrees of freedom.
@@ -296,8 +296,8 @@ namespace ZenviNia.Structure
                             // The placeholders -2, -3 and -4 stay as the node and section values
                             // whenever the lookups below fail.
                             ZenviNia.Structure.SAP.SAPFrame bb = new ZenviNia.Structure.SAP.SAPFrame(id, -2, -3,-4);
-                            bb.m_StructuralModel = this;
-                            bb.ApplicationEntityText = stringID;
+                            bb.ProjectContext = this;
+                            bb.UniqueName = stringID;
                             bb.Status = status;
                             ret = frameObj.GetGUID(stringID, ref fName);
                             if (ret == 0)
@@ -321,12 +321,12 @@ namespace ZenviNia.Structure
                                 if (sn1 == null)
                                     ggBasic.printMessage("Reference node missing, Node:" + pStart);
                                 else
-                                    bb.m_Nodes[0] = sn1.ID;
+                                    bb.mNodes[0] = sn1.ID;
                                 sn1 = ModelRegistry.Nodes.getByName(pEnd);
                                 if (sn1 == null)
                                     ggBasic.printMessage("Reference node missing, Node:" + pEnd);
                                 else
-                                    bb.m_Nodes[1] = sn1.ID;
+                                    bb.mNodes[1] = sn1.ID;
                             }
                             ret = frameObj.GetSection(stringID, ref pSection, ref sAutoSelect);
                             if (ret == 0)
@@ -342,11 +342,11 @@ namespace ZenviNia.Structure
                                         sp = new ZenviNia.Structure.SAP.SAPSect(ModelRegistry.Sections.maxIndex(1), pSection, "");
                                         sp.m_bIsExplicit = false;
                                         sp.Status = status;
-                                        bb.m_Section = sp.ID;
+                                        bb.mPropID = sp.ID;
                                         ModelRegistry.Sections.Add(sp);
                                     }
                                     else
-                                        bb.m_Section = sp.ID;
+                                        bb.mPropID = sp.ID;
                                 }
                             }
                            
@@ -356,7 +356,7 @@ namespace ZenviNia.Structure
                             // The rotation angle is taken only for simple local axes. Frames with
                             // advanced local axes keep their default rotation.
                             if (ret == 0 && !isAdvanced)
-                                bb.m_Rotate = angle;
+                                bb.OrientAngle = angle;
 
                             int InsertionPointCardinal = 0;
                             bool MirrorAboutLocal2 = false, MirrorAboutLocal3 = false;
@@ -374,7 +374,7 @@ namespace ZenviNia.Structure
                             double startOffsetX = VecStart[0] * sf.LengthFactor, startOffsetY = VecStart[1] * sf.LengthFactor, startOffsetZ = VecStart[2] * sf.LengthFactor;
                             double endOffsetX = VecEnd[0] * sf.LengthFactor, endOffsetY = VecEnd[1] * sf.LengthFactor, endOffsetZ = VecEnd[2] * sf.LengthFactor;
                             if ((Math.Abs(startOffsetX) > ep) || (Math.Abs(startOffsetY) > ep) || (Math.Abs(startOffsetZ) > ep) || (Math.Abs(endOffsetX) > ep) || (Math.Abs(endOffsetY) > ep) || (Math.Abs(endOffsetZ) > ep))
-                                bb.m_Offsets = new Vector3d[] { new Vector3d(startOffsetX, startOffsetY, startOffsetZ), new Vector3d(endOffsetX, endOffsetY, endOffsetZ) };
+                                bb.mOffsets = new Vector3d[] { new Vector3d(startOffsetX, startOffsetY, startOffsetZ), new Vector3d(endOffsetX, endOffsetY, endOffsetZ) };
 
                             // The frame is registered or queued before its releases and modifiers
                             // are read. Those are set on the same object afterwards.
@@ -392,9 +392,9 @@ namespace ZenviNia.Structure
                                 // flags is set. This relies on ETABS returning six flags per end.
                                 if(startReleases[0] || startReleases[1]|| startReleases[2]|| startReleases[3]|| startReleases[4]|| startReleases[5]||endReleases[0]|| endReleases[1]|| endReleases[2]|| endReleases[3]|| endReleases[4]||endReleases[5])
                                 {
-                                    bb.m_Releases = new Elements.StructElementRelease[2];
-                                    bb.m_Releases[0] = new Elements.StructElementRelease(startReleases[0], startReleases[2], startReleases[1], startReleases[3], startReleases[5], startReleases[4]);
-                                    bb.m_Releases[1] = new Elements.StructElementRelease(endReleases[0], endReleases[1], endReleases[2], endReleases[3], endReleases[4], endReleases[5]);
+                                    bb.mReleases = new Elements.StructElementRelease[2];
+                                    bb.mReleases[0] = new Elements.StructElementRelease(startReleases[0], startReleases[2], startReleases[1], startReleases[3], startReleases[5], startReleases[4]);
+                                    bb.mReleases[1] = new Elements.StructElementRelease(endReleases[0], endReleases[1], endReleases[2], endReleases[3], endReleases[4], endReleases[5]);
                                 }
                             }
                             // Stiffness modifiers are read only when importing for conversion.
@@ -448,7 +448,7 @@ namespace ZenviNia.Structure
                         else if (!int.TryParse(stringID, out id))
                             id = -1;
                         ZenviNia.Structure.SAP.SAPLink bb = new ZenviNia.Structure.SAP.SAPLink(id, -2, -3, -4);
-                        bb.ApplicationEntityText = stringID;
+                        bb.UniqueName = stringID;
                         bb.Status = status;
                         ret = SapModel.LinkObj.GetGUID(stringID, ref fName);
                         if (ret == 0)
@@ -468,12 +468,12 @@ namespace ZenviNia.Structure
                             if (sn1 == null)
                                 ggBasic.printMessage("Reference node missing, Node:" + pStart);
                             else
-                                bb.m_Nodes[0] = sn1.ID;
+                                bb.mNodes[0] = sn1.ID;
                             sn1 = ModelRegistry.Nodes.getByName(pEnd);
                             if (sn1 == null)
                                 ggBasic.printMessage("Reference node missing, Node:" + pEnd);
                             else
-                                bb.m_Nodes[1] = sn1.ID;
+                                bb.mNodes[1] = sn1.ID;
                         }
                         // The link property name is read into pStart, which overwrites the start
                         // node name. So the message below reports pEnd, the end node name.
@@ -491,7 +491,7 @@ namespace ZenviNia.Structure
                                 sp.IsMissingReference = true;
                                 ModelRegistry.Sections.Add(sp);
                             }
-                            bb.m_Section = sp.ID;
+                            bb.mPropID = sp.ID;
                         }
                         double angle = 0;
                         bool isAdvanced = true;
@@ -499,7 +499,7 @@ namespace ZenviNia.Structure
                         // Unlike frames, links take the angle whether or not their local axes are
                         // advanced.
                         if (ret == 0)                             
-                            bb.m_Rotate = angle;
+                            bb.OrientAngle = angle;
 
                         if (id == -1 || ModelRegistry.Elements2[id] != null)
                             frames.Add(bb);
@@ -560,15 +560,15 @@ namespace ZenviNia.Structure
                                 s = new ZenviNia.Structure.SAP.SAPArea(ModelRegistry.Areas.maxIndex(1), -1, new int[4]);
                             s.Name = stringID;
                             s.Status = status;
-                            s.nP = NumberPoints;
+                            s.mNodeCount = NumberPoints;
                             // The node array is resized to the real point count. Corners whose
                             // name has no node keep id 0.
-                            s.m_Nodes = new int[NumberPoints];
+                            s.mNodes = new int[NumberPoints];
                             for (int p = 0; p < NumberPoints; ++p)
                             {
                                 FrameSection sn1 = ModelRegistry.Nodes.getByName((string)pts.GetValue(p));
                                 if (sn1 != null)
-                                    s.m_Nodes[p] = sn1.ID;
+                                    s.mNodes[p] = sn1.ID;
                             }
                         }
                         string guid = "";
@@ -589,7 +589,7 @@ namespace ZenviNia.Structure
                             {
                                 ZenviNia.Structure.SAP.SAPAreaProp sp = ModelRegistry.Props2D.getByName(pName);
                                 if (sp != null)
-                                    s.m_Section = sp.ID;
+                                    s.mPropID = sp.ID;
                             }
                         }
                         int EdgeConstraintExists = 0;

@@ -201,7 +201,7 @@ namespace ZenviNia.Structure
                 }
                 for (int i = 0; i < numberNames; i++) {
                     strName = (string)number_names.GetValue(i);
-                    StructLoads.StructLoadCaseCombination combo = ModelRegistry.LoadCombinations.getByName(strName);
+                    StructLoads.StructLoadCaseCombination combo = ModelRegistry.LoadCombinations.establishByName(strName);
                     if (combo != null)
                     {
                         int type = 0;

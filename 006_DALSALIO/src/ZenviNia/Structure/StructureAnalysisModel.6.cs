@@ -350,15 +350,15 @@ namespace ZenviNia.Structure
                 {
                     // When dummy nodes are not drawn, nodes of centre-line-only frames go into
                     // lstbCL. Otherwise they count as used.
-                    if (sf.mbCLOnly && !DesignModel.optDrawDummyNodes)
-                        for (int j = 0, jend = sf.miaNodes.GetUpperBound(0); j <= jend; j++)
+                    if (sf.mDummy && !DesignModel.optDrawDummyNodes)
+                        for (int j = 0, jend = sf.mNodes.GetUpperBound(0); j <= jend; j++)
                         {
                             int iid = sf.mNodes[j];
                             if (iid <= iNum && iid >= 0)
                                 lstbCL[iid] = true;
                         }
                     else
-                        for (int j = 0, jend = sf.miaNodes.GetUpperBound(0); j <= jend; j++)
+                        for (int j = 0, jend = sf.mNodes.GetUpperBound(0); j <= jend; j++)
                         {
                             int iid = sf.mNodes[j];
                             if (iid <= iNum && iid >= 0)

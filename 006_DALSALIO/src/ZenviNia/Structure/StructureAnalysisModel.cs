@@ -110,7 +110,7 @@ namespace ZenviNia.Structure
             {
                 // When existing objects are reused, points whose names encode a node ID are
                 // matched back into the registry. Points with no matching registry node are
-                // adopted as new nodes. A renamed point only has its new name recorded in dbi.
+                // adopted as new nodes. A renamed point only has its new name recorded in mOldName.
                 for (int j = 0; j < count; j++)
                 {
                     string key = names.GetValue(j) as string;
@@ -617,7 +617,7 @@ namespace ZenviNia.Structure
                     continue;
                 Point3d coor = localNode.mModelPt;
                 string key = localNode.UniqueName;
-                // AddCartesian may rename the point and writes the final name back into dax.
+                // AddCartesian may rename the point and writes the final name back into UniqueName.
                 // Restraints below use the name captured before the call.
                 int ret = EtabsApi.SapModel.PointObj.AddCartesian(coor.X * asq, coor.Y * asq, coor.Z * asq, ref localNode.UniqueName, localNode.UniqueName, StringTable.Lookup(7377), true, 0);
                 StructNodeRestraint restraints = localNode.Restraint;

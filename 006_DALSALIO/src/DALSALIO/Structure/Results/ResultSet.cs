@@ -21,6 +21,8 @@ namespace ZenviNia.Structure.Results
             mResult = result;
             mUnit = unit;
         }
+        public ResultSet(List<int> ids, string result, string unit) : this(ids, "", result, unit) { }
+        public ResultSet(string result, string unit) : this(new List<int>(), "", result, unit) { }
         public override string ToString()
         {
             // StringTable.Get(8305) is placed between the result, the case and the unit.

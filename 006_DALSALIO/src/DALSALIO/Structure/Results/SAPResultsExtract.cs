@@ -6,11 +6,11 @@ namespace ZenviNia.Structure.Results
     /// <summary>
     /// Adds only forwarding constructors to ResultsExtract.
     /// </summary>
-    public abstract class SAPResultsExtract : ResultsExtract
+    public abstract partial class SAPResultsExtract : ResultsExtract
     {
 
         public SAPResultsExtract() : base() { }
-        public SAPResultsExtract(List<int> ids, int resultcase, bool combo, StructModelBase mb) : base(ids, resultcase,  combo,mb) { }
+        public SAPResultsExtract(List<int> ids, int resultcase, bool combo, StructureAnalysisModel mb) : base(ids, resultcase,  combo,mb) { }
  
 
     }

@@ -77,10 +77,10 @@ namespace ZenviNia.Structure.SAP
                 List<IfcMaterialProfile> profiles = new List<IfcMaterialProfile>(2);
                 IfcMaterialProfile profile = startSect.axq(md, m, genData);
                 // The prefixes let the two profiles be told apart in the exported set.
-                profile.eqz = string.Concat("Start: ", profile.eqz);
+                profile.Description = string.Concat("Start: ", profile.Description);
                 profiles.Add(profile);
                 profile = endSect.axp(md, m);
-                profile.eqz = string.Concat("End: ", profile.eqz);
+                profile.Description = string.Concat("End: ", profile.Description);
                 return new IfcMaterialProfileSet(this.mName, profiles, genData)
                 {
                     mTaperEnd = new IfcMaterialProfileSet(profile.Name, profile, genData)

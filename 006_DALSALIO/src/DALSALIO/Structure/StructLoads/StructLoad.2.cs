@@ -1,5 +1,5 @@
 using ZenviNia.IFC;
-using ZenviNia.IFC.IFCSectionPropertyData;
+
 using ZenviNia.Structure.StructLists;
 using Rhino.Geometry;
 using ZenviNia.GGRhino;

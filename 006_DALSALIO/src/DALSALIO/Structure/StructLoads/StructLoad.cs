@@ -173,7 +173,7 @@ namespace ZenviNia.Structure.StructLoads
             foreach (int num in ids)
             {
                 StructElem elem = base.mModel.Data.Elements[num];
-                if (((elem != null) && (elem.IfcMember is IfcStructuralCurveMember)) && ((elem.IfcMember as IfcStructuralCurveMember).PredefinedType == IfcStructuralCurveMemberTypeEnum.RIGID_JOINED_MEMBER))
+                if (((elem != null) && (elem.IfcMember is IfcStructuralCurveMember)) && ((elem.IfcMember as IfcStructuralCurveMember).mPredefinedType == IfcStructuralCurveTypeEnum.RIGID_JOINED_MEMBER))
                 {
                     list3.Add(elem.IfcMember as IfcStructuralCurveMember);
                 }

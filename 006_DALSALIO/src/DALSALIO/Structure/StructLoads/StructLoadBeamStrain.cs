@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ZenviNia.IFC;
-using ZenviNia.IFC.IFCSectionPropertyData;
+
 using ZenviNia.Structure.StructLists;
 using Rhino.Geometry;
 using ZenviNia.GGRhino;

@@ -4,7 +4,7 @@ using ETABSv1;
 
 namespace ZenviNia.Structure.Results
 {
-    public class SAPResultsExtractStoryReaction : ResultsExtract
+    public abstract class SAPResultsExtractStoryReaction : ResultsExtract
     {
         public SAPResultsExtractStoryReaction() { }
     }
@@ -34,23 +34,23 @@ namespace ZenviNia.Structure.Results
             // The single empty string passed as the first argument applies no group filter.
             tbl.ReadDisplayRows(new List<string>() { "" }, ResultCases, CaseCombos, UseCaseSelection);
             List<SAPDatabaseTableResultRow> rows = new List<SAPDatabaseTableResultRow>(); 
-            foreach (TableRow r in tbl.fsn)
+            foreach (TableRow r in tbl.Rows)
             {
                 SAPDatabaseTableResultRow row = new SAPDatabaseTableResultRow();
                 rows.Add(row);
-                foreach (FieldDefinition f in tbl.fsm)
+                foreach (FieldDefinition f in tbl.mAllFields)
                 {
                     string res;
                     // Fields a row does not hold are left out, so rows can differ in their key
                     // sets.
-                    if (r.fsx(f.fta, out res))
-                        row.FieldValues[f.fta] = res;
+                    if (r.TryGetValueWithKey(f.Name, out res))
+                        row.FieldValues[f.Name] = res;
                 }
             }
             // Returns null rather than an empty result when the table has no rows.
             if (rows.Count > 0)
             {
-                SAPDatabaseTableResult rs = new SAPDatabaseTableResult(tbl.fsj);
+                SAPDatabaseTableResult rs = new SAPDatabaseTableResult(tbl.TableKey);
                 rs.mRows.AddRange(rows);
                 return rs;
             }

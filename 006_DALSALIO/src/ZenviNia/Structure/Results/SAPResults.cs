@@ -92,14 +92,14 @@ namespace ZenviNia.Structure.Results
             // selection is cleared or set.
             ml.SetSelectedItem("", IsCombo);
             List<SAPResultMaterialListByObject> results = new List<SAPResultMaterialListByObject>();
-            foreach (TableRow r in ml.ETABSResults)
+            foreach (TableRow r in ml.Rows)
             {
                 String objectType = "", material = "", weight = "", pieces = "", studs = "";
-                r.ReadOut("ObjectType", out objectType);
-                r.ReadOut("Material", out material);
-                r.ReadOut("Weight", out weight);
-                r.ReadOut("NumberPieces", out pieces);
-                r.ReadOut("NumberStuds", out studs);
+                r.TryGetValueWithKey("ObjectType", out objectType);
+                r.TryGetValueWithKey("Material", out material);
+                r.TryGetValueWithKey("Weight", out weight);
+                r.TryGetValueWithKey("NumberPieces", out pieces);
+                r.TryGetValueWithKey("NumberStuds", out studs);
                 results.Add(new SAPResultMaterialListByObject("", "", objectType, material, weight, "", "", pieces, studs));
             }
             return new SAPResultsSetMaterialListByObject(results, "Material List", message);
@@ -126,12 +126,12 @@ namespace ZenviNia.Structure.Results
             // A HashSet keeps each story once, but its iteration order is not tied to table order,
             // so BuildingStories may come out in a different order than the rows.
             HashSet<String> stories = new HashSet<string>() { };
-            foreach (TableRow r in ml.ETABSResults)
+            foreach (TableRow r in ml.Rows)
             {
                 String story;
                 // Rows without a story column are skipped here and will not match any story in the
                 // grouping pass below.
-                if (r.ReadOut(StringTable.Lookup(29812), out story))
+                if (r.TryGetValueWithKey(StringTable.Lookup(29812), out story))
                     stories.Add(story);
             }
             foreach (String story in stories)
@@ -139,10 +139,10 @@ namespace ZenviNia.Structure.Results
                 ret.BuildingStories.Add(story);
                 List<SAPResultMaterialListByObject> results = new List<SAPResultMaterialListByObject>();
                 List<double> storyAreas = new List<double>();
-                foreach (TableRow r in ml.ETABSResults)
+                foreach (TableRow r in ml.Rows)
                 {
                     String storyi;
-                    r.ReadOut(StringTable.Lookup(29812), out storyi);
+                    r.TryGetValueWithKey(StringTable.Lookup(29812), out storyi);
                     // The match ignores case, so stories differing only in case share one group;
                     // because the set compares case-sensitively, such a story would still be
                     // listed and filled twice.
@@ -150,18 +150,18 @@ namespace ZenviNia.Structure.Results
                     {
                         String objectType = "", material = "", weight = "", unitweight = "", pieces = "", studs = "";
                         String storyarea;
-                        if (r.ReadOut(StringTable.Lookup(29835), out storyarea))
+                        if (r.TryGetValueWithKey(StringTable.Lookup(29835), out storyarea))
                         {
                             // Double.Parse throws on a non-numeric area, unlike the TryParse used
                             // for the other columns.
                             storyAreas.Add(Double.Parse(storyarea));
                         }
-                        r.ReadOut(StringTable.Lookup(29849), out objectType);
-                        r.ReadOut(StringTable.Lookup(29870), out material);
-                        r.ReadOut(StringTable.Lookup(29906), out weight);
-                        r.ReadOut(StringTable.Lookup(29931), out unitweight);
-                        r.ReadOut(StringTable.Lookup(29944), out pieces);
-                        r.ReadOut(StringTable.Lookup(29963), out studs);
+                        r.TryGetValueWithKey(StringTable.Lookup(29849), out objectType);
+                        r.TryGetValueWithKey(StringTable.Lookup(29870), out material);
+                        r.TryGetValueWithKey(StringTable.Lookup(29906), out weight);
+                        r.TryGetValueWithKey(StringTable.Lookup(29931), out unitweight);
+                        r.TryGetValueWithKey(StringTable.Lookup(29944), out pieces);
+                        r.TryGetValueWithKey(StringTable.Lookup(29963), out studs);
                         results.Add(new SAPResultMaterialListByObject(story, "", objectType, material, weight, unitweight, "", pieces, studs));
                     }
                 }
@@ -191,31 +191,31 @@ namespace ZenviNia.Structure.Results
             // Distinct section names; a missing or empty value still enters the set if the read
             // succeeds.
             HashSet<String> sections = new HashSet<string>() { };
-            foreach (TableRow r in ml.ETABSResults)
+            foreach (TableRow r in ml.Rows)
             {
                 String prop;
-                if (r.ReadOut(StringTable.Lookup(30086), out prop))
+                if (r.TryGetValueWithKey(StringTable.Lookup(30086), out prop))
                     sections.Add(prop);
             }
             foreach (String sec in sections)
             {
                 ret.Properties.Add(sec);
                 List<SAPResultMaterialListByObject> results = new List<SAPResultMaterialListByObject>();
-                foreach (TableRow r in ml.ETABSResults)
+                foreach (TableRow r in ml.Rows)
                 {
                     String prop;
-                    if (r.ReadOut(StringTable.Lookup(30086), out prop))
+                    if (r.TryGetValueWithKey(StringTable.Lookup(30086), out prop))
                     {
                         // An empty section name never matches, so a section collected as empty
                         // yields an empty result list. The comparison ignores case.
                         if (!String.IsNullOrEmpty(prop) && String.Compare(sec, prop, true) == 0)
                         {
                             String objectType = "", length = "", weight = "", pieces = "", studs = "";
-                            r.ReadOut(StringTable.Lookup(30110), out objectType);
-                            r.ReadOut(StringTable.Lookup(30099), out length);
-                            r.ReadOut(StringTable.Lookup(30124), out weight);
-                            r.ReadOut(StringTable.Lookup(30117), out pieces);
-                            r.ReadOut(StringTable.Lookup(30136), out studs);
+                            r.TryGetValueWithKey(StringTable.Lookup(30110), out objectType);
+                            r.TryGetValueWithKey(StringTable.Lookup(30099), out length);
+                            r.TryGetValueWithKey(StringTable.Lookup(30124), out weight);
+                            r.TryGetValueWithKey(StringTable.Lookup(30117), out pieces);
+                            r.TryGetValueWithKey(StringTable.Lookup(30136), out studs);
                             // Material and unit weight are left empty here; length comes from the
                             // section table instead.
                             results.Add(new SAPResultMaterialListByObject("", sec, objectType, "", weight, "", length, pieces, studs));

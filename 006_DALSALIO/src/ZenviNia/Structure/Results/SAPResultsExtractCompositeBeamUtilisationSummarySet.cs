@@ -72,10 +72,10 @@ namespace ZenviNia.Structure.Results
             double mind = 0, maxd = 0;
             for (int i = 0; i < ObjectIds.Count; i++)
             {
-                // A beam id that does not map to a SAPFrame makes cb null, and reading cb.mSAPName
+                // A beam id that does not map to a SAPFrame makes cb null, and reading cb.Name
                 // then throws.
-                SAPFrame cb = Model.mMB.mBeams[ObjectIds[i]] as SAPFrame;
-                if (model.DesignCompositeBeam.GetSummaryResults(cb.mSAPName, ref n, ref names
+                SAPFrame cb = Model.ModelRegistry.Elements2[ObjectIds[i]] as SAPFrame;
+                if (model.DesignCompositeBeam.GetSummaryResults(cb.Name, ref n, ref names
                         , ref beamFys, ref studDias, ref studLayouts, ref shored, ref cambers, ref passFail, ref reacLeft
                         , ref reacRight, ref mmaxNeg, ref mmaxPos, ref pcc, ref overallRatio, ref studRatio
                         , ref strPMRat, ref constPMRat, ref strShrRat, ref conShrRat, ref pCDLDfRat, ref sDLDfRat
@@ -112,7 +112,7 @@ namespace ZenviNia.Structure.Results
                 }
                 else
                 {
-                    ggBasic.printMessage(StringTable.Lookup(31774) + cb.mSAPName);
+                    ggBasic.printMessage(StringTable.Lookup(31774) + cb.Name);
                     continue;
                 }
                 // The first accepted beam sets both extremes, so a legitimate ratio of 0 is not

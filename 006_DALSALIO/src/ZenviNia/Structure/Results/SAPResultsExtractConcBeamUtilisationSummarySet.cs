@@ -79,10 +79,10 @@ namespace ZenviNia.Structure.Results
                 // Called on every pass, and its return value is not checked before the summary is
                 // requested.
                 db.DesignConcrete.GetResultsAvailable();
-                SAPFrame wire = Model.cum.cwb[ObjectIds[i]];
+                SAPFrame wire = Model.ModelRegistry.Elements2[ObjectIds[i]] as SAPFrame;
                 // A return value of 0 marks success; any other value skips the frame, so actualIDs
                 // and every list stay the same length and index-aligned.
-                if (db.DesignConcrete.GetSummaryResultsBeam_2(wire.dax, ref numberItems, ref frameNames, ref locations, ref topCombo, ref topArea, ref topAreaReq, ref topAreaMin,
+                if (db.DesignConcrete.GetSummaryResultsBeam_2(wire.Name, ref numberItems, ref frameNames, ref locations, ref topCombo, ref topArea, ref topAreaReq, ref topAreaMin,
                     ref topAreaRebar, ref botCombo, ref botArea, ref botAreaReq, ref botAreaMin, ref botAreaRebar, ref vMajorCombo, ref vMajorArea, ref vMajorAreaReq, ref vMajorAreaMin, ref vMajorAreaRebar,
                     ref tlCombo, ref tlArea, ref ttCombo, ref ttArea, ref errorSummaries, ref warningSummaries, eItemType.Object) == 0)
                 {
@@ -119,11 +119,11 @@ namespace ZenviNia.Structure.Results
                     // Stays empty if GetDesignSection does not fill it, which keeps
                     // designSectionsList aligned with actualIDs.
                     string designSection = "";
-                    db.DesignConcrete.GetDesignSection(wire.dax, ref designSection);
+                    db.DesignConcrete.GetDesignSection(wire.Name, ref designSection);
                     designSectionsList.Add(designSection);
                 }
                 else
-                    ggBasic.printMessage(StringTable.Lookup(29045) + wire.dax); 
+                    ggBasic.printMessage(StringTable.Lookup(29045) + wire.Name); 
             }
 
             // Every outer list holds one entry per frame in actualIDs order, and each inner list

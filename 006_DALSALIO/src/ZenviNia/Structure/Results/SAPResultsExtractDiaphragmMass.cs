@@ -43,35 +43,35 @@ namespace ZenviNia.Structure.Results
                 // An id whose constraint is not a diaphragm gets a message and is skipped with no
                 // empty entry, so the later per-diaphragm lists line up with the diaphragms kept
                 // and not with ObjectIds.
-                SAPConstraintDiaphragm diaphragm = Model.mMB.mConstraints[ObjectIds[i]] as SAPConstraintDiaphragm;
+                SAPConstraintDiaphragm diaphragm = Model.ModelRegistry.Constraints[ObjectIds[i]] as SAPConstraintDiaphragm;
                 if (diaphragm != null)
                     diaphrams.Add(diaphragm);
                 else
                 {
-                    ggBasic.printMessage(StringTable.Lookup(31291) + table.mTableKey + StringTable.Lookup(31286) + i.ToString());
+                    ggBasic.printMessage(StringTable.Lookup(31291) + table.TableKey + StringTable.Lookup(31286) + i.ToString());
                     continue;
                 }
-                foreach (TableRow tag in table.mRows)
+                foreach (TableRow tag in table.Rows)
                 {
                     string name;
                     // Rows whose name field is missing or differs in case-sensitive comparison
                     // from this diaphragm's model name are ignored.
-                    if (!tag.getValue(StringTable.Lookup(31418), out name) || string.Compare(name, diaphragm.mSAPName, false) != 0)
+                    if (!tag.TryGetValueWithKey(StringTable.Lookup(31418), out name) || string.Compare(name, diaphragm.Name, false) != 0)
                         continue;
                     string story2 = "";
                     // The lookup with an empty name runs before the table value is read; when the
                     // storey field is missing, j keeps the result of that empty-name lookup.
-                    BuildingStory j = Model.mMB.mBuilding.getByName(story2);
-                    if (tag.getValue(StringTable.Lookup(31652), out story2))
-                        j = Model.mMB.mBuilding.getByName(story2);
+                    BuildingStory j = Model.ModelRegistry.Levels.getByName(story2);
+                    if (tag.TryGetValueWithKey(StringTable.Lookup(31652), out story2))
+                        j = Model.ModelRegistry.Levels.getByName(story2);
                     if (j != null)
                     {
                         string xves = "", yves = "", tt = "", x = "", y = "";
-                        tag.getValue(StringTable.Lookup(31678), out xves);
-                        tag.getValue(StringTable.Lookup(31672), out yves);
-                        tag.getValue(StringTable.Lookup(31739), out tt);
-                        tag.getValue(StringTable.Lookup(31735), out x);
-                        tag.getValue(StringTable.Lookup(31732), out y);
+                        tag.TryGetValueWithKey(StringTable.Lookup(31678), out xves);
+                        tag.TryGetValueWithKey(StringTable.Lookup(31672), out yves);
+                        tag.TryGetValueWithKey(StringTable.Lookup(31739), out tt);
+                        tag.TryGetValueWithKey(StringTable.Lookup(31735), out x);
+                        tag.TryGetValueWithKey(StringTable.Lookup(31732), out y);
                         s.Add(story2);
                         // The third component of the mass vector repeats the value also stored in
                         // the totals list. double.Parse uses the current culture and throws on an
@@ -107,7 +107,7 @@ namespace ZenviNia.Structure.Results
             }
             // The units come from the third table field, so the table layout must keep that field
             // at index 2.
-            return new ResultSetDiaphragm(diaphrams.ConvertAll(x => x.mDiaphragmNum), StringTable.Lookup(31729), StringTable.Lookup(31757), table.mFields[2].mUnits, story, StringTable.Lookup(31877), StringTable.Lookup(31877), cog, mass, largestmass, smallestmass);
+            return new ResultSetDiaphragm(diaphrams.ConvertAll(x => x.ID), StringTable.Lookup(31729), StringTable.Lookup(31757), table.mAllFields[2].Units, story, StringTable.Lookup(31877), StringTable.Lookup(31877), cog, mass, largestmass, smallestmass);
         }
         internal List<object> GetObjectList(ETABSv1.cSapModel model, string file, string path)
         {

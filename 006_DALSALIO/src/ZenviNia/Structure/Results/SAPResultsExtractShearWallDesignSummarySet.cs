@@ -24,14 +24,14 @@ namespace ZenviNia.Structure.Results
             // its type before using it as a result set.
             object result = new object();
 
-            PierLabel pierLabel = Model.cum.cxe.getByName(mPier);
+            PierLabel pierLabel = Model.ModelRegistry.PierLabels.getByName(mPier);
             // Without a resolvable pier label there is nothing to filter by, so the plain object
             // is returned instead of a result set.
             if (pierLabel == null) { ggBasic.printMessage(StringTable.Lookup(32679)); return result; }
 
             // All rows for the pier are fetched once and then filtered per storey and per leg, so
             // the analysis model is queried only once per call.
-            List<SAPResultsExtract.gj> values = SAPResultsExtract.gk.dzu(m, Model, pierLabel.Name);
+            List<SAPResultsExtract.PierSummaryRow> values = SAPResultsExtract.PierSummaryRow.Read(m, Model, pierLabel.Name);
             List<int> iStories = new List<int>();
             List<string> pierSectionTypes = new List<string>();
             List<string> designTypes = new List<string>();
@@ -39,7 +39,7 @@ namespace ZenviNia.Structure.Results
             List<SAPResultsSetPierSummaryReo> pierReoSummaries = new List<SAPResultsSetPierSummaryReo>();
             for (int i = 0; i < ObjectIds.Count; i++)
             {
-                BuildingStory story = Model.cum.cwe.getByID(ObjectIds[i]);
+                BuildingStory story = Model.ModelRegistry.Levels.getByID(ObjectIds[i]);
                 if (story != null)
                     iStories.Add(story.ID);
                 else
@@ -50,14 +50,14 @@ namespace ZenviNia.Structure.Results
                     continue;
                 }
 
-                List<SAPResultsExtract.gj> storyValues
-                    = values.Where(x => x.dyh == story.Name).Select(x => x).ToList();
+                List<SAPResultsExtract.PierSummaryRow> storyValues
+                    = values.Where(x => x.Story == story.Name).Select(x => x).ToList();
                 // Section type and design type keep one value per storey: the first distinct value
                 // among that storey's rows, or null when the storey has no rows, so both lists
                 // stay parallel with iStories.
-                pierSectionTypes.Add(storyValues.Select(x => x.dyl).Distinct().FirstOrDefault());
-                designTypes.Add(storyValues.Select(x => x.dyk).Distinct().FirstOrDefault());
-                List<string> legNames = storyValues.Select(x => x.dyo).Distinct().ToList();
+                pierSectionTypes.Add(storyValues.Select(x => x.PierSecType).Distinct().FirstOrDefault());
+                designTypes.Add(storyValues.Select(x => x.DesignType).Distinct().FirstOrDefault());
+                List<string> legNames = storyValues.Select(x => x.PierLeg).Distinct().ToList();
                 SAPResultsSetPierSummaryDesign designSummary = new SAPResultsSetPierSummaryDesign()
                 { mPierLegs = legNames };
                 SAPResultsSetPierSummaryReo reoSummary = new SAPResultsSetPierSummaryReo()
@@ -66,33 +66,33 @@ namespace ZenviNia.Structure.Results
                 // index k of every field list belongs to legNames[k] for this storey.
                 foreach (string legName in legNames)
                 {
-                    List<SAPResultsExtract.gj> valueLeg
-                        = storyValues.Where(x => x.dyo == legName).Select(x => x).ToList();
+                    List<SAPResultsExtract.PierSummaryRow> valueLeg
+                        = storyValues.Where(x => x.PierLeg == legName).Select(x => x).ToList();
 
                     designSummary.mPierLabel = mPier;
                     designSummary.mStory = story.Name;
                     // Every field below is read from the same valueLeg rows in the same order, so
                     // entry j of each list refers to station j of this leg.
-                    designSummary.mStations.Add(valueLeg.Select(x => x.dyj).ToList());
-                    designSummary.mDCRatio.Add(valueLeg.Select(x => x.dys).ToList());
-                    designSummary.mStressCompLeft.Add(valueLeg.Select(x => x.dzc).ToList());
-                    designSummary.mStressCompRight.Add(valueLeg.Select(x => x.dzd).ToList());
-                    designSummary.mStressLimitLeft.Add(valueLeg.Select(x => x.dze).ToList());
-                    designSummary.mStressLimitRight.Add(valueLeg.Select(x => x.dzf).ToList());
-                    designSummary.mCDepthLeft.Add(valueLeg.Select(x => x.dzg).ToList());
-                    designSummary.mCLimitLeft.Add(valueLeg.Select(x => x.dzh).ToList());
-                    designSummary.mCDepthRight.Add(valueLeg.Select(x => x.dzi).ToList());
-                    designSummary.mCLimitRight.Add(valueLeg.Select(x => x.dzj).ToList());
-                    designSummary.mInelasticRotDemand.Add(valueLeg.Select(x => x.dzk).ToList());
-                    designSummary.mInelasticRotCapacity.Add(valueLeg.Select(x => x.dzl).ToList());
-                    designSummary.mNormCompStress.Add(valueLeg.Select(x => x.dzm).ToList());
-                    designSummary.mNormCompStressLimit.Add(valueLeg.Select(x => x.dzn).ToList());
-                    designSummary.mCDepth.Add(valueLeg.Select(x => x.dzo).ToList());
-                    designSummary.mBZoneL.Add(valueLeg.Select(x => x.dzp).ToList());
-                    designSummary.mBZoneR.Add(valueLeg.Select(x => x.dzq).ToList());
-                    designSummary.mBZoneLength.Add(valueLeg.Select(x => x.dzr).ToList());
-                    designSummary.mWarnMsg.Add(valueLeg.Select(x => x.dzs).ToList());
-                    designSummary.mErrMsg.Add(valueLeg.Select(x => x.dzt).ToList());
+                    designSummary.mStations.Add(valueLeg.Select(x => x.Station).ToList());
+                    designSummary.mDCRatio.Add(valueLeg.Select(x => x.DCRatio).ToList());
+                    designSummary.mStressCompLeft.Add(valueLeg.Select(x => x.StressCompLeft).ToList());
+                    designSummary.mStressCompRight.Add(valueLeg.Select(x => x.StressCompRight).ToList());
+                    designSummary.mStressLimitLeft.Add(valueLeg.Select(x => x.StressLimitLeft).ToList());
+                    designSummary.mStressLimitRight.Add(valueLeg.Select(x => x.StressLimitRight).ToList());
+                    designSummary.mCDepthLeft.Add(valueLeg.Select(x => x.CDepthLeft).ToList());
+                    designSummary.mCLimitLeft.Add(valueLeg.Select(x => x.CLimitLeft).ToList());
+                    designSummary.mCDepthRight.Add(valueLeg.Select(x => x.CDepthRight).ToList());
+                    designSummary.mCLimitRight.Add(valueLeg.Select(x => x.CLimitRight).ToList());
+                    designSummary.mInelasticRotDemand.Add(valueLeg.Select(x => x.InelasticRotDemand).ToList());
+                    designSummary.mInelasticRotCapacity.Add(valueLeg.Select(x => x.InelasticRotCapacity).ToList());
+                    designSummary.mNormCompStress.Add(valueLeg.Select(x => x.NormCompStress).ToList());
+                    designSummary.mNormCompStressLimit.Add(valueLeg.Select(x => x.NormCompStressLimit).ToList());
+                    designSummary.mCDepth.Add(valueLeg.Select(x => x.CDepth).ToList());
+                    designSummary.mBZoneL.Add(valueLeg.Select(x => x.BZoneL).ToList());
+                    designSummary.mBZoneR.Add(valueLeg.Select(x => x.BZoneR).ToList());
+                    designSummary.mBZoneLength.Add(valueLeg.Select(x => x.BZoneLength).ToList());
+                    designSummary.mWarnMsg.Add(valueLeg.Select(x => x.WarnMsg).ToList());
+                    designSummary.mErrMsg.Add(valueLeg.Select(x => x.ErrMsg).ToList());
                     // This adds the same summary object once per leg, so pierDesignSummaries holds
                     // repeated references: a storey with three legs contributes three entries that
                     // all point at one summary holding all three legs' data.
@@ -100,19 +100,19 @@ namespace ZenviNia.Structure.Results
 
                     reoSummary.mPierLabel = mPier;
                     reoSummary.mStory = story.Name;
-                    reoSummary.mStations.Add(valueLeg.Select(x => x.dyj).ToList());
-                    reoSummary.mEdgeBar.Add(valueLeg.Select(x => x.dym).ToList());
-                    reoSummary.mEndBar.Add(valueLeg.Select(x => x.dym).ToList());
-                    reoSummary.mBarSpacing.Add(valueLeg.Select(x => x.dyp).ToList());
-                    reoSummary.mReinfPercent.Add(valueLeg.Select(x => x.dyq).ToList());
-                    reoSummary.mCurrPercent.Add(valueLeg.Select(x => x.dyr).ToList());
-                    reoSummary.mEdgeLeft.Add(valueLeg.Select(x => x.dyx).ToList());
-                    reoSummary.mEdgeRight.Add(valueLeg.Select(x => x.dyy).ToList());
-                    reoSummary.mAsLeft.Add(valueLeg.Select(x => x.dyz).ToList());
-                    reoSummary.mAsRight.Add(valueLeg.Select(x => x.dza).ToList());
-                    reoSummary.mShearAv.Add(valueLeg.Select(x => x.dzb).ToList());
-                    reoSummary.mWarnMsg.Add(valueLeg.Select(x => x.dzs).ToList());
-                    reoSummary.mErrMsg.Add(valueLeg.Select(x => x.dzt).ToList());
+                    reoSummary.mStations.Add(valueLeg.Select(x => x.Station).ToList());
+                    reoSummary.mEdgeBar.Add(valueLeg.Select(x => x.EdgeBar).ToList());
+                    reoSummary.mEndBar.Add(valueLeg.Select(x => x.EdgeBar).ToList());
+                    reoSummary.mBarSpacing.Add(valueLeg.Select(x => x.BarSpacing).ToList());
+                    reoSummary.mReinfPercent.Add(valueLeg.Select(x => x.ReinfPercent).ToList());
+                    reoSummary.mCurrPercent.Add(valueLeg.Select(x => x.CurrPercent).ToList());
+                    reoSummary.mEdgeLeft.Add(valueLeg.Select(x => x.EdgeLeft).ToList());
+                    reoSummary.mEdgeRight.Add(valueLeg.Select(x => x.EdgeRight).ToList());
+                    reoSummary.mAsLeft.Add(valueLeg.Select(x => x.AsLeft).ToList());
+                    reoSummary.mAsRight.Add(valueLeg.Select(x => x.AsRight).ToList());
+                    reoSummary.mShearAv.Add(valueLeg.Select(x => x.ShearAv).ToList());
+                    reoSummary.mWarnMsg.Add(valueLeg.Select(x => x.WarnMsg).ToList());
+                    reoSummary.mErrMsg.Add(valueLeg.Select(x => x.ErrMsg).ToList());
                     // As with the design summary, the storey's reo summary is added once per leg,
                     // and a storey with no legs adds nothing here.
                     pierReoSummaries.Add(reoSummary);

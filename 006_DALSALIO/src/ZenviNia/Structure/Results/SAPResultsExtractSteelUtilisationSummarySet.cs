@@ -29,8 +29,8 @@ namespace ZenviNia.Structure.Results
             double maxRatio = 0, minRatio = 1000;
             for (int i = 0; i < ObjectIds.Count; i++)
             {
-                SAPFrame wire = Model.cum.cwb[ObjectIds[i]];
-                if (db.DesignSteel.GetSummaryResults(wire.dax, ref numberItems, ref frameNames, ref ratios, ref ratioType, ref locations, ref combo, ref errorSummaries, ref warningSummaries, eItemType.Object) == 0)
+                SAPFrame wire = Model.ModelRegistry.Elements2[ObjectIds[i]] as SAPFrame;
+                if (db.DesignSteel.GetSummaryResults(wire.Name, ref numberItems, ref frameNames, ref ratios, ref ratioType, ref locations, ref combo, ref errorSummaries, ref warningSummaries, eItemType.Object) == 0)
                 {
                     string designSection = "";
                     rs.mIDs.Add(ObjectIds[i]);
@@ -53,11 +53,11 @@ namespace ZenviNia.Structure.Results
                         rs.mErrorSummaries.AddRange(errorSummaries);
                     if(warningSummaries !=null && warningSummaries.Length >0)
                         rs.mWarningSummaries.AddRange(warningSummaries);
-                    db.DesignSteel.GetDesignSection(wire.dax, ref designSection);
+                    db.DesignSteel.GetDesignSection(wire.Name, ref designSection);
                     rs.mDesignSections.Add(designSection);
                 }
                 else
-                    ggBasic.printMessage(StringTable.Lookup(1774) + wire.dax);
+                    ggBasic.printMessage(StringTable.Lookup(1774) + wire.Name);
             }
             rs.mMax = maxRatio;
             rs.mMin = minRatio;

@@ -33,11 +33,11 @@ namespace ZenviNia.Structure.Results
                 double xd = direction[j] == StringTable.Lookup(31879) ? avgDrifts[j] : 0;
                 double yd = direction[j] == StringTable.Lookup(21239) ? avgDrifts[j] : 0;
                 // getByName must resolve every storey name returned, or reading .ID throws.
-                drift.Add(new ResultStoreyDrift(Model.mMB.mBuilding.getByName(names[j]).ID, name, xd, yd, 0, (int)stepNums[j], stepTypes[j], labels[j]));
+                drift.Add(new ResultStoreyDrift(Model.ModelRegistry.Levels.getByName(names[j]).ID, name, xd, yd, 0, (int)stepNums[j], stepTypes[j], labels[j]));
             }
             // More rows than storeys is taken as a sign of missing storeys, even though one storey
             // can have several rows across steps and directions.
-            if (num > Model.mMB.mBuilding.Count)
+            if (num > Model.ModelRegistry.Levels.Count)
                 HasMissingStoreys = true;
             return drift;
         }
@@ -70,7 +70,7 @@ namespace ZenviNia.Structure.Results
                 {
                     // Storeys that do not resolve are reported and skipped, so the picking,
                     // stories and results lists stay the same length.
-                    BuildingStory story = Model.mMB.mBuilding[ObjectIds[i]];
+                    BuildingStory story = Model.ModelRegistry.Levels[ObjectIds[i]];
                     if (story != null)
                         picking.Add(story.ID);
                     else

@@ -26,30 +26,30 @@ namespace ZenviNia.Structure.Results
             Vector3d max = Vector3d.Unset, min = Vector3d.Unset;
             for (int i = 0; i < ObjectIds.Count; i++)
             {
-                BuildingStory bs = Model.cum.cwe[ObjectIds[i]];
+                BuildingStory bs = Model.ModelRegistry.Levels[ObjectIds[i]];
                 // A missing storey is reported with its loop index and skipped, so stories can be
                 // shorter than ObjectIds.
                 if (bs == null)
                 {
-                    ggBasic.printMessage(StringTable.Lookup(1960) + table.fsi + StringTable.Lookup(2005) + i.ToString());
+                    ggBasic.printMessage(StringTable.Lookup(1960) + table.TableKey + StringTable.Lookup(2005) + i.ToString());
                     continue;
                 }
                 stories.Add(bs);
-                foreach (TableRow rt in table.fsn)
+                foreach (TableRow rt in table.Rows)
                 {
                     string str;
                     // The comparison is ordinal and case-sensitive against the storey name; rows
                     // for other storeys are ignored.
-                    if (!rt.fsx(StringTable.Lookup(30784), out str) || string.Compare(str, bs.dax, false) != 0)
+                    if (!rt.TryGetValueWithKey(StringTable.Lookup(30784), out str) || string.Compare(str, bs.Name, false) != 0)
                         continue;
                     List<string> csl = new List<string>();
                     List<Vector3d> mds = new List<Vector3d>();
                     string vxStr, vyStr, vzStr;
                     // The return values are not checked, so a missing field leaves the string null
                     // and the Parse call below then throws.
-                    rt.fsx(StringTable.Lookup(21235), out vxStr);
-                    rt.fsx(StringTable.Lookup(21232), out vyStr);
-                    rt.fsx(StringTable.Lookup(21485), out vzStr);
+                    rt.TryGetValueWithKey(StringTable.Lookup(21235), out vxStr);
+                    rt.TryGetValueWithKey(StringTable.Lookup(21232), out vyStr);
+                    rt.TryGetValueWithKey(StringTable.Lookup(21485), out vzStr);
                     csl.Add(StringTable.Lookup(29313));
                     // The vector uses the three mass components, for example (10, 20, 0), which
                     // gives a length of about 22.36.
@@ -74,7 +74,7 @@ namespace ZenviNia.Structure.Results
             }
             // Column 1 of the table supplies the unit text; csLabel and md have one entry per
             // matched row, not per storey.
-            return new ResultSetStorey(stories.ConvertAll(x => x.dav), StringTable.Lookup(21482), StringTable.Lookup(21530), table.fsm[1].ftc, StringTable.Lookup(21550), StringTable.Lookup(21550), csLabel, md, max, min);
+            return new ResultSetStorey(stories.ConvertAll(x => x.ID), StringTable.Lookup(21482), StringTable.Lookup(21530), table.mAllFields[1].Units, StringTable.Lookup(21550), StringTable.Lookup(21550), csLabel, md, max, min);
         }
         internal List<object>  ExtractStoryMassObjects(cSapModel db, string casecombo, string eleKey)
         {

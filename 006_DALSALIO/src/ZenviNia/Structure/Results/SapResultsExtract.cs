@@ -44,12 +44,12 @@ namespace ZenviNia.Structure.Results
             {
                 // An id that maps to no storey is reported and skipped, and the loop moves on to
                 // the next id.
-                BuildingStory bs = Model.structuralModel.buildingStories[ObjectIds[i]];
+                BuildingStory bs = Model.ModelRegistry.Levels[ObjectIds[i]];
                 if (bs != null)
                     stories.Add(bs);
                 else
                 {
-                    valleBex.printMessage(StringTable.Lookup(31901) + rc.name + StringTable.Lookup(31896) + i.ToString());
+                    ggBasic.printMessage(StringTable.Lookup(31901) + rc.TableKey + StringTable.Lookup(31896) + i.ToString());
                     continue;
                 }
                 bool add = false;
@@ -57,17 +57,17 @@ namespace ZenviNia.Structure.Results
                 string caseType = "";
                 List<string> storylocation = new List<string>();
                 List<Vector3d> storyForce = new List<Vector3d>();
-                foreach (TableRow ef in rc.records)
+                foreach (TableRow ef in rc.Rows)
                 {
                     string story;
-                    if (ef.tryGetValue(StringTable.Lookup(31950), out story))
+                    if (ef.TryGetValueWithKey(StringTable.Lookup(31950), out story))
                     {
-                        if (string.Compare(story, bs.name, true) != 0)
+                        if (string.Compare(story, bs.Name, true) != 0)
                             continue;
                         // && binds tighter than ||, so an empty loadCase accepts every row of the
                         // storey, and otherwise only rows whose case column matches, ignoring
                         // case.
-                        if (string.IsNullOrEmpty(loadCase) || ef.tryGetValue(StringTable.Lookup(31939), out caseType) && string.Compare(caseType, loadCase, true) == 0)
+                        if (string.IsNullOrEmpty(loadCase) || ef.TryGetValueWithKey(StringTable.Lookup(31939), out caseType) && string.Compare(caseType, loadCase, true) == 0)
                         {
                             add = true;
                             string v1 = "", v2 = "", v3 = "", loc = "";
@@ -75,15 +75,15 @@ namespace ZenviNia.Structure.Results
                             // loadCase, caseName and loadName stay empty in the result.
                             if (!string.IsNullOrEmpty(loadCase))
                             {
-                                ef.tryGetValue(StringTable.Lookup(31960), out name);
-                                ef.tryGetValue(StringTable.Lookup(31939), out caseType);
+                                ef.TryGetValueWithKey(StringTable.Lookup(31960), out name);
+                                ef.TryGetValueWithKey(StringTable.Lookup(31939), out caseType);
                                 loadName = name;
                                 caseName = caseType;
                             }
-                            ef.tryGetValue(StringTable.Lookup(31983), out loc);
-                            ef.tryGetValue(StringTable.Lookup(31974), out v1);
-                            ef.tryGetValue(StringTable.Lookup(31989), out v2);
-                            ef.tryGetValue(StringTable.Lookup(32173), out v3);
+                            ef.TryGetValueWithKey(StringTable.Lookup(31983), out loc);
+                            ef.TryGetValueWithKey(StringTable.Lookup(31974), out v1);
+                            ef.TryGetValueWithKey(StringTable.Lookup(31989), out v2);
+                            ef.TryGetValueWithKey(StringTable.Lookup(32173), out v3);
                             storylocation.Add(loc);
                             // Built as (v2, v3, v1) so the table's three columns land in X, Y, Z
                             // order. double.Parse throws on an empty or non-numeric cell and reads
@@ -114,7 +114,7 @@ namespace ZenviNia.Structure.Results
                 else
                     minVal = storyForce.First(X => X.Length == min);
             }
-            return new ResultSetStorey(stories.ConvertAll(X=>X.id), rc.ActiveName, StringTable.Lookup(32250), units, caseName, loadName, locations, forceMoments,maxVal,minVal);
+            return new ResultSetStorey(stories.ConvertAll(X=>X.ID), rc.ActiveName, StringTable.Lookup(32250), units, caseName, loadName, locations, forceMoments,maxVal,minVal);
         }
 
 
@@ -128,22 +128,22 @@ namespace ZenviNia.Structure.Results
             StructLoadAggregate alc = null;
             DisplayTable rc = new DisplayTable(SapModel, StringTable.Lookup(32411));
             if (IsCombo)
-                alc = Model.structuralModel.loadCombinations[ResultCaseIndex];
+                alc = Model.ModelRegistry.LoadCombinations[ResultCaseIndex];
             else
-                alc = Model.structuralModel.loadAggregates[ResultCaseIndex];
+                alc = Model.ModelRegistry.LoadCases[ResultCaseIndex];
             // A missing case or combination gives null rather than an empty list, so callers must
             // handle both.
             if (alc == null)
                 return null;
             // The case or combination must be selected before the records are read, because the
             // rows come from the table for that selection.
-            rc.SetSelectedItem(alc.name, IsCombo);
+            rc.SetSelectedItem(alc.Name, IsCombo);
             // The set removes repeats, so each case name found in the rows is extracted only once.
             HashSet<string> rcNames = new HashSet<string>();
             string val = "";
 
-            foreach (TableRow ef in rc.records)
-                if (ef.tryGetValue(StringTable.Lookup(32454), out val))
+            foreach (TableRow ef in rc.Rows)
+                if (ef.TryGetValueWithKey(StringTable.Lookup(32454), out val))
                     rcNames.Add(val);
             // If the table has no case-name column, the whole selection is extracted once with an
             // empty filter, which accepts every row.
@@ -199,30 +199,30 @@ namespace ZenviNia.Structure.Results
             string val = "", loadName = "", caseName = "";
             for (int i = 0; i < ObjectIds.Count; i++)
             {
-                BuildingStory bs = Model.structuralModel.buildingStories[ObjectIds[i]];
+                BuildingStory bs = Model.ModelRegistry.Levels[ObjectIds[i]];
                 if (bs != null)
                     stories.Add(bs);
                 else
                 {
-                    valleBex.printMessage(StringTable.Lookup(31944) + rc.name + StringTable.Lookup(32755) + i.ToString());
+                    ggBasic.printMessage(StringTable.Lookup(31944) + rc.TableKey + StringTable.Lookup(32755) + i.ToString());
                     continue;
                 }
                 bool add = false;
                 string name = "", caseType = "";
                 List<string> storylocation = new List<string>();
                 List<Vector3d> storyForce = new List<Vector3d>();
-                foreach (TableRow ef in rc.records)
+                foreach (TableRow ef in rc.Rows)
                 {
                     string v1 = "", v2 = "", v3 = "", loc = "";
-                    if (ef.tryGetValue(StringTable.Lookup(28735), out val) &&  string.Compare(val, bs.name, true) == 0 && loadCase == caseType)
+                    if (ef.TryGetValueWithKey(StringTable.Lookup(28735), out val) &&  string.Compare(val, bs.Name, true) == 0 && loadCase == caseType)
                     {
                         add = true;
-                        ef.tryGetValue(StringTable.Lookup(28748), out name);
-                        ef.tryGetValue(StringTable.Lookup(21375), out caseType);
-                        ef.tryGetValue(StringTable.Lookup(21415), out loc);
-                        ef.tryGetValue(StringTable.Lookup(21438), out v1);
-                        ef.tryGetValue(StringTable.Lookup(21441), out v2);
-                        ef.tryGetValue(StringTable.Lookup(21470), out v3);
+                        ef.TryGetValueWithKey(StringTable.Lookup(28748), out name);
+                        ef.TryGetValueWithKey(StringTable.Lookup(21375), out caseType);
+                        ef.TryGetValueWithKey(StringTable.Lookup(21415), out loc);
+                        ef.TryGetValueWithKey(StringTable.Lookup(21438), out v1);
+                        ef.TryGetValueWithKey(StringTable.Lookup(21441), out v2);
+                        ef.TryGetValueWithKey(StringTable.Lookup(21470), out v3);
                         loadName = name;
                         caseName = caseType;
                         storylocation.Add(loc);
@@ -246,7 +246,7 @@ namespace ZenviNia.Structure.Results
                     minVal = storyForce.First(X => X.Length == min);
             }
             // The moment result passes units and unitKN joined into one units string.
-            return new ResultSetStorey(stories.ConvertAll(X => X.id), rc.ActiveName, StringTable.Lookup(21467), units + unitKN, caseName, loadName, locations, forceMoments, maxVal, minVal);
+            return new ResultSetStorey(stories.ConvertAll(X => X.ID), rc.ActiveName, StringTable.Lookup(21467), units + unitKN, caseName, loadName, locations, forceMoments, maxVal, minVal);
         }
 
         internal List<object> CollectStoreyMoments(ETABSv1.cSapModel SapModel, string units, string unitKN)
@@ -256,17 +256,17 @@ namespace ZenviNia.Structure.Results
             StructLoadAggregate alc = null;
             DisplayTable rc = new DisplayTable(SapModel, StringTable.Lookup(21499));
             if (IsCombo)
-                alc = Model.structuralModel.loadCombinations[ResultCaseIndex];
+                alc = Model.ModelRegistry.LoadCombinations[ResultCaseIndex];
             else
-                alc = Model.structuralModel.loadAggregates[ResultCaseIndex];
+                alc = Model.ModelRegistry.LoadCases[ResultCaseIndex];
             if (alc == null)
                 return null;
-            rc.SetSelectedItem(alc.name, IsCombo);
+            rc.SetSelectedItem(alc.Name, IsCombo);
             HashSet<string> locNames = new HashSet<string>();
-            foreach (TableRow ef in rc.records)
+            foreach (TableRow ef in rc.Rows)
             {
                 string loc;
-                if(ef.tryGetValue(StringTable.Lookup(21518), out loc))
+                if(ef.TryGetValueWithKey(StringTable.Lookup(21518), out loc))
                     locNames.Add(loc);
             }
             // With no values found, nothing is extracted and the returned list is empty, not null.
@@ -280,7 +280,7 @@ namespace ZenviNia.Structure.Results
             return results;
         }
     }
-    public class SAPResultsExtractStoryAccelerations : ResultsExtract
+    public abstract class SAPResultsExtractStoryAccelerations : ResultsExtract
     {
         public SAPResultsExtractStoryAccelerations() : base()
         { }

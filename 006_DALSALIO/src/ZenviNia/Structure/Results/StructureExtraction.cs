@@ -78,33 +78,33 @@ namespace ZenviNia.Structure.Results
                     // selected by index.
                     if(ResultCaseIndex > 0)
                     {
-                        lc = Model.cum.cwt[ResultCaseIndex];
+                        lc = Model.ModelRegistry.LoadCombinations[ResultCaseIndex];
                         if (lc == null)
                             return false;
-                        name = lc.dax;
+                        name = lc.Name;
                     }
                     else if (!String.IsNullOrEmpty(ResultCaseName))
                         name = ResultCaseName;
                     // The API returns 0 on success; any other value aborts the selection.
                     if (sapModel.Results.Setup.SetComboSelectedForOutput(name, true) != 0)
                     {
-                        valleBex.printMessage("Error selecting combination case: " + name);
+                        ggBasic.printMessage("Error selecting combination case: " + name);
                         return false;
                     }
                     break;
                 }
                 if(ResultCaseIndex > 0)
                 {
-                    lc = Model.cum.cwu[ResultCaseIndex];
+                    lc = Model.ModelRegistry.LoadCases[ResultCaseIndex];
                     if (lc == null)
                         return false;
-                    name = lc.dax;
+                    name = lc.Name;
                 }
                 else if (!String.IsNullOrEmpty(ResultCaseName))
                     name = ResultCaseName;
                 if (sapModel.Results.Setup.SetCaseSelectedForOutput(name, true) != 0)
                 {
-                    valleBex.printMessage("Error selecting load case: " + name);
+                    ggBasic.printMessage("Error selecting load case: " + name);
                     return false;
                 }
                 break;
@@ -119,11 +119,11 @@ namespace ZenviNia.Structure.Results
         {
             StructLoadAggregate lc = null;
             if (IsCombo)
-                lc = Model.cum.cwt[ResultCaseIndex];
+                lc = Model.ModelRegistry.LoadCombinations[ResultCaseIndex];
             else
-                lc = Model.cum.cwu[ResultCaseIndex];
+                lc = Model.ModelRegistry.LoadCases[ResultCaseIndex];
             if (lc != null)
-                return lc.dax;
+                return lc.Name;
             return "All";
         }
         /// <summary>
@@ -132,11 +132,11 @@ namespace ZenviNia.Structure.Results
         /// </summary>
         internal String GetLoadCaseName()
         {
-            SAPLoadPattern lp = Model.cum.cwr[ResultCaseIndex];
+            SAPLoadPattern lp = Model.ModelRegistry.LoadPatterns[ResultCaseIndex];
             StructLoadCase lc = lp;
             if (lc != null)
                 return lc.Name;
-            StructLoadCaseCombination lcom = Model.cum.cwt[ResultCaseIndex];
+            StructLoadCaseCombination lcom = Model.ModelRegistry.LoadCombinations[ResultCaseIndex];
             if(lcom != null)
                 return lcom.Name;
             return "";

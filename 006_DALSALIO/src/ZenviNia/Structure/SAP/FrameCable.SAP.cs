@@ -9,7 +9,7 @@ using Rhino.Render;
 using ZenviNia.Ifc;
 using ZenviNia.Structure.Elements;
 using ZenviNia.Structure.Props;
-using ggBasic = ZenviNia.Ifc.Global;
+
 
 namespace ZenviNia.Structure.SAP
 {
@@ -81,18 +81,18 @@ namespace ZenviNia.Structure.SAP
         }
         private void AdjustRotation()
         {
-            // dlb is folded into srd as an angle in degrees and then cleared, so a second call
+            // mOrientNode is folded into OrientAngle as an angle in degrees and then cleared, so a second call
             // does nothing.
-            int count = dlb;
+            int count = mOrientNode;
             if (count > 0)
             {
-                // ss has no dlb value and se carries the current one. The angle between their
-                // orientation planes is the rotation that dlb adds.
-                SAPFrame ss = new SAPFrame(0, 0, NodeA, NodeB), se = new SAPFrame(0, 0, NodeA, NodeB) { dlb = dlb };
+                // ss has no mOrientNode value and se carries the current one. The angle between their
+                // orientation planes is the rotation that mOrientNode adds.
+                SAPFrame ss = new SAPFrame(0, 0, NodeA, NodeB), se = new SAPFrame(0, 0, NodeA, NodeB) { mOrientNode = mOrientNode };
                 Plane plan = ss.OrientationPlane(), plane = se.OrientationPlane();
                 double dAngle = ZenviNia.Geometry.BasicOpenNurbs.calcAngleBetweenVectors(plane.XAxis, plan.YAxis, plane.YAxis);
-                srd += dAngle * ggBasic.RADIANS_TO_DEGREES;
-                dlb = 0;
+                OrientAngle += dAngle * ggBasic.RADIANS_TO_DEGREES;
+                mOrientNode = 0;
             }
         }
     
@@ -113,16 +113,16 @@ namespace ZenviNia.Structure.SAP
             // Any text after "Frame=" that is not an integer falls back to the id that the call on
             // cwb returns, while Name keeps the raw text either way.
             if (!int.TryParse(list[0].Substring(6), out frameID))
-                frameID = sm.Model.cwb.cks(1);
+                frameID = sm.ModelRegistry.Elements2.maxIndex(1);
             SAPFrame SAP_Frame = new SAPFrame(frameID, -1, -2, -3);
             SAP_Frame.Name = list[0].Substring(6);
             // If a SAPFrame with this id already exists, the tokens below update that object.
             // Otherwise the new frame is registered with the model.
-            SAPElem ss = sm.Model.cwb.establishByID(frameID, SAP_Frame);
+            SAPElem ss = sm.ModelRegistry.Elements2.establishByID(frameID, SAP_Frame);
             if (ss is SAPFrame)
                 SAP_Frame = (SAPFrame)ss;
             else
-                sm.Model.cya(SAP_Frame);
+                sm.ModelRegistry.addElement(SAP_Frame);
             string line;
             int nodeIDA;
             i = 1;
@@ -141,14 +141,14 @@ namespace ZenviNia.Structure.SAP
                     {
                         // A numeric index is accepted only if the entry's name ends with the same
                         // digits. Otherwise the lookup falls back to the name.
-                        nodeA = sm.Model.cwf[nodeIDA];
+                        nodeA = sm.ModelRegistry.Nodes[nodeIDA];
                         if (!nodeA.Name.EndsWith(nodeIDA.ToString()))
                             nodeA = null;
                     }
                     if (nodeA == null)
-                        nodeA = sm.Model.cwf.establishByName(line);
+                        nodeA = sm.ModelRegistry.Nodes.establishByName(line);
                     if (nodeA != null)
-                        SAP_Frame.dlc[0] = nodeA.dav;
+                        SAP_Frame.mNodes[0] = nodeA.ID;
                     i++;
                     if (i >= count)
                         return SAP_Frame;
@@ -159,14 +159,14 @@ namespace ZenviNia.Structure.SAP
                     FrameSection nodeB = null;
                     if (int.TryParse(line, out nodeIDA))
                     {
-                        nodeB = sm.Model.cwf[nodeIDA];
+                        nodeB = sm.ModelRegistry.Nodes[nodeIDA];
                         if (!nodeB.Name.EndsWith(nodeIDA.ToString()))
                             nodeB = null;
                     }
                     if (nodeB == null)
-                        nodeB = sm.Model.cwf.establishByName(line);
+                        nodeB = sm.ModelRegistry.Nodes.establishByName(line);
                     if (nodeB != null)
-                        SAP_Frame.dlc[1] = nodeB.dav;
+                        SAP_Frame.mNodes[1] = nodeB.ID;
                     i++;
                     if (i >= count)
                         return SAP_Frame;
@@ -179,18 +179,18 @@ namespace ZenviNia.Structure.SAP
                     // The static one-entry cache is shared by every frame. A case-insensitive
                     // match skips the model lookup entirely.
                     if (string.Compare(sectionName, cachedSectionName, true) == 0)
-                        SAP_Frame.dla = cachedSectionId;
+                        SAP_Frame.mPropID = cachedSectionId;
                     else
                     {
-                        ZenviNia.Structure.Props.StructPropSec ss1 = sm.Model.cvw.getByName(sectionName);
+                        ZenviNia.Structure.Props.StructPropSec ss1 = sm.ModelRegistry.Sections.getByName(sectionName);
                         if (ss1 != null)
                         {
-                            SAP_Frame.dla = ss1.dav;
-                            cachedSectionId = ss1.dav;
+                            SAP_Frame.mPropID = ss1.ID;
+                            cachedSectionId = ss1.ID;
                             cachedSectionName = ss1.Name;
                         }
                         else
-                            ggBasic.printMessage("Failed to identify Section " + sectionName + " for Frame " + SAP_Frame.dav.ToString());
+                            ggBasic.printMessage("Failed to identify Section " + sectionName + " for Frame " + SAP_Frame.ID.ToString());
                     }
                     i++;
                     if (i >= count)
@@ -200,7 +200,7 @@ namespace ZenviNia.Structure.SAP
                 {
                     // The value is read from position 6, two characters past "ANG=". For
                     // "ANG=30.5", the parsed text is ".5".
-                    SAP_Frame.srd = double.Parse(list[i].Substring(6), ggBasic.ni);
+                    SAP_Frame.OrientAngle = double.Parse(list[i].Substring(6), ggBasic.ni);
                 }
                 i++;
             }
@@ -208,48 +208,48 @@ namespace ZenviNia.Structure.SAP
         }
         public override string ToString()
         {
-            // Both "FrameSect" and "JointA" are written from dlc, which BakeToModel uses as the
+            // Both "FrameSect" and "JointA" are written from mNodes, which BakeToModel uses as the
             // two end nodes. The "SECTION=" key differs in case from the "Section=" prefix that
             // parsing compares, though that comparison ignores case.
-            string strDef = "Frame=" + dav.ToString() + " FrameSect=" + dlc[0].ToString() + " JointA=" + dlc[1].ToString() + 
-                " OrientationPlane=" + (InsertionPoint.IsValid ? "VALID" : " UNSET") + " ANG=" + srd.ToString(ggBasic.niDOT);
-            if (dla > 0)
+            string strDef = "Frame=" + ID.ToString() + " FrameSect=" + mNodes[0].ToString() + " JointA=" + mNodes[1].ToString() + 
+                " OrientationPlane=" + (InsertionPoint.IsValid ? "VALID" : " UNSET") + " ANG=" + OrientAngle.ToString(ggBasic.niDOT);
+            if (mPropID > 0)
             {
                 // A hit on the cached id reuses the stored name, which had the prefix stripped
                 // when it was cached here.
-                if (dla == cachedSectionId)
+                if (mPropID == cachedSectionId)
                     strDef += " SECTION=" + cachedSectionName;
-                else if (((StructObj)this).sqy.Model.cvw[dla] is ZenviNia.Structure.Props.StructPropSec ss)
+                else if (ProjectContext.ModelRegistry.Sections[mPropID] is ZenviNia.Structure.Props.StructPropSec ss)
                 {
                     strDef += " SECTION=" + ss.Name.Replace(fensaNo.SAP_SECTION + fensaNo.SAP_MEMBER + " / " + fensaNo.SAP_SECTION + " / ", "");
                     // This stores the stripped name in the cache, whereas ResolveSectionName
                     // caches the full name. The cache content therefore depends on which of the
                     // two methods filled it last.
                     cachedSectionName = ss.Name.Replace(fensaNo.SAP_SECTION + fensaNo.SAP_MEMBER + " / " + fensaNo.SAP_SECTION + " / ", "");
-                    cachedSectionId = dla;
+                    cachedSectionId = mPropID;
                 }
             }
-            strDef += " Label=" + dax;
+            strDef += " Label=" + UniqueName;
             return strDef;
         }
 
         internal string ToIdentityString()
         {
-            return "ASSIGN\tFRAME_WEB_TAPER\tFRAME=" + dav.ToString() + "\tPROPSTART=" + dlc[0].ToString() + "\tPROPEND=" + dlc[1].ToString() + fensaNo.STRING_GLOBAL;
+            return "ASSIGN\tFRAME_WEB_TAPER\tFRAME=" + ID.ToString() + "\tPROPSTART=" + mNodes[0].ToString() + "\tPROPEND=" + mNodes[1].ToString() + fensaNo.STRING_GLOBAL;
         }
         internal string GetRotationString()
         {
             // An angle of exactly zero produces an empty string, so no local-axes line is emitted.
-            if (srd != 0)
-                return "ASSIGN\tFRAME_LOCAL_AXES\tFRAME=" + dav.ToString() + "\tANG=" + srd.ToString(ggBasic.ni);
+            if (OrientAngle != 0)
+                return "ASSIGN\tFRAME_LOCAL_AXES\tFRAME=" + ID.ToString() + "\tANG=" + OrientAngle.ToString(ggBasic.ni);
             return "";
         }
         internal string GetSectionDescription()
         {
-            // dla <= 0 means no section is assigned, and null is returned instead of a line.
-            if (dla > 0)
+            // mPropID <= 0 means no section is assigned, and null is returned instead of a line.
+            if (mPropID > 0)
             {
-                string ss = "ASSIGN\tFRAME_SECTION\tFRAME=" + dav.ToString();
+                string ss = "ASSIGN\tFRAME_SECTION\tFRAME=" + ID.ToString();
                 string sectionName = ResolveSectionName();
                 if (!string.IsNullOrEmpty(sectionName))
                     ss += "\tPROP=" + sectionName + fensaNo.STRING_GLOBAL;
@@ -261,20 +261,20 @@ namespace ZenviNia.Structure.SAP
         {
             // This returns the static cache before consulting the model. If the model lookup
             // fails, the result is an empty string.
-            if (dla == cachedSectionId)
+            if (mPropID == cachedSectionId)
                 return cachedSectionName;
-            ZenviNia.Structure.Props.StructPropSec ss = ((StructObj)this).sqy.Model.cvw[dla];
+            ZenviNia.Structure.Props.StructPropSec ss = ProjectContext.ModelRegistry.Sections[mPropID];
             if (ss != null)
             {
                 cachedSectionName = ss.Name;
-                cachedSectionId = dla;
+                cachedSectionId = mPropID;
                 return ss.Name;
             }
             return "";
         }
         internal virtual bool AssignToGroup(cSapModel model, string group)
         {
-            int ret = model.FrameObj.SetGroupAssign(Name, group, false, StructObj.dbg);
+            int ret = model.FrameObj.SetGroupAssign(Name, group, false, StructObj.DefaultItemType);
             // A frame that is Flagged counts as assigned even when the call returns a nonzero
             // code.
             if (ret == 0 || Flagged)
@@ -288,25 +288,25 @@ namespace ZenviNia.Structure.SAP
             cFrameObj fo = model.FrameObj;
             double scaleLength = options.lengthScale, scaleForce = options.forceScale;
             string name = Name, nodeAID = "", nodeBID = "";
-            ZenviNia.Structure.Props.StructPropSec sec = ((StructObj)this).sqy.Model.cvw[dla];
-            // If the model has no section for dla, the frame uses SAPSect.fcf.
+            ZenviNia.Structure.Props.StructPropSec sec = ProjectContext.ModelRegistry.Sections[mPropID];
+            // If the model has no section for mPropID, the frame uses SAPSect.fcf.
             string sectScale = SAPSect.fcf;
             if (sec != null)
                 sectScale = sec.Name;
-            FrameSection nodeA = ((StructObj)this).sqy.Model.cwf[dlc[0]], nodeB = ((StructObj)this).sqy.Model.cwf[dlc[1]];
+            FrameSection nodeA = ProjectContext.ModelRegistry.Nodes[mNodes[0]], nodeB = ProjectContext.ModelRegistry.Nodes[mNodes[1]];
             bool bByGUID = true;
             // An end node is created in the model only when the lookup by its name fails, which
             // avoids adding duplicate points.
             if (model.PointObj.GetSpecialPoint(nodeA.Name, ref bByGUID) != 0)
-                nodeA.fju(model, null, null, scaleLength, scaleForce);
+                nodeA.ApplyToModel(model, null, null, scaleLength, scaleForce);
             if (model.PointObj.GetSpecialPoint(nodeB.Name, ref bByGUID) != 0)
-                nodeB.fju(model, null, null, scaleLength, scaleForce);
-            // A Flagged frame already exists in the model. It is renamed from dbi if that value is
+                nodeB.ApplyToModel(model, null, null, scaleLength, scaleForce);
+            // A Flagged frame already exists in the model. It is renamed from mOldName if that value is
             // set, and it is re-added only when its end points no longer match.
             if (Flagged)
             {
-                if (!string.IsNullOrEmpty(dbi))
-                    fo.ChangeName(dbi, Name);
+                if (!string.IsNullOrEmpty(mOldName))
+                    fo.ChangeName(mOldName, Name);
                 if (fo.GetPoints(Name, ref nodeAID, ref nodeBID) != 0)
                 {
                     ggBasic.printMessage("Failed to return points for Frame " + name);
@@ -314,14 +314,14 @@ namespace ZenviNia.Structure.SAP
                 }
                 if (string.Compare(nodeAID, nodeA.Name, true) != 0 || string.Compare(nodeBID, nodeB.Name, true) != 0)
                 {
-                    // The re-add passes dax of each node, while the comparison above uses Name.
-                    if (fo.AddByPoint(nodeA.dax, nodeB.dax, ref name, sectScale, name) != 0)
+                    // The re-add passes UniqueName of each node, while the comparison above uses Name.
+                    if (fo.AddByPoint(nodeA.UniqueName, nodeB.UniqueName, ref name, sectScale, name) != 0)
                     {
                         ggBasic.printMessage("Failed to add new Frame " + name);
                         return false;
                     }
                 }
-                fo.SetSection(name, sectScale, StructObj.dbg);
+                fo.SetSection(name, sectScale, StructObj.DefaultItemType);
             }
             else
             {
@@ -332,13 +332,13 @@ namespace ZenviNia.Structure.SAP
                 }     
             }
             Name = name;
-            // Local axes are set when sqz is valid or when the angle exceeds 0.01 degrees, so tiny
+            // Local axes are set when mOrientVector is valid or when the angle exceeds 0.01 degrees, so tiny
             // rotations are ignored.
-            if (sqz.IsValid || Math.Abs(srd) > 0.01)
-                fo.SetLocalAxes(name, srd, StructObj.dbg);
-            if (dlg != null)
+            if (mOrientVector.IsValid || Math.Abs(OrientAngle) > 0.01)
+                fo.SetLocalAxes(name, OrientAngle, StructObj.DefaultItemType);
+            if (mReleases != null)
             {
-                StructElementRelease releaseA = dlg[0], releaseB = dlg[1];
+                StructElementRelease releaseA = mReleases[0], releaseB = mReleases[1];
                 bool[] Ip = new bool[] { false, false, false, false, false, false }, Jp = new bool[] { false, false, false, false, false, false },
                         I = new bool[] { releaseA.x, releaseA.y, releaseA.z, releaseA.xx, releaseA.yy, releaseA.zz },
                         J = new bool[] { releaseB.x, releaseB.y, releaseB.z, releaseB.xx, releaseB.yy, releaseB.zz };
@@ -361,7 +361,7 @@ namespace ZenviNia.Structure.SAP
                         }
                         Is = releaseA.getStiffness();
                         Js = releaseB.getStiffness();
-                        if (fo.SetReleases(Name, ref I, ref J, ref Is, ref Js, StructObj.dbg) != 0)
+                        if (fo.SetReleases(Name, ref I, ref J, ref Is, ref Js, StructObj.DefaultItemType) != 0)
                             ggBasic.printMessage("Failed to set Releases for Frame " + Name);
                     }
                 }
@@ -370,20 +370,20 @@ namespace ZenviNia.Structure.SAP
             // without the other.
             bool bMinIsDefined = !double.IsNaN(TensionLimit), bMaxIsDefined = !double.IsNaN(CompressionLimit);
             if (bMinIsDefined || bMaxIsDefined)
-                fo.SetTCLimits(Name, bMinIsDefined, TensionLimit * scaleForce, bMaxIsDefined, CompressionLimit * scaleForce, StructObj.dbg);
+                fo.SetTCLimits(Name, bMinIsDefined, TensionLimit * scaleForce, bMaxIsDefined, CompressionLimit * scaleForce, StructObj.DefaultItemType);
             double[] @is = new double[3], js = new double[3];
             // Offsets of zero length keep the zero arrays, so the insertion point call always
             // receives three values per end.
-            if (dlf != null)
+            if (mOffsets != null)
             {
-                if (dlf[0].Length > 0)
-                    @is = new double[] { dlf[0].X * scaleLength, dlf[0].Y * scaleLength, dlf[0].Z * scaleLength };
-                if (dlf[1].Length > 0)
-                    js = new double[] { dlf[1].X * scaleLength, dlf[1].Y * scaleLength, dlf[1].Z * scaleLength };
+                if (mOffsets[0].Length > 0)
+                    @is = new double[] { mOffsets[0].X * scaleLength, mOffsets[0].Y * scaleLength, mOffsets[0].Z * scaleLength };
+                if (mOffsets[1].Length > 0)
+                    js = new double[] { mOffsets[1].X * scaleLength, mOffsets[1].Y * scaleLength, mOffsets[1].Z * scaleLength };
             }
             // Explicit end offsets are sent only when AutoOffset is off.
             if (EndOffsets is SAPFrameEndLengthOffsets offsets && (!offsets.AutoOffset))
-                fo.SetEndLengthOffset(name, offsets.AutoOffset, offsets.Length1 * scaleLength, offsets.Length2 * scaleLength, offsets.RigidZoneFactor, StructObj.dbg);
+                fo.SetEndLengthOffset(name, offsets.AutoOffset, offsets.Length1 * scaleLength, offsets.Length2 * scaleLength, offsets.RigidZoneFactor, StructObj.DefaultItemType);
             int insertionPt = (int)CardinalPoint;
             // A cardinal point on the section overrides the point stored on the frame.
             if (sec != null && sec.IP != default(IfcCardinalPointReference))
@@ -393,9 +393,9 @@ namespace ZenviNia.Structure.SAP
                 // overloads receive a 1-based cardinal point, so the 0-based enum value is
                 // incremented by one.
                 if (factor.modelVersion >= 21)
-                    fo.SetInsertionPoint_1(name, insertionPt + 1, false, false, TransformFrameStiff, ref @is, ref js, fensaNo.DEGREES_FREE, StructObj.dbg);
+                    fo.SetInsertionPoint_1(name, insertionPt + 1, false, false, TransformFrameStiff, ref @is, ref js, fensaNo.DEGREES_FREE, StructObj.DefaultItemType);
                 else
-                    fo.SetInsertionPoint(name, insertionPt + 1, false, TransformFrameStiff, ref @is, ref js, fensaNo.DEGREES_FREE, StructObj.dbg);
+                    fo.SetInsertionPoint(name, insertionPt + 1, false, TransformFrameStiff, ref @is, ref js, fensaNo.DEGREES_FREE, StructObj.DefaultItemType);
             } catch (Exception) {
                 ggBasic.printMessage("Failed to set insertion point for Frame " + name);
             }
@@ -414,13 +414,13 @@ namespace ZenviNia.Structure.SAP
                 if (model.PropLineSpring.GetNameList(ref num, ref AvailSprings) == 0)
                 {
                     if (AvailSprings.Contains(spring.LineName))
-                        ret = fo.SetSpringAssignment(dax, spring.LineName, eItemType.Objects);
+                        ret = fo.SetSpringAssignment(UniqueName, spring.LineName, eItemType.Objects);
                     else
                     {
                         ret = model.PropLineSpring.SetLineSpringProp(spring.LineName, spring.Translation1 * scaleLength * scaleLength * scaleForce, spring.Translation2 * scaleLength * scaleLength * scaleForce
                             , spring.Translation3 * scaleLength * scaleLength * scaleForce, spring.Rotation1 * scaleForce, (int)spring.Nonlinear2Type, (int)spring.Nonlinear3Type, 0, spring.Notes, "");
                         if (ret == 0)
-                            fo.SetSpringAssignment(dax, spring.LineName, eItemType.Objects);
+                            fo.SetSpringAssignment(UniqueName, spring.LineName, eItemType.Objects);
                     }
                 }
                 if (ret != 0)
@@ -431,11 +431,11 @@ namespace ZenviNia.Structure.SAP
                 // The enum value is mapped through DesignProcedureIndices to the index the API
                 // expects.
                 int design = SAPElem.DesignProcedureIndices[(int)DesignProcedure];
-                fo.SetDesignProcedure(name, design, StructObj.dbg);
+                fo.SetDesignProcedure(name, design, StructObj.DefaultItemType);
             }
             if (FrameStations != null)
                 fo.SetOutputStations(name, double.IsNaN(FrameStations.MaxSpacing) ? 2 : 1, double.IsNaN(FrameStations.MaxSpacing) ? 0.5 : FrameStations.MaxSpacing * scaleLength, FrameStations.MinStations,
-                        !FrameStations.IntersectionsWithOtherElements, !FrameStations.ConcentratedLoadLocations, StructObj.dbg);
+                        !FrameStations.IntersectionsWithOtherElements, !FrameStations.ConcentratedLoadLocations, StructObj.DefaultItemType);
             SAPSect.Section_Analysis section = PropertyModifiers;
             if (section != null)
             {
@@ -464,11 +464,11 @@ namespace ZenviNia.Structure.SAP
 
         public StructNode PointA()
         {
-            return ((StructObj)this).sqy?.Model.cwf[NodeA];
+            return ProjectContext?.ModelRegistry.Nodes[NodeA];
         }
         public StructNode PointB()
         {
-            return ((StructObj)this).sqy?.Model.cwf[NodeB];
+            return ProjectContext?.ModelRegistry.Nodes[NodeB];
         }
     }
     public class SAPLink : SAPFrame
@@ -480,7 +480,7 @@ namespace ZenviNia.Structure.SAP
 
         internal override bool AssignToGroup(ETABSv1.cSapModel model, string group)
         {
-            int ret = model.LinkObj.SetGroupAssign(Name, group, false, StructObj.dbg);
+            int ret = model.LinkObj.SetGroupAssign(Name, group, false, StructObj.DefaultItemType);
             if (ret == 0 || Flagged)
                 return true;
             ggBasic.printMessage("Failed to add Link " + group + " to group " + Name);
@@ -490,27 +490,27 @@ namespace ZenviNia.Structure.SAP
         {
             double scaleLength = options.lengthScale, scaleForce = options.forceScale;
             string name = Name;
-            ZenviNia.Structure.Props.StructPropSec sec = ((StructObj)this).sqy.Model.cvw[dla];
+            ZenviNia.Structure.Props.StructPropSec sec = ProjectContext.ModelRegistry.Sections[mPropID];
             string sectScale = SAPSect.fcf;
             if (sec != null)
                 sectScale = sec.Name;
-            FrameSection nodeA = ((StructObj)this).sqy.Model.cwf[dlc[0]], nodeB = ((StructObj)this).sqy.Model.cwf[dlc[1]];
+            FrameSection nodeA = ProjectContext.ModelRegistry.Nodes[mNodes[0]], nodeB = ProjectContext.ModelRegistry.Nodes[mNodes[1]];
             bool bByGUID = true;
             if (model.PointObj.GetSpecialPoint(nodeA.Name, ref bByGUID) != 0)
-                nodeA.fju(model, null, null, scaleLength, scaleForce);
+                nodeA.ApplyToModel(model, null, null, scaleLength, scaleForce);
             bool bZeroLength = false;
             // A missing end node B makes a zero-length link at node A.
             if (nodeB == null)
                 bZeroLength = true;
             else if (model.PointObj.GetSpecialPoint(nodeB.Name, ref bByGUID) != 0)
-                nodeB.fju(model, null, null, scaleLength, scaleForce);
+                nodeB.ApplyToModel(model, null, null, scaleLength, scaleForce);
             if (model.LinkObj.AddByPoint(nodeA.Name, bZeroLength ? nodeA.Name : nodeB.Name, ref name, bZeroLength, sectScale, name) != 0)
             {
                 ggBasic.printMessage("Failed to add new Link " + name);
                 return false;
             }
             Name = name;
-            Vector3d x = sqz;
+            Vector3d x = mOrientVector;
             // A valid direction vector takes precedence over the angle. Local axes use the
             // advanced form only for links that have length.
             if (!bZeroLength && x.IsValid)
@@ -519,9 +519,9 @@ namespace ZenviNia.Structure.SAP
                 string[] szLinkPropNames = new string[2];
                 double[] adLocalDirVector = new double[] { x.X, x.Y, x.Z };
                 model.LinkObj.SetLocalAxesAdvanced(name, true, 3, "ALL", ref iLinkPropTypes, ref szLinkPropNames, ref adLocalDirVector,
-                    12, 3, "ALL", ref iLinkPropTypes, ref szLinkPropNames, ref adLocalDirVector, StructObj.dbg);
-            } else if(Math.Abs(srd) > 0.001)
-                model.LinkObj.SetLocalAxes(name, srd, StructObj.dbg);
+                    12, 3, "ALL", ref iLinkPropTypes, ref szLinkPropNames, ref adLocalDirVector, StructObj.DefaultItemType);
+            } else if(Math.Abs(OrientAngle) > 0.001)
+                model.LinkObj.SetLocalAxes(name, OrientAngle, StructObj.DefaultItemType);
 
             if (Guid != Guid.Empty)
                 model.LinkObj.SetGUID(name, Guid.ToString());
@@ -529,14 +529,14 @@ namespace ZenviNia.Structure.SAP
         }
         internal override int GetIdentifier(RhinoDoc doc)
         {
-            return dav;
+            return ID;
         }
         public override string ToString()
         {
-            // "LLINK" and "JointI" are written from dlc, as in the frame format.
-            string strDef = "Link=" + dav.ToString() + " LLINK=" + dlc[0].ToString() + " JointI=" + dlc[1].ToString() +
-                         " ANG=" + srd.ToString(ggBasic.ni);
-            if (((StructObj)this).sqy.Model.cvw[dla] is ZenviNia.Structure.Props.StructPropSec ss)
+            // "LLINK" and "JointI" are written from mNodes, as in the frame format.
+            string strDef = "Link=" + ID.ToString() + " LLINK=" + mNodes[0].ToString() + " JointI=" + mNodes[1].ToString() +
+                         " ANG=" + OrientAngle.ToString(ggBasic.ni);
+            if (ProjectContext.ModelRegistry.Sections[mPropID] is ZenviNia.Structure.Props.StructPropSec ss)
                 strDef += " SECTION=" + ss.Name.Replace(fensaNo.SAP_SECTION + fensaNo.SAP_LINK + " / " + fensaNo.SAP_SECTION + " / ", "");
             return strDef;
         }

@@ -90,10 +90,10 @@ namespace ZenviNia.Structure.SAP
         internal List<SAPArea.SegmentEdge> CurvedEdges = null;
         public List<double> JointOffsets = new List<double>();
         public List<AreaEdgeRelease> EdgeReleases = new List<AreaEdgeRelease>();
-		internal SAPArea(IStructFiniteElement el) : base(el) { mType = ELEMTYPE.AREA;         }
+		internal SAPArea(IStructFiniteElement el) : base(el) { mElemType = ELEMTYPE.AREA;         }
         public string Label = ""; public string Storey = "";
-		public SAPArea() { mType = ELEMTYPE.AREA; mNodes = new int[4]; }
-		internal SAPArea(int elementID, int sectionID, int[] nodeIds) : base( elementID,  sectionID,  nodeIds) { mType = ELEMTYPE.AREA; mTypeNum = nodeIds.Length; }
+		public SAPArea() { mElemType = ELEMTYPE.AREA; mNodes = new int[4]; }
+		internal SAPArea(int elementID, int sectionID, int[] nodeIds) : base( elementID,  sectionID,  nodeIds) { mElemType = ELEMTYPE.AREA; mNodeCount = nodeIds.Length; }
 		internal static SAPArea Parse(string strDef, StructureAnalysisModel mb, double scale)
 		{
 			return FromLines(DefinitionTokenizer.fromFormatted(strDef), mb, scale);
@@ -111,7 +111,7 @@ namespace ZenviNia.Structure.SAP
 			// node slots. establishByID may hand back an element already registered under that id,
 			// so the result replaces the freshly built one.
 			int area = int.Parse(strs[0].Substring(5)); SAPArea a = new SAPArea(area, -1, new int[4]);
-			a = mb.Model.mElements.establishByID(area, a);
+			a = mb.ModelRegistry.Elements2.establishByID(area, a);
 			// Each matched key consumes its line and moves j forward, so keys are expected in the
 			// order NumPts, Point1 to Point4 on consecutive lines. A line that matches none of
 			// them is passed over by the loop's own increment. Only the first four points are ever
@@ -151,7 +151,7 @@ namespace ZenviNia.Structure.SAP
 			// For a one-dimensional array this equals its length. For example, four nodes give
 			// "Area=7 NumPts=4 Point1=.. Point4=..".
 			int n = mNodes.GetUpperBound(0) + 1;
-			string str = "Area=" + AnalysisIndex.ToString() + " NumPts=" + n.ToString();
+			string str = "Area=" + ID.ToString() + " NumPts=" + n.ToString();
 			for (int i = 1; i <= n; i++)
 				str += " Point" + i.ToString() + "=" + mNodes[i - 1].ToString();
 			return str;
@@ -161,13 +161,13 @@ namespace ZenviNia.Structure.SAP
 			ETABSv1.cAreaObj areaObj = sapModel.AreaObj;
 			double factorL = options.lengthScale, factorF = options.forceScale;
 			// A section id of zero or below means no section lookup is done.
-			Struct2DProp section = mSection > 0 ? ProjectContext.Model.ShellsById[mSection] : null;
+			Struct2DProp section = mPropID > 0 ? ProjectContext.ModelRegistry.Props2D[mPropID] : null;
 			string sectionName = section == null ? "Default" : section.Name;
 			int n = mNodes.Length;
 			string[] pointNames = new string[n];
 			for (int i = 0; i < n; i++)
 			{
-				StructNode node = ProjectContext.Model.mNodes[mNodes[i]];
+				StructNode node = ProjectContext.ModelRegistry.Nodes[mNodes[i]];
 				pointNames.SetValue(node.Name, i);
 			}
 			int ret = 0;
@@ -179,18 +179,18 @@ namespace ZenviNia.Structure.SAP
                 ret = areaObj.AddByPoint(n, ref pointNames, ref UniqueName, sectionName, Name);
 			if (ret != 0)
 			{
-				ggBasic.printMessage("Addition of Area failed: Name=" + UniqueName + " Area=" + AnalysisIndex.ToString() + " numpts=" + n.ToString() + " points=" + string.Join(",", pointNames));
+				ggBasic.printMessage("Addition of Area failed: Name=" + UniqueName + " Area=" + ID.ToString() + " numpts=" + n.ToString() + " points=" + string.Join(",", pointNames));
 				return false;
 			}
             // A negative section id marks the area as an opening rather than a shell. It also
             // falls back to the "Default" section name above.
-            if (mSection < 0)
-				ret = areaObj.SetOpening(UniqueName, true, dbg);
-            areaObj.SetLocalAxes(UniqueName, mLocalAxisVector, dbg);
+            if (mPropID < 0)
+				ret = areaObj.SetOpening(UniqueName, true, DefaultItemType);
+            areaObj.SetLocalAxes(UniqueName, OrientAngle, DefaultItemType);
             if (mSpandrelLabel > 0)
-				areaObj.SetSpandrel(UniqueName, ProjectContext.Model.mSpandrels.getByID(mSpandrelLabel).Name, ETABSv1.eItemType.Objects);
+				areaObj.SetSpandrel(UniqueName, ProjectContext.ModelRegistry.SpandrelLabels.getByID(mSpandrelLabel).Name, ETABSv1.eItemType.Objects);
 			if (mPierLabel > 0)
-				areaObj.SetPier(UniqueName, ProjectContext.Model.mPiers.getByID(mPierLabel).Name, ETABSv1.eItemType.Objects);
+				areaObj.SetPier(UniqueName, ProjectContext.ModelRegistry.PierLabels.getByID(mPierLabel).Name, ETABSv1.eItemType.Objects);
             if (mAreaSprings.Count > 0)
             {
                 // ret starts at 1, so if no spring carries a UniqueName the failure message is
@@ -212,10 +212,10 @@ namespace ZenviNia.Structure.SAP
                             // forceScale. For example, lengthScale 1000 and forceScale 1 give a
                             // factor of 1e9.
                             ret = sapModel.PropAreaSpring.SetAreaSpringProp(spring.Name, spring.U1 * factorL * factorL * factorL * factorF, spring.U2 * factorL * factorL * factorL * factorF, spring.U3 * factorL * factorL * factorL * factorF, (int)spring.NonlinearOptionDir3, 1, "", 0, 0, 0, "", "");
-                             ret = sapModel.AreaObj.SetSpringAssignment(UniqueName, spring.Name, dbg);
+                             ret = sapModel.AreaObj.SetSpringAssignment(UniqueName, spring.Name, DefaultItemType);
                         }
                         else
-                            ret = sapModel.AreaObj.SetSpringAssignment(UniqueName, spring.Name, dbg);
+                            ret = sapModel.AreaObj.SetSpringAssignment(UniqueName, spring.Name, DefaultItemType);
                     }
                 }
                 if (ret != 0)
@@ -230,7 +230,7 @@ namespace ZenviNia.Structure.SAP
             }
 			// The edge constraint is always sent, even when it is false. The method returns true
 			// once the area itself was added.
-			ret = areaObj.SetEdgeConstraint(UniqueName, mGenerateEdgeConstraint, dbg);
+			ret = areaObj.SetEdgeConstraint(UniqueName, mGenerateEdgeConstraint, DefaultItemType);
             return true;
         }
         internal bool AssignToGroup(ETABSv1.cSapModel sapModel, string group)
@@ -238,7 +238,7 @@ namespace ZenviNia.Structure.SAP
 			int ret;
 			// The loop body runs at most once. For a Flagged area a failed assignment still
 			// reports success; otherwise it returns false after printing.
-			while ((ret = sapModel.AreaObj.SetGroupAssign(UniqueName, group, false, dbg)) != 0)
+			while ((ret = sapModel.AreaObj.SetGroupAssign(UniqueName, group, false, DefaultItemType)) != 0)
 			{
 				if (Flagged)
 					break;
@@ -255,7 +255,7 @@ namespace ZenviNia.Structure.SAP
         public PolyCurve Perimeter()
         {
             PolyCurve p = new PolyCurve();
-            StructureArrayAdvanced<FrameSection> n = ProjectContext.Model.mNodes;
+            StructureArrayAdvanced<FrameSection> n = ProjectContext.ModelRegistry.Nodes;
             Point3d p0 = n[mNodes[0]].Location;
             Point3d s = n[mNodes[0]].Location;
             // Curved edge i runs from node i to node i + 1, and the last edge wraps back to node
@@ -308,14 +308,14 @@ namespace ZenviNia.Structure.SAP
             List<IfcVertexPoint> vps = new List<IfcVertexPoint>();
             foreach (int i in mNodes)
             {
-                FrameSection t = ProjectContext.Model.mNodes[i];
+                FrameSection t = ProjectContext.ModelRegistry.Nodes[i];
                 vps.Add(t.mVertexCache.Vertex);
             }
             return getIfcStructuralMember(model, vps, uoi);
         }
         internal string GetSectionName()
         {
-            int nID = mSection;
+            int nID = mPropID;
             // The cache is static, so it is shared by all areas and holds only the most recent id
             // and name pair. If a section is not found, the cache is left unchanged and "" is
             // returned.
@@ -323,11 +323,11 @@ namespace ZenviNia.Structure.SAP
                 return mCachedSectionName;
             else
             {
-                SAPShell area = ProjectContext.Model.ShellsById[mSection];
+                SAPShell area = ProjectContext.ModelRegistry.Props2D[mPropID];
                 if (area != null)
                 {
                     mCachedSectionName = area.Name;
-                    mCachedSectionId = mSection;
+                    mCachedSectionId = mPropID;
                     return area.Name;
                 }
             }
@@ -363,7 +363,7 @@ internal class PolylineArea : ZenviNia.Structure.SAP.SAPArea
             // num1 is passed by reference so the model can advance it across calls. Points that
             // already have a node reuse it, and that node's index is recorded.
             FrameSection newnode1 = model.Model.establishByLocationForElements(p, ref num1, out lastPointAddedPreviously);
-            inds.Add(newnode1.AnalysisIndex);
+            inds.Add(newnode1.ID);
         }
         mNodes = inds.ToArray();
     }

@@ -30,7 +30,7 @@ namespace ZenviNia.Structure.SAP
         /// </summary>
         public string getPierLabel()
         {
-            PierLabel pl = ProjectContext.Model.pierLabels.getByID(mPierLabel);
+            PierLabel pl = ProjectContext.ModelRegistry.PierLabels.getByID(mPierLabel);
             if(pl != null)
             {
                 return pl.Name;
@@ -39,7 +39,7 @@ namespace ZenviNia.Structure.SAP
         }
         public string getSpandrelLabel()
         {
-            SpandrelLabel pl = ProjectContext.Model.spandrelLabels.getByID(mSpandrelLabel);
+            SpandrelLabel pl = ProjectContext.ModelRegistry.SpandrelLabels.getByID(mSpandrelLabel);
             if (pl != null)
             {
                 return pl.Name;

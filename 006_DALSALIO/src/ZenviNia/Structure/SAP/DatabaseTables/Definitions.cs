@@ -32,7 +32,7 @@ internal class DatabaseTableBase : ModelHelper
     /// </summary>
     public void ReloadTables(bool clear) { LoadRowsFromDatabase(); if (clear) ClearRows(); }
     /// <summary>
-    /// Appends to mAllFields and Records without clearing them first. mHasBeenWritten is set only
+    /// Appends to mAllFields and Rows without clearing them first. mHasBeenWritten is set only
     /// when one of the two calls succeeds, so EnsureLoaded keeps retrying until a load works.
     /// </summary>
     internal void LoadRowsFromDatabase()
@@ -44,11 +44,11 @@ internal class DatabaseTableBase : ModelHelper
         bool[] importable = Array.Empty<bool>();
         // Field defaults, options and importable flags come only from this call. The editing call
         // below returns names and values but not these.
-        int ret = mSapModel.DatabaseTables.GetAllFieldsInTable(TableKey, ref FieldsKeyList, ref NumberRecords, ref FieldName, ref Description, ref defaultVal, ref options, ref importable);
+        int ret = SapModel.DatabaseTables.GetAllFieldsInTable(TableKey, ref FieldsKeyList, ref NumberRecords, ref FieldName, ref Description, ref defaultVal, ref options, ref importable);
         int NumberTables = 0;
         // Values come back as one flat array, row by row. With 4 fields, row 2 field 1 sits at 2 *
         // 4 + 1 = 9. NumberTables receives the row count.
-        int ret2 = mSapModel.DatabaseTables.GetTableForEditingArray(TableKey, TableName, ref FieldsKeyList, ref tableNames, ref NumberTables, ref fields);
+        int ret2 = SapModel.DatabaseTables.GetTableForEditingArray(TableKey, TableName, ref FieldsKeyList, ref tableNames, ref NumberTables, ref fields);
 
         foreach (string s in tableNames)
         {
@@ -75,7 +75,7 @@ internal class DatabaseTableBase : ModelHelper
             for (int count = 0; count < NumberTables; count++)
             {
                 TableRow record = new TableRow(this);
-                Records.Add(record);
+                Rows.Add(record);
                 int numRecordsT = count * tableNames.Length;
                 for (int j = 0; j < NumberRecords; j++)
                 {
@@ -128,7 +128,7 @@ internal class DatabaseTableBase : ModelHelper
     }
     public TableRow FindRow(string id, string value)
     {
-        foreach (TableRow record in Records)
+        foreach (TableRow record in Rows)
         {
             string res;
             // Rows without the field are skipped. The comparison is ordinal and case-sensitive,
@@ -152,13 +152,13 @@ internal class DatabaseTableBase : ModelHelper
     internal TableRow InsertRow(int index)
     {
         TableRow record = new TableRow(this);
-        Records.Insert(index, record);
+        Rows.Insert(index, record);
         return record;
     }
     internal TableRow AddRow()
     {
         TableRow record = new TableRow(this);
-        Records.Add(record);
+        Rows.Add(record);
         return record;
     }
     internal void KeepRowsIn(FieldDefinition field, HashSet<string> values)
@@ -167,12 +167,12 @@ internal class DatabaseTableBase : ModelHelper
             return;
         // Walks backwards so RemoveAt does not shift rows not yet visited. Rows that lack the
         // field are always kept.
-        for(int i = Records.Count - 1; i >= 0; i--)
+        for(int i = Rows.Count - 1; i >= 0; i--)
         {
-            if(!Records[i].TryGetValueWithKey(field.Name, out string val))
+            if(!Rows[i].TryGetValueWithKey(field.Name, out string val))
                 continue;
             else if (!values.Contains(val))
-                Records.RemoveAt(i);
+                Rows.RemoveAt(i);
         }
     }
     internal void RemoveRowsIn(FieldDefinition field, HashSet<string> values)
@@ -181,41 +181,41 @@ internal class DatabaseTableBase : ModelHelper
             return;
         // Walks backwards for the same reason as KeepRowsIn. Rows that lack the field are kept
         // here as well.
-        for (int i = Records.Count - 1; i >= 0; i--)
+        for (int i = Rows.Count - 1; i >= 0; i--)
         {
-            if (!Records[i].TryGetValueWithKey(field.Name, out string val))
+            if (!Rows[i].TryGetValueWithKey(field.Name, out string val))
                 continue;
             else if (values.Contains(val))
-                Records.RemoveAt(i);
+                Rows.RemoveAt(i);
         }
     }
     internal void ClearRows()
     {
-        int count = Records.Count;
-        // count is taken before the loop because Records shrinks with each removal of the head
+        int count = Rows.Count;
+        // count is taken before the loop because Rows shrinks with each removal of the head
         // row.
         for (int i = 0; i < count; i++)
             RemoveRowAt(0);
     }
     internal void RemoveRowAt(int index)
     {
-        Records.RemoveAt(index);
+        Rows.RemoveAt(index);
     }
     internal bool WriteTables() => WriteToDatabase(false);
     internal bool WriteToDatabase(bool apply)
     {
-        int n = Records.Count;
+        int n = Rows.Count;
         // Returns false without calling the API when there are no rows or no field definitions.
         if (n == 0)
             return false;
-        TableRow first = Records.First();
+        TableRow first = Rows.First();
         List<string> keys = mAllFields.ConvertAll(x => x.Name);
         if (keys.Count == 0)
             return false;
         List<string> values = new List<string>();
         // Rows are flattened in mAllFields order. A field a row lacks is written as an empty
         // string, so every row has the same width.
-        foreach (TableRow record in Records)
+        foreach (TableRow record in Rows)
         {
             foreach(string s in keys)
             {
@@ -228,13 +228,13 @@ internal class DatabaseTableBase : ModelHelper
         int key = FieldsKeyList;
         string[] fs = values.ToArray();
         string[] keyss = keys.ToArray();
-        int recordCount = Records.Count;
+        int recordCount = Rows.Count;
         // The result code of this call is not checked. The method returns true once the call has
         // been made.
-        mSapModel.DatabaseTables.SetTableForEditingArray(TableKey, ref key, ref keyss, recordCount, ref fs);
+        SapModel.DatabaseTables.SetTableForEditingArray(TableKey, ref key, ref keyss, recordCount, ref fs);
 
         if (apply)
-            CommitEditedTables(mSapModel);
+            CommitEditedTables(SapModel);
         return true;
     }
     internal static bool CommitEditedTables(ETABSv1.cSapModel sm)
@@ -243,7 +243,7 @@ internal class DatabaseTableBase : ModelHelper
         string fname = "";
         // No table key is passed, so this applies every table staged for editing on the model, not
         // just this one.
-        return Convert.ToBoolean(sm.DatabaseTables.ApplyEditedTables(true, ref nfe, ref nw, ref nen, ref ret, ref fname));
+        return !Convert.ToBoolean(sm.DatabaseTables.ApplyEditedTables(true, ref nfe, ref nw, ref nen, ref ret, ref fname));
     }
 }
 internal class DisplayTable : ModelHelper
@@ -282,14 +282,14 @@ internal class DisplayTable : ModelHelper
             string[] emptyField = new string[] { "" };
             // Load patterns are always cleared by sending a single empty name. An empty case or
             // combination list is sent the same way.
-            int error = mSapModel.DatabaseTables.SetLoadPatternsSelectedForDisplay(ref emptyField);
+            int error = SapModel.DatabaseTables.SetLoadPatternsSelectedForDisplay(ref emptyField);
             string[] PositiveField = PositiveDisplayFields.Count > 0 ? PositiveDisplayFields.ToArray() : new string[] { "" };
-            error = mSapModel.DatabaseTables.SetLoadCasesSelectedForDisplay(ref PositiveField);
+            error = SapModel.DatabaseTables.SetLoadCasesSelectedForDisplay(ref PositiveField);
             string[] negativeField = NegativeDisplayFields.Count > 0 ? NegativeDisplayFields.ToArray() : new string[] { "" };
-            error = mSapModel.DatabaseTables.SetLoadCombinationsSelectedForDisplay(ref negativeField);
+            error = SapModel.DatabaseTables.SetLoadCombinationsSelectedForDisplay(ref negativeField);
         }
         int NumberTables = 0;
-        int ret = mSapModel.DatabaseTables.GetTableForDisplayArray(TableKey, ref fieldNamesT, DisplayTableName, ref FieldsKeyList, ref tableNames, ref NumberTables, ref values);
+        int ret = SapModel.DatabaseTables.GetTableForDisplayArray(TableKey, ref fieldNamesT, DisplayTableName, ref FieldsKeyList, ref tableNames, ref NumberTables, ref values);
         // Existing rows are removed before the new read, so repeated calls do not accumulate rows.
         ClearTable();
         NumRecords = tableNames.Length;
@@ -338,7 +338,7 @@ internal class DisplayTable : ModelHelper
                 if (unableToImportLoadPattern)
                     continue;
 
-                Records.Add(record);
+                Rows.Add(record);
             }
         }
     }
@@ -369,19 +369,19 @@ internal abstract class MappedTableBase : DatabaseTableBase
     /// </summary>
     internal MappedTableBase(ETABSv1.cSapModel sm, string name) : base(sm, name)
     {
-        mFieldHeadersImport[StringTable.Lookup(16443)] = StringTable.Lookup(16462);
-        mFieldHeadersImport[StringTable.Lookup(16455)] = StringTable.Lookup(16448);
-        mFieldHeadersImport[StringTable.Lookup(16475)] = StringTable.Lookup(16490);
-        mFieldHeadersImport[StringTable.Lookup(16480)] = StringTable.Lookup(16527);
-        mFieldHeadersImport[StringTable.Lookup(16516)] = StringTable.Lookup(16541);
-        mFieldHeadersImport[StringTable.Lookup(16536)] = StringTable.Lookup(16551);
-        mFieldHeadersImport[StringTable.Lookup(16573)] = StringTable.Lookup(16588);
-        mFieldHeadersImport[StringTable.Lookup(16577)] = StringTable.Lookup(16599);
-        mFieldHeadersImport[StringTable.Lookup(16622)] = StringTable.Lookup(16612);
-        mFieldHeadersImport[StringTable.Lookup(16635)] = StringTable.Lookup(16654);
-        mFieldHeadersImport[StringTable.Lookup(16645)] = StringTable.Lookup(16657);
-        mFieldHeadersImport[StringTable.Lookup(16679)] = StringTable.Lookup(16690);
-        mFieldHeadersImport[StringTable.Lookup(16714)] = StringTable.Lookup(16722);
+        ResponseFormat[StringTable.Lookup(16443)] = StringTable.Lookup(16462);
+        ResponseFormat[StringTable.Lookup(16455)] = StringTable.Lookup(16448);
+        ResponseFormat[StringTable.Lookup(16475)] = StringTable.Lookup(16490);
+        ResponseFormat[StringTable.Lookup(16480)] = StringTable.Lookup(16527);
+        ResponseFormat[StringTable.Lookup(16516)] = StringTable.Lookup(16541);
+        ResponseFormat[StringTable.Lookup(16536)] = StringTable.Lookup(16551);
+        ResponseFormat[StringTable.Lookup(16573)] = StringTable.Lookup(16588);
+        ResponseFormat[StringTable.Lookup(16577)] = StringTable.Lookup(16599);
+        ResponseFormat[StringTable.Lookup(16622)] = StringTable.Lookup(16612);
+        ResponseFormat[StringTable.Lookup(16635)] = StringTable.Lookup(16654);
+        ResponseFormat[StringTable.Lookup(16645)] = StringTable.Lookup(16657);
+        ResponseFormat[StringTable.Lookup(16679)] = StringTable.Lookup(16690);
+        ResponseFormat[StringTable.Lookup(16714)] = StringTable.Lookup(16722);
     }
 }
 internal class MappedSectionTable : MappedTableBase
@@ -400,10 +400,10 @@ internal class MappedSpringTable : MappedTableBase
 {
     public MappedSpringTable(ETABSv1.cSapModel sm) : base(sm, StringTable.Lookup(17734))
     {
-        mFieldHeadersImport[StringTable.Lookup(17838)] = StringTable.Lookup(17826);
-        mFieldHeadersImport[StringTable.Lookup(17847)] = StringTable.Lookup(17840);
-        mFieldHeadersImport[StringTable.Lookup(17857)] = StringTable.Lookup(17891);
-        mFieldHeadersImport[StringTable.Lookup(17913)] = StringTable.Lookup(17928);
+        ResponseFormat[StringTable.Lookup(17838)] = StringTable.Lookup(17826);
+        ResponseFormat[StringTable.Lookup(17847)] = StringTable.Lookup(17840);
+        ResponseFormat[StringTable.Lookup(17857)] = StringTable.Lookup(17891);
+        ResponseFormat[StringTable.Lookup(17913)] = StringTable.Lookup(17928);
     }
 }
 internal class MappedGroupTable : MappedTableBase
@@ -414,17 +414,17 @@ internal class MappedJointTable : MappedTableBase
 {
     public MappedJointTable(ETABSv1.cSapModel sm) : base(sm, StringTable.Lookup(18012))
     {
-        mFieldHeadersImport[StringTable.Lookup(18068)] = StringTable.Lookup(18084);
-        mFieldHeadersImport[StringTable.Lookup(18107)] = StringTable.Lookup(18123);
-        mFieldHeadersImport[StringTable.Lookup(18115)] = StringTable.Lookup(18130);
-        mFieldHeadersImport[StringTable.Lookup(18152)] = StringTable.Lookup(18172);
-        mFieldHeadersImport[StringTable.Lookup(18161)] = StringTable.Lookup(18177);
-        mFieldHeadersImport[StringTable.Lookup(18199)] = StringTable.Lookup(18214);
-        mFieldHeadersImport[StringTable.Lookup(18238)] = StringTable.Lookup(18227);
-        mFieldHeadersImport[StringTable.Lookup(18249)] = StringTable.Lookup(18264);
-        mFieldHeadersImport[StringTable.Lookup(18256)] = StringTable.Lookup(18275);
-        mFieldHeadersImport[StringTable.Lookup(18303)] = StringTable.Lookup(18292);
-        mFieldHeadersImport[StringTable.Lookup(18314)] = StringTable.Lookup(18330);
+        ResponseFormat[StringTable.Lookup(18068)] = StringTable.Lookup(18084);
+        ResponseFormat[StringTable.Lookup(18107)] = StringTable.Lookup(18123);
+        ResponseFormat[StringTable.Lookup(18115)] = StringTable.Lookup(18130);
+        ResponseFormat[StringTable.Lookup(18152)] = StringTable.Lookup(18172);
+        ResponseFormat[StringTable.Lookup(18161)] = StringTable.Lookup(18177);
+        ResponseFormat[StringTable.Lookup(18199)] = StringTable.Lookup(18214);
+        ResponseFormat[StringTable.Lookup(18238)] = StringTable.Lookup(18227);
+        ResponseFormat[StringTable.Lookup(18249)] = StringTable.Lookup(18264);
+        ResponseFormat[StringTable.Lookup(18256)] = StringTable.Lookup(18275);
+        ResponseFormat[StringTable.Lookup(18303)] = StringTable.Lookup(18292);
+        ResponseFormat[StringTable.Lookup(18314)] = StringTable.Lookup(18330);
     }
 }
 internal class MappedCaseTable : MappedTableBase
@@ -435,17 +435,17 @@ internal class MappedStoryTable : MappedTableBase
 {
     public MappedStoryTable(ETABSv1.cSapModel sm) : base(sm, StringTable.Lookup(17022))
     {
-        mFieldHeadersImport[StringTable.Lookup(17142)] = StringTable.Lookup(17157);
-        mFieldHeadersImport[StringTable.Lookup(17178)] = StringTable.Lookup(17198);
-        mFieldHeadersImport[StringTable.Lookup(17187)] = StringTable.Lookup(17203);
+        ResponseFormat[StringTable.Lookup(17142)] = StringTable.Lookup(17157);
+        ResponseFormat[StringTable.Lookup(17178)] = StringTable.Lookup(17198);
+        ResponseFormat[StringTable.Lookup(17187)] = StringTable.Lookup(17203);
     }
 }
 internal class BasicLoadTable : DatabaseTableBase
 {
     public BasicLoadTable(ETABSv1.cSapModel sm) : base(sm, StringTable.Lookup(17258))
     {
-        mFieldHeadersImport[StringTable.Lookup(17338)] = StringTable.Lookup(17359);
-        mFieldHeadersImport[StringTable.Lookup(17349)] = StringTable.Lookup(17370);
+        ResponseFormat[StringTable.Lookup(17338)] = StringTable.Lookup(17359);
+        ResponseFormat[StringTable.Lookup(17349)] = StringTable.Lookup(17370);
     }
 }
 internal class BasicMassTable : DatabaseTableBase
@@ -460,10 +460,10 @@ internal class BasicPipeTable : DatabaseTableBase
 {
     public BasicPipeTable(ETABSv1.cSapModel sm) : base(sm, StringTable.Lookup(47266))
     {
-        mFieldHeadersImport[StringTable.Lookup(47340)] = StringTable.Lookup(47329);
-        mFieldHeadersImport[StringTable.Lookup(47352)] = StringTable.Lookup(47374);
-        mFieldHeadersImport[StringTable.Lookup(47365)] = StringTable.Lookup(47380);
-        mFieldHeadersImport[StringTable.Lookup(47402)] = StringTable.Lookup(47417);
+        ResponseFormat[StringTable.Lookup(47340)] = StringTable.Lookup(47329);
+        ResponseFormat[StringTable.Lookup(47352)] = StringTable.Lookup(47374);
+        ResponseFormat[StringTable.Lookup(47365)] = StringTable.Lookup(47380);
+        ResponseFormat[StringTable.Lookup(47402)] = StringTable.Lookup(47417);
     }
 }
 internal class AreaAutoMeshTable : DatabaseTableBase
@@ -475,7 +475,7 @@ internal class AreaAutoMeshTable : DatabaseTableBase
     internal void AddAutoMeshRow(SAPArea area)
     {
         TableRow record = AddRow();
-        record[StringTable.Lookup(47459)] = area.dax;
+        record[StringTable.Lookup(47459)] = area.UniqueName;
         SAPArea.AutoMeshWall autoMesh = area.mAutoMesh;
         record[StringTable.Lookup(47497)] = autoMesh.UseGrid ? StringTable.Lookup(47533) : StringTable.Lookup(47518);
         record[StringTable.Lookup(47520)] = autoMesh.NumVertical.ToString();
@@ -495,14 +495,14 @@ internal class AreaEdgeReleaseTable : DatabaseTableBase
         foreach (SAPArea.AreaEdgeRelease release in area.EdgeReleases)
         {
             List<int> EdgeList = release.Edges;
-            // An empty edge list stands for every edge, numbered from 1 to area.dlc.Length. One
+            // An empty edge list stands for every edge, numbered from 1 to area.mNodes.Length. One
             // row is added per edge.
             if (EdgeList.Count == 0)
-                EdgeList = Enumerable.Range(1, area.dlc.Length).ToList();
+                EdgeList = Enumerable.Range(1, area.mNodes.Length).ToList();
             foreach (int edge in EdgeList)
             {
                 TableRow record = AddRow();
-                record[StringTable.Lookup(45415)] = area.dax;
+                record[StringTable.Lookup(45415)] = area.UniqueName;
                 record[StringTable.Lookup(45470)] = edge.ToString();
                 record[StringTable.Lookup(45482)] = release.ReleasedInPlaneShear ? StringTable.Lookup(46122) : StringTable.Lookup(45473);
                 record[StringTable.Lookup(46166)] = release.ReleasedInPlaneDirectForce ? StringTable.Lookup(46122) : StringTable.Lookup(45473);
@@ -540,15 +540,15 @@ internal class FilledPipeTable : BakedSectionTableBase
         foreach(SapSectFilledPipe fps in pipes)
         {
             TableRow record = AddRow();
-            StructureAnalysisModel m = fps.sqy;
+            StructureModel m = fps.ProjectContext;
             record[StringTable.Lookup(18397)] = fps.Name;
-            record[StringTable.Lookup(43676)] = m.cum.cwm[fps.mMatIndex].Name;
+            record[StringTable.Lookup(43676)] = m.ModelRegistry.Materials[fps.mMatIndex].Name;
             record[StringTable.Lookup(43819)] = StringTable.Lookup(43830);
             // Lengths are multiplied by options.lengthScale before formatting. For example, 0.3
             // with a scale of 1000 gives 300.
             record[StringTable.Lookup(44960)] = (fps.fom * options.lengthScale).ToString(ggBasic.ni);
             record[StringTable.Lookup(44989)] = (fps.fon * options.lengthScale).ToString(ggBasic.ni);
-            record[StringTable.Lookup(44986)] = m.cum.cwm[fps.foo].Name;
+            record[StringTable.Lookup(44986)] = m.ModelRegistry.Materials[fps.foo].Name;
         }
         WriteToDatabase(true);
     }
@@ -564,16 +564,16 @@ internal class FilledTubeTable : BakedSectionTableBase
         foreach (SapSectFilledTube fpt in fts)
         {
             TableRow record = AddRow();
-            StructureAnalysisModel m = fpt.sqy;
+            StructureModel m = fpt.ProjectContext;
             record[StringTable.Lookup(45041)] = fpt.Name;
-            record[StringTable.Lookup(40970)] = m.cum.cwm[fpt.mMatIndex].Name;
+            record[StringTable.Lookup(40970)] = m.ModelRegistry.Materials[fpt.mMatIndex].Name;
             record[StringTable.Lookup(40961)] = StringTable.Lookup(40984);
             record[StringTable.Lookup(40981)] = (fpt.fop * options.lengthScale).ToString(ggBasic.ni);
             record[StringTable.Lookup(40978)] = (fpt.foq * options.lengthScale).ToString(ggBasic.ni);
             record[StringTable.Lookup(41007)] = (fpt.fot * options.lengthScale).ToString(ggBasic.ni);
             record[StringTable.Lookup(40998)] = (fpt.fos * options.lengthScale).ToString(ggBasic.ni);
             record[StringTable.Lookup(40995)] = (fpt.fou * options.lengthScale).ToString(ggBasic.ni);
-            record[StringTable.Lookup(41017)] = m.cum.cwm[fpt.fov].Name;
+            record[StringTable.Lookup(41017)] = m.ModelRegistry.Materials[fpt.fov].Name;
         }
         WriteToDatabase(true);
     }
@@ -591,7 +591,7 @@ internal class OneWayShellTable : BakedSectionTableBase
                 continue;
             // Only rows already in the table are edited. Shells without a matching row are skipped
             // silently.
-            TableRow record = FindRow(StringTable.Lookup(41101), shell.dax);
+            TableRow record = FindRow(StringTable.Lookup(41101), shell.UniqueName);
             if (record == null)
                 continue;
             record[StringTable.Lookup(41096)] = StringTable.Lookup(41109);
@@ -612,13 +612,13 @@ internal class DeckShellTable : BakedSectionTableBase
         bool hasAuto = false;
         foreach (SAPShell shell in shells)
         {
-            StructureAnalysisModel d = shell.sqy;
+            StructureModel d = shell.ProjectContext;
             // Only rows already in the table are edited. Every shell with a matching row is
             // filled, whatever its deck settings.
-            TableRow record = FindRow(StringTable.Lookup(41143), shell.dax);
+            TableRow record = FindRow(StringTable.Lookup(41143), shell.UniqueName);
             if (record == null)
                 continue;
-            record[StringTable.Lookup(41138)] = d.cum.cwm[shell.mMatIndex].Name;
+            record[StringTable.Lookup(41138)] = d.ModelRegistry.Materials[shell.mMatIndex].Name;
             record[StringTable.Lookup(41158)] = shell.mDeckProfile.DeckMaterial;
             hasAuto = true;
         }
@@ -657,11 +657,11 @@ internal class MappedFrameTable : DatabaseTableBase
 {
     public MappedFrameTable(ETABSv1.cSapModel sm) : base(sm, StringTable.Lookup(41247))
     {
-        mFieldHeadersImport[StringTable.Lookup(41285)] = StringTable.Lookup(41303);
-        mFieldHeadersImport[StringTable.Lookup(41326)] = StringTable.Lookup(41314);
-        mFieldHeadersImport[StringTable.Lookup(41371)] = StringTable.Lookup(41381);
-        mFieldHeadersImport[StringTable.Lookup(41401)] = StringTable.Lookup(41421);
-        mFieldHeadersImport[StringTable.Lookup(41730)] = StringTable.Lookup(41748);
+        ResponseFormat[StringTable.Lookup(41285)] = StringTable.Lookup(41303);
+        ResponseFormat[StringTable.Lookup(41326)] = StringTable.Lookup(41314);
+        ResponseFormat[StringTable.Lookup(41371)] = StringTable.Lookup(41381);
+        ResponseFormat[StringTable.Lookup(41401)] = StringTable.Lookup(41421);
+        ResponseFormat[StringTable.Lookup(41730)] = StringTable.Lookup(41748);
     }
 }
 /// <summary>
@@ -671,8 +671,8 @@ internal class MappedPierTable : DatabaseTableBase
 {
     public MappedPierTable(ETABSv1.cSapModel sm) : base(sm, StringTable.Lookup(41770))
     {
-        mFieldHeadersImport[StringTable.Lookup(41847)] = StringTable.Lookup(41887);
-        mFieldHeadersImport[StringTable.Lookup(41877)] = StringTable.Lookup(41895);
+        ResponseFormat[StringTable.Lookup(41847)] = StringTable.Lookup(41887);
+        ResponseFormat[StringTable.Lookup(41877)] = StringTable.Lookup(41895);
     }
 }
 /// <summary>
@@ -682,6 +682,6 @@ internal class MappedSpandrelTable : DatabaseTableBase
 {
     public MappedSpandrelTable(ETABSv1.cSapModel sm) : base(sm, StringTable.Lookup(41917))
     {
-        mFieldHeadersImport[StringTable.Lookup(42013)] = StringTable.Lookup(42084);
+        ResponseFormat[StringTable.Lookup(42013)] = StringTable.Lookup(42084);
     }
 }
