@@ -67,8 +67,8 @@ namespace ETABSv1
             ["Frame Assignments - Uniform Bracing"] = "UniqueName,Location,DistType,RelDistStart,RelDistEnd,AbsDistStart,AbsDistEnd",
             ["Automatic Mesh Settings for Floors"] = "MeshOption,Localized,MergeJoints,MaxMeshSize",
             ["Automatic Mesh Settings for Walls"] = "MaxMeshSize",
-            ["Grid Definitions - General"] = "Name",
-            ["Grid Definitions - Grid Lines"] = "Name,ID",
+            ["Grid Definitions - General"] = "Name,Type,Ux,Uy,Rz,StoryRange,TopStory,BotStory",
+            ["Grid Definitions - Grid Lines"] = "Name,LineType,ID,Ordinate,X1,Y1,X2,Y2",
             ["Load Pattern Definitions - Auto Seismic - User Coefficient"] = "Name,IsAuto,OverStory,OverDiaph,OverEcc,XDir,XDirPlusE,XDirMinusE,YDir,YDirPlusE,YDirMinusE,EccRatio,TopStory,BotStory,C,K,Reference",
             ["Load Pattern Definitions - Auto Seismic - User Loads"] = "Name,IsAuto,XDir,Reference,XDirPlusE,XDirMinusE,YDir,YDirPlusE,YDirMinusE,EccRatio,TopStory,BotStory,OverStory,Item,Story,Diaphragm,FX,FY,MZ,X,Y,NumLoadSets,Reversible",
             ["Load Pattern Definitions - Auto Seismic - UBC97"] = "ISAUTO,ZONE_FACTOR,Name,IsAuto,XDir,Reference,XDirPlusE,XDirMinusE,YDir,YDirPlusE,YDirMinusE,EccRatio,TopStory,BotStory,OverStory",
@@ -105,6 +105,14 @@ namespace ETABSv1
                 : new[] { "UX", "UY", "UZ", "MassX", "MassY" }.Contains(field) ? F + "-s²/" + L : field == "MMI" ? F + "-" + L + "-s²" : new[] { "XCM", "YCM", "X", "Y", "Z" }.Contains(field) ? L : "";
         }
 
+        /// <summary>The tables the model holds, then the result and edit tables it can give (import type 0 for results).</summary>
+        public int GetAvailableTables(ref int NumberTables, ref string[] TableKey, ref string[] TableName, ref int[] ImportType)
+        {
+            var keys = D.T.Keys.Concat(Fields.Keys).Concat(Edit.Keys).Distinct(StringComparer.OrdinalIgnoreCase).ToArray();
+            NumberTables = keys.Length; TableKey = keys; TableName = (string[])keys.Clone();
+            ImportType = keys.Select(k => Fields.ContainsKey(k) && !D.T.ContainsKey(k) ? 0 : 1).ToArray();
+            return 0;
+        }
         public int GetAllFieldsInTable(string TableKey, ref int TableVersion, ref int NumberFields, ref string[] FieldKey, ref string[] FieldName, ref string[] Description,
             ref string[] UnitsString, ref bool[] IsImportable)
         {

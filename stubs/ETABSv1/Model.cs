@@ -61,6 +61,7 @@ namespace ETABSv1
         public Tab<Mat> M = new Tab<Mat>();
         public Tab<Sec> S = new Tab<Sec>();
         public Tab<Shl> Sh = new Tab<Shl>();
+        public Tab<Obj> Piers = new Tab<Obj>(), Spandrels = new Tab<Obj>();
         public Tab<Obj> PL = new Tab<Obj>(), LSpr = new Tab<Obj>(), ASpr = new Tab<Obj>(), Grp = new Tab<Obj>(), Dia = new Tab<Obj>();
         public Tab<Pat> LP = new Tab<Pat>();
         public Tab<Case> LC = new Tab<Case>();
@@ -165,6 +166,7 @@ namespace ETABSv1
             LoadPatterns = new cLoadPatterns(this); LoadCases = new cLoadCases(this); RespCombo = new cCombo(this);
             GroupDef = new cGroup(this); Story = new cStory(this); Diaphragm = new cDiaphragm(this); GridSys = new cGridSys(this); Func = new cFunction(this);
             Analyze = new cAnalyze(this); Results = new cAnalysisResults(this); DatabaseTables = new cDatabaseTables(this);
+            PierLabel = new cPierLabel(this); SpandrelLabel = new cSpandrelLabel(this);
             DesignSteel = new cDesignSteel(this); DesignConcrete = new cDesignConcrete(this); DesignCompositeBeam = new cDesignCompositeBeam(this);
         }
         public cFile File { get; }
@@ -191,6 +193,8 @@ namespace ETABSv1
         public cAnalyze Analyze { get; }
         public cAnalysisResults Results { get; }
         public cDatabaseTables DatabaseTables { get; }
+        public cPierLabel PierLabel { get; }
+        public cSpandrelLabel SpandrelLabel { get; }
         public cDesignSteel DesignSteel { get; }
         public cDesignConcrete DesignConcrete { get; }
         public cDesignCompositeBeam DesignCompositeBeam { get; }

@@ -50,6 +50,12 @@ namespace ETABSv1
         public int SetRestraint(string Name, ref bool[] Value, eItemType ItemType = eItemType.Objects) { var v = (bool[])Value.Clone(); return U.Each(T, Name, ItemType, p => p.R = v); }
         public int DeleteRestraint(string Name, eItemType ItemType = eItemType.Objects) => U.Each(T, Name, ItemType, p => p.R = new bool[6]);
         public int GetSpring(string Name, ref double[] k) { var p = T.Get(Name); if (p == null) return 1; k = (double[])p.K.Clone(); return 0; }
+        /// <summary>Local springs are kept as given (only Global coordinates are modelled).</summary>
+        public int SetSpring(string Name, ref double[] k, eItemType ItemType = eItemType.Objects, bool IsLocalCSys = false, bool Replace = false)
+        {
+            var v = (double[])k.Clone();
+            return U.Each(T, Name, ItemType, p => { for (int i = 0; i < 6; i++) p.K[i] = Replace ? v[i] : p.K[i] + v[i]; });
+        }
         public int SetDiaphragm(string Name, eDiaphragmOption DiaphragmOption, string DiaphragmName = "", eItemType ItemType = eItemType.Objects) =>
             U.Each(T, Name, ItemType, p => p.Dia = DiaphragmOption == eDiaphragmOption.DefinedDiaphragm ? DiaphragmName : "");
         public int SetGroupAssign(string Name, string GroupName, bool Remove = false, eItemType ItemType = eItemType.Objects) =>
@@ -391,6 +397,34 @@ namespace ETABSv1
             if (names.Count == 0 && it == eItemType.Objects) return 1;
             s.D.Loads.RemoveAll(l => l.K == kind && names.Contains(l.O) && string.Equals(l.Pat, pat, StringComparison.OrdinalIgnoreCase));
             return 0;
+        }
+    }
+
+    /// <summary>Pier labels: names only.</summary>
+    public class cPierLabel
+    {
+        readonly cSapModel s;
+        internal cPierLabel(cSapModel s) { this.s = s; }
+        public int SetPier(string Name) { if (string.IsNullOrEmpty(Name)) return 1; s.D.Piers.Put(new Obj { Name = Name }); return 0; }
+        public int GetNameList(ref int NumberNames, ref string[] MyName) => U.List(s.D.Piers.Select(p => p.Name), ref NumberNames, ref MyName);
+    }
+
+    /// <summary>Spandrel labels: names and whether each spans several stories.</summary>
+    public class cSpandrelLabel
+    {
+        readonly cSapModel s;
+        internal cSpandrelLabel(cSapModel s) { this.s = s; }
+        public int SetSpandrel(string Name, bool IsMultiStory)
+        {
+            if (string.IsNullOrEmpty(Name)) return 1;
+            var o = s.D.Spandrels.Put(new Obj { Name = Name });
+            o.X["MultiStory"] = new object[] { IsMultiStory };
+            return 0;
+        }
+        public int GetNameList(ref int NumberNames, ref string[] MyName, ref bool[] IsMultiStory)
+        {
+            IsMultiStory = s.D.Spandrels.Select(o => (bool)o.X["MultiStory"][0]).ToArray();
+            return U.List(s.D.Spandrels.Select(o => o.Name), ref NumberNames, ref MyName);
         }
     }
 }

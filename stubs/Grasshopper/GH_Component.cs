@@ -149,6 +149,8 @@ namespace Grasshopper.Kernel
                 mList.Add(param);
                 return mList.Count - 1;
             }
+            /// <summary>Adds a parameter that carries its own name, nickname, description and access.</summary>
+            public int AddParameter(IGH_Param param) { return AddParameter(param, param.Name, param.NickName, param.Description, param.Access); }
             public int AddGenericParameter(string name, string nickname, string description, GH_ParamAccess access) { return AddParameter(new Param_GenericObject(), name, nickname, description, access); }
             public int AddNumberParameter(string name, string nickname, string description, GH_ParamAccess access) { return AddParameter(new Param_Number(), name, nickname, description, access); }
             public int AddIntegerParameter(string name, string nickname, string description, GH_ParamAccess access) { return AddParameter(new Param_Integer(), name, nickname, description, access); }

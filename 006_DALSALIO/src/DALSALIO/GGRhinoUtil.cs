@@ -2,15 +2,15 @@ namespace ZenviNia
 {
     using ZenviNia.GGRhino;
     using ZenviNia.Properties;
-    using ZenviNia.Structure;
-    using RMA.OpenNURBS;
-    using RMA.Rhino;
+    using ZenviNia.Structure; using ZenviNia.Structure.Elements; using ZenviNia.Structure.SAP;
+    using Rhino.DocObjects;
+    using Rhino.Input; using Rhino.Input.Custom;
     using Rhino;
     using Rhino.Commands;
     using Rhino.PlugIns;
     using Rhino.UI;
     using System;
-    using System.Collections.Generic;
+    using System.Collections.Generic; using System.Linq;
 
     public class GGRhinoUtil
     {
@@ -37,8 +37,8 @@ namespace ZenviNia
                 // target, model reset and event watcher below are still set up.
                 if (rcPlugin != null)
                 {
-                    Panels.RegisterPanel(rcPlugin, typeof(ggPropDialog), ggApp.ggProductName, Resources.ggIcon);
-                    Panels.OpenPanel(ssiSectPropsDockBar.ID());
+                    Panels.RegisterPanel(rcPlugin, typeof(ggPropDialog), ggAssembly.mName, Resources.ggIcon);
+                    Panels.OpenPanel(typeof(ggPropDialog).GUID);
                 }
                 mDropTarget = new RhinoDropTarget();
                 if (mDropTarget != null)
@@ -70,7 +70,7 @@ namespace ZenviNia
                     // The three pieces are joined with no separator, so the same layout as the
                     // parse above comes back only if the format strings pad month and day to two
                     // digits.
-                    string todayStamp = today.Year.ToString(ggStrings.get(118752)) + today.Month.ToString(ggStrings.get(118765)) + today.Day.ToString(ggStrings.get(118765));
+                    string todayStamp = today.Year.ToString(StringTable.Get(118752)) + today.Month.ToString(StringTable.Get(118765)) + today.Day.ToString(StringTable.Get(118765));
                     ggApp.mSettings.binary = ggCoder.encode(todayStamp);
                 }
                 return true;
@@ -89,13 +89,13 @@ namespace ZenviNia
         {
             if (ggApp.mSettings.bCloseApp)
             {
-                ssiModel.mModel.closeModel();
+                StructureAnalysisModel.CloseEtabsApplication();
             }
             if (mControl != null)
             {
                 mControl.saveSettings();
             }
-            ggApp.mSettings.SaveAppSettingsFile(ggApp.ggProductName);
+            ggApp.mSettings.SaveAppSettingsFile(ggAssembly.mName);
             return true;
         }
 
@@ -105,8 +105,8 @@ namespace ZenviNia
         /// </summary>
         public static string AddFileType(ref string extension)
         {
-            extension = StructModelBase.EXT;
-            return StructModelBase.FNAME_GDF;
+            extension = ggPluginBasic.mExtText;
+            return ggPluginBasic.fileDesc;
         }
 
         /// <summary>
@@ -115,31 +115,31 @@ namespace ZenviNia
         /// </summary>
         public static int applyStructProps()
         {
-            MRhinoGetOption go = new MRhinoGetOption();
-            go.AcceptNothing();
+            GetOption go = new GetOption();
+            go.AcceptNothing(true);
             // The level defaults to 0 when no option is picked, even though the option itself only
             // accepts values from 1 upward.
             int level = 0;
-            go.AddCommandOptionInteger(new MRhinoCommandOptionName("level"), new MRhinoGet.IntegerOption(level), "level", 1.0, 2147483647.0);
+            OptionInteger levelOption = new OptionInteger(level, 1, int.MaxValue); go.AddOptionInteger("level", ref levelOption);
             // Keeps prompting while the user changes options. The last value entered wins, and
             // Enter or any other result ends the loop.
-            for (IRhinoGet.result res = go.GetOption(); res == IRhinoGet.result.option; res = go.GetOption())
+            for (GetResult res = go.Get(); res == GetResult.Option; res = go.Get())
             {
-                level = (int) go.Option().m_number_option_value;
+                level = levelOption.CurrentValue;
             }
-            MRhinoGetObject getObject = new MRhinoGetObject();
-            getObject.SetGeometryFilter(IRhinoGetObject.GEOMETRY_TYPE_FILTER.curve_object);
-            getObject.EnableSubObjectSelect(false);
+            GetObject getObject = new GetObject();
+            getObject.GeometryFilter = ObjectType.Curve;
+            getObject.SubObjectSelect = false;
             getObject.SetCommandPrompt("Select structural points for new level of ");
-            getObject.GetObjects(0, 0);
-            if (getObject.CommandResult() != IRhinoCommand.result.success)
+            getObject.GetMultiple(0, 0);
+            if (getObject.CommandResult() != Result.Success)
             {
                 return (int) getObject.CommandResult();
             }
             // The watcher is paused so that the attribute and level changes below are not treated
             // as user edits. It is turned back on only on the normal path.
-            mEventWatcher.disable();
-            int count = getObject.ObjectCount();
+            mEventWatcher.EventCaptureEnabled();
+            int count = getObject.ObjectCount;
             if (ggActivate.getActivationType() != ggActivate.ACTIVATION_TYPE.PROFESSIONAL)
             {
                 // Outside the professional activation, only the first 10 selected objects are
@@ -150,77 +150,87 @@ namespace ZenviNia
             List<int> node_level_ids = new List<int>();
             for (int no = 0; no < count; no++)
             {
-                MRhinoObjectAttributes attrs = new MRhinoObjectAttributes(getObject.Object(no).Object().Attributes());
+                ObjectAttributes attrs = getObject.Object(no).Object().Attributes;
                 string value = "";
-                if (attrs.GetUserString(StructModelBase.idString, ref value))
+                if (!string.IsNullOrEmpty(value = attrs.GetUserString(StructureModel.mUserStringKey)))
                 {
-                    StructObj obj = StructObj.Parse(value, ssiModel.mModel);
+                    StructObj obj = StructNode.Parse(DocModel.Current, value);
                     if (obj != null)
                     {
-                        StructNode item = ssiModel.mModel.mLists.mModelNodes[obj.mID];
+                        StructNode item = DocModel.Current.ModelRegistry.Nodes[obj.ID];
                         if (item != null)
                         {
                             item.mLevel = level;
-                            node_level_ids.Add(item.mID);
+                            node_level_ids.Add(item.ID);
                         }
                     }
                 }
             }
             // Only the collected node ids are passed; the other lists are empty on purpose, so
             // only node levels are applied.
-            ssiModel.mModel.applyNodeLevelIDs(new List<StructNode>(), node_level_ids, new List<int>(), new List<int>(), new List<int>(), new List<int>(), new List<int>());
-            mEventWatcher.enable(true);
+            DocModel.Current.RedrawConnected(new List<StructNode>(), node_level_ids, new List<int>(), new List<int>(), new List<int>(), new List<int>(), new List<int>());
+            mEventWatcher.EnableWatcher(true);
             return 0;
         }
 
         public static Result requestLicense()
         {
             // Failure when the activation lookup returns an empty user id.
-            return ((ggActivate.getuserID2(ggApp.ggProductName, ggApp.ggFriendlyName) == "") ? Result.Failure : Result.Success);
+            return ((ggActivate.getuserID2(ggAssembly.mName, ggPluginBasic.mStrModelType) == "") ? Result.Failure : Result.Success);
         }
 
         public static int disableEventWatcher()
         {
             // 0 means success and 3 means failure, matching the command result codes used
             // elsewhere in this class.
-            return (mEventWatcher.disable() ? 0 : 3);
+            return (mEventWatcher.EventCaptureEnabled() ? 0 : 3);
         }
 
         public static int drawModel()
         {
-            return (int) ssiModel.mModel.DrawModel();
+            return (int) DocModel.Current.DrawAll(RhinoDoc.ActiveDoc);
         }
 
         /// <summary>
-        /// The chosen format index is read but not passed on. The text is always printed, and this
-        /// cast fails unless the current model is a SAPModel.
+        /// The chosen format index is read but not passed on. The text is always printed: the model's
+        /// records, one a line.
         /// </summary>
         public static int extractModelText()
         {
-            MRhinoCommandOptionValue[] values = new MRhinoCommandOptionValue[] { new MRhinoCommandOptionValue("Default"), new MRhinoCommandOptionValue("SwitchbackCSI"), new MRhinoCommandOptionValue("Straight") };
+            string[] values = new string[] { "Default", "SwitchbackCSI", "Straight" };
             int index = 0;
-            MRhinoGetOption go = new MRhinoGetOption();
+            GetOption go = new GetOption();
             go.SetCommandPrompt("Specify CSV text format");
-            int no = go.AddCommandOptionList(new MRhinoCommandOptionName("Format"), values, index);
-            go.AcceptNothing();
-            IRhinoGet.result res = go.GetOption();
+            int no = go.AddOptionList("Format", values, index);
+            go.AcceptNothing(true);
+            GetResult res = go.Get();
             // A list pick counts only when it comes from the Format option; Enter keeps index 0.
-            if ((res == IRhinoGet.result.option) && (go.Option().m_option_index == no))
+            if ((res == GetResult.Option) && (go.Option().Index == no))
             {
-                index = go.Option().m_list_option_current;
+                index = go.Option().CurrentListOptionIndex;
             }
-            IRhinoCommand.result cr = go.CommandResult();
-            if (cr != IRhinoCommand.result.success)
+            Result cr = go.CommandResult();
+            if (cr != Result.Success)
             {
                 return (int) cr;
             }
-            ((SAPModel) ssiModel.mModel).printFileText();
+            ggBasic.printMessage(modelText(DocModel.Current));
             return 0;
+        }
+
+        /// <summary>
+        /// The model as text: the records of its nodes, sections, shell properties, frames, areas,
+        /// lists, grid axes, stories, constraints, load patterns, load cases and combinations, one a
+        /// line (what extractModelText prints and SSIScript.exportModel returns).
+        /// </summary>
+        internal static string modelText(StructureAnalysisModel model)
+        {
+            return string.Join(StringTable.Get(8298), model.CollectModelStrings(new List<StructNode>(), new List<IStructBeam>(), new List<SAPArea>(), new List<StructMaterial>(), new List<Structure.Props.StructPropSec>(), new List<Structure.Props.Struct2DProp>(), new List<Structure.StructLists.StructList>(), new List<SAPGridAxis>(), new List<BuildingStory>(), new List<SAPConstraint>(), new List<SAPLoadPattern>(), new List<SAPLoadCase>(), new List<Structure.StructLoads.StructLoadCaseCombination>()).SelectMany(part => part));
         }
 
         public static int extractNodes()
         {
-            return ssiModelCmds.extractNodes(ssiModel.mModel);
+            return ssiModelCmds.extractNodes(DocModel.Current);
         }
 
         public static object GetPlugInObjectInterface(ref Guid iid)
@@ -230,7 +240,7 @@ namespace ZenviNia
 
         public static int getSummary()
         {
-            return (int) ssiModelCmds.getSummary(ssiModel.mModel);
+            return (int) ssiModelCmds.getSummary(DocModel.Current);
         }
 
         public static int filterNonStraightElements()
@@ -264,7 +274,7 @@ namespace ZenviNia
         public static bool openModel(string filename, bool showDialogs)
         {
             bool extractAll = true;
-            return ssiModel.mModel.openModel(extractAll, showDialogs, filename);
+            return DocModel.Current.ImportAndDraw(RhinoDoc.ActiveDoc, extractAll, showDialogs, filename);
         }
 
         /// <summary>
@@ -277,33 +287,33 @@ namespace ZenviNia
             {
                 if (!string.IsNullOrEmpty(xmlString))
                 {
-                    StructModelBase.mStructInfo = new StructDocOptions(xmlString);
+                    StructureModel.DesignModel = new StructDocOptions(xmlString);
                     // A zero tolerance is replaced by 0.001 so that node matching never runs with
                     // a zero tolerance.
-                    if (StructModelBase.mStructInfo.pointTol == 0.0)
+                    if (StructureModel.DesignModel.pointTol == 0.0)
                     {
-                        StructModelBase.mStructInfo.pointTol = 0.001;
+                        StructureModel.DesignModel.pointTol = 0.001;
                     }
-                    ssiModel.mModel.mNodeTol = StructModelBase.mStructInfo.pointTol;
+                    DocModel.Current.ModelRegistry.mdTol = StructureModel.DesignModel.pointTol;
                     if (mControl != null)
                     {
-                        mControl.setNodeTol(StructModelBase.mStructInfo.pointTol);
+                        mControl.setNodeTol(StructureModel.DesignModel.pointTol);
                     }
                     // With the multiple-model option set, the event watcher stays off after
                     // loading and is not turned back on here.
-                    if (StructModelBase.mStructInfo.optMultipleModel)
+                    if (StructureModel.DesignModel.optMultipleModel)
                     {
-                        mEventWatcher.disable();
+                        mEventWatcher.EventCaptureEnabled();
                     }
                     // Data listed as not drawn is erased from what was read, using the unique
                     // object names taken from the stored string.
-                    List<string> typeNames = StructModelBase.mDataUtil.getUniqueObjNames(StructModelBase.mStructInfo.dataNotDrawn);
-                    ssiModel.mModel.eraseReadData(typeNames);
+                    List<string> typeNames = StructureModel.DesignModel.dataNotDrawn.Split(new[] { StringTable.Get(8298) }, StringSplitOptions.RemoveEmptyEntries).Distinct().ToList();
+                    DocModel.Current.eraseReadData(typeNames);
                 }
             }
             catch (Exception)
             {
-                StructModelBase.mStructInfo = new StructDocOptions("");
+                StructureModel.DesignModel = new StructDocOptions("");
             }
             return false;
         }
@@ -318,17 +328,17 @@ namespace ZenviNia
             {
                 // The header always comes first. The not-drawn names follow only when that option
                 // is set, each closed by the same separator, so ReadDocument can split them again.
-                string notDrawn = ssiModel.mModel.getDocHeader() + ggStrings.get(8298);
-                if (StructModelBase.mStructInfo.saveDataNotDrawn)
+                string notDrawn = DocModel.Current.GetDescription() + StringTable.Get(8298);
+                if (StructureModel.DesignModel.saveDataNotDrawn)
                 {
-                    List<string> names = ssiModel.mModel.mLists.mDataNotDrawn;
+                    List<string> names = DocModel.Current.mDataNotDrawn;
                     for (int c = 0; c < names.Count; c++)
                     {
-                        notDrawn = notDrawn + names[c] + ggStrings.get(8298);
+                        notDrawn = notDrawn + names[c] + StringTable.Get(8298);
                     }
                 }
-                StructModelBase.mStructInfo.dataNotDrawn = notDrawn;
-                return StructModelBase.mStructInfo.getXMLString();
+                StructureModel.DesignModel.dataNotDrawn = notDrawn;
+                return StructureModel.DesignModel.getXMLString();
             }
             catch (Exception)
             {
@@ -338,12 +348,12 @@ namespace ZenviNia
 
         public static Result resetModel(bool entire, bool deleteObjs)
         {
-            return (Result) ssiModel.mModel.resetModel(entire, deleteObjs);
+            return (Result) DocModel.Current.UpdateDisplayState(entire ? RhinoDoc.ActiveDoc : null, deleteObjs);
         }
 
         public static void showDlg()
         {
-            Panels.OpenPanel(ssiSectPropsDockBar.ID());
+            Panels.OpenPanel(typeof(ggPropDialog).GUID);
         }
 
         /// <summary>
@@ -352,19 +362,19 @@ namespace ZenviNia
         /// </summary>
         public static int stripOrDeleteStructure()
         {
-            IRhinoCommand.result result;
-            MRhinoCommandOptionValue[] values = new MRhinoCommandOptionValue[] { new MRhinoCommandOptionValue("Strip"), new MRhinoCommandOptionValue("Delete") };
+            Result result;
+            string[] values = new string[] { "Strip", "Delete" };
             int index = 0;
-            MRhinoGetOption go = new MRhinoGetOption();
-            int no = go.AddCommandOptionList(new MRhinoCommandOptionName("StartStripAction"), values, index);
-            go.AcceptNothing();
-            IRhinoGet.result res = go.GetOption();
-            if ((res == IRhinoGet.result.option) && (go.Option().m_option_index == no))
+            GetOption go = new GetOption();
+            int no = go.AddOptionList("StartStripAction", values, index);
+            go.AcceptNothing(true);
+            GetResult res = go.Get();
+            if ((res == GetResult.Option) && (go.Option().Index == no))
             {
-                index = go.Option().m_list_option_current;
+                index = go.Option().CurrentListOptionIndex;
             }
             result = go.CommandResult();
-            if (result != IRhinoCommand.result.success)
+            if (result != Result.Success)
             {
                 return (int) result;
             }
@@ -373,43 +383,43 @@ namespace ZenviNia
                 resetModel(true, true);
                 return 0;
             }
-            MRhinoGetObject gObj = new MRhinoGetObject();
+            GetObject gObj = new GetObject();
             gObj.SetCommandPrompt("Select objects for deleting structure");
             // At least one object is required, and there is no upper limit.
-            gObj.GetObjects(1, 0);
+            gObj.GetMultiple(1, 0);
             result = gObj.CommandResult();
-            if (result != IRhinoCommand.result.success)
+            if (result != Result.Success)
             {
                 return (int) result;
             }
             int numParsed = 0;
             string idValue = "";
-            int numMod = gObj.ObjectCount();
+            int numMod = gObj.ObjectCount;
             int objNo = 0;
             while (objNo < numMod)
             {
-                MRhinoObjectAttributes attrs = new MRhinoObjectAttributes(gObj.Object(objNo).Object().Attributes());
-                if (attrs.GetUserString(StructModelBase.idString, ref idValue))
+                ObjectAttributes attrs = gObj.Object(objNo).Object().Attributes;
+                if (!string.IsNullOrEmpty(idValue = attrs.GetUserString(StructureModel.mUserStringKey)))
                 {
                     numParsed++;
                     // The id, the second key and the generator key are set to empty strings, not
                     // removed, so the key names stay on the object.
-                    attrs.SetUserString(StructModelBase.idString, "");
+                    attrs.SetUserString(StructureModel.mUserStringKey, "");
                     // Renaming marks each object that was stripped; an object with no name is left
                     // unnamed.
-                    if (attrs.m_name != "")
+                    if (!string.IsNullOrEmpty(attrs.Name))
                     {
-                        attrs.m_name = "unstructured " + attrs.m_name;
+                        attrs.Name = "unstructured " + attrs.Name;
                     }
-                    attrs.SetUserString(ggStrings.get(8344), "");
+                    attrs.SetUserString(GGConstants.SAP_GUID, "");
                     attrs.SetUserString(StructObj.mGHgenKey, "");
-                    RhUtil.RhinoApp().ActiveDoc().ModifyObjectAttributes(gObj.Object(objNo), attrs);
+                    RhinoDoc.ActiveDoc.Objects.ModifyAttributes(gObj.Object(objNo).Object(), attrs, true);
                 }
                 objNo++;
             }
             if (numParsed > 0)
             {
-                ggBasic.printMessage(string.Concat(new object[] { StructModelBase.ssiName, "Stripped info from ", numParsed, " objects.\n" }));
+                ggBasic.printMessage(string.Concat(new object[] { ggAssembly.mName + ": ", "Stripped info from ", numParsed, " objects.\n" }));
             }
             RhinoDoc.ActiveDoc.Views.Redraw();
             return 0;
@@ -421,8 +431,8 @@ namespace ZenviNia
         /// </summary>
         internal static bool startEventWatcher()
         {
-            mEventWatcher.startEW();
-            mEventWatcher.enable(true);
+            mEventWatcher.RegisterListeners();
+            mEventWatcher.EnableWatcher(true);
             return true;
         }
 
@@ -442,68 +452,68 @@ namespace ZenviNia
         /// </summary>
         public static int visContourConnectivity()
         {
-            bool visContours = StructModelBase.mStructInfo.bVisCountourConn;
+            bool visContours = StructureModel.DesignModel.bVisCountourConn;
             bool value = !visContours;
-            MRhinoGetOption go = new MRhinoGetOption();
-            go.SetCommandPrompt(ggStrings.get(122719));
-            int optionVis = go.AddCommandOptionToggle(new MRhinoCommandOptionName("show"), new MRhinoCommandOptionValue("False"), new MRhinoCommandOptionValue("True"), value, new MRhinoGet.BooleanOption(value));
-            go.AcceptNothing();
-            IRhinoGet.result goRes = go.GetOption();
-            if ((goRes == IRhinoGet.result.option) && (go.Option().m_option_index == optionVis))
+            GetOption go = new GetOption();
+            go.SetCommandPrompt(StringTable.Get(122719));
+            OptionToggle toggle = new OptionToggle(value, "False", "True"); int optionVis = go.AddOptionToggle("show", ref toggle);
+            go.AcceptNothing(true);
+            GetResult goRes = go.Get();
+            if ((goRes == GetResult.Option) && (go.Option().Index == optionVis))
             {
-                value = Convert.ToBoolean(go.Option().m_toggle_option_value);
+                value = toggle.CurrentValue;
             }
             // The new value is stored in the document options as well, so writeDoc saves it with
             // the file.
-            StructModelBase.mStructInfo.bVisCountourConn = value;
-            ssiModel.mModel.mUtilViewModel.setMakeVisConnectivity(value);
+            StructureModel.DesignModel.bVisCountourConn = value;
+            DocModel.Current.mModelPointsModelView.setMakeVisConnectivity(value);
             RhinoDoc.ActiveDoc.Views.Redraw();
             return 0;
         }
 
         public static int visElems()
         {
-            bool visElements = StructModelBase.mStructInfo.bVisElemLabels;
+            bool visElements = StructureModel.DesignModel.bVisElemLabels;
             bool value = !visElements;
-            MRhinoGetOption go = new MRhinoGetOption();
-            go.SetCommandPrompt(ggStrings.get(122673));
-            int optionVis = go.AddCommandOptionToggle(new MRhinoCommandOptionName("show"), new MRhinoCommandOptionValue("False"), new MRhinoCommandOptionValue("True"), value, new MRhinoGet.BooleanOption(value));
-            go.AcceptNothing();
-            IRhinoGet.result goRes = go.GetOption();
-            if ((goRes == IRhinoGet.result.option) && (go.Option().m_option_index == optionVis))
+            GetOption go = new GetOption();
+            go.SetCommandPrompt(StringTable.Get(122673));
+            OptionToggle toggle = new OptionToggle(value, "False", "True"); int optionVis = go.AddOptionToggle("show", ref toggle);
+            go.AcceptNothing(true);
+            GetResult goRes = go.Get();
+            if ((goRes == GetResult.Option) && (go.Option().Index == optionVis))
             {
-                value = Convert.ToBoolean(go.Option().m_toggle_option_value);
+                value = toggle.CurrentValue;
             }
-            StructModelBase.mStructInfo.bVisElemLabels = value;
-            ssiModel.mModel.mUtilViewModel.setMakeVisElemLabels(value);
+            StructureModel.DesignModel.bVisElemLabels = value;
+            DocModel.Current.mModelPointsModelView.setMakeVisElemLabels(value);
             RhinoDoc.ActiveDoc.Views.Redraw();
             return 0;
         }
 
         public static int visElemOrients()
         {
-            bool visMemberOrient = StructModelBase.mStructInfo.bVisElemOrients;
+            bool visMemberOrient = StructureModel.DesignModel.bVisElemOrients;
             bool value = !visMemberOrient;
-            MRhinoGetOption go = new MRhinoGetOption();
-            go.SetCommandPrompt(ggStrings.get(122691));
-            int optionVis = go.AddCommandOptionToggle(new MRhinoCommandOptionName("show"), new MRhinoCommandOptionValue("False"), new MRhinoCommandOptionValue("True"), value, new MRhinoGet.BooleanOption(value));
-            go.AcceptNothing();
-            IRhinoGet.result goRes = go.GetOption();
-            if ((goRes == IRhinoGet.result.option) && (go.Option().m_option_index == optionVis))
+            GetOption go = new GetOption();
+            go.SetCommandPrompt(StringTable.Get(122691));
+            OptionToggle toggle = new OptionToggle(value, "False", "True"); int optionVis = go.AddOptionToggle("show", ref toggle);
+            go.AcceptNothing(true);
+            GetResult goRes = go.Get();
+            if ((goRes == GetResult.Option) && (go.Option().Index == optionVis))
             {
-                value = Convert.ToBoolean(go.Option().m_toggle_option_value);
+                value = toggle.CurrentValue;
             }
-            StructModelBase.mStructInfo.bVisElemOrients = value;
+            StructureModel.DesignModel.bVisElemOrients = value;
             // Orientations are recalculated before the conduit is enabled, so the first redraw
             // shows current data.
             if (value)
             {
-                ssiModelCmds.updateElemOrients(ssiModel.mModel.mOrientConduit.mElems);
-                ssiModel.mModel.mOrientConduit.Enabled = true;
+                ssiModelCmds.updateElemOrients(DocModel.Current.mModelPointsModelView.mElems);
+                DocModel.Current.mModelPointsModelView.Enabled = true;
             }
             else
             {
-                ssiModel.mModel.mOrientConduit.Enabled = false;
+                DocModel.Current.mModelPointsModelView.Enabled = false;
             }
             RhinoDoc.ActiveDoc.Views.Redraw();
             return 0;
@@ -511,38 +521,38 @@ namespace ZenviNia
 
         public static int visNames()
         {
-            bool visNames = StructModelBase.mStructInfo.bVisNameLabels;
+            bool visNames = StructureModel.DesignModel.bVisNameLabels;
             bool value = !visNames;
-            MRhinoGetOption go = new MRhinoGetOption();
+            GetOption go = new GetOption();
             go.SetCommandPrompt("Select object name visibility");
-            int optionVis = go.AddCommandOptionToggle(new MRhinoCommandOptionName("show"), new MRhinoCommandOptionValue("False"), new MRhinoCommandOptionValue("True"), value, new MRhinoGet.BooleanOption(value));
-            go.AcceptNothing();
-            IRhinoGet.result goRes = go.GetOption();
-            if ((goRes == IRhinoGet.result.option) && (go.Option().m_option_index == optionVis))
+            OptionToggle toggle = new OptionToggle(value, "False", "True"); int optionVis = go.AddOptionToggle("show", ref toggle);
+            go.AcceptNothing(true);
+            GetResult goRes = go.Get();
+            if ((goRes == GetResult.Option) && (go.Option().Index == optionVis))
             {
-                value = Convert.ToBoolean(go.Option().m_toggle_option_value);
+                value = toggle.CurrentValue;
             }
-            StructModelBase.mStructInfo.bVisNameLabels = value;
-            ssiModel.mModel.mUtilViewModel.setMakeVisLabels(value);
+            StructureModel.DesignModel.bVisNameLabels = value;
+            DocModel.Current.mModelPointsModelView.setMakeVisLabels(value);
             RhinoDoc.ActiveDoc.Views.Redraw();
             return 0;
         }
 
         public static int visNodes()
         {
-            bool visPoints = StructModelBase.mStructInfo.bVisNodeLabels;
+            bool visPoints = StructureModel.DesignModel.bVisNodeLabels;
             bool value = !visPoints;
-            MRhinoGetOption go = new MRhinoGetOption();
-            go.SetCommandPrompt(ggStrings.get(122668));
-            int optionVis = go.AddCommandOptionToggle(new MRhinoCommandOptionName("show"), new MRhinoCommandOptionValue("False"), new MRhinoCommandOptionValue("True"), value, new MRhinoGet.BooleanOption(value));
-            go.AcceptNothing();
-            IRhinoGet.result goRes = go.GetOption();
-            if ((goRes == IRhinoGet.result.option) && (go.Option().m_option_index == optionVis))
+            GetOption go = new GetOption();
+            go.SetCommandPrompt(StringTable.Get(122668));
+            OptionToggle toggle = new OptionToggle(value, "False", "True"); int optionVis = go.AddOptionToggle("show", ref toggle);
+            go.AcceptNothing(true);
+            GetResult goRes = go.Get();
+            if ((goRes == GetResult.Option) && (go.Option().Index == optionVis))
             {
-                value = Convert.ToBoolean(go.Option().m_toggle_option_value);
+                value = toggle.CurrentValue;
             }
-            StructModelBase.mStructInfo.bVisNodeLabels = value;
-            ssiModel.mModel.mUtilViewModel.setMakeVisNodeLabels(value);
+            StructureModel.DesignModel.bVisNodeLabels = value;
+            DocModel.Current.mModelPointsModelView.setMakeVisNodeLabels(value);
             RhinoDoc.ActiveDoc.Views.Redraw();
             return 0;
         }

@@ -5,7 +5,7 @@ using Rhino.Commands;
 using Rhino.Geometry;
 using Rhino.DocObjects;
 
-using ZenviNia.GGRhino;
+using ZenviNia.GGRhino; using ZenviNia.Structure; using ZenviNia.Structure.Elements; using ZenviNia.Structure.SAP;
 
 namespace ZenviNia
 {
@@ -21,7 +21,7 @@ namespace ZenviNia
         /// </summary>
         public bool drawModel()
         {
-            return SSIPlugin.mActor.draw() == Result.Success;
+            return SSIPlugin.mActor.DrawAll(Rhino.RhinoDoc.ActiveDoc) == Result.Success;
         }
 
         /// <summary>
@@ -29,17 +29,17 @@ namespace ZenviNia
         /// </summary>
         public bool resetModel()
         {
-            return SSIPlugin.mActor.resetData(true, true) == 0;
+            return SSIPlugin.mActor.UpdateDisplayState(Rhino.RhinoDoc.ActiveDoc, true) == 0;
         }
 
         public bool openModel(string filepath)
         {
-            return SSIPlugin.mActor.importAsFileParams(true, false, filepath);
+            return SSIPlugin.mActor.ImportAndDraw(Rhino.RhinoDoc.ActiveDoc, true, false, filepath);
         }
 
         public string exportModel()
         {
-            return ExportUtility.ExportActor(ExportUtility.ExportResultType.AAA, SSIPlugin.mActor, false, false);
+            return GGRhinoUtil.modelText(SSIPlugin.mActor);
         }
 
         /// <summary>
@@ -47,20 +47,20 @@ namespace ZenviNia
         /// </summary>
         public string elemCentLineUUIDid(int id)
         {
-            ZenviNia.Structure.SAP.SAPElem sAPElem = SSIPlugin.mActor.mData.mSAPElements[id];
+            StructElem sAPElem = SSIPlugin.mActor.ModelRegistry.Elements2[id];
             if (sAPElem != null)
             {
-                return sAPElem.mGlobalID.ToString();
+                return sAPElem.Guid.ToString();
             }
             return "";
         }
 
         public string elemCentLineUUID(string name)
         {
-            ZenviNia.Structure.SAP.SAPElem sAPElem = SSIPlugin.mActor.mData.mSAPElements.getByName(name);
+            StructElem sAPElem = SSIPlugin.mActor.ModelRegistry.Elements2.getByName(name);
             if (sAPElem != null)
             {
-                return sAPElem.mGlobalID.ToString();
+                return sAPElem.Guid.ToString();
             }
             return "";
         }
@@ -71,38 +71,38 @@ namespace ZenviNia
         /// </summary>
         public string getElemNodeUUID(string name, int pos)
         {
-            ZenviNia.Structure.SAP.SAPElem sAPElem = SSIPlugin.mActor.mData.mSAPElements.getByName(name);
+            StructElem sAPElem = SSIPlugin.mActor.ModelRegistry.Elements2.getByName(name);
             if (sAPElem != null)
             {
-                SAPNode nodebyuid;
-                // A positive mCentLineNode that resolves to a node takes precedence, and pos is
+                FrameSection nodebyuid;
+                // A positive mOrientNode that resolves to a node takes precedence, and pos is
                 // then ignored.
-                if (sAPElem.mCentLineNode > 0)
+                if (sAPElem.mOrientNode > 0)
                 {
-                    nodebyuid = SSIPlugin.mActor.mData.mSAPNodes[sAPElem.mCentLineNode];
+                    nodebyuid = SSIPlugin.mActor.ModelRegistry.Nodes[sAPElem.mOrientNode];
                     if (nodebyuid != null)
                     {
-                        return nodebyuid.mGlobalID.ToString();
+                        return nodebyuid.Guid.ToString();
                     }
                 }
                 if (pos < 0)
                 {
                     return "";
                 }
-                if (sAPElem.mSAPNodesIndices == null)
+                if (sAPElem.mNodes == null)
                 {
                     return "";
                 }
                 // Valid pos runs from 0 to the upper bound. With two node indices, pos 2 returns
                 // an empty string.
-                if (sAPElem.mSAPNodesIndices.GetUpperBound(0) < pos)
+                if (sAPElem.mNodes.GetUpperBound(0) < pos)
                 {
                     return "";
                 }
-                nodebyuid = SSIPlugin.mActor.mData.mSAPNodes[sAPElem.mSAPNodesIndices[pos]];
+                nodebyuid = SSIPlugin.mActor.ModelRegistry.Nodes[sAPElem.mNodes[pos]];
                 if (nodebyuid != null)
                 {
-                    return nodebyuid.mGlobalID.ToString();
+                    return nodebyuid.Guid.ToString();
                 }
             }
             return "";
@@ -127,15 +127,15 @@ namespace ZenviNia
                 // Script coordinates are in the CAD frame and are converted before they are
                 // stored.
                 point3d.Transform(GGRhino.GGRhino.mXformFromCAD);
-                SAPNode nodebyuid = SSIPlugin.mActor.mData.mSAPNodes[id];
+                FrameSection nodebyuid = SSIPlugin.mActor.ModelRegistry.Nodes[id];
                 if (nodebyuid == null)
                 {
-                    nodebyuid = new SAPNode(id, point3d);
-                    SSIPlugin.mActor.mData.mSAPNodes.add(nodebyuid);
+                    nodebyuid = new FrameSection(id, point3d);
+                    SSIPlugin.mActor.ModelRegistry.Nodes.Add(nodebyuid);
                 }
                 else
                 {
-                    nodebyuid.mPoint = point3d;
+                    nodebyuid.mModelPt = point3d;
                 }
                 return true;
             }
@@ -155,9 +155,9 @@ namespace ZenviNia
                 double z = (double)array.GetValue(2);
                 Point3d point3d = new Point3d(x, y, z);
                 point3d.Transform(GGRhino.GGRhino.mXformFromCAD);
-                int num = SSIPlugin.mActor.mData.mSAPNodes.getNextId(1);
-                SAPNode value = new SAPNode(num, point3d);
-                SSIPlugin.mActor.mData.mSAPNodes.add(value);
+                int num = SSIPlugin.mActor.ModelRegistry.Nodes.maxIndex(1);
+                FrameSection value = new FrameSection(num, point3d);
+                SSIPlugin.mActor.ModelRegistry.Nodes.Add(value);
                 return num;
             }
             return -1;
@@ -167,10 +167,10 @@ namespace ZenviNia
         {
             Point3d point = convertArrPoint(varPoint);
             point.Transform(GGRhino.GGRhino.mXformFromCAD);
-            int num = SSIPlugin.mActor.mData.mSAPNodes.getNextId(1);
-            SAPNode value = new SAPNode(num, point);
-            value.mName = name;
-            SSIPlugin.mActor.mData.mSAPNodes.add(value);
+            int num = SSIPlugin.mActor.ModelRegistry.Nodes.maxIndex(1);
+            FrameSection value = new FrameSection(num, point);
+            value.Name = name;
+            SSIPlugin.mActor.ModelRegistry.Nodes.Add(value);
             return num;
         }
 
@@ -180,60 +180,60 @@ namespace ZenviNia
         /// </summary>
         public int addBeam(string name, string property, int startNode, int endNode, int orientNode)
         {
-            int num = SSIPlugin.mActor.mData.mSAPElements.getNextId(1);
-            ZenviNia.Structure.SAP.SAPSect sAPSect = SSIPlugin.mActor.mData.mSAPSections.establishByName(property);
+            int num = SSIPlugin.mActor.ModelRegistry.Elements2.maxIndex(1);
+            ZenviNia.Structure.SAP.SAPSect sAPSect = SSIPlugin.mActor.ModelRegistry.Sections.establishByName(property);
             if (sAPSect != null)
             {
-                sAPSect.check();
-                int id = sAPSect.mID;
-                SAPLineElem sAPElem = new SAPLineElem(num, id, startNode, endNode);
+                sAPSect.initSection(false);
+                int id = sAPSect.ID;
+                SAPFrame sAPElem = new SAPFrame(num, id, startNode, endNode);
                 sAPElem.Name = name;
                 sAPElem.OrientNode = orientNode;
-                SSIPlugin.mActor.mData.addElemSpecific(sAPElem);
+                SSIPlugin.mActor.ModelRegistry.addElement(sAPElem);
             }
             return num;
         }
 
         public int addBeamNodeNames(string name, string property, string startNodeName, string endNodeName, string orientNodeName)
         {
-            int num = SSIPlugin.mActor.mData.mSAPElements.getNextId(1);
-            ZenviNia.Structure.SAP.SAPSect sAPSect = SSIPlugin.mActor.mData.mSAPSections.establishByName(property);
+            int num = SSIPlugin.mActor.ModelRegistry.Elements2.maxIndex(1);
+            ZenviNia.Structure.SAP.SAPSect sAPSect = SSIPlugin.mActor.ModelRegistry.Sections.establishByName(property);
             if (sAPSect != null)
             {
-                sAPSect.check();
-                int id = sAPSect.mID;
-                // z is passed by ref to every getOrCreateByPoint call in this method, so a change
+                sAPSect.initSection(false);
+                int id = sAPSect.ID;
+                // z is passed by ref to every findStructNode call in this method, so a change
                 // made by one call carries into the next.
                 int z = 1;
                 bool isPreloaded = false;
                 // A name with no matching node falls back to a node at the origin from
-                // getOrCreateByPoint, and a warning is printed. The beam is still created.
-                SAPNode nodebyguid = SSIPlugin.mActor.mData.mSAPNodes.getByName(startNodeName);
+                // findStructNode, and a warning is printed. The beam is still created.
+                FrameSection nodebyguid = SSIPlugin.mActor.ModelRegistry.Nodes.getByName(startNodeName);
                 if (nodebyguid == null)
                 {
-                    nodebyguid = SSIPlugin.mActor.mData.getOrCreateByPoint(new Point3d(0.0, 0.0, 0.0), ref z, out isPreloaded);
-                    RMA.Rhino.RhUtil.RhinoApp().Print("Warning - element references to non existing node - " + startNodeName + " - resolved by casting node at origin.");
+                    nodebyguid = SSIPlugin.mActor.ModelRegistry.findStructNode(new Point3d(0.0, 0.0, 0.0), ref z, SSIPlugin.mActor.ModelRegistry.mdTol, out isPreloaded);
+                    ggBasic.printMessage("Warning - element references to non existing node - " + startNodeName + " - resolved by casting node at origin.");
                 }
-                int startNode = nodebyguid.mID;
-                nodebyguid = SSIPlugin.mActor.mData.mSAPNodes.getByName(endNodeName);
+                int startNode = nodebyguid.ID;
+                nodebyguid = SSIPlugin.mActor.ModelRegistry.Nodes.getByName(endNodeName);
                 if (nodebyguid == null)
                 {
-                    nodebyguid = SSIPlugin.mActor.mData.getOrCreateByPoint(new Point3d(0.0, 0.0, 0.0), ref z, out isPreloaded);
-                    RMA.Rhino.RhUtil.RhinoApp().Print("Warning - element references to non existing node - " + endNodeName + " - resolved by casting node at origin.");
+                    nodebyguid = SSIPlugin.mActor.ModelRegistry.findStructNode(new Point3d(0.0, 0.0, 0.0), ref z, SSIPlugin.mActor.ModelRegistry.mdTol, out isPreloaded);
+                    ggBasic.printMessage("Warning - element references to non existing node - " + endNodeName + " - resolved by casting node at origin.");
                 }
-                int endNode = nodebyguid.mID;
-                nodebyguid = SSIPlugin.mActor.mData.mSAPNodes.getByName(orientNodeName);
+                int endNode = nodebyguid.ID;
+                nodebyguid = SSIPlugin.mActor.ModelRegistry.Nodes.getByName(orientNodeName);
                 if (nodebyguid == null)
                 {
-                    nodebyguid = SSIPlugin.mActor.mData.getOrCreateByPoint(new Point3d(0.0, 0.0, 0.0), ref z, out isPreloaded);
+                    nodebyguid = SSIPlugin.mActor.ModelRegistry.findStructNode(new Point3d(0.0, 0.0, 0.0), ref z, SSIPlugin.mActor.ModelRegistry.mdTol, out isPreloaded);
                     ggBasic.printMessage("Warning - element references to non existing node - " + orientNodeName + " - resolved by casting node at origin.");
                 }
-                SAPLineElem sAPElem = new SAPLineElem(num, id, startNode, endNode)
+                SAPFrame sAPElem = new SAPFrame(num, id, startNode, endNode)
                 {
-                    OrientNode = nodebyguid.mID
+                    OrientNode = nodebyguid.ID
                 };
-                sAPElem.mName = name;
-                SSIPlugin.mActor.mData.addElemSpecific(sAPElem);
+                sAPElem.Name = name;
+                SSIPlugin.mActor.ModelRegistry.addElement(sAPElem);
             }
             return num;
         }
@@ -244,36 +244,36 @@ namespace ZenviNia
         /// </summary>
         public int addBeamEccOrientNode(string strName, string strProp, object varVecOff1, object varVecOff2, object varVecOrient, string startNodeName, string endNodeName)
         {
-            int num = SSIPlugin.mActor.mData.mSAPElements.getNextId(1);
-            ZenviNia.Structure.SAP.SAPSect sAPSect = SSIPlugin.mActor.mData.mSAPSections.establishByName(strProp);
+            int num = SSIPlugin.mActor.ModelRegistry.Elements2.maxIndex(1);
+            ZenviNia.Structure.SAP.SAPSect sAPSect = SSIPlugin.mActor.ModelRegistry.Sections.establishByName(strProp);
             if (sAPSect != null)
             {
-                sAPSect.check();
-                int id = sAPSect.mID;
+                sAPSect.initSection(false);
+                int id = sAPSect.ID;
                 int z = 1;
                 bool isPreloaded = false;
-                SAPNode nodebyguid = SSIPlugin.mActor.mData.mSAPNodes.getByName(startNodeName);
+                FrameSection nodebyguid = SSIPlugin.mActor.ModelRegistry.Nodes.getByName(startNodeName);
                 if (nodebyguid == null)
                 {
-                    nodebyguid = SSIPlugin.mActor.mData.getOrCreateByPoint(new Point3d(0.0, 0.0, 0.0), ref z, out isPreloaded);
-                    RMA.Rhino.RhUtil.RhinoApp().Print("Warning - element references to non existing node - " + startNodeName + " - resolved by casting node at origin.");
+                    nodebyguid = SSIPlugin.mActor.ModelRegistry.findStructNode(new Point3d(0.0, 0.0, 0.0), ref z, SSIPlugin.mActor.ModelRegistry.mdTol, out isPreloaded);
+                    ggBasic.printMessage("Warning - element references to non existing node - " + startNodeName + " - resolved by casting node at origin.");
                 }
-                int startNode = nodebyguid.mID;
-                nodebyguid = SSIPlugin.mActor.mData.mSAPNodes.getByName(endNodeName);
+                int startNode = nodebyguid.ID;
+                nodebyguid = SSIPlugin.mActor.ModelRegistry.Nodes.getByName(endNodeName);
                 if (nodebyguid == null)
                 {
-                    nodebyguid = SSIPlugin.mActor.mData.getOrCreateByPoint(new Point3d(0.0, 0.0, 0.0), ref z, out isPreloaded);
-                    RMA.Rhino.RhUtil.RhinoApp().Print("Warning - element references to non existing node - " + endNodeName + " - resolved by casting node at origin.");
+                    nodebyguid = SSIPlugin.mActor.ModelRegistry.findStructNode(new Point3d(0.0, 0.0, 0.0), ref z, SSIPlugin.mActor.ModelRegistry.mdTol, out isPreloaded);
+                    ggBasic.printMessage("Warning - element references to non existing node - " + endNodeName + " - resolved by casting node at origin.");
                 }
-                int endNode = nodebyguid.mID;
-                SAPLineElem sAPElem = new SAPLineElem(num, id, startNode, endNode);
-                sAPElem.mName = strName;
+                int endNode = nodebyguid.ID;
+                SAPFrame sAPElem = new SAPFrame(num, id, startNode, endNode);
+                sAPElem.Name = strName;
                 Vector3d vector3d = convertArrVector(varVecOrient);
                 // Vector3d.Transform applies only the linear part, so the frame's translation does
                 // not shift vectors.
                 vector3d.Transform(GGRhino.GGRhino.mXformFromCAD);
                 updateOrient(sAPElem, vector3d);
-                SSIPlugin.mActor.mData.addElemSpecific(sAPElem);
+                SSIPlugin.mActor.ModelRegistry.addElement(sAPElem);
                 sAPElem.mOffsets = new Vector3d[2];
                 vector3d = convertArrVector(varVecOff1);
                 vector3d.Transform(GGRhino.GGRhino.mXformFromCAD);
@@ -286,31 +286,31 @@ namespace ZenviNia
 
         public int addBeamEccOrientNodeRelease(string strName, string strProp, object varVecOff1, object varVecOff2, object varVecOrient, string startNodeName, string endNodeName, string release1, string release2)
         {
-            int num = SSIPlugin.mActor.mData.mSAPElements.getNextId(1);
-            ZenviNia.Structure.SAP.SAPSect sAPSect = SSIPlugin.mActor.mData.mSAPSections.establishByName(strProp);
+            int num = SSIPlugin.mActor.ModelRegistry.Elements2.maxIndex(1);
+            ZenviNia.Structure.SAP.SAPSect sAPSect = SSIPlugin.mActor.ModelRegistry.Sections.establishByName(strProp);
             if (sAPSect != null)
             {
-                sAPSect.check();
-                int id = sAPSect.mID;
+                sAPSect.initSection(false);
+                int id = sAPSect.ID;
                 int z = 1;
                 bool isPreloaded = false;
-                SAPNode nodebyguid = SSIPlugin.mActor.mData.mSAPNodes.getByName(startNodeName);
+                FrameSection nodebyguid = SSIPlugin.mActor.ModelRegistry.Nodes.getByName(startNodeName);
                 if (nodebyguid == null)
                 {
-                    nodebyguid = SSIPlugin.mActor.mData.getOrCreateByPoint(new Point3d(0.0, 0.0, 0.0), ref z, out isPreloaded);
+                    nodebyguid = SSIPlugin.mActor.ModelRegistry.findStructNode(new Point3d(0.0, 0.0, 0.0), ref z, SSIPlugin.mActor.ModelRegistry.mdTol, out isPreloaded);
                     ggBasic.printMessage("Warning - element references to non existing node - " + startNodeName + " - resolved by casting node at origin.");
                 }
-                int startNode = nodebyguid.mID;
-                nodebyguid = SSIPlugin.mActor.mData.mSAPNodes.getByName(endNodeName);
+                int startNode = nodebyguid.ID;
+                nodebyguid = SSIPlugin.mActor.ModelRegistry.Nodes.getByName(endNodeName);
                 if (nodebyguid == null)
                 {
-                    nodebyguid = SSIPlugin.mActor.mData.getOrCreateByPoint(new Point3d(0.0, 0.0, 0.0), ref z, out isPreloaded);
+                    nodebyguid = SSIPlugin.mActor.ModelRegistry.findStructNode(new Point3d(0.0, 0.0, 0.0), ref z, SSIPlugin.mActor.ModelRegistry.mdTol, out isPreloaded);
                     ggBasic.printMessage("Warning - element references to non existing node - " + endNodeName + " - resolved by casting node at origin.");
                 }
-                int endNode = nodebyguid.mID;
-                SAPLineElem sAPElem = new SAPLineElem(num, id, startNode, endNode);
-                sAPElem.mName = strName;
-                SSIPlugin.mActor.mData.addElemSpecific(sAPElem);
+                int endNode = nodebyguid.ID;
+                SAPFrame sAPElem = new SAPFrame(num, id, startNode, endNode);
+                sAPElem.Name = strName;
+                SSIPlugin.mActor.ModelRegistry.addElement(sAPElem);
                 Vector3d vector3d = convertArrVector(varVecOrient);
                 Transform mXformFromCAD = GGRhino.GGRhino.mXformFromCAD;
                 vector3d.Transform(mXformFromCAD);
@@ -325,32 +325,32 @@ namespace ZenviNia
         }
 
         /// <summary>
-        /// The ends are given as coordinates. Their node ids come from getOrCreateByPoint rather
+        /// The ends are given as coordinates. Their node ids come from findStructNode rather
         /// than from the caller.
         /// </summary>
         public int addBeamCoords(string name, string property, object varPointStart, object varPointEnd, object varDirVec)
         {
-            int num = SSIPlugin.mActor.mData.mSAPElements.getNextId(1);
-            ZenviNia.Structure.SAP.SAPSect sAPSect = SSIPlugin.mActor.mData.mSAPSections.establishByName(property);
+            int num = SSIPlugin.mActor.ModelRegistry.Elements2.maxIndex(1);
+            ZenviNia.Structure.SAP.SAPSect sAPSect = SSIPlugin.mActor.ModelRegistry.Sections.establishByName(property);
             if (sAPSect != null)
             {
-                sAPSect.check();
-                int id = sAPSect.mID;
+                sAPSect.initSection(false);
+                int id = sAPSect.ID;
                 int z = 1;
                 bool isPreloaded = false;
                 Point3d point = convertArrPoint(varPointStart);
                 Transform mXformFromCAD = GGRhino.GGRhino.mXformFromCAD;
                 point.Transform(mXformFromCAD);
-                int id2 = SSIPlugin.mActor.mData.getOrCreateByPoint(point, ref z, out isPreloaded).mID;
+                int id2 = SSIPlugin.mActor.ModelRegistry.findStructNode(point, ref z, SSIPlugin.mActor.ModelRegistry.mdTol, out isPreloaded).ID;
                 point = convertArrPoint(varPointEnd);
                 point.Transform(mXformFromCAD);
-                int id3 = SSIPlugin.mActor.mData.getOrCreateByPoint(point, ref z, out isPreloaded).mID;
+                int id3 = SSIPlugin.mActor.ModelRegistry.findStructNode(point, ref z, SSIPlugin.mActor.ModelRegistry.mdTol, out isPreloaded).ID;
                 Vector3d direction = convertArrVector(varDirVec);
                 direction.Transform(mXformFromCAD);
-                SAPLineElem sAPElem = new SAPLineElem(num, id, id2, id3);
+                SAPFrame sAPElem = new SAPFrame(num, id, id2, id3);
                 updateOrient(sAPElem, direction);
-                sAPElem.mName = name;
-                SSIPlugin.mActor.mData.addElemSpecific(sAPElem);
+                sAPElem.Name = name;
+                SSIPlugin.mActor.ModelRegistry.addElement(sAPElem);
             }
             return num;
         }
@@ -397,7 +397,7 @@ namespace ZenviNia
         {
             Plane orientation = elem.getOrientation();
             double num = Geometry.BasicOpenNurbs.calcAngleBetweenVectors(orientation.XAxis, orientation.YAxis, dir);
-            elem.mRotationAngle = num * ggBasic.RADIANS_TO_DEGREES;
+            elem.RotationAngle = num * ggBasic.RADIANS_TO_DEGREES;
             return true;
         }
 

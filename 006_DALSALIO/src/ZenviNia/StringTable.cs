@@ -1310,6 +1310,13 @@ internal static class StringTable
         { 13573, "The slab property could not be set; a drop panel was written instead." },
         // ---- Structure/Props/GeomXsect.cs ----
         { 117557, "The section centroid could not be computed." },
+        // ---- GGRhinoUtil.cs ----
+        { 118752, "0000" }, // year format of the last-run stamp, read back as yyyyMMdd
+        { 118765, "00" }, // month and day formats of that stamp
+        { 122668, "Select node label visibility" },
+        { 122673, "Select element label visibility" },
+        { 122691, "Select element orientation visibility" },
+        { 122719, "Select connectivity contour visibility" },
         // ---- IFC ----
         { 16504, "IFCSTRUCTURALCURVEMEMBER" },
         { 16468, "IFCSTRUCTURALMEMBER" },

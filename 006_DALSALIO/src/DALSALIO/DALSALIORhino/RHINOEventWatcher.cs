@@ -5,15 +5,11 @@ using System.Linq;
 using ZenviNia.Structure.SAP;
 using ZenviNia.Structure;
 using ZenviNia.Structure.Elements;
-using ZenviNia.Structure.ID3D;
-using ZenviNia.Structure.Loads;
 
 using Rhino;
 using Rhino.Geometry;
 using Rhino.DocObjects;
 using Rhino.Geometry.Intersect;
-using ggraph.util;
-using ggraph.db;
 
 namespace ZenviNia.GGRhino
 {
@@ -147,7 +143,7 @@ namespace ZenviNia.GGRhino
             // List processing is paused while the model is reset, so the model is not updated from
             // half-cleared options.
             ssiUtilListApply.mProcessLists = false;
-            StructModelBase.sDocOptions = new StructDocOptions(string.Empty);
+            StructureModel.DesignModel = new StructDocOptions(string.Empty);
             GGRhinoUtil.resetModel(true, false);
             ssiUtilListApply.mProcessLists = true;
             GGRhino.setScales();
@@ -188,9 +184,9 @@ namespace ZenviNia.GGRhino
             // Identification is turned back on only after the opened file is processed, so objects
             // added later are identified again.
             mRequiresIdentification = true;
-            StructModelBase.sDocOptions.bVisElemOrients = false;
-            ContextGF3D.Instance.VizDetails.Enabled = false;
-            StructModelBase.sUserInterface.showUI(ContextGF3D.Instance, false, false);
+            StructureModel.DesignModel.bVisElemOrients = false;
+            DocModel.Current.mModelPointsModelView.Enabled = false;
+            GGRhinoUtil.mControl?.setNodeTol(DocModel.Current.ModelRegistry.mdTol);
             EnableWatcher(true);
         }
 
@@ -243,15 +239,15 @@ namespace ZenviNia.GGRhino
             StructObj lastEditedObj = null;
             try
             {
-                lastEditedObjectString = objAtts.GetUserString(StructModelBase.sKeyModelGUID);
+                lastEditedObjectString = objAtts.GetUserString(StructureModel.mUserStringKey);
                 if (!string.IsNullOrEmpty(lastEditedObjectString))
                 {
-                    lastEditedObj = ModelNode.Parse(ContextGF3D.Instance, lastEditedObjectString);
+                    lastEditedObj = FrameSection.Parse(DocModel.Current, lastEditedObjectString);
                     if (lastEditedObj != null)
                     {
                         // The model's live instance is preferred over the freshly parsed copy, so
                         // the removal later acts on the object the model holds.
-                        StructObj lastEditedObj_new = ContextGF3D.Instance.StructModel.StructNodes[lastEditedObj.mID];
+                        StructObj lastEditedObj_new = DocModel.Current.ModelRegistry.Nodes[lastEditedObj.ID];
                         if (lastEditedObj_new != null)
                             lastEditedObj = lastEditedObj_new;
                         if (New)
@@ -260,31 +256,31 @@ namespace ZenviNia.GGRhino
                             mDeletedModelObjects.Add((StructObj)lastEditedObj);
                         return true;
                     }
-                    StructObj lastEditedElem = CoordTripletDomain.Parse(lastEditedObjectString, ContextGF3D.Instance);
+                    StructObj lastEditedElem = StructElem.Parse(lastEditedObjectString, DocModel.Current);
                     if (lastEditedElem != null)
                     {
-                        StructObj lastEditedElem_new = ContextGF3D.Instance.StructModel.CoordTripletDomains[lastEditedElem.mID];
+                        StructObj lastEditedElem_new = DocModel.Current.ModelRegistry.Elements2[lastEditedElem.ID];
                         if (lastEditedElem_new != null)
                             lastEditedElem = lastEditedElem_new;
                         if (New)
                             mUnrealizedModelObjects.Add((StructObj)lastEditedElem);
                         else
                             mDeletedModelObjects.Add((StructObj)lastEditedElem);
-                        StructElem modelElem = ContextGF3D.Instance.StructModel.CoordTripletDomains[lastEditedElem.mID];
+                        StructElem modelElem = DocModel.Current.ModelRegistry.Elements2[lastEditedElem.ID];
                         if (modelElem != null)
                         {
                             // Load-carrying element IDs named in the element text are queued so
                             // their loads are identified again after the command.
-                            List<int> loadableIDs = modelElem.getLoadableObjIDSfromText();
+                            List<int> loadableIDs = modelElem.getLinkedIDs();
                             if (loadableIDs != null)
                                 mNewStructLineIDs.AddRange(loadableIDs);
                             return true;
                         }
                     }
-                    StructObj foundLineObj = SAPArea.Parse(lastEditedObjectString, ContextGF3D.Instance, 1.0);
+                    StructObj foundLineObj = SAPArea.Parse(lastEditedObjectString, DocModel.Current, 1.0);
                     if (foundLineObj != null)
                     {
-                        StructObj la = ContextGF3D.Instance.StructModel.StructAreas[foundLineObj.mID];
+                        StructObj la = DocModel.Current.ModelRegistry.Areas[foundLineObj.ID];
                         if (la != null) foundLineObj = la;
                         mDeletedModelObjects.Add((StructObj)foundLineObj);
                     }
@@ -344,7 +340,7 @@ namespace ZenviNia.GGRhino
             if (mEventEnabled)
             {
                 RhinoObject theObject = e.TheObject;
-                lastEditedObjectString = theObject.Attributes.GetUserString(StructModelBase.sKeyModelGUID);
+                lastEditedObjectString = theObject.Attributes.GetUserString(StructureModel.mUserStringKey);
                 if (!string.IsNullOrEmpty(lastEditedObjectString))
                 {
                     OnObjectModified(theObject.Attributes, false);
@@ -359,19 +355,19 @@ namespace ZenviNia.GGRhino
                 return;
             }
             ObjectAttributes newAttributes = e.NewAttributes;
-            lastEditedObjectString = newAttributes.GetUserString(StructModelBase.sKeyModelGUID);
+            lastEditedObjectString = newAttributes.GetUserString(StructureModel.mUserStringKey);
             // The new attributes have no model reference but the old ones had one, so the link was
             // removed and the old model object is queued as unrealized.
             if (string.IsNullOrEmpty(lastEditedObjectString))
             {
-                lastEditedObjectString = e.OldAttributes.GetUserString(StructModelBase.sKeyModelGUID);
+                lastEditedObjectString = e.OldAttributes.GetUserString(StructureModel.mUserStringKey);
                 if (!string.IsNullOrEmpty(lastEditedObjectString))
                 {
                     OnObjectModified(e.OldAttributes, true);
                 }
                 return;
             }
-            string s = e.OldAttributes.GetUserString(StructModelBase.sKeyModelGUID);
+            string s = e.OldAttributes.GetUserString(StructureModel.mUserStringKey);
             // A reference that is new or differs from the old one is treated as a newly added
             // object.
             if (string.IsNullOrEmpty(s))
@@ -384,15 +380,15 @@ namespace ZenviNia.GGRhino
             }
             else if (string.Compare(newAttributes.Name, e.OldAttributes.Name, true) != 0)
             {
-                ModelNode editedNode = ModelNode.Parse(ContextGF3D.Instance, lastEditedObjectString);
+                StructNode editedNode = FrameSection.Parse(DocModel.Current, lastEditedObjectString);
                 if (editedNode != null)
                 {
                     string namePrefix = editedNode.genNamePref();
                     int findnumber;
                     if (newAttributes.Name.StartsWith(namePrefix) && int.TryParse(newAttributes.Name.Substring(namePrefix.Length), out findnumber))
                     {
-                        editedNode.mID = findnumber;
-                        editedNode.mName = editedNode.genName();
+                        editedNode.ID = findnumber;
+                        editedNode.Name = editedNode.genName();
                         editedNode.setObjectAtts(newAttributes);
                         // This write raises the attribute event again; the reference string now
                         // matches and so does the name, so that second event does no further work.
@@ -403,15 +399,15 @@ namespace ZenviNia.GGRhino
                     return;
                 }
 
-                CoordTripletDomain editedObj = CoordTripletDomain.Parse(lastEditedObjectString, ContextGF3D.Instance);
+                StructElem editedObj = StructElem.Parse(lastEditedObjectString, DocModel.Current);
                 if (editedObj != null)
                 {
                     string namePrefix = editedObj.genNamePref();
                     int findnumber;
                     if (newAttributes.Name.StartsWith(namePrefix) && int.TryParse(newAttributes.Name.Substring(namePrefix.Length), out findnumber))
                     {
-                        editedObj.mID = findnumber;
-                        editedObj.mName = editedObj.genName();
+                        editedObj.ID = findnumber;
+                        editedObj.Name = editedObj.genName();
                         editedObj.setObjectAtts(newAttributes);
                         e.Document.Objects.ModifyAttributes(e.RhinoObject.Id, newAttributes, true);
 
@@ -488,20 +484,20 @@ namespace ZenviNia.GGRhino
                         ObjectAttributes objAttribs = objectRhino.Attributes;
                         if (objAttribs != null)
                         {
-                            string userString = objAttribs.GetUserString(StructModelBase.sKeyModelGUID);
+                            string userString = objAttribs.GetUserString(StructureModel.mUserStringKey);
                             if (!string.IsNullOrEmpty(userString))
                             {
-                                ModelNode parsedVal = ModelNode.Parse(ContextGF3D.Instance, userString);
+                                FrameSection parsedVal = FrameSection.Parse(DocModel.Current, userString);
                                 if (parsedVal != null)
                                 {
-                                    ModelNode nextGeneration = ContextGF3D.Instance.StructModel.StructNodes[parsedVal.mID];
+                                    FrameSection nextGeneration = DocModel.Current.ModelRegistry.Nodes[parsedVal.ID];
                                     // The ID is already used by a different drawing object that
                                     // still exists, which is how a copy shows up. The copy gets
                                     // the next free ID, and is renamed only if it still carried
                                     // the default name of the original.
-                                    if (nextGeneration != null && nextGeneration.mGlobalID != MyPointGuid)
+                                    if (nextGeneration != null && nextGeneration.Guid != MyPointGuid)
                                     {
-                                        RhinoObject oldContainer = Rhino.RhinoDoc.ActiveDoc.Objects.Find(nextGeneration.mGlobalID);
+                                        RhinoObject oldContainer = Rhino.RhinoDoc.ActiveDoc.Objects.Find(nextGeneration.Guid);
                                         if (oldContainer != null)
                                         {
                                             bool change = false;
@@ -510,7 +506,7 @@ namespace ZenviNia.GGRhino
                                                 //Change the origin to the new
                                                 change = true;
                                             }
-                                            parsedVal.mID = ContextGF3D.Instance.StructModel.StructNodes.MaxObjID + 1;
+                                            parsedVal.ID = DocModel.Current.ModelRegistry.Nodes.Last + 1;
                                             if (change)
                                                 objAttribs.Name = parsedVal.genName();
                                         }
@@ -524,23 +520,23 @@ namespace ZenviNia.GGRhino
                                         // before they are stored.
                                         pCoords.Transform(GGRhino.mXformFromCAD);
 
-                                        parsedVal.mGlobalCoords = pCoords;
+                                        parsedVal.mModelPt = pCoords;
                                     }
                                     
-                                    parsedVal.mGlobalID = objectRhino.Id;
+                                    parsedVal.Guid = objectRhino.Id;
 
                                     lNodes.Add((StructNode)parsedVal);
-                                    ContextGF3D.Instance.StructModel.UpdateStructNode(parsedVal);
-                                    lNodeIDs.Add(parsedVal.mID);
+                                    DocModel.Current.ModelRegistry.UpdateNode(parsedVal);
+                                    lNodeIDs.Add(parsedVal.ID);
 
                                     // What if the name follow the patter of the old element name but the assigned id does not correspond to the object ....
                                     // Update the name to match the model obje id
                                     if (objAttribs.Name != parsedVal.genName())
-                                        parsedVal.mName = objAttribs.Name;
+                                        parsedVal.Name = objAttribs.Name;
 
                                     // The updated reference, which may carry a new ID, is written
                                     // back so the object and the model agree.
-                                    objAttribs.SetUserString(StructModelBase.sKeyModelGUID, parsedVal.ToString());
+                                    objAttribs.SetUserString(StructureModel.mUserStringKey, parsedVal.ToString());
                                 }
                                 else
                                     GUIDsDocumentReferences.Add(MyPointGuid);
@@ -549,7 +545,7 @@ namespace ZenviNia.GGRhino
                             {
                                 // Objects with only an application reference go to the second pass
                                 // as well.
-                                string v = objAttribs.GetUserString(ContextGF3D.ApplicationID);
+                                string v = objAttribs.GetUserString(GGConstants.SAP_GUID);
                                 if (!string.IsNullOrEmpty(v))
                                    GUIDsDocumentReferences.Add(MyPointGuid);
                             }
@@ -564,30 +560,30 @@ namespace ZenviNia.GGRhino
                     RhinoObject referencedObj = Rhino.RhinoDoc.ActiveDoc.Objects.Find(nextGUID);
                     // Objects in this list were found in the document during the first pass.
                     ObjectAttributes objAttribs = referencedObj.Attributes;
-                    String strObjModelRef = objAttribs.GetUserString(StructModelBase.sKeyModelGUID);
+                    String strObjModelRef = objAttribs.GetUserString(StructureModel.mUserStringKey);
 
                     if (!string.IsNullOrEmpty(strObjModelRef))
                     {
                         // MODELED DOMAIN CHECK
-                        CoordTripletDomain CoordModeledElem = CoordTripletDomain.Parse(strObjModelRef, ContextGF3D.Instance);
+                        StructElem CoordModeledElem = StructElem.Parse(strObjModelRef, DocModel.Current);
 
                         if (CoordModeledElem != null)
                         {
-                            CoordTripletDomain CoordTripletContainer = ContextGF3D.Instance.StructModel.CoordTripletDomains[CoordModeledElem.mID];
+                            StructElem CoordTripletContainer = DocModel.Current.ModelRegistry.Elements2[CoordModeledElem.ID];
                             if (CoordTripletContainer != null)
                             {
                                 // The text matches the model entry exactly, so only the drawing
                                 // object GUID is rebound and the rest of the update is skipped.
                                 if (string.Compare(CoordModeledElem.ToString(), CoordTripletContainer.ToString(), true) == 0)
                                 {
-                                    lLineIDs.Add(CoordModeledElem.mID);
-                                    CoordTripletContainer.mGlobalID = referencedObj.Id;
+                                    lLineIDs.Add(CoordModeledElem.ID);
+                                    CoordTripletContainer.Guid = referencedObj.Id;
                                     continue;
                                 }
-                                if (CoordTripletContainer.mGlobalID != nextGUID)
+                                if (CoordTripletContainer.Guid != nextGUID)
                                 {
                                     //Modeled domain Global and Reference ID don't match
-                                    RhinoObject oldElem = Rhino.RhinoDoc.ActiveDoc.Objects.Find(CoordTripletContainer.mGlobalID);
+                                    RhinoObject oldElem = Rhino.RhinoDoc.ActiveDoc.Objects.Find(CoordTripletContainer.Guid);
                                     if (oldElem != null)
                                     {
                                         bool change = false;
@@ -595,7 +591,7 @@ namespace ZenviNia.GGRhino
                                         {
                                             change = true;
                                         }
-                                        CoordModeledElem.mID = ContextGF3D.Instance.StructModel.CoordTripletDomains.MaxObjID + 1;
+                                        CoordModeledElem.ID = DocModel.Current.ModelRegistry.Elements2.Last + 1;
 
                                         if (change)
                                             objAttribs.Name = CoordModeledElem.genName();
@@ -603,30 +599,30 @@ namespace ZenviNia.GGRhino
                                 }
                                 CoordModeledElem.mUuid3d = CoordTripletContainer.mUuid3d;
                             }
-                            String UuidStr = objAttribs.GetUserString(ContextGF3D.sKeyUuid3D);
+                            String UuidStr = objAttribs.GetUserString(GGConstants.SAP_3DGUID);
                             if (!string.IsNullOrEmpty(UuidStr))
                             {
                                 // A UUID stored on the object takes precedence over the one copied
                                 // from the model entry.
                                 CoordModeledElem.mUuid3d = new System.Guid(UuidStr);
                             }
-                            CoordModeledElem.mGlobalID = referencedObj.Id;
-                            ContextGF3D.Instance.StructModel.UpdateCoordTripletDomains(CoordModeledElem);
+                            CoordModeledElem.Guid = referencedObj.Id;
+                            DocModel.Current.ModelRegistry.addElement(CoordModeledElem);
 
-                            lLineIDs.Add(CoordModeledElem.mID);
-                            mNewStructLineIDs.Add(CoordModeledElem.mID);
+                            lLineIDs.Add(CoordModeledElem.ID);
+                            mNewStructLineIDs.Add(CoordModeledElem.ID);
                             continue;
                         }
                         // SHELL CHECK 
-                        SAPArea nextArea = SAPArea.Parse(strObjModelRef, ContextGF3D.Instance, 1.0);
+                        SAPArea nextArea = SAPArea.Parse(strObjModelRef, DocModel.Current, 1.0);
                         if (nextArea != null)
                         {
-                            SAPArea nextGeneration = ContextGF3D.Instance.StructModel.StructAreas.Find(nextArea.mID);
+                            SAPArea nextGeneration = DocModel.Current.ModelRegistry.Areas[nextArea.ID];
                             if (nextGeneration != null)
                             {
-                                if (nextGeneration.mGlobalID != nextArea.mGlobalID)
+                                if (nextGeneration.Guid != nextArea.Guid)
                                 {
-                                    RhinoObject oldContainer = Rhino.RhinoDoc.ActiveDoc.Objects.Find(nextGeneration.mGlobalID);
+                                    RhinoObject oldContainer = Rhino.RhinoDoc.ActiveDoc.Objects.Find(nextGeneration.Guid);
                                     if (oldContainer != null)
                                     {
                                         bool change = false;
@@ -634,7 +630,7 @@ namespace ZenviNia.GGRhino
                                         {
                                             change = true;
                                         }
-                                        nextArea.mID = ContextGF3D.Instance.StructModel.StructAreas.MaxObjID + 1;
+                                        nextArea.ID = DocModel.Current.ModelRegistry.Areas.Last + 1;
 
                                         if (change)
                                             objAttribs.Name = nextArea.genName();
@@ -642,16 +638,16 @@ namespace ZenviNia.GGRhino
                                 }
                                 nextArea.mUuid3d = nextGeneration.mUuid3d;
                             }
-                            String UuidStr = objAttribs.GetUserString(ContextGF3D.sKeyUuid3D);
+                            String UuidStr = objAttribs.GetUserString(GGConstants.SAP_3DGUID);
                             if (!string.IsNullOrEmpty(UuidStr))
                             {
                                 nextArea.mUuid3d = new System.Guid(UuidStr);
                             }
 
-                            nextArea.mGlobalID = referencedObj.Id;
-                            ContextGF3D.Instance.StructModel.StructAreas.UpdateStructContainer(nextArea);
-                            lShellIDs.Add(nextArea.mID);
-                            mNewSAPAreaIDs.Add(nextArea.mID);
+                            nextArea.Guid = referencedObj.Id;
+                            DocModel.Current.ModelRegistry.Areas.Add(nextArea);
+                            lShellIDs.Add(nextArea.ID);
+                            mNewSAPAreaIDs.Add(nextArea.ID);
                             continue;
                         }
 
@@ -659,18 +655,18 @@ namespace ZenviNia.GGRhino
                         StructLine nextLine = StructLine.Parse(strObjModelRef);
                         if (nextLine != null)
                         {
-                            StructLine checkObj = ContextGF3D.Instance.StructModel.StructLines.Find(nextLine.mID);
+                            StructLine checkObj = DocModel.Current.ModelRegistry.Lines[nextLine.ID];
                             // Another live object already owns this line ID, so this object's
                             // reference is cleared instead of creating a second owner.
-                            if ((checkObj != null) && (checkObj.mGlobalID != nextGUID))
+                            if ((checkObj != null) && (checkObj.Guid != nextGUID))
                             {
                                 // 0ld modeled object
-                                RhinoObject checkRhinoObj = Rhino.RhinoDoc.ActiveDoc.Objects.Find(checkObj.mGlobalID);
+                                RhinoObject checkRhinoObj = Rhino.RhinoDoc.ActiveDoc.Objects.Find(checkObj.Guid);
                                 if (checkRhinoObj != null)
                                 {
                                     //ANOTHER MEMBER REFERENCES THIS ELEMENT ! 
-                                    objAttribs.SetUserString(StructModelBase.sKeyModelGUID_3DREF, "");
-                                    objAttribs.SetUserString(StructModelBase.sKeyModelGUID, "");
+                                    objAttribs.SetUserString(GGConstants.SAP_GUID, "");
+                                    objAttribs.SetUserString(StructureModel.mUserStringKey, "");
 
                                     objAttribs.LayerIndex = objAttribs.LayerIndex;
                                     Rhino.RhinoDoc.ActiveDoc.Objects.ModifyAttributes(referencedObj.Id, objAttribs, true);
@@ -678,52 +674,52 @@ namespace ZenviNia.GGRhino
                                 }
                             }
 
-                            nextLine.mGlobalID = referencedObj.Id;
-                            ContextGF3D.Instance.StructModel.StructLines.UpdateStructContainer(nextLine);
+                            nextLine.Guid = referencedObj.Id;
+                            DocModel.Current.ModelRegistry.Lines.Add(nextLine);
                             continue;
                         }
 
                         // STRUCT AREA CHECK
-                        StructArea nextRigidLink = StructArea.Parse(strObjModelRef);
+                        StructArea nextRigidLink = StructArea.Parse(strObjModelRef, DocModel.Current);
                         if (nextRigidLink != null)
                         {
-                            StructArea checkObj = ContextGF3D.Instance.StructModel.StructRigidAreas.Find(nextRigidLink.mID);
-                            if ((checkObj != null) && (checkObj.mGlobalID != nextGUID))
+                            StructArea checkObj = DocModel.Current.ModelRegistry.Planes[nextRigidLink.ID];
+                            if ((checkObj != null) && (checkObj.Guid != nextGUID))
                             {
-                                RhinoObject checkRhinoObj = Rhino.RhinoDoc.ActiveDoc.Objects.Find(checkObj.mGlobalID);
+                                RhinoObject checkRhinoObj = Rhino.RhinoDoc.ActiveDoc.Objects.Find(checkObj.Guid);
                                 if (checkRhinoObj != null)
                                 {
                                     //ANOTHER MEMBER REFERENCES THIS OBJECT, SO RESET THAT INFOTEXT !!! 
-                                    objAttribs.SetUserString(StructModelBase.sKeyModelGUID_3DREF, "");
-                                    objAttribs.SetUserString(StructModelBase.sKeyModelGUID, "");
+                                    objAttribs.SetUserString(GGConstants.SAP_GUID, "");
+                                    objAttribs.SetUserString(StructureModel.mUserStringKey, "");
                                     objAttribs.LayerIndex = objAttribs.LayerIndex;
                                     Rhino.RhinoDoc.ActiveDoc.Objects.ModifyAttributes(referencedObj.Id, objAttribs, true);
                                     continue;
                                 }
                             }
 
-                            nextRigidLink.mGlobalID = referencedObj.Id;
-                            ContextGF3D.Instance.StructModel.StructRigidAreas.UpdateStructContainer(nextRigidLink);
+                            nextRigidLink.Guid = referencedObj.Id;
+                            DocModel.Current.ModelRegistry.Planes.Add(nextRigidLink);
                             continue;
                         }
                     }
                     else
                     {
-                        String strAppRef = objAttribs.GetUserString(ContextGF3D.ApplicationID);
+                        String strAppRef = objAttribs.GetUserString(GGConstants.SAP_GUID);
                         if (!string.IsNullOrEmpty(strAppRef))
                         {
-                            CoordTripletDomain CoordModeledElem = CoordTripletDomain.Parse(strAppRef, ContextGF3D.Instance);
+                            StructElem CoordModeledElem = StructElem.Parse(strAppRef, DocModel.Current);
                             if (CoordModeledElem != null)
                             {
-                                CoordTripletDomain CoordTripletContainer = ContextGF3D.Instance.StructModel.CoordTripletDomains.Find(CoordModeledElem.mID);
+                                StructElem CoordTripletContainer = DocModel.Current.ModelRegistry.Elements2[CoordModeledElem.ID];
                                 CoordModeledElem.mUuid3d = referencedObj.Id;
 
                                 // Read before the container is updated. Each load ID listed gets a
                                 // container created if it does not exist, and all of them point at
                                 // this drawing object.
-                                List<int> IDSrequiringLoadReprocessing = CoordModeledElem.getLoadableObjIDSfromText();
+                                List<int> IDSrequiringLoadReprocessing = CoordModeledElem.getLinkedIDs();
                                 if (CoordTripletContainer == null)
-                                    ContextGF3D.Instance.StructModel.UpdateCoordTripletDomains(CoordModeledElem);
+                                    DocModel.Current.ModelRegistry.addElement(CoordModeledElem);
                                 else
                                     CoordTripletContainer.mUuid3d = referencedObj.Id;
 
@@ -731,12 +727,12 @@ namespace ZenviNia.GGRhino
                                 {
                                     foreach (int id in IDSrequiringLoadReprocessing)
                                     {
-                                        CoordTripletContainer = ContextGF3D.Instance.StructModel.CoordTripletDomains[id];
+                                        CoordTripletContainer = DocModel.Current.ModelRegistry.Elements2[id];
                                         if (CoordTripletContainer == null)
                                         {
-                                            CoordTripletContainer = CoordTripletDomain.Create(id);
+                                            CoordTripletContainer = StructElem.createDummy(id);
 
-                                            ContextGF3D.Instance.StructModel.UpdateCoordTripletDomains(CoordTripletContainer);
+                                            DocModel.Current.ModelRegistry.addElement(CoordTripletContainer);
                                         }
 
                                         CoordTripletContainer.mUuid3d = referencedObj.Id;
@@ -747,7 +743,7 @@ namespace ZenviNia.GGRhino
                     }
                 }
                 mNewObjectIDs.Clear();
-                ContextGF3D.Instance.reportErroneousObjectNames(lErroneousObjectNames);
+                lErroneousObjectNames.ForEach(ggBasic.printMessage);
 
                 // Remove deleted objects that are no longer in the document
                 count = mDeletedModelObjects.Count;
@@ -757,18 +753,18 @@ namespace ZenviNia.GGRhino
                 for (int i = 0; i < count; i++)
                 {
                     StructObj deletedObj = mDeletedModelObjects[i];
-                    RhinoObject deletedRhinoObj = Rhino.RhinoDoc.ActiveDoc.Objects.Find(deletedObj.mGlobalID);
+                    RhinoObject deletedRhinoObj = Rhino.RhinoDoc.ActiveDoc.Objects.Find(deletedObj.Guid);
                     if (deletedRhinoObj == null)
                     {
-                        if (deletedObj is StructNode && !lNodeIDs.Contains(deletedObj.mID))
-                            ContextGF3D.Instance.StructModel.StructNodes.Remove(deletedObj.mID, true);
+                        if (deletedObj is StructNode && !lNodeIDs.Contains(deletedObj.ID))
+                            DocModel.Current.ModelRegistry.Nodes.Remove(deletedObj.ID, true);
                         if (deletedObj is SAPArea)
                         {
-                            if (!lShellIDs.Contains(deletedObj.mID))
-                                ContextGF3D.Instance.StructModel.RemoveStructArea((SAPArea)deletedObj, true);
+                            if (!lShellIDs.Contains(deletedObj.ID))
+                                DocModel.Current.ModelRegistry.Areas.Remove(deletedObj.ID, true);
                         }
-                        else if (deletedObj is StructElem && !lLineIDs.Contains(deletedObj.mID))
-                            ContextGF3D.Instance.StructModel.RemoveCoordTripletDomain((CoordTripletDomain)deletedObj, true);
+                        else if (deletedObj is StructElem && !lLineIDs.Contains(deletedObj.ID))
+                            DocModel.Current.ModelRegistry.RemoveFrame((StructElem)deletedObj, true);
                     }
                 }
 
@@ -777,20 +773,20 @@ namespace ZenviNia.GGRhino
                 for (int i = 0; i < count; i++)
                 {
                     StructObj unrealizedObj = mUnrealizedModelObjects[i];
-                    RhinoObject unrealizedRhinoObj = Rhino.RhinoDoc.ActiveDoc.Objects.Find(unrealizedObj.mGlobalID);
+                    RhinoObject unrealizedRhinoObj = Rhino.RhinoDoc.ActiveDoc.Objects.Find(unrealizedObj.Guid);
                     if (unrealizedRhinoObj == null)
                     {
-                        if (unrealizedObj is StructNode && !lNodeIDs.Contains(unrealizedObj.mID))
-                            ContextGF3D.Instance.StructModel.StructNodes.Remove(unrealizedObj.mID, false);
+                        if (unrealizedObj is StructNode && !lNodeIDs.Contains(unrealizedObj.ID))
+                            DocModel.Current.ModelRegistry.Nodes.Remove(unrealizedObj.ID, false);
                         if (unrealizedObj is StructElem)
                         {
                             if (unrealizedObj is SAPArea)
                             {
-                                if (!lShellIDs.Contains(unrealizedObj.mID))
-                                    ContextGF3D.Instance.StructModel.StructAreas.Remove(unrealizedObj.mID, false);
+                                if (!lShellIDs.Contains(unrealizedObj.ID))
+                                    DocModel.Current.ModelRegistry.Areas.Remove(unrealizedObj.ID, false);
                             }
-                            else if (!lLineIDs.Contains(unrealizedObj.mID))
-                                ContextGF3D.Instance.StructModel.RemoveCoordTripletDomain((CoordTripletDomain)unrealizedObj, false);
+                            else if (!lLineIDs.Contains(unrealizedObj.ID))
+                                DocModel.Current.ModelRegistry.RemoveFrame((StructElem)unrealizedObj, false);
                         }
                     }
                 }
@@ -804,17 +800,17 @@ namespace ZenviNia.GGRhino
                 {
                     if ((lNodes.Count > 0) || (mNewStructLineIDs.Count > 0))
                     {
-                        ContextGF3D.Instance.updateStructureFromCADImport(lNodes, mNewStructLineIDs, lShellIDs, lAreaIDs, IDsRequiringInternalNodeIdentification, IDsRequiringLoadApplicationEventProcessing, new List<int>());
+                        DocModel.Current.RedrawConnected(lNodes, mNewStructLineIDs, lShellIDs, lAreaIDs, IDsRequiringInternalNodeIdentification, IDsRequiringLoadApplicationEventProcessing, new List<int>());
                     }
                 }
                 mNewStructLineIDs.Clear();
 
-                ContextGF3D.Instance.ListApplier.applyListProps();
+                new ssiUtilListApply().ListApplicationRest();
                 if ((lLineIDs.Count > 0) || (lNodeIDs.Count > 0))
                 {
-                    if (ContextGF3D.Instance.VizDetails.Enabled)
+                    if (DocModel.Current.mModelPointsModelView.Enabled)
                     {
-                        ssiViz.clearVisIDs(ContextGF3D.Instance.VizDetails.vLabelCheckBoxList);
+                        DocModel.Current.mModelPointsModelView.mElems.Clear();
                     }
                 }
 

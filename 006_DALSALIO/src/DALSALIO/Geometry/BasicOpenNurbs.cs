@@ -68,6 +68,29 @@ namespace ZenviNia.Geometry
             return x;
         }
 
+        /// <summary>
+        /// Sizes of a closed four-sided polyline with right angles: X along the side nearer world
+        /// Y, Y along the other; Point2d.Unset for any other curve.
+        /// </summary>
+        internal static Point2d isRect(Curve c, double tol)
+        {
+            Polyline pl;
+            if (!c.TryGetPolyline(out pl) || pl.Count != 5 || !pl.IsClosed)
+                return Point2d.Unset;
+            Vector3d a = pl[1] - pl[0], b = pl[2] - pl[1];
+            if ((pl[0] + pl[2] - pl[1] - (Vector3d)pl[3]).Length > tol || Math.Abs(a * b) > tol * Math.Max(a.Length, b.Length))
+                return Point2d.Unset;
+            return Math.Abs(a.Y) >= Math.Abs(b.Y) ? new Point2d(a.Length, b.Length) : new Point2d(b.Length, a.Length);
+        }
+
+        /// <summary>
+        /// Copies of the edges that border one face only.
+        /// </summary>
+        internal static System.Collections.Generic.List<Curve> GetNakedEdgeCurves(Brep brep)
+        {
+            return brep.Faces.SelectMany(f => f.AdjacentEdges()).GroupBy(e => e).Where(g => g.Count() == 1).Select(g => brep.Edges[g.Key].DuplicateCurve()).ToList();
+        }
+
         static double[] numbers(string s)
         {
             return s.Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Select(t => double.Parse(t, ggBasic.niDOT)).ToArray();

@@ -35,5 +35,31 @@ namespace ZenviNia.Geometry
                 y.Transform(Transform.Rotation(rotation * ggBasic.DEGREES_TO_RADIANS, x, Point3d.Origin));
             return new Plane(origin, x, y);
         }
+
+        /// <summary>
+        /// The curve as a polyline: its own vertices, else sqrt(length / tol) points along it, which
+        /// keeps a circle within tol.
+        /// </summary>
+        internal static Polyline toPolyline(Curve crv, double tol)
+        {
+            Polyline pl;
+            if (crv.TryGetPolyline(out pl))
+                return pl;
+            int n = (int)System.Math.Min(1024, System.Math.Max(8, System.Math.Ceiling(System.Math.Sqrt(crv.GetLength() / tol))));
+            pl = new Polyline();
+            for (int i = 0; i <= n; i++)
+                pl.Add(crv.PointAtNormalizedLength((double)i / n));
+            return pl;
+        }
+
+        /// <summary>
+        /// Axes of a member along crv at parameter t (x along the tangent) with the element rules:
+        /// towards orientPt when valid, else by the default directions, turned by rotation degrees.
+        /// </summary>
+        internal static Plane planeAt(double t, Point3d orientPt, double rotation, Curve crv)
+        {
+            Point3d o = crv.PointAt(t);
+            return calcPlane(o, o + crv.TangentAt(t), orientPt, Vector3d.Unset, rotation, Vector3d.ZAxis, Vector3d.XAxis, AXIS.Y, Vector3d.ZAxis, AXIS.Z);
+        }
     }
 }

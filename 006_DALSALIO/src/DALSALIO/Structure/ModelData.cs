@@ -28,6 +28,23 @@ namespace ZenviNia.Structure
         internal readonly StructureArray<SAP.SAPShell> Props2D;
         internal readonly StructureArray<StructMaterial> Materials;
         internal readonly StructureArray<SAP.SAPPointSpringProp> PointSprings;
+        internal readonly StructureArray<SAP.SAPArea> Areas;
+        internal readonly StructureArray<StructArea> Planes;
+        internal readonly StructureArray<SAP.PierLabel> PierLabels;
+        internal readonly StructureArray<SAP.SpandrelLabel> SpandrelLabels;
+        internal readonly StructureArray<BuildingStory> Levels;
+        internal readonly StructureArray<StructGridLine> GridLines;
+        internal readonly StructureArray<StructGridPlane> GridPlanes;
+        internal readonly StructureArray<SAP.SAPLoadPattern> LoadPatterns;
+        internal readonly StructureArray<StructLoads.StructLoad> Loads;
+        internal readonly StructureArray<SAP.SAPLoadCase> LoadCases;
+        internal readonly StructLoads.StructLoadCaseCombinations LoadCombinations;
+        internal readonly StructureArray<StructLoads.StructTask> Tasks;
+        internal readonly StructLists.StructList.ListLibrary Lists;
+        internal readonly StructureArray<SAP.SAPConstraint> Constraints;
+        internal readonly StructureArray<StructLoads.ResponseSpectra> ResponseSpectra;
+        internal readonly StructureArray<SAP.SAPUniformLoadSet> UniformLoadSets;
+        internal readonly StructureArray<SAP.SAPMassSource> MassSources;
 
         internal ModelData(StructureModel model, double tol)
         {
@@ -42,6 +59,23 @@ namespace ZenviNia.Structure
             Props2D = new StructureArray<SAP.SAPShell>(model);
             Materials = new StructureArray<StructMaterial>(model);
             PointSprings = new StructureArray<SAP.SAPPointSpringProp>(model);
+            Areas = new StructureArray<SAP.SAPArea>(model);
+            Planes = new StructureArray<StructArea>(model);
+            PierLabels = new StructureArray<SAP.PierLabel>(model);
+            SpandrelLabels = new StructureArray<SAP.SpandrelLabel>(model);
+            Levels = new StructureArray<BuildingStory>(model);
+            GridLines = new StructureArray<StructGridLine>(model);
+            GridPlanes = new StructureArray<StructGridPlane>(model);
+            LoadPatterns = new StructureArray<SAP.SAPLoadPattern>(model);
+            Loads = new StructureArray<StructLoads.StructLoad>(model);
+            LoadCases = new StructureArray<SAP.SAPLoadCase>(model);
+            LoadCombinations = new StructLoads.StructLoadCaseCombinations(model);
+            Tasks = new StructureArray<StructLoads.StructTask>(model);
+            Lists = new StructLists.StructList.ListLibrary(model);
+            Constraints = new StructureArray<SAP.SAPConstraint>(model);
+            ResponseSpectra = new StructureArray<StructLoads.ResponseSpectra>(model);
+            UniformLoadSets = new StructureArray<SAP.SAPUniformLoadSet>(model);
+            MassSources = new StructureArray<SAP.SAPMassSource>(model);
         }
 
         /// <summary>
@@ -60,6 +94,23 @@ namespace ZenviNia.Structure
             foreach (SAP.SAPShell o in copy.Props2D) Props2D.Add(o);
             foreach (StructMaterial o in copy.Materials) Materials.Add(o);
             foreach (SAP.SAPPointSpringProp o in copy.PointSprings) PointSprings.Add(o);
+            foreach (SAP.SAPArea o in copy.Areas) Areas.Add(o);
+            foreach (StructArea o in copy.Planes) Planes.Add(o);
+            foreach (SAP.PierLabel o in copy.PierLabels) PierLabels.Add(o);
+            foreach (SAP.SpandrelLabel o in copy.SpandrelLabels) SpandrelLabels.Add(o);
+            foreach (BuildingStory o in copy.Levels) Levels.Add(o);
+            foreach (StructGridLine o in copy.GridLines) GridLines.Add(o);
+            foreach (StructGridPlane o in copy.GridPlanes) GridPlanes.Add(o);
+            foreach (SAP.SAPLoadPattern o in copy.LoadPatterns) LoadPatterns.Add(o);
+            foreach (StructLoads.StructLoad o in copy.Loads) Loads.Add(o);
+            foreach (SAP.SAPLoadCase o in copy.LoadCases) LoadCases.Add(o);
+            foreach (StructLoads.StructLoadCaseCombination o in copy.LoadCombinations) LoadCombinations.Add(o);
+            foreach (StructLoads.StructTask o in copy.Tasks) Tasks.Add(o);
+            foreach (StructLists.StructList o in copy.Lists) Lists.Add(o);
+            foreach (SAP.SAPConstraint o in copy.Constraints) Constraints.Add(o);
+            foreach (StructLoads.ResponseSpectra o in copy.ResponseSpectra) ResponseSpectra.Add(o);
+            foreach (SAP.SAPUniformLoadSet o in copy.UniformLoadSets) UniformLoadSets.Add(o);
+            foreach (SAP.SAPMassSource o in copy.MassSources) MassSources.Add(o);
         }
 
         /// <summary>
@@ -109,6 +160,21 @@ namespace ZenviNia.Structure
         }
 
         /// <summary>
+        /// Stores node (re-read from its drawing) in place of the node of its id, keeping what
+        /// that node recorded as built on it.
+        /// </summary>
+        internal void UpdateNode(FrameSection node)
+        {
+            FrameSection old = Nodes[node.ID];
+            if (old != null && old != node)
+            {
+                node.mRefElems.AddRange(old.mRefElems); node.mRefActions.AddRange(old.mRefActions); node.mRefConstrPlanes.AddRange(old.mRefConstrPlanes);
+                node.mRefCrossSects.AddRange(old.mRefCrossSects); node.mRefOthers.AddRange(old.mRefOthers);
+            }
+            Nodes.Add(node);
+        }
+
+        /// <summary>
         /// Stores the element and records it on each node it joins.
         /// </summary>
         internal void addElement(StructElem elem)
@@ -126,6 +192,23 @@ namespace ZenviNia.Structure
             foreach (int id in elem.mNodes)
                 Nodes[id]?.remRefElem(elem.ID);
             Elements2.Remove(elem.ID, removeHigher);
+        }
+
+        /// <summary>
+        /// Stores the area and records it on each node it joins.
+        /// </summary>
+        internal void addArea(SAP.SAPArea area)
+        {
+            Areas.Add(area);
+            foreach (int id in area.mNodes)
+                Nodes[id]?.addRefElem(area.ID);
+        }
+
+        internal void RemoveArea(SAP.SAPArea area, bool removeHigher)
+        {
+            foreach (int id in area.mNodes)
+                Nodes[id]?.remRefElem(area.ID);
+            Areas.Remove(area.ID, removeHigher);
         }
 
         internal bool RemoveNode(int id, bool removeHigher)

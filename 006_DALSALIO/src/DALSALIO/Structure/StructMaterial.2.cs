@@ -57,7 +57,7 @@ namespace ZenviNia.Structure
         internal static new StructMaterialElasticIso parseFields(string[] arrText)
         {
             if (arrText == null) return null;
-            if (string.Compare(StructModelBase.TextTools.getKeyWord(arrText[0]), "MATERIAL", true) == 0)
+            if (string.Compare(TextTools.getKeyWord(arrText[0]), "MATERIAL", true) == 0)
             {
                 // Numbers are parsed with ggBasic.emptyCulture, matching ToString, so a decimal
                 // comma in the local culture cannot break the round trip.
@@ -91,20 +91,20 @@ namespace ZenviNia.Structure
         {
             return
                 "MATERIAL " +
-                mID + " " +
-                mName + " " +
+                ID + " " +
+                Name + " " +
                 mSID + " " +
-                mE.ToString(ggBasic.emptyCulture) + " " +
-                mν.ToString(ggBasic.emptyCulture) + " " +
-                mG.ToString(ggBasic.emptyCulture) + " " +
-                mρ.ToString(ggBasic.emptyCulture) + " " +
-                mα.ToString(ggBasic.emptyCulture) + " " +
+                E.ToString(ggBasic.emptyCulture) + " " +
+                ν.ToString(ggBasic.emptyCulture) + " " +
+                G.ToString(ggBasic.emptyCulture) + " " +
+                ρ.ToString(ggBasic.emptyCulture) + " " +
+                α.ToString(ggBasic.emptyCulture) + " " +
 
                 mProp2.ToString(ggBasic.emptyCulture) + " " +
                 mProp3.ToString(ggBasic.emptyCulture) + " " +
                 mProp4.ToString(ggBasic.emptyCulture) + " " +
                 mProp5.ToString(ggBasic.emptyCulture) + " " +
-                mDampingRatio.ToString(ggBasic.emptyCulture);
+                DampingRatio.ToString(ggBasic.emptyCulture);
         }
     }
 
@@ -130,13 +130,13 @@ namespace ZenviNia.Structure
         /// </summary>
         public StructMaterialFabic(int id, string Name, double Ex, double Ey, double ν, double G, bool compression)
         {
-            mID = id;
-            mName = Name;
+            ID = id;
+            this.Name = Name;
 
             mEx = Ex;
             mEy = Ey;
-            mν = ν;
-            mG = G;
+            this.ν = ν;
+            this.G = G;
             mCompression = compression;
         }
 
@@ -147,9 +147,9 @@ namespace ZenviNia.Structure
         {
             string outstr = getObjAtts();
 
-            return "UTILITY " + "MATANAL NL FABRIC" + " " + mID + " " + mName + " " + outstr + " " +
+            return "UTILITY " + "MATANAL NL FABRIC" + " " + ID + " " + Name + " " + outstr + " " +
                 mEx.ToString(ggBasic.emptyCulture) + " " + mEy.ToString(ggBasic.emptyCulture) + " " +
-                mν.ToString(ggBasic.emptyCulture) + " " + mG.ToString(ggBasic.emptyCulture) + " " +
+                ν.ToString(ggBasic.emptyCulture) + " " + G.ToString(ggBasic.emptyCulture) + " " +
                 ((mCompression) ? "COMPRESSION" : "NO_COMPRESSION") + " ";
         }
     }

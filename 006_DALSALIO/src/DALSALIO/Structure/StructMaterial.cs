@@ -11,30 +11,30 @@ namespace ZenviNia.Structure
     /// </summary>
     public class StructMaterial : StructObj
     {
-        internal bool apk;
-        internal string apl;
+        internal bool IsCatalouge;
+        internal string mNotes;
 
-        internal double apm;
-        internal double apn;
-        internal double apo;
-        internal double apq;
-        internal double apr;
+        internal double E;
+        internal double ν;
+        internal double G;
+        internal double ρ;
+        internal double α;
 
-        internal double apt;
-        internal double apu;
-        internal double apv;
-        internal double apw;
-        internal double apx;
-        internal IfcMaterial apz;
+        internal double mProp2;
+        internal double mProp3;
+        internal double mProp4;
+        internal double mProp5;
+        internal double DampingRatio;
+        internal IfcMaterial mIfcMaterial;
 
         public string Description
         {
-            set { this.apl = value; }
-            get { return apl; }
+            set { this.mNotes = value; }
+            get { return mNotes; }
         }
 
 
-        internal MaterialTypes apy = MaterialTypes.UNDEF;
+        internal MaterialTypes mType = MaterialTypes.UNDEF;
 
         public enum MaterialTypes
             : int
@@ -67,25 +67,25 @@ namespace ZenviNia.Structure
         }
         public StructMaterial(MaterialTypes type)
         {
-            // The enum name becomes the material name, and apk marks the material as one built
+            // The enum name becomes the material name, and IsCatalouge marks the material as one built
             // from a type.
-            this.mName = type.ToString();
-            apk = true;
-            this.apy = type;
+            this.Name = type.ToString();
+            IsCatalouge = true;
+            this.mType = type;
         }
 
         public StructMaterial(int id, String Name, double E, double ν, double G, double ρ, double α, double DampingRatio)
             : base(id, Name)
         {
-            this.apm = E;
-            this.apn = ν;
+            this.E = E;
+            this.ν = ν;
             if (G > 0)
-                this.apo = G;
+                this.G = G;
             else
-                this.apo = E / (2.0 * (1.0 + ν));
-            this.apq = ρ;
-            this.apr = α;
-            this.apx = DampingRatio;
+                this.G = E / (2.0 * (1.0 + ν));
+            this.ρ = ρ;
+            this.α = α;
+            this.DampingRatio = DampingRatio;
         }
 
         public static StructMaterial Default()
@@ -147,27 +147,36 @@ namespace ZenviNia.Structure
         }
         public override string ToString()
         {
-            return mName;
+            return Name;
         }
 
         internal void toIfcMaterial(STPModelData m, List<int> mGroups)
         {
             String nm;
-            nm = mName;            
+            nm = Name;            
             // Lookup in the model map uses the lowercased name; when a mapping is found, its value
             // replaces the name.
-            if (mModel.akq.ContainsKey(nm.ToLower()))
+            if (ProjectContext.mAttributesMapping.ContainsKey(nm.ToLower()))
             {
-                nm = mModel.akq[nm.ToLower()];
+                nm = ProjectContext.mAttributesMapping[nm.ToLower()];
             }
 
-            apz =new IfcMaterial(m, nm, apl, apy.ToString(), mGroups);
-            // The value in apq is divided by 1000 before it is passed on.
-            apz.SetMechanical(0, apm, apo, apn, apr, apq / 1000, mGroups);
+            mIfcMaterial =new IfcMaterial(m, nm, mNotes, mType.ToString(), mGroups);
+            // The density is divided by 1000 before it is passed on.
+            mIfcMaterial.SetMechanical(0, E, G, ν, α, ρ / 1000, mGroups);
         }
 
         internal virtual bool updateCOM(cSapModel model, double lenFac, double loadFac)
         {return false;
+        }
+
+        /// <summary>
+        /// Writes the material into the model (lengths and forces per metre and newton), through
+        /// updateCOM unless a material class writes itself.
+        /// </summary>
+        internal virtual bool BakeToModel(cSapModel model, double ModelUnits4Meter, double ModelForce4Newton, StructureAnalysisModel.BakeFactory cib)
+        {
+            return updateCOM(model, ModelUnits4Meter, ModelForce4Newton);
         }
     }
 }

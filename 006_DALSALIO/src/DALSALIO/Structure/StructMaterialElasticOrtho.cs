@@ -59,7 +59,7 @@ namespace ZenviNia.Structure
         }
 
         /// <summary>
-        /// Writes one record with each field preceded by rhstruct.csFS. The order is ID, name,
+        /// Writes one record with each field preceded by StringTable.Get(8327). The order is ID, name,
         /// attributes, type, the three E values, the three ν values, ρ, the three α values, the
         /// three G values and then damping. Anything that reads these records depends on that
         /// order.
@@ -70,11 +70,11 @@ namespace ZenviNia.Structure
             // A header line is written only when there is an SID or the object is VIRTUALGH. For a
             // VIRTUALGH object, a unique SID is created first so that the header is never empty.
             // This also changes mSID on the object as a side effect.
-            if (mSID != "" || mStatus == STATUS.VIRTUALGH)
+            if (mSID != "" || Status == STATUS.VIRTUALGH)
             {
-                if (mStatus == STATUS.VIRTUALGH)
+                if (Status == STATUS.VIRTUALGH)
                 {
-                    mSID = StructModelBase.unique(mSID, "u", "misc");
+                    mSID = StructureModel.unique(mSID, "u", "misc");
                 }
                 s = s + "\nMPElasticOrhtho_Parse"+ mSID;
             }
@@ -82,24 +82,24 @@ namespace ZenviNia.Structure
             // Every number is formatted with ggBasic.ni, so the output does not vary with the
             // current culture.
             string strAtts = getObjAtts();
-            s = s + rhstruct.csFS + mID +
-                    rhstruct.csFS + mName + rhstruct.csFS + strAtts + 
-                    rhstruct.csFS + mType.ToString() + 
-                    rhstruct.csFS + mE.ToString(ggBasic.ni) +
-                    rhstruct.csFS + mEy.ToString(ggBasic.ni) + 
-                    rhstruct.csFS + mEz.ToString(ggBasic.ni) +
-                    rhstruct.csFS + mNu.ToString(ggBasic.ni) +
-                    rhstruct.csFS + mνyz.ToString(ggBasic.ni) +
-                    rhstruct.csFS + mνzx.ToString(ggBasic.ni) +
-                    rhstruct.csFS + mρ.ToString(ggBasic.ni) +
-                    rhstruct.csFS + mα.ToString(ggBasic.ni) +
-                    rhstruct.csFS + mαy.ToString(ggBasic.ni) +
-                    rhstruct.csFS + mαz.ToString(ggBasic.ni) +
-                    rhstruct.csFS + mG.ToString(ggBasic.ni) +
-                    rhstruct.csFS + mGyz.ToString(ggBasic.ni) +
-                    rhstruct.csFS + mGzx.ToString(ggBasic.ni) +
-                    rhstruct.csFS + mDampingRatio.ToString(ggBasic.ni) +
-                    rhstruct.csFS + "\n";
+            s = s + StringTable.Get(8327) + ID +
+                    StringTable.Get(8327) + Name + StringTable.Get(8327) + strAtts + 
+                    StringTable.Get(8327) + mType.ToString() + 
+                    StringTable.Get(8327) + E.ToString(ggBasic.ni) +
+                    StringTable.Get(8327) + mEy.ToString(ggBasic.ni) + 
+                    StringTable.Get(8327) + mEz.ToString(ggBasic.ni) +
+                    StringTable.Get(8327) + ν.ToString(ggBasic.ni) +
+                    StringTable.Get(8327) + mνyz.ToString(ggBasic.ni) +
+                    StringTable.Get(8327) + mνzx.ToString(ggBasic.ni) +
+                    StringTable.Get(8327) + ρ.ToString(ggBasic.ni) +
+                    StringTable.Get(8327) + α.ToString(ggBasic.ni) +
+                    StringTable.Get(8327) + mαy.ToString(ggBasic.ni) +
+                    StringTable.Get(8327) + mαz.ToString(ggBasic.ni) +
+                    StringTable.Get(8327) + G.ToString(ggBasic.ni) +
+                    StringTable.Get(8327) + mGyz.ToString(ggBasic.ni) +
+                    StringTable.Get(8327) + mGzx.ToString(ggBasic.ni) +
+                    StringTable.Get(8327) + DampingRatio.ToString(ggBasic.ni) +
+                    StringTable.Get(8327) + "\n";
             return s;
         }
 

@@ -91,6 +91,33 @@ namespace ZenviNia.Structure
         }
 
         /// <summary>
+        /// The object stored at id; when there is none, obj is stored there and returned.
+        /// </summary>
+        public T establishByID(int id, T obj)
+        {
+            T t = this[id];
+            if (t != null)
+                return t;
+            this[id] = obj;
+            return obj;
+        }
+
+        /// <summary>
+        /// The object of that name; when there is none, a new one of that name is stored at the
+        /// first free id and returned.
+        /// </summary>
+        public T establishByName(string name)
+        {
+            T t = getByName(name);
+            if (t != null)
+                return t;
+            t = (T)Activator.CreateInstance(typeof(T), true);
+            t.Name = name;
+            Add(t);
+            return t;
+        }
+
+        /// <summary>
         /// The first free id from lowest on.
         /// </summary>
         public int maxIndex(int lowest)

@@ -32,6 +32,6 @@ public partial class StructCatalogueCollection
 		}
 		// Titles come back in the dictionary's sorted key order, not in the order the regions were
 		// added.
-		return catalogues.Values.Select((StructRegCollection region) => region.sqm).ToList();
+		return catalogues.Values.Select((StructRegCollection region) => region.Title).ToList();
 	}
 }

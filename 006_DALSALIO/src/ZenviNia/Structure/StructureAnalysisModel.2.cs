@@ -127,7 +127,7 @@ namespace ZenviNia.Structure
             try
             {
                 // The cast relies on UNITS and eUnits sharing numeric values.
-                eUnits units = (eUnits)Units;
+                eUnits units = (eUnits)((int)Units + 1);
                 ConnectToApplication(eLevel, GetSettingsFolder(), preferAttach, ref strError);
                 if (EtabsApi == null)
                     return false;
@@ -515,7 +515,7 @@ namespace ZenviNia.Structure
         internal void ApplyModifications(List<ModifyModel> mods, ref string strError)
         {
 			UNITS units = Units; 
-            GetUnitFactors((eUnits)units, out double dLengthFactor, out double dForceFactor);
+            GetUnitFactors((eUnits)((int)units + 1), out double dLengthFactor, out double dForceFactor);
             bool bLocked = EtabsApi.SapModel.GetModelIsLocked();
             if (bLocked)//Can't make changes to an analysed model
                 EtabsApi.SapModel.SetModelIsLocked(false);
@@ -535,7 +535,7 @@ namespace ZenviNia.Structure
                     others.Add(a);
             }
             foreach (ModifyModel mod in others)
-                mod.Apply(EtabsApi.SapModel, dLengthFactor, dForceFactor, ref strError);
+                mod.ApplyToModel(EtabsApi.SapModel, dLengthFactor, dForceFactor, ref strError);
             if (setHinges.Count > 0)
             {
                 // Hinges are collected into one HingeAssignments object and written with a single
@@ -559,13 +559,13 @@ namespace ZenviNia.Structure
             bool bSteel = false;
             bool bConcrete = false;
             UNITS units = Units;
-            bool bSACBUnitFactors = GetUnitFactors((eUnits)units, out double dLengthFactor, out double dForceFactor);
+            bool bSACBUnitFactors = GetUnitFactors((eUnits)((int)units + 1), out double dLengthFactor, out double dForceFactor);
             EtabsApi.SapModel.GetModelIsLocked();
             // Every modification is applied before any design starts. Design runs only for
             // materials that appear in a DesignSectionAssignment, and steel runs before concrete.
             foreach (ModifyModel mod in mods)
             {
-                mod.Apply(EtabsApi.SapModel, dLengthFactor, dForceFactor, ref strError);
+                mod.ApplyToModel(EtabsApi.SapModel, dLengthFactor, dForceFactor, ref strError);
                 if (mod is DesignSectionAssignment dsa)
                 {
                     if(dsa.Material== Design.SAPDesignCode.Material.Steel)

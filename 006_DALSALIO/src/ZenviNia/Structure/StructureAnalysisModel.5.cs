@@ -563,7 +563,7 @@ namespace ZenviNia.Structure
                     string set = "", lc = "", sf2 = "";
                     // A row is used only when it has all three fields: set, load pattern and
                     // value.
-                    if (tt.applyAssign(StringTable.Lookup(22713), out set) && tt.applyAssign(StringTable.Lookup(22708), out lc) && tt.applyAssign(StringTable.Lookup(22720), out sf2))
+                    if (tt.TryGetValueWithKey(StringTable.Lookup(22713), out set) && tt.TryGetValueWithKey(StringTable.Lookup(22708), out lc) && tt.TryGetValueWithKey(StringTable.Lookup(22720), out sf2))
                     {
                         if (!seperateLoadUniformSets.TryGetValue(set, out SAPUniformLoadSet sapUniformSet))
                         {
@@ -591,7 +591,7 @@ namespace ZenviNia.Structure
                     string pn, setName;
                     // An assignment is added only when its set was created from the table above
                     // and the area exists.
-                    if (j.applyAssign(StringTable.Lookup(22764), out pn) && j.applyAssign(StringTable.Lookup(22753), out setName) && seperateLoadUniformSets.TryGetValue(setName, out SAPUniformLoadSet s3))
+                    if (j.TryGetValueWithKey(StringTable.Lookup(22764), out pn) && j.TryGetValueWithKey(StringTable.Lookup(22753), out setName) && seperateLoadUniformSets.TryGetValue(setName, out SAPUniformLoadSet s3))
                     {
                         SAPArea a0 = ModelRegistry.Areas.getByName(pn);
                         if(a0 != null)

@@ -489,7 +489,7 @@ namespace ZenviNia.Structure
                     // The plane origin is the curve start, with X along the start tangent and Y
                     // toward world +Z, giving a vertical plane through the grid line.
                     Plane plane = new Plane(start, start + c.TangentAt(c.Domain.Min), start + new Vector3d(0, 0, 1));
-                    string name = StringTable.Lookup(35638) + gl.Label;
+                    string name = StringTable.Lookup(35638) + gl.Name;
                     // A plane already stored under this name is not added again, so redrawing
                     // keeps one named plane per grid label.
                     int index = doc.NamedConstructionPlanes.Find(name);

@@ -412,7 +412,7 @@ namespace ZenviNia.Structure
 				{
 					a.detailLog.Append(sAPArea.ToString() + StringTable.Lookup(78758));
 				}
-				sAPArea.BakeToEtabs(EtabsApi.SapModel, a, f);
+				sAPArea.BakeToModel(EtabsApi.SapModel, a, f);
 				if (sAPArea.mAutoMesh != null)
 				{
 					list4.Add(sAPArea);

@@ -123,7 +123,7 @@ namespace ZenviNia.Structure
                             // Coordinates are divided by the length scale to turn model units back
                             // into this model's units.
                             Point3d coor = new Point3d(xval / asq, yval / asq, zval / asq);
-                            options.nodeOctree.axb(nodeID, coor);
+                            options.nodeOctree.Add(nodeID, coor);
                             StructNode ste = ModelRegistry.Nodes[nodeID];
                             if (ste == null)
                             {
@@ -238,7 +238,7 @@ namespace ZenviNia.Structure
                 {
                     string key = names.GetValue(i) as string;
                     // Areas are checked against the Areas registry for deletion. Survivors are
-                    // flagged through Elements2 under the same ID.
+                    // flagged through Areas under the same ID.
                     if (key.StartsWith(StringTable.Lookup(9368), true, System.Globalization.CultureInfo.CurrentCulture))
                     {
                         int panelID = ParseTrailingNumber(key, 5);
@@ -246,8 +246,8 @@ namespace ZenviNia.Structure
                         {
                             if (ModelRegistry.Areas[panelID] == null)
                                 EtabsApi.SapModel.AreaObj.Delete(key, StructObj.DefaultItemType);
-                            else if (ModelRegistry.Elements2[panelID] != null)
-                                ModelRegistry.Elements2[panelID].Flagged = true;
+                            else if (ModelRegistry.Areas[panelID] != null)
+                                ModelRegistry.Areas[panelID].Flagged = true;
                         }
                     }
                 }
@@ -263,14 +263,14 @@ namespace ZenviNia.Structure
                 AutoMeshOptionsTable autoMeshTable = new AutoMeshOptionsTable(EtabsApi.SapModel);
                 // The mesh table is only written when its key is supported by this version.
                 // Writing tables the version lacks would fail.
-                if (factory.allowedTypes.Contains(autoMeshTable.fsj))
+                if (factory.allowedTypes.Contains(autoMeshTable.TableKey))
                 {
                     autoMeshTable.LoadRowsFromDatabase();
                     autoMeshTable.WriteAutoMeshOptions(options.FileAutoMeshOpts, options.lengthScale);
                     autoMeshTable.WriteTables();
                 }
                 AutoMeshOptionsTable meshTable = new AutoMeshOptionsTable(EtabsApi.SapModel);
-                if (factory.allowedTypes.Contains(meshTable.fsj))
+                if (factory.allowedTypes.Contains(meshTable.TableKey))
                 {
                     meshTable.LoadRowsFromDatabase();
                     meshTable.WriteAutoMeshOptions(options.FileAutoMeshOpts, options.lengthScale);
@@ -638,7 +638,7 @@ namespace ZenviNia.Structure
             {
                 SAPElem memberData = ModelRegistry.Elements2[i] as SAPElem;
                 if (memberData != null)
-                    memberData.BakeToEtabs(EtabsApi.SapModel, a3, b);
+                    memberData.BakeToModel(EtabsApi.SapModel, a3, b);
             }
             // The bound is Last + 1 with a strict less-than, which covers the same 1..Last range
             // as the loops above.
@@ -647,7 +647,7 @@ namespace ZenviNia.Structure
             {
                 SAPArea panelData = ModelRegistry.Areas[i];
                 if (panelData != null)
-                    panelData.BakeToEtabs(EtabsApi.SapModel, a3, b);
+                    panelData.BakeToModel(EtabsApi.SapModel, a3, b);
             }
             // OLE warnings are switched off while the model is baked and switched back on
             // afterwards. An exception part-way through leaves them off.

@@ -537,7 +537,7 @@ namespace ZenviNia.Structure
                     elevs[k1] = story.mElevation * fUnit;
                     if (k1 > 0)
                         {
-                        names[k1 - 1] = story.mSap2000Name;
+                        names[k1 - 1] = story.Name;
                         sBelows[k1 - 1] = "";
                         }
                     }
@@ -581,7 +581,7 @@ namespace ZenviNia.Structure
                 string ss = gridNameLabel.ToString();
                 if (options.detailLog != null)
                     { options.detailLog.Append(ss + StringTable.Lookup(53391)); }
-                gridName.Add(gridNameLabel.mSap2000Name);
+                gridName.Add(gridNameLabel.Name);
                 gridLabels.Add(gridNameLabel);
                 }
             if (gridName.Count > 0)
@@ -624,7 +624,7 @@ namespace ZenviNia.Structure
                     string ss = grid.ToString();
                     if (options.detailLog != null)
                         { options.detailLog.Append(ss + StringTable.Lookup(53391)); }
-                    gridNameN.Add(grid.mSap2000Name);
+                    gridNameN.Add(grid.Name);
                     grid.WriteToTable(EtabsApi.SapModel, options.lengthScale, mOP);
                     }
                 if (gridNameN.Count > 0)

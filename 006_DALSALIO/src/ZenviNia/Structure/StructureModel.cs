@@ -24,6 +24,10 @@ namespace ZenviNia.Structure
 
         internal ModelData ModelRegistry;
         internal ModelLayers layers = new ModelLayers();
+        /// <summary>
+        /// What the model shows beside its drawing: labels, contours, orientation frames.
+        /// </summary>
+        internal StructModelView mModelPointsModelView;
         internal string Name = "";
         internal double dPointTol = 0.001;
         /// <summary>
@@ -39,10 +43,28 @@ namespace ZenviNia.Structure
         /// </summary>
         internal int mStartId = 1;
         /// <summary>
+        /// Section geometry is moved so that its centroid lies on the member line.
+        /// </summary>
+        internal bool mEnabled = true;
+        /// <summary>
         /// The unit scale last read from a model file, and the tolerance an import works to.
         /// </summary>
         internal ScaleFactors mUnitScale = new ScaleFactors();
         internal double mImportTolerance;
+        /// <summary>
+        /// Names given in IFC to materials and to profiles, by lower-case model name.
+        /// </summary>
+        internal System.Collections.Generic.Dictionary<string, string> mAttributesMapping = new System.Collections.Generic.Dictionary<string, string>(),
+            mEntitiesMapping = new System.Collections.Generic.Dictionary<string, string>();
+        static int sUnique;
+
+        /// <summary>
+        /// The SID with tag set to a value no other call gave: group and a running number.
+        /// </summary>
+        internal static string unique(string sid, string tag, string group)
+        {
+            return TextTools.setTag(sid, tag, group + ++sUnique);
+        }
 
         /// <summary>
         /// tol: distance within which a point is an existing node, in model units.
@@ -50,6 +72,7 @@ namespace ZenviNia.Structure
         internal StructureModel(double tol)
         {
             ModelRegistry = new ModelData(this, tol);
+            mModelPointsModelView = new StructModelView(this);
         }
 
         /// <summary>

@@ -1,7 +1,7 @@
 namespace ZenviNia.Structure.Elements
 {
     using ETABSv1;
-    using GGD;
+    // using GGD;
     using ZenviNia.Structure.Props;
     using ZenviNia.Geometry;
     using ZenviNia.GGRhino;
@@ -9,7 +9,7 @@ namespace ZenviNia.Structure.Elements
     using ZenviNia.Structure;
     using ZenviNia.Structure.Props;
     using ZenviNia.Structure.SAP;
-    using IgCore;
+    // using IgCore;
     using Rhino;
     using Rhino.Collections;
     using Rhino.DocObjects;
@@ -33,6 +33,10 @@ namespace ZenviNia.Structure.Elements
         internal Vector3d[] mOffsets;
         internal StructElementRelease[] mReleases;
         internal InsertPoint mInsertPoint;
+        /// <summary>
+        /// Cardinal point of the section on the member line, as the analysis program keeps it.
+        /// </summary>
+        internal SAPSect.Cardinal CardinalPoint = SAPSect.Cardinal.MID;
         internal Vector3d mOrientVector;
         internal Point3d mStartPt;
         internal Point3d mEndPt;
@@ -1369,7 +1373,7 @@ namespace ZenviNia.Structure.Elements
             }
             // The section's sweep is given the point one unit along the local Z axis from the
             // orientation origin, together with the rotation.
-            Curve curve2 = section.ayg(centLine, plane.Origin + plane.ZAxis, this.mRotation);
+            Curve curve2 = section.getOrientedProfile(centLine, plane.Origin + plane.ZAxis, this.mRotation);
             if (curve2 != null)
             {
                 curve2.Transform(GGRhino.mXformToCAD);
@@ -1388,11 +1392,11 @@ namespace ZenviNia.Structure.Elements
             Plane plane = this.getOrientation();
             // Cap and fillet settings are saved because a rough sweep switches them off. They are
             // put back right after the sweep so that the shared section is not left changed.
-            bool cap = section.awz;
+            bool cap = section.mCap;
             bool fillets = section.Fillets;
             if (!accurate)
             {
-                section.awz = false;
+                section.mCap = false;
                 section.Fillets = false;
             }
             GeometryBase geometry = section.sweepProfileSI(centLine, plane.Origin + plane.ZAxis, this.mRotation, Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.mScaleFromCAD, accurate, this.getInsertPoint());
@@ -1443,9 +1447,9 @@ namespace ZenviNia.Structure.Elements
                 // prebuilt mesh, which avoids a sweep.
                 if (!centLine.IsLinear(absoluteTolerance))
                 {
-                    bool flag = section.awz;
+                    bool flag = section.mCap;
                     bool fillets = section.Fillets;
-                    section.awz = false;
+                    section.mCap = false;
                     section.Fillets = false;
                     GeometryBase geometry = section.sweepProfileSI(centLine, plane.Origin + plane.ZAxis, this.mRotation, absoluteTolerance, false, this.getInsertPoint());
                     section.Cap = flag;
@@ -1483,7 +1487,7 @@ namespace ZenviNia.Structure.Elements
                     }
                     return null;
                 }
-                Mesh mesh = section.axv();
+                Mesh mesh = section.getMesh();
                 if (mesh == null)
                 {
                     return null;
@@ -2004,7 +2008,7 @@ namespace ZenviNia.Structure.Elements
                 }
                 if (thickness > 0.0)
                 {
-                    geometry = HostAppHelper.jkn(geometry, thickness, tol);
+                    geometry = GGRhino.extrudeFace(geometry, thickness * geometry.Faces[0].NormalAt(geometry.Faces[0].Domain(0).Mid, geometry.Faces[0].Domain(1).Mid), true, tol);
                 }
                 geometry.Transform(GGRhino.mXformToCAD);
                 base.mUuid3d = Rhino.RhinoDoc.ActiveDoc.Objects.AddBrep(geometry, attributes2);
@@ -2027,7 +2031,7 @@ namespace ZenviNia.Structure.Elements
                 return ID;
             }
             // Sections whose flag jam is not set get no solid.
-            if (!prop2.axf.jam)
+            if (!prop2.mSectOptions.mSolid)
             {
                 return ID;
             }
@@ -2038,15 +2042,15 @@ namespace ZenviNia.Structure.Elements
                 this.drawSwept(cl, tol);
                 flag = true;
             }
-            else if (prop2.axu() != null)
+            else if (prop2.getOuterProfileCurve() != null)
             {
                 int count = ProjectContext.ModelRegistry.Elements2.Last;
-                if (!prop2.axf.jal)
+                if (!prop2.mSectOptions.mNoRun)
                 {
                     // Tapered runs: while each following ID continues this member with a
                     // compatible section, the pieces' solids are removed and one lofted solid is
                     // drawn for the whole run.
-                    if (prop2.axf.jad && !StructureModel.DesignModel.optDrawMeshElements && (Status == STATUS.OK) && isTaperContinuation(this))
+                    if (prop2.mSectOptions.mTaper && !StructureModel.DesignModel.optDrawMeshElements && (Status == STATUS.OK) && isTaperContinuation(this))
                     {
                         StructElem elem = ProjectContext.ModelRegistry.Elements2[++lastID];
                         // lastID stops at the collection count, and the element at lastID is taken
@@ -2057,14 +2061,14 @@ namespace ZenviNia.Structure.Elements
                             elem = ProjectContext.ModelRegistry.Elements2[++lastID];
                         }
                         elem.deleteRhinoObj();
-                        if (prop2.axf.jae)
+                        if (prop2.mSectOptions.mMitreStart)
                         {
                             mtGeomStart = this.calcMitre(true);
                         }
                         // The end mitre of a tapered run is taken from the last piece's joint with
                         // its successor.
                         ZenviNia.Structure.Props.StructPropSec prop4 = ProjectContext.ModelRegistry.Sections[ProjectContext.ModelRegistry.Elements2[lastID].mPropID];
-                        if (prop4.axf.jaf)
+                        if (prop4.mSectOptions.mMitreEnd)
                         {
                             mtGeomEnd = ProjectContext.ModelRegistry.Elements2[lastID].calcMitre(false);
                         }
@@ -2099,12 +2103,12 @@ namespace ZenviNia.Structure.Elements
                                 num7 += curve2.GetLength();
                             }
                             elem2.deleteRhinoObj();
-                            if (prop2.axf.jae)
+                            if (prop2.mSectOptions.mMitreStart)
                             {
                                 mtGeomStart = this.calcMitre(true);
                             }
                             ZenviNia.Structure.Props.StructPropSec prop5 = ProjectContext.ModelRegistry.Sections[ProjectContext.ModelRegistry.Elements2[lastID].mPropID];
-                            if (prop5.axf.jaf)
+                            if (prop5.mSectOptions.mMitreEnd)
                             {
                                 mtGeomEnd = this.calcMitre(false);
                             }
@@ -2148,7 +2152,7 @@ namespace ZenviNia.Structure.Elements
                 return null;
             }
             Plane plane = this.getOrientation();
-            return prop.aye(cl, plane.Origin + plane.ZAxis, this.mRotation, tol);
+            return prop.sweepBrep(cl, plane.Origin + plane.ZAxis, this.mRotation, tol);
         }
 
         private bool drawSwept(Curve cl, double tol)
@@ -2157,7 +2161,7 @@ namespace ZenviNia.Structure.Elements
             StructPropSec prop = ProjectContext.ModelRegistry.Sections[this.mPropID];
             if (prop != null)
             {
-                adg axf = prop.axf;
+                StructSectOptions axf = prop.mSectOptions;
                 ObjectAttributes atts = this.createAttributes(ID);
                 atts.LayerIndex = prop.get3DLayer();
                 if (!cl.IsLinear())
@@ -2193,7 +2197,7 @@ namespace ZenviNia.Structure.Elements
                 double length = cl.GetLength();
                 // For straight members, the drawn length includes the end extensions jai and jaj
                 // converted to document units. A total of exactly zero draws nothing.
-                length += mScaleToCAD * (axf.jai + axf.jaj);
+                length += mScaleToCAD * (axf.mExtendStart + axf.mExtendEnd);
                 if (length == 0.0)
                 {
                     return false;
@@ -2219,11 +2223,11 @@ namespace ZenviNia.Structure.Elements
                 MitreGeom geom2 = null;
                 // Start and end mitres are computed only when the section asks for them (jae and
                 // jaf).
-                if (prop.axf.jae)
+                if (prop.mSectOptions.mMitreStart)
                 {
                     geom = this.calcMitre(true);
                 }
-                if (prop.axf.jaf)
+                if (prop.mSectOptions.mMitreEnd)
                 {
                     geom2 = this.calcMitre(false);
                 }
@@ -2294,13 +2298,13 @@ namespace ZenviNia.Structure.Elements
             NurbsCurve curve = NurbsCurve.Create(false, 3, points);
             List<Curve> list = new List<Curve>();
             ZenviNia.Structure.Props.StructPropSec prop = ProjectContext.ModelRegistry.Sections[this.mPropID];
-            double axz = prop.axf.jai;
+            double axz = prop.mSectOptions.mExtendStart;
             if (mtGeomStart != null)
             {
                 // With a start mitre, the path is extended by the larger section size divided by
                 // atan of the mitre angle, so the solid reaches past the cut plane before it is
                 // trimmed.
-                axz += Math.Max(prop.awu.getWidth(), prop.awu.getDepth()) / Math.Atan(mtGeomStart.mAngle);
+                axz += Math.Max(prop.mSectProps.getWidth(), prop.mSectProps.getDepth()) / Math.Atan(mtGeomStart.mAngle);
             }
             Curve item = curve.DuplicateCurve();
             item.Extend(CurveEnd.Start, axz, CurveExtensionStyle.Smooth);
@@ -2315,17 +2319,17 @@ namespace ZenviNia.Structure.Elements
             Curve curve6 = ProjectContext.ModelRegistry.Elements2[ID + 1].getCentLine();
             point = curve6.PointAt(0.5);
             double num5 = pointAtStart.DistanceTo(point);
-            ZenviNia.Structure.Props.StructBaseProperties props = prop.awu;
+            ZenviNia.Structure.Props.StructBaseProperties props = prop.mSectProps;
             elem = ProjectContext.ModelRegistry.Elements2[ID + 1];
             Curve curve2 = null;
             if (elem.mPropID == prop.ID)
             {
-                curve2 = prop.axu();
+                curve2 = prop.getOuterProfileCurve();
             }
             else
             {
                 StructPropSec sec = ProjectContext.ModelRegistry.Sections[elem.mPropID];
-                ZenviNia.Structure.Props.StructBaseProperties pPB = sec.awu;
+                ZenviNia.Structure.Props.StructBaseProperties pPB = sec.mSectProps;
                 // The start profile is the outer profile of the morphed section. When the next
                 // piece has the same section, the section's own profile is used.
                 curve2 = props.morph2DProfile(pPB, num5 / num4, absoluteTolerance).getOuterProfileCurveSI(prop.IP, true);
@@ -2359,7 +2363,7 @@ namespace ZenviNia.Structure.Elements
                 }
                 Point3d item2 = BasicOpenNurbs.calcMidPoint(stTempVec, to);
                 prop = ProjectContext.ModelRegistry.Sections[elem.mPropID];
-                curve2 = prop.axu();
+                curve2 = prop.getOuterProfileCurve();
                 if (elem.mSectTransform.IsValid)
                 {
                     curve2.Transform(elem.mSectTransform);
@@ -2382,11 +2386,11 @@ namespace ZenviNia.Structure.Elements
             }
             StructElem lastElem = ProjectContext.ModelRegistry.Elements2[nextID];
             prop = ProjectContext.ModelRegistry.Sections[lastElem.mPropID];
-            double num7 = prop.axf.jaj;
+            double num7 = prop.mSectOptions.mExtendEnd;
             if (mtGeomEnd != null)
             {
                 // The end extension uses section width over atan of the end mitre angle.
-                num7 += prop.awu.getWidth() / Math.Atan(mtGeomEnd.mAngle);
+                num7 += prop.mSectProps.getWidth() / Math.Atan(mtGeomEnd.mAngle);
             }
             item.Extend(CurveEnd.End, num7, CurveExtensionStyle.Smooth);
             atZAxis = Point3d.Unset;
@@ -2408,15 +2412,15 @@ namespace ZenviNia.Structure.Elements
             Point3d point4 = curve4.PointAt(0.5);
             num4 = point.DistanceTo(point4);
             num5 = point3.DistanceTo(point4);
-            ZenviNia.Structure.Props.StructBaseProperties props2 = prop.awu;
+            ZenviNia.Structure.Props.StructBaseProperties props2 = prop.mSectProps;
             StructPropSec sec2 = ProjectContext.ModelRegistry.Sections[elem3.mPropID];
             if (prop.ID == sec2.ID)
             {
-                curve2 = prop.axu().DuplicateCurve();
+                curve2 = prop.getOuterProfileCurve().DuplicateCurve();
             }
             else
             {
-                ZenviNia.Structure.Props.StructBaseProperties properties4 = sec2.awu;
+                ZenviNia.Structure.Props.StructBaseProperties properties4 = sec2.mSectProps;
                 // The end profile is extrapolated from the last section relative to the one before
                 // it, using the same distance ratio as at the start.
                 curve2 = props2.morph2DProfile(properties4, num5 / num4, absoluteTolerance).getOuterProfileCurveSI(prop.IP, true);
@@ -2472,7 +2476,7 @@ namespace ZenviNia.Structure.Elements
             {
                 Transform orientationTransform = this.getOrientationTransform(1.0);
                 ZenviNia.Structure.Props.StructPropSec prop = ProjectContext.ModelRegistry.Sections[this.mPropID];
-                Mesh chs = prop.axv();
+                Mesh chs = prop.getMesh();
                 if (chs == null)
                 {
                     return false;
@@ -2503,9 +2507,9 @@ namespace ZenviNia.Structure.Elements
             }
             // jak is the taper factor. The start profile uses it and the end profile uses its
             // reciprocal. Example: with 2 the start is extrapolated by 2 and the end by 0.5.
-            section.awu.extrapSect2d(section.axf.jak);
-            list.Add(section.awu.extrapSect2d(section.axf.jak).getOuterProfileCurveSI(section.IP, true));
-            list.Add(section.awu.extrapSect2d((1.0 / section.axf.jak)).getOuterProfileCurveSI(section.IP, true));
+            section.mSectProps.extrapSect2d(section.mSectOptions.mExtrapolate);
+            list.Add(section.mSectProps.extrapSect2d(section.mSectOptions.mExtrapolate).getOuterProfileCurveSI(section.IP, true));
+            list.Add(section.mSectProps.extrapSect2d((1.0 / section.mSectOptions.mExtrapolate)).getOuterProfileCurveSI(section.IP, true));
             list[0].Transform(t);
             double length = this.getCentLine().GetLength();
             Transform transform4 = Transform.Translation(new Vector3d(length, 0.0, 0.0));
@@ -2526,9 +2530,9 @@ namespace ZenviNia.Structure.Elements
             ZenviNia.Structure.Props.StructPropSec prop = ProjectContext.ModelRegistry.Sections[this.mPropID];
             // Start and end extensions are converted to document units, and the path starts behind
             // the origin by the start extension.
-            double num = (prop.axf.jai * GGRhino.mScaleToCAD);
-            double num2 = (prop.axf.jaj * GGRhino.mScaleToCAD);
-            List<Curve> mainCurves = prop.axy(insertPoint);
+            double num = (prop.mSectOptions.mExtendStart * GGRhino.mScaleToCAD);
+            double num2 = (prop.mSectOptions.mExtendEnd * GGRhino.mScaleToCAD);
+            List<Curve> mainCurves = prop.getProfileCurves(insertPoint);
             if (mainCurves == null)
             {
                 return System.Guid.Empty;
@@ -2548,7 +2552,7 @@ namespace ZenviNia.Structure.Elements
             Transform transform = GGRhino.mXformToCAD * Transform.ChangeBasis(Rhino.Geometry.Plane.WorldXY, Rhino.Geometry.Plane.WorldYZ);
             item.Transform(transform);
             // The first curve is the outer boundary. All further curves become holes.
-            extrusion.SetOuterProfile(item, prop.awz);
+            extrusion.SetOuterProfile(item, prop.mCap);
             for (int num3 = 1; num3 < mainCurves.Count; num3++)
             {
                 item = mainCurves[num3];
@@ -2582,15 +2586,15 @@ namespace ZenviNia.Structure.Elements
             double absoluteTolerance = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance;
             absoluteTolerance *= GGRhino.mScaleFromCAD;
             StructPropSec section = ProjectContext.ModelRegistry.Sections[this.mPropID];
-            double axx = section.axf.jai * GGRhino.mScaleToCAD;
-            double axy = section.axf.jaj * GGRhino.mScaleToCAD;
+            double axx = section.mSectOptions.mExtendStart * GGRhino.mScaleToCAD;
+            double axy = section.mSectOptions.mExtendEnd * GGRhino.mScaleToCAD;
             if (mtGeomStart != null)
             {
-                axx += (section.awu.getWidth() / Math.Atan(mtGeomStart.mAngle)) * GGRhino.mScaleToCAD;
+                axx += (section.mSectProps.getWidth() / Math.Atan(mtGeomStart.mAngle)) * GGRhino.mScaleToCAD;
             }
             if (mtGeomEnd != null)
             {
-                axy += (section.awu.getWidth() / Math.Atan(mtGeomEnd.mAngle)) * GGRhino.mScaleToCAD;
+                axy += (section.mSectProps.getWidth() / Math.Atan(mtGeomEnd.mAngle)) * GGRhino.mScaleToCAD;
             }
             Transform transform = Transform.Scale(Rhino.Geometry.Plane.WorldXY, (length * GGRhino.mScaleToCAD) + axx + axy, 1.0, 1.0);
             Transform transform2 = Transform.Translation(-axx, 0.0, 0.0);
@@ -2599,7 +2603,7 @@ namespace ZenviNia.Structure.Elements
             {
                 return null;
             }
-            Brep geometry = section.axw();
+            Brep geometry = section.getBrep();
             if (geometry == null)
             {
                 return null;
@@ -2700,19 +2704,19 @@ namespace ZenviNia.Structure.Elements
             {
                 return false;
             }
-            if (prop.axu() == null)
+            if (prop.getOuterProfileCurve() == null)
             {
                 return false;
             }
-            if (prop.axf.jal)
+            if (prop.mSectOptions.mNoRun)
             {
                 return false;
             }
-            if (prop.axf.jac)
+            if (prop.mSectOptions.mNoJoin)
             {
                 return false;
             }
-            if (!prop.axf.jad)
+            if (!prop.mSectOptions.mTaper)
             {
                 return false;
             }
@@ -2781,11 +2785,11 @@ namespace ZenviNia.Structure.Elements
             {
                 return false;
             }
-            if (prop.axu() == null)
+            if (prop.getOuterProfileCurve() == null)
             {
                 return false;
             }
-            if (prop.axf.jal)
+            if (prop.mSectOptions.mNoRun)
             {
                 return false;
             }
@@ -2930,14 +2934,14 @@ namespace ZenviNia.Structure.Elements
             if (this.mElemType == ELEMTYPE.CURVE)
             {
                 StructPropSec section = ProjectContext.ModelRegistry.Sections[this.mPropID];
-                if ((section != null) && (section.axu() != null))
+                if ((section != null) && (section.getOuterProfileCurve() != null))
                 {
                     Transform orientationTransform = this.getOrientationTransform(1.0);
                     if (!orientationTransform.IsValid)
                     {
                         return false;
                     }
-                    Brep g = section.axw();
+                    Brep g = section.getBrep();
                     if (g == null)
                     {
                         return false;
@@ -3093,7 +3097,7 @@ namespace ZenviNia.Structure.Elements
                 }
                 Line line = this.getLine();
                 Plane plane = this.getOrientation();
-                IfcCardinalPointReference ifcSectRef = SAPSect.IfcFromCardinal(((StructElem) this).aif);
+                IfcCardinalPointReference ifcSectRef = SAPSect.IfcFromCardinal(((StructElem) this).CardinalPoint);
                 Vector3d ifcAxisVector = plane.YAxis;
                 Vector3d vectord2 = line.To - line.From;
                 IfcStructuralCurveTypeEnum rigidJoinedMember = this.getIfcStructCurveType();
@@ -3104,8 +3108,8 @@ namespace ZenviNia.Structure.Elements
                     ifcStartNodeCon = getEndCondition(this.mReleases[0], ifcStp, matIDs);
                     ifcEndNodeCon = getEndCondition(this.mReleases[1], ifcStp, matIDs);
                 }
-                StructuralCurveMemberEndParams params2 = new StructuralCurveMemberEndParams(ifcStartNodeCon);
-                StructuralCurveMemberEndParams params3 = new StructuralCurveMemberEndParams(ifcEndNodeCon);
+                StructuralCurveMemberEndParams params2 = new StructuralCurveMemberEndParams(ifcStartNodeCon, null, 0.0, null);
+                StructuralCurveMemberEndParams params3 = new StructuralCurveMemberEndParams(ifcEndNodeCon, null, 0.0, null);
                 Vector3d startTranslationalOffset = new Vector3d();
                 Vector3d endTranslationalOffset = new Vector3d();
                 if (this.mOffsets != null)

@@ -259,7 +259,7 @@ namespace ZenviNia.Structure.Props
 
             if (filletedSectBrep != null)
             {
-                filletedCappedBrep = aea.jko(filletedSectBrep, Vector3d.XAxis, true, tolerance);
+                filletedCappedBrep = GGRhino.GGRhino.extrudeFace(filletedSectBrep, Vector3d.XAxis, true, tolerance);
             }
             else
             {
@@ -284,7 +284,7 @@ namespace ZenviNia.Structure.Props
 
                 if (sharpSectBrep != null)
                 {
-                    sharpCappedBrep = aea.jko(sharpSectBrep, Vector3d.XAxis, true, tolerance);
+                    sharpCappedBrep = GGRhino.GGRhino.extrudeFace(sharpSectBrep, Vector3d.XAxis, true, tolerance);
                 }
                 else
                 {
@@ -661,7 +661,7 @@ namespace ZenviNia.Structure.Props
             // When this flag is set, the geometry itself is moved so its centroid sits at the
             // origin, and the centroid offset is zeroed. Offsets computed below then use the box
             // from before the move.
-            if (aco.isb.akk)
+            if (Structure.DocModel.Current.mEnabled)
             {
                 // The move is skipped when the centroid is already within the model tolerance,
                 // scaled from CAD units, of the origin.

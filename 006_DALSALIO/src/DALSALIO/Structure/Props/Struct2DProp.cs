@@ -72,7 +72,7 @@ namespace ZenviNia.Structure.Props
     /// Parsing always yields null here, because parseFields builds no object, so callers must
     /// handle a null result.
     /// </summary>
-    internal static Struct2DProp Parse(StructModelBase m, string str)
+    internal static Struct2DProp Parse(StructureModel m, string str)
     {
       return Struct2DProp.parseFields(Struct2DProp.getFields(str));
     }
@@ -91,9 +91,9 @@ namespace ZenviNia.Structure.Props
     {
       object[] array = new object[16];
       array[0] = StringTable.Get(13518);
-      array[1] = mID;
+      array[1] = ID;
       array[2] = StringTable.Get(8327);
-      array[3] = mName;
+      array[3] = Name;
       array[4] = StringTable.Get(8327);
       array[5] = ggBasic.colorString(mColor);
       array[6] = (mGlobalAxis ? StringTable.Get(13533) : StringTable.Get(13525));
@@ -132,9 +132,9 @@ namespace ZenviNia.Structure.Props
         // Math.Max keeps the count at least 1, so Log10 never sees zero and the layer index is
         // never negative. For example, a count of 250 gives Log10 about 2.4, so the layer index is
         // 2.
-        double num = Math.Log10(Math.Max(mModel.akf.ise.qqn, 1));
+        double num = Math.Log10(Math.Max(ProjectContext.ModelRegistry.Props2D.Last, 1));
         int layerIndex = (int)Math.Floor(num);
-        mInd3DLayer = GGRhino.GGRhino.findLayer(genName(layerIndex), StructModelBase.ajr.iux, true, mColor).LayerIndex;
+        mInd3DLayer = GGRhino.GGRhino.findLayer(genName(layerIndex), ProjectContext.layers.m_3d, true, mColor).LayerIndex;
       }
       return mInd3DLayer;
     }
@@ -213,6 +213,13 @@ namespace ZenviNia.Structure.Props
       internal double mBending = 100.0;
 
       internal double mInPlane = 100.0;
+    }
+
+    /// <summary>
+    /// Base of the stiffness, mass and weight modifiers of an area section.
+    /// </summary>
+    public class Struct2DPropModifiers
+    {
     }
   }
 }

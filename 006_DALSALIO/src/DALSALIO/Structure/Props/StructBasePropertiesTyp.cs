@@ -1,8 +1,8 @@
 using System;
 using Rhino.Geometry;
 using ZenviNia.Structure.Props;
-using dalsaLioCommon;
-using ggResourceLibrary;
+
+
 using ETABSv1;
 
 

@@ -20,8 +20,8 @@ namespace ZenviNia.Structure.Props
         /// </summary>
         public override void genGeomXSect(double tol)
         {
-            Transform x1;
-            x1 = (Transform.Translation(new Vector3d(1, 0, 0)));
+            Rhino.Geometry.Transform x1;
+            x1 = (Rhino.Geometry.Transform.Translation(new Vector3d(1, 0, 0)));
             Curve cv1, cv2;
             cv1 = this.mStartSect.GetOuterProfileCurve(ZenviNia.Structure.Props.InsertPoint.CENTROID, false);
             cv2 = this.mEndSect.GetOuterProfileCurve(ZenviNia.Structure.Props.InsertPoint.CENTROID, false);

@@ -1,9 +1,9 @@
 using System;
 
-using ZenviNia.Structure.Materials;
+
 using ZenviNia.Structure.Props;
 using ZenviNia.Structure.StructLists;
-using ZenviNia.Structure.Preprocessing;
+
 
 namespace ZenviNia.Structure.Props
 {
@@ -59,9 +59,9 @@ namespace ZenviNia.Structure.Props
         protected StructProp(IStructProperty p)
         {
             this.mStrMaterial = p.Material;
-            this.mID = p.ID;
-            this.mName = p.Name;
-            this.mGlobalID = p.Uuid;
+            this.ID = p.ID;
+            this.Name = p.Name;
+            this.Guid = p.Guid;
         }
         protected StructProp()
         {
@@ -95,8 +95,8 @@ namespace ZenviNia.Structure.Props
             // With a null material both the material ID and the name stay at their defaults.
             if (sm == null)
                 return;
-            mMaterialID = sm.mID;
-            this.mStrMaterial = sm.mName;
+            mMaterialID = sm.ID;
+            this.mStrMaterial = sm.Name;
             
         }
 
@@ -131,10 +131,10 @@ namespace ZenviNia.Structure.Props
 
             // Log10 of 0 is negative infinity, so the loop condition is never true and mID 0 gets
             // no padding.
-            for (int i = 0; i < prefixLength - Math.Floor(Math.Log10((double)mID)); i++)
+            for (int i = 0; i < prefixLength - Math.Floor(Math.Log10((double)ID)); i++)
                 pre += "0";
 
-            name = pre + mID + "_" + mName;
+            name = pre + ID + "_" + Name;
 
             return name;
 
@@ -148,10 +148,10 @@ namespace ZenviNia.Structure.Props
             // Needs mModel to be set; the list lookup is skipped when the ID is 0 or negative.
             if (mMaterialID > 0)
             {
-                var mat = mModel.mLists.Materials[mMaterialID];
+                var mat = ProjectContext.ModelRegistry.Materials[mMaterialID];
                 // An entry with no name falls back to the stored string.
-                if (mat != null && !string.IsNullOrEmpty(mat.mName))
-                    return mat.mName;
+                if (mat != null && !string.IsNullOrEmpty(mat.Name))
+                    return mat.Name;
             }
 
             return this.mStrMaterial;

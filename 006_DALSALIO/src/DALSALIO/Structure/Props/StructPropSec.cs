@@ -12,7 +12,7 @@ using ZenviNia.Geometry;
 using Rhino.Collections;
 using System.Security.Permissions;
 using System.ComponentModel;
-using ZenviNia.Infrastructure;
+
 using System.Drawing;
 using System.Globalization;
 using ZenviNia.Structure.SAP;
@@ -54,11 +54,18 @@ namespace ZenviNia.Structure.Props
             internal double mTol;
             internal System.Drawing.Color mColor = System.Drawing.Color.Empty;
             internal ZenviNia.Structure.SAP.SAPSect.Cardinal mCardinal = ZenviNia.Structure.SAP.SAPSect.Cardinal.SHEARCENT;
-            internal StructPropSec.PROP_SEC_MOD mMod;
+            internal StructPropSec.Section_Analysis mMod;
             internal System.Guid mGuid = System.Guid.Empty;
+            internal ZenviNia.Structure.Design.SAPDesignConcreteElementAtts mDesignAtts;
+            /// <summary>
+            /// mIncAutomaticRigidZoneOverCol: rigid zones over columns; mNotionalSize: for creep.
+            /// </summary>
+            internal bool mIncAutomaticRigidZoneOverCol;
+            internal ZenviNia.Structure.SAP.TimeDependentNotionalSize mNotionalSize;
             /// <remarks/>
-            public Parameters(StructPropSec.PROP_SEC_MOD mod , string notes, System.Guid guid, double tol, System.Drawing.Color col, ZenviNia.Structure.SAP.SAPSect.Cardinal ip)
+            public Parameters(StructPropSec.Section_Analysis mod , string notes, System.Guid guid, double tol, System.Drawing.Color col, ZenviNia.Structure.SAP.SAPSect.Cardinal ip, ZenviNia.Structure.Design.SAPDesignConcreteElementAtts design)
             {
+                this.mDesignAtts = design;
                 this.mCardinal = ip;
                 this.mNotes = notes;
                 this.mGuid = guid;
@@ -71,7 +78,7 @@ namespace ZenviNia.Structure.Props
         }
 
         /// <remarks/>
-        public class PROP_SEC_MOD {
+        public class Section_Analysis {
             
             /// <remarks/>
             internal double mA = 1d;
@@ -97,9 +104,9 @@ namespace ZenviNia.Structure.Props
             /// <remarks/>
             internal double mW = 1d;
             /// <remarks/>
-            public PROP_SEC_MOD() { }
+            public Section_Analysis() { }
             /// <remarks/>
-            public PROP_SEC_MOD(PROP_SEC_MOD psm)
+            public Section_Analysis(Section_Analysis psm)
             {
                 this.mA = psm.mA;
                 this.mI11 = psm.mI11;
@@ -109,7 +116,7 @@ namespace ZenviNia.Structure.Props
                 this.mK2 = psm.mK2;
             }
             /// <remarks/>
-            public PROP_SEC_MOD(double areaMod, double shear1Mod, double shear2Mod, double JMod, double I1Mod, double I2Mod, double massMod , double weightMod)
+            public Section_Analysis(double areaMod, double shear1Mod, double shear2Mod, double JMod, double I1Mod, double I2Mod, double massMod , double weightMod)
             {
                 this.mA = areaMod;
                 this.mK1 = shear1Mod;
@@ -125,7 +132,7 @@ namespace ZenviNia.Structure.Props
 		
 		/// <remarks/>
 		internal StructBaseProperties mSectProps = null;
-		internal StructPropSec.PROP_SEC_MOD mMod = null;
+		internal StructPropSec.Section_Analysis mMod = null;
         /// <remarks/>
 		internal TYPE mSecType = TYPE.NA;
 		/// <remarks/>
@@ -146,8 +153,14 @@ namespace ZenviNia.Structure.Props
 		internal string mDef = "";
         internal ZenviNia.Structure.Props.InsertPoint mIP = ZenviNia.Structure.Props.InsertPoint.CENTROID;
         private Rhino.DocObjects.InstanceDefinition mBlockDefinition = null;
-        internal adg mSectOptions = new adg();
+        internal StructSectOptions mSectOptions = new StructSectOptions();
         internal ZenviNia.IFC.IfcMaterialProfileSet mMaterialProfileSet = null;
+        /// <summary>
+        /// IFC element types of the columns, braces and beams of this section, made once.
+        /// </summary>
+        internal ZenviNia.IFC.IfcColumnType mColumnType;
+        internal ZenviNia.IFC.IfcMemberType mBraceType;
+        internal ZenviNia.IFC.IfcBeamType mBeamType;
         private double mDepth;
 
         private double mDepthB;
@@ -188,7 +201,7 @@ namespace ZenviNia.Structure.Props
             this.mCost = sps.mCost;
             // A copy of the modifiers is made so that editing one section does not change the
             // other.
-            if (sps.mMod != null) this.mMod = new PROP_SEC_MOD(sps.mMod);
+            if (sps.mMod != null) this.mMod = new Section_Analysis(sps.mMod);
             this.mIsModified = sps.mIsModified;
             this.mCap = sps.mCap;
             this.mIsExplicit = sps.mIsExplicit;
@@ -215,7 +228,7 @@ namespace ZenviNia.Structure.Props
 		/// <remarks/>
 		public string Def
 		{
-			// Catalogue, explicit and aca sections return the stored text. Other sections return
+			// Catalogue, explicit and user-curve sections return the stored text. Other sections return
 			// their regenerated text, or the stored text when that comes out empty. Any exception
 			// also falls back to the stored text.
 			get
@@ -223,9 +236,9 @@ namespace ZenviNia.Structure.Props
                 try
                 {
                     if (mSectProps != null)
-                        if (mSectProps.ilx) return mDef;
+                        if (mSectProps.mIsCatalogue) return mDef;
                         else if (mSectProps.mIsExplicit) return mDef;
-                        else if (mSectProps is aca) return mDef;
+                        else if (mSectProps is StructUserCurveProperties) return mDef;
                         else
                         {
                             string s = mSectProps.ToString();
@@ -408,7 +421,7 @@ namespace ZenviNia.Structure.Props
             // Initialisation here skips geometry. Only the parse result is needed to tell whether
             // this is a catalogue section.
             if (!mInitialised) initSection(false);
-            return mSectProps == null ? false : mSectProps.ilx;
+            return mSectProps == null ? false : mSectProps.mIsCatalogue;
         }
         /// <remarks/>
         internal virtual void genCatDef(string def)
@@ -458,42 +471,42 @@ namespace ZenviNia.Structure.Props
             if (this.mSectProps != null) this.mSectProps.computeAttributes();
         }
 
-        internal virtual ZenviNia.IFC.IfcMaterialProfileSet GetMaterialProfileSet(STPModelData md ,  StructModelBase m , List<int> genData)
+        internal virtual ZenviNia.IFC.IfcMaterialProfileSet GetMaterialProfileSet(STPModelData md ,  StructureModel m , List<int> genData)
         {
             if (this.mMaterialProfileSet != null)
                 return this.mMaterialProfileSet;
             // The profile set is built once and cached. Later calls return the same object even if
             // the section has changed since.
-            return this.mMaterialProfileSet = new ZenviNia.IFC.IfcMaterialProfileSet(this.mName, this.GetMaterialProfile(md, m, genData), genData);
+            return this.mMaterialProfileSet = new ZenviNia.IFC.IfcMaterialProfileSet(this.Name, this.GetMaterialProfile(md, m, genData), genData);
         }
 
-        internal ZenviNia.IFC.IfcMaterialProfile GetMaterialProfile(STPModelData md, StructModelBase model)
+        internal ZenviNia.IFC.IfcMaterialProfile GetMaterialProfile(STPModelData md, StructureModel model)
             {
                 return GetMaterialProfile(md, model, new List<int>());
             }
 
-        internal ZenviNia.IFC.IfcMaterialProfile GetMaterialProfile(STPModelData md, StructModelBase model, List<int> genData)
+        internal ZenviNia.IFC.IfcMaterialProfile GetMaterialProfile(STPModelData md, StructureModel model, List<int> genData)
             {
             bool flag = !this.mInitialised;
             if (flag)
                 this.initSection(false);
             IfcMaterial activeMaterial = null;
-            StructMaterial activeStructMaterial = mModel.akf.isw[this.awt];
+            StructMaterial activeStructMaterial = ProjectContext.ModelRegistry.Materials[this.mMaterialID];
             if ( activeStructMaterial != null)
-                activeMaterial = activeStructMaterial.apz;
+                activeMaterial = activeStructMaterial.mIfcMaterial;
             // Catalogue sections use their catalogue title as the description. Others use the raw
             // definition.
-            string text = (this.mSectProps != null && this.mSectProps.ilx) ? this.mSectProps.Title : this.mDef;
-            string text2 = (this.mSectProps != null && !string.IsNullOrEmpty(this.mSectProps.Title)) ? this.mSectProps.Title : this.mName;
+            string text = (this.mSectProps != null && this.mSectProps.mIsCatalogue) ? this.mSectProps.Title : this.mDef;
+            string text2 = (this.mSectProps != null && !string.IsNullOrEmpty(this.mSectProps.Title)) ? this.mSectProps.Title : this.Name;
             // Profile names are looked up case-insensitively through lower-case keys in the
             // model's rename map.
-            bool flag3 = model.akr.ContainsKey(text2.ToLower());
+            bool flag3 = model.mEntitiesMapping.ContainsKey(text2.ToLower());
             if (flag3)
             {
-                text2 = model.akr[text2.ToLower()];
+                text2 = model.mEntitiesMapping[text2.ToLower()];
             }
             IfcProfileDef ifcProfileDef = (this.mSectProps == null) ? null : this.mSectProps.getIFC(md, text2, genData);
-            IfcMaterialProfile ifcMaterialProfile = new IfcMaterialProfile(md, this.mName, activeMaterial, ifcProfileDef, 0.0, "", genData);
+            IfcMaterialProfile ifcMaterialProfile = new IfcMaterialProfile(md, this.Name, activeMaterial, ifcProfileDef, 0.0, "", genData);
             ifcMaterialProfile.Description = text;
             return ifcMaterialProfile;
             }
@@ -505,13 +518,13 @@ namespace ZenviNia.Structure.Props
         /// <remarks/>
         public virtual void initSection(bool genGeometry)
         {
-            string str = mName;
+            string str = Name;
             // mInitialised takes the value of genGeometry. A call that does not build geometry
             // therefore leaves it false, so the next geometry request runs this method again.
             this.mInitialised = genGeometry;
             // Negative IDs and explicit sections return here. Their mSectProps stay exactly as
             // loaded, and the name options below are not read for them.
-            if (mID < 0) return;
+            if (ID < 0) return;
             if (mIsExplicit) return;
             // Parsing runs only while mParseDef is true. setProfile clears it so that a profile
             // object set directly is not replaced by a reparse of mDef.
@@ -527,7 +540,7 @@ namespace ZenviNia.Structure.Props
             // matching ignores case, and each keyword is followed by its value at a fixed offset.
             if ((ip = str.IndexOf(StringTable.Get(13010), StringComparison.InvariantCultureIgnoreCase)) >= 0)
             {
-                mSectOptions.jab = true;
+                mSectOptions.mUseVector = true;
                 ip = ip + 4;
                 while (ip < str.Length)
                 {
@@ -541,50 +554,50 @@ namespace ZenviNia.Structure.Props
                 {
                     if (string.Compare(str.Substring(ip, 1), StringTable.Get(13021), true) == 0)
                     {
-                        mSectOptions.jag = false;
+                        mSectOptions.mVectorAuto = false;
                         ip++;
                     }
                     // The vector text is split on the separator and parsed with the invariant dot
                     // format. It must supply at least three parts.
                     string[] it = str.Substring(ip).Split(StringTable.Get(11541).ToCharArray());
-                    mSectOptions.jah = new Vector3d(double.Parse(it[0] , ggBasic.niDOT) , double.Parse(it[1], ggBasic.niDOT), double.Parse(it[2], ggBasic.niDOT));
+                    mSectOptions.mVector = new Vector3d(double.Parse(it[0] , ggBasic.niDOT) , double.Parse(it[1], ggBasic.niDOT), double.Parse(it[2], ggBasic.niDOT));
                 }
             }
             if ((ip = str.IndexOf(StringTable.Get(13019), StringComparison.InvariantCultureIgnoreCase)) >= 0)
             {
                 int jq = 0;
-                mSectOptions.jai = ggBasic.extractInitialNumber(str.Substring(ip + 5), ref jq);
+                mSectOptions.mExtendStart = ggBasic.extractInitialNumber(str.Substring(ip + 5), ref jq);
             }
             if ((ip = str.IndexOf(StringTable.Get(13029), StringComparison.InvariantCultureIgnoreCase)) >= 0)
             {
                 int jq = 0;
-                mSectOptions.jaj = ggBasic.extractInitialNumber(str.Substring(ip + 5), ref jq);
+                mSectOptions.mExtendEnd = ggBasic.extractInitialNumber(str.Substring(ip + 5), ref jq);
             }
-            if (str.IndexOf(StringTable.Get(13039), StringComparison.InvariantCultureIgnoreCase) >= 0) mSectOptions.jad = true;
-            if (str.IndexOf(StringTable.Get(13034), StringComparison.InvariantCultureIgnoreCase) >= 0) mSectOptions.jac = true;
+            if (str.IndexOf(StringTable.Get(13039), StringComparison.InvariantCultureIgnoreCase) >= 0) mSectOptions.mTaper = true;
+            if (str.IndexOf(StringTable.Get(13034), StringComparison.InvariantCultureIgnoreCase) >= 0) mSectOptions.mNoJoin = true;
             if ((ip = str.IndexOf(StringTable.Get(13044), StringComparison.InvariantCultureIgnoreCase)) >= 0)
-                mSectOptions.jae = true;
+                mSectOptions.mMitreStart = true;
             if ((ip = str.IndexOf(StringTable.Get(13054), StringComparison.InvariantCultureIgnoreCase)) >= 0)
-                mSectOptions.jaf = true;
+                mSectOptions.mMitreEnd = true;
             if ((ip = str.IndexOf(StringTable.Get(13048), StringComparison.InvariantCultureIgnoreCase)) >= 0)
             {
                 int jq = 0;
                 // This keyword stores the same option as the one above, but negated. For example,
                 // a value of 25 becomes -25.
-                mSectOptions.jai = -1.0 * ggBasic.extractInitialNumber(str.Substring(ip + 5), ref jq);
+                mSectOptions.mExtendStart = -1.0 * ggBasic.extractInitialNumber(str.Substring(ip + 5), ref jq);
             }
             if ((ip = str.IndexOf(StringTable.Get(13058), StringComparison.InvariantCultureIgnoreCase)) >= 0)
             {
                 int jq = 0;
-                mSectOptions.jaj = -1.0 * ggBasic.extractInitialNumber(str.Substring(ip + 5), ref jq);
+                mSectOptions.mExtendEnd = -1.0 * ggBasic.extractInitialNumber(str.Substring(ip + 5), ref jq);
             }
             if ((ip = str.IndexOf(StringTable.Get(13068), StringComparison.InvariantCultureIgnoreCase)) >= 0)
             {
                 int jq = 0;
-                mSectOptions.jak = ggBasic.extractInitialNumber(str.Substring(ip + 4), ref jq);
+                mSectOptions.mExtrapolate = ggBasic.extractInitialNumber(str.Substring(ip + 4), ref jq);
             }
-            if (str.IndexOf(StringTable.Get(13079), StringComparison.InvariantCultureIgnoreCase) >= 0) mSectOptions.jal = true;
-            if (str.IndexOf(StringTable.Get(13074), StringComparison.InvariantCultureIgnoreCase) >= 0) mSectOptions.jam = false;
+            if (str.IndexOf(StringTable.Get(13079), StringComparison.InvariantCultureIgnoreCase) >= 0) mSectOptions.mNoRun = true;
+            if (str.IndexOf(StringTable.Get(13074), StringComparison.InvariantCultureIgnoreCase) >= 0) mSectOptions.mSolid = false;
             if (str.IndexOf(StringTable.Get(13085), StringComparison.InvariantCultureIgnoreCase) >= 0) this.mCap = false;
 
                     
@@ -602,7 +615,7 @@ namespace ZenviNia.Structure.Props
                     if (this.mSectProps != null)
                         this.mSectProps.genGeomXSect(Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance);
                     else
-                        ggBasic.printMessage(string.Concat(new object[] { StringTable.Get(13080), mID, StringTable.Get(13103), Def }));
+                        ggBasic.printMessage(string.Concat(new object[] { StringTable.Get(13080), ID, StringTable.Get(13103), Def }));
                 } catch (Exception) { }
             }
             Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance = fac;
@@ -611,14 +624,14 @@ namespace ZenviNia.Structure.Props
         /// <remarks/>
         public StructPropSec(SerializationInfo info, StreamingContext context)
         {
-            this.initFromFields(StructModelBase.aju.__n7097acaff887f30a1ada2cdc(info.GetString(StructModelBase.ake)));
+            this.initFromFields(getFields(info.GetString(StructureModel.mUserStringKey)));
         }
 
         [SecurityPermissionAttribute(SecurityAction.LinkDemand, Flags = SecurityPermissionFlag.SerializationFormatter)]
         /// <remarks/>
         public void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            info.AddValue(StructModelBase.ake, this.ToString());
+            info.AddValue(StructureModel.mUserStringKey, this.ToString());
         }
 
 		/// <remarks/>
@@ -631,7 +644,7 @@ namespace ZenviNia.Structure.Props
 		internal static StructPropSec Parse(string[] astr)
 		{
             if (astr == null) return null;
-            string ks = StructModelBase.aju.getKeyWord(astr[0]);
+            string ks = TextTools.getKeyWord(astr[0]);
 			if (string.Compare(ks , StringTable.Get(12995), true) == 0 || string.Compare(ks , StringTable.Get(13143), true) == 0)
 			{
 				var l = new StructPropSec();
@@ -649,11 +662,11 @@ namespace ZenviNia.Structure.Props
             int i = 1;
             var le = arrText.GetUpperBound(0);
             if (le < 0) return;
-            String keyword = StructModelBase.aju.getKeyWord(arrText[0]);
+            String keyword = TextTools.getKeyWord(arrText[0]);
             if (string.Compare(keyword, StringTable.Get(12995), true) == 0)
             {
-                mID = Int32.Parse(arrText[i++]);
-                mName = arrText[i++];
+                ID = Int32.Parse(arrText[i++]);
+                Name = arrText[i++];
                 // The colour and material fields are skipped in this layout.
                 i = i + 2;
                 mDef = arrText[i++];
@@ -686,11 +699,11 @@ namespace ZenviNia.Structure.Props
                 }
                 catch (Exception) { }
             }
-            else if (string.Compare(StructModelBase.aju.getKeyWord(arrText[0]), StringTable.Get(13143), true) == 0)
+            else if (string.Compare(TextTools.getKeyWord(arrText[0]), StringTable.Get(13143), true) == 0)
             {
-                mID = Int32.Parse(arrText[i++]);
-                mName = arrText[i++];
-                mStrMaterial = StructMaterial.aqb(arrText[i++]).mName;
+                ID = Int32.Parse(arrText[i++]);
+                Name = arrText[i++];
+                mStrMaterial = StructMaterial.fromTypeName(arrText[i++]).Name;
                 mDef = arrText[i++];
                 mSecType = (TYPE)Enum.Parse(typeof(TYPE), arrText[i++]);
                 mCost = Double.Parse(arrText[i++], ggBasic.ni);
@@ -712,8 +725,8 @@ namespace ZenviNia.Structure.Props
             }
             // Insertion point, cap and mesh settings come from the code word attached to the
             // keyword, not from the positional fields.
-            String codeWord = StructModelBase.aju.aum(arrText[0]);
-            String sData = StructModelBase.aju.aun(codeWord, StringTable.Get(13145));
+            String codeWord = TextTools.parseSID(arrText[0]);
+            String sData = TextTools.getTag(codeWord, StringTable.Get(13145));
             try
             {
                 if (sData != null)
@@ -723,10 +736,10 @@ namespace ZenviNia.Structure.Props
                 }
             } catch (Exception) { }
 
-            if (StructModelBase.aju.aun(codeWord, StringTable.Get(13155)) != null)
+            if (TextTools.getTag(codeWord, StringTable.Get(13155)) != null)
                     mCap = false;
 
-            if (StructModelBase.aju.aun(codeWord, StringTable.Get(13162)) != null)
+            if (TextTools.getTag(codeWord, StringTable.Get(13162)) != null)
                     Mesh = true;
             // The code word is kept so ToString can write the same options back.
             mSID = codeWord;
@@ -742,17 +755,17 @@ namespace ZenviNia.Structure.Props
             // The option code word is only written when one already exists or a setting differs
             // from the default. The defaults are centroid insertion, capped, not meshed and not
             // virtual.
-            if (mSID != "" || !(mIP == InsertPoint.CENTROID && mCap && !Mesh && mStatus != STATUS.VIRTUALGH))
+            if (mSID != "" || !(mIP == InsertPoint.CENTROID && mCap && !Mesh && Status != STATUS.VIRTUALGH))
                 {
-                    if (mIP != InsertPoint.CENTROID) mSID = StructModelBase.aju.aup(mSID, StringTable.Get(13145), mIP.ToString());
-                    if (!mCap) mSID = StructModelBase.aju.aup(mSID, StringTable.Get(13155), ""); 
-                        else mSID = StructModelBase.aju.auo(mSID, StringTable.Get(13155));
-                    if (Mesh) mSID = StructModelBase.aju.aup(mSID, StringTable.Get(13162), "");
-                        else mSID = StructModelBase.aju.auo(mSID, StringTable.Get(13162));
-                    if (mStatus == STATUS.VIRTUALGH) mSID = StructModelBase.aju.aup(mSID , StringTable.Get(9360) , StringTable.Get(8305));
+                    if (mIP != InsertPoint.CENTROID) mSID = TextTools.setTag(mSID, StringTable.Get(13145), mIP.ToString());
+                    if (!mCap) mSID = TextTools.setTag(mSID, StringTable.Get(13155), ""); 
+                        else mSID = TextTools.removeTag(mSID, StringTable.Get(13155));
+                    if (Mesh) mSID = TextTools.setTag(mSID, StringTable.Get(13162), "");
+                        else mSID = TextTools.removeTag(mSID, StringTable.Get(13162));
+                    if (Status == STATUS.VIRTUALGH) mSID = TextTools.setTag(mSID , StringTable.Get(9360) , StringTable.Get(8305));
                     s = s + StringTable.Get(9371) + mSID;
                 }
-            s = s + StringTable.Get(8327) + mID + StringTable.Get(8327) + mName 
+            s = s + StringTable.Get(8327) + ID + StringTable.Get(8327) + Name 
 				+ StringTable.Get(8327) + ggBasic.colorString(mColor)
 				+ StringTable.Get(8327) + getMaterial()
 				+ StringTable.Get(8327) + mDef
@@ -789,9 +802,9 @@ namespace ZenviNia.Structure.Props
                 mKeyWord,
                 c,
                 StringTable.Get(10107),
-                mID,
+                ID,
                 c,
-                mName.Replace(StringTable.Get(8305), StringTable.Get(8300)),
+                Name.Replace(StringTable.Get(8305), StringTable.Get(8300)),
                 c,
                 Def,
                 c,
@@ -927,7 +940,7 @@ namespace ZenviNia.Structure.Props
             }
             int layer = this.get3DLayer();
             RhinoObject rhinoObject;
-            double jak = this.mSectOptions.jak;
+            double jak = this.mSectOptions.mExtrapolate;
             // A factor of 1.0 means a uniform section. The block is then the section's own brep or
             // mesh, depending on Mesh.
             if (jak == 1.0)
@@ -1109,7 +1122,7 @@ namespace ZenviNia.Structure.Props
                 if (flag19)
                 {
                     // Tapered tees are copied without applying scale.
-                    this.mSectProps = new StructTapTeeProperties("", structTapTeeProperties.ily, structTapTeeProperties.ilz, structTapTeeProperties.inq, structTapTeeProperties.inr, structTapTeeProperties.ime);
+                    this.mSectProps = new StructTapTeeProperties("", structTapTeeProperties.h, structTapTeeProperties.b, structTapTeeProperties.tw, structTapTeeProperties.mTw2, structTapTeeProperties.tf);
                     this.mDef = this.mSectProps.ToString();
                     return true;
                 }
@@ -1187,8 +1200,8 @@ namespace ZenviNia.Structure.Props
                 }
                 // Any other planar curve becomes a polyline section at scale 1.0, and its title is
                 // used as the definition.
-                Polyline pl = adq.jex(curve, tol);
-                this.mSectProps = new acb(pl, 1.0);
+                Polyline pl = ElementGeometry.toPolyline(curve, tol);
+                this.mSectProps = new StructPolygonProperties(pl, 1.0);
                 this.mDef = this.mSectProps.Title;
                 return true;
             }
@@ -1247,16 +1260,16 @@ namespace ZenviNia.Structure.Props
                                 }
                             }
                             List<Polyline> pllVoid = new List<Polyline>();
-                            pllVoid.Add(adq.jex(array[num], tol));
+                            pllVoid.Add(ElementGeometry.toPolyline(array[num], tol));
                             for (int i = 0; i < array.Length; i++)
                             {
                                 bool flag12 = i != num;
                                 if (flag12)
                                 {
-                                    pllVoid.Add(adq.jex(array[i], tol));
+                                    pllVoid.Add(ElementGeometry.toPolyline(array[i], tol));
                                 }
                             }
-                            this.mSectProps = new acb(pllVoid, tol, 1.0);
+                            this.mSectProps = new StructPolygonProperties(pllVoid, tol, 1.0);
                             this.mDef = this.mSectProps.Title;
                             return true;
                         }
@@ -1284,7 +1297,7 @@ namespace ZenviNia.Structure.Props
                 double scaleToCAD = GGRhino.GGRhino.mScaleToCAD;
                 // The plane is built at the start of the line from the orientation point and
                 // angle. Its Z axis becomes the extrusion's up direction.
-                Plane plane = adq.jfr(lineCurve.Domain.Min, orientPoint, orientAngle, lineCurve);
+                Plane plane = ElementGeometry.planeAt(lineCurve.Domain.Min, orientPoint, orientAngle, lineCurve);
                 List<Curve> list = this.getProfileCurves(ip);
                 bool flag2 = list == null;
                 if (flag2)
@@ -1369,7 +1382,7 @@ namespace ZenviNia.Structure.Props
             }
             else
             {
-                Plane plane = adq.jfr(t, orientPoint, orientAngle, curve);
+                Plane plane = ElementGeometry.planeAt(t, orientPoint, orientAngle, curve);
                 Point3d midPoint = plane.Origin;
                 // The origin is converted from CAD to SI so the section can be placed in SI. The
                 // whole result is then converted back with mXformToCAD.
@@ -1425,7 +1438,7 @@ namespace ZenviNia.Structure.Props
                 return null;
             }
             curve = curve.DuplicateCurve();
-            Rhino.Geometry.Plane plane = adq.jfr(crv.Domain.Min, orientPoint, orientAngle, crv);
+            Rhino.Geometry.Plane plane = ElementGeometry.planeAt(crv.Domain.Min, orientPoint, orientAngle, crv);
             Rhino.Geometry.Transform transform = Rhino.Geometry.Transform.ChangeBasis(plane, Rhino.Geometry.Plane.WorldXY);
             curve.Transform(transform);
             return curve;
@@ -1454,7 +1467,7 @@ namespace ZenviNia.Structure.Props
                     // The unit-length mesh is stretched along X by the path length and then placed
                     // on the start plane, as in the straight brep sweep.
                     Transform transform = Transform.Scale(Plane.WorldXY, length, 1.0, 1.0);
-                    Plane plane = adq.jfr(pathCurve.Domain.Min, orientPoint, orientAngle, pathCurve);
+                    Plane plane = ElementGeometry.planeAt(pathCurve.Domain.Min, orientPoint, orientAngle, pathCurve);
                     Transform xform = Transform.ChangeBasis(plane, Plane.WorldXY);
                     transform = xform * transform;
                     mesh.Transform(transform);
@@ -1477,7 +1490,7 @@ namespace ZenviNia.Structure.Props
             else
             {
                 StructElem structElem = new StructElem();
-                structElem.qqi = orientAngle;
+                structElem.OrientAngle = orientAngle;
                 bool flag2 = pathCurve == null;
                 if (flag2)
                 {
@@ -1485,7 +1498,7 @@ namespace ZenviNia.Structure.Props
                 }
                 else
                 {
-                    Plane plane = structElem.agn(pathCurve.Domain.Min, orientPoint, pathCurve);
+                    Plane plane = structElem.getPlaneAt(pathCurve.Domain.Min, orientPoint, pathCurve);
                     bool flag3 = pathCurve.IsLinear(tol);
                     if (flag3)
                     {
@@ -1647,10 +1660,10 @@ namespace ZenviNia.Structure.Props
 				// The digit count of the largest ID gives the prefix length. For example, a
 				// largest ID of 250 gives log10 = 2.39, which rounds down to 2. Values below 1 are
 				// clamped to 1, which gives 0.
-				double d = Math.Log10 (Math.Max(mModel.akf.isd.Last , 1));
+				double d = Math.Log10 (Math.Max(ProjectContext.ModelRegistry.Sections.Last , 1));
 				int r = (int) Math.Floor(d);
 				
-				mInd3DLayer = GGRhino.GGRhino.findLayer(genName(r).Replace(StringTable.Get(8303),  "").Replace(StringTable.Get(8298)  , "") , StructModelBase.ajr.iux , true , mColor).LayerIndex;
+				mInd3DLayer = GGRhino.GGRhino.findLayer(genName(r).Replace(StringTable.Get(8303),  "").Replace(StringTable.Get(8298)  , "") , ProjectContext.layers.m_3d , true , mColor).LayerIndex;
 			}
 			return mInd3DLayer;
 		}

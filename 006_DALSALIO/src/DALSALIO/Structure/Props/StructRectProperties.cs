@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using Rhino.Geometry;
 using ZenviNia.Structure.Props;
-using dalsaLioCommon;
-using ggResourceLibrary;
+
+
 using ETABSv1;
 using ZenviNia.IFC;
 
@@ -139,13 +139,13 @@ namespace ZenviNia.Structure.Props
             StructSectMesh xsectMesh = new StructSectMesh(rhinoVertices, crvInds, crvIndsWF);
 
             // Passing the cap indices produces end caps on the extruded mesh.
-            mesh3d = GeomXsect.uniformTransformedMesh(xsectMesh, len);
+            mesh3d = GeomXsect.CreateSectMesh(xsectMesh, len);
 
             //fully exposed sections let the base ones handle it
             xsectMesh = new StructSectMesh(rhinoVertices, new List<int>(), crvIndsWF);
 
             // An empty cap list gives the same extrusion without end caps.
-            mesh3dNoCap = GeomXsect.uniformTransformedMesh(xsectMesh, len);
+            mesh3dNoCap = GeomXsect.CreateSectMesh(xsectMesh, len);
 
             // A rectangle has no fillets, so the variants without fillets are copies of the ones
             // with them.

@@ -30,8 +30,8 @@ namespace ZenviNia.Structure.Props
         {
             return
                 "PROP DENS UNI" + " " +
-                mID + " " +
-                mName + " " +
+                ID + " " +
+                Name + " " +
                 mDensity.ToString(ggBasic.emptyCulture);
         }
     }
@@ -71,7 +71,7 @@ namespace ZenviNia.Structure.Props
             // Stiffness and ratio use the invariant-style culture, while the enums use their plain
             // names.
             return "PROP SPACER" + " " +
-                mID + " " + mName + " " + ggBasic.colorString(mColor) + " " +
+                ID + " " + Name + " " + ggBasic.colorString(mColor) + " " +
                 mAxis + " " + mSpacerType + " "+mLengthType+" "+ mStiffness.ToString(ggBasic.emptyCulture) + " " +
                 mRatio.ToString(ggBasic.emptyCulture);
         }
@@ -110,8 +110,8 @@ namespace ZenviNia.Structure.Props
             if (mAxis < 0) sax = "MINOR";
             return
                 "PROP STRESS1DCOMP" + " " +
-                mID + " " +
-                mName + " " +
+                ID + " " +
+                Name + " " +
                 sax + " " +
                 mStress.ToString(ggBasic.emptyCulture);
         }
@@ -145,7 +145,7 @@ namespace ZenviNia.Structure.Props
         {
             return
                 "PROP STRESS2DREINF" + " " +
-                mID + " " + mName + " " +
+                ID + " " + Name + " " +
                 mStressX.ToString(ggBasic.emptyCulture) + " " + mStressY.ToString(ggBasic.emptyCulture);
         }
     }
@@ -196,7 +196,7 @@ namespace ZenviNia.Structure.Props
         {
             return
                 "PROP PANEL SHELL" + " " +
-                mID + " " + mName + " " + ggBasic.colorString(mColor) + " " +
+                ID + " " + Name + " " + ggBasic.colorString(mColor) + " " +
                 mPattern.ToString() + " " +
                 mEdge;
         }

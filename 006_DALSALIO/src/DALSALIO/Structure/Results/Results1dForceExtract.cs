@@ -39,7 +39,7 @@ namespace ZenviNia.Structure.Results
         public Results1dForceExtract(List<int> elements, int resultcase,
             bool Fx, bool Fy, bool Fz, bool Mxx, bool Myy, bool mZZ,
             Results1DOption opt,
-            bool combo, StructModelBase mb)
+            bool combo, StructureAnalysisModel mb)
             : base(elements, resultcase, combo, mb)
         {
             mFx = Fx;
@@ -50,7 +50,7 @@ namespace ZenviNia.Structure.Results
             mMzz = mZZ;
             mOpt = opt;
         }
-        internal override object extractResult(cSapModel model)
+        internal override object ExtractResults(cSapModel model, string forceUnit, string lengthUnit)
         {
             return null;
         }
@@ -58,7 +58,7 @@ namespace ZenviNia.Structure.Results
         /// Returns one result set per selected component, in the order Fx, Fy, Fz, Mxx, Myy, Mzz.
         /// Returns null if the case or combination is missing or cannot be selected for output.
         /// </summary>
-        internal List<ResultSet1dElements> extractResultList(cSapModel model, string forceUnit, string lengthUnit)
+        internal List<object> Extract1dForces(cSapModel model, string forceUnit, string lengthUnit)
         {
             //要输出之前，取消所有工况的选择
             model.Results.Setup.DeselectAllCasesAndCombosForOutput();
@@ -70,38 +70,38 @@ namespace ZenviNia.Structure.Results
             // All earlier selections are cleared first, so FrameForce reports only this case or
             // combination and no rows from a case selected by an earlier call.
             int retCombo;
-            if (mIsCombo)
+            if (IsCombo)
             {
                 // Combinations are looked up in itb and plain load cases in itc, by the same index
                 // mCase.
-                csa = mModel.akf.itb[mCase];
+                csa = Model.ModelRegistry.LoadCombinations[ResultCaseIndex];
                 if (csa == null)
                 {
                     return null;
                 }
-                retCombo = model.Results.Setup.SetComboSelectedForOutput(csa.mName, true);
+                retCombo = model.Results.Setup.SetComboSelectedForOutput(csa.Name, true);
                 // A nonzero return means the API did not select the combination. The method stops
                 // here and no partial data is returned.
                 if (retCombo != 0)
                 {
-                    ggBasic.printMessage(StringTable.Get(120037) + csa.mName);
+                    ggBasic.printMessage(StringTable.Get(120037) + csa.Name);
                     return null;
                 }
             }
             else
             {
-                csa = mModel.akf.itc[mCase];
+                csa = Model.ModelRegistry.LoadCases[ResultCaseIndex];
                 if (csa == null)
                 {
                     return null;
                 }
                 // A nonzero return means the API did not select the load case, so the method stops
                 // before any frame is queried.
-                retCombo = model.Results.Setup.SetCaseSelectedForOutput(csa.mName, true);
+                retCombo = model.Results.Setup.SetCaseSelectedForOutput(csa.Name, true);
                 if (retCombo != 0)
                 {
                     ggBasic.printMessage(StringTable.Get(12957) +
-                        csa.mName);
+                        csa.Name);
                     return null;
                 }
             }
@@ -135,46 +135,46 @@ namespace ZenviNia.Structure.Results
             if (mFx)
             {
                 // The label text comes from aev.qms. The unit is the force unit alone.
-                rx = new ResultSet1dElements(mIDs, csa.mName, StringTable.Get(120239), forceUnit);
+                rx = new ResultSet1dElements(ObjectIds, csa.Name, StringTable.Get(120239), forceUnit);
                 data.Add(rx);
             }
             if (mFy)
             {
-                ry = new ResultSet1dElements(mIDs, csa.mName, StringTable.Get(120236), forceUnit);
+                ry = new ResultSet1dElements(ObjectIds, csa.Name, StringTable.Get(120236), forceUnit);
                 data.Add(ry);
 
             }
             if (mFz)
             {
-                rz = new ResultSet1dElements(mIDs, csa.mName, StringTable.Get(120233), forceUnit);
+                rz = new ResultSet1dElements(ObjectIds, csa.Name, StringTable.Get(120233), forceUnit);
                 data.Add(rz);
             }
             if (mMxx)
             {
                 // The moment unit is the force unit joined to the length unit. For example, "kN"
                 // and "m" give "kNm".
-                xx = new ResultSet1dElements(mIDs, csa.mName, StringTable.Get(120246), forceUnit + lengthUnit);
+                xx = new ResultSet1dElements(ObjectIds, csa.Name, StringTable.Get(120246), forceUnit + lengthUnit);
                 data.Add(xx);
             }
             if (mMyy)
             {
-                yy = new ResultSet1dElements(mIDs, csa.mName, StringTable.Get(120242), forceUnit + lengthUnit);
+                yy = new ResultSet1dElements(ObjectIds, csa.Name, StringTable.Get(120242), forceUnit + lengthUnit);
                 data.Add(yy);
             }
             if (mMzz)
             {
-                zz = new ResultSet1dElements(mIDs, csa.mName, StringTable.Get(120254), forceUnit + lengthUnit);
+                zz = new ResultSet1dElements(ObjectIds, csa.Name, StringTable.Get(120254), forceUnit + lengthUnit);
                 data.Add(zz);
             }
             // The inner lists of each set are appended only for frames that return more than one
             // station with a zero return code. Their positions therefore follow the successful
-            // frames and need not line up with mIDs by index.
-            for (int element = 0; element < mIDs.Count; ++element)
+            // frames and need not line up with ObjectIds by index.
+            for (int element = 0; element < ObjectIds.Count; ++element)
             {
                 // The frame is found through isi by its ID and queried by its name as an element.
-                Structure.j frame = (Structure.j)mModel.akf.isi[mIDs[element]];
+                Elements.StructElem frame = Model.ModelRegistry.Elements2[ObjectIds[element]];
 
-                int outRet = model.Results.FrameForce(frame.mName, ETABSv1.eItemTypeElm.Element, ref mNumberResults,
+                int outRet = model.Results.FrameForce(frame.Name, ETABSv1.eItemTypeElm.Element, ref mNumberResults,
                     ref Obj,
                     ref ObjSta,
                     ref Elm,
@@ -199,12 +199,12 @@ namespace ZenviNia.Structure.Results
                             // the interior positions from ElmSta. For 5 stations this gives
                             // afk[0], ElmSta[1], ElmSta[2], ElmSta[3], afk[1].
                             List<double> pos = new List<double>(mNumberResults);
-                            pos.Add(frame.afk[0]);
+                            pos.Add(frame.mNodes[0]);
                             for (int i = 1; i < mNumberResults - 1; ++i)
                             {
                                 pos.Add((double)ElmSta.GetValue(i));
                             }
-                            pos.Add(frame.afk[1]);
+                            pos.Add(frame.mNodes[1]);
                             // The same pos list is added to every selected component for this
                             // frame, so all components share one object.
                             if (mFx)
@@ -406,8 +406,8 @@ namespace ZenviNia.Structure.Results
                             // first station and one from the last. The pos list holds only the afk
                             // end positions.
                             List<double> pos = new List<double>(2);
-                            pos.Add(frame.afk[0]);
-                            pos.Add(frame.afk[1]);
+                            pos.Add(frame.mNodes[0]);
+                            pos.Add(frame.mNodes[1]);
                             // With 7 stations, lastIndex is 6, and stations 1 to 5 are ignored
                             // both for the stored values and for max and min.
                             int lastIndex = mNumberResults - 1;
@@ -611,11 +611,11 @@ namespace ZenviNia.Structure.Results
                 {
                     // A failed frame is reported and skipped, and the loop goes on to the next
                     // element.
-                    ggBasic.printMessage(StringTable.Get(120149) + frame.mName);
+                    ggBasic.printMessage(StringTable.Get(120149) + frame.Name);
                 }
             }
             // The list is empty when no component flag was set.
-            return data;
+            return new List<object>(data);
         }
     }
 }

@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using ETABSv1;
-using ggBasic;
-using ZenviNia.Structure.GGPoint;
+using ZenviNia;
+using ZenviNia.Structure.Elements;
 using ZenviNia.Structure.SAP;
 using ZenviNia.Structure.StructLoads;
-using ZenviNia.Structure.Structure;
+using ZenviNia.Structure;
 using Rhino.Geometry;
-using ZenviNia.Structure.FormFinding;
+using System.Linq;
 
 namespace ZenviNia.Structure.Results
 {
@@ -24,14 +24,14 @@ namespace ZenviNia.Structure.Results
         /// </summary>
         /// <param name="opt">options to control calculated values and OutputXXXX value</param>
         /// <param name="combo">if true then resultCase is in fact Combo Case</param>
-        public Results2dPrincipalStress(List<int> elements, int resultcase, Results2DOption opt, bool combo, StructModelBase mb)
+        public Results2dPrincipalStress(List<int> elements, int resultcase, Results2DOption opt, bool combo, StructureAnalysisModel mb)
             : base(elements, resultcase, opt, combo, mb)
         {
-            avy = opt;
+            mOptions = opt;
         }
 
         //not valid - linked in generic
-        internal override object extractResult(cSapModel model)
+        internal override object ExtractResults(cSapModel model, string forceUnit, string lengthUnit)
         {
             return null;
         }
@@ -44,7 +44,7 @@ namespace ZenviNia.Structure.Results
         /// The class also contains the list of element ids for which the data was extracted.
         /// </summary>
         /// <returns></returns>
-        internal ResultSet2dElementsPrincipalStress extractResultList(cSapModel model)
+        internal ResultSet2dElementsPrincipalStress ExtractPrincipalStresses(cSapModel model)
         {
             //allocate memory
             List<Point3d> points = new List<Point3d>();
@@ -53,19 +53,19 @@ namespace ZenviNia.Structure.Results
             List<double> maj = new List<double>();
             List<double> min = new List<double>();
             string caseName = "";
-            for (int i = 0; i < mIDs.Count; i++)
+            for (int i = 0; i < ObjectIds.Count; i++)
             {
-                // mIDs holds keys into mModel.areas; each one must be present there, otherwise the
+                // ObjectIds holds keys into mModel.areas; each one must be present there, otherwise the
                 // lookup throws rather than being skipped.
-                SAPArea area = mModel.areas.Values[mIDs[i]];//wrap using unique interface
+                SAPArea area = Model.ModelRegistry.Areas[ObjectIds[i]];//wrap using unique interface
                 // A null result means this area has no shell stresses for mCase; the area is left
-                // out of every list, so the lists can end up shorter than mIDs.
-                AreaStressShell ass = AreaStressShell.getAreaStressShell(model, mModel, area, mCase);
+                // out of every list, so the lists can end up shorter than ObjectIds.
+                AreaStressShell ass = AreaStressShell.extractStress(model, Model, area, ResultCaseIndex);
                 if (ass != null)
                 {
                     // Every area that succeeds overwrites this, so the result set is labelled with
                     // the name taken from the last area that had stresses.
-                    caseName = ass.areaObject.Name;
+                    caseName = ass.lcase.Name;
                     Plane orientation = area.getOrientation();
                     points.Add(orientation.Origin);
                     Vector3d major = orientation.XAxis;
@@ -78,7 +78,7 @@ namespace ZenviNia.Structure.Results
                     List<double> nt2 = ass.S12Top;
                     // Top-face results are used by default; only when avy.mTop is false are all
                     // three lists swapped to the bottom face.
-                    if (!avy.Top)
+                    if (!mOptions.Top)
                     {
                         ang = ass.SAngleBot;
                         nt1 = ass.S11Bot;
@@ -99,7 +99,7 @@ namespace ZenviNia.Structure.Results
                         // element plane and remain perpendicular to each other.
                         major.Rotate(angle, orientation.ZAxis);
                         minor.Rotate(angle, orientation.ZAxis);
-                        if (avy.mAbsolute)
+                        if (mOptions.AbsoluteValues)
                         {
                             double abm1 = Math.Abs((nt1[0] + nt1[1] + nt1[2] + nt1[3]) / 4.0);
                             double abm2 = Math.Abs((nt2[0] + nt2[1] + nt2[2] + nt2[3]) / 4.0);
@@ -144,7 +144,7 @@ namespace ZenviNia.Structure.Results
                         angle = angle * Math.PI / 180.0; // convert to radians (easier units to work with)
                         major.Rotate(angle, orientation.ZAxis);
                         minor.Rotate(angle, orientation.ZAxis);
-                        if (avy.mAbsolute)
+                        if (mOptions.AbsoluteValues)
                         {
                             double abm1 = Math.Abs((nt1[0] + nt1[1] + nt1[2]) / 3.0);
                             double abm2 = Math.Abs((nt2[0] + nt2[1] + nt2[2]) / 3.0);
@@ -176,12 +176,12 @@ namespace ZenviNia.Structure.Results
                 }
                 else
                 {
-                    GGUtility.printMessage(GlobalStrings.Error_Could_not_get_results_for + area.mName);
+                    ggBasic.printMessage(GlobalStrings.Error_Could_not_get_results_for + area.Name);
                 }
             }
-            // mIDs is passed unchanged even when areas were skipped, so the ids may not line up
+            // ObjectIds is passed unchanged even when areas were skipped, so the ids may not line up
             // with the other lists by position.
-            return new ResultSet2dElementsPrincipalStress(mIDs, caseName, points, MajorAxisVectors, MinorAxisVectors, maj, min);
+            return new ResultSet2dElementsPrincipalStress(ObjectIds, caseName, points, MajorAxisVectors, MinorAxisVectors, maj, min);
         }//end extractResultList
     }//end class
 }

@@ -13,11 +13,15 @@ namespace ZenviNia.Structure.Results
         internal Results2DOption mOptions;
 
         public ResultsExtract2d() : base() { }
-        public ResultsExtract2d(List<int> elements, int resultcase, Results2DOption opt, bool combo, StructModelBase mb) : base(elements, resultcase, combo, mb)
+        public ResultsExtract2d(List<int> elements, int resultcase, Results2DOption opt, bool combo, StructureAnalysisModel mb) : base(elements, resultcase, combo, mb)
         {
 
             this.mOptions = opt; 
         }
+        /// <summary>
+        /// The results of ExtractResults as one entry; an extractor giving several overrides it.
+        /// </summary>
+        internal virtual List<object> Extract2dResults(cSapModel model, string forceUnit, string lengthUnit) => new List<object>() { ExtractResults(model, forceUnit, lengthUnit) };
 
 
         /// <summary>
@@ -57,24 +61,24 @@ namespace ZenviNia.Structure.Results
             /// <summary>
             /// ind indexes the model's load case list; null is returned on any failure.
             /// </summary>
-            internal static AreaStressShell extractStress(cSapModel model, StructModelBase mModel, SAPArea grp, int ind)
+            internal static AreaStressShell extractStress(cSapModel model, StructureAnalysisModel mModel, SAPArea grp, int ind)
             {
                 // Clears earlier output selections so only the one case chosen below is reported;
                 // otherwise rows from other cases would mix in.
                 int ret = model.Results.Setup.DeselectAllCasesAndCombosForOutput();
                 SAPLoadCase lc;
 
-                lc = mModel.mLists.LoadCases[ind];
+                lc = mModel.ModelRegistry.LoadCases[ind];
                 if (lc == null)
                     return null;
 
-                // Cases are chosen by name, so lc.mName must match a case name in the analysis
+                // Cases are chosen by name, so lc.Name must match a case name in the analysis
                 // model.
-                ret = model.Results.Setup.SetCaseSelectedForOutput(lc.mName, true);
+                ret = model.Results.Setup.SetCaseSelectedForOutput(lc.Name, true);
 
                 if (ret != 0)
                 {
-                    ggBasic.printMessage("error on setting case selected for output: " + lc.mName);
+                    ggBasic.printMessage("error on setting case selected for output: " + lc.Name);
                     return null;
                 }
                 // These one-element arrays only give the ref parameters a starting value; the API
@@ -107,7 +111,7 @@ namespace ZenviNia.Structure.Results
 
                 // The area name is looked up as an element; the reference arguments mix top,
                 // bottom and average values, so keep this order.
-                ret = model.Results.AreaStressShell(grp.mName, ETABSv1.eItemTypeElm.Element, ref NumberResults, ref Obj, ref Elm, ref PointElm, ref loadCase, ref StepType, ref StepNum, ref S11Top, ref S22Top, ref S12Top, ref SMaxTop, ref SMinTop, ref SAngleTop, ref SVMTop,
+                ret = model.Results.AreaStressShell(grp.Name, ETABSv1.eItemTypeElm.Element, ref NumberResults, ref Obj, ref Elm, ref PointElm, ref loadCase, ref StepType, ref StepNum, ref S11Top, ref S22Top, ref S12Top, ref SMaxTop, ref SMinTop, ref SAngleTop, ref SVMTop,
                    ref S11Bot, ref S22Bot, ref S12Bot, ref SMaxBot, ref SMinBot, ref SAngleBot, ref SVMBot, ref S13Avg, ref S23Avg, ref SMaxAvg, ref SAngleAvg);
 
                 // Each array is copied into a new List, so later use does not depend on the arrays

@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using ETABSv1;
-using ggBasic;
-using ZenviNia.Structure.AbsoluteConstants;
+using ZenviNia;
+using System;
 using ZenviNia.Structure.SAP;
 using ZenviNia.Structure.StructLoads;
-using ZenviNia.Structure.Structure;
+using ZenviNia.Structure;
 using Rhino.Geometry;
 
 namespace ZenviNia.Structure.Results
@@ -14,7 +14,7 @@ namespace ZenviNia.Structure.Results
     /// </summary>
     public class ResultsExtractBaseReaction : ResultsExtract
     {
-        public ResultsExtractBaseReaction(int resultcase, bool combo, StructModelBase mb)
+        public ResultsExtractBaseReaction(int resultcase, bool combo, StructureAnalysisModel mb)
             : base(new List<int>(), resultcase, combo, mb)
         {  }
 
@@ -23,39 +23,39 @@ namespace ZenviNia.Structure.Results
         /// </summary>
         /// <param name="model">cSapModel</param>
         /// <returns>ResultBaseReaction</returns>
-        internal override object extractResult(cSapModel model)
+        internal override object ExtractResults(cSapModel model, string forceUnit, string lengthUnit)
         {
             // Output selection is persistent model state, so everything is cleared first;
             // otherwise cases chosen by an earlier extraction would also appear in this result.
             int ret = model.Results.Setup.DeselectAllCasesAndCombosForOutput();
 
             StructLoadAggregate sCase = null;
-            if (mIsCombo)
+            if (IsCombo)
             {
-                // mCase indexes either the combo table or the case table depending on mIsCombo;
+                // mCase indexes either the combo table or the case table depending on IsCombo;
                 // the same index means a different item in each.
-                sCase = mModel.loadCombos[mCase];
+                sCase = Model.ModelRegistry.LoadCombinations[ResultCaseIndex];
                 if (sCase == null)
                     return null;
                 // A nonzero return code from the API means failure; continuing would read results
                 // for whatever selection happened to be left over.
-                ret = model.Results.Setup.SetComboSelectedForOutput(sCase.mName, true);
+                ret = model.Results.Setup.SetComboSelectedForOutput(sCase.Name, true);
 
                 if (ret != 0)
                 {
-                    GGUtility.printMessage(GlobalStrings.Error_could_not_select_combo + sCase.mName);
+                    ggBasic.printMessage(GlobalStrings.Error_could_not_select_combo + sCase.Name);
                     return null;
                 }
             }
             else
             {
-                sCase = mModel.loadCases[mCase];
+                sCase = Model.ModelRegistry.LoadCases[ResultCaseIndex];
                 if (sCase == null)
                     return null;
-                ret = model.Results.Setup.SetCaseSelectedForOutput(sCase.mName,true);
+                ret = model.Results.Setup.SetCaseSelectedForOutput(sCase.Name,true);
                 if (ret != 0)
                 {
-                    GGUtility.printMessage(GlobalStrings.Error_could_not_select_case + sCase.mName);
+                    ggBasic.printMessage(GlobalStrings.Error_could_not_select_case + sCase.Name);
                     return null;
                 }
             }
@@ -63,7 +63,7 @@ namespace ZenviNia.Structure.Results
             // The arrays start empty or as placeholders, and BaseReact replaces them by reference
             // with arrays sized to the actual result count.
             int NumberResults = 1;
-            string[] GroupName = { sCase.mName };
+            string[] GroupName = { sCase.Name };
             string[] LoadCase = new string[0];
             double[] StepNum = new double[0];
             double[] fx = new double[0];
@@ -86,7 +86,7 @@ namespace ZenviNia.Structure.Results
             // The return code of BaseReact is not checked; only the count is used. Each component
             // falls back to 0 if its array came back empty, and only the first row is kept.
             if (NumberResults > 0)
-                return new ResultBaseReaction(sCase.mName, GlobalStrings.Base_Reaction, "", fx.Length > 0 ? fx[0] : 0,
+                return new ResultBaseReaction(sCase.Name, GlobalStrings.Base_Reaction, "", fx.Length > 0 ? fx[0] : 0,
                     fy.Length > 0 ? fy[0] : 0, fz.Length > 0 ? fz[0] : 0, mx.Length > 0 ? mx[0] : 0, my.Length > 0 ? my[0] : 0, mz.Length > 0 ? mz[0] : 0
                     , new Point3d(CentX, CentY, CentZ)); //return the first there should only be 1
 

@@ -22,15 +22,15 @@ namespace ZenviNia.Structure.Results
         /// </summary>
         public ResultsExtractModalFreq(SAPLoadCase resultcase)
         {
-            mCase = resultcase.mID;
-            mModel = resultcase.mModel;
+            ResultCaseIndex = resultcase.ID;
+            Model = resultcase.ProjectContext as StructureAnalysisModel;
         }
-        internal override object extractResult(cSapModel model)
+        internal override object ExtractResults(cSapModel model, string forceUnit, string lengthUnit)
         {
             // The modal table calls take the case name in results2. Clearing other selections
             // first keeps other cases out of the output.
             model.Results.Setup.DeselectAllCasesAndCombosForOutput();
-            SAPLoadCase ml = mModel.akf.itc[mCase];
+            SAPLoadCase ml = Model.ModelRegistry.LoadCases[ResultCaseIndex];
             if (ml == null)
             {
                 return null;
@@ -38,7 +38,7 @@ namespace ZenviNia.Structure.Results
             // The empty arrays are passed by ref and sized by each API call. numberresults is
             // overwritten by every call, so each loop uses the count from the call just before it.
             int numberresults = 0;
-            string[] results2 = new string[1] { ml.mName };
+            string[] results2 = new string[1] { ml.Name };
             string[] stepType = new string[0];
             double[] modes = new double[0];
             double[] period = new double[0];
@@ -75,7 +75,7 @@ namespace ZenviNia.Structure.Results
                                   ref freq, ref cfreq, ref eign);
             // results2 is passed by ref and may come back changed, so it is reset to the case name
             // before each call.
-            results2 = new string[1] { ml.mName };
+            results2 = new string[1] { ml.Name };
             model.Results.ModalParticipatingMassRatios(ref numberresults, ref results2,
                     ref stepType, ref modes, ref period,
                     ref UX, ref UY, ref UZ, ref SumUX, ref SumUY, ref SumUZ, ref RX, ref RY, ref RZ, ref SumRX, ref SumRY, ref SumRZ);
@@ -92,7 +92,7 @@ namespace ZenviNia.Structure.Results
                 vectorMassAccumalativeParticipatingRatio.Add(new Vector3d(SumUX[i], SumUY[i], SumUZ[i]));
                 vectorRotationMassAccumalativeParticipatingRatio.Add(new Vector3d(SumRX[i], SumRY[i], SumRZ[i]));
             }
-            results2 = new string[1] { ml.mName };
+            results2 = new string[1] { ml.Name };
 
             double[] perx = new double[0];
             double[] pery = new double[0];
@@ -146,21 +146,21 @@ namespace ZenviNia.Structure.Results
                     }
 
                     string nodename = node[i];
-                    StructNode node2 = mModel.akf.isn.atf(nodename);
+                    StructNode node2 = Model.ModelRegistry.Nodes.getByName(nodename);
                     // Nodes that are not found in isn are skipped, so a mode's point list can be
                     // shorter than its row count.
                     if (node2 != null)
                     {
                         // Each point is the node position displaced by U1, U2 and U3. Rotations
                         // are not applied.
-                        points.Add(node2.qqj + new Vector3d(U1[i], U2[i], U3[i]));
+                        points.Add(node2.mModelPt + new Vector3d(U1[i], U2[i], U3[i]));
                     }
                 }
                 // The last mode's points are added after the loop, because no mode change follows
                 // them.
                 PointMode.Add(points);
             }
-            return new ResultSetModalFreq(ml.mName, modes, period, freq, cfreq,
+            return new ResultSetModalFreq(ml.Name, modes, period, freq, cfreq,
                 eign, modalMass, modalStiff, vectorParticipationTranslationFactors,
                 vectorParticipationRotationFactors,
                 vectorMassParticipatingRatio, vectorMassAccumalativeParticipatingRatio,

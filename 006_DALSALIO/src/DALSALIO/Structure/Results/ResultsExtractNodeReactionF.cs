@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using ETABSv1;
-using ggBasic;
+using ZenviNia;
 using ZenviNia.Structure.SAP;
 using ZenviNia.Structure.StructLoads;
-using ZenviNia.Structure.Structure;
+using ZenviNia.Structure;
 using Rhino.Geometry;
 
 namespace ZenviNia.Structure.Results
@@ -15,7 +15,7 @@ namespace ZenviNia.Structure.Results
     /// </summary>
     public class ResultsExtractNodeReactionF : ResultsExtract
     {
-        public ResultsExtractNodeReactionF(List<int> ids, int resultcase, bool combo, StructModelBase mb)
+        public ResultsExtractNodeReactionF(List<int> ids, int resultcase, bool combo, StructureAnalysisModel mb)
             : base(ids, resultcase, combo, mb)
         { }
 
@@ -34,34 +34,34 @@ namespace ZenviNia.Structure.Results
         /// </summary>
         /// <param name="model">an ETABS model</param>
         /// <returns>ResultSetNode</returns>
-        internal override object extractResult(cSapModel model)
+        internal override object ExtractResults(cSapModel model, string forceUnit, string lengthUnit)
         {
             // Clear the previous output selection so that only this case or combination
             // contributes to the reactions.
             int ret = model.Results.Setup.DeselectAllCasesAndCombosForOutput();
             StructLoadAggregate sCase = null;
-            if (mIsCombo)
+            if (IsCombo)
             {
-                sCase = mModel.loadCombos[mCase];
+                sCase = Model.ModelRegistry.LoadCombinations[ResultCaseIndex];
                 if (sCase == null)
                     return null;
-                ret = model.Results.Setup.SetComboSelectedForOutput(sCase.mName, true);
+                ret = model.Results.Setup.SetComboSelectedForOutput(sCase.Name, true);
 
                 if (ret != 0)
                 {
-                    ggBasic.GGUtility.printMessage(GlobalStrings.Error_could_not_select_combo + sCase.mName);
+                    ggBasic.printMessage(GlobalStrings.Error_could_not_select_combo + sCase.Name);
                     return null;
                 }
             }
             else
             {
-                sCase = mModel.loadCases[mCase];
+                sCase = Model.ModelRegistry.LoadCases[ResultCaseIndex];
                 if (sCase == null)
                     return null;
-                ret = model.Results.Setup.SetCaseSelectedForOutput(sCase.mName, true);
+                ret = model.Results.Setup.SetCaseSelectedForOutput(sCase.Name, true);
                 if (ret != 0)
                 {
-                    GGUtility.printMessage(GlobalStrings.Error_could_not_select_case + sCase.mName);
+                    ggBasic.printMessage(GlobalStrings.Error_could_not_select_case + sCase.Name);
                     return null;
                 }
             }
@@ -80,12 +80,12 @@ namespace ZenviNia.Structure.Results
             bool hadPoint = false;
             int idx = 0;
             //search until a point is found
-            while ((idx < mIDs.Count) && (!hadPoint))
+            while ((idx < ObjectIds.Count) && (!hadPoint))
                 {
-                StructNode nd = mModel.nodes.Values[mIDs[idx]];
+                StructNode nd = Model.ModelRegistry.Nodes[ObjectIds[idx]];
                 // This seeding call asks for Element results, while the loop below asks for
                 // ObjectElm; the item type therefore differs between the seed node and the rest.
-                ret = model.Results.JointReact(nd.mName, eItemTypeElm.Element, ref NumberResults,
+                ret = model.Results.JointReact(nd.Name, eItemTypeElm.Element, ref NumberResults,
                     ref Obj, ref Elm, ref LoadCase, ref StepType, ref StepNum, ref F1, ref F2, ref F3, ref M1, ref M2, ref M3);
                     if (ret == 0)
                         {
@@ -93,7 +93,7 @@ namespace ZenviNia.Structure.Results
                             {
                             Vector3d vp = new Vector3d((double)F1.GetValue(0), (double)F2.GetValue(0), (double)F3.GetValue(0));
                             axisMax = vp; axisMin = vp;//setup
-                            goodIds.Add(mIDs[idx]);
+                            goodIds.Add(ObjectIds[idx]);
                             maj.Add(vp);
                             //found a non null point, use it to seed the max and min 
                             hadPoint = true;
@@ -101,17 +101,17 @@ namespace ZenviNia.Structure.Results
 
                         }
                     else
-                        GGUtility.printMessage(GlobalStrings.Error_in_call_to_JointReact_for_node + nd.mName);
+                        ggBasic.printMessage(GlobalStrings.Error_in_call_to_JointReact_for_node + nd.Name);
 
                     // The index advances whether or not a result was found, so the second loop
                     // resumes right after the seed node without reading it twice.
                     idx++;
                 }
             // Any failed calls here are skipped without a message, unlike in the seeding loop.
-            while (idx < mIDs.Count)
+            while (idx < ObjectIds.Count)
                 {
-                    StructNode nd = mModel.nodes.Values[mIDs[idx]];
-                    ret = model.Results.JointReact(nd.mName, eItemTypeElm.ObjectElm, ref NumberResults,
+                    StructNode nd = Model.ModelRegistry.Nodes[ObjectIds[idx]];
+                    ret = model.Results.JointReact(nd.Name, eItemTypeElm.ObjectElm, ref NumberResults,
                         ref Obj, ref Elm, ref LoadCase, ref StepType, ref StepNum, ref F1, ref F2, ref F3, ref M1, ref M2, ref M3);
                     if (ret == 0)
                         {
@@ -124,7 +124,7 @@ namespace ZenviNia.Structure.Results
                             axisMax = vp;
                         if (vp.Length < axisMin.Length)
                             axisMin = vp;
-                            goodIds.Add(mIDs[idx]);
+                            goodIds.Add(ObjectIds[idx]);
                             maj.Add(vp);
                             }
                         }
@@ -133,7 +133,7 @@ namespace ZenviNia.Structure.Results
 
             // If no node returned a result, the set is empty and max and min are both zero
             // vectors.
-            ResultSetNode jrs = new ResultSetNode(goodIds, sCase.mName, "F", " ",
+            ResultSetNode jrs = new ResultSetNode(goodIds, sCase.Name, "F", " ",
                 maj, axisMax, axisMin);
             return jrs;
         }  //extractResult

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using ETABSv1;
-using ggBasic;
+using ZenviNia;
 using ZenviNia.Structure.SAP;
 using ZenviNia.Structure.StructLoads;
-using ZenviNia.Structure.Structure;
+using ZenviNia.Structure;
 using Rhino.Geometry;
 
 namespace ZenviNia.Structure.Results
@@ -15,7 +15,7 @@ namespace ZenviNia.Structure.Results
     /// </summary>
     public class ResultsExtractNodeReactionM : ResultsExtract
     {
-        public ResultsExtractNodeReactionM(List<int> ids, int resultcase, bool combo, StructModelBase mb)
+        public ResultsExtractNodeReactionM(List<int> ids, int resultcase, bool combo, StructureAnalysisModel mb)
             : base(ids, resultcase, combo, mb)
         { }
 
@@ -34,28 +34,28 @@ namespace ZenviNia.Structure.Results
         /// </summary>
         /// <param name="model">an ETABS model</param>
         /// <returns>ResultSetNode</returns>
-        internal override object extractResult(ETABSv1.cSapModel model)
+        internal override object ExtractResults(ETABSv1.cSapModel model, string forceUnit, string lengthUnit)
         {
             // Clear the previous output selection so that only this case or combination
             // contributes to the reactions.
             int ret = model.Results.Setup.DeselectAllCasesAndCombosForOutput();
 
             StructLoadAggregate sCase = null;
-            if (mIsCombo)
-                sCase = mModel.loadCombos[mCase];
+            if (IsCombo)
+                sCase = Model.ModelRegistry.LoadCombinations[ResultCaseIndex];
             else
-                sCase = mModel.loadCases[mCase];
+                sCase = Model.ModelRegistry.LoadCases[ResultCaseIndex];
             // The table lookup and the null check are done once, then the selection call is
-            // branched by mIsCombo; the behaviour matches the force extractor.
+            // branched by IsCombo; the behaviour matches the force extractor.
             if (sCase == null)
                 return null;
-            if (mIsCombo)
-                ret = model.Results.Setup.SetComboSelectedForOutput(sCase.mName, true);
+            if (IsCombo)
+                ret = model.Results.Setup.SetComboSelectedForOutput(sCase.Name, true);
             else
-                ret = model.Results.Setup.SetCaseSelectedForOutput(sCase.mName, true);
+                ret = model.Results.Setup.SetCaseSelectedForOutput(sCase.Name, true);
             if (ret != 0)
             {
-                GGUtility.printMessage((mIsCombo ? GlobalStrings.Error_could_not_select_combo : GlobalStrings.Error_could_not_select_case) + sCase.mName);
+                ggBasic.printMessage((IsCombo ? GlobalStrings.Error_could_not_select_combo : GlobalStrings.Error_could_not_select_case) + sCase.Name);
                 return null;
             }
 
@@ -73,12 +73,12 @@ namespace ZenviNia.Structure.Results
             bool hadPoint = false;
             int idx = 0;
             //search until a point is found
-            while ((idx < mIDs.Count) && (!hadPoint))
+            while ((idx < ObjectIds.Count) && (!hadPoint))
             {
-                StructNode nd = mModel.nodes.Values[mIDs[idx]];
+                StructNode nd = Model.ModelRegistry.Nodes[ObjectIds[idx]];
                 // The seed uses Element results and the loop below uses ObjectElm, the same as in
                 // the force extractor.
-                ret = model.Results.JointReact(nd.mName, eItemTypeElm.Element, ref NumberResults,
+                ret = model.Results.JointReact(nd.Name, eItemTypeElm.Element, ref NumberResults,
                     ref Obj, ref Elm, ref LoadCase, ref StepType, ref StepNum, ref F1, ref F2, ref F3, ref M1, ref M2, ref M3);
                 if (ret == 0)
                 {
@@ -86,23 +86,23 @@ namespace ZenviNia.Structure.Results
                     {
                         Vector3d vp = new Vector3d((double)M1.GetValue(0), (double)M2.GetValue(0), (double)M3.GetValue(0));
                         axisMax = vp; axisMin = vp;//setup
-                        goodIds.Add(mIDs[idx]);
+                        goodIds.Add(ObjectIds[idx]);
                         maj.Add(vp);
                         //found a non null point, use it to seed the max and min 
                         hadPoint = true;
                     }
                 }
                 else
-                    GGUtility.printMessage(GlobalStrings.Error_in_call_to_JointReact_for_node + nd.mName);
+                    ggBasic.printMessage(GlobalStrings.Error_in_call_to_JointReact_for_node + nd.Name);
 
                 // The index advances on every pass, so the second loop continues right after the
                 // seed node.
                 idx++;
             }
-            while (idx < mIDs.Count)
+            while (idx < ObjectIds.Count)
             {
-                StructNode nd = mModel.nodes.Values[mIDs[idx]];
-                ret = model.Results.JointReact(nd.mName, eItemTypeElm.ObjectElm, ref NumberResults,
+                StructNode nd = Model.ModelRegistry.Nodes[ObjectIds[idx]];
+                ret = model.Results.JointReact(nd.Name, eItemTypeElm.ObjectElm, ref NumberResults,
                     ref Obj, ref Elm, ref LoadCase, ref StepType, ref StepNum, ref F1, ref F2, ref F3, ref M1, ref M2, ref M3);
                 if (ret == 0)
                 {
@@ -115,14 +115,14 @@ namespace ZenviNia.Structure.Results
                             axisMax = vp;
                         if (vp.Length < axisMin.Length)
                             axisMin = vp;
-                        goodIds.Add(mIDs[idx]);
+                        goodIds.Add(ObjectIds[idx]);
                         maj.Add(vp);
                     }
                 }
                 idx++;
             }
             // With no results, the returned set is empty and max and min are zero vectors.
-            ResultSetNode jrs = new ResultSetNode(goodIds, sCase.mName, "M", " ",
+            ResultSetNode jrs = new ResultSetNode(goodIds, sCase.Name, "M", " ",
                 maj, axisMax, axisMin);
             return jrs;
         }  //extractResult

@@ -39,7 +39,7 @@ namespace ZenviNia.Structure.Results
     public class ResultsExtractNodeDisplacement : ResultsExtract
     {
 
-        public ResultsExtractNodeDisplacement(List<int> ids, int resultcase, bool combo, StructModelBase mb)
+        public ResultsExtractNodeDisplacement(List<int> ids, int resultcase, bool combo, StructureAnalysisModel mb)
             :base(ids, resultcase, combo, mb) { }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace ZenviNia.Structure.Results
 
         }
 
-        internal override object extractResult(cSapModel model)
+        internal override object ExtractResults(cSapModel model, string forceUnit, string lengthUnit)
         {
             int i;
 
@@ -62,28 +62,28 @@ namespace ZenviNia.Structure.Results
             StructLoads.StructLoadAggregate casecombo = null;
             // mCase indexes combos or cases depending on mIsCombo. A null entry returns null
             // without querying.
-            if (mIsCombo)
+            if (IsCombo)
             {
-                casecombo = mModel.mData.mCombos[mCase];
+                casecombo = Model.ModelRegistry.LoadCombinations[ResultCaseIndex];
                 if (casecombo == null) return null;
 
-                i = model.Results.Setup.SetComboSelectedForOutput(casecombo.mName);
+                i = model.Results.Setup.SetComboSelectedForOutput(casecombo.Name);
                 // A nonzero API return code means failure; it is logged and no result is produced.
                 if (i != 0)
                 {
-                    ggBasic.printMessage("Could not select combination for output: " + casecombo.mName);
+                    ggBasic.printMessage("Could not select combination for output: " + casecombo.Name);
                     return null;
                 }
             }
             else
             {
-                casecombo = mModel.mData.mCases[mCase];
+                casecombo = Model.ModelRegistry.LoadCases[ResultCaseIndex];
                 if (casecombo == null) return null;
 
-                i = model.Results.Setup.SetCaseSelectedForOutput(casecombo.mName);
+                i = model.Results.Setup.SetCaseSelectedForOutput(casecombo.Name);
                 if (i != 0)
                 {
-                    ggBasic.printMessage("Could not select case for output: " + casecombo.mName);
+                    ggBasic.printMessage("Could not select case for output: " + casecombo.Name);
                     return null;
                 }
             }
@@ -110,12 +110,12 @@ namespace ZenviNia.Structure.Results
 
             // Nodes are tried as element-level joints until the first one returns rows. That node
             // seeds both max and min, then the loop breaks.
-            for (i = 0; i < mIDs.Count; i++)
+            for (i = 0; i < ObjectIds.Count; i++)
             {
-                n = mModel.mData.mNodes[mIDs[i]];
+                n = Model.ModelRegistry.Nodes[ObjectIds[i]];
 
                 //Generated joints first
-                ret = model.Results.JointDispl(n.mName, ETABSv1.eItemTypeElm.Element, ref bob,
+                ret = model.Results.JointDispl(n.Name, ETABSv1.eItemTypeElm.Element, ref bob,
                     ref ss1, ref ss2, ref ss3, ref ss4, ref stepNum, ref x, ref y, ref z, ref rotx, ref roty, ref rotz);
 
                 if (ret == 0)
@@ -125,26 +125,26 @@ namespace ZenviNia.Structure.Results
                         vec_n = new Vector3d(x[0], y[0], z[0]);
                         ss_max = vec_n;
                         ss_min = vec_n;
-                        res_ids.Add(mIDs[i]);
+                        res_ids.Add(ObjectIds[i]);
                         res_vec.Add(vec_n);
                         break;
                     }
                 }
                 else
                 {
-                    ggBasic.printMessage("Extraction from node " + n.mName);
+                    ggBasic.printMessage("Extraction from node " + n.Name);
                 }
             }
 
             //Then normal joints
             i++;
-            while (i < mIDs.Count)
+            while (i < ObjectIds.Count)
             {
-                n = mModel.mData.mNodes[mIDs[i]];
+                n = Model.ModelRegistry.Nodes[ObjectIds[i]];
 
                 // Remaining nodes are queried as object-level joints. Failures and empty results
                 // are silently skipped.
-                ret = model.Results.JointDispl(n.mName, ETABSv1.eItemTypeElm.ObjectElm, ref bob,
+                ret = model.Results.JointDispl(n.Name, ETABSv1.eItemTypeElm.ObjectElm, ref bob,
                     ref ss1, ref ss2, ref ss3, ref ss4, ref stepNum, ref x, ref y, ref z, ref rotx, ref roty, ref rotz);
 
                 if (ret == 0 && bob > 0)
@@ -161,14 +161,14 @@ namespace ZenviNia.Structure.Results
                         ss_min = vec_n;
                     }
 
-                    res_ids.Add(mIDs[i]);
+                    res_ids.Add(ObjectIds[i]);
                     res_vec.Add(vec_n);
                 }
                 i++;
             }
 
             // If no node returned rows, max and min stay as zero vectors and the lists are empty.
-            return new ResultSetNode(res_ids, casecombo.mName, "storydrift", "", res_vec, ss_max, ss_min);
+            return new ResultSetNode(res_ids, casecombo.Name, "storydrift", "", res_vec, ss_max, ss_min);
         }
     }
 }

@@ -17,11 +17,11 @@ namespace ZenviNia.Structure.SAP
     /// </summary>
     public SAPAutoSelect(string name, List<StructPropSec> candidates, int initialIndex, string notes, SAPAutoSelect.Type type)
     {
-      mName = name;
+      Name = name;
       mInitialIndex = initialIndex;
       for (int num = 0; num < candidates.Count; num++)
       {
-        mCandidateIDs.Add(candidates[num].mID);
+        mCandidateIDs.Add(candidates[num].ID);
       }
       mNotes = notes;
       mSelectType = type;
@@ -34,10 +34,10 @@ namespace ZenviNia.Structure.SAP
       {
         // A missing candidate leaves a null entry in the names array, while the full count is
         // still sent.
-        StructPropSec structPropSec = mModel.akf.isd[mCandidateIDs[i]];
+        StructPropSec structPropSec = ProjectContext.ModelRegistry.Sections[mCandidateIDs[i]];
         if (structPropSec != null)
         {
-          array[i] = structPropSec.mName;
+          array[i] = structPropSec.Name;
         }
       }
       string startSection = StringTable.Get(11662);
@@ -51,7 +51,7 @@ namespace ZenviNia.Structure.SAP
       {
         // A non-zero return means failure, which is only reported by a message. Other select types
         // write nothing.
-        if (model.PropFrame.SetAutoSelectSteel(mName, mCandidateIDs.Count, ref array, startSection, mNotes, "") != 0)
+        if (model.PropFrame.SetAutoSelectSteel(Name, mCandidateIDs.Count, ref array, startSection, mNotes, "") != 0)
         {
           ggBasic.printMessage(StringTable.Get(13580));
         }
@@ -72,15 +72,15 @@ namespace ZenviNia.Structure.SAP
         // 2. With an empty list this indexing throws.
         index = mCandidateIDs.Count / 2;
       }
-      StructPropSec structPropSec = mModel.akf.isd[mCandidateIDs[index]];
+      StructPropSec structPropSec = ProjectContext.ModelRegistry.Sections[mCandidateIDs[index]];
       // If the candidate cannot be found, the base initialisation is skipped.
       if (structPropSec == null)
       {
         return;
       }
       structPropSec.initSection(genGeometry);
-      awu = structPropSec.awu;
-      axb = false;
+      mSectProps = structPropSec.mSectProps;
+      mParseDef = false;
       base.initSection(genGeometry);
     }
 

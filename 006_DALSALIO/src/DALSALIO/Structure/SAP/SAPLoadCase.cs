@@ -26,7 +26,7 @@ namespace ZenviNia.Structure.SAP
                 // With no factors given, every pattern is applied at full scale (factor 1.0).
                 for (int i = 0; i < patterns.Count; i++)
                 {
-                    this.mLoadPatterns.Add(patterns[i].mID);
+                    this.mLoadPatterns.Add(patterns[i].ID);
                     this.mLoadFactors.Add(1.0);
                 }
             }
@@ -34,7 +34,7 @@ namespace ZenviNia.Structure.SAP
             {
                 for (int i = 0; i < patterns.Count; i++)
                 {
-                    this.mLoadPatterns.Add(patterns[i].mID);
+                    this.mLoadPatterns.Add(patterns[i].ID);
                     // Missing factors default to 1.0, so a factor list shorter than the pattern
                     // list is accepted; extra factors are ignored.
                     this.mLoadFactors.Add((i < factors.Count) ? factors[i] : 1.0);
@@ -46,14 +46,14 @@ namespace ZenviNia.Structure.SAP
         /// The "-Default" suffix is stripped from the name in the written model text.
         /// </summary>
         public override string ToString() =>
-            ("LOADCASE " + this.mName.Replace("-Default", "") + " TYPE LINSTATIC");
+            ("LOADCASE " + this.Name.Replace("-Default", "") + " TYPE LINSTATIC");
 
         internal virtual bool updateCOM(ETABSv1.cSapModel model)
         {
             try
             {
                 // The case must exist before loads can be assigned to it by name.
-                model.LoadCases.StaticLinear.SetCase(this.mName);
+                model.LoadCases.StaticLinear.SetCase(this.Name);
                 if (this.mLoadPatterns.Count > 0)
                 {
                     string[] textArray2 = new string[this.mLoadPatterns.Count];
@@ -64,11 +64,11 @@ namespace ZenviNia.Structure.SAP
                         // Pattern IDs are resolved against the model's pattern table at send time,
                         // so each stored ID must still exist there.
                         SAPLoadPattern pattern = base.mModel.Data.LoadPatterns[this.mLoadPatterns[i]];
-                        textArray2[i] = pattern.mName;
+                        textArray2[i] = pattern.Name;
                         textArray3[i] = "Linear Static";
                         numArray[i] = this.mLoadFactors[i];
                     }
-                    model.LoadCases.StaticLinear.SetLoads(this.mName, this.mLoadPatterns.Count, ref textArray3, ref textArray2, ref numArray);
+                    model.LoadCases.StaticLinear.SetLoads(this.Name, this.mLoadPatterns.Count, ref textArray3, ref textArray2, ref numArray);
                 }
                 // Any API exception is reported as a message and turned into a false return.
                 return true;

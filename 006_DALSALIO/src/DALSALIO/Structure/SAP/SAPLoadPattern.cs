@@ -88,7 +88,7 @@ namespace ZenviNia.Structure.SAP
 
             // Neutral separators are removed so the quoted name stays one field; the self-weight
             // multiplier uses the dot number format.
-            return "LoadPattern=\"" + mName.Replace(ggBasic.NeutralSeparator.ToString(),"")
+            return "LoadPattern=\"" + Name.Replace(ggBasic.NeutralSeparator.ToString(),"")
                 + "\" Type="    + mLoadType
                 + " SelfWtMult=" + mSelfWeightMltpr.ToString(ggBasic.niDOT)
                 ;
@@ -123,20 +123,20 @@ namespace ZenviNia.Structure.SAP
                     // All objects are selected so the deletions apply to the whole model.
                     etabsSel.All(false);
 
-                    model.PointObj.DeleteLoadForce("", mName, ETABSv1.eItemType.SelectedObjects);
-                    model.FrameObj.DeleteLoadDistributed("", mName, ETABSv1.eItemType.SelectedObjects);
+                    model.PointObj.DeleteLoadForce("", Name, ETABSv1.eItemType.SelectedObjects);
+                    model.FrameObj.DeleteLoadDistributed("", Name, ETABSv1.eItemType.SelectedObjects);
                     // Area loads are deleted by object type rather than by selection, unlike the
                     // point and frame loads.
-                    model.AreaObj.DeleteLoadUniform("", mName, ETABSv1.eItemType.Objects);
+                    model.AreaObj.DeleteLoadUniform("", Name, ETABSv1.eItemType.Objects);
                     etabsSel.ClearSelection();
 
                     return true;
                 }
                 ETABSv1.eLoadPatternType loadType = (ETABSv1.eLoadPatternType)mLoadType;
                 // A nonzero API result means the pattern was not added.
-                if (model.LoadPatterns.Add(mName, loadType, mSelfWeightMltpr, false) != 0) {
+                if (model.LoadPatterns.Add(Name, loadType, mSelfWeightMltpr, false) != 0) {
 
-                    ggBasic.printMessage("api failure to store load patterns " + mName);
+                    ggBasic.printMessage("api failure to store load patterns " + Name);
                     return false;
                 }
                 return true;

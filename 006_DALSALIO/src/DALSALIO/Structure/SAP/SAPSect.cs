@@ -258,6 +258,13 @@ namespace ZenviNia.Structure.SAP
         internal string mImportFile = "";
 
         /// <summary>
+        /// Read from an analysis model: mExistsInFile, the program already holds it; IsMissingReference,
+        /// an object referred to it but it was not found. mIncAutomaticRigidZoneOverCol: rigid
+        /// zones are made where the frames meet columns.
+        /// </summary>
+        internal bool mExistsInFile, IsMissingReference, mIncAutomaticRigidZoneOverCol;
+
+        /// <summary>
         /// Every constructor sets the keyword. The constructors that take no material set the
         /// material name to "Default", so ToString and updateCOM always get a non-empty material.
         /// </summary>
@@ -276,6 +283,11 @@ namespace ZenviNia.Structure.SAP
         internal SAPSect(int id, string name):base(id, name)
         {
             this.mStrMaterial = "Default";
+            this.mKeyWord = SAPSect.SectionKeyWord;
+        }
+
+        internal SAPSect(int id, string name, string materialName) : base(id, name, materialName, "", TYPE.NA, 0)
+        {
             this.mKeyWord = SAPSect.SectionKeyWord;
         }
 
@@ -298,9 +310,10 @@ namespace ZenviNia.Structure.SAP
             this.mKeyWord = SAPSect.SectionKeyWord;
             if (prms != null)
             {
-                this.axd = SAPSect.InsertPointFromCardinal(prms.mCardinal);
+                this.mIP = SAPSect.InsertPointFromCardinal(prms.mCardinal);
                 this.mSapNotes = prms.mNotes;
-                this.mGlobalID = prms.mGuid;
+                this.Guid = prms.mGuid;
+                this.mIncAutomaticRigidZoneOverCol = prms.mIncAutomaticRigidZoneOverCol;
             }
             
         }
@@ -315,29 +328,29 @@ namespace ZenviNia.Structure.SAP
         /// </summary>
         internal bool Scale(double factor)
         {
-            StructBaseProperties props = this.awu;
+            StructBaseProperties props = this.mSectProps;
             if (props == null)
             {
                 return false;
             }
-            this.awu.scale(factor);
+            this.mSectProps.scale(factor);
             return true;
         }
 
         private void ClearSectionDescription()
         {
-            this.axc = "";
+            this.mDef = "";
         }
 
         /// <summary>
         /// Splits a raw text record and parses it with no unit scaling.
         /// </summary>
-        internal static SAPSect Parse(StructModelBase mb, string strDef)
+        internal static SAPSect Parse(StructureModel mb, string strDef)
         {
-            return SAPSect.Parse(mb, StructModelBase.aju.Split(strDef), 1.0);
+            return SAPSect.Parse(mb, getFields(strDef), 1.0);
         }
 
-        internal static SAPSect Parse(StructModelBase model, string[] fields)
+        internal static SAPSect Parse(StructureModel model, string[] fields)
         {
             return SAPSect.Parse(model, fields, 1.0);
         }
@@ -350,7 +363,7 @@ namespace ZenviNia.Structure.SAP
         /// current last id, or 1 for an empty list. Values go through double.Parse with the current
         /// culture, so a malformed or culture-mismatched number throws.
         /// </summary>
-        internal static SAPSect Parse(StructModelBase model, string[] fields, double factor)
+        internal static SAPSect Parse(StructureModel model, string[] fields, double factor)
         {
             int upper = fields.GetUpperBound(0);
             if (upper >= 1)
@@ -363,13 +376,13 @@ namespace ZenviNia.Structure.SAP
                     string name = fields[0].Substring(12).Replace("\"", "");
                     SAPSect sect = null;
                       int id;
-                    sect = model.akf.isd.getByName(name);
+                    sect = model.ModelRegistry.Sections.getByName(name);
                     if (sect == null)
                     {
-                        id = Math.Max(model.akf.isd.Last, 0) + 1;
+                        id = Math.Max(model.ModelRegistry.Sections.Last, 0) + 1;
                         sect = new SAPSect(id);
-                        model.akf.isd.Add(sect);
-                        sect.mName = name;
+                        model.ModelRegistry.Sections.Add(sect);
+                        sect.Name = name;
                     }
                     int count = fields.Length;
                     int index = 1;
@@ -459,8 +472,8 @@ namespace ZenviNia.Structure.SAP
                                     {
                                         width2 = width;
                                     }
-                                    sect.awu = new StructTapIProperties(name, depth, width, width2, web, web, flange, flange2);
-                                    sect.axb = false;
+                                    sect.mSectProps = new StructTapIProperties(name, depth, width, width2, web, web, flange, flange2);
+                                    sect.mParseDef = false;
                                     sect.initSection(false);
                                     return sect;
                                 }
@@ -505,13 +518,13 @@ namespace ZenviNia.Structure.SAP
                                     // section is built from the four values.
                                     if (flange == 0 || web == 0)
                                     {
-                                        sect.awu = new StructRectProperties(name, depth, width);
+                                        sect.mSectProps = new StructRectProperties(name, depth, width);
                                     }
                                     else
                                     {
-                                        sect.awu = new StructRHSProperties(name, depth, width, web, flange);
+                                        sect.mSectProps = new StructRHSProperties(name, depth, width, web, flange);
                                     }
-                                    sect.axb = false;
+                                    sect.mParseDef = false;
                                     sect.initSection(false);
                                     return sect;
                                 }
@@ -529,8 +542,8 @@ namespace ZenviNia.Structure.SAP
                                         }
                                         index += 1;
                                     }
-                                    sect.awu = new StructCircProperties(name, diameter);
-                                    sect.axb = false;
+                                    sect.mSectProps = new StructCircProperties(name, diameter);
+                                    sect.mParseDef = false;
                                     sect.initSection(false);
                                     return sect;
                                 }
@@ -554,8 +567,8 @@ namespace ZenviNia.Structure.SAP
                                         }
                                         index += 1;
                                     }
-                                    sect.awu = new StructCHSProperties(name, diameter, wall);
-                                    sect.axb = false;
+                                    sect.mSectProps = new StructCHSProperties(name, diameter, wall);
+                                    sect.mParseDef = false;
                                     sect.initSection(false);
                                     return sect;
                                 }
@@ -595,8 +608,8 @@ namespace ZenviNia.Structure.SAP
                                         }
                                         index += 1;
                                     }
-                                    sect.awu = new StructChannelProperties(name, depth, width, web, flange);
-                                    sect.axb = false;
+                                    sect.mSectProps = new StructChannelProperties(name, depth, width, web, flange);
+                                    sect.mParseDef = false;
                                     sect.initSection(false);
                                     return sect;
                                 }
@@ -636,8 +649,8 @@ namespace ZenviNia.Structure.SAP
                                         }
                                         index += 1;
                                     }
-                                    sect.awu = new StructAngleProperties(name, depth, width, web, flange);
-                                    sect.axb = false;
+                                    sect.mSectProps = new StructAngleProperties(name, depth, width, web, flange);
+                                    sect.mParseDef = false;
                                     sect.initSection(false);
                                     return sect;
                                 }
@@ -659,7 +672,7 @@ namespace ZenviNia.Structure.SAP
         public override void initSection(bool genGeometry)
         {
             base.initSection(genGeometry);
-            StructBaseProperties props = this.awu;
+            StructBaseProperties props = this.mSectProps;
             if (props != null)
             {
                 StructNonPrismaticProperties nonPrismatic = props as StructNonPrismaticProperties;
@@ -671,7 +684,7 @@ namespace ZenviNia.Structure.SAP
                         StructAngleDoubleProperties doubleAngle = angle as StructAngleDoubleProperties;
                         if (doubleAngle == null)
                         {
-                            this.awu.Transform(Rhino.Geometry.Transform.Mirror(Rhino.Geometry.Plane.WorldZX));
+                            this.mSectProps.Transform(Rhino.Geometry.Transform.Mirror(Rhino.Geometry.Plane.WorldZX));
                         }
                     }
                 }
@@ -682,15 +695,15 @@ namespace ZenviNia.Structure.SAP
         {
             // A name without quotes still gets a closing quote, and the shape's own string is
             // appended right after the material.
-            string text = "SectionName "+this.mName+"\"";
+            string text = "SectionName "+this.Name+"\"";
             bool hasMaterial = this.mStrMaterial != "";
             if (hasMaterial)
             {
                 text = text + " Material " + this.mStrMaterial;
             }
-            if (this.awu != null)
+            if (this.mSectProps != null)
             {
-                text = text + this.awu.getSAPString();
+                text = text + this.mSectProps.getSAPString();
             }
             return text;
         }
@@ -710,22 +723,30 @@ namespace ZenviNia.Structure.SAP
             bool imported = false;
             if (!string.IsNullOrEmpty(this.mImportFile))
             {
-                imported = model.PropFrame.ImportProp(this.mName, material, this.mImportFile, this.mName, color, this.mSapNotes, (this.mGlobalID == Guid.Empty ? "" : this.mGlobalID.ToString())) == 0;
+                imported = model.PropFrame.ImportProp(this.Name, material, this.mImportFile, this.Name, color, this.mSapNotes, (this.Guid == Guid.Empty ? "" : this.Guid.ToString())) == 0;
             }
             if (!imported)
             {
-                if (this.awu == null || !this.awu.updateCOM(model, this.mName, this.Material, color, scaleFac, this.mSapNotes, (this.mGlobalID == Guid.Empty ? "" : this.mGlobalID.ToString())))
+                if (this.mSectProps == null || !this.mSectProps.updateCOM(model, this.Name, this.Material, color, scaleFac, this.mSapNotes, (this.Guid == Guid.Empty ? "" : this.Guid.ToString())))
                 {
-                    ggBasic.printMessage("Failed to set Section for " + this.mID + ": " + this.axc + " in " );
+                    ggBasic.printMessage("Failed to set Section for " + this.ID + ": " + this.mDef + " in " );
                     return false;
                 }
             }
-            if (this.awx != null)
+            if (this.mMod != null)
             {
-                double[] modifiers = new double[] { this.awx.mA, this.awx.mK1, this.awx.mK2, this.awx.mJ, this.awx.mI11, this.awx.mI22, this.awx.mM, this.awx.mW };
-                model.PropFrame.SetModifiers(this.mName, ref modifiers);
+                double[] modifiers = new double[] { this.mMod.mA, this.mMod.mK1, this.mMod.mK2, this.mMod.mJ, this.mMod.mI11, this.mMod.mI22, this.mMod.mM, this.mMod.mW };
+                model.PropFrame.SetModifiers(this.Name, ref modifiers);
             }
             return true;
+        }
+
+        /// <summary>
+        /// Writes the section into the model with the bake's length and force scales.
+        /// </summary>
+        internal virtual bool ApplyToModel(cSapModel model, StructureAnalysisModel.BakeOptions options, StructureAnalysisModel.BakeFactory factory)
+        {
+            return updateCOM(model, options.lengthScale, options.forceScale);
         }
 
         internal static string SectionKeyWord;
@@ -736,6 +757,7 @@ namespace ZenviNia.Structure.SAP
         /// </summary>
         public enum Cardinal
         {
+            Undefined = 0,
             BOTLEFT = 1,
             BOTMID = 2,
             BOTRIGHT = 3,

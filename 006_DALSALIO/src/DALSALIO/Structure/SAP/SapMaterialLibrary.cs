@@ -26,13 +26,13 @@ namespace ZenviNia.Structure.SAP
         internal string mRegion = "";
         internal string mStandard = "";
         internal string mGrade = "";
-        internal SapMaterialType mType = SapMaterialType.MATERIAL_NODESIGN;
+        internal SAPMaterialType mType = SAPMaterialType.MATERIAL_NODESIGN;
 
         public SapMaterialLibrary(string region, string name, 
-            string standard, string grade, SapMaterialType type)
+            string standard, string grade, SAPMaterialType type)
         {
             mRegion = region;
-            mName = name;
+            Name = name;
             mStandard = standard;
             mType = type;
             mGrade = grade;
@@ -44,7 +44,7 @@ namespace ZenviNia.Structure.SAP
         /// </summary>
         internal override bool updateCOM(cSapModel model, double lenFac, double loadFac)
         {
-            int ret = model.PropMaterial.AddMaterial(ref mName, mType, mRegion, mStandard, mGrade, "");
+            string name = Name; int ret = model.PropMaterial.AddMaterial(ref name, (eMatType)mType, mRegion, mStandard, mGrade, ""); Name = name;
             return (ret == 0);
         }
 
@@ -123,34 +123,34 @@ namespace ZenviNia.Structure.SAP
                                                         }
                                                         // Type names are compared case-insensitively. Any
                                                         // unrecognised or missing type becomes NODESIGN.
-                                                        SapMaterialType type = SapMaterialType.MATERIAL_NODESIGN;
+                                                        SAPMaterialType type = SAPMaterialType.MATERIAL_NODESIGN;
                                                         if (string.Compare(strtype, "MAKE_MAT_STEEL", true) == 0)
                                                         {
-                                                            type = SapMaterialType.MATERIAL_STEEL;
+                                                            type = SAPMaterialType.MATERIAL_STEEL;
                                                         }
                                                         else if (string.Compare(strtype, "MAKE_MAT_CONCRETE", true) == 0)
                                                         {
-                                                            type = SapMaterialType.MATERIAL_CONCRETE;
+                                                            type = SAPMaterialType.MATERIAL_CONCRETE;
                                                         }
                                                         else if (string.Compare(strtype, "MAKE_MAT_REBAR", true) == 0)
                                                         {
-                                                            type = SapMaterialType.MATERIAL_REBAR;
+                                                            type = SAPMaterialType.MATERIAL_REBAR;
                                                         }
                                                         else if (string.Compare(strtype, "MAKE_MAT_ALUMINUM", true) == 0)
                                                         {
-                                                            type = SapMaterialType.MATERIAL_ALUMINUM;
+                                                            type = SAPMaterialType.MATERIAL_ALUMINUM;
                                                         }
                                                         else if (string.Compare(strtype, "MAKE_MAT_COLDFORMED", true) == 0)
                                                         {
-                                                            type = SapMaterialType.MATERIAL_COLDFORMED;
+                                                            type = SAPMaterialType.MATERIAL_COLDFORMED;
                                                         }
                                                         else if (string.Compare(strtype, "MAKE_MAT_TENDON", true) == 0)
                                                         {
-                                                            type = SapMaterialType.MATERIAL_TENDON;
+                                                            type = SAPMaterialType.MATERIAL_TENDON;
                                                         }
                                                         else
                                                         {
-                                                            type = SapMaterialType.MATERIAL_NODESIGN;
+                                                            type = SAPMaterialType.MATERIAL_NODESIGN;
                                                         }
                                                         // Entries are not checked for duplicates, so the
                                                         // same name can appear from several files. Lookups
@@ -184,7 +184,7 @@ namespace ZenviNia.Structure.SAP
             {
                 foreach (SapMaterialLibrary m in mLibraryMaterials)
                 {
-                    if (string.Compare(m.mName, name, true) == 0)
+                    if (string.Compare(m.Name, name, true) == 0)
                     {
                         return m;
                     }
@@ -195,7 +195,7 @@ namespace ZenviNia.Structure.SAP
                 {
                     if (string.Compare(m.mRegion, region, true) == 0)
                     {
-                        if (string.Compare(m.mName, name, true) == 0)
+                        if (string.Compare(m.Name, name, true) == 0)
                         {
                             return m;
                         }

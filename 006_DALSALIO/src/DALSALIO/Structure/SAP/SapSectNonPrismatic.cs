@@ -50,8 +50,8 @@ namespace ZenviNia.Structure.SAP
             this.mVariation22 = vary22.ConvertAll<int>((SapSectNonPrismatic.Variation x) => {
                 return 1 + (int) x;
             }).ToArray();
-            this.axb = false;
-            this.awu = new StructNonPrismaticProperties(start[0].Geometry, end[end.Count - 1].Geometry);
+            this.mParseDef = false;
+            this.mSectProps = new StructNonPrismaticProperties(start[0].Geometry, end[end.Count - 1].Geometry);
         }
 
         internal override bool updateCOM(cSapModel model, double scaleFac, double loadFactor)
@@ -59,7 +59,7 @@ namespace ZenviNia.Structure.SAP
             int noColor = -1;
             int color = (this.mColor.IsEmpty ? noColor : ggBasic.ToRGB(this.mColor));
             // Segment count is taken from mStart, so the other arrays must be at least that long.
-            return model.PropFrame.SetNonPrismatic(this.mName, this.mStart.Length, ref this.mStart, ref this.mEnd, ref this.mLengths, ref this.mTypes, ref this.mVariation33, ref this.mVariation22, color, this.mSapNotes, (this.mGlobalID == Guid.Empty ? "" : this.mGlobalID.ToString())) == 0;
+            return model.PropFrame.SetNonPrismatic(this.Name, this.mStart.Length, ref this.mStart, ref this.mEnd, ref this.mLengths, ref this.mTypes, ref this.mVariation33, ref this.mVariation22, color, this.mSapNotes, (this.Guid == Guid.Empty ? "" : this.Guid.ToString())) == 0;
         }
 
         /// <summary>
@@ -67,21 +67,21 @@ namespace ZenviNia.Structure.SAP
         /// Multi-segment sections return null. Both end names must resolve to sections in the
         /// model, or the lookups return null.
         /// </summary>
-        internal override IfcMaterialProfileSet GetMaterialProfileSet(STPModelData md, StructModelBase m, List<int> genData)
+        internal override IfcMaterialProfileSet GetMaterialProfileSet(STPModelData md, StructureModel m, List<int> genData)
         {
             int count = this.mStart.Length;
             if (count == 1)
             {
-                SAPSect startSect = this.mModel.akf.isd.getByName(this.mStart[0]);
-                SAPSect endSect = this.mModel.akf.isd.getByName(this.mEnd[0]);
+                SAPSect startSect = this.ProjectContext.ModelRegistry.Sections.getByName(this.mStart[0]);
+                SAPSect endSect = this.ProjectContext.ModelRegistry.Sections.getByName(this.mEnd[0]);
                 List<IfcMaterialProfile> profiles = new List<IfcMaterialProfile>(2);
-                IfcMaterialProfile profile = startSect.axq(md, m, genData);
+                IfcMaterialProfile profile = startSect.GetMaterialProfile(md, m, genData);
                 // The prefixes let the two profiles be told apart in the exported set.
                 profile.Description = string.Concat("Start: ", profile.Description);
                 profiles.Add(profile);
-                profile = endSect.axp(md, m);
+                profile = endSect.GetMaterialProfile(md, m);
                 profile.Description = string.Concat("End: ", profile.Description);
-                return new IfcMaterialProfileSet(this.mName, profiles, genData)
+                return new IfcMaterialProfileSet(this.Name, profiles, genData)
                 {
                     mTaperEnd = new IfcMaterialProfileSet(profile.Name, profile, genData)
                 };

@@ -15,8 +15,8 @@ namespace ZenviNia.Structure.SAP
 
     public SapShell(int id, string name, ShellType type, bool drillDOF, string material, double matAngle, double thickness, double bendThick, Color col, PROP_SHELL_MOD mod)
     {
-      mID = id;
-      mName = name;
+      ID = id;
+      Name = name;
       mShellType = type;
       mDrillDOF = drillDOF;
       mStrMaterial = material;
@@ -29,10 +29,10 @@ namespace ZenviNia.Structure.SAP
 
     public SapShell(string name, ShellType type, bool drillDOF, StructMaterial material, double matAngle, double thickness, double bendThick, Color col, PROP_SHELL_MOD mod)
     {
-      mName = name;
+      Name = name;
       mShellType = type;
       mDrillDOF = drillDOF;
-      awt = material.mID;
+      mMaterialID = material.ID;
       mMatAngle = matAngle;
       mThickness = thickness;
       mBendingThickness = bendThick;
@@ -44,7 +44,7 @@ namespace ZenviNia.Structure.SAP
     /// Writes this shell as a slab or wall section, then its modifiers. Other area types only get
     /// modifiers. Always returns true, even when the API calls fail.
     /// </summary>
-    internal override bool updateCOM(cSapModel model, double scaleFac)
+    internal override bool ApplyToModel(cSapModel model, double scaleFac, double factorF)
     {
       // -1 is passed when no colour is set.
       int localInt = -1;
@@ -57,9 +57,9 @@ namespace ZenviNia.Structure.SAP
       if (mAreaType == SapShell.AreaType.Slab)
       {
         // An empty GUID string is sent when none was assigned.
-        string guid = (mGlobalID == Guid.Empty) ? "" : mGlobalID.ToString();
+        string guid = (Guid == Guid.Empty) ? "" : Guid.ToString();
         // Thickness is scaled into model units by scaleFac, for example 0.2 times 1000 gives 200.
-        num = model.PropArea.SetSlab(mName, ETABSv1.eSlabType.Slab, mShellType, str, mThickness * scaleFac, localInt, "", guid);
+        num = model.PropArea.SetSlab(Name, ETABSv1.eSlabType.Slab, (ETABSv1.eShellType)(mShellType + 1), str, mThickness * scaleFac, localInt, "", guid);
         // A non-zero return means the slab call failed. A drop-panel section is then written with
         // fixed values and a message is printed.
         if (num != 0)
@@ -70,14 +70,14 @@ namespace ZenviNia.Structure.SAP
       }
       else if (mAreaType == SapShell.AreaType.Wall)
       {
-        string guid = (mGlobalID == Guid.Empty) ? "" : mGlobalID.ToString();
-        num = model.PropArea.SetWall(mName, ETABSv1.eWallPropType.Specified, mShellType, str, mThickness * scaleFac, localInt, "", guid);
+        string guid = (Guid == Guid.Empty) ? "" : Guid.ToString();
+        num = model.PropArea.SetWall(Name, ETABSv1.eWallPropType.Specified, (ETABSv1.eShellType)(mShellType + 1), str, mThickness * scaleFac, localInt, "", guid);
       }
       // Modifiers are applied by name, so they fall on whichever section was set under mName.
       if (mMod != null)
       {
         double[] array = mMod.getArray();
-        num = model.PropArea.SetModifiers(mName, ref array);
+        num = model.PropArea.SetModifiers(Name, ref array);
       }
       return true;
     }

@@ -27,6 +27,11 @@ namespace ZenviNia.Structure.StructLists
     internal bool mIsGeometric;
 
     internal bool mIsNumeric;
+
+    /// <summary>
+    /// The node, frame and area ids of a group, sent to the analysis model by AddToModel.
+    /// </summary>
+    internal List<int> mPointIds = new List<int>(), mFrameIds = new List<int>(), mAreaIds = new List<int>();
     #endregion
 
     #region properties
@@ -49,6 +54,11 @@ namespace ZenviNia.Structure.StructLists
         return this.mDef;
       }
     }
+
+    /// <summary>
+    /// The model holding the list, else the current one (lists made on the fly are stored nowhere).
+    /// </summary>
+    StructureModel Model => this.ProjectContext ?? DocModel.Current;
     #endregion
 
     /// <summary>
@@ -86,6 +96,17 @@ namespace ZenviNia.Structure.StructLists
       this.mIsExpanded = false;
     }
 
+    /// <summary>
+    /// A group of the given nodes, frames and areas (as read from the analysis model).
+    /// </summary>
+    internal StructList(int id, string name, List<int> nodes, List<int> frames, List<int> areas)
+      : this(id, name, StructListType.MEMBER, "")
+    {
+      this.mPointIds.AddRange(nodes);
+      this.mFrameIds.AddRange(frames);
+      this.mAreaIds.AddRange(areas);
+    }
+
     internal static StructList Parse(string str)
     {
       return StructList.fromFields(StructObj.getFields(str));
@@ -99,7 +120,7 @@ namespace ZenviNia.Structure.StructLists
     {
       if (fields != null)
       {
-        string keyWord = StructModelBase.aju.getKeyWord(fields[0]);
+        string keyWord = TextTools.getKeyWord(fields[0]);
         if (string.Compare(keyWord, StringTable.Get(12661), true) == 0)
         {
           StructListType structListType = (StructListType)Enum.Parse(typeof(StructListType), fields[3]);
@@ -116,9 +137,9 @@ namespace ZenviNia.Structure.StructLists
       return string.Concat(new object[8]
       {
         StringTable.Get(12656),
-        this.mID,
+        this.ID,
         StringTable.Get(8327),
-        this.mName,
+        this.Name,
         StringTable.Get(8327),
         this.mListType.ToString(),
         StringTable.Get(8327),
@@ -133,7 +154,7 @@ namespace ZenviNia.Structure.StructLists
     /// </summary>
     internal bool defineGroup(ETABSv1.cSapModel sapModel)
     {
-      string empty = this.mName;
+      string empty = this.Name;
       int OverwriteFrameSimple = -1;
       if (!this.mColor.IsEmpty)
         OverwriteFrameSimple = ggBasic.ToRGB(this.mColor);
@@ -144,7 +165,7 @@ namespace ZenviNia.Structure.StructLists
         ggBasic.printMessage(StringTable.Get(12666) + empty);
         return false;
       }
-      this.mName = empty;
+      this.Name = empty;
       return true;
     }
 
@@ -159,27 +180,74 @@ namespace ZenviNia.Structure.StructLists
       {
         foreach (int id in this.mIDs)
         {
-          StructObj structObj = (StructObj)this.mModel.akf.isn[id];
-          if (structObj != null && sapModel.PointObj.SetGroupAssign(structObj.mName, this.mName, false, StructObj.mObjectItem) != 0)
-            ggBasic.printMessage(StringTable.Get(8925) + this.mName + StringTable.Get(8305) + structObj.mName);
+          StructObj structObj = (StructObj)this.Model.ModelRegistry.Nodes[id];
+          if (structObj != null && sapModel.PointObj.SetGroupAssign(structObj.Name, this.Name, false, StructObj.DefaultItemType) != 0)
+            ggBasic.printMessage(StringTable.Get(8925) + this.Name + StringTable.Get(8305) + structObj.Name);
         }
       }
       if (this.mListType == StructListType.ELEMENT)
       {
         for (int index = 0; index < this.mIDs.Count; ++index)
         {
-          var sapElem = this.mModel.akf.isi[this.mIDs[index]];
-          if (sapElem != null) sapElem.updateGroup(sapModel, this.mName);
+          var sapElem = this.Model.ModelRegistry.Elements2[this.mIDs[index]] as ZenviNia.Structure.SAP.SAPFrame;
+          if (sapElem != null) sapElem.AssignToGroup(sapModel, this.Name);
         }
       }
       if (this.mListType != StructListType.AREA)
         return true;
       for (int index = 0; index < this.mIDs.Count; ++index)
       {
-        ZenviNia.Structure.SAP.SAPArea sapArea = this.mModel.akf.ith[this.mIDs[index]];
-        if (sapArea != null) sapArea.aio(sapModel, this.mName);
+        ZenviNia.Structure.SAP.SAPArea sapArea = this.Model.ModelRegistry.Areas[this.mIDs[index]];
+        if (sapArea != null) sapArea.AssignToGroup(sapModel, this.Name);
       }
       return true;
+    }
+
+    /// <summary>
+    /// Puts the ids the definition selects in the node, frame or area ids by the list type; a case
+    /// list fills none of them.
+    /// </summary>
+    internal bool parse()
+    {
+      List<int> ids = this.mListType == StructListType.NODE ? this.mPointIds : this.mListType == StructListType.AREA ? this.mAreaIds : this.mListType == StructListType.CASE ? null : this.mFrameIds;
+      if (ids == null)
+        return false;
+      ids.Clear();
+      ids.AddRange(this.getIDs(this.Model.ModelRegistry.Lists));
+      return true;
+    }
+
+    /// <summary>
+    /// Defines the group in the analysis model and assigns its nodes, frames and areas to it;
+    /// objects missing from the model are skipped.
+    /// </summary>
+    internal bool AddToModel(ETABSv1.cSapModel sapModel)
+    {
+      if (!this.defineGroup(sapModel))
+        return false;
+      ModelData d = this.Model.ModelRegistry;
+      foreach (int id in this.mPointIds)
+        if (d.Nodes[id] != null && sapModel.PointObj.SetGroupAssign(d.Nodes[id].Name, this.Name, false, StructObj.DefaultItemType) != 0)
+          ggBasic.printMessage(StringTable.Get(8925) + this.Name + StringTable.Get(8305) + d.Nodes[id].Name);
+      foreach (int id in this.mFrameIds)
+        (d.Elements2[id] as ZenviNia.Structure.SAP.SAPFrame)?.AssignToGroup(sapModel, this.Name);
+      foreach (int id in this.mAreaIds)
+        d.Areas[id]?.AssignToGroup(sapModel, this.Name);
+      return true;
+    }
+
+    /// <summary>
+    /// Adds the group's nodes, frames and areas found in the model to the three lists.
+    /// </summary>
+    internal void GetObjects(List<StructNode> nodes, List<ZenviNia.Structure.SAP.SAPFrame> frames, List<ZenviNia.Structure.Elements.IStructFiniteElement> areas)
+    {
+      ModelData d = this.Model.ModelRegistry;
+      foreach (int id in this.mPointIds)
+        if (d.Nodes[id] != null) nodes.Add(d.Nodes[id]);
+      foreach (int id in this.mFrameIds)
+        if (d.Elements2[id] is ZenviNia.Structure.SAP.SAPFrame f) frames.Add(f);
+      foreach (int id in this.mAreaIds)
+        if (d.Areas[id] != null) areas.Add(d.Areas[id]);
     }
 
     internal bool isExpanded()
@@ -212,29 +280,29 @@ namespace ZenviNia.Structure.StructLists
 
     internal List<StructObj> getObjects()
     {
-      List<int> ids = this.getIDs(this.mModel.akf.itm);
+      List<int> ids = this.getIDs(this.Model.ModelRegistry.Lists);
       List<StructObj> structObjList = new List<StructObj>();
       switch (this.mListType)
       {
         case StructListType.NODE:
           foreach (int index in ids)
           {
-            if (this.mModel.akf.isn[index] != null)
-              structObjList.Add((StructObj)this.mModel.akf.isn[index]);
+            if (this.Model.ModelRegistry.Nodes[index] != null)
+              structObjList.Add((StructObj)this.Model.ModelRegistry.Nodes[index]);
           }
           break;
         case StructListType.ELEMENT:
           foreach (int index in ids)
           {
-            if (this.mModel.akf.isi[index] != null)
-              structObjList.Add((StructObj)this.mModel.akf.isi[index]);
+            if (this.Model.ModelRegistry.Elements2[index] != null)
+              structObjList.Add((StructObj)this.Model.ModelRegistry.Elements2[index]);
           }
           break;
         case StructListType.CASE:
           foreach (int index in ids)
           {
-            if (this.mModel.akf.isz[index] != null)
-              structObjList.Add((StructObj)this.mModel.akf.isz[index]);
+            if (this.Model.ModelRegistry.LoadPatterns[index] != null)
+              structObjList.Add((StructObj)this.Model.ModelRegistry.LoadPatterns[index]);
           }
           break;
       }
@@ -272,19 +340,19 @@ namespace ZenviNia.Structure.StructLists
       switch (this.mListType)
       {
         case StructListType.ELEMENT:
-          int elemCount = this.mModel.akf.isi.qqn;
+          int elemCount = this.Model.ModelRegistry.Elements2.Last;
           for (int index1 = 1; index1 <= elemCount; ++index1)
           {
-            ZenviNia.Structure.Elements.StructElem elem = this.mModel.akf.isi[index1];
+            ZenviNia.Structure.Elements.StructElem elem = this.Model.ModelRegistry.Elements2[index1];
             if (elem != null && this.containsElem(elem))
               intList.Add(index1);
           }
           break;
         case StructListType.NODE:
-          int nodeCount = this.mModel.akf.isn.qqn;
+          int nodeCount = this.Model.ModelRegistry.Nodes.Last;
           for (int index1 = 1; index1 <= nodeCount; ++index1)
           {
-            StructNode node = this.mModel.akf.isn[index1];
+            StructNode node = this.Model.ModelRegistry.Nodes[index1];
             if (node != null && this.searchID(index1) == StructList.SEARCHLIST.INCLUDED)
               intList.Add(index1);
           }
@@ -318,7 +386,7 @@ namespace ZenviNia.Structure.StructLists
 
     internal string getName()
     {
-      return this.mName;
+      return this.Name;
     }
 
     internal bool isEmpty()
@@ -442,18 +510,18 @@ namespace ZenviNia.Structure.StructLists
       {
         case StructListType.ELEMENT:
           if (this.mIsNumeric)
-            return this.mRecursive.search(new string[1] { (StringTable.Get(8305) + elem.mID.ToString() + StringTable.Get(8305)) }) == StructList.SEARCHLIST.INCLUDED;
+            return this.mRecursive.search(new string[1] { (StringTable.Get(8305) + elem.ID.ToString() + StringTable.Get(8305)) }) == StructList.SEARCHLIST.INCLUDED;
           if (this.mIsGeometric)
             return false;
           string str1 = StringTable.Get(12777);
-          if (elem.afv == ZenviNia.Structure.Elements.StructElem.ELEMTYPE.AREA)
+          if (elem.mElemType == ZenviNia.Structure.Elements.StructElem.ELEMTYPE.AREA)
             str1 = StringTable.Get(12790);
           string[] strArray = new string[5]
           {
-            StringTable.Get(8305) + elem.mID + StringTable.Get(8305),
+            StringTable.Get(8305) + elem.ID + StringTable.Get(8305),
             StringTable.Get(12787) + elem.mGroupID + StringTable.Get(8305),
-            StringTable.Get(12784) + elem.afl + StringTable.Get(8305),
-            StringTable.Get(8305) + str1 + elem.afl + StringTable.Get(8305),
+            StringTable.Get(12784) + elem.mPropID + StringTable.Get(8305),
+            StringTable.Get(8305) + str1 + elem.mPropID + StringTable.Get(8305),
             StringTable.Get(12797)
           };
           return this.mRecursive.search(strArray) == StructList.SEARCHLIST.INCLUDED;
@@ -536,7 +604,7 @@ namespace ZenviNia.Structure.StructLists
     internal static string expandDef(string def)
     {
       string[] tokens = StructList.tokenize(def);
-      return StructList.expandTokens(tokens, false, aco.isb.akf.itm);
+      return StructList.expandTokens(tokens, false, DocModel.Current.ModelRegistry.Lists);
     }
 
     /// <summary>
@@ -682,7 +750,7 @@ namespace ZenviNia.Structure.StructLists
           // the quoted token is kept as it is.
           if (resolveLists && library != null)
           {
-            StructList structList = library.atf(str2.Substring(1, str2.Length - 2));
+            StructList structList = library.getByName(str2.Substring(1, str2.Length - 2));
             if (structList != null)
               result = result + StringTable.Get(12827) + structList.expand(library) + StringTable.Get(12839);
           }
@@ -794,10 +862,10 @@ namespace ZenviNia.Structure.StructLists
         {
           if (str.StartsWith(StringTable.Get(8927)))
           {
-            StructList structList = library.atf(str.Replace(StringTable.Get(8927), ""));
+            StructList structList = library.getByName(str.Replace(StringTable.Get(8927), ""));
             if (structList != null)
             {
-              result = result + StringTable.Get(12843) + structList.mID + StringTable.Get(8305);
+              result = result + StringTable.Get(12843) + structList.ID + StringTable.Get(8305);
               continue;
             }
             result = result + str + StringTable.Get(8305);
@@ -827,7 +895,7 @@ namespace ZenviNia.Structure.StructLists
             StructList structList = library[int.Parse(str.Substring(1))];
             if (structList != null)
             {
-              result = result + StringTable.Get(8927) + structList.mName + StringTable.Get(12854);
+              result = result + StringTable.Get(8927) + structList.Name + StringTable.Get(12854);
               continue;
             }
             result = result + str + StringTable.Get(8305);
@@ -872,10 +940,10 @@ namespace ZenviNia.Structure.StructLists
       }
     }
 
-    internal class ListLibrary : al<StructList>
+    internal class ListLibrary : StructureArray<StructList>
     {
-      internal ListLibrary()
-            :base(0) { }
+      internal ListLibrary(StructureModel model)
+            :base(model) { }
 
       /// <summary>
       /// Returns one flag per object for indices 1..n; slot 0 is not used. Numeric lists mark their
@@ -888,9 +956,9 @@ namespace ZenviNia.Structure.StructLists
         list.buildSearch();
         int n = 0;
         if (list.mListType == StructListType.ELEMENT)
-          n = aco.isb.akf.isi.qqn;
+          n = DocModel.Current.ModelRegistry.Elements2.Last;
         if (list.mListType == StructListType.NODE)
-          n = aco.isb.akf.isn.qqn;
+          n = DocModel.Current.ModelRegistry.Nodes.Last;
         bool[] flagArray = new bool[n + 1];
         if (list.isNumeric(this))
         {
@@ -910,7 +978,7 @@ namespace ZenviNia.Structure.StructLists
         {
           for (int i = 1; i <= n; ++i)
           {
-            ZenviNia.Structure.SAP.SAPElem sapElem = aco.isb.akf.isi[i];
+            ZenviNia.Structure.SAP.SAPElem sapElem = DocModel.Current.ModelRegistry.Elements2[i] as ZenviNia.Structure.SAP.SAPElem;
             flagArray[i] = sapElem != null && list.containsElem(sapElem);
           }
         }
@@ -920,9 +988,9 @@ namespace ZenviNia.Structure.StructLists
       internal string[] getNames(StructListType type)
       {
         List<string> stringList = new List<string>();
-        foreach (StructList structList in this.atp())
+        foreach (StructList structList in this)
         {
-          if (structList.isType(type) && (int)structList.mStatus == 0)
+          if (structList.isType(type) && (int)structList.Status == 0)
             stringList.Add(structList.getName());
         }
         return stringList.ToArray();
@@ -1141,22 +1209,22 @@ namespace ZenviNia.Structure.StructLists
           int result;
           if (!int.TryParse(token.Substring(1), out result))
             return false;
-          StructNode structNode = aco.isb.akf.isn[result];
+          StructNode structNode = DocModel.Current.ModelRegistry.Nodes[result];
           if (structNode == null)
             return false;
           if (string.Compare(token.Substring(0, 1), StringTable.Get(8713), true) == 0)
           {
-            line = new StructList.ListRecursive.ListLine(AXIS.X, structNode.qqj);
+            line = new StructList.ListRecursive.ListLine(AXIS.X, structNode.Point);
             return true;
           }
           if (string.Compare(token.Substring(0, 2), StringTable.Get(8727), true) == 0)
           {
-            line = new StructList.ListRecursive.ListLine(AXIS.Y, structNode.qqj);
+            line = new StructList.ListRecursive.ListLine(AXIS.Y, structNode.Point);
             return true;
           }
           if (string.Compare(token.Substring(0, 2), StringTable.Get(8725), true) == 0)
           {
-            line = new StructList.ListRecursive.ListLine(AXIS.Z, structNode.qqj);
+            line = new StructList.ListRecursive.ListLine(AXIS.Z, structNode.Point);
             return true;
           }
           return false;
@@ -1203,27 +1271,27 @@ namespace ZenviNia.Structure.StructLists
           int result;
           if (!int.TryParse(token.Substring(2), out result))
             return false;
-          StructNode structNode = aco.isb.akf.isn[result];
+          StructNode structNode = DocModel.Current.ModelRegistry.Nodes[result];
           if (structNode == null)
             return false;
           if (string.Compare(token.Substring(0, 2), StringTable.Get(12698), true) == 0 || string.Compare(token.Substring(0, 2), StringTable.Get(12711), true) == 0)
           {
-            plane = new StructList.ListRecursive.ListPlane(StructList.ListRecursive.ListPlaneTYPE.XY, structNode.qqj);
+            plane = new StructList.ListRecursive.ListPlane(StructList.ListRecursive.ListPlaneTYPE.XY, structNode.Point);
             return true;
           }
           else if (string.Compare(token.Substring(0, 2), StringTable.Get(12708), true) == 0 || string.Compare(token.Substring(0, 2), StringTable.Get(12705), true) == 0)
           {
-            plane = new StructList.ListRecursive.ListPlane(StructList.ListRecursive.ListPlaneTYPE.YZ, structNode.qqj);
+            plane = new StructList.ListRecursive.ListPlane(StructList.ListRecursive.ListPlaneTYPE.YZ, structNode.Point);
             return true;
           }
           else if (string.Compare(token.Substring(0, 2), StringTable.Get(12718), true) == 0)
           {
-            plane = new StructList.ListRecursive.ListPlane(StructList.ListRecursive.ListPlaneTYPE.YZ, structNode.qqj);
+            plane = new StructList.ListRecursive.ListPlane(StructList.ListRecursive.ListPlaneTYPE.YZ, structNode.Point);
             return true;
           }
           else if (string.Compare(token.Substring(0, 2), StringTable.Get(12715), true) == 0)
           {
-            plane = new StructList.ListRecursive.ListPlane(StructList.ListRecursive.ListPlaneTYPE.YZ, structNode.qqj);
+            plane = new StructList.ListRecursive.ListPlane(StructList.ListRecursive.ListPlaneTYPE.YZ, structNode.Point);
             return true;
           }
           else

@@ -57,15 +57,15 @@ namespace ZenviNia.Structure.StructLoads
             string id_out = "COMBO_TITLE";
             // For virtual objects any "SID" tag is stripped from mSID before output, so calling
             // ToString changes the stored field.
-            if (mSID != "" || mStatus == STATUS.VIRTUALGH) {
-                if (mStatus == STATUS.VIRTUALGH)
-                    mSID = StructModelBase.TextTools.replaceTag(mSID, "SID", "");
+            if (mSID != "" || Status == STATUS.VIRTUALGH) {
+                if (Status == STATUS.VIRTUALGH)
+                    mSID = TextTools.removeTag(mSID, "SID");
                 id_out = id_out + " SID " + mSID;
             }
 
             // The description is appended last and unquoted, so it may run to several words at the
             // end of the line.
-            return id_out + " " + mID + " " + mName + " "
+            return id_out + " " + ID + " " + Name + " "
                 + mTask + " " + mDesc;
         }
 

@@ -4,7 +4,6 @@ namespace ZenviNia.Structure.StructLoads
     using ZenviNia.Structure;
     using ZenviNia.Structure.Elements;
     using ZenviNia.Structure.StructLists;
-    using ggStructuralSystemElements;
     using Rhino.Geometry;
     using System;
     using System.Collections.Generic;
@@ -13,7 +12,7 @@ namespace ZenviNia.Structure.StructLoads
     /// <summary>
     /// Base of all loads: a target list text, a case ID and a scalar magnitude.
     /// </summary>
-    public class StructLoad : StructObj
+    public partial class StructLoad : StructObj
     {
         internal string mList;
         internal int mCaseId;
@@ -121,14 +120,14 @@ namespace ZenviNia.Structure.StructLoads
                 string inputText = this.mList.Trim();
                 if (this.mList[0] == '"')
                 {
-                    StructList list = base.mModel.Data.Lists.find(inputText.Replace("-Default", ""));
+                    StructList list = ProjectContext.ModelRegistry.Lists.getByName(inputText.Replace("-Default", ""));
                     if (list != null)
                     {
-                        return list.getIds(base.mModel.Data.Lists);
+                        return list.getIDs(ProjectContext.ModelRegistry.Lists);
                     }
                 }
                 StructList list2 = new StructList(0, "", type, inputText);
-                return list2.getIds(base.mModel.Data.Lists);
+                return list2.getIDs(ProjectContext.ModelRegistry.Lists);
             }
             return null;
         }
@@ -137,7 +136,7 @@ namespace ZenviNia.Structure.StructLoads
         /// Load types that can be sent to the analysis program override this; the base version only
         /// reports failure.
         /// </summary>
-        internal virtual bool updateCOM(ETABSv1.cSapModel model, double lenFactor, double forceFactor)
+        internal virtual bool AddToModel(ETABSv1.cSapModel model, double lenFactor, double forceFactor)
         {
             ggBasic.printMessage("Unknown Error!!");
             return false;
@@ -153,11 +152,11 @@ namespace ZenviNia.Structure.StructLoads
         internal List<IfcStructuralPointConnection> getPoints()
         {
             StructList list = new StructList(0, "", StructListType.NODE, this.mList);
-            List<int> ids = list.getIds(base.mModel.Data.Lists);
+            List<int> ids = list.getIDs(ProjectContext.ModelRegistry.Lists);
             List<IfcStructuralPointConnection> list3 = new List<IfcStructuralPointConnection>(ids.Count);
             foreach (int num in ids)
             {
-                list3.Add(base.mModel.Data.Nodes[num].IfcNode);
+                list3.Add(ProjectContext.ModelRegistry.Nodes[num].mIfcConnection);
             }
             return list3;
         }
@@ -168,14 +167,14 @@ namespace ZenviNia.Structure.StructLoads
         internal List<IfcStructuralCurveMember> getCurveMembers()
         {
             StructList list = new StructList(0, "", StructListType.ELEMENT, this.mList);
-            List<int> ids = list.getIds(null);
+            List<int> ids = list.getIDs(null);
             List<IfcStructuralCurveMember> list3 = new List<IfcStructuralCurveMember>(ids.Count);
             foreach (int num in ids)
             {
-                StructElem elem = base.mModel.Data.Elements[num];
-                if (((elem != null) && (elem.IfcMember is IfcStructuralCurveMember)) && ((elem.IfcMember as IfcStructuralCurveMember).mPredefinedType == IfcStructuralCurveTypeEnum.RIGID_JOINED_MEMBER))
+                StructElem elem = ProjectContext.ModelRegistry.Elements2[num];
+                if (((elem != null) && (elem.mIfcStructMember is IfcStructuralCurveMember)) && ((elem.mIfcStructMember as IfcStructuralCurveMember).mPredefinedType == IfcStructuralCurveTypeEnum.RIGID_JOINED_MEMBER))
                 {
-                    list3.Add(elem.IfcMember as IfcStructuralCurveMember);
+                    list3.Add(elem.mIfcStructMember as IfcStructuralCurveMember);
                 }
             }
             return list3;
@@ -187,14 +186,14 @@ namespace ZenviNia.Structure.StructLoads
         internal List<IfcStructuralSurfaceMember> getSurfaceMembers()
         {
             StructList list = new StructList(0, "", StructListType.ELEMENT, this.mList);
-            List<int> ids = list.getIds(null);
+            List<int> ids = list.getIDs(null);
             List<IfcStructuralSurfaceMember> list3 = new List<IfcStructuralSurfaceMember>(ids.Count);
             foreach (int num in ids)
             {
-                StructElem elem = base.mModel.Data.Elements2D[num];
-                if ((elem != null) && (elem.IfcMember is IfcStructuralSurfaceMember))
+                StructElem elem = ProjectContext.ModelRegistry.Areas[num];
+                if ((elem != null) && (elem.mIfcStructMember is IfcStructuralSurfaceMember))
                 {
-                    list3.Add(elem.IfcMember as IfcStructuralSurfaceMember);
+                    list3.Add(elem.mIfcStructMember as IfcStructuralSurfaceMember);
                 }
             }
             return list3;

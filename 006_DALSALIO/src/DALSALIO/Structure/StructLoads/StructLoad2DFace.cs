@@ -9,6 +9,14 @@ namespace ZenviNia.Structure.StructLoads
   {
     internal StructLoad2DFace() { }
     internal StructLoad2DFace( StructLoad2DFace f ) : base( f ) { }
+    /// <summary>
+    /// A face load in one axis direction (X, Y or Z of the axis reference).
+    /// </summary>
+    internal StructLoad2DFace( string list, int caseID, AxisReference axisRef, bool projected, AXIS dir, double load ) : base( list, caseID, axisRef, projected, (DIRECTION)dir, load ) { }
+    /// <summary>
+    /// The same load on one area.
+    /// </summary>
+    internal StructLoad2DFace( int appliedTo, int caseID, AxisReference axisRef, bool projected, AXIS dir, double load ) : this( appliedTo.ToString(), caseID, axisRef, projected, dir, load ) { mAppliedTo = appliedTo; }
 
     internal static StructLoad2DFace Parse( string str )
     {
@@ -25,7 +33,7 @@ namespace ZenviNia.Structure.StructLoads
 		{
 			if (fields == null) return null;
 
-			string keyWrd = StructModelBase.Parser.getKeyWord(fields[0]);
+			string keyWrd = TextTools.getKeyWord(fields[0]);
 
 			if (string.Compare(keyWrd, StringTable.Get(10004), true) == 0)
 			{
@@ -42,12 +50,12 @@ namespace ZenviNia.Structure.StructLoads
               // line is short.
               return new StructLoad2DFaceLocal( fields[1], int.Parse( fields[2] ), (AxisReference)Enum.Parse( typeof( AxisReference ), fields[3] ), projection,
                      (AXIS)Enum.Parse( typeof( AXIS ), fields[6] ), double.Parse( fields[7], ggBasic.ni ), double.Parse( fields[8], ggBasic.ni ), double.Parse( fields[9], ggBasic.ni ),
-                     fields.Length > 10 ? double.Parse( fields[10], ggBasic.ni ) : 0 ) { mSID = StructModelBase.Parser.parseSID( fields[0] ) };
+                     fields.Length > 10 ? double.Parse( fields[10], ggBasic.ni ) : 0 ) { mSID = TextTools.parseSID( fields[0] ) };
 						}
 						else // Global
 						{
 							return new StructLoad2DFace(fields[1], int.Parse(fields[2]), (AxisReference)Enum.Parse(typeof(AxisReference), fields[3]), projection,
-											(AXIS)Enum.Parse(typeof(AXIS), fields[6]), double.Parse(fields[7], ggBasic.ni)) { mSID = StructModelBase.Parser.parseSID(fields[0]) };
+											(AXIS)Enum.Parse(typeof(AXIS), fields[6]), double.Parse(fields[7], ggBasic.ni)) { mSID = TextTools.parseSID(fields[0]) };
 
 						}
 					}
@@ -60,7 +68,7 @@ namespace ZenviNia.Structure.StructLoads
                 StructLoad2DFaceLocal load2DF = new StructLoad2DFaceLocal( fields[2], int.Parse( fields[3] ), (AxisReference)Enum.Parse( typeof( AxisReference ), fields[4] ), projection,
                      (AXIS)Enum.Parse( typeof( AXIS ), fields[7] ), double.Parse( fields[8], ggBasic.ni ), double.Parse( fields[9], ggBasic.ni ), double.Parse( fields[10], ggBasic.ni ),
                      fields.Length > 11 ? double.Parse( fields[11], ggBasic.ni ) : 0 );
-                load2DF.mSID = StructModelBase.Parser.parseSID(fields[0]);
+                load2DF.mSID = TextTools.parseSID(fields[0]);
                 load2DF.Name = fields[1];
                 return load2DF;
             }
@@ -69,7 +77,7 @@ namespace ZenviNia.Structure.StructLoads
               StructLoad2DFace load2DF = new StructLoad2DFace( fields[2], int.Parse( fields[3] ), (AxisReference)Enum.Parse( typeof( AxisReference ), fields[4] ), projection,
                      (AXIS)Enum.Parse( typeof( AXIS ), fields[7] ), double.Parse( fields[8], ggBasic.ni ) );
 
-              load2DF.mSID = StructModelBase.Parser.parseSID(fields[0]);
+              load2DF.mSID = TextTools.parseSID(fields[0]);
               load2DF.Name = fields[1];
               return load2DF;
             }
@@ -85,13 +93,13 @@ namespace ZenviNia.Structure.StructLoads
 		/// </summary>
 		public override string ToString()
 		{
-			if (mSID != "" || mStatus == StructObj.STATUS.VIRTUALGH)
+			if (mSID != "" || Status == StructObj.STATUS.VIRTUALGH)
 			{
-				if (mStatus == StructObj.STATUS.VIRTUALGH) mSID = StructModelBase.Parser.replaceText(mSID, StringTable.Get(9360), StringTable.Get(8305));
+				if (Status == StructObj.STATUS.VIRTUALGH) mSID = TextTools.replaceText(mSID, StringTable.Get(9360), StringTable.Get(8305));
 
-				return StringTable.Get(10004) + StringTable.Get(9371) + mSID + StringTable.Get(8327) + mName + StringTable.Get(8327) + mList + StringTable.Get(8327) + mCaseId + StringTable.Get(8327) + mAxisRef.ToString() + StringTable.Get(10030) + (mProjected ? ACCEPT.YES.ToString() : ACCEPT.NO.ToString()) + StringTable.Get(8327) + mDirection.ToString() + StringTable.Get(8327) + mLoad.ToString(ggBasic.ni);
+				return StringTable.Get(10004) + StringTable.Get(9371) + mSID + StringTable.Get(8327) + Name + StringTable.Get(8327) + mList + StringTable.Get(8327) + mCaseId + StringTable.Get(8327) + mAxisRef.ToString() + StringTable.Get(10030) + (mProjected ? ACCEPT.YES.ToString() : ACCEPT.NO.ToString()) + StringTable.Get(8327) + mDirection.ToString() + StringTable.Get(8327) + mLoad.ToString(ggBasic.ni);
         }
-			else return StringTable.Get(10004) + StringTable.Get(8327) + mName + StringTable.Get(8327) + mList + StringTable.Get(8327) + mCaseId + StringTable.Get(8327) + mAxisRef.ToString() + StringTable.Get(10030) + (mProjected ? ACCEPT.YES.ToString() : ACCEPT.NO.ToString()) + StringTable.Get(8327) + mDirection.ToString() + StringTable.Get(8327) + mLoad.ToString(ggBasic.ni);
+			else return StringTable.Get(10004) + StringTable.Get(8327) + Name + StringTable.Get(8327) + mList + StringTable.Get(8327) + mCaseId + StringTable.Get(8327) + mAxisRef.ToString() + StringTable.Get(10030) + (mProjected ? ACCEPT.YES.ToString() : ACCEPT.NO.ToString()) + StringTable.Get(8327) + mDirection.ToString() + StringTable.Get(8327) + mLoad.ToString(ggBasic.ni);
     }
   }
 }

@@ -25,6 +25,26 @@ namespace ZenviNia.Structure.StructLoads
 		mPos =      pos;
     }
 
+    /// <summary>
+    /// A point load on one frame.
+    /// </summary>
+    public StructLoadBeamPoint(int caseID, int elem, AxisReference axis, bool projected, DIRECTION dir, double pos, double load) : this(elem.ToString(), caseID, axis, projected, dir, pos, load)
+    {
+      mAppliedTo = elem;
+    }
+
+    /// <summary>
+    /// A negative position is a share of the length (-0.25 is a quarter), sent as a relative
+    /// distance; others are distances, scaled by lenFactor. A moment also scales by lenFactor.
+    /// </summary>
+    internal override bool AddToModel(ETABSv1.cSapModel model, double lenFactor, double forceFactor)
+    {
+      int dir = getDirCode(out int type, out string csys);
+      bool rel = mPos < 0;
+      double dist = rel ? -mPos : mPos * lenFactor, v = mLoad * forceFactor * (type == 2 ? lenFactor : 1);
+      return applyToEach((name, pattern) => model.FrameObj.SetLoadPoint(name, pattern, type, dir, dist, v, csys, rel, false, StructObj.DefaultItemType));
+    }
+
 		/// <summary>
 		/// Splits one model line into fields and returns null when the line is not a beam point
 		/// load.
@@ -44,7 +64,7 @@ namespace ZenviNia.Structure.StructLoads
 		{
 			if (fields == null) return null;
 
-			string keyWrd = StructModelBase.Parser.getKeyWord(fields[0]);
+			string keyWrd = TextTools.getKeyWord(fields[0]);
 
 			if (string.Compare(keyWrd, StringTable.Get(9972), true) == 0)
 			{
@@ -60,11 +80,11 @@ namespace ZenviNia.Structure.StructLoads
 
 					// parseAxis fills axis only when it returns AXIS; that numeric axis then
 					// selects the int constructor.
-					AxisReference axisType = parseAxis(fields[3], ref axis);
+					AxisReference axisType = parseAxisRef(fields[3], ref axis);
 
 					if (axisType == AxisReference.AXIS) 
-						return new StructLoadBeamPoint(fields[1], int.Parse(fields[2]), axis, string.Compare(fields[4], StringTable.Get(9988), true) == 0, (DIRECTION)Enum.Parse(typeof(DIRECTION), fields[5]), pos, double.Parse(fields[7], ggBasic.ni)) { mSID = StructModelBase.Parser.parseSID(fields[0]) };
-					else return new StructLoadBeamPoint(fields[1], int.Parse(fields[2]), axisType, string.Compare(fields[4], StringTable.Get(9988), true) == 0, (DIRECTION)Enum.Parse(typeof(DIRECTION), fields[5]), pos, double.Parse(fields[7], ggBasic.ni)) { mSID = StructModelBase.Parser.parseSID(fields[0]) };
+						return new StructLoadBeamPoint(fields[1], int.Parse(fields[2]), axis, string.Compare(fields[4], StringTable.Get(9988), true) == 0, (DIRECTION)Enum.Parse(typeof(DIRECTION), fields[5]), pos, double.Parse(fields[7], ggBasic.ni)) { mSID = TextTools.parseSID(fields[0]) };
+					else return new StructLoadBeamPoint(fields[1], int.Parse(fields[2]), axisType, string.Compare(fields[4], StringTable.Get(9988), true) == 0, (DIRECTION)Enum.Parse(typeof(DIRECTION), fields[5]), pos, double.Parse(fields[7], ggBasic.ni)) { mSID = TextTools.parseSID(fields[0]) };
 				}
 				else
 				{
@@ -72,19 +92,19 @@ namespace ZenviNia.Structure.StructLoads
                   string str = fields[7].Trim();
                   double pos = str.EndsWith( StringTable.Get(9974) ) ? -0.01 * double.Parse(str.Substring(0, str.Length - 1), ggBasic.ni) : double.Parse(str, ggBasic.ni);
 
-                  AxisReference axisType = parseAxis( fields[4], ref axis );
+                  AxisReference axisType = parseAxisRef( fields[4], ref axis );
 
                   if ( axisType == AxisReference.AXIS )
                   {
                     StructLoadBeamPoint loadBP = new StructLoadBeamPoint( fields[2], int.Parse(fields[3]), axis, string.Compare( fields[5], StringTable.Get(9988), true ) == 0, (DIRECTION)Enum.Parse( typeof(DIRECTION), fields[6] ), pos, double.Parse( fields[8], ggBasic.ni ) );
-                    loadBP.mSID = StructModelBase.Parser.parseSID( fields[0] );
+                    loadBP.mSID = TextTools.parseSID( fields[0] );
                     loadBP.Name = fields[1];
                     return loadBP;
                   }
                   else
                   {
                     StructLoadBeamPoint loadBP = new StructLoadBeamPoint( fields[2], int.Parse( fields[3] ), axisType, string.Compare( fields[5], StringTable.Get(9988), true ) == 0, (DIRECTION)Enum.Parse( typeof( DIRECTION ), fields[6] ), pos, double.Parse( fields[8], ggBasic.ni ) );
-                    loadBP.mSID = StructModelBase.Parser.parseSID( fields[0] );
+                    loadBP.mSID = TextTools.parseSID( fields[0] );
                     loadBP.Name = fields[1];
                     return loadBP;
                   }
@@ -103,16 +123,16 @@ namespace ZenviNia.Structure.StructLoads
       string str = StringTable.Get(9972);
 
       // Virtual loads always get an SID segment, even when mSID is empty.
-      if (mSID != "" || mStatus == StructObj.STATUS.VIRTUALGH)
+      if (mSID != "" || Status == StructObj.STATUS.VIRTUALGH)
       {
-        if (mStatus == StructObj.STATUS.VIRTUALGH) mSID = StructModelBase.Parser.replaceText(mSID, StringTable.Get(9360), StringTable.Get(8305));
+        if (Status == StructObj.STATUS.VIRTUALGH) mSID = TextTools.replaceText(mSID, StringTable.Get(9360), StringTable.Get(8305));
 
         str += StringTable.Get(9371) + mSID;
       }
 
       // A relative position is written as its negative number, not with the suffix; Parse reads
       // that back unchanged.
-      return str + StringTable.Get(8327) + mName + StringTable.Get(8327) + mList + StringTable.Get(8327) + mCaseId + StringTable.Get(8327) + (mAxisRef == AxisReference.AXIS ? mAxis.ToString() : mAxisRef.ToString()) + StringTable.Get(8327) + (mProjected ? ACCEPT.YES.ToString() : ACCEPT.NO.ToString()) + StringTable.Get(8327) + mDirection.ToString() + StringTable.Get(8327) + mPos.ToString(ggBasic.ni) + StringTable.Get(8327) + mLoad.ToString(ggBasic.ni);
+      return str + StringTable.Get(8327) + Name + StringTable.Get(8327) + mList + StringTable.Get(8327) + mCaseId + StringTable.Get(8327) + (mAxisRef == AxisReference.AXIS ? mAxisID.ToString() : mAxisRef.ToString()) + StringTable.Get(8327) + (mProjected ? ACCEPT.YES.ToString() : ACCEPT.NO.ToString()) + StringTable.Get(8327) + mDirection.ToString() + StringTable.Get(8327) + mPos.ToString(ggBasic.ni) + StringTable.Get(8327) + mLoad.ToString(ggBasic.ni);
 		}
 
 		/// <summary>
@@ -142,7 +162,7 @@ namespace ZenviNia.Structure.StructLoads
 
           List<IfcStructuralActivity> ifc = new List<IfcStructuralActivity>();
 
-          IfcStructuralLoadSingleForce loadValue = new IfcStructuralLoadSingleForce( sam.Database, StringTable.Get(9925) + mCaseId + StringTable.Get(9371) + mName, force, moment, genData );
+          IfcStructuralLoadSingleForce loadValue = new IfcStructuralLoadSingleForce( sam.Database, StringTable.Get(9925) + mCaseId + StringTable.Get(9371) + Name, force, moment, genData );
 
           double   position = mPos;
 					IfcStructuralLoadLocated position_ = null;
@@ -153,16 +173,16 @@ namespace ZenviNia.Structure.StructLoads
 
 				for ( int i = 0; i < list.Count; i++ )
 				{
-					StructElem elem = mModel.ElementList.Elements[list[i]];
+					StructElem elem = ProjectContext.ModelRegistry.Elements2[list[i]];
 
           // A relative position depends on each element's length: -0.25 on a 4 m axis gives 1.0.
           if ( mPos < 0 )
 					{
-						Line line = elem.getAxisLine();
+						Line line = elem.getLine();
 						position = line.Length * -mPos;
 						position_ = new IfcStructuralLoadLocated( sam.Database, "", loadValue, position, genData );
 					}
-              ifc.Add( new IfcStructuralCurveAction( c, elem.IfcMember, position_, true, false, IfcStructuralCurveActivityTypeEnum.DISCRETE, genData ) );
+              ifc.Add( new IfcStructuralCurveAction( c, elem.mIfcStructMember, position_, true, false, IfcStructuralCurveActivityTypeEnum.DISCRETE, genData ) );
         }
       }
     }

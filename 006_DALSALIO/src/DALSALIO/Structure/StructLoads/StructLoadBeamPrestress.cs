@@ -26,7 +26,7 @@ namespace ZenviNia.Structure.StructLoads
     {
       if (fields == null)
         return null;
-      string keyword = StructModelBase.aju.getKeyWord(fields[0]);
+      string keyword = TextTools.getKeyWord(fields[0]);
       StructLoadBeamPrestress load;
       switch (string.Compare(keyword, "LoadBeamPrestress", true))
       {
@@ -38,12 +38,12 @@ namespace ZenviNia.Structure.StructLoads
             // ggBasic.ni is used for both parse and write so the decimal format stays the same on
             // every machine.
             load = new StructLoadBeamPrestress(fields[1], int.Parse(fields[2]), double.Parse(fields[3], ggBasic.ni));
-            load.mSID = StructModelBase.aju.aum(fields[0]);
+            load.mSID = TextTools.parseSID(fields[0]);
           }
           else
           {
             load = new StructLoadBeamPrestress(fields[2], int.Parse(fields[3]), double.Parse(fields[4], ggBasic.ni));
-            load.mSID = StructModelBase.aju.aum(fields[0]);
+            load.mSID = TextTools.parseSID(fields[0]);
             load.Name = fields[1];
           }
           return load;
@@ -61,15 +61,15 @@ namespace ZenviNia.Structure.StructLoads
       string s = "LoadBeamPrestress";
       if (mSID != "")
       {
-        if (mStatus == STATUS.VIRTUALGH)
-          mSID = StructModelBase.aju.aup(mSID, "pp", "00");
+        if (Status == STATUS.VIRTUALGH)
+          mSID = TextTools.replaceText(mSID, "pp", "00");
         s = s + "/" + mSID;
       }
       else
       {
         // An empty SID under a status other than NEW/VIRTUALGH adds an empty field. The name is
         // always written, so parseFields will take the named branch.
-        switch (mStatus)
+        switch (Status)
         {
           case STATUS.NEW:
           case STATUS.VIRTUALGH:
@@ -82,7 +82,7 @@ namespace ZenviNia.Structure.StructLoads
       }
       // Every record written here has five fields, keyword/name/list/case/load, and is read back
       // by the named branch of parseFields.
-      s += "/" + mName;
+      s += "/" + Name;
       return s + "/" + mList + "/" + mCaseId + "/" + mLoad.ToString(ggBasic.ni);
     }
 

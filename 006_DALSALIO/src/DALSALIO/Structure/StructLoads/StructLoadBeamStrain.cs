@@ -27,7 +27,7 @@ namespace ZenviNia.Structure.StructLoads
     {
       if (fields == null)
         return null;
-      string keyword = StructModelBase.aju.getKeyWord(fields[0]);
+      string keyword = TextTools.getKeyWord(fields[0]);
       StructLoadBeamStrain load;
       switch (string.Compare(keyword, "LoadBeamStrain", true))
       {
@@ -37,12 +37,12 @@ namespace ZenviNia.Structure.StructLoads
           if (fields.Length == 4)
           {
             load = new StructLoadBeamStrain(fields[1], int.Parse(fields[2]), double.Parse(fields[3], ggBasic.ni));
-            load.mSID = StructModelBase.aju.aum(fields[0]);
+            load.mSID = TextTools.parseSID(fields[0]);
           }
           else
           {
             load = new StructLoadBeamStrain(fields[2], int.Parse(fields[3]), double.Parse(fields[4], ggBasic.ni));
-            load.mSID = StructModelBase.aju.aum(fields[0]);
+            load.mSID = TextTools.parseSID(fields[0]);
             load.Name = fields[1];
           }
           return load;
@@ -63,15 +63,15 @@ namespace ZenviNia.Structure.StructLoads
       // the aup result.
       if (mSID != "")
       {
-        if (mStatus == STATUS.VIRTUALGH)
-          mSID = StructModelBase.aju.aup(mSID, "pp", "00");
+        if (Status == STATUS.VIRTUALGH)
+          mSID = TextTools.replaceText(mSID, "pp", "00");
         s = s + "/" + mSID;
       }
       else
       {
         // With an empty SID, only NEW and VIRTUALGH skip the field. Other statuses write an empty
         // one, giving "LoadBeamStrain//name/...".
-        switch (mStatus)
+        switch (Status)
         {
           case STATUS.NEW:
           case STATUS.VIRTUALGH:
@@ -82,7 +82,7 @@ namespace ZenviNia.Structure.StructLoads
             break;
         }
       }
-      s += "/" + mName;
+      s += "/" + Name;
       // The load uses ggBasic.ni so the parser, which uses the same culture, reads the number back
       // unchanged.
       return s + "/" + mList + "/" + mCaseId + "/" + mLoad.ToString(ggBasic.ni);
@@ -100,7 +100,7 @@ namespace ZenviNia.Structure.StructLoads
         // The strain value is placed in the force vector's X component, with a zero moment.
         IfcStructuralLoadLinearForce force = new IfcStructuralLoadLinearForce(sam.mDataSource, null, new Vector3d(mLoad, 0, 0), Vector3d.Zero, genData);
         lc.AddStructuralActivity(
-          this.mName,
+          this.Name,
           getCurveMembers(),
           force, true, false, IfcStructuralCurveActivityTypeEnum.CONST, genData);
       }

@@ -41,7 +41,23 @@ namespace ZenviNia.Structure.StructLoads
             mPos2 = pos_2;
             mLoad2 = load2;
         }
+
+        /// <summary>
+        /// A temperature load on one frame.
+        /// </summary>
+        public StructLoadBeamTemp(int caseID, int elem, double load, TYPE type) : this(elem.ToString(), caseID, type, load)
+        {
+            mAppliedTo = elem;
+        }
         #endregion
+
+        /// <summary>
+        /// The uniform value only, unscaled; the program's type is the enum value plus one.
+        /// </summary>
+        internal override bool AddToModel(ETABSv1.cSapModel model, double lenFactor, double forceFactor)
+        {
+            return applyToEach((name, pattern) => model.FrameObj.SetLoadTemperature(name, pattern, (int)mType + 1, mLoad, "", false, StructObj.DefaultItemType));
+        }
 
         #region parsing
 
@@ -60,7 +76,7 @@ namespace ZenviNia.Structure.StructLoads
         {
             if (fields == null) return null;
 
-            string keyWrd = StructModelBase.Parser.getKeyWord(fields[0]);
+            string keyWrd = TextTools.getKeyWord(fields[0]);
 
             if (string.Compare(keyWrd, StringTable.Get(9984), true) == 0)
             {
@@ -68,12 +84,12 @@ namespace ZenviNia.Structure.StructLoads
                     {
                         // Short unnamed form: list, case, type, value.
                         return new StructLoadBeamTemp(fields[1], int.Parse(fields[2]),
-                            (TYPE)Enum.Parse(typeof(TYPE), fields[3]), double.Parse(fields[4], ggBasic.ni)) { mSID = StructModelBase.Parser.parseSID(fields[0]) };
+                            (TYPE)Enum.Parse(typeof(TYPE), fields[3]), double.Parse(fields[4], ggBasic.ni)) { mSID = TextTools.parseSID(fields[0]) };
                     }
                     else if (fields.Length == 6)
                     {
                         return new StructLoadBeamTemp(fields[2], int.Parse(fields[3]),
-                            (TYPE)Enum.Parse(typeof(TYPE), fields[4]), double.Parse(fields[5], ggBasic.ni)) { mSID = StructModelBase.Parser.parseSID(fields[0]), Name = fields[1] };
+                            (TYPE)Enum.Parse(typeof(TYPE), fields[4]), double.Parse(fields[5], ggBasic.ni)) { mSID = TextTools.parseSID(fields[0]), Name = fields[1] };
                     }
                     else if (fields.Length == 8)
                     {
@@ -83,7 +99,7 @@ namespace ZenviNia.Structure.StructLoads
                             (TYPE)Enum.Parse(typeof(TYPE), fields[3]), double.Parse(fields[4], ggBasic.ni), double.Parse(fields[5], ggBasic.ni),
                             double.Parse(fields[6], ggBasic.ni), double.Parse(fields[7], ggBasic.ni));
 
-                        LBT.mSID = StructModelBase.Parser.parseSID(fields[0]);
+                        LBT.mSID = TextTools.parseSID(fields[0]);
                         return LBT;
                     }
                     else // 9
@@ -92,7 +108,7 @@ namespace ZenviNia.Structure.StructLoads
                             (TYPE)Enum.Parse(typeof(TYPE), fields[4]), double.Parse(fields[5], ggBasic.ni), double.Parse(fields[6], ggBasic.ni),
                             double.Parse(fields[7], ggBasic.ni), double.Parse(fields[8], ggBasic.ni));
 
-                        LBT.mSID = StructModelBase.Parser.parseSID(fields[0]);
+                        LBT.mSID = TextTools.parseSID(fields[0]);
                         LBT.Name = fields[1];
                         return LBT;
                     }
@@ -110,13 +126,13 @@ namespace ZenviNia.Structure.StructLoads
         {
             string str = StringTable.Get(9984);
 
-            if (mSID != "" || mStatus == StructObj.STATUS.VIRTUALGH)
+            if (mSID != "" || Status == StructObj.STATUS.VIRTUALGH)
             {
-                if (mStatus == StructObj.STATUS.VIRTUALGH) mSID = StructModelBase.Parser.replaceText(mSID, StringTable.Get(9360), StringTable.Get(8305));
+                if (Status == StructObj.STATUS.VIRTUALGH) mSID = TextTools.replaceText(mSID, StringTable.Get(9360), StringTable.Get(8305));
 
-                str += StringTable.Get(9371) + mSID + StringTable.Get(8327) + mName;
+                str += StringTable.Get(9371) + mSID + StringTable.Get(8327) + Name;
             }
-            else str += StringTable.Get(8327) + mName;
+            else str += StringTable.Get(8327) + Name;
 
             // A line with both positions at zero is written in short form and mLoad2 is dropped,
             // even if it is non-zero.
@@ -137,8 +153,8 @@ namespace ZenviNia.Structure.StructLoads
         internal override void genIFC( IfcStructuralAnalysisModel sam, IfcStructuralLoadCase lc, System.Collections.Generic.List<int> genData )
         {
             // A name equal to the table default is exported as an empty name.
-            IfcStructuralLoadTemperature load = new IfcStructuralLoadTemperature( sam.Database, mName == StringTable.Get(10006) ? "" : mName, mLoad, 0, 0, genData );
-            lc.addCurveActions( mName, getCurveMembers(), load, true, false, ZenviNia.IFC.IfcStructuralCurveActivityTypeEnum.CONST, genData );
+            IfcStructuralLoadTemperature load = new IfcStructuralLoadTemperature( sam.Database, Name == StringTable.Get(10006) ? "" : Name, mLoad, 0, 0, genData );
+            lc.addCurveActions( Name, getCurveMembers(), load, true, false, ZenviNia.IFC.IfcStructuralCurveActivityTypeEnum.CONST, genData );
         }
         #endregion
     }

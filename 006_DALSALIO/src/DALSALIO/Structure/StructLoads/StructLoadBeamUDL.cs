@@ -14,6 +14,25 @@ namespace ZenviNia.Structure.StructLoads
         {
         }
 
+        /// <summary>
+        /// A uniform load on one frame.
+        /// </summary>
+        public StructLoadBeamUDL(int caseID, int elem, AxisReference axis, bool proj, DIRECTION dir, double load) : this(elem.ToString(), caseID, axis, proj, dir, load)
+        {
+            mAppliedTo = elem;
+        }
+
+        /// <summary>
+        /// Sent over the whole length; a force per length scales by forceFactor / lenFactor, a
+        /// moment per length by forceFactor.
+        /// </summary>
+        internal override bool AddToModel(ETABSv1.cSapModel model, double lenFactor, double forceFactor)
+        {
+            int dir = getDirCode(out int type, out string csys);
+            double v = base.mLoad * forceFactor / (type == 1 ? lenFactor : 1);
+            return applyToEach((name, pattern) => model.FrameObj.SetLoadDistributed(name, pattern, type, dir, 0, 1, v, v, csys, true, false, StructObj.DefaultItemType));
+        }
+
         internal static StructLoadBeamUDL Parse(string str) => 
             parseFields(getFields(str));
 
@@ -23,7 +42,7 @@ namespace ZenviNia.Structure.StructLoads
             {
                 return null;
             }
-            string keyWord = StructModelBase.Parser.getKeyWord(fields[0]);
+            string keyWord = TextTools.getKeyWord(fields[0]);
             string str2 = "FRAMELOAD";
             if (string.Compare(keyWord, str2, true) != 0)
             {
@@ -36,11 +55,11 @@ namespace ZenviNia.Structure.StructLoads
                 // The enum and number parsers throw on unknown text. The value is read with
                 // ggBasic.ni, the same format used when writing.
                 StructLoadBeamUDL load = new StructLoadBeamUDL(fields[1], int.Parse(fields[2]), (AxisReference) Enum.Parse(typeof(AxisReference), fields[3]), ((ACCEPT) Enum.Parse(typeof(ACCEPT), fields[4])) == ACCEPT.YES, (DIRECTION) Enum.Parse(typeof(DIRECTION), fields[5]), double.Parse(fields[6], ggBasic.ni));
-                load.mSID = StructModelBase.Parser.getNumber(fields[0]);
+                load.mSID = TextTools.parseSID(fields[0]);
                 return load;
             }
             StructLoadBeamUDL loadd = new StructLoadBeamUDL(fields[2], int.Parse(fields[3]), (AxisReference) Enum.Parse(typeof(AxisReference), fields[4]), ((ACCEPT) Enum.Parse(typeof(ACCEPT), fields[5])) == ACCEPT.YES, (DIRECTION) Enum.Parse(typeof(DIRECTION), fields[6]), double.Parse(fields[7], ggBasic.ni));
-            loadd.mSID = StructModelBase.Parser.getNumber(fields[0]);
+            loadd.mSID = TextTools.parseSID(fields[0]);
             loadd.Name = fields[1];
             return loadd;
         }
@@ -50,15 +69,15 @@ namespace ZenviNia.Structure.StructLoads
             string str = "FRAMELOAD";
             // For virtual objects, the VIRTUAL marker is removed from the stored SID itself before
             // it is written.
-            if ((base.mSID != "") || (base.mStatus == StructObj.STATUS.VIRTUALGH))
+            if ((base.mSID != "") || (base.Status == StructObj.STATUS.VIRTUALGH))
             {
-                if (base.mStatus == StructObj.STATUS.VIRTUALGH)
+                if (base.Status == StructObj.STATUS.VIRTUALGH)
                 {
-                    base.mSID = StructModelBase.Parser.replaceText(base.mSID, "VIRTUAL", "");
+                    base.mSID = TextTools.replaceText(base.mSID, "VIRTUAL", "");
                 }
                 str = str + " SID=" + base.mSID;
             }
-            str = str + " NAME=" + this.mName;
+            str = str + " NAME=" + this.Name;
             return (str + " LIST=" + this.mList + " CASE=" + base.mCaseId + " AXIS=" + this.mAxisRef.ToString() + " PROJ=" + (this.mProjected ? ACCEPT.YES.ToString() : ACCEPT.NO.ToString()) + " DIR=" + this.mDirection.ToString() + " VALUE=" + base.mLoad.ToString(ggBasic.ni));
         }
 
@@ -69,9 +88,9 @@ namespace ZenviNia.Structure.StructLoads
             // XX, YY and ZZ give the moment part. For example, a ZZ load of 5 gives a moment of
             // (0, 0, 5) with no force.
             Vector3d vectord2 = base.mLoad * ((this.mDirection == DIRECTION.XX) ? Vector3d.XAxis : ((this.mDirection == DIRECTION.YY) ? Vector3d.YAxis : ((this.mDirection == DIRECTION.ZZ) ? Vector3d.ZAxis : Vector3d.Zero)));
-            IfcStructuralLoadSingleForceWarping force = new IfcStructuralLoadSingleForceWarping(sam.Unit, this.mName, u, vectord2, genData);
+            IfcStructuralLoadSingleForceWarping force = new IfcStructuralLoadSingleForceWarping(sam.Unit, this.Name, u, vectord2, genData);
             // A load not marked as average is exported as a global load.
-            lc.addLinearLoad(this.mName, base.getCurveMembers(), force, !this.mAverage, this.mProjected, genData);
+            lc.addLinearLoad(this.Name, base.getCurveMembers(), force, !this.mAverage, this.mProjected, genData);
         }
     }
 }

@@ -126,11 +126,11 @@ namespace ZenviNia.Structure.StructLoads
 
             // The fixed coefficient 1, the empty purpose text and the zero vector are passed for
             // every load case.
-            this.mIfcLoadCase = new IFC.IfcStructuralLoadCase(sam, mName, derive(mType),
+            this.mIfcLoadCase = new IFC.IfcStructuralLoadCase(sam, Name, derive(mType),
                 convert(mType), 1, "", new Rhino.Geometry.Vector3d(0, 0, 0), genData);
-            this.mIfcLoadCase.Guid = mGlobalID;
+            this.mIfcLoadCase.Guid = Guid;
             // The numeric ID goes into the description field so it survives the IFC round trip.
-            this.mIfcLoadCase.Description = mID.ToString();
+            this.mIfcLoadCase.Description = ID.ToString();
 
             return mIfcLoadCase;
         }
@@ -204,7 +204,7 @@ namespace ZenviNia.Structure.StructLoads
             // A null field array is rejected at once; an empty array would still throw when
             // fields[0] is read.
             if (fields == null) return null;        // don't waste time
-            string key = StructModelBase.TextTools.getKeyWord(fields[0]);
+            string key = TextTools.getKeyWord(fields[0]);
 
             if (string.Compare(key, "LOAD_TITLE", true) == 0)
             {
@@ -230,15 +230,15 @@ namespace ZenviNia.Structure.StructLoads
             string id_out = "LOAD_TITLE";
             // For virtual objects any "SID" tag is stripped from mSID before output, so calling
             // ToString changes the stored field.
-            if (mSID != "" || mStatus == STATUS.VIRTUALGH) {
-                if (mStatus == STATUS.VIRTUALGH)
-                    mSID = StructModelBase.TextTools.replaceTag(mSID, "SID", "");
+            if (mSID != "" || Status == STATUS.VIRTUALGH) {
+                if (Status == STATUS.VIRTUALGH)
+                    mSID = TextTools.removeTag(mSID, "SID");
                 id_out = id_out + " SID " + mSID;
             }
 
             // The name is written unquoted, so a name containing spaces yields more fields than
             // parseFields accepts.
-            return id_out + " " + mID + " " + mName + " "
+            return id_out + " " + ID + " " + Name + " "
                 + mType.ToString() + " " + (mBridge ? "BRIDGE" : "NONE");
         }
 
@@ -252,23 +252,23 @@ namespace ZenviNia.Structure.StructLoads
             // list uses an element list.
             foreach (StructLoadNode nl in mNodeLoads) {
                 StructLists.StructList groupNode = new StructLists.StructList(0, "", StructLists.StructListType.NODE, nl.mList);
-                groupNode.retract();
-                nl.mList = groupNode.mRetractedNodes.Trim();
+                groupNode.compactDef();
+                nl.mList = groupNode.mDef.Trim();
             }
             foreach (StructLoadBeamUDL nl in mBeamUDLs) {
                 StructLists.StructList groupNode = new StructLists.StructList(0, "", StructLists.StructListType.ELEMENT, nl.mList);
-                groupNode.retract();
-                nl.mList = groupNode.mRetractedNodes.Trim();
+                groupNode.compactDef();
+                nl.mList = groupNode.mDef.Trim();
             }
             foreach (StructLoadBeamTemp nl in mBeamTemps) {
                 StructLists.StructList groupNode = new StructLists.StructList(0, "", StructLists.StructListType.ELEMENT, nl.mList);
-                groupNode.retract();
-                nl.mList = groupNode.mRetractedNodes.Trim();
+                groupNode.compactDef();
+                nl.mList = groupNode.mDef.Trim();
             }
             foreach (StructLoadBeamStrain s in mBeamStrains) {
                 StructLists.StructList groupNode = new StructLists.StructList(0, "", StructLists.StructListType.ELEMENT, s.mList);
-                groupNode.retract();
-                s.mList = groupNode.mRetractedNodes.Trim();
+                groupNode.compactDef();
+                s.mList = groupNode.mDef.Trim();
             }
         }
     } // end of StructLoadCase class

@@ -37,7 +37,7 @@ namespace ZenviNia.Structure.StructLoads
 			{
 				// Only ids are stored. Null or empty inputs leave the default empty lists, never
 				// null.
-				mCases = cases.ConvertAll(x=>x.mID);
+				mCases = cases.ConvertAll(x=>x.ID);
 			}
 			if (caseFactors != null && caseFactors.Count > 0)
 			{
@@ -45,7 +45,7 @@ namespace ZenviNia.Structure.StructLoads
 			}
 			if (combos != null && combos.Count > 0)
 			{
-				mCombos = combos.ConvertAll(x=>x.mID);
+				mCombos = combos.ConvertAll(x=>x.ID);
 			}
 			if (comboFactors != null && comboFactors.Count > 0)
 			{
@@ -57,7 +57,7 @@ namespace ZenviNia.Structure.StructLoads
 		{
       // Only the name and type are sent, so the cases, combinations and factors here are not
       // transferred by this call. The result code of Add is ignored and true is always returned.
-      model.RespCombo.Add(this.mName , (int)mType);
+      model.RespCombo.Add(this.Name , (int)mType);
 			return true;
 		}
 
@@ -65,7 +65,7 @@ namespace ZenviNia.Structure.StructLoads
 		{
       // Each id is looked up through the model's lookup. An id that is not present there is not
       // handled here.
-      return this.mCases.ConvertAll(x => this.mModel.akf.itc[x]);
+      return this.mCases.ConvertAll(x => this.ProjectContext.ModelRegistry.LoadCases[x]);
 		}
 		internal void genIFC(STPModelData m, IfcStructuralAnalysisModel sam, List<int> genData)
 		{

@@ -45,6 +45,19 @@ namespace ZenviNia.Structure.StructLoads
         }
 
         /// <summary>
+        /// The analysis program's load direction: local 1-3, global 4-6, projected 7-9, gravity 10
+        /// (projected 11); type is 1 for a force, 2 for a moment (XX, YY, ZZ).
+        /// </summary>
+        internal int getDirCode(out int type, out string csys)
+        {
+            type = mDirection >= DIRECTION.XX && mDirection <= DIRECTION.ZZ ? 2 : 1;
+            csys = mAxisRef == AxisReference.LOCAL ? "Local" : "Global";
+            if (mDirection == DIRECTION.GZ)
+                return mProjected ? 11 : 10;
+            return (int)mDirection % 3 + (mAxisRef == AxisReference.LOCAL ? 1 : mProjected ? 7 : 4);
+        }
+
+        /// <summary>
         /// The copy does not carry over the axis ID or the average flag.
         /// </summary>
         protected StructLoadDist(StructLoadDist ld) : base(ld)

@@ -23,6 +23,28 @@ namespace ZenviNia.Structure.StructLoads
         {
         }
 
+        /// <summary>
+        /// A force and a moment on one node.
+        /// </summary>
+        public StructLoadNode(int caseID, int node, Vector3d force, Vector3d moment) : base(node, caseID, 0.0)
+        {
+            this.mvForce = force;
+            this.mvMoment = moment;
+        }
+
+        /// <summary>
+        /// Forces scale by forceFactor, moments by forceFactor and lenFactor.
+        /// </summary>
+        internal override bool AddToModel(ETABSv1.cSapModel model, double lenFactor, double forceFactor)
+        {
+            Vector3d f = this.mvForce * forceFactor, m = this.mvMoment * (forceFactor * lenFactor);
+            return applyToEach((name, pattern) =>
+            {
+                double[] v = { f.X, f.Y, f.Z, m.X, m.Y, m.Z };
+                return model.PointObj.SetLoadForce(name, pattern, ref v, false, "Global", StructObj.DefaultItemType);
+            });
+        }
+
         public StructLoadNode(string list, int caseID, int axisID, Vector3d load, Vector3d moment) : base(list, caseID, 0.0)
         {
             this.mvForce = load;
@@ -38,7 +60,7 @@ namespace ZenviNia.Structure.StructLoads
             if ((length > 1E-06) || (this.mvMoment.Length > 1E-06))
             {
                 IfcStructuralLoadSingleForce force = new IfcStructuralLoadSingleForce(sam.Unit, "", this.mvForce, this.mvMoment, genData);
-                lc.addPointLoad(this.mName, base.getPoints(), force, true, genData);
+                lc.addPointLoad(this.Name, base.getPoints(), force, true, genData);
             }
         }
 
@@ -57,7 +79,7 @@ namespace ZenviNia.Structure.StructLoads
             }
             // Node loads are never recognised from text, so this always returns null and parsing
             // moves on to the next load type.
-            string keyWord = StructModelBase.Parser.getKeyWord(a[0]);
+            string keyWord = TextTools.getKeyWord(a[0]);
             string.Compare(keyWord, "NODELOAD", true);
             return null;
         }

@@ -33,7 +33,7 @@ namespace ZenviNia.Structure.StructLoads
 		{
 			if (fields == null)
 				return null;
-			string keyword = StructModelBase.aju.getKeyWord(fields[0]);
+			string keyword = TextTools.getKeyWord(fields[0]);
 			StructLoadSettlement load;
 			switch (string.Compare(keyword, "LoadSettlement", true))
 			{
@@ -45,12 +45,12 @@ namespace ZenviNia.Structure.StructLoads
 						// The direction must be the exact enum name, case-sensitive. Unknown text
 						// throws rather than returning null.
 						load = new StructLoadSettlement(fields[1], int.Parse(fields[2]), (DIRECTION)Enum.Parse(typeof(DIRECTION), fields[3]), double.Parse(fields[4], ggBasic.ni));
-						load.mSID = StructModelBase.aju.aum(fields[0]);
+						load.mSID = TextTools.parseSID(fields[0]);
 					}
 					else
 					{
 						load = new StructLoadSettlement(fields[2], int.Parse(fields[3]), (DIRECTION)Enum.Parse(typeof(DIRECTION), fields[4]), double.Parse(fields[5], ggBasic.ni));
-						load.mSID = StructModelBase.aju.aum(fields[0]);
+						load.mSID = TextTools.parseSID(fields[0]);
 						load.Name = fields[1];
 					}
 					return load;
@@ -65,13 +65,13 @@ namespace ZenviNia.Structure.StructLoads
 			string s = "LoadSettlement";
 			if (mSID != "")
 			{
-				if (mStatus == STATUS.VIRTUALGH)
-					mSID = StructModelBase.aju.aup(mSID, "pp", "00");
+				if (Status == STATUS.VIRTUALGH)
+					mSID = TextTools.replaceText(mSID, "pp", "00");
 				s = s + "/" + mSID;
 			}
 			else
 			{
-				switch (mStatus)
+				switch (Status)
 				{
 					case STATUS.NEW:
 					case STATUS.VIRTUALGH:
@@ -82,7 +82,7 @@ namespace ZenviNia.Structure.StructLoads
 						break;
 				}
 			}
-      s += "/" + mName;
+      s += "/" + Name;
       // The direction is written by enum name, which must match what Enum.Parse accepts when
       // reading back. Together with the name this gives six fields.
       return s + "/" + mList + "/" + mCaseId + "/" + mDir.ToString() + "/" + mLoad.ToString(ggBasic.ni);

@@ -102,7 +102,7 @@ namespace ZenviNia.Structure.Results
                     reoSummary.mStory = story.Name;
                     reoSummary.mStations.Add(valueLeg.Select(x => x.Station).ToList());
                     reoSummary.mEdgeBar.Add(valueLeg.Select(x => x.EdgeBar).ToList());
-                    reoSummary.mEndBar.Add(valueLeg.Select(x => x.EdgeBar).ToList());
+                    reoSummary.mEndBar.Add(valueLeg.Select(x => x.EndBar).ToList());
                     reoSummary.mBarSpacing.Add(valueLeg.Select(x => x.BarSpacing).ToList());
                     reoSummary.mReinfPercent.Add(valueLeg.Select(x => x.ReinfPercent).ToList());
                     reoSummary.mCurrPercent.Add(valueLeg.Select(x => x.CurrPercent).ToList());

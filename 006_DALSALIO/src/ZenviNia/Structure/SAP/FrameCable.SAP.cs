@@ -48,7 +48,7 @@ namespace ZenviNia.Structure.SAP
         private static int cachedSectionId = 0;
         public AutoMesh mAutoMesh = null;
         internal bool TransformFrameStiff = false;
-        internal DESIGNPROCEDURE DesignProcedure = DESIGNPROCEDURE.NONE;
+        internal DESIGNPROCEDURE DesignProcedure = DESIGNPROCEDURE.Default;
         internal StationsFrame FrameStations = null;
         internal ZenviNia.Structure.Props.StructPropSec.Section_Analysis PropertyModifiers = null;
         internal SAPFrameEndLengthOffsets EndOffsets = null;
@@ -118,7 +118,7 @@ namespace ZenviNia.Structure.SAP
             SAP_Frame.Name = list[0].Substring(6);
             // If a SAPFrame with this id already exists, the tokens below update that object.
             // Otherwise the new frame is registered with the model.
-            SAPElem ss = sm.ModelRegistry.Elements2.establishByID(frameID, SAP_Frame);
+            SAPElem ss = sm.ModelRegistry.Elements2.establishByID(frameID, SAP_Frame) as SAPElem;
             if (ss is SAPFrame)
                 SAP_Frame = (SAPFrame)ss;
             else
@@ -386,8 +386,8 @@ namespace ZenviNia.Structure.SAP
                 fo.SetEndLengthOffset(name, offsets.AutoOffset, offsets.Length1 * scaleLength, offsets.Length2 * scaleLength, offsets.RigidZoneFactor, StructObj.DefaultItemType);
             int insertionPt = (int)CardinalPoint;
             // A cardinal point on the section overrides the point stored on the frame.
-            if (sec != null && sec.IP != default(IfcCardinalPointReference))
-                insertionPt = (int)SAPSect.fmv(sec.IP);
+            if (sec != null && sec.IP != default(InsertPoint))
+                insertionPt = (int)SAPSect.CardinalFromInsertPoint(sec.IP);
             try {
                 // Versions 21 and later use the _1 overload, which takes an extra flag. Both
                 // overloads receive a 1-based cardinal point, so the 0-based enum value is
@@ -426,7 +426,7 @@ namespace ZenviNia.Structure.SAP
                 if (ret != 0)
                     ggBasic.printMessage("Failed to set Line Spring for Frame " + Name);
             }
-            if (DesignProcedure != DESIGNPROCEDURE.NONE)
+            if (DesignProcedure != DESIGNPROCEDURE.Default)
             {
                 // The enum value is mapped through DesignProcedureIndices to the index the API
                 // expects.
@@ -445,7 +445,7 @@ namespace ZenviNia.Structure.SAP
             }
             return true;
         }
-        internal override IfcCardinalPointReference IfcCardinalPoint { get { return SAPSect.fmu(CardinalPoint); } }
+        internal override IfcCardinalPointReference IfcCardinalPoint { get { return SAPSect.IfcFromCardinal(CardinalPoint); } }
         internal override void setAtts(StructElem.StructCurveElemAtts s)
         {
             base.setAtts(s);

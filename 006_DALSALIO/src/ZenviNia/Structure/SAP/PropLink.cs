@@ -43,10 +43,10 @@ namespace ZenviNia.Structure.SAP
             double fac = options.lengthScale;
             // Only the two spring distances are scaled by the length factor; stiffness and
             // displacement arrays are passed unscaled.
-            int ret = m.PropLink.SetGap(dax, ref fow, ref fox, ref fpr, ref fpp, ref fpq, ref StiffnessValues, ref DisplacementValues, foy * fac, foz * fac, fms, "");
+            int ret = m.PropLink.SetGap(Name, ref mDOF, ref mFixed, ref mNonLinear, ref mKe, ref mCe, ref StiffnessValues, ref DisplacementValues, mDJ2 * fac, mDJ3 * fac, mSapNotes, "");
             if (base.ApplyToModel(m, options, factory))
                 return true;
-            ggBasic.printMessage(StringTable.Lookup(19336) + dax);
+            ggBasic.printMessage(StringTable.Lookup(19336) + Name);
             return false;
         }
     }
@@ -115,10 +115,10 @@ namespace ZenviNia.Structure.SAP
         {
             double fac = options.lengthScale;
             // An empty Guid is sent as an empty string so no GUID is assigned.
-            int ret = IsPlastic ? m.PropLink.SetMultiLinearPlastic(dax, ref fow, ref fox, ref fpr, ref fpp, ref fpq, foy * fac, foz * fac, fms, Guid == Guid.Empty ? "" : Guid.ToString()) : m.PropLink.SetMultiLinearElastic(dax, ref fow, ref fox, ref fpr, ref fpp, ref fpq, foy * fac, foz * fac, fms, Guid == Guid.Empty ? "" : Guid.ToString());
+            int ret = IsPlastic ? m.PropLink.SetMultiLinearPlastic(Name, ref mDOF, ref mFixed, ref mNonLinear, ref mKe, ref mCe, mDJ2 * fac, mDJ3 * fac, mSapNotes, Guid == Guid.Empty ? "" : Guid.ToString()) : m.PropLink.SetMultiLinearElastic(Name, ref mDOF, ref mFixed, ref mNonLinear, ref mKe, ref mCe, mDJ2 * fac, mDJ3 * fac, mSapNotes, Guid == Guid.Empty ? "" : Guid.ToString());
             if (ret != 0)
             {
-                ggBasic.printMessage(StringTable.Lookup(19367) + dax);
+                ggBasic.printMessage(StringTable.Lookup(19367) + Name);
                 return false;
             }
             double[] forces = new double[0], deformations = new double[0];
@@ -127,15 +127,15 @@ namespace ZenviNia.Structure.SAP
                 MultiLinearDirParameters prms = mForceDeformationDefinitions[i];
                 if (prms != null)
                 {
-                    forces = prms.forceDeformationDefinition.fpn.ToArray();
-                    deformations = prms.forceDeformationDefinition.fpo.ToArray();
+                    forces = prms.forceDeformationDefinition.Forces.ToArray();
+                    deformations = prms.forceDeformationDefinition.Deformations.ToArray();
                     // Direction number is the array index plus one; the point count comes from the
                     // deformations, so forces and deformations must be the same length.
-                    ret = m.PropLink.SetMultiLinearPoints(dax, i + 1, deformations.Length, ref forces, ref deformations, (int)prms.PointType + 1, prms.Alpha1, prms.Alpha2, prms.Beta1, prms.Beta2, prms.Eta);
+                    ret = m.PropLink.SetMultiLinearPoints(Name, i + 1, deformations.Length, ref forces, ref deformations, (int)prms.PointType + 1, prms.Alpha1, prms.Alpha2, prms.Beta1, prms.Beta2, prms.Eta);
                     // A failed direction is reported but the loop continues and the method still
                     // returns true.
                     if (ret != 0)
-                        ggBasic.printMessage(StringTable.Lookup(19398) + dax + StringTable.Lookup(19394));
+                        ggBasic.printMessage(StringTable.Lookup(19398) + Name + StringTable.Lookup(19394));
                 }
             }
             return true;

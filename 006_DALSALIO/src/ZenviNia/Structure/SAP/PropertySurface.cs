@@ -86,11 +86,11 @@ namespace ZenviNia.Structure.SAP
         private List<SapShellMaterialLayer> layers = new List<SapShellMaterialLayer>();
 
         public SAPShell()  { }
-        public SAPShell(int id, string name) {dav = id; dax = name; }
+        public SAPShell(int id, string name) {ID = id; Name = name; }
         public SAPShell(int id, string name, ShellType type, bool drillDOF, string material, double matAngle, double thickness, double bendThick, Color col, PROP_SHELL_MOD mod)
-            : this(id, name) { mShellType = type; mDrillDOF = drillDOF; mStrMaterial = material; mMatAngle = matAngle; mThickness = thickness; mBendingThickness = bendThick; dbc = col;mMod = mod;}
+            : this(id, name) { mShellType = type; mDrillDOF = drillDOF; mStrMaterial = material; mMatAngle = matAngle; mThickness = thickness; mBendingThickness = bendThick; mColor = col;mMod = mod;}
         public SAPShell(string name, ShellType type, bool drillDOF, StructMaterial material, double matAngle, double thickness, double bendThick, Color col, PROP_SHELL_MOD mod)
-             { dax = name; mShellType = type; mDrillDOF = drillDOF; mMatIndex = material.dav; mMatAngle = matAngle; mThickness = thickness; mBendingThickness = bendThick; dbc = col; mMod = mod; }
+             { Name = name; mShellType = type; mDrillDOF = drillDOF; mMaterialID = material.ID; mMatAngle = matAngle; mThickness = thickness; mBendingThickness = bendThick; mColor = col; mMod = mod; }
         /// <summary>
         /// Layered constructor; the layer list is copied, so later changes to the caller's list are
         /// not seen.
@@ -98,12 +98,12 @@ namespace ZenviNia.Structure.SAP
         public SAPShell(string name, List<SapShellMaterialLayer> layers, Color col, PROP_SHELL_MOD mod) : this(0, name)
         {
             mShellType = ShellType.Layered; this.layers.AddRange(layers);
-            dbc = col; mMod = mod;
+            mColor = col; mMod = mod;
         }
         internal override bool ApplyToModel(ETABSv1.cSapModel m, double factorL, double factorF)
         {
             // An unset colour is sent as -1.
-            int col = dbc.IsEmpty ? -1 : ggBasic.ToRGB(dbc);
+            int col = mColor.IsEmpty ? -1 : ggBasic.ToRGB(mColor);
             {
                 string material = getMaterial();
                 // The API shell-type value is the enum value plus one; values 5 and 4 are then
@@ -116,9 +116,9 @@ namespace ZenviNia.Structure.SAP
                 // Slab, wall and deck each use their own setter; Other writes no base section,
                 // only the layers, modifiers and design below.
                 if (mAreaType == AreaType.Slab)
-                    m.PropArea.SetSlab(dax, ETABSv1.eSlabType.Slab, type, material, mThickness * factorL, col, "", Guid == Guid.Empty ? "" : Guid.ToString());
+                    m.PropArea.SetSlab(Name, ETABSv1.eSlabType.Slab, type, material, mThickness * factorL, col, "", Guid == Guid.Empty ? "" : Guid.ToString());
                 else if (mAreaType == AreaType.Wall)
-                    m.PropArea.SetWall(dax, ETABSv1.eWallPropType.Specified, type, material, mThickness * factorL, col, "", Guid == Guid.Empty ? "" : Guid.ToString());
+                    m.PropArea.SetWall(Name, ETABSv1.eWallPropType.Specified, type, material, mThickness * factorL, col, "", Guid == Guid.Empty ? "" : Guid.ToString());
                 else if (mAreaType == AreaType.Deck)
                 {
                     SAPDeckProfile prof = mDeckProfile;
@@ -127,16 +127,16 @@ namespace ZenviNia.Structure.SAP
                     // section material.
                     if (mDeckType != DECKPROPTYPE.Solid_Slab && prof != null)
                         material = prof.DeckMaterial;
-                    m.PropArea.SetDeck(dax, (ETABSv1.eDeckType)(((int)mDeckType) + 1), (ETABSv1.eShellType)3, material, mThickness * factorL, col, Guid == Guid.Empty ? "" : Guid.ToString(), "");
+                    m.PropArea.SetDeck(Name, (ETABSv1.eDeckType)(((int)mDeckType) + 1), (ETABSv1.eShellType)3, material, mThickness * factorL, col, Guid == Guid.Empty ? "" : Guid.ToString(), "");
                     // Filled and unfilled branches read prof and prop without null checks, so a
                     // deck of those types needs both set. Unit weight is force per length (factorF
                     // / factorL) and stud strength is a stress (factorF / factorL squared).
                     if (mDeckType == DECKPROPTYPE.Filled)
-                        m.PropArea.SetDeckFilled(dax, mThickness * factorL, prof.RibDepth * factorL, prof.RibWidthTop * factorL, prof.RibWidthBot * factorL, prof.RibSpacing * factorL, prof.ShearThickness * factorL, prof.UnitWeight * factorF / factorL, prop.StudDiameter * factorL, prop.StudHeight * factorL, prop.StudTensileStrength * factorF / factorL / factorL);
+                        m.PropArea.SetDeckFilled(Name, mThickness * factorL, prof.RibDepth * factorL, prof.RibWidthTop * factorL, prof.RibWidthBot * factorL, prof.RibSpacing * factorL, prof.ShearThickness * factorL, prof.UnitWeight * factorF / factorL, prop.StudDiameter * factorL, prop.StudHeight * factorL, prop.StudTensileStrength * factorF / factorL / factorL);
                     else if (mDeckType == DECKPROPTYPE.Unfilled)
-                        m.PropArea.SetDeckUnfilled(dax, prof.RibDepth * factorL, prof.RibWidthTop * factorL, prof.RibWidthBot * factorL, prof.RibSpacing * factorL, prof.ShearThickness * factorL, prof.UnitWeight * factorF / factorL);
+                        m.PropArea.SetDeckUnfilled(Name, prof.RibDepth * factorL, prof.RibWidthTop * factorL, prof.RibWidthBot * factorL, prof.RibSpacing * factorL, prof.ShearThickness * factorL, prof.UnitWeight * factorF / factorL);
                     else if (mDeckType == DECKPROPTYPE.Solid_Slab)
-                        m.PropArea.SetDeckSolidSlab(dax, mThickness * factorL, prop.StudDiameter * factorL, prop.StudHeight * factorL, prop.StudTensileStrength * Math.Pow(10, -6) * factorF / factorL / factorL);
+                        m.PropArea.SetDeckSolidSlab(Name, mThickness * factorL, prop.StudDiameter * factorL, prop.StudHeight * factorL, prop.StudTensileStrength * Math.Pow(10, -6) * factorF / factorL / factorL);
                 }
                 // Layers are written only for a layered shell with at least one layer, after the
                 // base section exists.
@@ -165,17 +165,17 @@ namespace ZenviNia.Structure.SAP
                         s22[i] = (int)layer.S22;
                         s12[i] = (int)layer.S12;
                     }
-                    m.PropArea.SetShellLayer_2(dax, ref num, ref names, ref distances, ref thicknesses, ref types, ref numIntegrationPoints, ref materials, ref angles, ref directionals, ref s11, ref s22, ref s12);
+                    m.PropArea.SetShellLayer_2(Name, ref num, ref names, ref distances, ref thicknesses, ref types, ref numIntegrationPoints, ref materials, ref angles, ref directionals, ref s11, ref s22, ref s12);
                 }
                 if (mMod != null)
                 {
                     double[] modifiers = mMod.ToModifierArray();
-                    m.PropArea.SetModifiers(dax, ref modifiers);
+                    m.PropArea.SetModifiers(Name, ref modifiers);
                 }
                 // The design return value is ignored; the method returns true whatever the API
                 // calls return.
                 if (mShellDesign != null)
-                    mShellDesign.ApplyDesign(m, factorL, dax);
+                    mShellDesign.ApplyDesign(m, factorL, Name);
                 return true;
             }
         }
@@ -269,7 +269,7 @@ namespace ZenviNia.Structure.SAP
         /// </summary>
         public SAPAutoSelectWall(string name, List<SAPAreaProp> candidates, int initialIndex, string notes)
         {
-            dax = name;selectedIndex = initialIndex;wallIds.AddRange(from x in candidates select x.dav);
+            Name = name;selectedIndex = initialIndex;wallIds.AddRange(from x in candidates select x.ID);
             if (initialIndex < candidates.Count && initialIndex > 0)
                 selectedCandidate = candidates[initialIndex].ToString();
             this.notes = notes;
@@ -285,8 +285,8 @@ namespace ZenviNia.Structure.SAP
             {
                 // The lookup indexer must yield null for a missing id, which then writes an empty
                 // name.
-                SAPShell sec = ProjectContext.Model.ShellsById[wallIds[i]];
-                sectionNames.Add(sec == null ? "" : sec.dax);
+                SAPShell sec = ProjectContext.ModelRegistry.Props2D[wallIds[i]];
+                sectionNames.Add(sec == null ? "" : sec.Name);
             }
             // Falls back to the default label when selectedIndex is out of range, for example -1.
             string initialSelection = StringTable.Lookup(45205);
@@ -295,7 +295,7 @@ namespace ZenviNia.Structure.SAP
             for (int i = 0; i < sectionNames.Count; i++)
             {
                 TableRow row = writer.AddRow();
-                row[StringTable.Lookup(45220)] = dax;if (i == 0)
+                row[StringTable.Lookup(45220)] = Name;if (i == 0)
                     row[StringTable.Lookup(45872)] = initialSelection;
                 row[StringTable.Lookup(45940)] = sectionNames[i];
             }

@@ -111,7 +111,7 @@ namespace ZenviNia.Structure.SAP
 			// node slots. establishByID may hand back an element already registered under that id,
 			// so the result replaces the freshly built one.
 			int area = int.Parse(strs[0].Substring(5)); SAPArea a = new SAPArea(area, -1, new int[4]);
-			a = mb.ModelRegistry.Elements2.establishByID(area, a);
+			a = mb.ModelRegistry.Areas.establishByID(area, a);
 			// Each matched key consumes its line and moves j forward, so keys are expected in the
 			// order NumPts, Point1 to Point4 on consecutive lines. A line that matches none of
 			// them is passed over by the loop's own increment. Only the first four points are ever
@@ -156,7 +156,7 @@ namespace ZenviNia.Structure.SAP
 				str += " Point" + i.ToString() + "=" + mNodes[i - 1].ToString();
 			return str;
 		}
-		internal override bool BakeToEtabs(ETABSv1.cSapModel sapModel, StructureAnalysisModel.BakeOptions options, StructureAnalysisModel.BakeFactory factory)
+		internal override bool BakeToModel(ETABSv1.cSapModel sapModel, StructureAnalysisModel.BakeOptions options, StructureAnalysisModel.BakeFactory factory)
 		{
 			ETABSv1.cAreaObj areaObj = sapModel.AreaObj;
 			double factorL = options.lengthScale, factorF = options.forceScale;
@@ -255,9 +255,9 @@ namespace ZenviNia.Structure.SAP
         public PolyCurve Perimeter()
         {
             PolyCurve p = new PolyCurve();
-            StructureArrayAdvanced<FrameSection> n = ProjectContext.ModelRegistry.Nodes;
-            Point3d p0 = n[mNodes[0]].Location;
-            Point3d s = n[mNodes[0]].Location;
+            StructureArray<FrameSection> n = ProjectContext.ModelRegistry.Nodes;
+            Point3d p0 = n[mNodes[0]].Point;
+            Point3d s = n[mNodes[0]].Point;
             // Curved edge i runs from node i to node i + 1, and the last edge wraps back to node
             // 0. A null entry or any kind other than Arc is drawn as a straight line.
             if (CurvedEdges != null && CurvedEdges.Count > 0)
@@ -268,7 +268,7 @@ namespace ZenviNia.Structure.SAP
                     SAPArea.SegmentEdge h = CurvedEdges[i];
                     int kn = i + 1 >= c ? 0 : i + 1;
                     int jj = mNodes[kn];
-                    Point3d pe = n[jj].Location;
+                    Point3d pe = n[jj].Point;
                     if (h == null || h.Kind != SAPArea.SegmentEdge.SegmentKind.Arc)
                         p.Append(new Line(p0, pe));
                     else
@@ -285,7 +285,7 @@ namespace ZenviNia.Structure.SAP
             {
                 foreach (int i in mNodes.Skip(1))
                 {
-                    Point3d pn = n[i].Location;
+                    Point3d pn = n[i].Point;
                     p.Append(new Line(p0, pn));
                     p0 = pn;
                 }
@@ -362,7 +362,7 @@ internal class PolylineArea : ZenviNia.Structure.SAP.SAPArea
             Point3d p = pLn[i];
             // num1 is passed by reference so the model can advance it across calls. Points that
             // already have a node reuse it, and that node's index is recorded.
-            FrameSection newnode1 = model.Model.establishByLocationForElements(p, ref num1, out lastPointAddedPreviously);
+            FrameSection newnode1 = model.ModelRegistry.findStructNode(p, ref num1, model.ModelRegistry.mdTol, out lastPointAddedPreviously);
             inds.Add(newnode1.ID);
         }
         mNodes = inds.ToArray();

@@ -54,6 +54,13 @@ namespace ZenviNia.Structure.SAP
         /// Composite_Column_Design goes to 13 and No_Design to 7.
         /// </summary>
         internal static int[] DesignProcedureIndices = new int[7] { 0, 1, 2, 3, 4, 13, 7 };
+        /// <summary>
+        /// The element's local axes: X along the element (normal to an area), Z its local 3 axis.
+        /// </summary>
+        public Plane OrientationPlane()
+        {
+            return getOrientation();
+        }
         internal static SAPElem Parse(string strDef)
         {
             return ParseTokens(DefinitionTokenizer.Tokenize(strDef));

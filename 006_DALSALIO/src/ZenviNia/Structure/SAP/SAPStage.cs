@@ -62,9 +62,9 @@ namespace ZenviNia.Structure.SAP
             }
             else
             {
-                // The message names mID, not stageNum, so it identifies the stage object rather
+                // The message names ID, not stageNum, so it identifies the stage object rather
                 // than its position in the case.
-                ggBasic.printMessage($"Unable to update Stage Number {mID.ToString()} on loadcase {loadcasename}");
+                ggBasic.printMessage($"Unable to update Stage Number {ID.ToString()} on loadcase {loadcasename}");
             }
             return false;
         }

@@ -29,8 +29,8 @@ namespace ZenviNia.Structure.SAP
 		internal override bool BakeToModel(cSapModel model, double ModelUnits4Meter, double ModelForce4Newton, StructureAnalysisModel.BakeFactory cib)
 		{
 			// -1 is passed when no colour is set.
-			int col = mColour.IsEmpty ? -1 : ggBasic.ToRGB(mColour);
-			model.PropMaterial.SetMaterial(Name, mSAPMaterialType, col, mNotes, "");
+			int col = mColor.IsEmpty ? -1 : ggBasic.ToRGB(mColor);
+			model.PropMaterial.SetMaterial(Name, (eMatType)mSAPMaterialType, col, mNotes, "");
 			// Isotropic properties are always set first, so the concrete, rebar or steel calls
 			// below only add to an existing material.
 			model.PropMaterial.SetMPIsotropic(Name, E * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter, ν, α, 0);

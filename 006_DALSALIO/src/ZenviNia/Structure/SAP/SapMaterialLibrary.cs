@@ -9,12 +9,14 @@ namespace ZenviNia.Structure.SAP
 {
 	public class SAPMaterialLibrary : SapMaterial, ICatalogueCollectionItem
 	{
-		private static SAPLibraryMaterials smLibraryMaterial = null;
+		private static SapMaterialCatalogue smLibraryMaterial = null;
 		private static bool smLoadStandardAttempted = false;
 
 		internal string Region = "";
 		internal string Standard = "";
 		internal string Grade = "";
+
+		string[] ICatalogueCollectionItem.CataloguePath { get { return new[] { Region, Standard }; } }
 
 		public SAPMaterialLibrary() : base() { }
 		public SAPMaterialLibrary(string region, string name, string standard, string grade, SAPMaterialType type) : base()
@@ -29,7 +31,7 @@ namespace ZenviNia.Structure.SAP
 		{
 			string name = Name;
 			// A return code of 0 means success.
-			bool result = model.PropMaterial.AddMaterial(ref name, mSAPMaterialType, Region, Standard, Grade, "") == 0;
+			bool result = model.PropMaterial.AddMaterial(ref name, (eMatType)mSAPMaterialType, Region, Standard, Grade, "") == 0;
 			Name = name;
 			return result;
 		}
@@ -49,7 +51,7 @@ namespace ZenviNia.Structure.SAP
 			if (System.IO.Directory.Exists(directory))
 				location = directory;
 			if (System.IO.Directory.Exists(location))
-				smLibraryMaterial = new SAPLibraryMaterials(location);
+				smLibraryMaterial = new SapMaterialCatalogue(location);
 		}
 		/// <summary>
 		/// Gives one menu item per region. The list is empty when no library loaded.

@@ -13,14 +13,14 @@ namespace ZenviNia.Structure.SAP
 		public SapMaterialOrtho(int id, string Name, double Ex, double Ey, double Ez, double νxy, double νyz, double νzx, double ρ, double αx, double αy, double αz, double Gxy, double Gyz, double Gzx) : base(id, Name, MaterialTypes.UNDEF, Ex, Ey, Ez, νxy, νyz, νzx, ρ, αx, αy,αz, Gxy, Gyz, Gzx, 0) { }
 		internal override bool BakeToModel(cSapModel model, double ModelUnits4Meter, double ModelForce4Newton, StructureAnalysisModel.BakeFactory cib)
 		{
-			int col = mColour.IsEmpty ? -1 : ggBasic.ToRGB(mColour);
+			int col = mColor.IsEmpty ? -1 : ggBasic.ToRGB(mColor);
 			model.PropMaterial.SetMaterial(Name, eMatType.NoDesign, col, mNotes, "");
 			// The arrays are ordered x, y, z, and the shear moduli xy, yz, zx, because the model
 			// reads them in that order.
-			double[] E = new double[] { Ex * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter, Ey * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter, Ez * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter };
-			double[] ν = new double[] { νxy, νyz, νzx };
-			double[] G = new double[] { Gxy * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter, Gyz * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter, Gzx * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter };
-			double[] alpha = new double[] { αx, αy, αz };
+			double[] E = new double[] { this.E * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter, mEy * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter, mEz * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter };
+			double[] ν = new double[] { this.ν, mνyz, mνzx };
+			double[] G = new double[] { this.G * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter, mGyz * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter, mGzx * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter };
+			double[] alpha = new double[] { α, mαy, mαz };
 			model.PropMaterial.SetMPOrthotropic(Name, ref E, ref ν, ref alpha, ref G);
 			// Option 2 means mass per unit volume, unlike the weight option used for isotropic
 			// materials.

@@ -19,7 +19,7 @@ namespace ZenviNia.Structure.SAP
 			int HardType = 0, Material = 0;
 			if (model.PropMaterial.GetOSteel_1(Name, ref Fy, ref Fu, ref efy, ref efu, ref HardType, ref Material, ref ss, ref sh, ref su, ref r) == 0)
 				return true;
-			int col = ggBasic.ToRGB(mColour);
+			int col = ggBasic.ToRGB(mColor);
 			model.PropMaterial.SetMaterial(Name, eMatType.Steel, col, mNotes, "");
 			model.PropMaterial.SetMPIsotropic(Name, E * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter, ν, α, 0);
 			// Option 2 means mass per unit volume.

@@ -25,7 +25,7 @@ internal class DatabaseTableBase : ModelHelper
     /// </summary>
     public DatabaseTableBase(DatabaseTableBase owner) : base(owner) { TableName = owner.TableName; }
     public DatabaseTableBase(ETABSv1.cSapModel sm, string name) : base(sm, name, name) { TableName = "";}
-    public enum EditMode { Default, Unique, Replace }
+    public enum EditMode { Add, Unique, Replace }
     /// <summary>
     /// Clearing after the load keeps the field definitions but drops all rows, leaving an empty
     /// table with known columns.
@@ -640,11 +640,11 @@ internal class GridPlaneTable : BakedSectionTableBase
         foreach (StructGridPlane grid in grids)
         {
             TableRow record = AddRow();
-            record[StringTable.Lookup(41206)] = grid.dcp;
+            record[StringTable.Lookup(41206)] = grid.Name;
             // Spacing is scaled to model units. For example, 6 with lengthScale 1000 gives 6000.
-            double sp = grid.dcs * conv;
+            double sp = grid.mElevation * conv;
             record[StringTable.Lookup(41201)] = sp.ToString(ggBasic.niDOT);
-            record[StringTable.Lookup(41231)] = grid.dcq? StringTable.Lookup(41219) : StringTable.Lookup(41222);
+            record[StringTable.Lookup(41231)] = grid.mVisible ? StringTable.Lookup(41219) : StringTable.Lookup(41222);
         }
         WriteToDatabase(true);
     }

@@ -1,0 +1,201 @@
+using System.Collections.Generic;
+using System.Linq;
+using ETABSv1;
+using Rhino.Geometry;
+using Xunit;
+using ZenviNia.Structure;
+using ZenviNia.Structure.Results;
+using ZenviNia.Structure.SAP;
+using ZenviNia.Structure.StructLoads;
+
+namespace ZenviNia.Tests
+{
+    /// <summary>
+    /// The result extractors against the ETABS stand-in holding a small frame in kN and m: columns
+    /// F1 (N1-N2) and F2 (N2-N3) up the Z axis to storeys L1 (3) and L2 (6), beam F3 (N3-N4) 5 m
+    /// along X at L2, section 0.4 x 0.4 of a steel-typed material of 25 kN/m3 (4 kN/m), N1
+    /// fixed; case DEAD is self weight, combination COMB has no items. The analysis model holds
+    /// the same objects: storeys 1-2, nodes 1-4, frames 1-3, case 1 DEAD, combination 1 COMB.
+    /// </summary>
+    [Collection("host")]
+    public class ResultTests
+    {
+        readonly cOAPI api = new cOAPI();
+        readonly cSapModel s;
+        readonly StructureAnalysisModel m = new StructureAnalysisModel(0.001);
+        static List<int> Ids(params int[] i) => i.ToList();
+
+        public ResultTests()
+        {
+            s = api.SapModel;
+            s.InitializeNewModel(eUnits.kN_m_C);
+            s.Story.SetStories(new[] { "L1", "L2" }, new[] { 0.0, 3, 6 }, new double[0], new bool[0], new string[0], new bool[0], new double[0]);
+            s.PropMaterial.SetMaterial("S", eMatType.Steel);
+            s.PropMaterial.SetWeightAndMass("S", 1, 25);
+            s.PropMaterial.SetOSteel_1("S", 250000, 400000, 250000, 400000, 1, 1, 0.02, 0.1, 0.2, -0.1);
+            s.PropFrame.SetRectangle("R", "S", 0.4, 0.4);
+            Point3d[] pts = { new Point3d(0, 0, 0), new Point3d(0, 0, 3), new Point3d(0, 0, 6), new Point3d(5, 0, 6) };
+            string name = "";
+            for (int i = 0; i < 4; i++)
+            {
+                s.PointObj.AddCartesian(pts[i].X, pts[i].Y, pts[i].Z, ref name, "N" + (i + 1));
+                m.ModelRegistry.Nodes.Add(new FrameSection(i + 1, pts[i]) { Name = "N" + (i + 1) });
+            }
+            for (int i = 1; i <= 3; i++)
+            {
+                s.FrameObj.AddByPoint("N" + i, "N" + (i + 1), ref name, "R", "F" + i);
+                m.ModelRegistry.Elements2.Add(new SAPFrame(i, 1, i, i + 1) { Name = "F" + i });
+            }
+            bool[] fix = { true, true, true, true, true, true };
+            s.PointObj.SetRestraint("N1", ref fix);
+            s.LoadPatterns.Add("DEAD", eLoadPatternType.Dead, 1);
+            s.RespCombo.Add("COMB", 0);
+            s.Analyze.RunAnalysis();
+            m.ModelRegistry.Levels.Add(new BuildingStory(1, "L1", 3));
+            m.ModelRegistry.Levels.Add(new BuildingStory(2, "L2", 6));
+            m.ModelRegistry.LoadCases.Add(new SAPLoadCase { Name = "DEAD" });
+            m.ModelRegistry.LoadCombinations.Add(new StructLoadCaseCombination { Name = "COMB" });
+        }
+
+        [Fact]
+        public void TheModelDispatchesStoreyForcesFrameForcesAndBaseReaction()
+        {
+            StructureAnalysisModel.EtabsApi = api;
+            var rows = new List<List<object>>();
+            string error = "";
+            var extractors = new List<ResultsExtract>
+            {
+                new SAPResultsExtractStoreyForces(Ids(1, 2), 1, false, m),
+                new Results1dForceExtract(Ids(3), 1, false, true, false, false, false, true, new Results1DOption(false, false), false, m),
+                new ResultsExtractBaseReaction(1, false, m),
+            };
+            bool done = m.ExtractResults(LicenseLevel.NOTDEFINED, true, extractors, rows, ref error);
+            StructureAnalysisModel.EtabsApi = null;
+            Assert.True(done);
+            // Storey L1 (3 m) carries F2 and F3 at its top, all 44 kN at its bottom; L2 only F3.
+            var storeys = (ResultSetStorey)Assert.Single(rows[0]);
+            Assert.Equal(new[] { "Top", "Bottom" }, storeys.mLocations[0]);
+            Assert.Equal(32, storeys.mResults[0][0].Z, 6);
+            Assert.Equal(44, storeys.mMax.Z, 6);
+            Assert.Equal(20, storeys.mMin.Z, 6);
+            Assert.Equal("DEAD", storeys.mCase);
+            // Beam F3: V2 is -10 and 10 at its ends, M3 zero there; one set per chosen component.
+            Assert.Equal(2, rows[1].Count);
+            var v2 = (ResultSet1dElements)rows[1][0];
+            Assert.Equal(new[] { -10.0, 10.0 }, v2.mResults[0].Select(v => System.Math.Round(v, 6)));
+            Assert.Equal("kNm", ((ResultSet1dElements)rows[1][1]).mUnit);
+            Assert.Equal(44, ((ResultBaseReaction)rows[2][0]).RZ, 6);
+        }
+
+        [Fact]
+        public void JointReactionsGiveForceAndMomentAtTheSupport()
+        {
+            var f = (ResultSetNode)new ResultsExtractNodeReactionF(Ids(1), 1, false, m).ExtractResults(s, "kN", "m");
+            var mo = (ResultSetNode)new ResultsExtractNodeReactionM(Ids(1), 1, false, m).ExtractResults(s, "kN", "m");
+            Assert.Equal(new[] { 1 }, f.mIDs);
+            Assert.Equal(44, f.mResults[0].Z, 6);
+            // The beam's 20 kN at 2.5 m from the column is held by -50 kNm about Y.
+            Assert.Equal(-50, mo.mResults[0].Y, 6);
+        }
+
+        [Fact]
+        public void TheCaseIndexNamesACombinationWhenIsComboIsSet()
+        {
+            var combo = (ResultBaseReaction)new ResultsExtractBaseReaction(1, true, m).ExtractResults(s, "kN", "m");
+            Assert.Equal("COMB", combo.mCase);
+            Assert.Equal(0, combo.RZ);
+            m.ModelRegistry.LoadCombinations.Add(new StructLoadCaseCombination { Name = "UNKNOWN" });
+            Assert.Null(new ResultsExtractBaseReaction(2, true, m).ExtractResults(s, "kN", "m"));
+            Assert.Null(new ResultsExtractBaseReaction(5, false, m).ExtractResults(s, "kN", "m"));
+        }
+
+        [Fact]
+        public void AbsoluteValuesKeepMagnitudesAndTheRangeStartsAtZero()
+        {
+            var sets = new Results1dForceExtract(Ids(3), 1, false, true, false, false, false, false, new Results1DOption(true, false), false, m).Extract1dForces(s, "kN", "m");
+            var v2 = (ResultSet1dElements)Assert.Single(sets);
+            Assert.Equal(new[] { 10.0, 10.0 }, v2.mResults[0].Select(v => System.Math.Round(v, 6)));
+            Assert.Equal(0, v2.mMin);
+            Assert.Equal(10, v2.mMax, 6);
+        }
+
+        [Fact]
+        public void IntermediateStationsAddTheInteriorValuesAndPositions()
+        {
+            var sets = new Results1dForceExtract(Ids(3), 1, false, false, false, false, false, true, new Results1DOption(false, true), false, m).Extract1dForces(s, "kN", "m");
+            var m3 = (ResultSet1dElements)Assert.Single(sets);
+            Assert.Equal(3, m3.mResults[0].Count);
+            Assert.Equal(12.5, m3.mResults[0][1], 6);
+            Assert.Equal(2.5, m3.mPos[0][1], 6);
+        }
+
+        [Fact]
+        public void StoreyMassReadsOneVectorPerStorey()
+        {
+            var r = (ResultSetStorey)new SAPResultsExtractStoryMass(Ids(1, 2), m).ExtractResults(s, "", "");
+            // F1 and F2 lump to L1 (24 kN), F3 to L2 (20 kN).
+            Assert.Equal(24 / 9.80665, r.mResults[0][0].X, 6);
+            Assert.Equal(20 / 9.80665, r.mResults[1][0].X, 6);
+            Assert.Equal("kN-s²/m", r.mUnit);
+        }
+
+        [Fact]
+        public void DiaphragmMassGivesTheCentreOfMassAtTheStorey()
+        {
+            string name = "", area = "";
+            s.PointObj.AddCartesian(5, 4, 6, ref name, "N5");
+            s.PointObj.AddCartesian(0, 4, 6, ref name, "N6");
+            string[] corners = { "N3", "N4", "N5", "N6" };
+            s.PropArea.SetSlab("SL", eSlabType.Slab, eShellType.ShellThin, "S", 0.2);
+            s.AreaObj.AddByPoint(4, ref corners, ref area, "SL", "A1");
+            s.Diaphragm.SetDiaphragm("D1", false);
+            s.AreaObj.SetDiaphragm("A1", "D1");
+            m.ModelRegistry.Constraints.Add(new SAPConstraintDiaphragm("D1"));
+            var r = (ResultSetDiaphragm)new SAPResultsExtractDiaphragmMass(Ids(1), m).ExtractDiaphragmMass(s, "kN", "m", 1);
+            Assert.Equal("L2", r.mStories[0][0]);
+            Assert.Equal(100 / 9.80665, r.mResults[0][0].X, 6);
+            // Plan coordinates are divided by 1000, the elevation is the storey's.
+            Assert.Equal(new Point3d(0.0025, 0.002, 6), r.mLocations[0][0]);
+        }
+
+        [Fact]
+        public void ADatabaseTableGivesItsRowsByField()
+        {
+            var r = (SAPDatabaseTableResult)new SAPResultsExtractDatabaseTable("Base Reactions", new List<string> { "DEAD" }, new List<bool> { false }, m).ExtractResults(s, "", "");
+            Assert.Equal("Base Reactions", r.mResult);
+            var row = Assert.Single(r.mRows).FieldValues;
+            Assert.Equal("DEAD", row["OutputCase"]);
+            Assert.Equal(44, double.Parse(row["FZ"], System.Globalization.CultureInfo.InvariantCulture), 6);
+        }
+
+        [Fact]
+        public void MaterialListByStoryGroupsRowsAndSkipsTheTotal()
+        {
+            string[] fields = { "Story", "ObjectType", "Material", "Weight", "FloorArea" };
+            string[] data = { "L1", "Column", "S", "24", "0", "L2", "Beam", "S", "20", "20", "Total", "", "S", "44", "20" };
+            int version = 1, n = 0, fatal = 0, warn = 0, info = 0;
+            string log = "";
+            s.DatabaseTables.SetTableForEditingArray("1", ref version, ref fields, 3, ref data);
+            s.DatabaseTables.ApplyEditedTables(false, ref fatal, ref n, ref warn, ref info, ref log);
+            var r = (SAPResultsSetMaterialListByStory)new SAPResultsExtractMaterialListByStory(new List<string>(), m).ExtractResults(s, "kN", "m");
+            Assert.Equal(new[] { "L1", "L2" }, r.BuildingStories.OrderBy(x => x));
+            int l2 = r.BuildingStories.IndexOf("L2");
+            Assert.Equal(20, r.StoryAreas[l2]);
+            Assert.Equal("Beam", Assert.Single(r.MaterialListResults[l2].MaterialListResults).ObjectType);
+        }
+
+        [Fact]
+        public void SteelDesignSummaryKeepsTheRatioItsTypeAndSection()
+        {
+            s.DesignSteel.StartDesign();
+            var r = (SAPResultsSetSteelUtilisationSummary)new SAPResultsExtractSteelUtilisationSummarySet(Ids(3), m).ExtractResults(s, "", "");
+            // M3 of 12.5 kNm at mid-span over S33 (0.4 x 0.4² / 6) x Fy.
+            double ratio = 12.5 / (0.4 * 0.16 / 6 * 250000);
+            Assert.Equal(new[] { 3 }, r.mIDs);
+            Assert.Equal(ratio, r.mRatio[0], 9);
+            Assert.Equal("PMM", r.mRatioType[0]);
+            Assert.Equal("R", r.mDesignSections[0]);
+            Assert.Equal(ratio, r.mMax, 9);
+        }
+    }
+}

@@ -1,0 +1,184 @@
+using System.Linq;
+using Rhino;
+using Rhino.Commands;
+using Rhino.DocObjects;
+using Rhino.Geometry;
+using Rhino.Input;
+using Rhino.Input.Custom;
+using Rhino.PlugIns;
+using Xunit;
+using ZenviNia.Structure;
+using ZenviNia.Structure.Elements;
+
+namespace ZenviNia.Tests
+{
+    [Collection("host")]
+    public class RhinoSideTests
+    {
+        /// <summary>
+        /// The host's part: the Rhino plug-in loaded (start-up: event watcher on), a new empty
+        /// document and model, no queued answers.
+        /// </summary>
+        static RhinoDoc Start()
+        {
+            PlugIn.UnloadPlugIns();
+            PlugIn.LoadPlugIns(typeof(SSIPlugin).Assembly);
+            GetBaseClass.Answers.Clear();
+            DocModel.Current = new StructureAnalysisModel();
+            return RhinoDoc.Create();
+        }
+
+        /// <summary>
+        /// Two nodes added through the script interface and drawn: each is a point object carrying
+        /// its node record.
+        /// </summary>
+        static RhinoDoc StartWithTwoDrawnNodes(SSIScript script)
+        {
+            RhinoDoc doc = Start();
+            script.addNode(new double[] { 0, 0, 0 });
+            script.addNode(new double[] { 2, 0, 0 });
+            Assert.True(script.drawModel());
+            return doc;
+        }
+
+        static RhinoObject Drawn(RhinoDoc doc, int nodeId)
+        {
+            return doc.Objects.Find(DocModel.Current.ModelRegistry.Nodes[nodeId].Guid);
+        }
+
+        [Fact]
+        public void ElementsAreGeneratedFromThePickedCurvesAndPoints()
+        {
+            RhinoDoc doc = Start();
+            var line = doc.Objects.AddCurve(new LineCurve(new Point3d(0, 0, 0), new Point3d(4, 0, 0)));
+            var point = doc.Objects.AddPoint(new Point3d(0, 3, 0));
+            GetBaseClass.Answers.Enqueue(new[] { line, point });
+
+            Assert.Equal(0, GGRhinoUtil.generateElemsFromCurvesAndPoints());
+            ModelData data = DocModel.Current.ModelRegistry;
+            Assert.Equal(1, data.Elements2.Count);
+            Assert.Equal(3, data.Nodes.Count);
+            Assert.Equal(4.0, data.Elements2.First().getLine().Length, 9);
+            Assert.NotNull(doc.Objects.Find(data.Nodes.Single(n => n.mModelPt == new Point3d(0, 3, 0)).Guid));
+        }
+
+        [Fact]
+        public void DrawingPutsEachNodeInTheDocumentWithItsRecord()
+        {
+            var script = new SSIScript();
+            RhinoDoc doc = StartWithTwoDrawnNodes(script);
+
+            RhinoObject drawn = Drawn(doc, 2);
+            Assert.Equal(new Point3d(2, 0, 0), ((PointObject)drawn).PointGeometry.Location);
+            Assert.Equal(2, StructNode.Parse(DocModel.Current, drawn.Attributes.GetUserString(StructureModel.mUserStringKey)).ID);
+        }
+
+        [Fact]
+        public void TheModelIsExtractedAsTextOneRecordALine()
+        {
+            var script = new SSIScript();
+            StartWithTwoDrawnNodes(script);
+
+            string[] lines = script.exportModel().Split('\n');
+            Assert.Contains(DocModel.Current.ModelRegistry.Nodes[1].ToString(), lines);
+            Assert.Contains(DocModel.Current.ModelRegistry.Nodes[2].ToString(), lines);
+        }
+
+        [Fact]
+        public void AMovedNodePointMovesTheNodeAtCommandEnd()
+        {
+            RhinoDoc doc = StartWithTwoDrawnNodes(new SSIScript());
+            ModelData data = DocModel.Current.ModelRegistry;
+            data.addElement(new StructElem(1, 1, 1, 2));
+            RhinoObject drawn = Drawn(doc, 2);
+
+            doc.Objects.Transform(drawn.Id, Transform.Translation(0, 5, 0), true);
+            GGRhinoUtil.mEventWatcher.ProcessEvents();
+
+            Assert.Equal(new Point3d(2, 5, 0), data.Nodes[2].mModelPt);
+            Assert.Equal(drawn.Id, data.Nodes[2].Guid);
+            Assert.Equal(2, data.Nodes.Count);
+            // The re-read node still knows the element built on it.
+            Assert.Equal(new[] { 1 }, data.Nodes[2].mRefElems);
+        }
+
+        [Fact]
+        public void ACopiedNodePointBecomesANewNodeAndTheOriginalStays()
+        {
+            RhinoDoc doc = StartWithTwoDrawnNodes(new SSIScript());
+            RhinoObject original = Drawn(doc, 1);
+
+            var copy = doc.Objects.AddPoint(new Point3d(0, 7, 0), original.Attributes);
+            GGRhinoUtil.mEventWatcher.ProcessEvents();
+
+            ModelData data = DocModel.Current.ModelRegistry;
+            Assert.Equal(new Point3d(0, 0, 0), data.Nodes[1].mModelPt);
+            Assert.Equal(copy, data.Nodes[3].Guid);
+            Assert.Equal(new Point3d(0, 7, 0), data.Nodes[3].mModelPt);
+        }
+
+        [Fact]
+        public void ADeletedNodePointTakesTheNodeOutOfTheModel()
+        {
+            RhinoDoc doc = StartWithTwoDrawnNodes(new SSIScript());
+
+            doc.Objects.Delete(Drawn(doc, 1), true);
+            GGRhinoUtil.mEventWatcher.ProcessEvents();
+
+            Assert.Null(DocModel.Current.ModelRegistry.Nodes[1]);
+            Assert.NotNull(DocModel.Current.ModelRegistry.Nodes[2]);
+        }
+
+        [Fact]
+        public void ObjectsAddedWhileCaptureIsOffAreNotIdentified()
+        {
+            RhinoDoc doc = StartWithTwoDrawnNodes(new SSIScript());
+            Assert.Equal(0, GGRhinoUtil.disableEventWatcher());
+            Assert.Equal(3, GGRhinoUtil.disableEventWatcher());
+
+            doc.Objects.AddPoint(new Point3d(0, 7, 0), Drawn(doc, 1).Attributes);
+            GGRhinoUtil.mEventWatcher.ProcessEvents();
+
+            Assert.Equal(2, DocModel.Current.ModelRegistry.Nodes.Count);
+        }
+
+        [Fact]
+        public void LicenceRequestUpdateAndOpeningAModelAreRefused()
+        {
+            Start();
+            Assert.Equal(Result.Failure, GGRhinoUtil.requestLicense());
+            Assert.Equal(3, GGRhinoUtil.updateLicense());
+            Assert.False(GGRhinoUtil.openModel("model.e2k", false));
+        }
+
+        [Fact]
+        public void EnterFlipsNodeLabelVisibility()
+        {
+            StartWithTwoDrawnNodes(new SSIScript());
+            Assert.False(StructureModel.DesignModel.bVisNodeLabels);
+            GetBaseClass.Answers.Enqueue(GetResult.Nothing);
+
+            Assert.Equal(0, GGRhinoUtil.visNodes());
+            Assert.True(StructureModel.DesignModel.bVisNodeLabels);
+            Assert.Equal(new[] { 1, 2 }, DocModel.Current.mModelPointsModelView.mNodeLabels);
+        }
+
+        [Fact]
+        public void DocumentSettingsReadBackAndAZeroToleranceBecomesTheDefault()
+        {
+            Start();
+            StructureModel.DesignModel.bVisElemLabels = true;
+            StructureModel.DesignModel.pointTol = 0;
+            string saved = GGRhinoUtil.writeDoc();
+            StructureModel.DesignModel = new StructDocOptions();
+
+            Assert.False(GGRhinoUtil.ReadDocument(saved));
+            Assert.True(StructureModel.DesignModel.bVisElemLabels);
+            Assert.Equal(0.001, StructureModel.DesignModel.pointTol);
+            Assert.Equal(0.001, DocModel.Current.ModelRegistry.mdTol);
+
+            GGRhinoUtil.ReadDocument("not the options");
+            Assert.False(StructureModel.DesignModel.bVisElemLabels);
+        }
+    }
+}
