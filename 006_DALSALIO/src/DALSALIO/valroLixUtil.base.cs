@@ -40,7 +40,7 @@ namespace ZenviNia
 
         private static bool mNewModel = false;
 
-        private static SAPModel.UNITS mUnits = SAPModel.UNITS.kN_m_C;
+        private static StructureAnalysisModel.UNITS mUnits = StructureAnalysisModel.UNITS.kN_m_C;
 
         private static bool mUpdate = true;
 
@@ -83,7 +83,7 @@ namespace ZenviNia
         /// <summary>
         /// Units for conversion
         /// </summary>
-        public static SAPModel.UNITS Units { get { return mModel.Units; } set { mUnits = mModel.Units = value; } }
+        public static StructureAnalysisModel.UNITS Units { get { return mModel.Units; } set { mUnits = mModel.Units = value; } }
 
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace ZenviNia
                 return;
 
             for (int i = 0; i < mModels.Count; i++)
-                if (mModels[i].mID == id)
+                if (mModels[i].ID == id)
                 {
                     mModel = mModels[i];
                     return;
@@ -114,7 +114,7 @@ namespace ZenviNia
             mModel.Units = mUnits;
             mModel.UpdateTags = mUpdate;
             mModel.NewModel = mNewModel;
-            mModel.mID = id;
+            mModel.ID = id;
             mModels.Add(mModel);
         }
 
@@ -125,7 +125,7 @@ namespace ZenviNia
         public static void closeDatabase(ulong id)
         {
             for (int i = 0; i < mModels.Count; i++)
-                if (mModels[i].mID == id)
+                if (mModels[i].ID == id)
                 {
                     // The model is disposed before it is removed from the list.
                     mModels[i].Dispose(true, false);
@@ -180,7 +180,7 @@ namespace ZenviNia
             List<Plane> ret = new List<Plane>(elements.Count);
             for (int i = 0; i < elements.Count; i++)
             {
-                var be = mModel.Database.Beams[elements[i]];
+                var be = mModel.ModelRegistry.Elements2[elements[i]];
                 StructElem elem = be;
                 // Ids with no beam give Plane.Unset, keeping the output aligned one to one with
                 // the input.
@@ -298,7 +298,7 @@ namespace ZenviNia
         public static List<StructObj> GetListElements(int id)
         {
             var ret = new List<StructObj>();
-            var lis = mModel.Database.Lists[id];
+            var lis = mModel.ModelRegistry.Lists[id];
             // A missing list gives an empty list, never null.
             if (lis == null)
                 return new List<StructObj>();
@@ -374,7 +374,7 @@ namespace ZenviNia
         /// <param name="uuid"></param>
         public static void deleteRhinoStructureElement(System.Guid uuid)
         {
-            mModel.Database.removeByGuid(uuid);
+            mModel.ModelRegistry.removeByGuid(uuid);
         }
         #endregion
 
@@ -386,7 +386,7 @@ namespace ZenviNia
         /// <param name="id"></param>
         public static void releaseNode(int id)
         {
-            SAPNode node = mModel.Database.Nodes[id];
+            FrameSection node = mModel.ModelRegistry.Nodes[id];
             if (node != null)
                 releaseNode(node);
         }
@@ -394,7 +394,7 @@ namespace ZenviNia
         /// Releases a node if nothing refers to it any more
         /// </summary>
         /// <param name="node"></param>
-        private static void releaseNode(SAPNode node)
+        private static void releaseNode(FrameSection node)
         {
             if (node == null)
                 return;
@@ -412,8 +412,8 @@ namespace ZenviNia
                 return;
             // With a shared database, a node that still has a document object is kept, so baked
             // geometry is not left without its record.
-            if (!GlobalSettings.Current.bSharedDatabase || Rhino.RhinoDoc.ActiveDoc.Objects.Find(node.mGlobalID) == null)
-                mModel.Database.removeNode(node, false);
+            if (!GlobalSettings.Current.bSharedDatabase || Rhino.RhinoDoc.ActiveDoc.Objects.Find(node.Guid) == null)
+                mModel.ModelRegistry.removeNode(node, false);
         }
 
         /// <summary>
@@ -423,8 +423,8 @@ namespace ZenviNia
         /// <returns>The copy of the stored node, or of the given node if it was not found</returns>
         public static IStructNode duplicateNode(IStructNode node)
         {
-            SAPNode n = mModel.Database.Nodes[node.ID];
-            return null == n ? new SAPNode(node) : new SAPNode((StructNode)n);
+            FrameSection n = mModel.ModelRegistry.Nodes[node.ID];
+            return null == n ? new FrameSection(node) : new FrameSection((StructNode)n);
         }
 
         /// <summary>
@@ -446,21 +446,21 @@ namespace ZenviNia
             evW.Disable();
             if (!StructModelBase.mRhinoHandler.IsInitialized)
                 StructModelBase.mRhinoHandler.Initialize(mModel, true, false);
-            SAPNode n = mModel.Database.Nodes[node.ID];
+            FrameSection n = mModel.ModelRegistry.Nodes[node.ID];
             if (n == null)
             {
-                n = new SAPNode(node);
-                mModel.Database.addNode(n);
+                n = new FrameSection(node);
+                mModel.ModelRegistry.addNode(n);
             }
             n.Point = node.Point;
             // In a shared database the node becomes a document object. Otherwise it remains owned
             // by the scripting session.
             if (GlobalSettings.Current.bSharedDatabase)
-                n.mStatus = StructObj.STATUS.DOC;
+                n.Status = StructObj.STATUS.DOC;
             n.rhDraw();
             // This restores the state saved above. For a shared database, prevKill stays true.
             GGRhinoUtil.mEventWatcher.Disabled = prevKill;
-            return n.mGlobalID;
+            return n.Guid;
         }
 
         /// <summary>
@@ -506,12 +506,12 @@ namespace ZenviNia
 
             // The tolerance is in document units and node points are in SI, so it is scaled the
             // same way as the point when scaleToSI is set.
-            SAPNode nn = mModel.Database.findOrAddNode(cpt, ref id, tol * (scaleToSI ? GGRhino.GGRhino.mScaleFromCAD : 1.0), out bExisting);
+            FrameSection nn = mModel.ModelRegistry.findStructNode(cpt, ref id, tol * (scaleToSI ? GGRhino.GGRhino.mScaleFromCAD : 1.0), out bExisting);
 
             // A node found within tolerance is taken over by the scripting session even if it came
             // from the document.
             if (bExisting)
-                nn.mStatus = StructObj.STATUS.VIRTUALGH;
+                nn.Status = StructObj.STATUS.VIRTUALGH;
             // One count per caller that allocates this node. releaseNode lowers it again, and the
             // node can only be removed once it reaches zero.
             ++nn.mRefCount;
@@ -523,21 +523,21 @@ namespace ZenviNia
                 // Automatic names carry the id, with the user name appended through the glue
                 // string. For example, id 12 named "A" gives the prefix followed by 12, the glue
                 // and A.
-                nn.mName = Strings.String_Auto_Named + nn.mID + (atts != null && !String.IsNullOrEmpty(atts.Name) ? Strings.String_ParenthesisGlue + atts.Name : "");
+                nn.Name = Strings.String_Auto_Named + nn.ID + (atts != null && !String.IsNullOrEmpty(atts.Name) ? Strings.String_ParenthesisGlue + atts.Name : "");
             }
             else if (atts != null && !String.IsNullOrEmpty(atts.Name))
             {
                 // A user name already held by another node is made unique by prefixing this node's
                 // id.
-                SAPNode una = mModel.Database.Nodes.findByName(atts.Name);
+                FrameSection una = mModel.ModelRegistry.Nodes.getByName(atts.Name);
                 if (una != null && una != nn)
-                    nn.mName = nn.mID.ToString() + Strings.String_ParenthesisGlue + atts.Name;
+                    nn.Name = nn.ID.ToString() + Strings.String_ParenthesisGlue + atts.Name;
                 else
-                    nn.mName = atts.Name;
+                    nn.Name = atts.Name;
             }
             else
             {
-                nn.mName = nn.mID.ToString();
+                nn.Name = nn.ID.ToString();
             }
             nn.mLocalAxis = localAxis;
             nn.mMerge = merge;
@@ -550,13 +550,13 @@ namespace ZenviNia
         /// <param name="id"></param>
         public static void releasePoint(int id)
         {
-            StructNode n = mModel.Database.Points[id];
+            StructNode n = mModel.ModelRegistry.Nodes[id];
             if (n == null)
                 return;
             if (n.mBeams.Count != 0 || n.mAreas.Count != 0)
                 return;
-            if (Rhino.RhinoDoc.ActiveDoc.Objects.Find(n.mGlobalID) == null)
-                mModel.Database.removePoint(n, false);
+            if (Rhino.RhinoDoc.ActiveDoc.Objects.Find(n.Guid) == null)
+                mModel.ModelRegistry.removePoint(n, false);
         }
         /// <summary>
         /// Releases a lone point if it lies orphaned in the database
@@ -568,8 +568,8 @@ namespace ZenviNia
                 return;
             if (node.mBeams.Count != 0 || node.mAreas.Count != 0)
                 return;
-            if (Rhino.RhinoDoc.ActiveDoc.Objects.Find(node.mGlobalID) == null)
-                mModel.Database.removePoint(node, false);
+            if (Rhino.RhinoDoc.ActiveDoc.Objects.Find(node.Guid) == null)
+                mModel.ModelRegistry.removePoint(node, false);
         }
         /// <summary>
         /// Clone a lone point from the database
@@ -578,7 +578,7 @@ namespace ZenviNia
         /// <returns></returns>
         public static ZenviNia.Structure.IStructNode duplicatePoint(IStructNode node)
         {
-            ZenviNia.Structure.StructNode n = mModel.Database.Points[node.ID];
+            ZenviNia.Structure.StructNode n = mModel.ModelRegistry.Nodes[node.ID];
             return null == n ? new ZenviNia.Structure.StructNode(node) : new Structure.StructNode(n);
         }
 
@@ -593,19 +593,19 @@ namespace ZenviNia
             // The returned state is not kept and the watcher is left untouched here.
             if (!prev)
                 GGRhinoUtil.mEventWatcher.IsDisabled();
-            ZenviNia.Structure.StructNode n = mModel.Database.Points[node.ID];
+            ZenviNia.Structure.StructNode n = mModel.ModelRegistry.Nodes[node.ID];
             if (n == null)
             {
                 n = new Structure.StructNode(node);
-                mModel.Database.addPoint(n);
+                mModel.ModelRegistry.addPoint(n);
             }
             n.Point = node.Point;
             if (GlobalSettings.Current.bSharedDatabase)
-                n.mStatus = StructObj.STATUS.DOC;
+                n.Status = StructObj.STATUS.DOC;
             if (!StructModelBase.mRhinoHandler.IsInitialized)
                 StructModelBase.mRhinoHandler.Initialize(mModel, true, false);
             n.rhDraw();
-            return n.mGlobalID;
+            return n.Guid;
         }
         /// <summary>
         /// allocates a lone node point
@@ -625,9 +625,9 @@ namespace ZenviNia
             ptc.Transform(GGRhino.GGRhino.mXformFromCAD);
             int id = Math.Max(1, loID);//the lowest id is one
             bool bExisting = false;
-            var nn = mModel.Database.findOrAddPoint(ptc, ref id, tol, out bExisting);
+            var nn = mModel.ModelRegistry.findStructNode(ptc, ref id, tol, out bExisting);
             if (bExisting)
-                nn.mStatus = StructObj.STATUS.VIRTUALGH;
+                nn.Status = StructObj.STATUS.VIRTUALGH;
             nn.setAtts(atts);
             return nn;
         }
@@ -662,10 +662,10 @@ namespace ZenviNia
             var pposis = GGRhino.GGRhino.getScaleFromCAD();
             // This id is fixed before any nodes are allocated. id is then reused below as the
             // lowest node id for the end nodes.
-            var id = mModel.Database.Beams.nextID(Math.Max(1, atts.mLowID));//the lowest id is one
+            var id = mModel.ModelRegistry.Elements2.maxIndex(Math.Max(1, atts.mLowID));//the lowest id is one
 
             var bm = new SAPFrame(id, 0, 0, 0);
-            bm.mGlobalID = atts.mGlobalID;
+            bm.Guid = atts.Guid;
             var sid = nodeIDOne;
             var eid = nodeIDTwo;
             var oid = nodeIDOrient;
@@ -675,7 +675,7 @@ namespace ZenviNia
             id = Math.Max(1, atts.mLowID);//the lowest id is one
             var ttol = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.GGRhino.mScaleFromCAD;
             Vector3d os = Vector3d.Unset, oe = Vector3d.Unset;
-            SAPNode ns = null, ne = null;
+            FrameSection ns = null, ne = null;
             // A non-positive end id means the end comes from a point. The node may snap to an
             // existing one within the coincidence tolerance. Any gap larger than the model
             // tolerance is kept as an end offset in SI.
@@ -684,9 +684,9 @@ namespace ZenviNia
                 if (nPt1 != Point3d.Unset)
                 {
                     var tnPt = pposis * nPt1;
-                    ns = (SAPNode)allocateNode(nPt1, null, Plane.Unset, id, 0, atts.mCoincTol, true);
-                    sid = ns.mID;
-                    var nsf = ns.PointSI;
+                    ns = (FrameSection)allocateNode(nPt1, null, Plane.Unset, id, 0, atts.mCoincTol, true);
+                    sid = ns.ID;
+                    var nsf = ns.mModelPt;
                     if (nsf.DistanceTo(tnPt) > ttol)
                         os = tnPt - nsf;
                 }
@@ -695,7 +695,7 @@ namespace ZenviNia
             {
                 // A given node id is reused with one more reference. It is not checked for
                 // existence here.
-                ns = mModel.Database.Nodes[sid];
+                ns = mModel.ModelRegistry.Nodes[sid];
                 if (ns != null)
                     ns.mRefCount += 1;
             }
@@ -704,16 +704,16 @@ namespace ZenviNia
                 if (nPt2 != Point3d.Unset)
                 {
                     var nPt2c = pposis * nPt2;
-                    ne = (SAPNode)allocateNode(nPt2, null, Plane.Unset, id, 0, atts.mCoincTol, true);
-                    eid = ne.mID;
-                    var nef = ne.PointSI;
+                    ne = (FrameSection)allocateNode(nPt2, null, Plane.Unset, id, 0, atts.mCoincTol, true);
+                    eid = ne.ID;
+                    var nef = ne.mModelPt;
                     if (nef.DistanceTo(nPt2c) > ttol)
                         oe = nPt2c - nef;
                 }
             }
             else
             {
-                ne = mModel.Database.Nodes[eid];
+                ne = mModel.ModelRegistry.Nodes[eid];
                 if (ne != null)
                     ne.mRefCount += 1;
             }
@@ -726,9 +726,9 @@ namespace ZenviNia
             if (cl != null)
             {
                 loc = cl.PointAtStart;
-                ns = (SAPNode)allocateNode(loc, null, Plane.Unset, id, 0, atts.mCoincTol, true);
-                sid = ns.mID;
-                var nsf2 = ns.PointSI;
+                ns = (FrameSection)allocateNode(loc, null, Plane.Unset, id, 0, atts.mCoincTol, true);
+                sid = ns.ID;
+                var nsf2 = ns.mModelPt;
                 loc *= GGRhino.GGRhino.mScaleFromCAD;
                 // ttol is already in SI and is scaled again here, so this threshold differs from
                 // the one used for the point ends.
@@ -736,9 +736,9 @@ namespace ZenviNia
                     os = loc - nsf2;
 
                 loc = cl.PointAtEnd;
-                ne = (SAPNode)allocateNode(loc, null, Plane.Unset, id, 0, atts.mCoincTol, true);
-                eid = ne.mID;
-                var nsf3 = ne.PointSI;
+                ne = (FrameSection)allocateNode(loc, null, Plane.Unset, id, 0, atts.mCoincTol, true);
+                eid = ne.ID;
+                var nsf3 = ne.mModelPt;
                 loc *= GGRhino.GGRhino.mScaleFromCAD;
                 if (nsf3.DistanceTo(loc) > ttol * GGRhino.GGRhino.mScaleFromCAD)
                     oe = loc - nsf3;
@@ -756,11 +756,11 @@ namespace ZenviNia
             // are given back before throwing.
             if (sid == eid)
             {
-                var node = mModel.Database.Nodes[sid];
+                var node = mModel.ModelRegistry.Nodes[sid];
                 var sds = "";
                 if (node != null)
                 {
-                    var pt = node.PointSI;
+                    var pt = node.mModelPt;
                     sds = pt.ToString();
                 }
                 ns.mRefCount -= 1; ne.mRefCount -= 1;
@@ -769,7 +769,7 @@ namespace ZenviNia
 
             // If a beam already joins these two nodes it is returned instead of a duplicate, and
             // the extra references are dropped.
-            var bx = ns.findBeam(ne.mID);
+            var bx = ns.findBeam(ne.ID);
             if (bx != null)
             {
                 ns.mRefCount -= 1; ne.mRefCount -= 1;
@@ -777,7 +777,7 @@ namespace ZenviNia
             }
 
             bm.mPropID = propID;
-            bm.mOrientNodeID = oid;
+            bm.mOrientNode = oid;
             // Offsets are stored only when a gap exceeds the model tolerance. Index 0 is the start
             // and index 1 is the end.
             if (os.IsValid && os.Length > mModel.mTolerance)
@@ -805,11 +805,11 @@ namespace ZenviNia
                     bm.mOffsets[1] = oe;
             }
 
-            bm.mNodeIDs = new int[] { sid, eid };
+            bm.mNodes = new int[] { sid, eid };
 
             // The beam is added before its orientation is set, so setOrientationPoint works on a
             // stored beam.
-            mModel.Database.addBeam(bm);
+            mModel.ModelRegistry.addElement(bm);
             // An orientation point is scaled to SI and fixes the local axes with the given angle.
             // Without one, the angle alone is the rotation.
             if (ptOrient.IsValid)
@@ -817,7 +817,7 @@ namespace ZenviNia
             else
                 bm.mRotation = angle;
             bm.setAtts(atts);
-            bm.mStatus = ZenviNia.Structure.StructObj.STATUS.VIRTUALGH;
+            bm.Status = ZenviNia.Structure.StructObj.STATUS.VIRTUALGH;
             return bm;
         }
 
@@ -828,7 +828,7 @@ namespace ZenviNia
         /// <returns>The copy of the stored beam, or of the given beam if it was not found</returns>
         public static IStructBeam duplicateBeam(IStructBeam elem)
         {
-            SAPFrame b = mModel.Database.Beams[elem.ID];
+            SAPFrame b = mModel.ModelRegistry.Elements2[elem.ID];
             return null == b ? new SAPFrame(elem) : new SAPFrame((IStructBeam)b);
         }
 
@@ -848,22 +848,22 @@ namespace ZenviNia
             }
             try
             {
-                var b = mModel.Database.Beams[id];
+                var b = mModel.ModelRegistry.Elements2[id];
                 if (b == null)
                     return null;
                 var BT = new SAPFrame((IStructBeam)b);
                 // The copy takes the next free beam id at or above loId, so it never replaces the
                 // source.
-                BT.mID = mModel.Database.Beams.nextID(loId);
-                BT.mStatus = StructObj.STATUS.VIRTUALGH;
+                BT.ID = mModel.ModelRegistry.Elements2.maxIndex(loId);
+                BT.Status = StructObj.STATUS.VIRTUALGH;
                 if (group > 0)
                     BT.mGroupID = group;
                 // Each end is taken to document units, transformed by xform, then brought back to
                 // SI, because xform is expressed in document space.
-                StructNode n = mModel.Database.Nodes[BT.mNodeIDs[0]];
+                StructNode n = mModel.ModelRegistry.Nodes[BT.mNodes[0]];
                 if (n == null)
                     return null;
-                Point3d p = n.PointSI;
+                Point3d p = n.mModelPt;
                 p.Transform(GGRhino.GGRhino.mXformToCAD);
                 p.Transform(xform);
                 p.Transform(GGRhino.GGRhino.mXformFromCAD);
@@ -873,23 +873,23 @@ namespace ZenviNia
                 // The copied node reuses the source node's attributes, so the transformed copy
                 // keeps restraints, supports and names. allocateNode may merge it with an existing
                 // node within tol.
-                BT.mNodeIDs[0] = allocateNode(p, new StructNode.StructNodeAtts(n.mColor, n.mRestraint, n.mSupport, n.mName, n.mNotes, loNode), loNode, tol, false).ID;
-                n = mModel.Database.Nodes[BT.mNodeIDs[1]];
+                BT.mNodes[0] = allocateNode(p, new StructNode.StructNodeAtts(n.mColor, n.mRestraint, n.mSupport, n.Name, n.mNotes, loNode), loNode, tol, false).ID;
+                n = mModel.ModelRegistry.Nodes[BT.mNodes[1]];
                 if (n == null)
                     return null;
-                p = n.PointSI;
+                p = n.mModelPt;
                 p.Transform(GGRhino.GGRhino.mXformToCAD);
                 p.Transform(xform);
                 p.Transform(GGRhino.GGRhino.mXformFromCAD);
-                BT.mNodeIDs[1] = allocateNode(p, new StructNode.StructNodeAtts(n.mColor, n.mRestraint, n.mSupport, n.mName, n.mNotes, loNode), loNode, tol, false).ID;
-                if (BT.mOrientNodeID > 0)
+                BT.mNodes[1] = allocateNode(p, new StructNode.StructNodeAtts(n.mColor, n.mRestraint, n.mSupport, n.Name, n.mNotes, loNode), loNode, tol, false).ID;
+                if (BT.mOrientNode > 0)
                 {
-                    n = mModel.Database.Nodes[BT.mOrientNodeID];
-                    p = n.PointSI;
+                    n = mModel.ModelRegistry.Nodes[BT.mOrientNode];
+                    p = n.mModelPt;
                     p.Transform(GGRhino.GGRhino.mXformToCAD);
                     p.Transform(xform);
                     p.Transform(GGRhino.GGRhino.mXformFromCAD);
-                    BT.mOrientNodeID = allocateNode(p, new StructNode.StructNodeAtts(n.mColor, n.mRestraint, n.mSupport, n.mName, n.mNotes, loNode), loNode, tol, false).ID;
+                    BT.mOrientNode = allocateNode(p, new StructNode.StructNodeAtts(n.mColor, n.mRestraint, n.mSupport, n.Name, n.mNotes, loNode), loNode, tol, false).ID;
                 }
                 else
                 {
@@ -904,7 +904,7 @@ namespace ZenviNia
                     var v = p - pt;
                     BT.setOrientationVector(v, 0);
                 }
-                mModel.Database.addBeam(BT);
+                mModel.ModelRegistry.addElement(BT);
                 return BT;
             }
             catch (Exception)
@@ -928,21 +928,21 @@ namespace ZenviNia
                 prevKill = GGRhinoUtil.mEventWatcher.IsDisabled();
             var evW = GGRhinoUtil.mEventWatcher;
             evW.Disable();
-            SAPFrame bm = mModel.Database.Beams[elem.ID];
+            SAPFrame bm = mModel.ModelRegistry.Elements2[elem.ID];
             if (bm == null)
             {
                 bm = new SAPFrame(elem);
-                mModel.Database.addBeam(bm);
+                mModel.ModelRegistry.addElement(bm);
             }
             if (GlobalSettings.Current.bSharedDatabase)
-                bm.mStatus = StructObj.STATUS.DOC;
+                bm.Status = StructObj.STATUS.DOC;
             if (!StructModelBase.mRhinoHandler.IsInitialized)
                 StructModelBase.mRhinoHandler.Initialize(mModel, true, false);
             // End nodes not yet in the document are drawn first so the beam has its nodes there.
-            SAPNode n = mModel.Database.Nodes[bm.mNodeIDs[0]];
+            FrameSection n = mModel.ModelRegistry.Nodes[bm.mNodes[0]];
             if (n != null && !n.IsBaked)
                 bakeNode(n);
-            n = mModel.Database.Nodes[bm.mNodeIDs[1]];
+            n = mModel.ModelRegistry.Nodes[bm.mNodes[1]];
             if (n != null && !n.IsBaked)
                 bakeNode(n);
             bm.rhCLDraw(StructModelBase.mRhinoHandler.CurrentLayer.LayerIndex);
@@ -950,16 +950,16 @@ namespace ZenviNia
             {
                 // The 3D view needs the section in the document model. A missing one is copied
                 // there as a document section.
-                if (DocModel.Current.Database.Sections[bm.mPropID] == null)
+                if (DocModel.Current.ModelRegistry.Sections[bm.mPropID] == null)
                 {
-                    SAPSect sap = new SAPSect((StructPropSec)mModel.Database.Sections[bm.mPropID]);
-                    sap.mStatus = StructObj.STATUS.DOC;
-                    DocModel.Current.Database.Sections.Add(sap);
+                    SAPSect sap = new SAPSect((StructPropSec)mModel.ModelRegistry.Sections[bm.mPropID]);
+                    sap.Status = StructObj.STATUS.DOC;
+                    DocModel.Current.ModelRegistry.Sections.Add(sap);
                 }
                 bm.rhDraw3d();
             }
             GGRhinoUtil.mEventWatcher.Disabled = prevKill;
-            return bm.mGlobalID;
+            return bm.Guid;
         }
 
         /// <summary>
@@ -968,21 +968,21 @@ namespace ZenviNia
         /// <param name="id"></param>
         public static void releaseElement(int id)
         {
-            SAPFrame b2 = mModel.Database.Beams[id];
+            SAPFrame b2 = mModel.ModelRegistry.Elements2[id];
             List<int> nodes = new List<int>();
             if (b2 != null)
             {
                 // In a separate database the beam is always removed. In a shared one, only when no
                 // document object refers to it.
-                if (!GlobalSettings.Current.bSharedDatabase || Rhino.RhinoDoc.ActiveDoc.Objects.Find(b2.mGlobalID) == null)
+                if (!GlobalSettings.Current.bSharedDatabase || Rhino.RhinoDoc.ActiveDoc.Objects.Find(b2.Guid) == null)
                 {
-                    nodes.AddRange(b2.mNodeIDs);
-                    mModel.Database.removeBeam(b2, false);
+                    nodes.AddRange(b2.mNodes);
+                    mModel.ModelRegistry.RemoveFrame(b2, false);
                 }
             }
             for (int i = 0; i < nodes.Count; i++)
             {
-                SAPNode n = mModel.Database.Nodes[nodes[i]];
+                FrameSection n = mModel.ModelRegistry.Nodes[nodes[i]];
                 if (n == null) continue;
                 releaseNode(n);
             }
@@ -1020,26 +1020,26 @@ namespace ZenviNia
                 var oid = 0;
 
                 // All new nodes of this line draw ids from at or above the requested low id.
-                var id = mModel.Database.Nodes.nextID(atts.mLoNodeID);
+                var id = mModel.ModelRegistry.Nodes.maxIndex(atts.mLoNodeID);
                 bool bExisting = false;
                 // Lines snap to nodes by exact position lookup rather than by a tolerance. An
                 // existing node found there is claimed for the scripting session.
                 if (nodeIDOne <= 0 && nPt1 != Point3d.Unset)
                 {
                     var tnPt = new Point3d(pposis * nPt1.X, pposis * nPt1.Y, pposis * nPt1.Z);
-                    var ns = mModel.Database.findOrAddNodeAt(tnPt, ref id, out bExisting);
-                    sid = ns.mID;
+                    var ns = mModel.ModelRegistry.findStructNode(tnPt, ref id, 0, out bExisting);
+                    sid = ns.ID;
                     if (bExisting)
-                        ns.mStatus = StructObj.STATUS.VIRTUALGH;
+                        ns.Status = StructObj.STATUS.VIRTUALGH;
                     ns.mRefCount += 1;
                 }
                 if (nodeIDTwo <= 0 && nPt2 != Point3d.Unset)
                 {
                     var nsf = new Point3d(pposis * nPt2.X, pposis * nPt2.Y, pposis * nPt2.Z);
-                    var ne = mModel.Database.findOrAddNodeAt(nsf, ref id, out bExisting);
-                    eid = ne.mID;
+                    var ne = mModel.ModelRegistry.findStructNode(nsf, ref id, 0, out bExisting);
+                    eid = ne.ID;
                     if (bExisting)
-                        ne.mStatus = StructObj.STATUS.VIRTUALGH;
+                        ne.Status = StructObj.STATUS.VIRTUALGH;
                     ne.mRefCount += 1;
                 }
                 if (cl != null)
@@ -1049,15 +1049,15 @@ namespace ZenviNia
                     var pline = cl.DuplicateCurve();
 
                     pline.Transform(GGRhino.GGRhino.mXformFromCAD);
-                    var nsv = mModel.Database.findOrAddNodeAt(pline.PointAtStart, ref id, out bExisting);
-                    sid = nsv.mID;
+                    var nsv = mModel.ModelRegistry.findStructNode(pline.PointAtStart, ref id, 0, out bExisting);
+                    sid = nsv.ID;
                     if (bExisting)
-                        nsv.mStatus = StructObj.STATUS.VIRTUALGH;
+                        nsv.Status = StructObj.STATUS.VIRTUALGH;
                     nsv.mRefCount += 1;
-                    var nev = mModel.Database.findOrAddNodeAt(pline.PointAtEnd, ref id, out bExisting);
-                    eid = nev.mID;
+                    var nev = mModel.ModelRegistry.findStructNode(pline.PointAtEnd, ref id, 0, out bExisting);
+                    eid = nev.ID;
                     if (bExisting)
-                        nev.mStatus = StructObj.STATUS.VIRTUALGH;
+                        nev.Status = StructObj.STATUS.VIRTUALGH;
                     nev.mRefCount += 1;
                 }
                 // A line from a node to itself is refused.
@@ -1065,17 +1065,17 @@ namespace ZenviNia
                     return null;
                 if (oid == sid || oid == eid)
                     return null;
-                var node = mModel.Database.Nodes[sid];
+                var node = mModel.ModelRegistry.Nodes[sid];
                 // An existing line between these two nodes is returned instead of a new one.
                 var cLine = node.findLine(eid);
                 if (cLine != null)
                     return cLine;
 
-                id = mModel.Database.Lines.nextID(Math.Max(1, atts.mLoID));
+                id = mModel.ModelRegistry.Lines.maxIndex(Math.Max(1, atts.mLoID));
                 cLine = new StructLine(id);
-                cLine.mNodeIDs = new int[2] { sid, eid };
-                cLine.mStatus = StructObj.STATUS.VIRTUALGH;
-                mModel.Database.addLine(cLine);
+                cLine.mNodes = new int[2] { sid, eid };
+                cLine.Status = StructObj.STATUS.VIRTUALGH;
+                mModel.ModelRegistry.addLine(cLine);
                 return cLine;
             }
             catch (Exception ex) { ggBasic.printMessage(ex.Message); }
@@ -1089,7 +1089,7 @@ namespace ZenviNia
         /// <returns></returns>
         public static ZenviNia.Structure.IStructLine duplicateLine(IStructLine line)
         {
-            StructLine l = mModel.Database.Lines[line.ID];
+            StructLine l = mModel.ModelRegistry.Lines[line.ID];
             return null == l ? new StructLine(line) : new StructLine(l);
         }
 
@@ -1104,25 +1104,25 @@ namespace ZenviNia
             bool prevKill = true;
             if (!prev)
                 prevKill = GGRhinoUtil.mEventWatcher.IsDisabled();
-            StructLine cLine = mModel.Database.Lines[elem.ID];
+            StructLine cLine = mModel.ModelRegistry.Lines[elem.ID];
             if (cLine == null)
             {
-                cLine = new StructLine(elem); mModel.Database.addLine(cLine);
+                cLine = new StructLine(elem); mModel.ModelRegistry.addLine(cLine);
             }
             if (GlobalSettings.Current.bSharedDatabase)
-                cLine.mStatus = StructObj.STATUS.DOC;
+                cLine.Status = StructObj.STATUS.DOC;
             if (!StructModelBase.mRhinoHandler.IsInitialized)
                 StructModelBase.mRhinoHandler.Initialize(mModel, true, false);
             cLine.rebuild();
-            SAPNode n = mModel.Database.Nodes[cLine.mNodeIDs[0]];
+            FrameSection n = mModel.ModelRegistry.Nodes[cLine.mNodes[0]];
             // Only nodes that are not local are drawn with the line.
-            if (n != null && n.mStatus != StructObj.STATUS.LOCAL)
+            if (n != null && n.Status != StructObj.STATUS.LOCAL)
                 bakeNode(n);
-            n = mModel.Database.Nodes[cLine.mNodeIDs[1]];
-            if (n != null && n.mStatus != StructObj.STATUS.LOCAL)
+            n = mModel.ModelRegistry.Nodes[cLine.mNodes[1]];
+            if (n != null && n.Status != StructObj.STATUS.LOCAL)
                 bakeNode(n);
             GGRhinoUtil.mEventWatcher.Disabled = prevKill;
-            return cLine.mGlobalID;
+            return cLine.Guid;
         }
 
         /// <summary>
@@ -1131,17 +1131,17 @@ namespace ZenviNia
         /// <param name="id"></param>
         public static void releaseLine(int id)
         {
-            StructLine cLine = mModel.Database.Lines[id];
+            StructLine cLine = mModel.ModelRegistry.Lines[id];
             List<int> nodes = new List<int>();
             // A line still present in the document is kept, and its nodes are left alone.
-            if (cLine != null && Rhino.RhinoDoc.ActiveDoc.Objects.Find(cLine.mGlobalID) == null)
+            if (cLine != null && Rhino.RhinoDoc.ActiveDoc.Objects.Find(cLine.Guid) == null)
             {
-                nodes.AddRange(cLine.mNodeIDs);
-                mModel.Database.removeLine(cLine, false);
+                nodes.AddRange(cLine.mNodes);
+                mModel.ModelRegistry.removeLine(cLine, false);
             }
             for (int j = 0; j < nodes.Count; j++)
             {
-                SAPNode n = mModel.Database.Nodes[nodes[j]];
+                FrameSection n = mModel.ModelRegistry.Nodes[nodes[j]];
                 if (n == null)
                     continue;
                 // The line's own reference is dropped here. releaseNode lowers the count once more
@@ -1169,9 +1169,9 @@ namespace ZenviNia
                     warn();
                 throw new Exception(Strings.message_SorryYourLicenceHasExpired + Strings.message_ForAssistanceContact);
             }
-            var id = mModel.Database.Storeys.nextID(1);
+            var id = mModel.ModelRegistry.Levels.maxIndex(1);
             var story = new SAPStorey(id, name, elevation);
-            mModel.Database.Storeys.add(story);
+            mModel.ModelRegistry.Levels.Add(story);
             return story;
         }
 
@@ -1182,7 +1182,7 @@ namespace ZenviNia
         /// <param name="id"></param>
         public static void releaseStorey(int id)
         {
-            mModel.Database.Storeys.remove(id, true);
+            mModel.ModelRegistry.Levels.Remove(id, true);
         }
 
 
@@ -1207,11 +1207,11 @@ namespace ZenviNia
                     warn();
                 throw new Exception(Strings.message_SorryYourLicenceHasExpired + Strings.message_ForAssistanceContact);
             }
-            var id = mModel.Database.Sections.getFreeID(1);
+            var id = mModel.ModelRegistry.Sections.maxIndex(1);
             var ret = new SAPAutoSelect(name, candidates, initialIndex, notes, type);
-            ret.mID = id;
-            ret.mStatus = StructObj.STATUS.VIRTUALGH;
-            mModel.Database.Sections.Add(ret);
+            ret.ID = id;
+            ret.Status = StructObj.STATUS.VIRTUALGH;
+            mModel.ModelRegistry.Sections.Add(ret);
             return ret;
         }
         #endregion
@@ -1229,10 +1229,10 @@ namespace ZenviNia
         {
             var reshapedFaces = new Mesh();
             // Throws if no area property has this name, because section is dereferenced unchecked.
-            var section = mModel.Database.AreaProps.findByName(prop);
+            var section = mModel.ModelRegistry.Props2D.getByName(prop);
             // This overload always uses group 1, low ids of 1 and no orientations. The
             // reshaped-face mesh is discarded.
-            return MeshGenFE(new List<int>() { section.mID }, 1, mesh, 1, 1, tol, out nodes, triangulate, new List<Vector3d>(), new List<double>(), null, false, out reshapedFaces);
+            return MeshGenFE(new List<int>() { section.ID }, 1, mesh, 1, 1, tol, out nodes, triangulate, new List<Vector3d>(), new List<double>(), null, false, out reshapedFaces);
         }
         public static List<IStructFiniteElement> MeshGenFE(List<int> propIDs, int groupID, Mesh mesh, int lowNodeID, int lowElemID, double tol, out List<IStructNode> nodes, bool triangulate, List<Vector3d> orientations, List<double> rotAngles, IStructNode orientNode, bool dummy, out Mesh reshapedFaces)
         {
@@ -1269,13 +1269,13 @@ namespace ZenviNia
             for (int i = 0; i < ns; i++)
             {
                 var pt = mesh.Vertices[i];
-                var node = mModel.Database.findOrAddNode(new Rhino.Geometry.Point3d(pt.X * sconversam, pt.Y * sconversam, pt.Z * sconversam), ref lo, tt, out prevKill);
+                var node = mModel.ModelRegistry.findStructNode(new Rhino.Geometry.Point3d(pt.X * sconversam, pt.Y * sconversam, pt.Z * sconversam), ref lo, tt, out prevKill);
                 // The flag reports that the node already existed. Such a node is claimed for the
                 // scripting session and renamed with the automatic prefix.
                 if (prevKill)
                 {
-                    node.mStatus = StructObj.STATUS.VIRTUALGH;
-                    node.mName = Strings.String_Auto_Named + node.mID;
+                    node.Status = StructObj.STATUS.VIRTUALGH;
+                    node.Name = Strings.String_Auto_Named + node.ID;
                 }
                 node.mRefCount += 1;
 
@@ -1409,13 +1409,13 @@ namespace ZenviNia
             // Fewer than three distinct corners cannot form an area, so null is returned.
             if (elems.Count < 3)
                 return null;
-            SAPArea ret = new SAPShell(mModel.Database.Areas.nextID(1), prop.mID, elems.ToArray());
+            SAPArea ret = new SAPShell(mModel.ModelRegistry.Areas.maxIndex(1), prop.ID, elems.ToArray());
 
             if (direction.IsValid)
                 ret.setOrientationVector(direction, 0);
-            ret.mStatus = StructObj.STATUS.VIRTUALGH;
+            ret.Status = StructObj.STATUS.VIRTUALGH;
 
-            mModel.Database.addArea(ret);
+            mModel.ModelRegistry.addArea(ret);
             return ret;
         }
 
@@ -1430,8 +1430,8 @@ namespace ZenviNia
         /// <returns></returns>
         public static IStructFiniteElement allocateFE(string prop, int groupID, int nodeIDOne, int nodeIDTwo, int nodeIDThree, int nodeIDFour, Point3d pt1, Point3d pt2, Point3d pt3, Point3d pt4, IStructNode orientNode, double orientAngle, ref IStructFiniteElement triAdditional, int lowNodeID, int lowElemID, bool triangulate, bool dummy)
         {
-            var section = mModel.Database.AreaProps.findByName(prop);
-            return allocateFE(section.mID, groupID, nodeIDOne, nodeIDTwo, nodeIDThree, nodeIDFour, pt1, pt2, pt3, pt4, orientNode, Vector3d.Unset, orientAngle, ref triAdditional, lowNodeID, lowElemID, triangulate, dummy);
+            var section = mModel.ModelRegistry.Props2D.getByName(prop);
+            return allocateFE(section.ID, groupID, nodeIDOne, nodeIDTwo, nodeIDThree, nodeIDFour, pt1, pt2, pt3, pt4, orientNode, Vector3d.Unset, orientAngle, ref triAdditional, lowNodeID, lowElemID, triangulate, dummy);
         }
 
 
@@ -1475,22 +1475,22 @@ namespace ZenviNia
                     if (pt1 != Point3d.Unset)
                     {
                         var tpt = new Point3d(pt1.X * pposis, pt1.Y * pposis, pt1.Z * pposis);
-                        var s = mModel.Database.findOrAddNodeAt(tpt, ref lo, out bExisting);
-                        sid = s.mID;
+                        var s = mModel.ModelRegistry.findStructNode(tpt, ref lo, 0, out bExisting);
+                        sid = s.ID;
                         if (bExisting)
                         {
-                            s.mStatus = StructObj.STATUS.VIRTUALGH;
-                            s.mName = Strings.String_Auto_Named + s.mID;
+                            s.Status = StructObj.STATUS.VIRTUALGH;
+                            s.Name = Strings.String_Auto_Named + s.ID;
                         }
                         s.mRefCount += 1;
-                        pt1 = s.PointSI;
+                        pt1 = s.mModelPt;
                     }
                 }
                 else
                 {
-                    SAPNode node = mModel.Database.Nodes[sid];
+                    FrameSection node = mModel.ModelRegistry.Nodes[sid];
                     if (node != null)
-                        pt1 = node.PointSI;
+                        pt1 = node.mModelPt;
                     else
                         stat = false;
                 }
@@ -1500,21 +1500,21 @@ namespace ZenviNia
                     if (pt2 != Point3d.Unset)
                     {
                         var tpt = new Point3d(pt2.X * pposis, pt2.Y * pposis, pt2.Z * pposis);
-                        var e = mModel.Database.findOrAddNodeAt(tpt, ref lo, out bExisting); eid = e.mID;
+                        var e = mModel.ModelRegistry.findStructNode(tpt, ref lo, 0, out bExisting); eid = e.ID;
                         if (bExisting)
                         {
-                            e.mStatus = StructObj.STATUS.VIRTUALGH;
-                            e.mName = Strings.String_Auto_Named + e.mID;
+                            e.Status = StructObj.STATUS.VIRTUALGH;
+                            e.Name = Strings.String_Auto_Named + e.ID;
                         }
                         e.mRefCount += 1;
-                        pt2 = e.PointSI;
+                        pt2 = e.mModelPt;
                     }
                 }
                 else
                 {
-                    SAPNode node = mModel.Database.Nodes[eid];
+                    FrameSection node = mModel.ModelRegistry.Nodes[eid];
                     if (node != null)
-                        pt2 = node.PointSI;
+                        pt2 = node.mModelPt;
                     else
                         stat = false;
                 }
@@ -1523,21 +1523,21 @@ namespace ZenviNia
                 {
                     if (pt3 != Point3d.Unset)
                     {
-                        var t = mModel.Database.findOrAddNodeAt(new Point3d(pt3.X * pposis, pt3.Y * pposis, pt3.Z * pposis), ref lo, out bExisting); tid = t.mID;
+                        var t = mModel.ModelRegistry.findOrAddNodeAt(new Point3d(pt3.X * pposis, pt3.Y * pposis, pt3.Z * pposis), ref lo, out bExisting); tid = t.ID;
                         if (bExisting)
                         {
-                            t.mStatus = StructObj.STATUS.VIRTUALGH;
-                            t.mName = Strings.String_Auto_Named + t.mID;
+                            t.Status = StructObj.STATUS.VIRTUALGH;
+                            t.Name = Strings.String_Auto_Named + t.ID;
                         }
                         t.mRefCount += 1;
-                        pt3 = t.PointSI;
+                        pt3 = t.mModelPt;
                     }
                 }
                 else
                 {
-                    SAPNode node = mModel.Database.Nodes[tid];
+                    FrameSection node = mModel.ModelRegistry.Nodes[tid];
                     if (node != null)
-                        pt3 = node.PointSI;
+                        pt3 = node.mModelPt;
                     else
                         stat = false;
                 }
@@ -1548,21 +1548,21 @@ namespace ZenviNia
                 {
                     if (pt4 != Point3d.Unset)
                     {
-                        var f = mModel.Database.findOrAddNodeAt(new Point3d(pt4.X * pposis, pt4.Y * pposis, pt4.Z * pposis), ref lo, out bExisting); fid = f.mID;
+                        var f = mModel.ModelRegistry.findOrAddNodeAt(new Point3d(pt4.X * pposis, pt4.Y * pposis, pt4.Z * pposis), ref lo, out bExisting); fid = f.ID;
                         if (bExisting)
                         {
-                            f.mStatus = StructObj.STATUS.VIRTUALGH;
-                            f.mName = Strings.String_Auto_Named + f.mID;
+                            f.Status = StructObj.STATUS.VIRTUALGH;
+                            f.Name = Strings.String_Auto_Named + f.ID;
                         }
                         f.mRefCount += 1;
-                        pt4 = f.PointSI;
+                        pt4 = f.mModelPt;
                     }
                 }
                 else
                 {
-                    SAPNode node = mModel.Database.Nodes[fid];
+                    FrameSection node = mModel.ModelRegistry.Nodes[fid];
                     if (node != null)
-                        pt4 = node.PointSI;
+                        pt4 = node.mModelPt;
                     else
                         stat = false;
                 }
@@ -1574,28 +1574,28 @@ namespace ZenviNia
                 {
                     if (sid == eid || sid == tid || eid == tid)
                         return null;
-                    b = new SAPArea(mModel.Database.Areas.nextID(1), propID, new int[] { sid, eid, tid });
+                    b = new SAPArea(mModel.ModelRegistry.Areas.maxIndex(1), propID, new int[] { sid, eid, tid });
                     if (orientNode != null)
                     {
-                        b.mOrientNodeID = orientNode.ID;
+                        b.mOrientNode = orientNode.ID;
                         b.mRotation = orientAngle;
                     }
                     else if (direction.IsValid)
                         b.setOrientationVector(direction, orientAngle);
                     else
                         b.mRotation = orientAngle;
-                    b.mStatus = StructObj.STATUS.VIRTUALGH;
+                    b.Status = StructObj.STATUS.VIRTUALGH;
 
                     b.mGroupID = groupID;
                     b.mDummy = dummy;
                 }
                 else if (!triangulate)
                 {
-                    var aid = mModel.Database.Areas.nextID(lowElemID);
+                    var aid = mModel.ModelRegistry.Areas.maxIndex(lowElemID);
                     b = new SAPArea(aid, propID, new int[] { sid, eid, tid, fid });
                     if (orientNode != null)
                     {
-                        b.mOrientNodeID = orientNode.ID;
+                        b.mOrientNode = orientNode.ID;
                         b.mRotation = orientAngle;
                     }
                     else if (direction.IsValid)
@@ -1603,14 +1603,14 @@ namespace ZenviNia
                     else
                         b.mRotation = orientAngle;
 
-                    b.mStatus = StructObj.STATUS.VIRTUALGH;
+                    b.Status = StructObj.STATUS.VIRTUALGH;
 
                     b.mGroupID = groupID;
                     b.mDummy = dummy;
                 }
                 else
                 {
-                    int id = mModel.Database.Areas.nextID(lowElemID);
+                    int id = mModel.ModelRegistry.Areas.maxIndex(lowElemID);
 
                     // If any given node id was missing from the database, its point was never
                     // resolved, so the fold test cannot run and the four-node area is stored
@@ -1620,7 +1620,7 @@ namespace ZenviNia
                         b = new SAPArea(id, propID, new int[] { sid, eid, tid, fid });
                         if (orientNode != null)
                         {
-                            b.mOrientNodeID = orientNode.ID;
+                            b.mOrientNode = orientNode.ID;
                             b.mRotation = orientAngle;
                         }
                         else if (direction.IsValid)
@@ -1628,9 +1628,9 @@ namespace ZenviNia
                         else
                             b.mRotation = orientAngle;
                         b.mGroupID = groupID;
-                        b.mStatus = StructObj.STATUS.VIRTUALGH;
+                        b.Status = StructObj.STATUS.VIRTUALGH;
                         b.mDummy = dummy;
-                        mModel.Database.addArea(b);
+                        mModel.ModelRegistry.addArea(b);
                         return b;
                     }
 
@@ -1645,7 +1645,7 @@ namespace ZenviNia
                     {
                         // The second triangle takes the next free id above the first, so the pair
                         // get neighbouring ids when both are free.
-                        int id2 = mModel.Database.Areas.nextID(id + 1); // next id
+                        int id2 = mModel.ModelRegistry.Areas.maxIndex(id + 1); // next id
                         // The quadrilateral is cut along its shorter diagonal. When B-D is shorter
                         // than A-C, the triangles are A-B-D and B-C-D, otherwise A-B-C and C-D-A.
                         if (pt2.DistanceTo(pt4) < pt1.DistanceTo(pt3))
@@ -1658,17 +1658,17 @@ namespace ZenviNia
                             b = new SAPArea(id, propID, new int[] { sid, eid, tid });
                             triB = new SAPArea(id2, propID, new int[] { tid, fid, sid });
                         }
-                        mModel.Database.addArea(triB);
+                        mModel.ModelRegistry.addArea(triB);
                         if (orientNode != null)
                         {
-                            triB.mOrientNodeID = orientNode.ID;
+                            triB.mOrientNode = orientNode.ID;
                             triB.mRotation = orientAngle;
                         }
                         else if (direction.IsValid)
                             triB.setOrientationVector(direction, orientAngle);
                         else
                             triB.mRotation = orientAngle;
-                        triB.mStatus = StructObj.STATUS.VIRTUALGH;
+                        triB.Status = StructObj.STATUS.VIRTUALGH;
                         triAdditional = triB;
                         triB.mGroupID = groupID;
                         triB.mDummy = dummy;
@@ -1679,7 +1679,7 @@ namespace ZenviNia
                     }
                     if (orientNode != null)
                     {
-                        b.mOrientNodeID = orientNode.ID;
+                        b.mOrientNode = orientNode.ID;
                         b.mRotation = orientAngle;
                     }
                     else if (direction.IsValid)
@@ -1688,10 +1688,10 @@ namespace ZenviNia
                         b.mRotation = orientAngle;
                     b.mGroupID = groupID;
                     b.mGroupID = groupID;
-                    b.mStatus = StructObj.STATUS.VIRTUALGH;
+                    b.Status = StructObj.STATUS.VIRTUALGH;
                     b.mDummy = dummy;
                 }
-                mModel.Database.addArea(b);
+                mModel.ModelRegistry.addArea(b);
                 return b;
             }
             catch (Exception)
@@ -1707,7 +1707,7 @@ namespace ZenviNia
         /// <returns></returns>
         public static ZenviNia.Structure.Elements.IStructFiniteElement duplicateFE(ZenviNia.Structure.Elements.IStructFiniteElement elem)
         {
-            ZenviNia.Structure.SAP.SAPArea b = mModel.Database.Areas[elem.ID];
+            ZenviNia.Structure.SAP.SAPArea b = mModel.ModelRegistry.Areas[elem.ID];
             return null == b ? new Structure.SAP.SAPArea(elem) : new Structure.SAP.SAPArea((IStructFiniteElement)b);
         }
 
@@ -1722,31 +1722,31 @@ namespace ZenviNia
             bool prevKill = true;
             if (!prev)
                 prevKill = GGRhinoUtil.mEventWatcher.IsDisabled();
-            ZenviNia.Structure.SAP.SAPArea f = mModel.Database.Areas[elem.ID];
+            ZenviNia.Structure.SAP.SAPArea f = mModel.ModelRegistry.Areas[elem.ID];
             if (f == null)
             {
                 f = new ZenviNia.Structure.SAP.SAPArea(elem);
-                mModel.Database.addArea(f);
+                mModel.ModelRegistry.addArea(f);
             }
             if (GlobalSettings.Current.bSharedDatabase)
-                f.mStatus = StructObj.STATUS.DOC;
+                f.Status = StructObj.STATUS.DOC;
             if (!StructModelBase.mRhinoHandler.IsInitialized)
                 StructModelBase.mRhinoHandler.Initialize(mModel, true, false);
             f.rhCLDraw(StructModelBase.mRhinoHandler.CurrentLayer.LayerIndex);
 
-            int m = f.mNodeIDs.GetUpperBound(0);
+            int m = f.mNodes.GetUpperBound(0);
             for (int j = 0; j <= m; ++j)
             {
-                var n = mModel.Database.Nodes[f.mNodeIDs[j]];
+                var n = mModel.ModelRegistry.Nodes[f.mNodes[j]];
                 // Nodes are read unchecked, so every node id of the area is expected to exist.
-                if (n.mStatus != StructObj.STATUS.LOCAL)
+                if (n.Status != StructObj.STATUS.LOCAL)
                     bakeNode(n);
             }
             if (StructModelBase.mOptions.optExtrude2d)
                 f.rhDraw3d();
 
             GGRhinoUtil.mEventWatcher.Disabled = prevKill;
-            return f.mGlobalID;
+            return f.Guid;
         }
 
         /// <summary>
@@ -1755,23 +1755,23 @@ namespace ZenviNia
         /// <param name="id"></param>
         public static void releaseFE(int id)
         {
-            ZenviNia.Structure.SAP.SAPArea f = mModel.Database.Areas[id];
+            ZenviNia.Structure.SAP.SAPArea f = mModel.ModelRegistry.Areas[id];
             if (f == null)
                 return;
             List<int> nodes = new List<int>();
-            if (Rhino.RhinoDoc.ActiveDoc.Objects.Find(f.mGlobalID) == null)
+            if (Rhino.RhinoDoc.ActiveDoc.Objects.Find(f.Guid) == null)
             {
-                nodes.AddRange(f.mNodeIDs);
-                mModel.Database.removeArea(f, false);
+                nodes.AddRange(f.mNodes);
+                mModel.ModelRegistry.RemoveArea(f, false);
                 for (int j = 0; j < nodes.Count; j++)
                 {
-                    SAPNode n = mModel.Database.Nodes[nodes[j]];
+                    FrameSection n = mModel.ModelRegistry.Nodes[nodes[j]];
                     if (n != null)
                         releaseNode(n);
                 }
             }
             // This second removal always runs, even when the document still holds the element.
-            mModel.Database.removeArea(f, true);
+            mModel.ModelRegistry.RemoveArea(f, true);
         }
         #endregion
         #endregion
@@ -1794,10 +1794,10 @@ namespace ZenviNia
             {
                 if (plane.IsValid)
                 {
-                    var id = mModel.Database.Axes.nextID(loID);
+                    var id = mModel.ModelRegistry.GridAxes.maxIndex(loID);
                     var pl = new StructAxis(id, Strings.String_Grid + id + Strings.String_ParenthesisGlue + name, STRUCTAXISTYPE.CART, plane);
-                    pl.mStatus = StructObj.STATUS.VIRTUALGH;
-                    mModel.Database.Axes.add(pl);
+                    pl.Status = StructObj.STATUS.VIRTUALGH;
+                    mModel.ModelRegistry.GridAxes.Add(pl);
 
                     return pl;
                 }
@@ -1813,7 +1813,7 @@ namespace ZenviNia
         /// <param name="id"></param>
         public static void releaseAxis(int id)
         {
-            mModel.Database.Axes.remove(id, false);
+            mModel.ModelRegistry.GridAxes.Remove(id, false);
         }
         #endregion
 
@@ -1836,7 +1836,7 @@ namespace ZenviNia
 
             if (ids.Count < 1) return null;
 
-            var ns = mModel.Database.Lists.nextID(Math.Max(1, loiD));
+            var ns = mModel.ModelRegistry.Lists.maxIndex(Math.Max(1, loiD));
             if (name == "")
             {
                 name = Strings.String_List + ns;
@@ -1844,16 +1844,16 @@ namespace ZenviNia
 
             var list = new StructList(ns, name, type, ids);
             list.parse();
-            list.mStatus = StructObj.STATUS.VIRTUALGH;
+            list.Status = StructObj.STATUS.VIRTUALGH;
             list.mColor = col;
             if (slo != null)
                 list.mOptions = slo;
-            mModel.Database.Lists.add(list);
+            mModel.ModelRegistry.Lists.Add(list);
             return list;
         }
         public static void releaseList(int id)
         {
-            mModel.Database.Lists.remove(id, false);
+            mModel.ModelRegistry.Lists.Remove(id, false);
         }
 
 
@@ -1866,13 +1866,13 @@ namespace ZenviNia
         /// <param name="id"></param>
         public static void bakeList(int id)
         {
-            StructList sl = mModel.Database.Lists[id];
+            StructList sl = mModel.ModelRegistry.Lists[id];
             if (sl == null)
                 return;
             if (GlobalSettings.Current.bSharedDatabase)
-                sl.mStatus = StructObj.STATUS.DOC;
+                sl.Status = StructObj.STATUS.DOC;
             else
-                DocModel.Current.Database.Lists.add(new StructList(sl.mID, sl.mName, sl.mType, sl.mDefinition));
+                DocModel.Current.ModelRegistry.Lists.Add(new StructList(sl.ID, sl.Name, sl.mType, sl.mDefinition));
         }
         #endregion
 
@@ -1954,15 +1954,15 @@ namespace ZenviNia
             List<StructLoad> ret = new List<StructLoad>(lns.Count);
             // Load ids continue from the highest existing id, one per generated load, without
             // searching for gaps.
-            var lid = mModel.Database.Loads.Highest + 1;//highest
+            var lid = mModel.ModelRegistry.Loads.Last + 1;//highest
 
             for (int i = 0; i < lns.Count; i++)
             {
                 var ln = lns[i];
-                ln.mStatus = StructObj.STATUS.VIRTUALGH;
-                ln.mID = lid;
+                ln.Status = StructObj.STATUS.VIRTUALGH;
+                ln.ID = lid;
                 ++lid;
-                mModel.Database.Loads.add(ln);
+                mModel.ModelRegistry.Loads.Add(ln);
                 ret.Add(ln);
             }
             // Perimeters come back in SI and are converted to document units in place.
@@ -1988,12 +1988,12 @@ namespace ZenviNia
         public static int allocateLoadCase(SAPLoadPattern lc)
         {
             validate();
-            var id = mModel.Database.LoadPatterns.nextID(Math.Max(lc.mID, 1));
-            lc.mID = id;
+            var id = mModel.ModelRegistry.LoadPatterns.maxIndex(Math.Max(lc.ID, 1));
+            lc.ID = id;
 
-            lc.mStatus = StructObj.STATUS.VIRTUALGH;
-            mModel.Database.LoadPatterns.add(lc);
-            return lc.mID;
+            lc.Status = StructObj.STATUS.VIRTUALGH;
+            mModel.ModelRegistry.LoadPatterns.Add(lc);
+            return lc.ID;
         }
 
         /// <summary>
@@ -2004,22 +2004,22 @@ namespace ZenviNia
         public static int allocateAnalysisCase(SAPLoadCase ac)
         {
             validate();
-            var id = mModel.Database.AnalysisCases.nextID(Math.Max(1, ac.mID));
-            ac.mID = id;
+            var id = mModel.ModelRegistry.LoadCases.maxIndex(Math.Max(1, ac.ID));
+            ac.ID = id;
             // When its owning task exists, the case is also registered with that task.
-            var task = mModel.Database.Tasks[ac.mTask];
+            var task = mModel.ModelRegistry.Tasks[ac.mTask];
             if (task != null)
                 task.mCases.Add(ac);
-            mModel.Database.AnalysisCases.add(ac);
-            return ac.mID;
+            mModel.ModelRegistry.LoadCases.Add(ac);
+            return ac.ID;
         }
         public static void releaseAnalysisCase(int id)
         {
-            mModel.Database.AnalysisCases.remove(id, false);
+            mModel.ModelRegistry.LoadCases.Remove(id, false);
         }
         public static void releaseLoadCase(int id)
         {
-            mModel.Database.LoadPatterns.remove(id, false);
+            mModel.ModelRegistry.LoadPatterns.Remove(id, false);
         }
         #endregion
 
@@ -2039,10 +2039,10 @@ namespace ZenviNia
         /// <returns></returns>
         public static StructLoadCaseCombination allocateCaseCombination(int loID, string name, StructLoadCaseCombination.Type type, List<StructAnalysisCase> cases, List<double> casefactors, List<StructLoadCaseCombination> combos, List<double> comboFactors, string notes)
         {
-            var id = mModel.Database.Combinations.nextID(Math.Max(1, loID));
+            var id = mModel.ModelRegistry.LoadCombinations.maxIndex(Math.Max(1, loID));
             var comb = new StructLoadCaseCombination(id, name, type, cases, casefactors, combos, comboFactors, notes);
-            comb.mStatus = StructObj.STATUS.VIRTUALGH;
-            mModel.Database.Combinations.add(comb);
+            comb.Status = StructObj.STATUS.VIRTUALGH;
+            mModel.ModelRegistry.LoadCombinations.Add(comb);
             return comb;
         }
 
@@ -2053,9 +2053,9 @@ namespace ZenviNia
         /// <param name="id"></param>
         public static void releaseCaseCombination(int id)
         {
-            mModel.Database.Combinations.remove(id, false);
+            mModel.ModelRegistry.LoadCombinations.Remove(id, false);
             // The same id is also removed from the load patterns.
-            mModel.Database.LoadPatterns.remove(id, false);
+            mModel.ModelRegistry.LoadPatterns.Remove(id, false);
         }
 
         /// <summary>
@@ -2065,7 +2065,7 @@ namespace ZenviNia
         public static void clearLoads(List<int> existing)
         {
             for (int i = 0; i < existing.Count; ++i)
-                mModel.Database.Loads.remove(existing[i], false);
+                mModel.ModelRegistry.Loads.Remove(existing[i], false);
         }
 
 
@@ -2083,10 +2083,10 @@ namespace ZenviNia
         {
             validate();
             StructLoad l = new SAPLoadGravity(elems, lc.ID, grav);
-            var id = mModel.Database.Loads.nextID(1);
-            l.mID = id;
-            l.mStatus = StructObj.STATUS.VIRTUALGH;
-            mModel.Database.Loads.add(l);
+            var id = mModel.ModelRegistry.Loads.maxIndex(1);
+            l.ID = id;
+            l.Status = StructObj.STATUS.VIRTUALGH;
+            mModel.ModelRegistry.Loads.Add(l);
             return l;
         }
 
@@ -2102,12 +2102,12 @@ namespace ZenviNia
         {
             validate();
             var ret = new List<StructLoad>();
-            var id = mModel.Database.Loads.nextID(1);
-            StructLoad l = new SAPLoadNode(lc.mID, node.ID, dir, new Vector3d());
-            l.mID = id;
-            l.mStatus = StructObj.STATUS.VIRTUALGH;
+            var id = mModel.ModelRegistry.Loads.maxIndex(1);
+            StructLoad l = new SAPLoadNode(lc.ID, node.ID, dir, new Vector3d());
+            l.ID = id;
+            l.Status = StructObj.STATUS.VIRTUALGH;
             ret.Add(l);
-            mModel.Database.Loads.add(l);
+            mModel.ModelRegistry.Loads.Add(l);
             return ret;
         }
         /// <summary>
@@ -2121,19 +2121,19 @@ namespace ZenviNia
         {
             validate();
             var ret = new List<StructLoad>();
-            var id = mModel.Database.Loads.nextID(1);
+            var id = mModel.ModelRegistry.Loads.maxIndex(1);
             var list = new StructList(0, "", StructListType.NODE, nodes.Def);
-            var ids = list.getIDs(mModel.Database.Lists);
+            var ids = list.getIDs(mModel.ModelRegistry.Lists);
             foreach (var ni in ids)
             {
-                StructLoad l = new SAPLoadNode(lc.mID, ni, dir, new Vector3d());
-                l.mID = id;
-                l.mStatus = StructObj.STATUS.VIRTUALGH;
+                StructLoad l = new SAPLoadNode(lc.ID, ni, dir, new Vector3d());
+                l.ID = id;
+                l.Status = StructObj.STATUS.VIRTUALGH;
                 ret.Add(l);
-                mModel.Database.Loads.add(l);
+                mModel.ModelRegistry.Loads.Add(l);
                 // Each further load takes the next free id above the previous one, so a list gives
                 // one load per node with distinct ids.
-                id = mModel.Database.Loads.nextID(id);
+                id = mModel.ModelRegistry.Loads.maxIndex(id);
             }
             return ret;
         }
@@ -2156,12 +2156,12 @@ namespace ZenviNia
                     warn();
                 throw new Exception(Strings.message_SorryYourLicenceHasExpired + Strings.message_ForAssistanceContact);
             }
-            var id = mModel.Database.Loads.nextID(1);
-            StructLoad bm = new SAPLoadAreaUniform(area.ID, lc.mID, val, axisRef, projected, axis);
-            bm.mID = id;
-            bm.mStatus = StructObj.STATUS.VIRTUALGH;
-            mModel.Database.Loads.add(bm);
-            id = mModel.Database.Loads.nextID(id);
+            var id = mModel.ModelRegistry.Loads.maxIndex(1);
+            StructLoad bm = new SAPLoadAreaUniform(area.ID, lc.ID, val, axisRef, projected, axis);
+            bm.ID = id;
+            bm.Status = StructObj.STATUS.VIRTUALGH;
+            mModel.ModelRegistry.Loads.Add(bm);
+            id = mModel.ModelRegistry.Loads.maxIndex(id);
             return bm;
         }
 
@@ -2183,17 +2183,17 @@ namespace ZenviNia
                 throw new Exception(Strings.message_SorryYourLicenceHasExpired + Strings.message_ForAssistanceContact);
             }
             var ret = new List<StructLoad>();
-            var id = mModel.Database.Loads.nextID(1);
+            var id = mModel.ModelRegistry.Loads.maxIndex(1);
             var list = new StructList(0, "", StructListType.ELEMENT, elems.Def);
-            var ids = list.getIDs(mModel.Database.Lists);
+            var ids = list.getIDs(mModel.ModelRegistry.Lists);
             for (int i = 0; i < ids.Count; ++i)
             {
-                StructLoad l = new SAPLoadAreaUniform(ids[i], lc.mID, val, axisRef, projected, axis);
-                l.mID = id;
-                l.mStatus = StructObj.STATUS.VIRTUALGH;
+                StructLoad l = new SAPLoadAreaUniform(ids[i], lc.ID, val, axisRef, projected, axis);
+                l.ID = id;
+                l.Status = StructObj.STATUS.VIRTUALGH;
                 ret.Add(l);
-                mModel.Database.Loads.add(l);
-                id = mModel.Database.Loads.nextID(id);
+                mModel.ModelRegistry.Loads.Add(l);
+                id = mModel.ModelRegistry.Loads.maxIndex(id);
             }
             return ret;
         }
@@ -2214,32 +2214,32 @@ namespace ZenviNia
         {
             validate();
             var ret = new List<StructLoad>();
-            var id = mModel.Database.Loads.nextID(1);
+            var id = mModel.ModelRegistry.Loads.maxIndex(1);
             // Only non-zero components create a settlement, one load per axis. A zero vector
             // returns an empty list.
             if (dir.X != 0.0)
             {
-                var ld = new StructLoadSettlement(Strings.String_Quote + nodes.Name + Strings.String_Quote, lc.mID, DIRECTION.X, dir.X);
-                ld.mID = id; ld.mStatus = StructObj.STATUS.VIRTUALGH;
-                mModel.Database.Loads.add(ld);
-                id = mModel.Database.Loads.nextID(id);
+                var ld = new StructLoadSettlement(Strings.String_Quote + nodes.Name + Strings.String_Quote, lc.ID, DIRECTION.X, dir.X);
+                ld.ID = id; ld.Status = StructObj.STATUS.VIRTUALGH;
+                mModel.ModelRegistry.Loads.Add(ld);
+                id = mModel.ModelRegistry.Loads.maxIndex(id);
                 ret.Add(ld);
             }
 
             if (dir.Y != 0.0)
             {
-                var ld = new StructLoadSettlement(Strings.String_Quote + nodes.Name + Strings.String_Quote, lc.mID, DIRECTION.Y, dir.Y);
-                ld.mID = id; ld.mStatus = StructObj.STATUS.VIRTUALGH;
-                mModel.Database.Loads.add(ld);
-                id = mModel.Database.Loads.nextID(id); ret.Add(ld);
+                var ld = new StructLoadSettlement(Strings.String_Quote + nodes.Name + Strings.String_Quote, lc.ID, DIRECTION.Y, dir.Y);
+                ld.ID = id; ld.Status = StructObj.STATUS.VIRTUALGH;
+                mModel.ModelRegistry.Loads.Add(ld);
+                id = mModel.ModelRegistry.Loads.maxIndex(id); ret.Add(ld);
             }
 
             if (dir.Z != 0.0)
             {
-                var ld = new StructLoadSettlement(Strings.String_Quote + nodes.Name + Strings.String_Quote, lc.mID, DIRECTION.Z, dir.Z);
-                ld.mID = id; ld.mStatus = StructObj.STATUS.VIRTUALGH;
-                mModel.Database.Loads.add(ld);
-                id = mModel.Database.Loads.nextID(id);
+                var ld = new StructLoadSettlement(Strings.String_Quote + nodes.Name + Strings.String_Quote, lc.ID, DIRECTION.Z, dir.Z);
+                ld.ID = id; ld.Status = StructObj.STATUS.VIRTUALGH;
+                mModel.ModelRegistry.Loads.Add(ld);
+                id = mModel.ModelRegistry.Loads.maxIndex(id);
                 ret.Add(ld);
             }
             return ret;
@@ -2257,15 +2257,15 @@ namespace ZenviNia
             validate();
             var ret = new List<StructLoad>();
             var twoW = new StructList(0, "", StructListType.NODE, nodes.Def);
-            var lst = twoW.getIDs(mModel.Database.Lists);
+            var lst = twoW.getIDs(mModel.ModelRegistry.Lists);
             foreach (var ni in lst)
             {
                 // Each load takes the lowest free id. Ids stay distinct because each load is added
                 // before the next lookup.
-                var id = mModel.Database.Loads.nextID(1);
-                StructLoad l = new SAPLoadNodeDisplacement(lc.mID, ni, dir, new Vector3d());
-                l.mID = id;
-                mModel.Database.Loads.add(l);
+                var id = mModel.ModelRegistry.Loads.maxIndex(1);
+                StructLoad l = new SAPLoadNodeDisplacement(lc.ID, ni, dir, new Vector3d());
+                l.ID = id;
+                mModel.ModelRegistry.Loads.Add(l);
                 ret.Add(l);
             }
             return ret;
@@ -2281,31 +2281,31 @@ namespace ZenviNia
         {
             validate();
             var ret = new List<StructLoad>();
-            var id = mModel.Database.Loads.nextID(1);
+            var id = mModel.ModelRegistry.Loads.maxIndex(1);
 
             if (dir.X != 0.0)
             {
                 var ni = node.ID;
-                var ld = new StructLoadSettlement(ni.ToString(), lc.mID, DIRECTION.X, dir.X);
-                ld.mID = id; ld.mStatus = StructObj.STATUS.VIRTUALGH;
-                mModel.Database.Loads.add(ld);
-                id = mModel.Database.Loads.nextID(id); ret.Add(ld);
+                var ld = new StructLoadSettlement(ni.ToString(), lc.ID, DIRECTION.X, dir.X);
+                ld.ID = id; ld.Status = StructObj.STATUS.VIRTUALGH;
+                mModel.ModelRegistry.Loads.Add(ld);
+                id = mModel.ModelRegistry.Loads.maxIndex(id); ret.Add(ld);
             }
 
             if (dir.Y != 0.0)
             {
-                var ld = new StructLoadSettlement(node.ID.ToString(), lc.mID, DIRECTION.Y, dir.Y);
-                ld.mID = id; ld.mStatus = StructObj.STATUS.VIRTUALGH;
-                mModel.Database.Loads.add(ld);
-                id = mModel.Database.Loads.nextID(id); ret.Add(ld);
+                var ld = new StructLoadSettlement(node.ID.ToString(), lc.ID, DIRECTION.Y, dir.Y);
+                ld.ID = id; ld.Status = StructObj.STATUS.VIRTUALGH;
+                mModel.ModelRegistry.Loads.Add(ld);
+                id = mModel.ModelRegistry.Loads.maxIndex(id); ret.Add(ld);
             }
 
             if (dir.Z != 0.0)
             {
-                var ld = new StructLoadSettlement(node.ID.ToString(), lc.mID, DIRECTION.Z, dir.Z);
-                ld.mID = id; ld.mStatus = StructObj.STATUS.VIRTUALGH;
-                mModel.Database.Loads.add(ld);
-                id = mModel.Database.Loads.nextID(id);
+                var ld = new StructLoadSettlement(node.ID.ToString(), lc.ID, DIRECTION.Z, dir.Z);
+                ld.ID = id; ld.Status = StructObj.STATUS.VIRTUALGH;
+                mModel.ModelRegistry.Loads.Add(ld);
+                id = mModel.ModelRegistry.Loads.maxIndex(id);
                 ret.Add(ld);
             }
             return ret;
@@ -2314,10 +2314,10 @@ namespace ZenviNia
         {
             validate();
             var ret = new List<StructLoad>();
-            var id = mModel.Database.Loads.nextID(1);
-            StructLoad l = new SAPLoadNodeDisplacement(lc.mID, node.ID, dir, new Vector3d());
-            l.mID = id;
-            mModel.Database.Loads.add(l);
+            var id = mModel.ModelRegistry.Loads.maxIndex(1);
+            StructLoad l = new SAPLoadNodeDisplacement(lc.ID, node.ID, dir, new Vector3d());
+            l.ID = id;
+            mModel.ModelRegistry.Loads.Add(l);
             ret.Add(l);
             return ret;
         }
@@ -2345,16 +2345,16 @@ namespace ZenviNia
                 throw new Exception(Strings.message_SorryYourLicenceHasExpired + Strings.message_ForAssistanceContact);
             }
             var twoW = new StructList(0, "", StructListType.ELEMENT, elems.Def);
-            var lst = twoW.getIDs(mModel.Database.Lists);
+            var lst = twoW.getIDs(mModel.ModelRegistry.Lists);
             var ret = new List<StructLoad>();
 
             for (int i = 0; i < lst.Count; ++i)
             {
-                var id = mModel.Database.Loads.nextID(1);
-                StructLoad b = new SAPLoadBeamUDL(lc.mID, lst[i], axis, projected, dir, load);
-                b.mID = id;
-                b.mStatus = StructObj.STATUS.VIRTUALGH;
-                mModel.Database.Loads.add(b);
+                var id = mModel.ModelRegistry.Loads.maxIndex(1);
+                StructLoad b = new SAPLoadBeamUDL(lc.ID, lst[i], axis, projected, dir, load);
+                b.ID = id;
+                b.Status = StructObj.STATUS.VIRTUALGH;
+                mModel.ModelRegistry.Loads.Add(b);
                 ret.Add(b);
             }
 
@@ -2373,11 +2373,11 @@ namespace ZenviNia
         public static StructLoad allocateLoadBeamUDL(IStructBeam elem, StructLoadCase lc, AxisReference axis, DIRECTION dir, double load, bool projected)
         {
             validate();
-            var id = mModel.Database.Loads.nextID(1);
-            StructLoad bm = new SAPLoadBeamUDL(lc.mID, elem.ID, axis, projected, dir, load);
-            bm.mID = id;
-            bm.mStatus = StructObj.STATUS.VIRTUALGH;
-            mModel.Database.Loads.add(bm);
+            var id = mModel.ModelRegistry.Loads.maxIndex(1);
+            StructLoad bm = new SAPLoadBeamUDL(lc.ID, elem.ID, axis, projected, dir, load);
+            bm.ID = id;
+            bm.Status = StructObj.STATUS.VIRTUALGH;
+            mModel.ModelRegistry.Loads.Add(bm);
             return bm;
         }
 
@@ -2397,20 +2397,20 @@ namespace ZenviNia
         public static List<StructLoad> allocateLoadBeamPatch(IStructList elems, StructLoadCase lc, AxisReference axis, DIRECTION dir, double pos1, double load1, double pos2, double load2, bool projected)
         {
             validate();
-            var id = mModel.Database.Loads.nextID(1);
+            var id = mModel.ModelRegistry.Loads.maxIndex(1);
             List<StructLoad> ret = new List<StructLoad>();
             var al = new StructList(elems.ID, elems.Name, elems.Type, elems.Def);
-            var ces = al.getIDs(mModel.Database.Lists);
+            var ces = al.getIDs(mModel.ModelRegistry.Lists);
             for (int i = 0; i < ces.Count; ++i)
             {
-                StructLoad bm = new SAPLoadBeamPatch(lc.mID, ces[i], axis, projected, dir, pos1, load1, pos2, load2);
-                bm.mID = id;
-                bm.mStatus = StructObj.STATUS.VIRTUALGH;
-                mModel.Database.Loads.add(bm);
+                StructLoad bm = new SAPLoadBeamPatch(lc.ID, ces[i], axis, projected, dir, pos1, load1, pos2, load2);
+                bm.ID = id;
+                bm.Status = StructObj.STATUS.VIRTUALGH;
+                mModel.ModelRegistry.Loads.Add(bm);
                 ret.Add(bm);
 
                 // This asks for the lowest free id again, after adding the previous load.
-                id = mModel.Database.Loads.nextID(1);
+                id = mModel.ModelRegistry.Loads.maxIndex(1);
             }
             return ret;
         }
@@ -2430,11 +2430,11 @@ namespace ZenviNia
         public static StructLoad allocateLoadBeamPatch(IStructBeam elem, StructLoadCase lc, AxisReference axis, DIRECTION dir, double pos1, double load1, double pos2, double load2, bool projected)
         {
             validate();
-            var id = mModel.Database.Loads.nextID(1);
-            StructLoad bm = new SAPLoadBeamPatch(lc.mID, elem.ID, axis, projected, dir, pos1, load1, pos2, load2);
-            bm.mID = id;
-            bm.mStatus = StructObj.STATUS.VIRTUALGH;
-            mModel.Database.Loads.add(bm);
+            var id = mModel.ModelRegistry.Loads.maxIndex(1);
+            StructLoad bm = new SAPLoadBeamPatch(lc.ID, elem.ID, axis, projected, dir, pos1, load1, pos2, load2);
+            bm.ID = id;
+            bm.Status = StructObj.STATUS.VIRTUALGH;
+            mModel.ModelRegistry.Loads.Add(bm);
             return bm;
         }
 
@@ -2453,13 +2453,13 @@ namespace ZenviNia
         public static StructLoad allocateLoadBeamPoint(IStructList elems, StructLoadCase lc, bool global, DIRECTION dir, double pos, double load, bool projected)
         {
             validate();
-            var id = mModel.Database.Loads.nextID(1);
+            var id = mModel.ModelRegistry.Loads.maxIndex(1);
             // A list load refers to the list by its quoted name, while a single beam load uses the
             // beam id as text.
-            StructLoad bm = new StructLoadBeamPoint(Strings.String_Quote + elems.Name + Strings.String_Quote, lc.mID, global ? AxisReference.GLOBAL : AxisReference.LOCAL, projected, dir, pos, load);
-            bm.mID = id;
-            bm.mStatus = StructObj.STATUS.VIRTUALGH;
-            mModel.Database.Loads.add(bm);
+            StructLoad bm = new StructLoadBeamPoint(Strings.String_Quote + elems.Name + Strings.String_Quote, lc.ID, global ? AxisReference.GLOBAL : AxisReference.LOCAL, projected, dir, pos, load);
+            bm.ID = id;
+            bm.Status = StructObj.STATUS.VIRTUALGH;
+            mModel.ModelRegistry.Loads.Add(bm);
             return bm;
         }
 
@@ -2477,12 +2477,12 @@ namespace ZenviNia
         public static StructLoad allocateLoadBeamPoint(IStructBeam elem, StructLoadCase lc, bool global, DIRECTION dir, double pos, double load, bool projected)
         {
             validate();
-            var id = mModel.Database.Loads.nextID(1);
+            var id = mModel.ModelRegistry.Loads.maxIndex(1);
             var sid = elem.ID;
-            StructLoad bm = new StructLoadBeamPoint(sid.ToString(), lc.mID, global ? AxisReference.GLOBAL : AxisReference.LOCAL, projected, dir, pos, load);
-            bm.mID = id;
-            bm.mStatus = StructObj.STATUS.VIRTUALGH;
-            mModel.Database.Loads.add(bm);
+            StructLoad bm = new StructLoadBeamPoint(sid.ToString(), lc.ID, global ? AxisReference.GLOBAL : AxisReference.LOCAL, projected, dir, pos, load);
+            bm.ID = id;
+            bm.Status = StructObj.STATUS.VIRTUALGH;
+            mModel.ModelRegistry.Loads.Add(bm);
             return bm;
         }
         /// <summary>
@@ -2495,11 +2495,11 @@ namespace ZenviNia
         public static ZenviNia.Structure.StructLoads.StructLoad allocateLoadBeamLackOfFit(IStructList elems, StructLoadCase lc, double load)
         {
             validate();
-            StructLoad b = new SAPLoadBeamLackOfFit(Strings.String_Quote + elems.Name + Strings.String_Quote, lc.mID, load);
-            var id = mModel.Database.Loads.nextID(1);
-            b.mID = id;
-            mModel.Database.Loads.add(b);
-            b.mStatus = StructObj.STATUS.VIRTUALGH;
+            StructLoad b = new SAPLoadBeamLackOfFit(Strings.String_Quote + elems.Name + Strings.String_Quote, lc.ID, load);
+            var id = mModel.ModelRegistry.Loads.maxIndex(1);
+            b.ID = id;
+            mModel.ModelRegistry.Loads.Add(b);
+            b.Status = StructObj.STATUS.VIRTUALGH;
             return b;
         }
         /// <summary>
@@ -2513,11 +2513,11 @@ namespace ZenviNia
         {
             validate();
             var sid = beam.ID;
-            StructLoad b = new SAPLoadBeamLackOfFit(sid.ToString(), lc.mID, load);
-            var id = mModel.Database.Loads.nextID(1);
-            b.mID = id;
-            mModel.Database.Loads.add(b);
-            b.mStatus = StructObj.STATUS.VIRTUALGH;
+            StructLoad b = new SAPLoadBeamLackOfFit(sid.ToString(), lc.ID, load);
+            var id = mModel.ModelRegistry.Loads.maxIndex(1);
+            b.ID = id;
+            mModel.ModelRegistry.Loads.Add(b);
+            b.Status = StructObj.STATUS.VIRTUALGH;
             return b;
         }
         /// <summary>
@@ -2530,11 +2530,11 @@ namespace ZenviNia
         public static ZenviNia.Structure.StructLoads.StructLoad allocateLoadBeamPrestress(IStructList elems, StructLoadCase lc, double load)
         {
             validate();
-            StructLoad b = new StructLoadBeamPrestress(Strings.String_Quote + elems.Name + Strings.String_Quote, lc.mID, load);
-            var id = mModel.Database.Loads.nextID(1);
-            b.mID = id;
-            mModel.Database.Loads.add(b);
-            b.mStatus = StructObj.STATUS.VIRTUALGH;
+            StructLoad b = new StructLoadBeamPrestress(Strings.String_Quote + elems.Name + Strings.String_Quote, lc.ID, load);
+            var id = mModel.ModelRegistry.Loads.maxIndex(1);
+            b.ID = id;
+            mModel.ModelRegistry.Loads.Add(b);
+            b.Status = StructObj.STATUS.VIRTUALGH;
             return b;
         }
 
@@ -2549,11 +2549,11 @@ namespace ZenviNia
         {
             validate();
             var sid = beam.ID;
-            StructLoad b = new StructLoadBeamPrestress(sid.ToString(), lc.mID, load);
-            var id = mModel.Database.Loads.nextID(1);
-            b.mID = id;
-            mModel.Database.Loads.add(b);
-            b.mStatus = StructObj.STATUS.VIRTUALGH;
+            StructLoad b = new StructLoadBeamPrestress(sid.ToString(), lc.ID, load);
+            var id = mModel.ModelRegistry.Loads.maxIndex(1);
+            b.ID = id;
+            mModel.ModelRegistry.Loads.Add(b);
+            b.Status = StructObj.STATUS.VIRTUALGH;
             return b;
         }
         /// <summary>
@@ -2566,11 +2566,11 @@ namespace ZenviNia
         public static ZenviNia.Structure.StructLoads.StructLoad allocateLoadBeamStrain(IStructList elems, StructLoadCase lc, double load)
         {
             validate();
-            StructLoad b = new StructLoadBeamStrain(Strings.String_Quote + elems.Name + Strings.String_Quote, lc.mID, load);
-            var id = mModel.Database.Loads.nextID(1);
-            b.mID = id;
-            mModel.Database.Loads.add(b);
-            b.mStatus = StructObj.STATUS.VIRTUALGH;
+            StructLoad b = new StructLoadBeamStrain(Strings.String_Quote + elems.Name + Strings.String_Quote, lc.ID, load);
+            var id = mModel.ModelRegistry.Loads.maxIndex(1);
+            b.ID = id;
+            mModel.ModelRegistry.Loads.Add(b);
+            b.Status = StructObj.STATUS.VIRTUALGH;
             return b;
         }
 
@@ -2585,11 +2585,11 @@ namespace ZenviNia
         {
             validate();
             var sid = beam.ID;
-            StructLoad b = new StructLoadBeamStrain(sid.ToString(), lc.mID, load);
-            var id = mModel.Database.Loads.nextID(1);
-            b.mID = id;
-            mModel.Database.Loads.add(b);
-            b.mStatus = StructObj.STATUS.VIRTUALGH;
+            StructLoad b = new StructLoadBeamStrain(sid.ToString(), lc.ID, load);
+            var id = mModel.ModelRegistry.Loads.maxIndex(1);
+            b.ID = id;
+            mModel.ModelRegistry.Loads.Add(b);
+            b.Status = StructObj.STATUS.VIRTUALGH;
             return b;
         }
 
@@ -2610,15 +2610,15 @@ namespace ZenviNia
                 throw new Exception(Strings.message_SorryYourLicenceHasExpired + Strings.message_ForAssistanceContact);
             }
             var list = new StructList(0, "", StructListType.ELEMENT, elems.Def);
-            var ids = list.getIDs(mModel.Database.Lists);
+            var ids = list.getIDs(mModel.ModelRegistry.Lists);
             var ret = new List<StructLoad>();
             for (int i = 0; i < ids.Count; ++i)
             {
-                var id = mModel.Database.Loads.nextID(1);
-                StructLoad b = new SAPLoadBeamTemp(lc.mID, ids[i], load, type);
-                b.mID = id;
-                b.mStatus = StructObj.STATUS.VIRTUALGH;
-                mModel.Database.Loads.add(b);
+                var id = mModel.ModelRegistry.Loads.maxIndex(1);
+                StructLoad b = new SAPLoadBeamTemp(lc.ID, ids[i], load, type);
+                b.ID = id;
+                b.Status = StructObj.STATUS.VIRTUALGH;
+                mModel.ModelRegistry.Loads.Add(b);
                 ret.Add(b);
             }
             return ret;
@@ -2634,11 +2634,11 @@ namespace ZenviNia
         public static StructLoad allocateLoadBeamThermal(IStructBeam beam, StructLoadCase lc, StructLoadBeamTemp.TYPE type, double load)
         {
             validate();
-            StructLoad b = new SAPLoadBeamTemp(lc.mID, beam.ID, load, type);
-            var id = mModel.Database.Loads.nextID(1);
-            b.mID = id;
-            mModel.Database.Loads.add(b);
-            b.mStatus = StructObj.STATUS.VIRTUALGH;
+            StructLoad b = new SAPLoadBeamTemp(lc.ID, beam.ID, load, type);
+            var id = mModel.ModelRegistry.Loads.maxIndex(1);
+            b.ID = id;
+            mModel.ModelRegistry.Loads.Add(b);
+            b.Status = StructObj.STATUS.VIRTUALGH;
             return b;
         }
         /// <summary>
@@ -2658,15 +2658,15 @@ namespace ZenviNia
                 throw new Exception(Strings.message_SorryYourLicenceHasExpired + Strings.message_ForAssistanceContact);
             }
             var list = new StructList(0, "", StructListType.AREA, elems.Def);
-            var ids = list.getIDs(mModel.Database.Lists);
+            var ids = list.getIDs(mModel.ModelRegistry.Lists);
             var ret = new List<StructLoad>();
             for (int i = 0; i < ids.Count; ++i)
             {
-                var id = mModel.Database.Loads.nextID(1);
-                StructLoad b = new SAPLoadAreaTemp(lc.mID, ids[i], load, gradient);
-                b.mID = id;
-                b.mStatus = StructObj.STATUS.VIRTUALGH;
-                mModel.Database.Loads.add(b);
+                var id = mModel.ModelRegistry.Loads.maxIndex(1);
+                StructLoad b = new SAPLoadAreaTemp(lc.ID, ids[i], load, gradient);
+                b.ID = id;
+                b.Status = StructObj.STATUS.VIRTUALGH;
+                mModel.ModelRegistry.Loads.Add(b);
                 ret.Add(b);
             }
             return ret;
@@ -2687,10 +2687,10 @@ namespace ZenviNia
                     warn();
                 throw new Exception(Strings.message_SorryYourLicenceHasExpired + Strings.message_ForAssistanceContact);
             }
-            StructLoad b = new SAPLoadAreaTemp(lc.mID, area.ID, load, gradient);
-            b.mID = mModel.Database.Loads.nextID(1);
-            mModel.Database.Loads.add(b);
-            b.mStatus = StructObj.STATUS.VIRTUALGH;
+            StructLoad b = new SAPLoadAreaTemp(lc.ID, area.ID, load, gradient);
+            b.ID = mModel.ModelRegistry.Loads.maxIndex(1);
+            mModel.ModelRegistry.Loads.Add(b);
+            b.Status = StructObj.STATUS.VIRTUALGH;
             return b;
         }
         #endregion
@@ -2706,7 +2706,7 @@ namespace ZenviNia
         /// <returns></returns>
         public static SAPSect findSection(string name)
         {
-            return mModel.Database.Sections.getByName(name);
+            return mModel.ModelRegistry.Sections.getByName(name);
         }
 
         /// <summary>
@@ -2721,29 +2721,29 @@ namespace ZenviNia
         {
             validateBullAnt();
 
-            var prev_lo = mModel.Database.Sections.Last + 1;
+            var prev_lo = mModel.ModelRegistry.Sections.Last + 1;
             var ttol = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.GGRhino.mScaleFromCAD;
             // Section names match without regard to case. A match with the same profile within
             // tolerance and the same material is reused. Any other match throws so a name never
             // carries two definitions.
             for (int i = 1; i < prev_lo; ++i)
             {
-                var ssc = mModel.Database.Sections[i];
-                if (ssc != null && string.Compare(ssc.mName, name, true) == 0)
+                var ssc = mModel.ModelRegistry.Sections[i];
+                if (ssc != null && string.Compare(ssc.Name, name, true) == 0)
                 {
-                    if (ssc.mProperties != null && ssc.mProperties.compareProfile(profile, ttol) && string.Compare(material.mName, ssc.Material, true) == 0)
+                    if (ssc.mProperties != null && ssc.mProperties.compareProfile(profile, ttol) && string.Compare(material.Name, ssc.Material, true) == 0)
                         return ssc;
                     throw new Exception(Strings.message_existingmatch + i + Strings.message_differenttopropertynameinpit + name);
                 }
             }
-            var id = mModel.Database.Sections.getFreeID(prms.mLoID);
+            var id = mModel.ModelRegistry.Sections.maxIndex(prms.mLoID);
             var ret = new SAPSect(id, name, material, prms);
-            ret.mStatus = StructObj.STATUS.VIRTUALGH;
+            ret.Status = StructObj.STATUS.VIRTUALGH;
             // A profile that cannot be applied leaves the section out of the database and returns
             // null.
             if (ret.setProfile(profile, name, 1.0))
             {
-                mModel.Database.Sections.Add(ret);
+                mModel.ModelRegistry.Sections.Add(ret);
                 ret.mFileName = filename;
                 return ret;
             }
@@ -2763,14 +2763,14 @@ namespace ZenviNia
             validateBullAnt();
 
             StructBaseProperties bb = StructBaseProperties.Parse(profile);
-            var prev_lo = mModel.Database.Sections.Last + 1;
+            var prev_lo = mModel.ModelRegistry.Sections.Last + 1;
             var ttol = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.GGRhino.mScaleFromCAD;
             for (int i = 1; i < prev_lo; ++i)
             {
-                var acs = mModel.Database.Sections[i];
-                if (acs != null && string.Compare(acs.mName, name, true) == 0)
+                var acs = mModel.ModelRegistry.Sections[i];
+                if (acs != null && string.Compare(acs.Name, name, true) == 0)
                 {
-                    if (bb != null && acs.mProperties != null && acs.mProperties.compareProfile(bb, ttol) && string.Compare(material.mName, acs.Material, true) == 0)
+                    if (bb != null && acs.mProperties != null && acs.mProperties.compareProfile(bb, ttol) && string.Compare(material.Name, acs.Material, true) == 0)
                         return acs;
                     throw new Exception(Strings.message_existingmatch + i + Strings.message_differenttopropertynameinpit + name);
                 }
@@ -2779,14 +2779,14 @@ namespace ZenviNia
             // An unparsable profile text returns null, but only after the name check has passed.
             if (bb == null)
                 return null;
-            var id = mModel.Database.Sections.getFreeID(prms.mLoID);
+            var id = mModel.ModelRegistry.Sections.maxIndex(prms.mLoID);
             var ret = new SAPSect(id, name, material, prms);
-            ret.mStatus = StructObj.STATUS.VIRTUALGH;
+            ret.Status = StructObj.STATUS.VIRTUALGH;
             ret.mProperties = bb;
             ret.mFromProfile = false;
             ret.mProfileText = profile;
             ret.mFileName = filename;
-            mModel.Database.Sections.Add(ret);
+            mModel.ModelRegistry.Sections.Add(ret);
             return ret;
         }
         /// <summary>
@@ -2808,14 +2808,14 @@ namespace ZenviNia
                     warn();
                 throw new Exception(Strings.message_SorryYourLicenceHasExpired + Strings.message_ForAssistanceContact);
             }
-            var id = mModel.Database.Sections.getFreeID(prms.mLoID);
+            var id = mModel.ModelRegistry.Sections.maxIndex(prms.mLoID);
 
 
             var ret = new SapSectNonPrismatic(id, name, prms, starts, ends, lengths, types, var33, var22);
-            ret.mStatus = StructObj.STATUS.VIRTUALGH;
+            ret.Status = StructObj.STATUS.VIRTUALGH;
 
 
-            mModel.Database.Sections.Add(ret);
+            mModel.ModelRegistry.Sections.Add(ret);
 
 
 
@@ -2852,15 +2852,15 @@ namespace ZenviNia
                     warn();
                 throw new Exception(Strings.message_SorryYourLicenceHasExpired + Strings.message_ForAssistanceContact);
             }
-            var id = mModel.Database.Sections.getFreeID(prms.mLoID);
+            var id = mModel.ModelRegistry.Sections.maxIndex(prms.mLoID);
             var ret = new SAPSect(id, name, material, prms);
 
             ret.mProperties = new StructBaseProperties(d, w, a, s2, s3, t, i22, i33, s22, s33, z22, z33, r2, r3);
 
-            ret.mStatus = StructObj.STATUS.VIRTUALGH;
+            ret.Status = StructObj.STATUS.VIRTUALGH;
 
 
-            mModel.Database.Sections.Add(ret);
+            mModel.ModelRegistry.Sections.Add(ret);
 
             return ret;
         }
@@ -2874,14 +2874,14 @@ namespace ZenviNia
         {
             // Only the last section can be removed outright. Any other id is replaced by a dummy
             // placeholder, so later ids keep their positions.
-            if (id == mModel.Database.Sections.Count)
+            if (id == mModel.ModelRegistry.Sections.Count)
             {
-                mModel.Database.Sections.RemoveAt(id - 1);
+                mModel.ModelRegistry.Sections.RemoveAt(id - 1);
                 return;
             }
             var sap = new SAPSect(id);
             sap.mDummy = true;
-            mModel.Database.Sections.Add(sap);
+            mModel.ModelRegistry.Sections.Add(sap);
         }
 
         /// <summary>
@@ -2894,15 +2894,15 @@ namespace ZenviNia
             for (int i = 0; i < ids.Count; ++i)
             {
                 var n = ids[i];
-                if (n == mModel.Database.Sections.Count)
+                if (n == mModel.ModelRegistry.Sections.Count)
                 {
-                    mModel.Database.Sections.RemoveAt(n - 1);
+                    mModel.ModelRegistry.Sections.RemoveAt(n - 1);
                 }
                 else
                 {
                     var sap = new SAPSect(n);
                     sap.mDummy = true;
-                    mModel.Database.Sections.Add(sap);
+                    mModel.ModelRegistry.Sections.Add(sap);
                 }
             }
         }
@@ -2926,9 +2926,9 @@ namespace ZenviNia
         {
             validate();
             var o = new StructPropSpacer(id, name, col, axis, type, lenType, stiffness, ratio);
-            o.mStatus = StructObj.STATUS.VIRTUALGH;
+            o.Status = StructObj.STATUS.VIRTUALGH;
 
-            mModel.Database.Spacers.add(o);
+            mModel.ModelRegistry.Spacers.Add(o);
 
             return o;
         }
@@ -2939,7 +2939,7 @@ namespace ZenviNia
         /// <returns></returns>
         public static void releaseSpacerProperty(int id)
         {
-            mModel.Database.Spacers.remove(id, false);
+            mModel.ModelRegistry.Spacers.Remove(id, false);
         }
         #endregion
 
@@ -2952,29 +2952,29 @@ namespace ZenviNia
         {
             validate();
             var o = new ZenviNia.Structure.Props.StructSoapStress1D(id, name, axis, stress);
-            o.mStatus = StructObj.STATUS.VIRTUALGH;
+            o.Status = StructObj.STATUS.VIRTUALGH;
 
-            mModel.Database.SoapStresses1D.add(o);
+            mModel.ModelRegistry.SoapStresses1D.Add(o);
 
             return o;
         }
         public static void releaseSoapStress1Property(int id)
         {
-            mModel.Database.SoapStresses1D.remove(id, false);
+            mModel.ModelRegistry.SoapStresses1D.Remove(id, false);
         }
         public static StructObj allocateSoapStress2Prop(int id, string name, double stressX, double stressY)
         {
             validate();
             var o = new ZenviNia.Structure.Props.StructSoapStress2D(id, name, stressX, stressY);
-            o.mStatus = StructObj.STATUS.VIRTUALGH;
+            o.Status = StructObj.STATUS.VIRTUALGH;
 
-            mModel.Database.SoapStresses2D.add(o);
+            mModel.ModelRegistry.SoapStresses2D.Add(o);
 
             return o;
         }
         public static void releaseSoapStress2Property(int id)
         {
-            mModel.Database.SoapStresses2D.remove(id, false);
+            mModel.ModelRegistry.SoapStresses2D.Remove(id, false);
         }
         #endregion
 
@@ -2990,15 +2990,15 @@ namespace ZenviNia
         {
             validate();
 
-            int prev_lo = mModel.Database.Materials.Highest;
+            int prev_lo = mModel.ModelRegistry.Materials.Last;
             // An empty region matches a library material by name alone. Otherwise region and name
             // must both match, without regard to case.
             if (string.IsNullOrEmpty(region))
             {
                 for (int i = 1; i <= prev_lo; ++i)
                 {
-                    var sc = (mModel.Database.Materials[i]) as ZenviNia.Structure.SAP.SAPMaterialLibrary;
-                    if (sc != null && string.Compare(name, sc.mName, true) == 0)
+                    var sc = (mModel.ModelRegistry.Materials[i]) as ZenviNia.Structure.SAP.SAPMaterialLibrary;
+                    if (sc != null && string.Compare(name, sc.Name, true) == 0)
                         return sc;
                 }
             }
@@ -3006,8 +3006,8 @@ namespace ZenviNia
             {
                 for (int i = 1; i <= prev_lo; ++i)
                 {
-                    var sc = (mModel.Database.Materials[i]) as ZenviNia.Structure.SAP.SAPMaterialLibrary;
-                    if (sc != null && string.Compare(region, sc.mRegion, true) == 0 && string.Compare(name, sc.mName, true) == 0)
+                    var sc = (mModel.ModelRegistry.Materials[i]) as ZenviNia.Structure.SAP.SAPMaterialLibrary;
+                    if (sc != null && string.Compare(region, sc.mRegion, true) == 0 && string.Compare(name, sc.Name, true) == 0)
                         return sc;
                 }
             }
@@ -3017,9 +3017,9 @@ namespace ZenviNia
             ZenviNia.Structure.SAP.SAPMaterialLibrary m = ZenviNia.Structure.SAP.SAPMaterialLibrary.FindLibraryMaterial(region, name);
             if (m == null)
                 return null;
-            m.mID = mModel.Database.Materials.nextID(1);
-            mModel.Database.Materials.add(m);
-            m.mStatus = StructObj.STATUS.VIRTUALGH;
+            m.ID = mModel.ModelRegistry.Materials.maxIndex(1);
+            mModel.ModelRegistry.Materials.Add(m);
+            m.Status = StructObj.STATUS.VIRTUALGH;
             return m;
         }
 
@@ -3119,11 +3119,11 @@ namespace ZenviNia
         {
             validateBullAnt();
             // Id 0 means no id was given. A non-zero id is kept as is.
-            if (sm.mID == 0)
-                sm.mID = mModel.Database.Materials.nextID(1);
-            mModel.Database.Materials.add(sm);
-            sm.mStatus = StructObj.STATUS.VIRTUALGH;
-            return sm.mID;
+            if (sm.ID == 0)
+                sm.ID = mModel.ModelRegistry.Materials.maxIndex(1);
+            mModel.ModelRegistry.Materials.Add(sm);
+            sm.Status = StructObj.STATUS.VIRTUALGH;
+            return sm.ID;
         }
         /// <summary>
         /// Removes a material
@@ -3131,7 +3131,7 @@ namespace ZenviNia
         /// <param name="id"></param>
         public static void releaseMaterial(int id)
         {
-            mModel.Database.Materials.remove(id, false);
+            mModel.ModelRegistry.Materials.Remove(id, false);
         }
         #endregion
 
@@ -3146,10 +3146,10 @@ namespace ZenviNia
         public static int allocate2dProp(SAPAreaProp p, int loID)
         {
             validate();
-            var lo = mModel.Database.AreaProps.nextID(loID);
-            p.mStatus = StructObj.STATUS.VIRTUALGH;
-            p.mID = lo;
-            mModel.Database.AreaProps.add(p);
+            var lo = mModel.ModelRegistry.Props2D.maxIndex(loID);
+            p.Status = StructObj.STATUS.VIRTUALGH;
+            p.ID = lo;
+            mModel.ModelRegistry.Props2D.Add(p);
             return lo;
         }
 
@@ -3161,10 +3161,10 @@ namespace ZenviNia
         {
             validate();
             // A non-zero id is kept, so adding may replace the property already stored under it.
-            if (p.mID == 0)
-                p.mID = mModel.Database.AreaProps.nextID(1);
-            p.mStatus = StructObj.STATUS.VIRTUALGH;
-            mModel.Database.AreaProps.add(p);
+            if (p.ID == 0)
+                p.ID = mModel.ModelRegistry.Props2D.maxIndex(1);
+            p.Status = StructObj.STATUS.VIRTUALGH;
+            mModel.ModelRegistry.Props2D.Add(p);
         }
         /// <summary>
         /// Removes a 2d property
@@ -3172,7 +3172,7 @@ namespace ZenviNia
         /// <param name="id"></param>
         public static void release2dProp(int id)
         {
-            mModel.Database.AreaProps.remove(id, false);
+            mModel.ModelRegistry.Props2D.Remove(id, false);
         }
         #endregion
 
@@ -3188,7 +3188,7 @@ namespace ZenviNia
         {
             internal PolylineCurve mCurve;
             private double mTolerance;
-            internal List<List<int>> mNodeIDs = new List<List<int>>();
+            internal List<List<int>> mNodes = new List<List<int>>();
             internal List<List<int>> mElementIDs = new List<List<int>>();
             private int mCurrent = -1;
 
@@ -3215,9 +3215,9 @@ namespace ZenviNia
                 {
                     mElementIDs.Add(new List<int>());
                     mCurrent = mElementIDs.Count - 1;
-                    mNodeIDs.Add(new List<int>());
+                    mNodes.Add(new List<int>());
                 }
-                mNodeIDs[mCurrent].Add(id);
+                mNodes[mCurrent].Add(id);
                 return true;
             }
 
@@ -3250,7 +3250,7 @@ namespace ZenviNia
                     var group = mElementIDs[i];
                     for (int j = 0; j < group.Count; j++)
                         elemsText = elemsText + group[j] + Strings.String_ParenthesisGlue;
-                    group = mNodeIDs[i];
+                    group = mNodes[i];
                     for (int j = 0; j < group.Count; j++)
                         nodesText = nodesText + group[j] + Strings.String_ParenthesisGlue;
                     Rhino.RhinoApp.Write(i + Strings.String_Separator + nodesText + Strings.String_Separator + elemsText + Strings.String_Separator);

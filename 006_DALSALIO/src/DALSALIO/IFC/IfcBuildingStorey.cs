@@ -166,15 +166,15 @@ namespace ZenviNia.IFC
             }
         }
 
-        public override void extractStructureAnalysis(StructModelBase sm, Transform tr)
+        public override void extractStructureAnalysis(StructureModel sm, Transform tr)
         {
             // Every call adds a new story with a fresh key, so repeated extraction creates
             // duplicate stories.
-            int key = sm.analyticalstore.stories.getNewKey(1);
+            int key = sm.ModelRegistry.Levels.maxIndex(1);
             {
                 // The elevation is given in SI units for the analysis model.
-                Analytical.Story newStory = new Analytical.Story(key, Name, mElevation * mModel.ScaleSI);
-                sm.analyticalstore.stories.add(newStory);
+                BuildingStory newStory = new BuildingStory(key, Name, mElevation * mModel.ScaleSI);
+                sm.ModelRegistry.Levels.Add(newStory);
             }
             base.extractStructureAnalysis(sm, tr);
         }

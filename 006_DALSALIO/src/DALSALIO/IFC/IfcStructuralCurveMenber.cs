@@ -136,25 +136,25 @@ namespace ZenviNia.IFC
         /// Only members with exactly two point connections are exported; anything else returns
         /// false and adds nothing.
         /// </summary>
-        internal bool RawFrameToStructModel(StructModelBase strmod, ref int maxid)
+        internal bool RawFrameToStructModel(StructureModel strmod, ref int maxid)
         {
             List<IfcRelConnectsStructuralMember> elmParts = mConnectedBy; List<IfcStructuralPointConnection> lpt = new List<IfcStructuralPointConnection>();
             foreach(IfcRelConnectsStructuralMember sep in elmParts){ IfcStructuralPointConnection spt = sep.RelatedStructuralConnection as IfcStructuralPointConnection;
                 if(spt == null){continue;} lpt.Add(spt); }
             if(lpt.Count == 2){
-                StructElementPart mem = new StructElementPart();
+                StructElem mem = new StructElem();
                 // maxid advances even when a numeric Name or Description later supplies the member
                 // id.
-                maxid = strmod.Model.colMembers.NextId(maxid);
+                maxid = strmod.ModelRegistry.Elements2.maxIndex(maxid);
                 int idm, idn = maxid;
                 // A positive number in Name, then in Description, is reused as the id when that
                 // member slot is free; for example Name "15" with slot 15 empty gives id 15.
-                if (int.TryParse(Name, out idm) && idm > 0 && strmod.Model.colMembers[idm] == null) { idn = idm; }
-                else if (int.TryParse(Description, out idm) && idm > 0 && strmod.Model.colMembers[idm] == null) { idn = idm; }
+                if (int.TryParse(Name, out idm) && idm > 0 && strmod.ModelRegistry.Elements2[idm] == null) { idn = idm; }
+                else if (int.TryParse(Description, out idm) && idm > 0 && strmod.ModelRegistry.Elements2[idm] == null) { idn = idm; }
                 // The chosen id is written back to this member so later lookups match the analysis
                 // model.
-                mID = mem.mID = idn;
-                mem.mName = !string.IsNullOrEmpty(Name) ? Name : StringTable.Get(16508) + mID;
+                mID = mem.ID = idn;
+                mem.Name = !string.IsNullOrEmpty(Name) ? Name : StringTable.Get(16508) + mID;
 
                 // Create material
                 IfcMaterialSelect ms = MaterialSelect;
@@ -168,25 +168,25 @@ namespace ZenviNia.IFC
                 else{ im = ms as IfcMaterial; foreach(IfcRelAssociates ra in associations){ IfcRelAssociatesProfileDef rapd = ra as IfcRelAssociatesProfileDef; if(rapd != null){ profdef = rapd.RelatingProfileDefinition.ProfileDefinition; matname = profdef == null ? rapd.RelatingProfileDefinition.Name : profdef.Name; } } }
                 // Without a material or profile name no material is added and matkey keeps its
                 // default.
-                if(!string.IsNullOrEmpty(matname)){mem.matkey = strmod.Model.AddMaterial(matname, profdef, im, Guid.Empty).mID; }
+                if(!string.IsNullOrEmpty(matname)){ var sct = strmod.ModelRegistry.Sections.establishByName(matname); if (profdef != null) sct.mSectProps = profdef.GetProperties(); if (im != null) sct.Material = im.Name; mem.mPropID = sct.ID; }
 
-                mem.mKeyWord = mKeyWord; mem.nodes = new System.Int32[2];
+                mem.mKeyWord = mKeyWord; mem.mNodes = new System.Int32[2];
                 // Nodes are read from the first two relations in mConnectedBy, which are assumed
                 // to be point connections; the filtered lpt list is used only for the count.
-                IfcRelConnectsStructuralMember sd = mConnectedBy[0]; IfcRelConnectsWithEccentricity cg = sd as IfcRelConnectsWithEccentricity; mem.nodes[0] = ((IfcStructuralPointConnection)sd.RelatedStructuralConnection).mID;
+                IfcRelConnectsStructuralMember sd = mConnectedBy[0]; IfcRelConnectsWithEccentricity cg = sd as IfcRelConnectsWithEccentricity; mem.mNodes[0] = ((IfcStructuralPointConnection)sd.RelatedStructuralConnection).mID;
                 // Offsets are created only when an end is eccentric; the missing end is filled
                 // with a zero vector.
-                if(cg != null){IfcConnectionPointEccentricity itmp = cg.ConnectionConstraint as IfcConnectionPointEccentricity; mem.offsets = new Vector3d[]{ (itmp == null) ? new Vector3d(0.0, 0.0, 0.0) : itmp.Eccentricity, new Vector3d(0.0, 0.0, 0.0)}; } 
+                if(cg != null){IfcConnectionPointEccentricity itmp = cg.ConnectionConstraint as IfcConnectionPointEccentricity; mem.mOffsets = new Vector3d[]{ (itmp == null) ? new Vector3d(0.0, 0.0, 0.0) : itmp.Eccentricity, new Vector3d(0.0, 0.0, 0.0)}; } 
                 IfcBoundaryNodeCondition cond = sd.AppliedCondition as IfcBoundaryNodeCondition;
                 // Releases likewise exist only when an end has a node condition, with a default
                 // release at the other end.
-                if(cond != null){ mem.releases= new StructElementRelease[]{cond.GetRelease(), (new StructElementRelease()) }; }
-                sd = mConnectedBy[1]; mem.nodes[1] = ((IfcStructuralPointConnection)sd.RelatedStructuralConnection).mID; cg = sd as IfcRelConnectsWithEccentricity;
-                if(cg != null){IfcConnectionPointEccentricity itmp = cg.ConnectionConstraint as IfcConnectionPointEccentricity; if(itmp != null ) {if (mem.offsets == null){ mem.offsets = new Vector3d[]{new Vector3d(0.0, 0.0, 0.0), itmp.Eccentricity}; } else { mem.offsets[1] = itmp.Eccentricity; } }  }
+                if(cond != null){ mem.mReleases= new StructElementRelease[]{cond.GetRelease(), (new StructElementRelease()) }; }
+                sd = mConnectedBy[1]; mem.mNodes[1] = ((IfcStructuralPointConnection)sd.RelatedStructuralConnection).mID; cg = sd as IfcRelConnectsWithEccentricity;
+                if(cg != null){IfcConnectionPointEccentricity itmp = cg.ConnectionConstraint as IfcConnectionPointEccentricity; if(itmp != null ) {if (mem.mOffsets == null){ mem.mOffsets = new Vector3d[]{new Vector3d(0.0, 0.0, 0.0), itmp.Eccentricity}; } else { mem.mOffsets[1] = itmp.Eccentricity; } }  }
                 cond = sd.AppliedCondition as IfcBoundaryNodeCondition;
-                if(cond != null){ if(mem.releases != null){ mem.releases[1] = cond.GetRelease(); } else { mem.releases= new StructElementRelease[]{ (new StructElementRelease()), cond.GetRelease()}; } }
-                mem.anchor = getDirection();
-                strmod.Model.AddMember(mem); return true;
+                if(cond != null){ if(mem.mReleases != null){ mem.mReleases[1] = cond.GetRelease(); } else { mem.mReleases= new StructElementRelease[]{ (new StructElementRelease()), cond.GetRelease()}; } }
+                mem.mOrientVector = getDirection();
+                strmod.ModelRegistry.addElement(mem); return true;
             } return false;
         }
     }

@@ -154,6 +154,16 @@ namespace ZenviNia.Structure
             return node;
         }
 
+        /// <summary>
+        /// The node at pt within the store's tolerance, else a new one there at the first free id.
+        /// </summary>
+        internal FrameSection findStructNode(Point3d pt)
+        {
+            int id = 1;
+            bool found;
+            return findStructNode(pt, ref id, mdTol, out found);
+        }
+
         internal void addNode(FrameSection node)
         {
             Nodes.Add(node);

@@ -221,7 +221,7 @@ namespace ZenviNia.Ifc
             // A layer thinner than tolerance falls back to the member's own Thickness.
             if(thickness < mDays.Tolerance)
                thickness = Thickness;
-				ZenviNia.Structure.SAP.SAPShell.AreaType areaType = (element is IfcWall ? ZenviNia.Structure.SAP.SAPShell.AreaType.Wall : (element is IfcSlab ? ZenviNia.Structure.SAP.SAPShell.AreaType.Floor : ZenviNia.Structure.SAP.SAPShell.AreaType.Other));
+				ZenviNia.Structure.SAP.SAPShell.AreaType areaType = (element is IfcWall ? ZenviNia.Structure.SAP.SAPShell.AreaType.Wall : (element is IfcSlab ? ZenviNia.Structure.SAP.SAPShell.AreaType.Slab : ZenviNia.Structure.SAP.SAPShell.AreaType.Other));
 				if (material2 == null)
 				{
 					materialLayerSet = material as IfcMaterialLayerSet;
@@ -239,14 +239,14 @@ namespace ZenviNia.Ifc
 					matId = material2.mStructMaterial.Index;
 					// An existing 2D property is reused only if all four match: name (ignoring
 					// case), material index, thickness within tolerance, and area type.
-					int  uid = destinationModel.mSAPModel.Props2D.Last, index1;
+					int  uid = destinationModel.ModelRegistry.Props2D.Last, index1;
 					if (string.IsNullOrEmpty(name))
 						name = (materialLayerSet != null ? materialLayerSet.Name : (material2 != null ? material2.Name + "_" + thickness.ToString() : "Material"));
 					for (index1 = 1; index1 <= uid; ++index1)
 					{
-						ZenviNia.Structure.Props.Struct2DProp prop = destinationModel.mSAPModel.Props2D[index1];
+						ZenviNia.Structure.Props.Struct2DProp prop = destinationModel.ModelRegistry.Props2D[index1];
 						if (prop != null &&
-                        string.Compare(name, prop.Name, true) == 0 && prop.mMatIndex == matId && Math.Abs(prop.mThickness - thickness) < tolerance &&
+                        string.Compare(name, prop.Name, true) == 0 && prop.mMaterialID == matId && Math.Abs(prop.mThickness - thickness) < tolerance &&
 						  areaType == (prop as ZenviNia.Structure.SAP.SAPShell).mAreaType)
 						{
 							propId = prop.Index;
@@ -255,15 +255,15 @@ namespace ZenviNia.Ifc
 					}
 					if (propId == 0)
 					{
-						propId = destinationModel.mSAPModel.Props2D.NextFreeIndex(1);
+						propId = destinationModel.ModelRegistry.Props2D.maxIndex(1);
 						if (string.IsNullOrEmpty(name))
 							name = "PropArea" + propId.ToString();
 						// This is a thin shell, and the same thickness is passed for both
 						// thickness arguments.
 						ZenviNia.Structure.SAP.SAPShell shell = new ZenviNia.Structure.SAP.SAPShell(propId, name, ZenviNia.Structure.SAP.ShellType.ShellThin, true, material2.Name, 0, thickness, thickness);
 						shell.mAreaType = areaType;
-						shell.mMatIndex = matId;
-						destinationModel.mSAPModel.Props2D.Add(shell);
+						shell.mMaterialID = matId;
+						destinationModel.ModelRegistry.Props2D.Add(shell);
 					}
 				}
 			}
@@ -313,7 +313,7 @@ namespace ZenviNia.Ifc
                      }
                      Point3d p = pt.Location;
                      p.Transform(scale);
-                     int pointIndex = destinationModel.mSAPModel.GetIndex(p).ID;
+                     int pointIndex = destinationModel.ModelRegistry.findStructNode(p).ID;
                      points.Add(pointIndex);
                   }
                }
@@ -330,7 +330,7 @@ namespace ZenviNia.Ifc
                   // dropped. Example: a square gives 5 points and 4 corners.
                   foreach (Point3d p in pline.Take(pline.Count - 1))
                   {
-                     int indexPoint = destinationModel.mSAPModel.GetIndex(p).ID;
+                     int indexPoint = destinationModel.ModelRegistry.findStructNode(p).ID;
                      points.Add(indexPoint);
                   }
                }
@@ -339,9 +339,9 @@ namespace ZenviNia.Ifc
                   continue;
                // Both the member's ID and the caller's running index advance to the new area's
                // index.
-               ID = index = destinationModel.mSAPModel.mAreas.NextFreeIndex(index);
+               ID = index = destinationModel.ModelRegistry.Areas.maxIndex(index);
                ZenviNia.Structure.SAP.SAPArea area = new ZenviNia.Structure.SAP.SAPArea(index, propId, points.ToArray());
-               destinationModel.mSAPModel.mAreas.Add(area);
+               destinationModel.ModelRegistry.addArea(area);
                // The Guid is copied only when there is a single item, so no two areas carry the
                // same Guid.
                if (items.Count == 1)
@@ -362,12 +362,12 @@ namespace ZenviNia.Ifc
 
                   points = new List<int>();
                   for (int j = 0; j < pline.Count - 1; ++j)
-                     points.Add(destinationModel.mSAPModel.GetIndex(pline[j]).Index);
-                  index = destinationModel.mSAPModel.mAreas.NextFreeIndex(index);
+                     points.Add(destinationModel.ModelRegistry.findStructNode(pline[j]).Index);
+                  index = destinationModel.ModelRegistry.Areas.maxIndex(index);
                   // Openings are added as areas with property -1, after the outer area they belong
                   // to.
                   area = new ZenviNia.Structure.SAP.SAPArea(index, -1, points.ToArray());
-                  destinationModel.mSAPModel.mAreas.Add(area);
+                  destinationModel.ModelRegistry.addArea(area);
                }
                // The method returns after the first face it converts, so any later items are not
                // converted.
@@ -386,18 +386,18 @@ namespace ZenviNia.Ifc
                         int maxId = 1;
 								  // Each mesh face becomes a triangle area with the next free
 								  // index. Those indices are also kept in areaIds.
-								  int maxAreaIndex = destinationModel.mSAPModel.mAreas.NextFreeIndex(1);
+								  int maxAreaIndex = destinationModel.ModelRegistry.Areas.maxIndex(1);
 						  bool added = false;
 									for (int i = 0; i < mesh.Vertices.Count; ++i)
 									{
 										Point3f pt = mesh.Vertices[i];
-										indexIds.Add(destinationModel.mSAPModel.GetIndex(scale1 * new Point3d(pt.X, pt.Y, pt.Z), ref maxId, out added).Index);
+										indexIds.Add(destinationModel.ModelRegistry.findStructNode(scale1 * new Point3d(pt.X, pt.Y, pt.Z), ref maxId, destinationModel.ModelRegistry.mdTol, out added).Index);
 									}
 									foreach (MeshFace f  in mesh.Faces)
 									{
 										areaIds.Add(maxAreaIndex);
-										destinationModel.mSAPModel.mAreas.Add(new ZenviNia.Structure.SAP.SAPArea(maxAreaIndex, propId, new int[3] { indexIds[f.A], indexIds[f.B], indexIds[f.C] }));
-										maxAreaIndex = destinationModel.mSAPModel.mAreas.NextFreeIndex(maxAreaIndex);
+										destinationModel.ModelRegistry.addArea(new ZenviNia.Structure.SAP.SAPArea(maxAreaIndex, propId, new int[3] { indexIds[f.A], indexIds[f.B], indexIds[f.C] }));
+										maxAreaIndex = destinationModel.ModelRegistry.Areas.maxIndex(maxAreaIndex);
 									}
 
 								return true;
@@ -407,7 +407,7 @@ namespace ZenviNia.Ifc
                             IfcConnectedFaceSet cfs = item as IfcConnectedFaceSet;
                             if(cfs != null)
                             {
-                                int maxAreaIndex = destinationModel.mSAPModel.mAreas.NextFreeIndex(1);
+                                int maxAreaIndex = destinationModel.ModelRegistry.Areas.maxIndex(1);
                                 foreach(IfcFace f in cfs.CfsFaces)
                                 {
                                     Polyline bound = f.Bounds[0].Bound.Polyline(tolerance);
@@ -415,9 +415,9 @@ namespace ZenviNia.Ifc
                                     {
                                         List<int> indexIds = new List<int>();
                                         for (int i = 0; i < bound.Count; ++i)
-                                            indexIds.Add(destinationModel.mSAPModel.GetIndex(bound[i]).Index);
+                                            indexIds.Add(destinationModel.ModelRegistry.findStructNode(bound[i]).Index);
                                         areaIds.Add(maxAreaIndex);
-                                        maxAreaIndex = destinationModel.mSAPModel.mAreas.NextFreeIndex(maxAreaIndex);
+                                        maxAreaIndex = destinationModel.ModelRegistry.Areas.maxIndex(maxAreaIndex);
                                     }
                                 }
                                 return true;

@@ -3,7 +3,7 @@ namespace ZenviNia.Structure
     /// <summary>
     /// What the model draws in Rhino, and the tolerances it works to (model units).
     /// </summary>
-    internal class StructDocOptions
+    internal partial class StructDocOptions
     {
         internal bool optDrawNodes = true, optDrawCL = true, optDraw2DCL = true, optDraw3D, optDrawCLon3dLayer, optDraw3DbyLayer;
         internal bool optDrawLines = true, optDrawArea = true, optDrawDummy, optDrawDummyNodes, optDrawUnused, optDrawMeshElements, optSimpleProfiles;

@@ -62,6 +62,11 @@ namespace ZenviNia.Structure.SAP
         internal double mSelfWeightMltpr;
 
         /// <summary>
+        /// Set for a pattern the analysis program makes itself; such patterns are not written.
+        /// </summary>
+        internal bool Auto;
+
+        /// <summary>
         /// Default constructor.
         /// </summary>
         public SAPLoadPattern() { }
@@ -95,9 +100,44 @@ namespace ZenviNia.Structure.SAP
 
         }
 
+        /// <summary>
+        /// The loads of the model on this pattern; types gets each load's record keyword.
+        /// </summary>
+        internal System.Collections.Generic.List<StructLoad> getLoads(System.Collections.Generic.List<string> types)
+        {
+            System.Collections.Generic.List<StructLoad> loads = new System.Collections.Generic.List<StructLoad>();
+            if (ProjectContext == null)
+                return loads;
+            foreach (StructLoad l in ProjectContext.ModelRegistry.Loads)
+            {
+                if (l.mCaseId != ID)
+                    continue;
+                loads.Add(l);
+                types.Add(TextTools.getKeyWord(l.ToString()));
+            }
+            return loads;
+        }
+
+        /// <summary>
+        /// The pattern type of the analysis program's type; the two enums share their order.
+        /// </summary>
+        internal static LOADTYPE FromEtabsLoadType(ETABSv1.eLoadPatternType type)
+        {
+            return (LOADTYPE)type;
+        }
+
         //-------------------------------------------------------
         // Methods accessing the ETABS API
         //-------------------------------------------------------
+
+        /// <summary>
+        /// Adds the pattern to the analysis model (see updateCOM); SF is the length scale, used by
+        /// the patterns that write tables.
+        /// </summary>
+        internal virtual bool AddToModel(ETABSv1.cSapModel model, double SF)
+        {
+            return updateCOM(model);
+        }
 
         /// <summary>
         /// Writes ETABS load pattern definitions into the model of the program.
@@ -147,6 +187,24 @@ namespace ZenviNia.Structure.SAP
             }
             return false;
         }  // end of updateAPI
+
+        /// <summary>
+        /// Adds the pattern to the exchange model as a load case (mLoadGroup) the loads are grouped
+        /// in; the action source is the one Convert maps to this type, dead loads are permanent and
+        /// the self-weight multiplier acts downward.
+        /// </summary>
+        internal void addLoadGroup(Ifc.IfcStructuralAnalysisModel model)
+        {
+            string source = "USERDEFINED";
+            foreach (IFC.IfcActionSourceTypeEnum e in Enum.GetValues(typeof(IFC.IfcActionSourceTypeEnum)))
+                if (mLoadType != LOADTYPE.OTHER && Convert(e) == mLoadType)
+                {
+                    source = e.ToString();
+                    break;
+                }
+            mLoadGroup = new Ifc.IfcStructuralLoadCase(model, Name, mLoadType == LOADTYPE.DEAD || mLoadType == LOADTYPE.SUPERDEAD ? Ifc.IfcActionTypeEnum.PERMANENT_G : Ifc.IfcActionTypeEnum.VARIABLE_Q,
+                (Ifc.IfcActionSourceTypeEnum)Enum.Parse(typeof(Ifc.IfcActionSourceTypeEnum), source), 1, "", new Rhino.Geometry.Vector3d(0, 0, -mSelfWeightMltpr));
+        }
 
         /// <summary>
         /// Produces IFC file output. Load type conversion.

@@ -58,6 +58,11 @@ namespace ZenviNia.Structure.StructLoads
         internal IFC.IfcStructuralLoadCase mIfcLoadCase;
 
         /// <summary>
+        /// The load case made for this one in the exchange model the loads are added to.
+        /// </summary>
+        internal Ifc.IfcStructuralLoadCase mLoadGroup;
+
+        /// <summary>
         /// Casts IfcActionSourceTypeEnum enumerated types to load case type.
         /// </summary>
         /// <param name="type"></param>

@@ -87,9 +87,9 @@ namespace ZenviNia.Structure.SAP
 
         public SAPShell()  { }
         public SAPShell(int id, string name) {ID = id; Name = name; }
-        public SAPShell(int id, string name, ShellType type, bool drillDOF, string material, double matAngle, double thickness, double bendThick, Color col, PROP_SHELL_MOD mod)
+        public SAPShell(int id, string name, ShellType type, bool drillDOF, string material, double matAngle, double thickness, double bendThick, Color col = default(Color), PROP_SHELL_MOD mod = null)
             : this(id, name) { mShellType = type; mDrillDOF = drillDOF; mStrMaterial = material; mMatAngle = matAngle; mThickness = thickness; mBendingThickness = bendThick; mColor = col;mMod = mod;}
-        public SAPShell(string name, ShellType type, bool drillDOF, StructMaterial material, double matAngle, double thickness, double bendThick, Color col, PROP_SHELL_MOD mod)
+        public SAPShell(string name, ShellType type, bool drillDOF, StructMaterial material, double matAngle, double thickness, double bendThick, Color col, PROP_SHELL_MOD mod = null)
              { Name = name; mShellType = type; mDrillDOF = drillDOF; mMaterialID = material.ID; mMatAngle = matAngle; mThickness = thickness; mBendingThickness = bendThick; mColor = col; mMod = mod; }
         /// <summary>
         /// Layered constructor; the layer list is copied, so later changes to the caller's list are
