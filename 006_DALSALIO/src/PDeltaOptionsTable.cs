@@ -19,14 +19,14 @@ class PDeltaOptionsTable : DatabaseTableBase
         ClearRows();
         switch (options.mAutomationMethod)
         {
-            case SAPModelPDeltaOptions.PDELTAOPTS.AUTOMATISCALE:
+            case SAPModelPDeltaOptions.PDELTAOPTS.Non_Iterative_Mass:
                 AddRow()[StringTable.Lookup(41264)] = StringTable.Lookup(41335);
                 break;
             // Manual mode writes one row per load pattern together with its scale factor. Indexing
             // assumes mScaleFactors has at least as many entries as mLoadPatterns. Convergence
             // tolerance and the method go on the first row only, so an empty pattern list writes
             // no rows at all.
-            case SAPModelPDeltaOptions.PDELTAOPTS.MANUAL:
+            case SAPModelPDeltaOptions.PDELTAOPTS.Iterative_Loads:
                 for (int i = 0; i < options.mLoadPatterns.Count; i++)
                 {
                     TableRow data = AddRow();

@@ -116,6 +116,20 @@ namespace ETABSv1
             ref string[] TTCombo, ref double[] TTArea, ref string[] ErrorSummary, ref string[] WarningSummary, eItemType ItemType = eItemType.Objects) => 1;
     }
 
+    public class cDesignShearWall
+    {
+        /// <summary>1: no shear wall design is done.</summary>
+        public int GetPierSummaryResults(string Name, ref int NumberItems,
+            ref string[] Story, ref string[] PierLabel, ref string[] Station, ref string[] DesignType, ref string[] PierSecType, ref string[] EdgeBar,
+            ref string[] EndBar, ref double[] BarSpacing, ref double[] ReinfPercent, ref double[] CurrPercent, ref double[] DCRatio,
+            ref string[] PierLeg, ref double[] LegX1, ref double[] LegY1, ref double[] LegX2, ref double[] LegY2, ref double[] EdgeLeft,
+            ref double[] EdgeRight, ref double[] AsLeft, ref double[] AsRight, ref double[] ShearAv, ref double[] StressCompLeft,
+            ref double[] StressCompRight, ref double[] StressLimitLeft, ref double[] StressLimitRight, ref double[] CDepthLeft,
+            ref double[] CLimitLeft, ref double[] CDepthRight, ref double[] CLimitRight, ref double[] InelasticRotDemand,
+            ref double[] InelasticRotCapacity, ref double[] NormCompStress, ref double[] NormCompStressLimit, ref double[] CDepth, ref double[] BZoneL,
+            ref double[] BZoneR, ref double[] BZoneLength, ref string[] WarnMsg, ref string[] ErrMsg) => 1;
+    }
+
     public class cDesignCompositeBeam : cDesignBase
     {
         internal cDesignCompositeBeam(cSapModel s) : base(s, "Composite") { }

@@ -167,7 +167,7 @@ namespace ETABSv1
             GroupDef = new cGroup(this); Story = new cStory(this); Diaphragm = new cDiaphragm(this); GridSys = new cGridSys(this); Func = new cFunction(this);
             Analyze = new cAnalyze(this); Results = new cAnalysisResults(this); DatabaseTables = new cDatabaseTables(this);
             PierLabel = new cPierLabel(this); SpandrelLabel = new cSpandrelLabel(this);
-            DesignSteel = new cDesignSteel(this); DesignConcrete = new cDesignConcrete(this); DesignCompositeBeam = new cDesignCompositeBeam(this);
+            DesignSteel = new cDesignSteel(this); DesignConcrete = new cDesignConcrete(this); DesignCompositeBeam = new cDesignCompositeBeam(this); DesignShearWall = new cDesignShearWall();
         }
         public cFile File { get; }
         public cView View { get; }
@@ -198,6 +198,7 @@ namespace ETABSv1
         public cDesignSteel DesignSteel { get; }
         public cDesignConcrete DesignConcrete { get; }
         public cDesignCompositeBeam DesignCompositeBeam { get; }
+        public cDesignShearWall DesignShearWall { get; }
 
         /// <summary>Reports the stand-in as version 23.0.0.</summary>
         public int GetVersion(ref string Version, ref double MyVersionNumber) { Version = "23.0.0"; MyVersionNumber = 23.0; return 0; }

@@ -16,6 +16,8 @@ namespace Rhino
         public static void WriteLine(string message) { Console.WriteLine(message); }
         public static void Write(string message) { Console.Write(message); }
 
+        public static ToolbarFileCollection ToolbarFiles { get; } = new ToolbarFileCollection();
+
         /// <summary>The number of commands running (1 while a script's command runs).</summary>
         public static int InCommand() { return s_inCommand; }
 
@@ -33,6 +35,20 @@ namespace Rhino
             Command.Raise(false, args);
             return true;
         }
+    }
+}
+
+namespace Rhino
+{
+    /// <summary>Toolbar files: nothing is shown; a file that exists opens.</summary>
+    public class ToolbarFileCollection
+    {
+        public ToolbarFile Open(string path) { return System.IO.File.Exists(path) ? new ToolbarFile(path) : null; }
+    }
+    public class ToolbarFile
+    {
+        internal ToolbarFile(string path) { Path = path; }
+        public string Path { get; private set; }
     }
 }
 

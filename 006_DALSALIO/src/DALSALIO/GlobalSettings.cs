@@ -10,5 +10,9 @@ namespace ZenviNia
         /// Set when Grasshopper and Rhino share one model: only changed objects are redrawn.
         /// </summary>
         internal bool bSharedDatabase;
+        /// <summary>
+        /// Set to keep the licence notice from being shown; the licence is checked all the same.
+        /// </summary>
+        internal bool bSuppressLicense;
     }
 }

@@ -10,7 +10,7 @@ namespace ZenviNia
         /// The full command name joins the plug-in prefix and the list command name. applyListCmd
         /// and clearListCmd both build their scripts on it.
         /// </summary>
-        public static string mCmdName = ggAppConst.mCmdPrefix + ggStrings.get(122728);
+        public static string mCmdName = ggAppConst.mCmdPrefix + StringTable.Get(122728);
         public static string mMode = "Mode";
         public static string mSelect = "Select";
         public static string mView = "View";
@@ -77,7 +77,7 @@ namespace ZenviNia
 
         public bool ListApplicationRest()
         {
-            return ssiModel.mModel.applyListContinue();
+            return DocModel.Current.applyListContinue();
         }
 
         /// <summary>
@@ -89,16 +89,16 @@ namespace ZenviNia
             string excep = "";
             if (ggActivate.checkActivation(ref excep) != ggActivate.ACTIVATION_TYPE.PROFESSIONAL)
             {
-                string holdMsg = ggStrings.get(45649) + ggAppConst.mEvalInfo + ggStrings.get(8298);
+                string holdMsg = StringTable.Get(45649) + ggAppConst.mEvalInfo + StringTable.Get(8298);
                 ggBasic.printMessage(holdMsg);
                 return 1;
             }
-            StructLists.StructListType lt = StructLists.StructListType.ELEMENT;
+            Structure.StructLists.StructListType lt = Structure.StructLists.StructListType.ELEMENT;
             if (nodes)
             {
-                lt = StructLists.StructListType.NODE;
+                lt = Structure.StructLists.StructListType.NODE;
             }
-            ssiModel.mModel.applyListParse(lt, select, reset, listDef);
+            DocModel.Current.applyListParse(lt, select, reset, listDef);
             return 0;
         }
     }

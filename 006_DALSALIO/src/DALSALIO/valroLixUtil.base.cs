@@ -1,6 +1,6 @@
 using Rhino.Geometry;
 using System;
-using System.Collections.Generic;
+using System.Collections.Generic; using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -21,12 +21,12 @@ namespace ZenviNia
     /// <summary>
     /// A library for managing structural analysis models in Grasshopper
     /// </summary>
-    public class valroLixUtil
+    public partial class valroLixUtil
     {
         /// <summary>
         /// The model objects of all analysis instances
         /// </summary>
-        internal static List<StructModelBase> mModels = new List<StructModelBase>();
+        internal static List<StructureAnalysisModel> mModels = new List<StructureAnalysisModel>();
 
         /// <summary>
         /// The model object of active analysis instance
@@ -110,7 +110,7 @@ namespace ZenviNia
                 }
 
             // new database
-            mModel = new SAPModel();
+            mModel = new StructureAnalysisModel();
             mModel.Units = mUnits;
             mModel.UpdateTags = mUpdate;
             mModel.NewModel = mNewModel;
@@ -127,8 +127,8 @@ namespace ZenviNia
             for (int i = 0; i < mModels.Count; i++)
                 if (mModels[i].ID == id)
                 {
-                    // The model is disposed before it is removed from the list.
-                    mModels[i].Dispose(true, false);
+                    // The active model falls back to the document's model before this one is removed.
+                    if (mModel == mModels[i]) mModel = DocModel.Current;
                     mModels.RemoveAt(i);
                     return;
                 }
@@ -203,14 +203,14 @@ namespace ZenviNia
         {
             // beginSolve and endSolve bracket the run. The NewModel flag is swapped for this solve
             // and restored at the end.
-            mModel.beginSolve();
+            ggBasic.warningsOLE(false);
             bool back = mModel.NewModel;
             mModel.NewModel = newModel;
             if (bake)
             {
                 // Baking writes the virtual contents into the document first. The solve then
                 // updates the existing external model instead of replacing it.
-                mModel.bakeVirtual("", true);
+                mModel.DrawAll(Rhino.RhinoDoc.ActiveDoc);
                 mModel.NewModel = false;
             }
             // The run list is the given tasks followed by the cases of every combination. A
@@ -220,19 +220,19 @@ namespace ZenviNia
             if (combos != null && combos.Count > 0)
                 for (int i = 0; i < combos.Count; i++)
                     theTasks.AddRange(combos[i].getCases());
-            mModel.solve(filePath, theTasks, globalRestraint, so, ref log);
+            if (mModel.BakeModel(new StructureAnalysisModel.BakeOptions(mModel, true, mModel.NewModel, false, true), ref filePath)) mModel.RunAnalysis(filePath, true, new SolveOptions(theTasks, globalRestraint, so), ref log);
             if ((extractResults != null) && (extractResults.Count > 0))
                 query(extractResults, results, ref log);
             // An exception from the solve skips this restore and the endSolve call.
             mModel.NewModel = back;
-            mModel.endSolve();
+            ggBasic.warningsOLE(true);
             return true;
         }
 
 
         public static bool query(List<ResultsExtract> extractResults, List<object> results, ref string log)
         {
-            mModel.query(extractResults, results, ref log);
+            var rows = new List<List<object>>(); mModel.ExtractResults(LicenseLevel.NOTDEFINED, true, extractResults, rows, ref log); rows.ForEach(results.AddRange);
             // Results come back in SI. Geometry and stress locations are moved to document units
             // in place.
             for (int i = 0; i < results.Count; ++i)
@@ -272,7 +272,7 @@ namespace ZenviNia
             // reflect the designed sections.
             if (!solve(filePath, newModel, bake, tasks, combos, globalRestraint, so, null, results, ref log))
                 return false;
-            mModel.designAuto(designTasks, failed, notChecked, designed);
+            mModel.ProcessDesigns(designTasks, failed, notChecked, designed);
             query(extractResults, results, ref log);
             return true;
         }
@@ -320,21 +320,21 @@ namespace ZenviNia
         /// <param name="lists">Object lists</param>
         /// <param name="tasks">Analysis cases</param>
         /// <returns></returns>
-        public static List<List<String>> ModelDecompose(bool rhino, List<IStructNode> nodes, List<IStructBeam> linElems, List<IStructFiniteElement> finElems, List<StructMaterial> mats, List<StructPropSec> sps, List<Struct2DProp> aps, List<StructList> lists, List<SAPLoadCase> tasks)
+        public static List<List<String>> ModelDecompose(bool rhino, List<StructNode> nodes, List<IStructBeam> linElems, List<SAPArea> finElems, List<StructMaterial> mats, List<StructPropSec> sps, List<Struct2DProp> aps, List<StructList> lists, List<SAPLoadCase> tasks)
         {
-            return mModel.modelDecompose(rhino, nodes, linElems, finElems, mats, sps, aps, lists, tasks);
+            return mModel.CollectModelStrings(nodes, linElems, finElems, mats, sps, aps, lists, new List<SAPGridAxis>(), new List<BuildingStory>(), new List<SAPConstraint>(), new List<SAPLoadPattern>(), tasks, new List<StructLoadCaseCombination>());
         }
-        public static void extractModel(String filePath, bool append, List<IStructNode> nodes, List<IStructBeam> linElems, List<IStructFiniteElement> finElems, List<StructMaterial> mats, List<StructPropSec> sps, List<Struct2DProp> aps, List<StructList> lists, List<SAPLoadCase> tasks)
+        public static void extractModel(String filePath, bool append, List<StructNode> nodes, List<IStructBeam> linElems, List<SAPArea> finElems, List<StructMaterial> mats, List<StructPropSec> sps, List<Struct2DProp> aps, List<StructList> lists, List<SAPLoadCase> tasks)
         {
-            SAPModel mod;
+            StructureAnalysisModel mod;
             // Unless appending, the file is read into a throwaway model and only its parts are
             // returned. Appending reads into the active model.
             if (!append)
-                mod = new SAPModel();
+                mod = new StructureAnalysisModel();
             else
-                mod = mModel as SAPModel;
-            mod.readFile(StructObj.STATUS.VIRTUALGH, filePath);
-            mod.modelDecompose(true, nodes, linElems, finElems, mats, sps, aps, lists, tasks);
+                mod = mModel;
+            mod.ImportModelFile(filePath);
+            mod.CollectModelStrings(nodes, linElems, finElems, mats, sps, aps, lists, new List<SAPGridAxis>(), new List<BuildingStory>(), new List<SAPConstraint>(), new List<SAPLoadPattern>(), tasks, new List<StructLoadCaseCombination>());
         }
 
 
@@ -345,8 +345,8 @@ namespace ZenviNia
         /// </summary>
         public static void BakeToIFC()
         {
-            STPModelData ret = mModel.bakeModel(ZenviNia.IFC.Schema.IFC4A1, true, true, "", "");
-            ret.WriteFile();
+            var ret = mModel.ConvertToIfc(ZenviNia.Ifc.ModelView.Ifc4NotAssigned, new StructureAnalysisModel.ConvertToIfcOptions());
+            ret.WriteFile(System.IO.Path.ChangeExtension(mModel.DefaultModelPath, "ifc"));
         }
 
 
@@ -358,7 +358,7 @@ namespace ZenviNia
             ggBasic.printMessage(GGContentShare.Strings.message_bakingVirtualContents);
             try
             {
-                mModel.bakeVirtual("", true);
+                mModel.DrawAll(Rhino.RhinoDoc.ActiveDoc);
             }
             catch (Exception ex)
             {
@@ -404,16 +404,16 @@ namespace ZenviNia
             // count stays above zero.
             node.mRefCount = node.mRefCount - 1;
 
-            if (node.mBeams.Count != 0 || node.mAreas.Count != 0 || node.mLines.Count != 0 || node.mRefCount > 0)
+            if (node.mRefElems.Count != 0 || node.mRefCount > 0)
                 return;
-            if (node.mSpacers.Count != 0)
+            if (node.mRefOthers.Count != 0)
                 return;
-            if (node.mLoads.Count != 0)
+            if (node.mRefActions.Count != 0)
                 return;
             // With a shared database, a node that still has a document object is kept, so baked
             // geometry is not left without its record.
             if (!GlobalSettings.Current.bSharedDatabase || Rhino.RhinoDoc.ActiveDoc.Objects.Find(node.Guid) == null)
-                mModel.ModelRegistry.removeNode(node, false);
+                mModel.ModelRegistry.RemoveNode(node.ID, false);
         }
 
         /// <summary>
@@ -424,7 +424,7 @@ namespace ZenviNia
         public static IStructNode duplicateNode(IStructNode node)
         {
             FrameSection n = mModel.ModelRegistry.Nodes[node.ID];
-            return null == n ? new FrameSection(node) : new FrameSection((StructNode)n);
+            return null == n ? new StructNode(node) : new StructNode((StructNode)n);
         }
 
         /// <summary>
@@ -439,17 +439,17 @@ namespace ZenviNia
             var prev = GlobalSettings.Current.bSharedDatabase;
             bool prevKill = true;
             if (!prev)
-                prevKill = GGRhinoUtil.mEventWatcher.IsDisabled();
+                prevKill = !GGRhinoUtil.mEventWatcher.mEventEnabled;
             var evW = GGRhinoUtil.mEventWatcher;
             // Document events stay off while drawing, so the new objects do not feed back into the
             // database.
-            evW.Disable();
-            if (!StructModelBase.mRhinoHandler.IsInitialized)
-                StructModelBase.mRhinoHandler.Initialize(mModel, true, false);
+            evW.mEventEnabled = false;
+            if (mModel.layers == null)
+                mModel.layers = new ModelLayers();
             FrameSection n = mModel.ModelRegistry.Nodes[node.ID];
             if (n == null)
             {
-                n = new FrameSection(node);
+                n = new FrameSection(node.ID, Point3d.Origin);
                 mModel.ModelRegistry.addNode(n);
             }
             n.Point = node.Point;
@@ -459,7 +459,7 @@ namespace ZenviNia
                 n.Status = StructObj.STATUS.DOC;
             n.rhDraw();
             // This restores the state saved above. For a shared database, prevKill stays true.
-            GGRhinoUtil.mEventWatcher.Disabled = prevKill;
+            GGRhinoUtil.mEventWatcher.mEventEnabled = !prevKill;
             return n.Guid;
         }
 
@@ -516,7 +516,7 @@ namespace ZenviNia
             // node can only be removed once it reaches zero.
             ++nn.mRefCount;
             if (atts != null)
-                nn.setAtts(atts);
+                nn.updateAtts(atts);
 
             if (mModel.UpdateTags)
             {
@@ -553,10 +553,10 @@ namespace ZenviNia
             StructNode n = mModel.ModelRegistry.Nodes[id];
             if (n == null)
                 return;
-            if (n.mBeams.Count != 0 || n.mAreas.Count != 0)
+            if (n.mRefElems.Count != 0)
                 return;
             if (Rhino.RhinoDoc.ActiveDoc.Objects.Find(n.Guid) == null)
-                mModel.ModelRegistry.removePoint(n, false);
+                mModel.ModelRegistry.RemoveNode(n.ID, false);
         }
         /// <summary>
         /// Releases a lone point if it lies orphaned in the database
@@ -566,10 +566,10 @@ namespace ZenviNia
         {
             if (node == null)
                 return;
-            if (node.mBeams.Count != 0 || node.mAreas.Count != 0)
+            if (node.mRefElems.Count != 0)
                 return;
             if (Rhino.RhinoDoc.ActiveDoc.Objects.Find(node.Guid) == null)
-                mModel.ModelRegistry.removePoint(node, false);
+                mModel.ModelRegistry.RemoveNode(node.ID, false);
         }
         /// <summary>
         /// Clone a lone point from the database
@@ -592,18 +592,18 @@ namespace ZenviNia
             var prev = GlobalSettings.Current.bSharedDatabase;
             // The returned state is not kept and the watcher is left untouched here.
             if (!prev)
-                GGRhinoUtil.mEventWatcher.IsDisabled();
+                _ = !GGRhinoUtil.mEventWatcher.mEventEnabled;
             ZenviNia.Structure.StructNode n = mModel.ModelRegistry.Nodes[node.ID];
             if (n == null)
             {
-                n = new Structure.StructNode(node);
-                mModel.ModelRegistry.addPoint(n);
+                n = new FrameSection(node.ID, Point3d.Origin);
+                mModel.ModelRegistry.addNode((FrameSection)n);
             }
             n.Point = node.Point;
             if (GlobalSettings.Current.bSharedDatabase)
                 n.Status = StructObj.STATUS.DOC;
-            if (!StructModelBase.mRhinoHandler.IsInitialized)
-                StructModelBase.mRhinoHandler.Initialize(mModel, true, false);
+            if (mModel.layers == null)
+                mModel.layers = new ModelLayers();
             n.rhDraw();
             return n.Guid;
         }
@@ -628,7 +628,7 @@ namespace ZenviNia
             var nn = mModel.ModelRegistry.findStructNode(ptc, ref id, tol, out bExisting);
             if (bExisting)
                 nn.Status = StructObj.STATUS.VIRTUALGH;
-            nn.setAtts(atts);
+            nn.updateAtts(atts);
             return nn;
         }
         #endregion
@@ -652,11 +652,11 @@ namespace ZenviNia
         /// <param name="ptOrient"></param>
         /// <param name="angle">Angle of elem. from Y axis (rad)</param>
         /// <returns></returns>
-        public static IStructBeam allocateBeam(StructElem.StructCurveElemAtts atts, int propID, int nodeIDOne, int nodeIDTwo, Rhino.Geometry.Point3d nPt1, Rhino.Geometry.Point3d nPt2, Rhino.Geometry.Curve cl, int nodeIDOrient, Rhino.Geometry.Point3d ptOrient, Double angle)
+        public static IStructBeam allocateBeam(StructElem.StructCurveElemAtts atts, int propID, int nodeIDOne, int nodeIDTwo, Rhino.Geometry.Point3d nPt1, Rhino.Geometry.Point3d nPt2, Rhino.Geometry.Curve cl, int nodeIDOrient, Rhino.Geometry.Point3d ptOrient, Double angle, ref bool flipped)
         {
-            return genBeam(atts, propID, nodeIDOne, nodeIDTwo, nPt1, nPt2, cl, nodeIDOrient, ptOrient, angle);
+            return genBeam(atts, propID, nodeIDOne, nodeIDTwo, nPt1, nPt2, cl, nodeIDOrient, ptOrient, angle, ref flipped);
         }
-        internal static SAPFrame genBeam(StructElem.StructCurveElemAtts atts, int propID, int nodeIDOne, int nodeIDTwo, Rhino.Geometry.Point3d nPt1, Rhino.Geometry.Point3d nPt2, Rhino.Geometry.Curve cl, int nodeIDOrient, Rhino.Geometry.Point3d ptOrient, Double angle)
+        internal static SAPFrame genBeam(StructElem.StructCurveElemAtts atts, int propID, int nodeIDOne, int nodeIDTwo, Rhino.Geometry.Point3d nPt1, Rhino.Geometry.Point3d nPt2, Rhino.Geometry.Curve cl, int nodeIDOrient, Rhino.Geometry.Point3d ptOrient, Double angle, ref bool flipped)
         {
             validateBullAnt();
             var pposis = GGRhino.GGRhino.getScaleFromCAD();
@@ -665,7 +665,7 @@ namespace ZenviNia
             var id = mModel.ModelRegistry.Elements2.maxIndex(Math.Max(1, atts.mLowID));//the lowest id is one
 
             var bm = new SAPFrame(id, 0, 0, 0);
-            bm.Guid = atts.Guid;
+            bm.Guid = atts.mGlobalID;
             var sid = nodeIDOne;
             var eid = nodeIDTwo;
             var oid = nodeIDOrient;
@@ -745,10 +745,10 @@ namespace ZenviNia
 
                 // A curved centre line is stored as an arc through its start, length midpoint and
                 // end, all in SI.
-                if (!cl.IsLinear(mModel.mTolerance))
+                if (!cl.IsLinear(mModel.Tolerance))
                 {
-                    bm.mMidPoint = cl.PointAtNormalizedLength(0.5) * GGRhino.GGRhino.mScaleFromCAD;
-                    bm.mCL = new ArcCurve(new Arc(cl.PointAtStart * GGRhino.GGRhino.mScaleFromCAD, bm.mMidPoint, cl.PointAtEnd * GGRhino.GGRhino.mScaleFromCAD));
+                    var mid = cl.PointAtNormalizedLength(0.5) * GGRhino.GGRhino.mScaleFromCAD;
+                    bm.mCL = new ArcCurve(new Arc(cl.PointAtStart * GGRhino.GGRhino.mScaleFromCAD, mid, cl.PointAtEnd * GGRhino.GGRhino.mScaleFromCAD));
                 }
             }
 
@@ -769,7 +769,7 @@ namespace ZenviNia
 
             // If a beam already joins these two nodes it is returned instead of a duplicate, and
             // the extra references are dropped.
-            var bx = ns.findBeam(ne.ID);
+            var bx = ns.mRefElems.Select(i => mModel.ModelRegistry.Elements2[i] as SAPFrame).FirstOrDefault(b => b != null && b.hasNode(ne.ID));
             if (bx != null)
             {
                 ns.mRefCount -= 1; ne.mRefCount -= 1;
@@ -780,7 +780,7 @@ namespace ZenviNia
             bm.mOrientNode = oid;
             // Offsets are stored only when a gap exceeds the model tolerance. Index 0 is the start
             // and index 1 is the end.
-            if (os.IsValid && os.Length > mModel.mTolerance)
+            if (os.IsValid && os.Length > mModel.Tolerance)
             {
                 if (bm.mOffsets == null)
                 {
@@ -792,7 +792,7 @@ namespace ZenviNia
                 else
                     bm.mOffsets[0] = os;
             }
-            if (oe.IsValid && oe.Length > mModel.mTolerance)
+            if (oe.IsValid && oe.Length > mModel.Tolerance)
             {
                 if (bm.mOffsets == null)
                 {
@@ -806,6 +806,9 @@ namespace ZenviNia
             }
 
             bm.mNodes = new int[] { sid, eid };
+            // A frame whose end lies lower than its start is turned round with its end offsets;
+            // its releases stay as given.
+            if (flipped = ne.mModelPt.Z < ns.mModelPt.Z) { bm.flipElem(); if (bm.mOffsets != null) Array.Reverse(bm.mOffsets); }
 
             // The beam is added before its orientation is set, so setOrientationPoint works on a
             // stored beam.
@@ -815,7 +818,7 @@ namespace ZenviNia
             if (ptOrient.IsValid)
                 bm.setOrientationPoint(ptOrient * pposis, angle);
             else
-                bm.mRotation = angle;
+                bm.OrientAngle = angle;
             bm.setAtts(atts);
             bm.Status = ZenviNia.Structure.StructObj.STATUS.VIRTUALGH;
             return bm;
@@ -828,7 +831,7 @@ namespace ZenviNia
         /// <returns>The copy of the stored beam, or of the given beam if it was not found</returns>
         public static IStructBeam duplicateBeam(IStructBeam elem)
         {
-            SAPFrame b = mModel.ModelRegistry.Elements2[elem.ID];
+            SAPFrame b = mModel.ModelRegistry.Elements2[elem.ID] as SAPFrame;
             return null == b ? new SAPFrame(elem) : new SAPFrame((IStructBeam)b);
         }
 
@@ -873,7 +876,7 @@ namespace ZenviNia
                 // The copied node reuses the source node's attributes, so the transformed copy
                 // keeps restraints, supports and names. allocateNode may merge it with an existing
                 // node within tol.
-                BT.mNodes[0] = allocateNode(p, new StructNode.StructNodeAtts(n.mColor, n.mRestraint, n.mSupport, n.Name, n.mNotes, loNode), loNode, tol, false).ID;
+                BT.mNodes[0] = allocateNode(p, new StructNode.StructNodeAtts(n.mColor, n.mRestraint, n.mSupportStiffness, n.Name, n.mConstraintAxis, loNode), loNode, tol, false).ID;
                 n = mModel.ModelRegistry.Nodes[BT.mNodes[1]];
                 if (n == null)
                     return null;
@@ -881,7 +884,7 @@ namespace ZenviNia
                 p.Transform(GGRhino.GGRhino.mXformToCAD);
                 p.Transform(xform);
                 p.Transform(GGRhino.GGRhino.mXformFromCAD);
-                BT.mNodes[1] = allocateNode(p, new StructNode.StructNodeAtts(n.mColor, n.mRestraint, n.mSupport, n.Name, n.mNotes, loNode), loNode, tol, false).ID;
+                BT.mNodes[1] = allocateNode(p, new StructNode.StructNodeAtts(n.mColor, n.mRestraint, n.mSupportStiffness, n.Name, n.mConstraintAxis, loNode), loNode, tol, false).ID;
                 if (BT.mOrientNode > 0)
                 {
                     n = mModel.ModelRegistry.Nodes[BT.mOrientNode];
@@ -889,7 +892,7 @@ namespace ZenviNia
                     p.Transform(GGRhino.GGRhino.mXformToCAD);
                     p.Transform(xform);
                     p.Transform(GGRhino.GGRhino.mXformFromCAD);
-                    BT.mOrientNode = allocateNode(p, new StructNode.StructNodeAtts(n.mColor, n.mRestraint, n.mSupport, n.Name, n.mNotes, loNode), loNode, tol, false).ID;
+                    BT.mOrientNode = allocateNode(p, new StructNode.StructNodeAtts(n.mColor, n.mRestraint, n.mSupportStiffness, n.Name, n.mConstraintAxis, loNode), loNode, tol, false).ID;
                 }
                 else
                 {
@@ -925,10 +928,10 @@ namespace ZenviNia
             var prev = GlobalSettings.Current.bSharedDatabase;
             bool prevKill = true;
             if (!prev)
-                prevKill = GGRhinoUtil.mEventWatcher.IsDisabled();
+                prevKill = !GGRhinoUtil.mEventWatcher.mEventEnabled;
             var evW = GGRhinoUtil.mEventWatcher;
-            evW.Disable();
-            SAPFrame bm = mModel.ModelRegistry.Elements2[elem.ID];
+            evW.mEventEnabled = false;
+            SAPFrame bm = mModel.ModelRegistry.Elements2[elem.ID] as SAPFrame;
             if (bm == null)
             {
                 bm = new SAPFrame(elem);
@@ -936,8 +939,8 @@ namespace ZenviNia
             }
             if (GlobalSettings.Current.bSharedDatabase)
                 bm.Status = StructObj.STATUS.DOC;
-            if (!StructModelBase.mRhinoHandler.IsInitialized)
-                StructModelBase.mRhinoHandler.Initialize(mModel, true, false);
+            if (mModel.layers == null)
+                mModel.layers = new ModelLayers();
             // End nodes not yet in the document are drawn first so the beam has its nodes there.
             FrameSection n = mModel.ModelRegistry.Nodes[bm.mNodes[0]];
             if (n != null && !n.IsBaked)
@@ -945,8 +948,8 @@ namespace ZenviNia
             n = mModel.ModelRegistry.Nodes[bm.mNodes[1]];
             if (n != null && !n.IsBaked)
                 bakeNode(n);
-            bm.rhCLDraw(StructModelBase.mRhinoHandler.CurrentLayer.LayerIndex);
-            if (StructModelBase.mOptions.optDraw3D)
+            bm.rhCLDraw(mModel.layers.m_cl_2d.LayerIndex);
+            if (StructureModel.DesignModel.optDraw3D)
             {
                 // The 3D view needs the section in the document model. A missing one is copied
                 // there as a document section.
@@ -958,7 +961,7 @@ namespace ZenviNia
                 }
                 bm.rhDraw3d();
             }
-            GGRhinoUtil.mEventWatcher.Disabled = prevKill;
+            GGRhinoUtil.mEventWatcher.mEventEnabled = !prevKill;
             return bm.Guid;
         }
 
@@ -968,7 +971,7 @@ namespace ZenviNia
         /// <param name="id"></param>
         public static void releaseElement(int id)
         {
-            SAPFrame b2 = mModel.ModelRegistry.Elements2[id];
+            SAPFrame b2 = mModel.ModelRegistry.Elements2[id] as SAPFrame;
             List<int> nodes = new List<int>();
             if (b2 != null)
             {
@@ -1067,15 +1070,15 @@ namespace ZenviNia
                     return null;
                 var node = mModel.ModelRegistry.Nodes[sid];
                 // An existing line between these two nodes is returned instead of a new one.
-                var cLine = node.findLine(eid);
+                var cLine = mModel.ModelRegistry.Lines.FirstOrDefault(l => l.hasNode(sid) && l.hasNode(eid));
                 if (cLine != null)
                     return cLine;
 
                 id = mModel.ModelRegistry.Lines.maxIndex(Math.Max(1, atts.mLoID));
                 cLine = new StructLine(id);
-                cLine.mNodes = new int[2] { sid, eid };
+                cLine.mNodeIDs = new int[2] { sid, eid };
                 cLine.Status = StructObj.STATUS.VIRTUALGH;
-                mModel.ModelRegistry.addLine(cLine);
+                mModel.ModelRegistry.Lines.Add(cLine);
                 return cLine;
             }
             catch (Exception ex) { ggBasic.printMessage(ex.Message); }
@@ -1103,25 +1106,25 @@ namespace ZenviNia
             var prev = GlobalSettings.Current.bSharedDatabase;
             bool prevKill = true;
             if (!prev)
-                prevKill = GGRhinoUtil.mEventWatcher.IsDisabled();
+                prevKill = !GGRhinoUtil.mEventWatcher.mEventEnabled;
             StructLine cLine = mModel.ModelRegistry.Lines[elem.ID];
             if (cLine == null)
             {
-                cLine = new StructLine(elem); mModel.ModelRegistry.addLine(cLine);
+                cLine = new StructLine(elem); mModel.ModelRegistry.Lines.Add(cLine);
             }
             if (GlobalSettings.Current.bSharedDatabase)
                 cLine.Status = StructObj.STATUS.DOC;
-            if (!StructModelBase.mRhinoHandler.IsInitialized)
-                StructModelBase.mRhinoHandler.Initialize(mModel, true, false);
-            cLine.rebuild();
-            FrameSection n = mModel.ModelRegistry.Nodes[cLine.mNodes[0]];
+            if (mModel.layers == null)
+                mModel.layers = new ModelLayers();
+            cLine.addCentLine();
+            FrameSection n = mModel.ModelRegistry.Nodes[cLine.mNodeIDs[0]];
             // Only nodes that are not local are drawn with the line.
             if (n != null && n.Status != StructObj.STATUS.LOCAL)
                 bakeNode(n);
-            n = mModel.ModelRegistry.Nodes[cLine.mNodes[1]];
+            n = mModel.ModelRegistry.Nodes[cLine.mNodeIDs[1]];
             if (n != null && n.Status != StructObj.STATUS.LOCAL)
                 bakeNode(n);
-            GGRhinoUtil.mEventWatcher.Disabled = prevKill;
+            GGRhinoUtil.mEventWatcher.mEventEnabled = !prevKill;
             return cLine.Guid;
         }
 
@@ -1136,8 +1139,8 @@ namespace ZenviNia
             // A line still present in the document is kept, and its nodes are left alone.
             if (cLine != null && Rhino.RhinoDoc.ActiveDoc.Objects.Find(cLine.Guid) == null)
             {
-                nodes.AddRange(cLine.mNodes);
-                mModel.ModelRegistry.removeLine(cLine, false);
+                nodes.AddRange(cLine.mNodeIDs);
+                mModel.ModelRegistry.Lines.Remove(cLine.ID, false);
             }
             for (int j = 0; j < nodes.Count; j++)
             {
@@ -1170,7 +1173,7 @@ namespace ZenviNia
                 throw new Exception(Strings.message_SorryYourLicenceHasExpired + Strings.message_ForAssistanceContact);
             }
             var id = mModel.ModelRegistry.Levels.maxIndex(1);
-            var story = new SAPStorey(id, name, elevation);
+            var story = new BuildingStory(id, name, elevation);
             mModel.ModelRegistry.Levels.Add(story);
             return story;
         }
@@ -1368,9 +1371,9 @@ namespace ZenviNia
         /// <param name="direction">Optional local axis direction</param>
         /// <param name="nodes">The nodes of the area</param>
         /// <returns></returns>
-        public static ZenviNia.Structure.SAP.SAPArea allocateArea(Struct2DProp prop, Polyline perim, Vector3d direction, out List<IStructNode> nodes)
+        public static ZenviNia.Structure.SAP.SAPArea allocateArea(Struct2DProp prop, Polyline perim, string propName, Vector3d direction, ref List<StructNode> nodes, StructElem.StructFiniteElemAtts atts)
         {
-            nodes = new List<IStructNode>(4);
+            nodes = new List<StructNode>(4);
             // Unlike most methods, a failed licence check here returns null instead of throwing.
             if (LicenseCheck.CheckAdvanced() != LicenseCheck.Result.Valid)
             {
@@ -1378,13 +1381,13 @@ namespace ZenviNia
                     warn();
                 return null;
             }
-            var lo = 1;//lowest id is 1
+            var lo = Math.Max(1, atts.mLowNodeID);//lowest id is 1
             List<int> elems = new List<int>();
 
             var cnt = perim.Count;
 
             var pt = perim[cnt - 1];
-            var tol = mModel.mTolerance;
+            var tol = mModel.Tolerance;
             // Closing points that repeat the first point within tolerance are dropped from the
             // end.
             while (pt.DistanceTo(perim[0]) < tol)
@@ -1400,22 +1403,24 @@ namespace ZenviNia
                 if (!(cpt.DistanceTo(pt) < tol))
                 {
                     // Perimeter points are used as given, in SI, with no scaling.
-                    var node = allocateNode(cpt, null, lo, mModel.mTolerance, false);
+                    var node = allocateNode(cpt, null, lo, atts.mCoincTol == 0 ? mModel.Tolerance : atts.mCoincTol, false);
                     elems.Add(node.ID);
-                    nodes.Add(node);
+                    nodes.Add((StructNode)node);
                     pt = cpt;
                 }
             }
             // Fewer than three distinct corners cannot form an area, so null is returned.
             if (elems.Count < 3)
                 return null;
-            SAPArea ret = new SAPShell(mModel.ModelRegistry.Areas.maxIndex(1), prop.ID, elems.ToArray());
-
-            if (direction.IsValid)
-                ret.setOrientationVector(direction, 0);
-            ret.Status = StructObj.STATUS.VIRTUALGH;
-
+            SAPArea ret = new SAPArea(mModel.ModelRegistry.Areas.maxIndex(atts.mLowID), prop != null ? prop.ID : mModel.ModelRegistry.Props2D.getByName(propName)?.ID ?? 0, elems.ToArray());
+            // The area is stored first: its orientation is worked out from its nodes in the model.
             mModel.ModelRegistry.addArea(ret);
+            if (direction.IsValid)
+                ret.setOrientationVector(direction, atts.mAngle);
+            ret.Status = StructObj.STATUS.VIRTUALGH;
+            ret.Name = string.IsNullOrEmpty(atts.mName) ? ret.ID.ToString() : atts.mName; ret.mGroupID = atts.mGroup; ret.mColor = atts.mCol; ret.mDummy = atts.mDummy; ret.Guid = atts.mGlobalID;
+            ret.mPierLabel = atts.mPierLabel; ret.mSpandrelLabel = atts.mSpandrelLabel; ret.mAutoMesh = atts.mAutoMesh; ret.mModifier = atts.mPropertyModifier;
+            if (atts.mAreaSpring != null) ret.mAreaSprings.Add(atts.mAreaSpring);
             return ret;
         }
 
@@ -1523,7 +1528,7 @@ namespace ZenviNia
                 {
                     if (pt3 != Point3d.Unset)
                     {
-                        var t = mModel.ModelRegistry.findOrAddNodeAt(new Point3d(pt3.X * pposis, pt3.Y * pposis, pt3.Z * pposis), ref lo, out bExisting); tid = t.ID;
+                        var t = mModel.ModelRegistry.findStructNode(new Point3d(pt3.X * pposis, pt3.Y * pposis, pt3.Z * pposis), ref lo, 0, out bExisting); tid = t.ID;
                         if (bExisting)
                         {
                             t.Status = StructObj.STATUS.VIRTUALGH;
@@ -1548,7 +1553,7 @@ namespace ZenviNia
                 {
                     if (pt4 != Point3d.Unset)
                     {
-                        var f = mModel.ModelRegistry.findOrAddNodeAt(new Point3d(pt4.X * pposis, pt4.Y * pposis, pt4.Z * pposis), ref lo, out bExisting); fid = f.ID;
+                        var f = mModel.ModelRegistry.findStructNode(new Point3d(pt4.X * pposis, pt4.Y * pposis, pt4.Z * pposis), ref lo, 0, out bExisting); fid = f.ID;
                         if (bExisting)
                         {
                             f.Status = StructObj.STATUS.VIRTUALGH;
@@ -1578,12 +1583,12 @@ namespace ZenviNia
                     if (orientNode != null)
                     {
                         b.mOrientNode = orientNode.ID;
-                        b.mRotation = orientAngle;
+                        b.OrientAngle = orientAngle;
                     }
                     else if (direction.IsValid)
                         b.setOrientationVector(direction, orientAngle);
                     else
-                        b.mRotation = orientAngle;
+                        b.OrientAngle = orientAngle;
                     b.Status = StructObj.STATUS.VIRTUALGH;
 
                     b.mGroupID = groupID;
@@ -1596,12 +1601,12 @@ namespace ZenviNia
                     if (orientNode != null)
                     {
                         b.mOrientNode = orientNode.ID;
-                        b.mRotation = orientAngle;
+                        b.OrientAngle = orientAngle;
                     }
                     else if (direction.IsValid)
                         b.setOrientationVector(direction, orientAngle);
                     else
-                        b.mRotation = orientAngle;
+                        b.OrientAngle = orientAngle;
 
                     b.Status = StructObj.STATUS.VIRTUALGH;
 
@@ -1621,12 +1626,12 @@ namespace ZenviNia
                         if (orientNode != null)
                         {
                             b.mOrientNode = orientNode.ID;
-                            b.mRotation = orientAngle;
+                            b.OrientAngle = orientAngle;
                         }
                         else if (direction.IsValid)
                             b.setOrientationVector(direction, orientAngle);
                         else
-                            b.mRotation = orientAngle;
+                            b.OrientAngle = orientAngle;
                         b.mGroupID = groupID;
                         b.Status = StructObj.STATUS.VIRTUALGH;
                         b.mDummy = dummy;
@@ -1662,12 +1667,12 @@ namespace ZenviNia
                         if (orientNode != null)
                         {
                             triB.mOrientNode = orientNode.ID;
-                            triB.mRotation = orientAngle;
+                            triB.OrientAngle = orientAngle;
                         }
                         else if (direction.IsValid)
                             triB.setOrientationVector(direction, orientAngle);
                         else
-                            triB.mRotation = orientAngle;
+                            triB.OrientAngle = orientAngle;
                         triB.Status = StructObj.STATUS.VIRTUALGH;
                         triAdditional = triB;
                         triB.mGroupID = groupID;
@@ -1680,12 +1685,12 @@ namespace ZenviNia
                     if (orientNode != null)
                     {
                         b.mOrientNode = orientNode.ID;
-                        b.mRotation = orientAngle;
+                        b.OrientAngle = orientAngle;
                     }
                     else if (direction.IsValid)
                         b.setOrientationVector(direction, orientAngle);
                     else
-                        b.mRotation = orientAngle;
+                        b.OrientAngle = orientAngle;
                     b.mGroupID = groupID;
                     b.mGroupID = groupID;
                     b.Status = StructObj.STATUS.VIRTUALGH;
@@ -1721,7 +1726,7 @@ namespace ZenviNia
             var prev = GlobalSettings.Current.bSharedDatabase;
             bool prevKill = true;
             if (!prev)
-                prevKill = GGRhinoUtil.mEventWatcher.IsDisabled();
+                prevKill = !GGRhinoUtil.mEventWatcher.mEventEnabled;
             ZenviNia.Structure.SAP.SAPArea f = mModel.ModelRegistry.Areas[elem.ID];
             if (f == null)
             {
@@ -1730,9 +1735,9 @@ namespace ZenviNia
             }
             if (GlobalSettings.Current.bSharedDatabase)
                 f.Status = StructObj.STATUS.DOC;
-            if (!StructModelBase.mRhinoHandler.IsInitialized)
-                StructModelBase.mRhinoHandler.Initialize(mModel, true, false);
-            f.rhCLDraw(StructModelBase.mRhinoHandler.CurrentLayer.LayerIndex);
+            if (mModel.layers == null)
+                mModel.layers = new ModelLayers();
+            f.rhCLDraw(mModel.layers.m_cl_2d.LayerIndex);
 
             int m = f.mNodes.GetUpperBound(0);
             for (int j = 0; j <= m; ++j)
@@ -1742,10 +1747,10 @@ namespace ZenviNia
                 if (n.Status != StructObj.STATUS.LOCAL)
                     bakeNode(n);
             }
-            if (StructModelBase.mOptions.optExtrude2d)
+            if (StructureModel.DesignModel.optExtrude2d)
                 f.rhDraw3d();
 
-            GGRhinoUtil.mEventWatcher.Disabled = prevKill;
+            GGRhinoUtil.mEventWatcher.mEventEnabled = !prevKill;
             return f.Guid;
         }
 
@@ -1847,7 +1852,7 @@ namespace ZenviNia
             list.Status = StructObj.STATUS.VIRTUALGH;
             list.mColor = col;
             if (slo != null)
-                list.mOptions = slo;
+                list.mListOptions = slo;
             mModel.ModelRegistry.Lists.Add(list);
             return list;
         }
@@ -1872,7 +1877,7 @@ namespace ZenviNia
             if (GlobalSettings.Current.bSharedDatabase)
                 sl.Status = StructObj.STATUS.DOC;
             else
-                DocModel.Current.ModelRegistry.Lists.Add(new StructList(sl.ID, sl.Name, sl.mType, sl.mDefinition));
+                DocModel.Current.ModelRegistry.Lists.Add(new StructList(sl.ID, sl.Name, sl.mListType, sl.mDef));
         }
         #endregion
 
@@ -1893,7 +1898,7 @@ namespace ZenviNia
                     warn();
                 throw new Exception(Strings.message_SorryYourLicenceHasExpired + Strings.message_ForAssistanceContact);
             }
-            mModel.openRemote(path);
+            mModel.OpenModelInteractive(LicenseLevel.NOTDEFINED, true, path);
         }
 
         /// <summary>
@@ -1901,7 +1906,7 @@ namespace ZenviNia
         /// </summary>
         public static void comRemove()
         {
-            mModel.closeModel();
+            StructureAnalysisModel.CloseEtabsApplication();
         }
 
         /// <summary>
@@ -1915,7 +1920,7 @@ namespace ZenviNia
         /// <param name="ap"></param>
         public static void comExtract(string path, int n, int e, int a, int sp, int ap)
         {
-            mModel.readModel(path, 1, 1, 1, 1);
+            mModel.ImportModel(StructObj.STATUS.EXTERNAL, path, new ImportOptions(), new List<string>());
         }
 
         /// <summary>
@@ -1923,7 +1928,7 @@ namespace ZenviNia
         /// </summary>
         public static void comNew()
         {
-            mModel.createNew(true);
+            string m = ""; mModel.InitializeModel(LicenseLevel.NOTDEFINED, true, false, ref m);
         }
         #endregion
 
@@ -2082,7 +2087,7 @@ namespace ZenviNia
         public static StructLoad allocateLoadGravity(string elems, StructLoadCase lc, Vector3d grav)
         {
             validate();
-            StructLoad l = new SAPLoadGravity(elems, lc.ID, grav);
+            StructLoad l = new StructLoadGravity(elems, lc.ID, grav);
             var id = mModel.ModelRegistry.Loads.maxIndex(1);
             l.ID = id;
             l.Status = StructObj.STATUS.VIRTUALGH;
@@ -2103,7 +2108,7 @@ namespace ZenviNia
             validate();
             var ret = new List<StructLoad>();
             var id = mModel.ModelRegistry.Loads.maxIndex(1);
-            StructLoad l = new SAPLoadNode(lc.ID, node.ID, dir, new Vector3d());
+            StructLoad l = new StructLoadNode(lc.ID, node.ID, dir, new Vector3d());
             l.ID = id;
             l.Status = StructObj.STATUS.VIRTUALGH;
             ret.Add(l);
@@ -2126,7 +2131,7 @@ namespace ZenviNia
             var ids = list.getIDs(mModel.ModelRegistry.Lists);
             foreach (var ni in ids)
             {
-                StructLoad l = new SAPLoadNode(lc.ID, ni, dir, new Vector3d());
+                StructLoad l = new StructLoadNode(lc.ID, ni, dir, new Vector3d());
                 l.ID = id;
                 l.Status = StructObj.STATUS.VIRTUALGH;
                 ret.Add(l);
@@ -2148,7 +2153,7 @@ namespace ZenviNia
         /// <param name="axis"></param>
         /// <param name="val"></param>
         /// <returns></returns>
-        public static StructLoad allocateLoadAreaUniform(ZenviNia.Structure.Elements.IStructFiniteElement area, StructLoadCase lc, AxisReference axisRef, bool projected, ZenviNia.Structure.AXIS axis, double val)
+        public static StructLoad allocateLoadAreaUniform(ZenviNia.Structure.Elements.IStructFiniteElement area, StructLoadCase lc, AxisReference axisRef, bool projected, ZenviNia.AXIS axis, double val)
         {
             if (LicenseCheck.CheckBasic() != LicenseCheck.Result.Valid)
             {
@@ -2157,7 +2162,7 @@ namespace ZenviNia
                 throw new Exception(Strings.message_SorryYourLicenceHasExpired + Strings.message_ForAssistanceContact);
             }
             var id = mModel.ModelRegistry.Loads.maxIndex(1);
-            StructLoad bm = new SAPLoadAreaUniform(area.ID, lc.ID, val, axisRef, projected, axis);
+            StructLoad bm = new StructLoad2DFace(area.ID, lc.ID, axisRef, projected, axis, val);
             bm.ID = id;
             bm.Status = StructObj.STATUS.VIRTUALGH;
             mModel.ModelRegistry.Loads.Add(bm);
@@ -2174,7 +2179,7 @@ namespace ZenviNia
         /// <param name="axis"></param>
         /// <param name="val"></param>
         /// <returns></returns>
-        public static List<StructLoad> allocateLoadAreaUniform(IStructList elems, StructLoadCase lc, AxisReference axisRef, bool projected, ZenviNia.Structure.AXIS axis, double val)
+        public static List<StructLoad> allocateLoadAreaUniform(IStructList elems, StructLoadCase lc, AxisReference axisRef, bool projected, ZenviNia.AXIS axis, double val)
         {
             if (LicenseCheck.CheckBasic() != LicenseCheck.Result.Valid)
             {
@@ -2188,7 +2193,7 @@ namespace ZenviNia
             var ids = list.getIDs(mModel.ModelRegistry.Lists);
             for (int i = 0; i < ids.Count; ++i)
             {
-                StructLoad l = new SAPLoadAreaUniform(ids[i], lc.ID, val, axisRef, projected, axis);
+                StructLoad l = new StructLoad2DFace(ids[i], lc.ID, axisRef, projected, axis, val);
                 l.ID = id;
                 l.Status = StructObj.STATUS.VIRTUALGH;
                 ret.Add(l);
@@ -2263,7 +2268,7 @@ namespace ZenviNia
                 // Each load takes the lowest free id. Ids stay distinct because each load is added
                 // before the next lookup.
                 var id = mModel.ModelRegistry.Loads.maxIndex(1);
-                StructLoad l = new SAPLoadNodeDisplacement(lc.ID, ni, dir, new Vector3d());
+                StructLoad l = new StructLoadNodeDisp(ni.ToString(), lc.ID, dir, new Vector3d());
                 l.ID = id;
                 mModel.ModelRegistry.Loads.Add(l);
                 ret.Add(l);
@@ -2315,7 +2320,7 @@ namespace ZenviNia
             validate();
             var ret = new List<StructLoad>();
             var id = mModel.ModelRegistry.Loads.maxIndex(1);
-            StructLoad l = new SAPLoadNodeDisplacement(lc.ID, node.ID, dir, new Vector3d());
+            StructLoad l = new StructLoadNodeDisp(node.ID.ToString(), lc.ID, dir, new Vector3d());
             l.ID = id;
             mModel.ModelRegistry.Loads.Add(l);
             ret.Add(l);
@@ -2351,7 +2356,7 @@ namespace ZenviNia
             for (int i = 0; i < lst.Count; ++i)
             {
                 var id = mModel.ModelRegistry.Loads.maxIndex(1);
-                StructLoad b = new SAPLoadBeamUDL(lc.ID, lst[i], axis, projected, dir, load);
+                StructLoad b = new StructLoadBeamUDL(lc.ID, lst[i], axis, projected, dir, load);
                 b.ID = id;
                 b.Status = StructObj.STATUS.VIRTUALGH;
                 mModel.ModelRegistry.Loads.Add(b);
@@ -2374,7 +2379,7 @@ namespace ZenviNia
         {
             validate();
             var id = mModel.ModelRegistry.Loads.maxIndex(1);
-            StructLoad bm = new SAPLoadBeamUDL(lc.ID, elem.ID, axis, projected, dir, load);
+            StructLoad bm = new StructLoadBeamUDL(lc.ID, elem.ID, axis, projected, dir, load);
             bm.ID = id;
             bm.Status = StructObj.STATUS.VIRTUALGH;
             mModel.ModelRegistry.Loads.Add(bm);
@@ -2403,7 +2408,7 @@ namespace ZenviNia
             var ces = al.getIDs(mModel.ModelRegistry.Lists);
             for (int i = 0; i < ces.Count; ++i)
             {
-                StructLoad bm = new SAPLoadBeamPatch(lc.ID, ces[i], axis, projected, dir, pos1, load1, pos2, load2);
+                StructLoad bm = new StructLoadBeamTrapezoid(lc.ID, ces[i], axis, projected, dir, pos1, load1, pos2, load2);
                 bm.ID = id;
                 bm.Status = StructObj.STATUS.VIRTUALGH;
                 mModel.ModelRegistry.Loads.Add(bm);
@@ -2431,7 +2436,7 @@ namespace ZenviNia
         {
             validate();
             var id = mModel.ModelRegistry.Loads.maxIndex(1);
-            StructLoad bm = new SAPLoadBeamPatch(lc.ID, elem.ID, axis, projected, dir, pos1, load1, pos2, load2);
+            StructLoad bm = new StructLoadBeamTrapezoid(lc.ID, elem.ID, axis, projected, dir, pos1, load1, pos2, load2);
             bm.ID = id;
             bm.Status = StructObj.STATUS.VIRTUALGH;
             mModel.ModelRegistry.Loads.Add(bm);
@@ -2615,7 +2620,7 @@ namespace ZenviNia
             for (int i = 0; i < ids.Count; ++i)
             {
                 var id = mModel.ModelRegistry.Loads.maxIndex(1);
-                StructLoad b = new SAPLoadBeamTemp(lc.ID, ids[i], load, type);
+                StructLoad b = new StructLoadBeamTemp(lc.ID, ids[i], load, type);
                 b.ID = id;
                 b.Status = StructObj.STATUS.VIRTUALGH;
                 mModel.ModelRegistry.Loads.Add(b);
@@ -2634,7 +2639,7 @@ namespace ZenviNia
         public static StructLoad allocateLoadBeamThermal(IStructBeam beam, StructLoadCase lc, StructLoadBeamTemp.TYPE type, double load)
         {
             validate();
-            StructLoad b = new SAPLoadBeamTemp(lc.ID, beam.ID, load, type);
+            StructLoad b = new StructLoadBeamTemp(lc.ID, beam.ID, load, type);
             var id = mModel.ModelRegistry.Loads.maxIndex(1);
             b.ID = id;
             mModel.ModelRegistry.Loads.Add(b);
@@ -2663,7 +2668,7 @@ namespace ZenviNia
             for (int i = 0; i < ids.Count; ++i)
             {
                 var id = mModel.ModelRegistry.Loads.maxIndex(1);
-                StructLoad b = new SAPLoadAreaTemp(lc.ID, ids[i], load, gradient);
+                StructLoad b = new AreaTemperatureLoad(lc.ID, ids[i], load, gradient);
                 b.ID = id;
                 b.Status = StructObj.STATUS.VIRTUALGH;
                 mModel.ModelRegistry.Loads.Add(b);
@@ -2687,7 +2692,7 @@ namespace ZenviNia
                     warn();
                 throw new Exception(Strings.message_SorryYourLicenceHasExpired + Strings.message_ForAssistanceContact);
             }
-            StructLoad b = new SAPLoadAreaTemp(lc.ID, area.ID, load, gradient);
+            StructLoad b = new AreaTemperatureLoad(lc.ID, area.ID, load, gradient);
             b.ID = mModel.ModelRegistry.Loads.maxIndex(1);
             mModel.ModelRegistry.Loads.Add(b);
             b.Status = StructObj.STATUS.VIRTUALGH;
@@ -2731,7 +2736,7 @@ namespace ZenviNia
                 var ssc = mModel.ModelRegistry.Sections[i];
                 if (ssc != null && string.Compare(ssc.Name, name, true) == 0)
                 {
-                    if (ssc.mProperties != null && ssc.mProperties.compareProfile(profile, ttol) && string.Compare(material.Name, ssc.Material, true) == 0)
+                    if (ssc.mSectProps != null && ssc.mSectProps.compareProfile(profile, ttol) && string.Compare(material.Name, ssc.Material, true) == 0)
                         return ssc;
                     throw new Exception(Strings.message_existingmatch + i + Strings.message_differenttopropertynameinpit + name);
                 }
@@ -2744,7 +2749,7 @@ namespace ZenviNia
             if (ret.setProfile(profile, name, 1.0))
             {
                 mModel.ModelRegistry.Sections.Add(ret);
-                ret.mFileName = filename;
+                ret.mImportFile = filename;
                 return ret;
             }
             return null;
@@ -2770,7 +2775,7 @@ namespace ZenviNia
                 var acs = mModel.ModelRegistry.Sections[i];
                 if (acs != null && string.Compare(acs.Name, name, true) == 0)
                 {
-                    if (bb != null && acs.mProperties != null && acs.mProperties.compareProfile(bb, ttol) && string.Compare(material.Name, acs.Material, true) == 0)
+                    if (bb != null && acs.mSectProps != null && acs.mSectProps.compareProfile(bb, ttol) && string.Compare(material.Name, acs.Material, true) == 0)
                         return acs;
                     throw new Exception(Strings.message_existingmatch + i + Strings.message_differenttopropertynameinpit + name);
                 }
@@ -2782,10 +2787,10 @@ namespace ZenviNia
             var id = mModel.ModelRegistry.Sections.maxIndex(prms.mLoID);
             var ret = new SAPSect(id, name, material, prms);
             ret.Status = StructObj.STATUS.VIRTUALGH;
-            ret.mProperties = bb;
-            ret.mFromProfile = false;
-            ret.mProfileText = profile;
-            ret.mFileName = filename;
+            ret.mSectProps = bb;
+            ret.mParseDef = false;
+            ret.mDef = profile;
+            ret.mImportFile = filename;
             mModel.ModelRegistry.Sections.Add(ret);
             return ret;
         }
@@ -2855,7 +2860,7 @@ namespace ZenviNia
             var id = mModel.ModelRegistry.Sections.maxIndex(prms.mLoID);
             var ret = new SAPSect(id, name, material, prms);
 
-            ret.mProperties = new StructBaseProperties(d, w, a, s2, s3, t, i22, i33, s22, s33, z22, z33, r2, r3);
+            ret.mSectProps = new StructBaseProperties(d, w, a, s2, s3, t, i22, i33, s22, s33, z22, z33, r2, r3);
 
             ret.Status = StructObj.STATUS.VIRTUALGH;
 
@@ -2874,9 +2879,9 @@ namespace ZenviNia
         {
             // Only the last section can be removed outright. Any other id is replaced by a dummy
             // placeholder, so later ids keep their positions.
-            if (id == mModel.ModelRegistry.Sections.Count)
+            if (id == mModel.ModelRegistry.Sections.Last)
             {
-                mModel.ModelRegistry.Sections.RemoveAt(id - 1);
+                mModel.ModelRegistry.Sections.Remove(id, false);
                 return;
             }
             var sap = new SAPSect(id);
@@ -2894,9 +2899,9 @@ namespace ZenviNia
             for (int i = 0; i < ids.Count; ++i)
             {
                 var n = ids[i];
-                if (n == mModel.ModelRegistry.Sections.Count)
+                if (n == mModel.ModelRegistry.Sections.Last)
                 {
-                    mModel.ModelRegistry.Sections.RemoveAt(n - 1);
+                    mModel.ModelRegistry.Sections.Remove(n, false);
                 }
                 else
                 {
@@ -3007,7 +3012,7 @@ namespace ZenviNia
                 for (int i = 1; i <= prev_lo; ++i)
                 {
                     var sc = (mModel.ModelRegistry.Materials[i]) as ZenviNia.Structure.SAP.SAPMaterialLibrary;
-                    if (sc != null && string.Compare(region, sc.mRegion, true) == 0 && string.Compare(name, sc.Name, true) == 0)
+                    if (sc != null && string.Compare(region, sc.Region, true) == 0 && string.Compare(name, sc.Name, true) == 0)
                         return sc;
                 }
             }
@@ -3061,7 +3066,7 @@ namespace ZenviNia
             validate();
             // The enum name is split on hyphens and must have exactly three parts. The last two
             // are joined without a separator to form the library name.
-            var names = (a.ToString()).Split(StructModelBase.String_Hyphen.ToCharArray());
+            var names = (a.ToString()).Split(Strings.String_Hyphen.ToCharArray());
             if (names.Length != 3)
                 return null;
             return allocateLibraryMaterial("", names[1] + names[2]);
@@ -3076,7 +3081,7 @@ namespace ZenviNia
         public static StructMaterial allocateColdFormed(ZenviNia.Structure.SAP.SapMaterial.SapMaterialStdColdFormed c)
         {
             validate();
-            var names = (c.ToString()).Split(StructModelBase.String_Hyphen.ToCharArray());
+            var names = (c.ToString()).Split(Strings.String_Hyphen.ToCharArray());
             // The name must have exactly two parts, and the second is the library name.
             if (names.Length != 2)
                 return null;
@@ -3091,7 +3096,7 @@ namespace ZenviNia
         public static StructMaterial allocateRebar(ZenviNia.Structure.SAP.SapMaterial.SapMaterialStdRebar r)
         {
             validate();
-            var names = (r.ToString()).Split(StructModelBase.String_Hyphen.ToCharArray());
+            var names = (r.ToString()).Split(Strings.String_Hyphen.ToCharArray());
             if (names.Length != 2)
                 return null;
             return allocateLibraryMaterial("", names[1]);
@@ -3105,7 +3110,7 @@ namespace ZenviNia
         public static StructMaterial allocateTendon(ZenviNia.Structure.SAP.SapMaterial.SapMaterialStdTendon t)
         {
             validate();
-            var names = (t.ToString()).Split(StructModelBase.String_Hyphen.ToCharArray());
+            var names = (t.ToString()).Split(Strings.String_Hyphen.ToCharArray());
             if (names.Length != 2)
                 return null;
             return allocateLibraryMaterial("", names[1]);
@@ -3143,7 +3148,7 @@ namespace ZenviNia
         /// <param name="p">Generator object</param>
         /// <param name="loID">The lowest id allocatable at the time of the call</param>
         /// <returns>The id given to the property</returns>
-        public static int allocate2dProp(SAPAreaProp p, int loID)
+        public static int allocate2dProp(SAPShell p, int loID)
         {
             validate();
             var lo = mModel.ModelRegistry.Props2D.maxIndex(loID);
@@ -3157,7 +3162,7 @@ namespace ZenviNia
         /// Create a template for a 2d generator and allocate it to the Etabs model, replacing the preexisting definition in the database
         /// </summary>
         /// <param name="p">Generator object</param>
-        public static void allocate2dProp(SAPAreaProp p)
+        public static void allocate2dProp(SAPShell p)
         {
             validate();
             // A non-zero id is kept, so adding may replace the property already stored under it.

@@ -1220,6 +1220,8 @@ internal static class StringTable
         { 12728, "not" }, // exclusion keyword of the search tree; must equal the trimmed 12822
         { 12740, " all" }, // written before a definition that starts with "not"
         { 12751, "The list is geometric." },
+        { 122728, "ApplyList" }, // guess: the list command, after the plug-in command prefix (ssiUtilListApply)
+        { 45649, "Applying lists needs a professional licence. " }, // before the evaluation notice (ssiUtilListApply.applyList)
         { 12777, "PB" }, // search key prefix: beam property
         { 12790, "PA" }, // search key prefix: area property
         { 12787, " G" }, // search key prefix: group

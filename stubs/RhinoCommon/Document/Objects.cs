@@ -69,6 +69,14 @@ namespace Rhino.DocObjects
 
     /// <summary>Which objects GetObjectList returns: hidden objects only when HiddenObjects is set.
     /// There are no lights or grips here.</summary>
+    /// <summary>A reference to a document object, as a getter returns it.</summary>
+    public class ObjRef
+    {
+        readonly RhinoObject m_object;
+        public ObjRef(RhinoObject obj) { m_object = obj; }
+        public RhinoObject Object() { return m_object; }
+    }
+
     public class ObjectEnumeratorSettings
     {
         public bool HiddenObjects { get; set; }

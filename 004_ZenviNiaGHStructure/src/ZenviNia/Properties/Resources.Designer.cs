@@ -144,6 +144,13 @@ namespace ZenviNia.Properties {
             }
         }
         
+        internal static System.Drawing.Icon ggIcon {
+            get {
+                object obj = ResourceManager.GetObject("ggIcon", resourceCulture);
+                return ((System.Drawing.Icon)(obj));
+            }
+        }
+        
         internal static System.Drawing.Bitmap ListCreate {
             get {
                 object obj = ResourceManager.GetObject("ListCreate", resourceCulture);

@@ -16,6 +16,7 @@ namespace GGContentShare
         internal static string String_Separator => "\n";
         internal static string String_Grid => "Grid";
         internal static string String_List => "List";
+        internal static string String_Hyphen => "_";
 
         internal static string message_LicenceWarning => "This copy of the plug-in has no valid licence, so its functions are not available.";
         internal static string message_LicenceWarningEnd => " Until a licence is activated, each function reports this when it is used.";

@@ -118,13 +118,13 @@ namespace ZenviNia.IFC {
       if (precise) {
         if (mProfileCurve == null) {
           var psecPrecise = new Structure.Props.StructPropSec(0, mProfileName) {
-            UseOffset = false,
-            Properties = GetProperties(),
-            InsertPoint = isParameterized() ? ZenviNia.Structure.Props.InsertPoint.TOPMID : ZenviNia.Structure.Props.InsertPoint.MID
+            // UseOffset = false: no such setting; the insert point alone places the outline.
+            mSectProps = GetProperties(),
+            IP = isParameterized() ? ZenviNia.Structure.Props.InsertPoint.TOPMID : ZenviNia.Structure.Props.InsertPoint.MID
           };
           psecPrecise.initSection(true);
           if (psecPrecise == null) return null;
-          Curve pcPrecise = psecPrecise.getOuterCurve();
+          Curve pcPrecise = psecPrecise.getOuterProfileCurve();
           if (pcPrecise == null) return null;
           // Section outlines are built in XY, and this change of basis maps them into the model's
           // profile plane before the profile's own placement is applied.
@@ -143,13 +143,13 @@ namespace ZenviNia.IFC {
         Polyline poly = getPolyline(false);
         if (poly == null) {
           var psec = new Structure.Props.StructPropSec(0, mProfileName) {
-            UseOffset = false,
-            Properties = GetProperties(),
-            InsertPoint = isParameterized() ? ZenviNia.Structure.Props.InsertPoint.TOPMID : ZenviNia.Structure.Props.InsertPoint.MID
+            // UseOffset = false: no such setting; the insert point alone places the outline.
+            mSectProps = GetProperties(),
+            IP = isParameterized() ? ZenviNia.Structure.Props.InsertPoint.TOPMID : ZenviNia.Structure.Props.InsertPoint.MID
           };
           psec.initSection(true);
           if (psec == null) return null;
-          pc = psec.getOuterCurve();
+          pc = psec.getOuterProfileCurve();
           if (pc == null) return null;
           pc.Transform(Rhino.Geometry.Transform.ChangeBasis(Rhino.Geometry.Plane.WorldXY, Rhino.Geometry.Plane.WorldYZ));
           Transform tr = this.Transform;
@@ -221,13 +221,13 @@ namespace ZenviNia.IFC {
     }
     protected virtual void fillProfileCurves(bool precise) {
       Structure.Props.StructPropSec psec = new Structure.Props.StructPropSec(0, mProfileName) {
-        UseOffset = false,
-        Properties = GetProperties(),
-        InsertPoint = isParameterized() ? ZenviNia.Structure.Props.InsertPoint.TOPMID : ZenviNia.Structure.Props.InsertPoint.MID
+        // UseOffset = false: no such setting; the insert point alone places the outline.
+        mSectProps = GetProperties(),
+        IP = isParameterized() ? ZenviNia.Structure.Props.InsertPoint.TOPMID : ZenviNia.Structure.Props.InsertPoint.MID
       };
       psec.initSection(true);
       if (psec == null) return;
-      mCurves = psec.getCurves();
+      mCurves = psec.getProfileCurves();
       if (mCurves == null) return;
       Transform tr = this.Transform;
       // Section curves come out in SI units, so they are divided by ScaleSI to get back to model

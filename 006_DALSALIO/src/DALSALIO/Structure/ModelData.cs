@@ -45,6 +45,9 @@ namespace ZenviNia.Structure
         internal readonly StructureArray<StructLoads.ResponseSpectra> ResponseSpectra;
         internal readonly StructureArray<SAP.SAPUniformLoadSet> UniformLoadSets;
         internal readonly StructureArray<SAP.SAPMassSource> MassSources;
+        internal readonly StructureArray<Props.StructPropSpacer> Spacers;
+        internal readonly StructureArray<Props.StructSoapStress1D> SoapStresses1D;
+        internal readonly StructureArray<Props.StructSoapStress2D> SoapStresses2D;
 
         internal ModelData(StructureModel model, double tol)
         {
@@ -76,6 +79,9 @@ namespace ZenviNia.Structure
             ResponseSpectra = new StructureArray<StructLoads.ResponseSpectra>(model);
             UniformLoadSets = new StructureArray<SAP.SAPUniformLoadSet>(model);
             MassSources = new StructureArray<SAP.SAPMassSource>(model);
+            Spacers = new StructureArray<Props.StructPropSpacer>(model);
+            SoapStresses1D = new StructureArray<Props.StructSoapStress1D>(model);
+            SoapStresses2D = new StructureArray<Props.StructSoapStress2D>(model);
         }
 
         /// <summary>
@@ -111,6 +117,9 @@ namespace ZenviNia.Structure
             foreach (StructLoads.ResponseSpectra o in copy.ResponseSpectra) ResponseSpectra.Add(o);
             foreach (SAP.SAPUniformLoadSet o in copy.UniformLoadSets) UniformLoadSets.Add(o);
             foreach (SAP.SAPMassSource o in copy.MassSources) MassSources.Add(o);
+            foreach (Props.StructPropSpacer o in copy.Spacers) Spacers.Add(o);
+            foreach (Props.StructSoapStress1D o in copy.SoapStresses1D) SoapStresses1D.Add(o);
+            foreach (Props.StructSoapStress2D o in copy.SoapStresses2D) SoapStresses2D.Add(o);
         }
 
         /// <summary>
@@ -224,6 +233,16 @@ namespace ZenviNia.Structure
         internal bool RemoveNode(int id, bool removeHigher)
         {
             return Nodes.Remove(id, removeHigher);
+        }
+
+        /// <summary>
+        /// Removes the node, frame or area drawn as the Rhino object uuid.
+        /// </summary>
+        internal void removeByGuid(System.Guid uuid)
+        {
+            foreach (FrameSection n in Nodes) if (n.Guid == uuid) { RemoveNode(n.ID, false); return; }
+            foreach (StructElem e in Elements2) if (e.Guid == uuid) { RemoveFrame(e, false); return; }
+            foreach (SAP.SAPArea a in Areas) if (a.Guid == uuid) { RemoveArea(a, false); return; }
         }
     }
 }

@@ -25,6 +25,12 @@ namespace ZenviNia.Structure
         internal ModelData ModelRegistry;
         internal ModelLayers layers = new ModelLayers();
         /// <summary>
+        /// valroLixUtil's settings of the model: the Grasshopper document it serves, whether a solve
+        /// starts a new analysis model, copies its summary to the clipboard, and names objects by id.
+        /// </summary>
+        internal ulong ID;
+        internal bool NewModel, ClipboardSummary, UpdateTags = true;
+        /// <summary>
         /// What the model shows beside its drawing: labels, contours, orientation frames.
         /// </summary>
         internal StructModelView mModelPointsModelView;

@@ -186,19 +186,19 @@ namespace ZenviNia.Structure.Props
 
         /// <summary>
         /// Fills each constant still zero from the outline: area and second moments exactly for
-        /// polygons (curved loops are sampled), torsion by Saint-Venant's A^4 / (4 pi^2 Ip).
+        /// polygons (curved loops are sampled), torsion by Saint-Venant's A^4 / (4 pi^2 Ip). A loop
+        /// starting inside the first loop is a void.
         /// </summary>
         internal virtual void computeAttributes()
         {
             List<Curve> loops = outline(true);
             if (loops == null || loops.Count == 0)
                 return;
+            List<Polyline> pls = loops.Select(c => { Polyline p; return c.TryGetPolyline(out p) ? p : new Polyline(Enumerable.Range(0, 129).Select(i => c.PointAtNormalizedLength(i / 128.0))); }).ToList();
             double a = 0, sy = 0, sz = 0, iy = 0, iz = 0;
-            for (int k = 0; k < loops.Count; k++)
+            for (int k = 0; k < pls.Count; k++)
             {
-                Polyline pl;
-                if (!loops[k].TryGetPolyline(out pl))
-                    pl = new Polyline(Enumerable.Range(0, 129).Select(i => loops[k].PointAtNormalizedLength(i / 128.0)));
+                Polyline pl = pls[k];
                 double la = 0, ly = 0, lz = 0, lyy = 0, lzz = 0;
                 for (int i = 0; i + 1 < pl.Count; i++)
                 {
@@ -206,8 +206,8 @@ namespace ZenviNia.Structure.Props
                     la += c / 2; ly += (y0 + y1) * c / 6; lz += (z0 + z1) * c / 6;
                     lyy += (y0 * y0 + y0 * y1 + y1 * y1) * c / 12; lzz += (z0 * z0 + z0 * z1 + z1 * z1) * c / 12;
                 }
-                // Outer loop adds and voids subtract, whichever way a loop runs.
-                double f = (k == 0 ? 1 : -1) * Math.Sign(la);
+                // Solid loops add and voids subtract, whichever way a loop runs.
+                double f = (k > 0 && inside(pls[0], pl[0]) ? -1 : 1) * Math.Sign(la);
                 a += f * la; sy += f * ly; sz += f * lz; iz += f * lyy; iy += f * lzz;
             }
             if (a <= 0)
@@ -216,6 +216,18 @@ namespace ZenviNia.Structure.Props
             if (Iyy == 0) Iyy = iy - sz * sz / a;
             if (Izz == 0) Izz = iz - sy * sy / a;
             if (It == 0) It = Math.Pow(a, 4) / (4 * Math.PI * Math.PI * (iy - sz * sz / a + iz - sy * sy / a));
+        }
+
+        /// <summary>
+        /// Whether the point lies inside the closed polyline (in Y, Z).
+        /// </summary>
+        static bool inside(Polyline pl, Point3d p)
+        {
+            bool c = false;
+            for (int i = 0, j = pl.Count - 1; i < pl.Count; j = i++)
+                if ((pl[i].Z > p.Z) != (pl[j].Z > p.Z) && p.Y < (pl[j].Y - pl[i].Y) * (p.Z - pl[i].Z) / (pl[j].Z - pl[i].Z) + pl[i].Y)
+                    c = !c;
+            return c;
         }
 
         /// <summary>

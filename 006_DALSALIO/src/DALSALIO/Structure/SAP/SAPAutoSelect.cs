@@ -84,6 +84,24 @@ namespace ZenviNia.Structure.SAP
       base.initSection(genGeometry);
     }
 
+    /// <summary>
+    /// Writes the list into the auto select table: one row per candidate, the first also naming
+    /// the starting section (the median when no initial index is in range).
+    /// </summary>
+    internal bool WriteFrameGroups(double factorL, double factorF, BasicPipeTable writer)
+    {
+      for (int i = 0; i < mCandidateIDs.Count; i++)
+      {
+        StructPropSec sec = ProjectContext.ModelRegistry.Sections[mCandidateIDs[i]];
+        TableRow row = writer.AddRow();
+        row[StringTable.Lookup(47402)] = Name;
+        if (i == 0)
+          row[StringTable.Lookup(47340)] = mInitialIndex >= 0 && mInitialIndex < mCandidateIDs.Count ? ProjectContext.ModelRegistry.Sections[mCandidateIDs[mInitialIndex]]?.Name ?? "" : StringTable.Get(11662);
+        row[StringTable.Lookup(47352)] = sec == null ? "" : sec.Name;
+      }
+      return true;
+    }
+
     internal SAPAutoSelect.Type mSelectType = SAPAutoSelect.Type.STEEL;
 
     internal List<int> mCandidateIDs = new List<int>();

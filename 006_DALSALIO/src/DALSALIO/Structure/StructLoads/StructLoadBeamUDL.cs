@@ -33,6 +33,14 @@ namespace ZenviNia.Structure.StructLoads
             return applyToEach((name, pattern) => model.FrameObj.SetLoadDistributed(name, pattern, type, dir, 0, 1, v, v, csys, true, false, StructObj.DefaultItemType));
         }
 
+        /// <summary>
+        /// The frame of a load on one frame; null for a list load or outside a model.
+        /// </summary>
+        internal ZenviNia.Structure.Elements.StructElem Element()
+        {
+            return ProjectContext?.ModelRegistry.Elements2[mAppliedTo];
+        }
+
         internal static StructLoadBeamUDL Parse(string str) => 
             parseFields(getFields(str));
 

@@ -22,14 +22,14 @@ namespace ZenviNia.Structure.SAP
                 {
                     // A story at elevation zero is written under the name "Base" instead of its
                     // own name.
-                    string storyname = ProjectContext.Model.Stories.getByID(ls.Stories[i]).mElevation == 0 ? "Base" : ProjectContext.Model.Stories.getByID(ls.Stories[i]).Name;
+                    string storyname = ProjectContext.ModelRegistry.Levels.getByID(ls.Stories[i]).mElevation == 0 ? "Base" : ProjectContext.ModelRegistry.Levels.getByID(ls.Stories[i]).Name;
                     TableRow row = table.AddRow();
                     row[StringTable.Lookup(55899)] = Name;
                     // The row index restarts at 1 for every loadset, so the second loadset's first
                     // story is numbered 1 again.
                     row[StringTable.Lookup(50188)] = (i + 1).ToString();
                     row[StringTable.Lookup(50178)] = storyname;
-                    row[StringTable.Lookup(50236)] = ProjectContext.Model.Diaphragms.getByID(ls.Diaphragms[i]).Name;
+                    row[StringTable.Lookup(50236)] = ProjectContext.ModelRegistry.Constraints.getByID(ls.Diaphragms[i]).Name;
                     // An empty force list writes "0" for every story. A non-empty list is indexed
                     // by story position and scaled by fc only.
                     row[StringTable.Lookup(50253)] = ls.ForceX.Count < 1 ? "0" : (ls.ForceX[i] * fc).ToString(ggBasic.niDOT);
@@ -131,9 +131,9 @@ namespace ZenviNia.Structure.SAP
             MappedSectionTable table = new MappedSectionTable(model);
             table.LoadRowsFromDatabase();
             // A top story id of 0 selects the model's top story.
-            string topStoryName = mTopStoryId == 0 ? BuildingStory.GetTopStoryName(ProjectContext) : ProjectContext.Model.Stories.getByID(mTopStoryId).Name;
+            string topStoryName = mTopStoryId == 0 ? BuildingStory.GetTopStoryName(ProjectContext) : ProjectContext.ModelRegistry.Levels.getByID(mTopStoryId).Name;
             // A bottom id of 0, or an id that names the base story, both resolve to "Base".
-            string bottomStoryName = mBottomStoryId == 0 || BuildingStory.IsBaseStory(ProjectContext, mBottomStoryId) ? "Base" : ProjectContext.Model.Stories.getByID(mBottomStoryId).Name;
+            string bottomStoryName = mBottomStoryId == 0 || BuildingStory.IsBaseStory(ProjectContext, mBottomStoryId) ? "Base" : ProjectContext.ModelRegistry.Levels.getByID(mBottomStoryId).Name;
             // With overrides present, there is one row per overridden story and diaphragm. The
             // direction, eccentricity and coefficient settings are written only on the first of
             // these rows. Without overrides, all settings go on a single row.
@@ -145,8 +145,8 @@ namespace ZenviNia.Structure.SAP
                     row[StringTable.Lookup(18481)] = Name;
                     row[StringTable.Lookup(18508)] = StringTable.Lookup(18501);
                     SAPEccentricityOverride target = mEccOverwrites[i];
-                    row[StringTable.Lookup(18498)] = BuildingStory.IsBaseStory(ProjectContext, target.BuildingStory) ? "Base" : ProjectContext.Model.Stories.getByID(target.BuildingStory).Name;
-                    row[StringTable.Lookup(18520)] = ProjectContext.Model.Diaphragms.getByID(target.Diaphragm).Name;
+                    row[StringTable.Lookup(18498)] = BuildingStory.IsBaseStory(ProjectContext, target.BuildingStory) ? "Base" : ProjectContext.ModelRegistry.Levels.getByID(target.BuildingStory).Name;
+                    row[StringTable.Lookup(18520)] = ProjectContext.ModelRegistry.Constraints.getByID(target.Diaphragm).Name;
                     // The override length is scaled by SF. Numbers here use culture-dependent
                     // ToString, unlike the wind export.
                     row[StringTable.Lookup(36202)] = (target.OverwriteLength * SF).ToString();
@@ -477,8 +477,8 @@ namespace ZenviNia.Structure.SAP
             table.LoadRowsFromDatabase();
             // The story range follows the same rules as the seismic pattern: a top id of 0 means
             // the top story, and a bottom id of 0 or the base story means "Base".
-            string topStoryName = mTopStoryId == 0 ? BuildingStory.GetTopStoryName(ProjectContext) : ProjectContext.Model.Stories.getByID(mTopStoryId).Name;
-            string bottomStoryName = mBottomStoryId == 0 || BuildingStory.IsBaseStory(ProjectContext, mBottomStoryId) ? "Base" : ProjectContext.Model.Stories.getByID(mBottomStoryId).Name;
+            string topStoryName = mTopStoryId == 0 ? BuildingStory.GetTopStoryName(ProjectContext) : ProjectContext.ModelRegistry.Levels.getByID(mTopStoryId).Name;
+            string bottomStoryName = mBottomStoryId == 0 || BuildingStory.IsBaseStory(ProjectContext, mBottomStoryId) ? "Base" : ProjectContext.ModelRegistry.Levels.getByID(mBottomStoryId).Name;
             // The row is created directly and added to Rows, rather than through AddRow.
             TableRow row = new TableRow(table);
             table.Rows.Add(row);

@@ -16,15 +16,15 @@ internal class AreaTemperatureLoad : ZenviNia.Structure.StructLoads.StructLoad
       mID = appliedTo;
       mGradient = gradient;
    }
-   internal override bool ApplyToModel(ETABSv1.cSapModel model, double lengthFactor, double scale)
+   internal override bool AddToModel(ETABSv1.cSapModel model, double lengthFactor, double scale)
    {
       // A missing area skips the load and returns false.
-      ZenviNia.Structure.SAP.SAPArea area = ProjectContext.Model.mAreaObj[mID];
+      ZenviNia.Structure.SAP.SAPArea area = ProjectContext.ModelRegistry.Areas[mID];
       if (area == null)
          return false;
       // The type is 3 when mGradient is set and 1 otherwise; an empty pattern name is passed for
       // the temperature pattern, and the load replaces any existing one rather than adding to it.
-      model.AreaObj.SetLoadTemperature(area.Name, ProjectContext.Model.mLoadPattern[mLoadPatternId].Name, (mGradient ? 3 : 1), mValue, "", false, ZenviNia.Structure.StructObj.DefaultItemType);
+      model.AreaObj.SetLoadTemperature(area.Name, ProjectContext.ModelRegistry.LoadPatterns[mCaseId].Name, (mGradient ? 3 : 1), mLoad, "", false, ZenviNia.Structure.StructObj.DefaultItemType);
       return true;
    }
 }
@@ -39,28 +39,28 @@ namespace ZenviNia.Structure.SAP
    {
       internal SAPLoadAreaUniform(int id, int appliedTo, double load, StructLoads.AxisReference axisRef, bool projected, AXIS dir) : base(id, appliedTo, axisRef, projected, dir, load)
       { }
-      internal override bool ApplyToModel(ETABSv1.cSapModel model, double lengthFactor, double scale)
+      internal override bool AddToModel(ETABSv1.cSapModel model, double lengthFactor, double scale)
       {
-         SAPArea area = ProjectContext.Model.mAreaObj[mAppliedTo];
+         SAPArea area = ProjectContext.ModelRegistry.Areas[mAppliedTo];
          if (area == null)
             return false;
          // The value is scaled and divided by the length factor squared because it is a per-area
          // quantity, e.g. 5 with scale 1 and length factor 1000 gives 5e-6.
-         double val = mValue * scale / lengthFactor / lengthFactor;
+         double val = mLoad * scale / lengthFactor / lengthFactor;
          int direction;
          string direct = "Local";
          // The LOCAL axis reference maps to codes 1 to 3, yet it is sent with the "Global" system
          // string.
          if (mAxisRef == StructLoads.AxisReference.LOCAL)
          {
-            direction = (mDir == DIRECTION.X ? 1 : (mDir == DIRECTION.Y ? 2 : 3));
+            direction = (mDirection == DIRECTION.X ? 1 : (mDirection == DIRECTION.Y ? 2 : 3));
             direct = "Global";
          }
          else if (mProjected)
-            direction = (mDir == DIRECTION.X ? 7 : (mDir == DIRECTION.Y ? 8 : 9));
+            direction = (mDirection == DIRECTION.X ? 7 : (mDirection == DIRECTION.Y ? 8 : 9));
          else
-            direction = (mDir == DIRECTION.X ? 4 : (mDir == DIRECTION.Y ? 5 : 6));
-         model.AreaObj.SetLoadUniform(area.Name, ProjectContext.Model.mLoadPattern[mLoadPatternId].Name, val, direction, false, direct, StructObj.DefaultItemType);
+            direction = (mDirection == DIRECTION.X ? 4 : (mDirection == DIRECTION.Y ? 5 : 6));
+         model.AreaObj.SetLoadUniform(area.Name, ProjectContext.ModelRegistry.LoadPatterns[mCaseId].Name, val, direction, false, direct, StructObj.DefaultItemType);
          return true;
       }
       /// <summary>
@@ -68,20 +68,20 @@ namespace ZenviNia.Structure.SAP
       /// </summary>
       internal override void ApplyToIfcModel(IfcStructuralAnalysisModel model, IfcStructuralLoadCase lc)
       {
-         SAPArea area = ProjectContext.Model.mAreaObj[mAppliedTo];
+         SAPArea area = ProjectContext.ModelRegistry.Areas[mAppliedTo];
          if (area == null)
             return;
-         IfcStructuralSurfaceMember member = area.mHostObject as IfcStructuralSurfaceMember;
+         IfcStructuralSurfaceMember member = area.mIfcStructuralMember as IfcStructuralSurfaceMember;
          if (member == null)
             return;
          IfcStructuralLoadPlanarForce slp = new IfcStructuralLoadPlanarForce(model.Database) { Name = Name };
          // Only one component is set; a direction other than X, Y or Z leaves the force empty.
-         if (mDir == DIRECTION.X)
-            slp.PlanarForceX = mValue;
-         else if (mDir == DIRECTION.Y)
-            slp.PlanarForceY = mValue;
-         else if (mDir == DIRECTION.Z)
-            slp.PlanarForceZ = mValue;
+         if (mDirection == DIRECTION.X)
+            slp.PlanarForceX = mLoad;
+         else if (mDirection == DIRECTION.Y)
+            slp.PlanarForceY = mLoad;
+         else if (mDirection == DIRECTION.Z)
+            slp.PlanarForceZ = mLoad;
          // The global flag is the inverse of the LOCAL axis reference.
          lc.addStructuralActivity(Name, new List<IfcStructuralSurfaceMember>() { member }, slp, !(mAxisRef == StructLoads.AxisReference.LOCAL), mProjected, new List<int>());
       }
@@ -91,7 +91,7 @@ namespace ZenviNia.Structure.SAP
       public class PatternAndLoad
       {
          private int mLoadPattern = 0;
-         private double mValue = 0;
+         private double mLoad = 0;
          private string mName = "";
          private IfcStructuralLoadPlanarForce mSP = null;
          /// <summary>
@@ -100,7 +100,7 @@ namespace ZenviNia.Structure.SAP
          public PatternAndLoad(int caseID, double load, string name)
          {
             mLoadPattern = caseID;
-            mValue = load;
+            mLoad = load;
             mName = name;
          }
          internal IfcStructuralLoadPlanarForce GetPlanarForce(DatabaseIfc db)
@@ -114,7 +114,7 @@ namespace ZenviNia.Structure.SAP
                   Name = mName
                };
                // The value is negated into Z, so a positive load acts downward.
-               mSP.PlanarForceZ = -mValue;
+               mSP.PlanarForceZ = -mLoad;
             }
             return mSP;
          }
@@ -123,7 +123,7 @@ namespace ZenviNia.Structure.SAP
             get { return mLoadPattern; }
             set { mLoadPattern = value; }
          }
-         internal double LoadValue { get { return mValue; } set { mValue = value;} }
+         internal double LoadValue { get { return mLoad; } set { mLoad = value;} }
          internal string LoadName { get { return mName; } set { mName = value; } }
       }
       public List<PatternAndLoad> PatternValues = new List<PatternAndLoad>();
@@ -150,23 +150,23 @@ namespace ZenviNia.Structure.SAP
       /// </summary>
       internal override void ApplyToIfcModel(IfcStructuralAnalysisModel model, IfcStructuralLoadCase lc)
       {
-         SAPArea area = ProjectContext.Model.mAreaObj[mAppliedTo];
+         SAPArea area = ProjectContext.ModelRegistry.Areas[mAppliedTo];
          if (area == null)
             return;
-         IfcStructuralSurfaceMember member = area.mHostObject as IfcStructuralSurfaceMember;
+         IfcStructuralSurfaceMember member = area.mIfcStructuralMember as IfcStructuralSurfaceMember;
          if (member == null)
             return;
          // A missing load set skips the assignment.
-         SAPUniformLoadSet sls = ProjectContext.Model.mUniformLoadSet[mLoadSet];
+         SAPUniformLoadSet sls = ProjectContext.ModelRegistry.UniformLoadSets[mLoadSet];
          if (sls == null)
             return;
          foreach (var pav in sls.PatternValues)
          {
             // Each pattern index must resolve; a missing pattern leads to a null dereference.
-            SAPLoadPattern p = ProjectContext.Model.mLoadPattern[pav.LoadPatternIndex];
+            SAPLoadPattern p = ProjectContext.ModelRegistry.LoadPatterns[pav.LoadPatternIndex];
             IfcStructuralLoadPlanarForce fe = pav.GetPlanarForce(model.Database);
             // The activity is added as global and not projected.
-            p.IfcLoadCase.addStructuralActivity(Name, new List<IfcStructuralSurfaceMember>() { member }, fe, true, false, new List<int>());
+            p.mLoadGroup.addStructuralActivity(Name, new List<IfcStructuralSurfaceMember>() { member }, fe, true, false, new List<int>());
          }
       }
    }

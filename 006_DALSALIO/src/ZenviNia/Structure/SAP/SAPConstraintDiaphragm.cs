@@ -25,14 +25,14 @@ namespace ZenviNia.Structure.SAP
             // The diaphragm is defined first so that the point and area assignments below can
             // refer to it by name. Its return code is not checked.
             int ret = model.Diaphragm.SetDiaphragm(Name, SemiRigid);
-            StructList nodeList = ProjectContext.Model.mLists[ListId];
-            StructList listArea = ProjectContext.Model.mLists[AreaListId];
+            StructList nodeList = ProjectContext.ModelRegistry.Lists[ListId];
+            StructList listArea = ProjectContext.ModelRegistry.Lists[AreaListId];
             // Null lists and null nodes or areas are skipped, and the method still returns true.
             if(nodeList != null)
             {
                 foreach (int nodeInd in nodeList.mPointIds)
                 {
-                    StructNode node = ProjectContext.Model.mNodes[nodeInd];
+                    StructNode node = ProjectContext.ModelRegistry.Nodes[nodeInd];
                     if (node != null)
                         model.PointObj.SetDiaphragm(node.Name, eDiaphragmOption.DefinedDiaphragm, Name);
                 }
@@ -42,7 +42,7 @@ namespace ZenviNia.Structure.SAP
             {
                 foreach (int areaInd in listArea.mAreaIds)
                 {
-                    SAPArea area = ProjectContext.Model.mAreas[areaInd];
+                    SAPArea area = ProjectContext.ModelRegistry.Areas[areaInd];
                     if (area != null)
                         model.AreaObj.SetDiaphragm(area.Name, Name);
                 }

@@ -62,7 +62,7 @@ namespace ZenviNia.Structure.SAP
         /// SetCase must run first: every later call finds the case by Name, so it has to exist
         /// before they are made. m_dScale is not used here.
         /// </summary>
-        internal override bool ApplyToModel(cSapModel m_model, double m_dScale)
+        internal override bool AddToModel(cSapModel m_model, double m_dScale)
         {
             int res = m_model.LoadCases.StaticNonlinear.SetCase(Name);
             if (ConditionsAndFactors.Count > 0)
@@ -77,7 +77,7 @@ namespace ZenviNia.Structure.SAP
                     // Patterns are looked up in the shared project model by the stored key, so a
                     // pattern missing from that collection makes the indexer fail before any loads
                     // are sent.
-                    SAPLoadPattern lp = ProjectContext.Model.loadPatterns[paf.Pattern];
+                    SAPLoadPattern lp = ProjectContext.ModelRegistry.LoadPatterns[paf.Pattern];
                     loadName[i] = lp.Name;
                     // Every entry is sent as type "Load", so patterns are always applied as load
                     // patterns and never as other cases.
@@ -158,7 +158,7 @@ namespace ZenviNia.Structure.SAP
         /// Case-level settings are sent before the stages. The stage definitions must exist before
         /// each stage's details are written.
         /// </summary>
-        internal override bool ApplyToModel(cSapModel m_model, double m_dScale)
+        internal override bool AddToModel(cSapModel m_model, double m_dScale)
         {
             int res = m_model.LoadCases.StaticNonlinearStaged.SetCase(Name);
             if (MassSource != null)

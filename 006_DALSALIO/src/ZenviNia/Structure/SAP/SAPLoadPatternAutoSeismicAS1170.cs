@@ -89,13 +89,13 @@ namespace ZenviNia.Structure.SAP
          aw.LoadRowsFromDatabase();
          // A bottom id of 0, or one that is the base story, maps to "Base"; any other id must
          // exist in the story list, or the Name lookup fails.
-         string end = mBottomStoryId == 0 || BuildingStory.IsBaseStory(ProjectContext, mBottomStoryId) ? "Base" : ProjectContext.Model.mBuildingStory.getByID(mBottomStoryId).Name;
+         string end = mBottomStoryId == 0 || BuildingStory.IsBaseStory(ProjectContext, mBottomStoryId) ? "Base" : ProjectContext.ModelRegistry.Levels.getByID(mBottomStoryId).Name;
          // A top id of 0 takes the model's top story; a nonzero id must exist.
-         string topStory = mTopStoryId == 0 ? BuildingStory.GetTopStoryName(ProjectContext) : ProjectContext.Model.mBuildingStory.getByID(mTopStoryId).Name;
+         string topStory = mTopStoryId == 0 ? BuildingStory.GetTopStoryName(ProjectContext) : ProjectContext.ModelRegistry.Levels.getByID(mTopStoryId).Name;
          TableRow param = new TableRow(aw);
          // The row is added before its cells are filled; it is written only when WriteToDatabase
          // runs.
-         aw.Parameters.Add(param);
+         aw.Rows.Add(param);
          param["LPNAME"] = Name;
          param[StringTable.Lookup(21585)] = "NO";
          param["DIR"] = mXDir ? "YES" : "NO";

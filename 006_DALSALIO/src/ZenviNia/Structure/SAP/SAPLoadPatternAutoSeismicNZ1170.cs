@@ -88,10 +88,10 @@ namespace ZenviNia.Structure.SAP
          // Loads existing rows so that saving keeps them.
          aw.LoadRowsFromDatabase();
          // A bottom id of 0 or the base story gives "Base"; any other id must resolve to a story.
-         string end = mBottomStoryId == 0 || BuildingStory.IsBaseStory(ProjectContext, mBottomStoryId) ? "Base" : ProjectContext.Model.mBuildingStory.getByID(mBottomStoryId).Name;
-         string topStory = mTopStoryId == 0 ? BuildingStory.GetTopStoryName(ProjectContext) : ProjectContext.Model.mBuildingStory.getByID(mTopStoryId).Name;
+         string end = mBottomStoryId == 0 || BuildingStory.IsBaseStory(ProjectContext, mBottomStoryId) ? "Base" : ProjectContext.ModelRegistry.Levels.getByID(mBottomStoryId).Name;
+         string topStory = mTopStoryId == 0 ? BuildingStory.GetTopStoryName(ProjectContext) : ProjectContext.ModelRegistry.Levels.getByID(mTopStoryId).Name;
          TableRow param = new TableRow(aw);
-         aw.Parameters.Add(param);
+         aw.Rows.Add(param);
          param["LPNAME"] = Name;
          param[StringTable.Lookup(21783)] = "NO";
          param["DIR"] = mXDir ? "YES" : "NO";

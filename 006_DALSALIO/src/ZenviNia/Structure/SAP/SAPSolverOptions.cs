@@ -33,7 +33,7 @@ namespace ZenviNia.Structure.SAP
             // A null stiffness case leaves the name empty, and ToString then leaves out the
             // stiffness entry.
             if (stiffCase != null)
-                StiffnessCaseName = stiffCase.Label;
+                StiffnessCaseName = stiffCase.Name;
         }
         public override string ToString()
         {

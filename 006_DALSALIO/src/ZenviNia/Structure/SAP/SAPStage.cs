@@ -16,7 +16,7 @@ namespace ZenviNia.Structure.SAP
         internal string Comment;
         internal List<SAPStageOperation> Operations = new List<SAPStageOperation>();
         public SAPStage() : base() { }
-        public SAPStage(int id, string name, List<SAPStageOperation> operations, double duration, string comment, bool output): base(id, name)
+        public SAPStage(int id, string name, List<SAPStageOperation> operations, double duration, string comment, bool output): base(id, name, System.Drawing.Color.Empty, "")
         { 
             Operations = operations;
             Duration = duration;

@@ -59,30 +59,30 @@ namespace ZenviNia.Structure.SAP
 					BasicGridTable h = new BasicGridTable(model);
 					// The table can only be used when the bake factory lists its hook as allowed.
 					// Otherwise the bake stops and false is returned.
-					if (cib.allowedTypes.Contains(h.HOOKNAME))
-						h.Load();
+					if (cib.allowedTypes.Contains(h.TableKey))
+						h.LoadRowsFromDatabase();
 					else
 					{
-						ggBasic.printMessage("ShrinkAndCreepMaterialProperties hook is not yet installed.  Please install hook (" + h.HOOKFILE);
+						ggBasic.printMessage("ShrinkAndCreepMaterialProperties hook is not yet installed.  Please install hook (" + h.Name);
 						return false;
 					}
-					TableRow ifqpt = h.GetRow(StringTable.Lookup(22284), Name);
+					TableRow ifqpt = h.FindRow(StringTable.Lookup(22284), Name);
 					// Values are written as text in the current culture's number format.
 					ifqpt["ShrinkBase"] = td.RelativeHumidity.ToString();
 					ifqpt["ShrinkStart"] = td.ShrinkageStart.ToString();
 					// For example, class N is written as "CEMENT_CLASS_N".
 					ifqpt["CementMnemonic"] = "CEMENT_CLASS_"+td.mCementClass.ToString();
 					// This table is applied before the second table is loaded.
-					h.Apply(true);
+					h.WriteToDatabase(true);
 					BasicMassTable h2 = new BasicMassTable(model);
-					if (cib.allowedTypes.Contains(h2.HOOKNAME))
-						h2.Load();
+					if (cib.allowedTypes.Contains(h2.TableKey))
+						h2.LoadRowsFromDatabase();
 					else
 					{
-						ggBasic.printMessage("ShrinkAndCreepMaterialProperties hook is not yet installed.  Please install hook (" + h.HOOKFILE);
+						ggBasic.printMessage("ShrinkAndCreepMaterialProperties hook is not yet installed.  Please install hook (" + h.Name);
 						return false;
 					}
-					TableRow ifqpt2 = h2.GetRow(StringTable.Lookup(22284), Name);
+					TableRow ifqpt2 = h2.FindRow(StringTable.Lookup(22284), Name);
 					// When no row exists for this material name, the bake stops here and the
 					// earlier table change stays applied.
 					if (ifqpt2 == null)
@@ -91,7 +91,7 @@ namespace ZenviNia.Structure.SAP
 					ifqpt2["dfltShrinkCreep"] = bool.TrueString;
 					ifqpt2["dfltCementClass"] = bool.TrueString;
 					ifqpt2["dfltShrinkCreep"] = bool.TrueString;
-					h2.Apply(true);
+					h2.WriteToDatabase(true);
 				}
 
 			}
