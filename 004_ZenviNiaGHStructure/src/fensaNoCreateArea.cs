@@ -72,7 +72,7 @@ namespace ZenviNia.GH.Structure
                 }
                 // Walls need exactly four distinct corners: a closed polyline repeats its first
                 // point, so it counts 5 points, while an open one counts 4.
-                if (prop is SAPShell shell && shell.mAreaType == SAPShell.AreaType.WALL && (poly.IsClosed ? !(poly.Count == 5) : !(poly.Count == 4)))
+                if (prop is SAPShell shell && shell.mAreaType == SAPShell.AreaType.Wall && (poly.IsClosed ? !(poly.Count == 5) : !(poly.Count == 4)))
                 {
                     AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Polyline perimeter must have 4 vertex for walls");
                     return;
@@ -173,7 +173,7 @@ namespace ZenviNia.GH.Structure
                     AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Polyline perimeter must have 3 or more vertex");
                     return;
                 }
-                if (prop is SAPShell shell && shell.mAreaType == SAPShell.AreaType.WALL && (poly.IsClosed ? !(poly.Count == 5) : !(poly.Count == 4)))
+                if (prop is SAPShell shell && shell.mAreaType == SAPShell.AreaType.Wall && (poly.IsClosed ? !(poly.Count == 5) : !(poly.Count == 4)))
                 {
                     AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Polyline perimeter must have 4 vertex for walls");
                     return;
@@ -254,7 +254,7 @@ namespace ZenviNia.GH.Structure
                     AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Polyline perimeter must have 3 or more vertex");
                     return;
                 }
-                if (prop is SAPShell shell && shell.mAreaType == SAPShell.AreaType.WALL && (poly.IsClosed ? !(poly.Count == 5) : !(poly.Count == 4)))
+                if (prop is SAPShell shell && shell.mAreaType == SAPShell.AreaType.Wall && (poly.IsClosed ? !(poly.Count == 5) : !(poly.Count == 4)))
                 {
                     AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Polyline perimeter must have 4 vertex for walls");
                     return;

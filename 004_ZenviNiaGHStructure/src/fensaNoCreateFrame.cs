@@ -171,7 +171,7 @@ namespace ZenviNia.GH.Structure
             bool flipped = false;
             // allocateBeam may reverse the element direction and reports this through flipped. Per
             // the warning, this happens when the end point z is lower than the start.
-            IStructBeam obj = valroLixUtil.allocateBeam(atts.Value, propId, nodeId1, nodeId2, p1, p2, curve, nodeIDOrient, pOrient, angle, out flipped);
+            IStructBeam obj = valroLixUtil.allocateBeam(atts.Value, propId, nodeId1, nodeId2, p1, p2, curve, nodeIDOrient, pOrient, angle, ref flipped);
             if (flipped)
                 AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Frame " + obj.ID + " flipped as end point z is lower than start, check releases etc");
             GH_Beam ghobj = new GH_Beam(obj);
@@ -233,10 +233,10 @@ namespace ZenviNia.GH.Structure
             pManager.AddGenericParameter("Line Spring Prop", "S", "Assign Line Spring Prop to Frame Element", GH_ParamAccess.item);
             pManager.AddGenericParameter("Lateral Bracing", "B", "Lateral Bracing", GH_ParamAccess.list);
             pManager.AddGenericParameter("Hinge Assignments", "H", "Frame Element Hinge Assignments", GH_ParamAccess.list);
-            ZenviNia.Structure.Units.Force forceUnitDefault = ZenviNia.Structure.Units.Force.N;
+            ZenviNia.Units.Force forceUnitDefault = ZenviNia.Units.Force.N;
             if (isActiveRhinoImperial())
-                forceUnitDefault = ZenviNia.Structure.Units.Force.lb;
-            names = Enum.GetNames(typeof(ZenviNia.Structure.Units.Force));
+                forceUnitDefault = ZenviNia.Units.Force.lbf;
+            names = Enum.GetNames(typeof(ZenviNia.Units.Force));
             pManager.AddIntegerParameter("Load Units", "U", "Load Unit" + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)forceUnitDefault);
             // Index 14 is Load Units. The default force unit follows the active Rhino document: lb
             // when imperial, otherwise N.
@@ -285,7 +285,7 @@ namespace ZenviNia.GH.Structure
             StructElem.StructCurveElemAtts dotString = new StructElem.StructCurveElemAtts(elemInitId, label, colour.Value, activeSteelDesign, nodeInitId, releaseEndA.Value, releaseEndB.Value, deltaEndA * scale, deltaEndB * scale, tol * scale);
             GH_AutoMesh gham = null;
             GH_LineSupport ghSpring = null;
-            ZenviNia.Structure.Units.Force forceUnit = ZenviNia.Structure.Units.Force.N;
+            ZenviNia.Units.Force forceUnit = ZenviNia.Units.Force.N;
             int forceUnitI = 0;
             if (DA.GetData<int>(14, ref forceUnitI))
             {
@@ -293,13 +293,13 @@ namespace ZenviNia.GH.Structure
                 {
                     // An out-of-range integer cast to an enum does not throw in C#, so any value
                     // passes through here unchanged.
-                    forceUnit = (ZenviNia.Structure.Units.Force)forceUnitI;
+                    forceUnit = (ZenviNia.Units.Force)forceUnitI;
                 }
                 catch (Exception)
                 { }
                 // With unit None the factor stays 1, so limits are passed through unscaled.
-                if (forceUnit != ZenviNia.Structure.Units.Force.None)
-                    forceFactor = ZenviNia.Structure.Units.getForceUnitFactor(forceUnit);
+                if (forceUnit != ZenviNia.Units.Force.N)
+                    forceFactor = ZenviNia.Units.getForceUnitFactor(forceUnit);
             }
             if (DA.GetData<bool>(5, ref structD))
                 dotString.mTransformFrameStiff = structD;
@@ -309,7 +309,7 @@ namespace ZenviNia.GH.Structure
             if (DA.GetData<GH_PropSecMod>(7, ref fpmob))
                 dotString.mPropertyModifier = fpmob.Value;
             int dpI = 0;
-            ZenviNia.Structure.SAP.SAPElem.DESIGNPROCEDURE dp = ZenviNia.Structure.SAP.SAPElem.DESIGNPROCEDURE.NORMALELEMENT;
+            ZenviNia.Structure.SAP.SAPElem.DESIGNPROCEDURE dp = ZenviNia.Structure.SAP.SAPElem.DESIGNPROCEDURE.Default;
             if (DA.GetData<int>(8, ref dpI))
             {
                 try

@@ -36,7 +36,7 @@ namespace ZenviNia.GH.Structure
       pManager.AddGenericParameter("Orientation", "O", "Orientation Vector or Surface Normal", GH_ParamAccess.item);
         pManager.AddNumberParameter("Angle", "A", "Section profile orientation Angle (Degrees)", GH_ParamAccess.item, 0.0);
       string[] names = Enum.GetNames(typeof(SAPSect.Cardinal));
-      pManager.AddIntegerParameter("Cardinal", "C", "Cardinal Point " + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)SAPSect.Cardinal.Centre);
+      pManager.AddIntegerParameter("Cardinal", "C", "Cardinal Point " + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)SAPSect.Cardinal.MID);
       valroLixBasic.setIntParameterWithEnum(pManager[5] as Param_Integer, names);
       pManager.AddTextParameter("Name", "N", "Optional " + valroLix.mLabelBeam + " Name", GH_ParamAccess.item);
       pManager.AddGenericParameter(mLabel + " Atts", "A", "Attributes of Frame", GH_ParamAccess.item);
@@ -160,8 +160,8 @@ namespace ZenviNia.GH.Structure
 
         DA.GetData<double>(4, ref dAngle);
           
-        SAPSect.Cardinal eCardinal = SAPSect.Cardinal.Centre;
-        int iMeth = (int)SAPSect.Cardinal.Centre;
+        SAPSect.Cardinal eCardinal = SAPSect.Cardinal.MID;
+        int iMeth = (int)SAPSect.Cardinal.MID;
         if (DA.GetData<int>(5, ref iMeth))
           try
           {

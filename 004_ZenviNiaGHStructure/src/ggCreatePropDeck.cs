@@ -30,7 +30,7 @@ namespace ZenviNia.GH.Structure
 			string[] iNames = Enum.GetNames(typeof(SAPShell.DECKPROPTYPE));
 			// The deck type is passed as the integer value of SAPShell.DECKPROPTYPE and defaults
 			// to FILLED.
-			pManager.AddIntegerParameter("Deck Type", "T", "Deck Type " + valroLixBasic.summarizeEnum(iNames), GH_ParamAccess.item, (int)SAPShell.DECKPROPTYPE.FILLED);
+			pManager.AddIntegerParameter("Deck Type", "T", "Deck Type " + valroLixBasic.summarizeEnum(iNames), GH_ParamAccess.item, (int)SAPShell.DECKPROPTYPE.Filled);
 			valroLixBasic.setIntParameterWithEnum(pManager[3] as Param_Integer, iNames);
 			pManager.AddGenericParameter("Deck Profile", "P", "Deck Profile. Ignored for Solid Deck Type", GH_ParamAccess.item);
 			pManager.AddGenericParameter("Shear Stud Prop", "SS", "Shear Stud Prop. Ignored for Unfilled Deck Type", GH_ParamAccess.item);
@@ -57,7 +57,7 @@ namespace ZenviNia.GH.Structure
 					GH_StructMaterial mat = null;
 					if (DA.GetData(2, ref mat))
 					{
-						SAPShell.DECKPROPTYPE decktype = SAPShell.DECKPROPTYPE.FILLED;
+						SAPShell.DECKPROPTYPE decktype = SAPShell.DECKPROPTYPE.Filled;
 						int j = 0;
 						DA.GetData(3, ref j);
 						// Casting an int to an enum never throws, so an out-of-range number passes
@@ -74,14 +74,14 @@ namespace ZenviNia.GH.Structure
 						// both the membrane and bending thickness arguments.
 						double factor = t * GGRhino.GGRhino.mScaleFromCAD;
 						SAPShell p = new SAPShell(iName.Value, ShellType.Membrane, false, mat.Value, 0, factor, factor, col, modifiers);
-						p.mAreaType = SAPShell.AreaType.DECK;
+						p.mAreaType = SAPShell.AreaType.Deck;
 						p.mDeckType = decktype;
 						GH_2DProfileDefinition deck = null;
 						// A missing profile is only an error for FILLED and UNFILLED; returning
 						// here leaves the output empty and allocates nothing.
 						if (DA.GetData(4, ref deck))
 							p.mDeckProfile = deck.Value;
-						else if (decktype == SAPShell.DECKPROPTYPE.FILLED || decktype == SAPShell.DECKPROPTYPE.UNFILLED)
+						else if (decktype == SAPShell.DECKPROPTYPE.Filled || decktype == SAPShell.DECKPROPTYPE.Unfilled)
 						{
 							AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Provide a Decking Profile for a Filled or Unfilled Deck Prop");
 							return;
@@ -91,7 +91,7 @@ namespace ZenviNia.GH.Structure
 						// check runs after the profile check, so only one warning shows at a time.
 						if (DA.GetData(5, ref studProp))
 							p.mShearStudProp = studProp.Value;
-						else if (decktype == SAPShell.DECKPROPTYPE.FILLED || decktype == SAPShell.DECKPROPTYPE.SOLID)
+						else if (decktype == SAPShell.DECKPROPTYPE.Filled || decktype == SAPShell.DECKPROPTYPE.Solid_Slab)
 						{
 							AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Provide a Shear Stud Prop for a Solid or Filled Prop");
 							return;

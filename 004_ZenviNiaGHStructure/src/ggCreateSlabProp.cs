@@ -92,7 +92,7 @@ namespace ZenviNia.GH.Structure
                         // thickness arguments of the shell.
                         double factor = t * GGRhino.GGRhino.mScaleFromCAD;
                         SAPShell p = new SAPShell(iName.Value, shellType, false, mat.Value, 0, factor, factor, col, modifiers);
-                        p.mAreaType = SAPShell.AreaType.FLOOR;
+                        p.mAreaType = SAPShell.AreaType.Slab;
                         bool oneway = false;
                         // The flag is only assigned when data arrives; otherwise the SAPShell's
                         // own default stays.
@@ -181,7 +181,7 @@ namespace ZenviNia.GH.Structure
 						// component.
 						double factor = t * GGRhino.GGRhino.mScaleFromCAD;
 						SAPShell p = new SAPShell(iName.Value, shellType, false, mat.Value, 0, factor, factor, col, modifiers);
-						p.mAreaType = SAPShell.AreaType.FLOOR;
+						p.mAreaType = SAPShell.AreaType.Slab;
 						mExistData.Add(valroLixUtil.allocate2dProp(p, 1));
 						GH_Struct2dProp ghProp = new GH_Struct2dProp(p);
 						DA.SetData(0, ghProp);
@@ -254,7 +254,7 @@ namespace ZenviNia.GH.Structure
 						// This constructor takes no modifiers argument, so whatever defaults
 						// SAPShell applies are used.
 						SAPShell p = new SAPShell(iName.Value, shellType, false, mat.Value, 0, factor, factor, col);
-                        p.mAreaType = SAPShell.AreaType.FLOOR;
+                        p.mAreaType = SAPShell.AreaType.Slab;
                         // The handle is recorded so ClearData can release it.
                         mExistData.Add(valroLixUtil.allocate2dProp(p,1));
                         GH_Struct2dProp ghProp = new GH_Struct2dProp(p);

@@ -86,7 +86,7 @@ namespace ZenviNia.GH.Structure
                         // thickness arguments.
                         double factor = t * GGRhino.GGRhino.mScaleFromCAD;
                         SAPShell p = new SAPShell(iName.Value, shellType, false, mat.Value, 0, factor, factor, col, modifiers);
-                        p.mAreaType = SAPShell.AreaType.WALL;
+                        p.mAreaType = SAPShell.AreaType.Wall;
                         mExistData.Add(valroLixUtil.allocate2dProp(p, 1));
                         // The wall-specific wrapper type lets downstream wall inputs accept this
                         // output distinctly from slab properties.

@@ -4,7 +4,7 @@ using Grasshopper.Kernel.Parameters;
 using System;
 using System.Drawing;
 using SAP = ZenviNia.Structure.SAP;
-using UI = ZenviNia.Structure.SAP.SAPUtility.Units;
+using UI = ZenviNia.Units;
 
 namespace ZenviNia.GH.Structure
 {
@@ -39,7 +39,7 @@ namespace ZenviNia.GH.Structure
       valroLixBasic.setIntParameterWithEnum(pManager[6] as Param_Integer, n);
       // The default load unit follows the active Rhino document: KIP_PER_INCH for imperial,
       // N_PER_M otherwise.
-      UI.ForcePerLength defFPL = isActiveRhinoImperial() ? UI.ForcePerLength.KIP_PER_INCH : UI.ForcePerLength.N_PER_M;
+      UI.ForcePerLength defFPL = isActiveRhinoImperial() ? UI.ForcePerLength.KipPerInch : UI.ForcePerLength.NewtonPerMetre;
       n = Enum.GetNames(typeof(UI.ForcePerLength));
       pManager.AddIntegerParameter("Load Units", "U", "Load Unit" + valroLixBasic.summarizeEnum(n), GH_ParamAccess.item, (int)defFPL);
       valroLixBasic.setIntParameterWithEnum(pManager[7] as Param_Integer, n);
@@ -62,32 +62,32 @@ namespace ZenviNia.GH.Structure
       {
         DA.GetData(1, ref ku1); DA.GetData(2, ref ku2);
         DA.GetData(3, ref ku3); DA.GetData(4, ref kut);
-        SAP.SAPSpring.SIMPLESPRINGTYPE nl2 = SAP.SAPSpring.SIMPLESPRINGTYPE.LINEAR, nl3 = SAP.SAPSpring.SIMPLESPRINGTYPE.LINEAR; int nl = 0;
+        SAP.SAPSpring.SIMPLESPRINGTYPE nl2 = SAP.SAPSpring.SIMPLESPRINGTYPE.TENSION_COMPRESSION, nl3 = SAP.SAPSpring.SIMPLESPRINGTYPE.TENSION_COMPRESSION; int nl = 0;
         DA.GetData(5, ref nl);
         // A cast from int to enum does not throw, so any integer, even one outside the defined
         // members, becomes the spring type.
         try { nl2 = (SAP.SAPSpring.SIMPLESPRINGTYPE)nl; } catch (Exception) { }
         DA.GetData(6, ref nl);
         try { nl3 = (SAP.SAPSpring.SIMPLESPRINGTYPE)nl; } catch (Exception) { }
-        UI.ForcePerLength fpl = UI.ForcePerLength.N_PER_M;
+        UI.ForcePerLength fpl = UI.ForcePerLength.NewtonPerMetre;
         double unitFactor = 1, unitLFactor = 1; int iu = 0;
         // If no unit is read, or it is NONE, both factors stay 1 and the stiffnesses pass through
         // unchanged.
         if (DA.GetData(7, ref iu))
         {
           try { fpl = (UI.ForcePerLength)iu; } catch (Exception) { }
-          if (fpl != UI.ForcePerLength.NONE)
+          if (Enum.IsDefined(typeof(UI.ForcePerLength), fpl))
           {
             // The translational stiffnesses U1 to U3 are scaled by the force-per-length factor.
             unitFactor = UI.getForcePerLengthUnitFactor(fpl);
             // The rotational stiffness R1 is divided by a force factor chosen by unit family: N
             // for N_PER_M, KN for KIP_PER_FT and KN_PER_M, and TONNE for KIP_PER_INCH. Any other
             // unit keeps the factor at 1.
-            if (fpl == UI.ForcePerLength.N_PER_M)
+            if (fpl == UI.ForcePerLength.NewtonPerMetre)
               unitLFactor = UI.getForceUnitFactor(UI.Force.N);
-            else if (fpl == UI.ForcePerLength.KIP_PER_FT || fpl == UI.ForcePerLength.KN_PER_M)
-              unitLFactor = UI.getForceUnitFactor(UI.Force.KN);
-            else if (fpl == UI.ForcePerLength.KIP_PER_INCH)
+            else if (fpl == UI.ForcePerLength.KipPerFoot || fpl == UI.ForcePerLength.KiloNewtonPerMetre)
+              unitLFactor = UI.getForceUnitFactor(UI.Force.kN);
+            else if (fpl == UI.ForcePerLength.KipPerInch)
               unitLFactor = UI.getForceUnitFactor(UI.Force.TONNE);
           }
         }

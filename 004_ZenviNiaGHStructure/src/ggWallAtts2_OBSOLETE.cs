@@ -58,7 +58,7 @@ namespace ZenviNia.GH.Structure
             // is stored; negative or zero values keep their meaning because scaling preserves the
             // sign.
             double dScale = ZenviNia.GGRhino.GGRhino.mScaleFromCAD;
-            StructElem.StructFiniteElemAtts att = new StructElem.StructFiniteElemAtts(nAreaId, sLabel, 1, Color.Empty, bDefineOnly, nNodeId, null, null, dTol * dScale);
+            StructElem.StructFiniteElemAtts att = new StructElem.StructFiniteElemAtts(nAreaId, sLabel, 1, Color.Empty, bDefineOnly, nNodeId, null, null, dTol * dScale, 0);
 
             GH_PierLabel pla = null;
             GH_SpandrelLabel sla = null;

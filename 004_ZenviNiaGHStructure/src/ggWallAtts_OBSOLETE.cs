@@ -61,7 +61,7 @@ namespace ZenviNia.GH.Structure
             // The tolerance is converted from document units by the CAD scale, so a value of 0.01
             // with a scale of 1000 is stored as 10.
             double dScale = ZenviNia.GGRhino.GGRhino.mScaleFromCAD;
-            StructElem.StructFiniteElemAtts att = new StructElem.StructFiniteElemAtts(nAreaId, sLabel, 1, Color.Empty, bDefineOnly, nNodeId, null, null, dTol * dScale);
+            StructElem.StructFiniteElemAtts att = new StructElem.StructFiniteElemAtts(nAreaId, sLabel, 1, Color.Empty, bDefineOnly, nNodeId, null, null, dTol * dScale, 0);
 
             GH_PierLabel pla = null;
             GH_SpandrelLabel sla = null;

@@ -104,6 +104,20 @@ namespace ETABSv1
         public int GetNameList(ref int NumberNames, ref string[] MyName, eFramePropType PropType = 0) => U.List(T.Where(x => PropType == 0 || x.T == (int)PropType).Select(x => x.Name), ref NumberNames, ref MyName);
         public int SetRectangle(string Name, string MatProp, double T3, double T2, int Color = -1, string Notes = "", string GUID = "") =>
             s.D.M.Get(MatProp) == null ? 1 : Put(Name, eFramePropType.Rectangular, MatProp, Color, Notes, GUID, T3, T2);
+        int Set(eFramePropType t, string Name, string MatProp, int Color, string Notes, string GUID, params double[] d) =>
+            s.D.M.Get(MatProp) == null ? 1 : Put(Name, t, MatProp, Color, Notes, GUID, d);
+        public int SetCircle(string Name, string MatProp, double T3, int Color = -1, string Notes = "", string GUID = "") => Set(eFramePropType.Circle, Name, MatProp, Color, Notes, GUID, T3);
+        public int SetPipe(string Name, string MatProp, double T3, double TW, int Color = -1, string Notes = "", string GUID = "") => Set(eFramePropType.Pipe, Name, MatProp, Color, Notes, GUID, T3, TW);
+        public int SetAngle(string Name, string MatProp, double T3, double T2, double Tf, double Tw, int Color = -1, string Notes = "", string GUID = "") => Set(eFramePropType.Angle, Name, MatProp, Color, Notes, GUID, T3, T2, Tf, Tw);
+        public int SetChannel(string Name, string MatProp, double T3, double T2, double Tf, double Tw, int Color = -1, string Notes = "", string GUID = "") => Set(eFramePropType.Channel, Name, MatProp, Color, Notes, GUID, T3, T2, Tf, Tw);
+        public int SetTee(string Name, string MatProp, double T3, double T2, double Tf, double Tw, int Color = -1, string Notes = "", string GUID = "") => Set(eFramePropType.T, Name, MatProp, Color, Notes, GUID, T3, T2, Tf, Tw);
+        public int SetTube(string Name, string MatProp, double T3, double T2, double Tf, double Tw, int Color = -1, string Notes = "", string GUID = "") => Set(eFramePropType.Box, Name, MatProp, Color, Notes, GUID, T3, T2, Tf, Tw);
+        public int SetDblAngle(string Name, string MatProp, double T3, double T2, double Tf, double Tw, double Dis, int Color = -1, string Notes = "", string GUID = "") => Set(eFramePropType.DblAngle, Name, MatProp, Color, Notes, GUID, T3, T2, Tf, Tw, Dis);
+        public int SetDblChannel(string Name, string MatProp, double T3, double T2, double Tf, double Tw, double Dis, int Color = -1, string Notes = "", string GUID = "") => Set(eFramePropType.DbChannel, Name, MatProp, Color, Notes, GUID, T3, T2, Tf, Tw, Dis);
+        public int SetISection(string Name, string MatProp, double T3, double T2, double Tf, double Tw, double T2b, double Tfb, int Color = -1, string Notes = "", string GUID = "") => Set(eFramePropType.I, Name, MatProp, Color, Notes, GUID, T3, T2, Tf, Tw, T2b, Tfb);
+        public int SetColdC(string Name, string MatProp, double T3, double T2, double Thickness, double Radius, double LipDepth, int Color = -1, string Notes = "", string GUID = "") => Set(eFramePropType.Cold_C, Name, MatProp, Color, Notes, GUID, T3, T2, Thickness, Radius, LipDepth);
+        public int SetGeneral(string Name, string MatProp, double T3, double T2, double Area, double As2, double As3, double Torsion, double I22, double I33, double S22, double S33, double Z22, double Z33, double R22, double R33,
+            int Color = -1, string Notes = "", string GUID = "") => Set(eFramePropType.General, Name, MatProp, Color, Notes, GUID, T3, T2, Area, As2, As3, Torsion, I22, I33, S22, S33, Z22, Z33, R22, R33);
         public int GetRectangle(string Name, ref string FileName, ref string MatProp, ref double T3, ref double T2, ref int Color, ref string Notes, ref string GUID)
         {
             var d = Get(Name, eFramePropType.Rectangular, ref FileName, ref MatProp, ref Color, ref Notes, ref GUID);
@@ -313,6 +327,8 @@ namespace ETABSv1
             Put(Name, "MultiLinearElastic", DOF.Clone(), Fixd.Clone(), NonLinear.Clone(), Ke.Clone(), Ce.Clone(), DJ2, DJ3, Notes, GUID);
         public int SetMultiLinearPlastic(string Name, ref bool[] DOF, ref bool[] Fixd, ref bool[] NonLinear, ref double[] Ke, ref double[] Ce, double DJ2, double DJ3, string Notes = "", string GUID = "") =>
             Put(Name, "MultiLinearPlastic", DOF.Clone(), Fixd.Clone(), NonLinear.Clone(), Ke.Clone(), Ce.Clone(), DJ2, DJ3, Notes, GUID);
+        public int SetWeightAndMass(string Name, double W, double M, double R1, double R2, double R3) => s.D.PL.Get(Name) == null ? 1 : Put(Name, "WeightAndMass", W, M, R1, R2, R3);
+        public int SetSpringData(string Name, double DefinedForThisLength, double DefinedForThisArea) => s.D.PL.Get(Name) == null ? 1 : Put(Name, "SpringData", DefinedForThisLength, DefinedForThisArea);
         public int SetMultiLinearPoints(string Name, int DOF, int NumberPoints, ref double[] F, ref double[] D, int MyType = 1, double a1 = 0, double a2 = 0, double b1 = 0, double b2 = 0, double eta = 0) =>
             s.D.PL.Get(Name) == null ? 1 : Put(Name, "Points" + DOF, F.Take(NumberPoints).ToArray(), D.Take(NumberPoints).ToArray(), MyType, a1, a2, b1, b2, eta);
     }

@@ -24,6 +24,16 @@ namespace ZenviNia
         }
 
         /// <summary>
+        /// Allocates a node at a point in document units, within the document tolerance of an
+        /// existing one; the attributes' local axis and merge number apply when given.
+        /// </summary>
+        public static IStructNode allocateNode(Point3d pt, IStructNodeAtts atts, Plane localAxis, int loID)
+        {
+            var a = atts as StructNodeAttributes;
+            return allocateNode(pt, atts, localAxis.IsValid || a == null ? localAxis : a.mPlane, loID, a?.mMerge ?? 0, Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance, true);
+        }
+
+        /// <summary>
         /// The area element of that id in the active model, or null.
         /// </summary>
         public static IStructFiniteElement FE(int id)

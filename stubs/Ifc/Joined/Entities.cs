@@ -232,7 +232,7 @@ namespace ZenviNia.IFC
 			return mContainsElements.SelectMany(r => r.RelatedElements).Where(p => p.Representation != null).SelectMany(p => p.Representation.Representations).SelectMany(r => r.Items).ToList();
 		}
 		/// <summary>Passes the structural analysis of the contents to the model; nothing by default.</summary>
-		public virtual void extractStructureAnalysis(ZenviNia.Structure.StructModelBase sm, Transform tr) { }
+		public virtual void extractStructureAnalysis(ZenviNia.Structure.StructureModel sm, Transform tr) { }
 		internal static void parseFields(IfcSpatialStructureElement e, List<string> arrFields, ref int ipos) { StepAttributes.Read(e, typeof(IfcSpatialStructureElement), arrFields, ref ipos); }
 	}
 	[Step("RefLatitude,RefLongitude,RefElevation,LandTitleNumber,SiteAddress")]

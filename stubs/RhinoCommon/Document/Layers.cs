@@ -40,6 +40,10 @@ namespace Rhino.DocObjects
     public class InstanceDefinition
     {
         public string Name { get; internal set; }
+        public string Description { get; internal set; }
+        public Rhino.Geometry.Point3d BasePoint { get; internal set; }
+        internal System.Collections.Generic.List<Rhino.Geometry.GeometryBase> Geometry;
+        internal System.Collections.Generic.List<ObjectAttributes> Attributes;
     }
 }
 
@@ -99,9 +103,17 @@ namespace Rhino.DocObjects.Tables
         public bool Delete(string name) { return Delete(Find(name)); }
     }
 
-    /// <summary>Blocks are never defined here (the plug-in only looks them up), so Find returns null.</summary>
+    /// <summary>Block definitions: a name, a base point and the geometry with its attributes.</summary>
     public class InstanceDefinitionTable
     {
-        public InstanceDefinition Find(string instanceDefinitionName, bool ignoreDeletedInstanceDefinitions) { return null; }
+        readonly System.Collections.Generic.List<InstanceDefinition> m_defs = new System.Collections.Generic.List<InstanceDefinition>();
+        public InstanceDefinition Find(string instanceDefinitionName, bool ignoreDeletedInstanceDefinitions) { return m_defs.Find(d => string.Equals(d.Name, instanceDefinitionName, StringComparison.OrdinalIgnoreCase)); }
+        /// <summary>The index of the new definition; -1 when the name is taken or empty.</summary>
+        public int Add(string name, string description, Rhino.Geometry.Point3d basePoint, System.Collections.Generic.IEnumerable<Rhino.Geometry.GeometryBase> geometry, System.Collections.Generic.IEnumerable<ObjectAttributes> attributes)
+        {
+            if (string.IsNullOrEmpty(name) || Find(name, true) != null) return -1;
+            m_defs.Add(new InstanceDefinition { Name = name, Description = description, BasePoint = basePoint, Geometry = new System.Collections.Generic.List<Rhino.Geometry.GeometryBase>(geometry), Attributes = new System.Collections.Generic.List<ObjectAttributes>(attributes) });
+            return m_defs.Count - 1;
+        }
     }
 }

@@ -99,6 +99,8 @@ namespace Rhino.Geometry
             return true;
         }
         public PolyCurve DuplicatePolyCurve() { return (PolyCurve)Duplicate(); }
+        public int SegmentCount { get { return m_segments.Count; } }
+        public Curve SegmentCurve(int index) { return m_segments[index]; }
         public override Interval Domain { get { return new Interval(0, m_segments.Sum(c => c.Domain.Length)); } }
         // Maps t to (segment, parameter on it).
         Curve Locate(ref double t)

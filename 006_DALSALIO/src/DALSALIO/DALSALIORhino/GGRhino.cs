@@ -79,5 +79,64 @@ namespace ZenviNia.GGRhino
             }
             return doc.Layers[index];
         }
+
+        /// <summary>
+        /// Makes the object the block definition name, placed on the layer, and deletes the object.
+        /// </summary>
+        internal static bool createBlock(RhinoObject obj, string name, int layer)
+        {
+            ObjectAttributes atts = obj.Attributes;
+            atts.LayerIndex = layer;
+            int index = RhinoDoc.ActiveDoc.InstanceDefinitions.Add(name, "", Point3d.Origin, new[] { obj.Geometry }, new[] { atts });
+            RhinoDoc.ActiveDoc.Objects.Delete(obj, true);
+            return index >= 0;
+        }
+
+        /// <summary>
+        /// Sweeps shape, drawn in the rail's start plane, along the rail: copies turned with the
+        /// rail's tangent are lofted at sqrt(length / tol) stations (4 to 64). closed lofts back to
+        /// the start; startTangent, when set, replaces the rail's tangent at the start.
+        /// </summary>
+        internal static Brep mySweep1(Curve rail, Curve shape, bool closed, Vector3d startTangent, double tol)
+        {
+            Vector3d t0 = startTangent.IsValid ? startTangent : rail.TangentAtStart;
+            t0.Unitize();
+            Point3d p0 = rail.PointAtStart;
+            int n = (int)System.Math.Min(64, System.Math.Max(4, System.Math.Sqrt(rail.GetLength() / tol)));
+            System.Collections.Generic.List<Curve> sections = new System.Collections.Generic.List<Curve>();
+            for (int i = 0; i <= n; i++)
+            {
+                double s = (double)i / n, t;
+                Point3d p = rail.PointAtNormalizedLength(s);
+                rail.ClosestPoint(p, out t);
+                Vector3d ti = rail.TangentAt(t), axis = Vector3d.CrossProduct(t0, ti);
+                Curve c = shape.DuplicateCurve();
+                if (axis.Unitize())
+                    c.Transform(Transform.Rotation(System.Math.Acos(System.Math.Max(-1, System.Math.Min(1, t0 * ti))), axis, p0));
+                c.Transform(Transform.Translation(p - p0));
+                sections.Add(c);
+            }
+            Brep[] b = Brep.CreateFromLoft(sections, Point3d.Unset, Point3d.Unset, LoftType.Normal, closed);
+            return b == null || b.Length == 0 ? null : b.Length == 1 ? b[0] : Brep.MergeBreps(b, tol);
+        }
+
+        /// <summary>
+        /// The planar face extruded along dir, closed by the face at both ends when cap is set.
+        /// </summary>
+        internal static Brep extrudeFace(Brep face, Vector3d dir, bool cap, double tol)
+        {
+            System.Collections.Generic.List<Brep> parts = new System.Collections.Generic.List<Brep>();
+            foreach (Curve loop in Curve.JoinCurves(Geometry.BasicOpenNurbs.GetNakedEdgeCurves(face), tol))
+                parts.Add(Surface.CreateExtrusion(loop, dir).ToBrep());
+            if (cap)
+            {
+                Brep end = face.DuplicateBrep();
+                end.Transform(Transform.Translation(dir));
+                parts.Add(face.DuplicateBrep());
+                parts.Add(end);
+            }
+            Brep[] joined = Brep.JoinBreps(parts, tol);
+            return joined != null && joined.Length == 1 ? joined[0] : Brep.MergeBreps(parts, tol);
+        }
     }
 }

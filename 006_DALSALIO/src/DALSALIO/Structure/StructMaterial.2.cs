@@ -11,6 +11,11 @@ namespace ZenviNia.Structure
     [DataContract]
     public class StructMaterialElasticIso : StructMaterial
     {
+        /// <summary>
+        /// Temperature the properties are given at, as read from a model file.
+        /// </summary>
+        internal double mdTemperature;
+
         public StructMaterialElasticIso() { }
 
         internal StructMaterialElasticIso(int id) : base(id, "") { }

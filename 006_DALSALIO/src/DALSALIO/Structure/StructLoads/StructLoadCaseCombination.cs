@@ -19,6 +19,10 @@ namespace ZenviNia.Structure.StructLoads
 
 
 		internal string mNotes = "";
+		/// <summary>
+		/// How the analysis program scales the members of the combination (as read; not written).
+		/// </summary>
+		internal string scaleFactorType = "";
 		internal List<int> mCases = new List<int>();
 		internal List<int> mCombos = new List<int>();
 		internal List<double> mFactorsCases = new List<double>();
@@ -59,6 +63,45 @@ namespace ZenviNia.Structure.StructLoads
       // transferred by this call. The result code of Add is ignored and true is always returned.
       model.RespCombo.Add(this.Name , (int)mType);
 			return true;
+		}
+
+		/// <summary>
+		/// Adds the combination (see updateCOM), then its load cases and the combinations it names,
+		/// each with its factor; those must be in the model already. False when one is missing or
+		/// not taken.
+		/// </summary>
+		internal bool AddToModel(ETABSv1.cSapModel model)
+		{
+			updateCOM(model);
+			ModelData d = this.ProjectContext.ModelRegistry;
+			bool ok = true;
+			for (int i = 0; i < mCases.Count; i++)
+				ok &= addCase(model, ETABSv1.eCNameType.LoadCase, d.LoadCases[mCases[i]], mFactorsCases[i]);
+			for (int i = 0; i < mCombos.Count; i++)
+				ok &= addCase(model, ETABSv1.eCNameType.LoadCombo, d.LoadCombinations[mCombos[i]], mFactorsCombos[i]);
+			return ok;
+		}
+
+		bool addCase(ETABSv1.cSapModel model, ETABSv1.eCNameType type, StructObj item, double factor)
+		{
+			return item != null && model.RespCombo.SetCaseList(this.Name, ref type, item.Name, factor) == 0;
+		}
+
+		/// <summary>
+		/// Adds the combination to the exchange model as a load group holding the load groups of the
+		/// patterns of its cases.
+		/// </summary>
+		internal void addCombinationToIfc(Ifc.IfcStructuralAnalysisModel model, List<int> genData)
+		{
+			Ifc.IfcStructuralLoadGroup group = new Ifc.IfcStructuralLoadGroup(model, this.Name, Ifc.IfcLoadGroupTypeEnum.LOAD_COMBINATION);
+			foreach (SAP.SAPLoadCase lc in getCases())
+				if (lc != null)
+					foreach (SAP.PatternAndFactor pf in lc.ConditionsAndFactors)
+					{
+						StructLoadCase p = this.ProjectContext.ModelRegistry.LoadPatterns[pf.Pattern];
+						if (p?.mLoadGroup != null)
+							group.AddRelated(p.mLoadGroup);
+					}
 		}
 
 		internal List<SAP.SAPLoadCase> getCases()
