@@ -11,7 +11,7 @@ namespace ZenviNia.GH.Structure
     {
         public GH_StdConcrete() : base()
         {
-            this.Value = ZenviNia.Structure.SAP.SapMaterial.SapMaterialStdConcrete.fc;
+            this.Value = ZenviNia.Structure.SAP.SapMaterial.SapMaterialStdConcrete.FC3000_NORMALWEIGHT;
         }
         internal GH_StdConcrete(ZenviNia.Structure.SAP.SapMaterial.SapMaterialStdConcrete r) : base(r) { }
         internal GH_StdConcrete(GH_StdConcrete restr) : base(restr.Value) { }
@@ -26,7 +26,7 @@ namespace ZenviNia.GH.Structure
             // replaced by fc without any message.
             try { return (ZenviNia.Structure.SAP.SapMaterial.SapMaterialStdConcrete)Enum.Parse(typeof(ZenviNia.Structure.SAP.SapMaterial.SapMaterialStdConcrete), str); }
             catch (Exception) { }
-            return ZenviNia.Structure.SAP.SapMaterial.SapMaterialStdConcrete.fc;
+            return ZenviNia.Structure.SAP.SapMaterial.SapMaterialStdConcrete.FC3000_NORMALWEIGHT;
         }
         public override string ToString()
         {

@@ -76,7 +76,7 @@ namespace ZenviNia.GH.Structure
 		{
 			int iOpt = 0;
 			DA.GetData(0, ref iOpt);
-			SAPModelPDeltaOptions.PDELTAOPTS opt = SAPModelPDeltaOptions.PDELTAOPTS.DONOT;
+			SAPModelPDeltaOptions.PDELTAOPTS opt = SAPModelPDeltaOptions.PDELTAOPTS.None;
 			// A cast from int to an enum never throws in C#, so this catch is never reached and an
 			// out-of-range value passes through as an undefined PDELTAOPTS.
 			try { opt = (SAPModelPDeltaOptions.PDELTAOPTS)iOpt; }
@@ -88,7 +88,7 @@ namespace ZenviNia.GH.Structure
 			double tolerance = 0.0001;
 			List<GH_LoadCase> pats = new List<GH_LoadCase>();
 			List<double> Scales = new List<double>();
-			if (opt == SAPModelPDeltaOptions.PDELTAOPTS.ITERATENONLINEARSTATIC)
+			if (opt == SAPModelPDeltaOptions.PDELTAOPTS.Iterative_Loads)
 			{
 				if (DA.GetDataList(1, pats))
 				{
@@ -157,7 +157,7 @@ namespace ZenviNia.GH.Structure
 			bool localized = true, mergejoints = true;
 			int iOpt = 1;
 			DA.GetData(0, ref iOpt);
-			SAPModelAutoMeshOptions.FLOORMESHOPTION opt = SAPModelAutoMeshOptions.FLOORMESHOPTION.DO_NOT_AUTO_MESH;
+			SAPModelAutoMeshOptions.FLOORMESHOPTION opt = SAPModelAutoMeshOptions.FLOORMESHOPTION.General;
 			// As with the P-Delta method, this catch is never reached and out-of-range integers
 			// are not rejected.
 			try { opt = (SAPModelAutoMeshOptions.FLOORMESHOPTION)iOpt; }

@@ -67,7 +67,7 @@ namespace ZenviNia.GH.Structure
 			double fromFactor = 1;
 			// Weight is converted to NEWTON_M by dividing by the unit's pressure factor; NEWTON_M
 			// needs no conversion.
-			if (u != Units.Stress.NEWTON_M)
+			if (u != Units.Stress.Pa)
 				fromFactor = 1 / Units.GetPressureUnitFactor(u);
 			GH_StructMaterial iMat = null;
 			// The material is required only to supply its name. Without it, no profile is output

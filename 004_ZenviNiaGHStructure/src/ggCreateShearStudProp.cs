@@ -31,7 +31,7 @@ namespace ZenviNia.GH.Structure
 			pManager.AddNumberParameter("Stud Height", "H", "Stud Height", GH_ParamAccess.item, 0.12 * scale);
 			pManager.AddNumberParameter("Tensile Strength", "Fu", "Tensile Strength of Stud [F/L2]", GH_ParamAccess.item, 450);
 			string[] iNames = Enum.GetNames(typeof(Units.Stress));
-			pManager.AddIntegerParameter("Strength Unit", "U", "Weight Unit:", GH_ParamAccess.item, (int)Units.Stress.MPA);
+			pManager.AddIntegerParameter("Strength Unit", "U", "Weight Unit:", GH_ParamAccess.item, (int)Units.Stress.MPa);
 			valroLixBasic.setIntParameterWithEnum(pManager[3] as Param_Integer, iNames);
 		}
 		protected override void RegisterOutputParams(GH_OutputParamManager pManager)
@@ -49,7 +49,7 @@ namespace ZenviNia.GH.Structure
 			DA.GetData(0, ref diameter);
 			DA.GetData(1, ref height);
 			DA.GetData(2, ref strength);
-			Units.Stress u = Units.Stress.MPA;
+			Units.Stress u = Units.Stress.MPa;
 			int j = (int)u;
 			DA.GetData(3, ref j);
 			try { u = (Units.Stress)j; }
@@ -57,7 +57,7 @@ namespace ZenviNia.GH.Structure
 			double fromFactor = 1;
 			// Strength is converted to NEWTON_M by dividing by the selected unit's pressure
 			// factor, while lengths are converted with mScaleFromCAD.
-			if (u != Units.Stress.NEWTON_M)
+			if (u != Units.Stress.Pa)
 				fromFactor = 1 / Units.GetPressureUnitFactor(u);
 			double factor = GGRhino.GGRhino.mScaleFromCAD;
 			SAPShearStudProp ssp = new SAPShearStudProp(diameter*factor, height*factor, strength*fromFactor);

@@ -70,8 +70,8 @@ namespace ZenviNia.GH.Structure
         DA.SetData(7, sb.Label);
         // A missing release is reported as a new release with all six flags false rather than as
         // null.
-        DA.SetData(8, new GH_ElemRelease(sb.ReleaseA!=null?sb.ReleaseA:new StructElementRelease(false, false, false, false, false, false)));
-        DA.SetData(9, new GH_ElemRelease(sb.ReleaseB != null ? sb.ReleaseB : new StructElementRelease(false, false, false, false, false, false)));
+        DA.SetData(8, new GH_ElemRelease(sb.mReleases?[0] ?? new StructElementRelease(false, false, false, false, false, false)));
+        DA.SetData(9, new GH_ElemRelease(sb.mReleases?[1] ?? new StructElementRelease(false, false, false, false, false, false)));
         DA.SetData(10, sb.Storey);
       }
     }

@@ -22,7 +22,7 @@ namespace ZenviNia.GH.Structure
             pManager.AddGenericParameter("Load", "L", "Uniform Area Load", GH_ParamAccess.item);
             // The default output unit follows the active Rhino document: psi for imperial, kN/m2
             // otherwise.
-            Units.Stress defUnits = isActiveRhinoImperial() ? Units.Stress.psi : Units.Stress.kN_m2;
+            Units.Stress defUnits = isActiveRhinoImperial() ? Units.Stress.PSI : Units.Stress.kPa;
             string[] types = Enum.GetNames(typeof(Units.Stress));
             pManager.AddIntegerParameter("Output Units", "U", "Units" + valroLixBasic.summarizeEnum(types), GH_ParamAccess.item, (int)defUnits);
             valroLixBasic.setIntParameterWithEnum(pManager[1] as Param_Integer, types);
@@ -51,7 +51,7 @@ namespace ZenviNia.GH.Structure
                         // Here the factor multiplies, the inverse of the creating component, so a
                         // stored N/mm2 value is converted to the chosen unit; N/mm2 itself stays
                         // at factor 1.
-                        if (units != Units.Stress.N_mm2)
+                        if (units != Units.Stress.Pa)
                             factor = Units.GetPressureUnitFactor(units);
                         
                     }
@@ -70,7 +70,7 @@ namespace ZenviNia.GH.Structure
                     // The pressure is reported in the unit chosen on input 1, or in N/mm2 when
                     // that input yields no data.
                     DA.SetData(2, load.getLoad(factor));
-                    DA.SetData(3, new GH_Direction(load.mDir));
+                    DA.SetData(3, new GH_Direction(load.mDirection));
                     DA.SetData(4, new GH_AxisReference(load.mAxisRef));
                     DA.SetData(5, load.mProjected);
                 }

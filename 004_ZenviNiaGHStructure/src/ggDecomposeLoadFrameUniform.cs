@@ -22,7 +22,7 @@ namespace ZenviNia.GH.Structure
             pManager.AddGenericParameter("Load", "L", "Frame Uniform Load", GH_ParamAccess.item);
             // The default output unit follows the active Rhino document: kip/ft for imperial, kN/m
             // otherwise.
-            Units.ForcePerLength defUnits = isActiveRhinoImperial() ? Units.ForcePerLength.kip_ft : Units.ForcePerLength.kN_m;
+            Units.ForcePerLength defUnits = isActiveRhinoImperial() ? Units.ForcePerLength.KipPerFoot : Units.ForcePerLength.KiloNewtonPerMetre;
             string[] types = Enum.GetNames(typeof(Units.ForcePerLength));
             pManager.AddIntegerParameter("Output Units", "U", "Units" + valroLixBasic.summarizeEnum(types), GH_ParamAccess.item, (int)defUnits);
             valroLixBasic.setIntParameterWithEnum(pManager[1] as Param_Integer, types);
@@ -51,7 +51,7 @@ namespace ZenviNia.GH.Structure
                         // N/mm is the reference unit and keeps factor 1; for any other unit the
                         // factor is the inverse of its force-per-length factor, and it is passed
                         // to getLoad.
-                        if (units != Units.ForcePerLength.N_mm)
+                        if (units != Units.ForcePerLength.NewtonPerMetre)
                             factor = 1 / Units.getForcePerLengthUnitFactor(units);
                         
                     }
@@ -67,7 +67,7 @@ namespace ZenviNia.GH.Structure
                     // interface or the cast throws.
                     DA.SetData(1,new GH_Beam((IStructBeam)load.Element()));
                     DA.SetData(2, load.getLoad(factor));
-                    DA.SetData(3, new GH_Direction(load.mDir));
+                    DA.SetData(3, new GH_Direction(load.mDirection));
                     DA.SetData(4, new GH_AxisReference(load.mAxisRef));
                     DA.SetData(5, load.mProjected);
                 }

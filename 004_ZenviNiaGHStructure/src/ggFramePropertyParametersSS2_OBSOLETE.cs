@@ -49,7 +49,7 @@ namespace ZenviNia.GH.Structure
             GH_PropSecMod ghMod = null;
             string sName = "";
             string sNote = "";
-            SAPSect.Cardinal eInsert = SAPSect.Cardinal.AxialCentroid;
+            SAPSect.Cardinal eInsert = SAPSect.Cardinal.CENTROID;
             if (DA.GetData(0, ref ghClr))
                 clrD = ghClr.Value;
             if (DA.GetData(1, ref ghMod))

@@ -53,7 +53,7 @@ namespace ZenviNia.GH.Structure
             GH_PropSecMod ghMod = new GH_PropSecMod();
             string sName = "";
             string sNote = "";
-            SAPSect.Cardinal eInsert = SAPSect.Cardinal.AxialCentroid;
+            SAPSect.Cardinal eInsert = SAPSect.Cardinal.CENTROID;
             if (DA.GetData(0, ref ghClr))
                 clrD = ghClr.Value;
             if (DA.GetData(1, ref ghMod))

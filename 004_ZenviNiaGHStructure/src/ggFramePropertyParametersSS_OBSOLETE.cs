@@ -34,7 +34,7 @@ namespace ZenviNia.GH.Structure
             // The default value stored here is the raw AxialCentroid enum value, but the solve
             // adds 1 to whatever index it reads.
             ParameterInsertPoint ppAnalPoint = new ParameterInsertPoint();
-            ppAnalPoint.SetPersistentData(new Grasshopper.Kernel.Types.GH_Integer((int)SAPSect.Cardinal.AxialCentroid));
+            ppAnalPoint.SetPersistentData(new Grasshopper.Kernel.Types.GH_Integer((int)SAPSect.Cardinal.CENTROID));
             valroLixBasic.setIntParameterWithEnum(ppAnalPoint, Enum.GetNames(typeof(SAPSect.Cardinal)));
             pManager.AddParameter(ppAnalPoint, "Insert Point", "I", "Insert Point", GH_ParamAccess.item);//1
             pManager.AddGenericParameter("Property Section Modifier", "M", "Optional Property Section Modifiers", GH_ParamAccess.item);//2
@@ -53,7 +53,7 @@ namespace ZenviNia.GH.Structure
             GH_PropSecMod ghMod = null;
             string sName = "";
             string sNote = "";
-            SAPSect.Cardinal eInsert = SAPSect.Cardinal.AxialCentroid;
+            SAPSect.Cardinal eInsert = SAPSect.Cardinal.CENTROID;
             if (DA.GetData(0, ref ghClr))
                 clrD = ghClr.Value;
             int index = 0;

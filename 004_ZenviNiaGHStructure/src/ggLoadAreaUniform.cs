@@ -69,7 +69,7 @@ namespace ZenviNia.GH.Structure
                     // Index 5 is Projected and index 4 is Local Axis; the reading order does not
                     // matter but the indices must match the registration order.
                     DA.GetData(5, ref projected);DA.GetData(4, ref local);
-                    Units.Stress units = Units.Stress.kN_m2;
+                    Units.Stress units = Units.Stress.kPa;
                     input = 0;
                     DA.GetData(6, ref input);
                     // As with direction, an unknown unit index is kept as an undefined value
@@ -79,7 +79,7 @@ namespace ZenviNia.GH.Structure
                     double factor = 1;
                     // Loads are passed on in N/mm2; a value in another unit is divided by that
                     // unit's pressure factor, while N/mm2 keeps factor 1.
-                    if (units != Units.Stress.N_mm2)
+                    if (units != Units.Stress.Pa)
                         factor = 1 / Units.GetPressureUnitFactor(units);
 
 

@@ -31,7 +31,7 @@ namespace ZenviNia.GH.Structure
             pManager.AddBooleanParameter("Projected", "P", "Projected Loads", GH_ParamAccess.item, false);
             pManager.AddBooleanParameter("Local Axis", "A", "Local Axis", GH_ParamAccess.item, false);
             it = Enum.GetNames(typeof(Units.Force));
-            pManager.AddIntegerParameter("Load Units", "U", "Load Unit " + valroLixBasic.summarizeEnum(it), GH_ParamAccess.item, (int)Units.Force.KiloNewton);
+            pManager.AddIntegerParameter("Load Units", "U", "Load Unit " + valroLixBasic.summarizeEnum(it), GH_ParamAccess.item, (int)Units.Force.kN);
             valroLixBasic.setIntParameterWithEnum(pManager.Param(7) as Param_Integer, it);
         }
         protected override void RegisterOutputParams(GH_OutputParamManager pManager) { pManager.AddGenericParameter("Curve Element Point Load", "L", "Curve Element Point Load", GH_ParamAccess.list); }
@@ -57,7 +57,7 @@ namespace ZenviNia.GH.Structure
                     bool projected = false, locAxis = false;
                     DA.GetData(5, ref projected);
                     DA.GetData(6, ref locAxis);
-                    Units.Force frcUnits = Units.Force.KiloNewton;
+                    Units.Force frcUnits = Units.Force.kN;
                     // The same itemp variable is reused here. If input 7 gives no data, itemp
                     // still holds the direction value, but frcUnits stays at its default because
                     // the assignment is skipped.
@@ -72,7 +72,7 @@ namespace ZenviNia.GH.Structure
                     // The magnitude is divided by the force unit factor. Units.Force.Newton skips
                     // the division and keeps a factor of 1.
                     double multFactor = 1;
-                    if (frcUnits != Units.Force.Newton)
+                    if (frcUnits != Units.Force.N)
                         multFactor = 1.0 / Units.getForceUnitFactor(frcUnits);
                     GH_List ghl = goo as GH_List;
                     if (ghl != null)

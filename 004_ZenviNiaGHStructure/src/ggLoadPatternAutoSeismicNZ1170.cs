@@ -71,7 +71,7 @@ namespace ZenviNia.GH.Structure
                 // it, and a failed read leaves the previous value, which is never used because the
                 // cast sits inside the success branch.
                 int nVer = 0;
-                SAPLoadPatternAutoSeismicNZ1170.Version version = SAPLoadPatternAutoSeismicNZ1170.Version.NZ1170_5_2004;
+                SAPLoadPatternAutoSeismicNZ1170.Version version = SAPLoadPatternAutoSeismicNZ1170.Version.NZ1170_2004;
                 if (DA.GetData(1, ref nVer))
                 {
                     try
@@ -95,7 +95,7 @@ namespace ZenviNia.GH.Structure
                     {
                     }
                 }
-                SAPLoadPatternAutoSeismicNZ1170.PeriodFlag periodFlag = SAPLoadPatternAutoSeismicNZ1170.PeriodFlag.Calculate_NHTSA_1;
+                SAPLoadPatternAutoSeismicNZ1170.PeriodFlag periodFlag = SAPLoadPatternAutoSeismicNZ1170.PeriodFlag.Approximate;
                 if (DA.GetData(3, ref nVer))
                 {
                     try
@@ -113,7 +113,7 @@ namespace ZenviNia.GH.Structure
                 DA.GetData(4, ref lp.mEccentricity);
                 // The user period is required only for the UserDefined flag; without it an error
                 // is raised, but the pattern is still created and output.
-                if (periodFlag == SAPLoadPatternAutoSeismicNZ1170.PeriodFlag.UserDefined)
+                if (periodFlag == SAPLoadPatternAutoSeismicNZ1170.PeriodFlag.User_Defined)
                 {
                     if (!DA.GetData(5, ref lp.mUserT))
                         AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "User Period (T) required when period flag is user defined");

@@ -28,14 +28,14 @@ namespace ZenviNia.GH.Structure
             pManager.AddNumberParameter("Ca", "A", "User Defined Ca", GH_ParamAccess.item, 0.09);
             pManager.AddNumberParameter("Cv", "V", "User Defined Cv", GH_ParamAccess.item, 0.13);
             names = Enum.GetNames(typeof(SAPLoadPatternAutoSeismicUBC.PeriodFlag));
-            pManager.AddIntegerParameter("Period Flag", "P", "Period Flag" + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)SAPLoadPatternAutoSeismicUBC.PeriodFlag.UseCodeCalc);
+            pManager.AddIntegerParameter("Period Flag", "P", "Period Flag" + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)SAPLoadPatternAutoSeismicUBC.PeriodFlag.Approximate);
             valroLixBasic.setIntParameterWithEnum(pManager[6] as Param_Integer, names);
             pManager.AddNumberParameter("CT", "C", "The code-specified CT factor.", GH_ParamAccess.item, 0.035);
             pManager.AddNumberParameter("Eccentricity", "E", "The eccentricity ratio that applies to all diaphragms.", GH_ParamAccess.item, 0.1);
             pManager.AddNumberParameter("UserT", "T", "The user specified time period. This item applies when the PeriodFlag is UserDefined", GH_ParamAccess.item);
             pManager.AddBooleanParameter("Source Per Code", "C", "Near Source Per Code", GH_ParamAccess.item, true);
             names = Enum.GetNames(typeof(SAPLoadPatternAutoSeismicUBC.SourceType));
-            pManager.AddIntegerParameter("Source Type", "T", "Source Type" + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)SAPLoadPatternAutoSeismicUBC.SourceType.SourceA);
+            pManager.AddIntegerParameter("Source Type", "T", "Source Type" + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)SAPLoadPatternAutoSeismicUBC.SourceType.A);
             valroLixBasic.setIntParameterWithEnum(pManager[11] as Param_Integer, names);
             pManager.AddNumberParameter("Distance", "D", "Distance to Source.", GH_ParamAccess.item);
             pManager.AddNumberParameter("Na", "Na", "The near source factor coefficient, Na", GH_ParamAccess.item, 1);
@@ -77,7 +77,7 @@ namespace ZenviNia.GH.Structure
                     // undefined enum value instead of falling back to the default.
                     try { soilProfileType = (SAPLoadPatternAutoSeismicUBC.SoilProfileType)index; } catch (Exception) { }
                 }
-                SAPLoadPatternAutoSeismicUBC.PeriodFlag periodFlag = SAPLoadPatternAutoSeismicUBC.PeriodFlag.UseCodeCalc;
+                SAPLoadPatternAutoSeismicUBC.PeriodFlag periodFlag = SAPLoadPatternAutoSeismicUBC.PeriodFlag.Approximate;
                 if (DA.GetData(6, ref index))
                 {
                     try { periodFlag = (SAPLoadPatternAutoSeismicUBC.PeriodFlag)index; } catch (Exception) { }

@@ -88,9 +88,9 @@ namespace ZenviNia.GH.Structure
 				DA.GetData(5, ref iCase);
 				lp.ASCECase = iCase;
 				DA.GetData(6, ref dbl3);
-				lp.e1 = dbl3;
+				lp.ExposureCoefficientOne = dbl3;
 				DA.GetData(7, ref dbl4);
-				lp.e2 = dbl4;
+				lp.ExposureCoefficientTwo = dbl4;
 				DA.GetData(8, ref dbl5);
 				lp.WindSpeed = dbl5;
 				// iTmp is reused for the exposure category after the exposure source has been read

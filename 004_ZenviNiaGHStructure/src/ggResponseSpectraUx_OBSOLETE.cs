@@ -33,7 +33,7 @@ namespace ZenviNia.GH.Structure
             DA.GetData(0, ref dir);
             DA.GetData(1, ref cycles);
             DA.GetData(2, ref targetDynPar);
-            var ma = new GH_ModalAppliedLoad(new SAPModalCaseAppliedLoad(SAPResponseAnalysisAppliedLoad.SAPAPPLIEDLOADTYPE.Acceleration,
+            var ma = new GH_ModalAppliedLoad(new SAPModalCaseAppliedLoad(SAPResponseAnalysisAppliedLoad.SAPAPPLIEDLOADTYPE.Accel,
                 (SAPResponseAnalysisAppliedLoad.DIRECTION)dir, "", cycles, false, targetDynPar));
             DA.SetData(0, ma);
         }
@@ -83,13 +83,13 @@ namespace ZenviNia.GH.Structure
             DA.GetData(3, ref cycles);
             DA.GetData(4, ref staticCorrection);
             DA.GetData(5, ref targetDynPar);
-            SAPResponseAnalysisAppliedLoad.SAPAPPLIEDLOADTYPE type = SAPResponseAnalysisAppliedLoad.SAPAPPLIEDLOADTYPE.Acceleration;
+            SAPResponseAnalysisAppliedLoad.SAPAPPLIEDLOADTYPE type = SAPResponseAnalysisAppliedLoad.SAPAPPLIEDLOADTYPE.Accel;
             // linkType wins even when a pattern is given. The pattern name is still passed through
             // in that case.
             if (linkType)
                 type = SAPResponseAnalysisAppliedLoad.SAPAPPLIEDLOADTYPE.Link;
             else if (!String.IsNullOrEmpty(str))
-                type = SAPResponseAnalysisAppliedLoad.SAPAPPLIEDLOADTYPE.LoadPattern;
+                type = SAPResponseAnalysisAppliedLoad.SAPAPPLIEDLOADTYPE.Load;
             // The direction is kept on the load even when the type is Link or LoadPattern.
             var load = new GH_ModalAppliedLoad(new SAPModalCaseAppliedLoad(type, (SAPResponseAnalysisAppliedLoad.DIRECTION)dir, str, cycles, staticCorrection, targetDynPar));
             DA.SetData(0, load);

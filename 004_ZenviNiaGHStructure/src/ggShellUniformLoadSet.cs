@@ -23,7 +23,7 @@ namespace ZenviNia.GH.Structure
             pManager.AddGenericParameter("Load Pattern", "P", "Load Pattern", GH_ParamAccess.item);
             pManager.AddNumberParameter("Load", "L", "Pressure", GH_ParamAccess.item);
             string[] types = Enum.GetNames(typeof(Units.Stress));
-            pManager.AddIntegerParameter("Units", "U", "Units " + valroLixBasic.summarizeEnum(types), GH_ParamAccess.item, (int)Units.Stress.kN_m2);
+            pManager.AddIntegerParameter("Units", "U", "Units " + valroLixBasic.summarizeEnum(types), GH_ParamAccess.item, (int)Units.Stress.kPa);
             valroLixBasic.setIntParameterWithEnum(pManager[3] as Param_Integer, types);
         }
 
@@ -44,7 +44,7 @@ namespace ZenviNia.GH.Structure
                 DA.GetData(1, ref lc);
                 // A missing pressure leaves the load at 0.
                 DA.GetData(2, ref force);
-                Units.Stress units = Units.Stress.kN_m2;
+                Units.Stress units = Units.Stress.kPa;
                 int input = 0;
                 DA.GetData(3, ref input);
                 try { units = (Units.Stress)input; }
@@ -52,7 +52,7 @@ namespace ZenviNia.GH.Structure
                 double factor = 1;
                 // The pressure is converted to N/mm2 by dividing by the unit's pressure factor;
                 // N/mm2 itself keeps factor 1.
-                if (units != Units.Stress.N_mm2)
+                if (units != Units.Stress.Pa)
                     factor = 1 / Units.GetPressureUnitFactor(units);
                 SAPUniformLoadSet load = valroLixUtil.allocateShellUniformLoadSet(name, lc.ID, force * factor);
                 mExistData.Add(load.ID);

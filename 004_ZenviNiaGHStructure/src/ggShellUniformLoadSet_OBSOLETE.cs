@@ -29,7 +29,7 @@ namespace ZenviNia.GH.Structure
             pManager.AddGenericParameter("Area Elements", "A", "Area Element or List to Apply Uniform Load Set", GH_ParamAccess.list);
             pManager.AddNumberParameter("Load", "L", "Pressure", GH_ParamAccess.item);
             string[] en = Enum.GetNames(typeof(Units.Stress));
-            pManager.AddIntegerParameter("Units", "U", "Units " + valroLixBasic.summarizeEnum(en), GH_ParamAccess.item, (int)Units.Stress.KiloNewtonPerSquareMeter);
+            pManager.AddIntegerParameter("Units", "U", "Units " + valroLixBasic.summarizeEnum(en), GH_ParamAccess.item, (int)Units.Stress.kPa);
             valroLixBasic.setIntParameterWithEnum(pManager.Param(4) as Param_Integer, en);
         }
         protected override void RegisterOutputParams(GH_OutputParamManager pManager) { pManager.AddGenericParameter("LoadSet Assign", "L", "Structural Uniform LoadSet Assign", GH_ParamAccess.item); }
@@ -44,7 +44,7 @@ namespace ZenviNia.GH.Structure
                 GH_LoadCase lcTemp = new GH_LoadCase();
                 DA.GetData(1, ref lcTemp);
                 DA.GetData(3, ref load);
-                Units.Stress units = Units.Stress.KiloNewtonPerSquareMeter;
+                Units.Stress units = Units.Stress.kPa;
                 int itemp = 0;
                 DA.GetData(4, ref itemp);
                 // A cast from int to an enum does not throw for values outside the enum, so this
@@ -57,7 +57,7 @@ namespace ZenviNia.GH.Structure
                 // The pressure is divided by the unit factor before allocation. For example, with
                 // a factor of 1000 an input of 5 becomes 0.005.
                 double factor = 1;
-                if (units != Units.Stress.KiloNewton_Per_m2)
+                if (units != Units.Stress.Pa)
                     factor = 1.0 / Units.GetPressureUnitFactor(units);
                 SAPUniformLoadSet ls = valroLixUtil.allocateShellUniformLoadSet(sSet, lcTemp.ID, load * factor);
                 // The set is recorded straight after allocation so that ClearData still releases

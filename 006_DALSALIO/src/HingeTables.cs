@@ -14,20 +14,20 @@ internal class ForceHingeTable : DatabaseTableBase
     {
         // Maps field keys to database column names. Several keys may map to the same column name,
         // as the first two entries do.
-        this.FieldNames[StringTable.Lookup(46118)] = StringTable.Lookup(46188);
-        this.FieldNames[StringTable.Lookup(46176)] = StringTable.Lookup(46188);
-        this.FieldNames[StringTable.Lookup(46194)] = StringTable.Lookup(46231);
-        this.FieldNames[StringTable.Lookup(46255)] = StringTable.Lookup(46267);
-        this.FieldNames[StringTable.Lookup(46258)] = StringTable.Lookup(46302);
-        this.FieldNames[StringTable.Lookup(46293)] = StringTable.Lookup(46310);
-        this.FieldNames[StringTable.Lookup(46333)] = StringTable.Lookup(46340);
-        this.FieldNames[StringTable.Lookup(46363)] = StringTable.Lookup(46352);
-        this.FieldNames[StringTable.Lookup(46375)] = StringTable.Lookup(46386);
-        this.FieldNames[StringTable.Lookup(46412)] = StringTable.Lookup(46400);
-        this.FieldNames[StringTable.Lookup(46426)] = StringTable.Lookup(46446);
-        this.FieldNames[StringTable.Lookup(46440)] = StringTable.Lookup(46460);
-        this.FieldNames[StringTable.Lookup(46454)] = StringTable.Lookup(46474);
-        this.FieldNames[StringTable.Lookup(46468)] = StringTable.Lookup(46488);
+        this.ResponseFormat[StringTable.Lookup(46118)] = StringTable.Lookup(46188);
+        this.ResponseFormat[StringTable.Lookup(46176)] = StringTable.Lookup(46188);
+        this.ResponseFormat[StringTable.Lookup(46194)] = StringTable.Lookup(46231);
+        this.ResponseFormat[StringTable.Lookup(46255)] = StringTable.Lookup(46267);
+        this.ResponseFormat[StringTable.Lookup(46258)] = StringTable.Lookup(46302);
+        this.ResponseFormat[StringTable.Lookup(46293)] = StringTable.Lookup(46310);
+        this.ResponseFormat[StringTable.Lookup(46333)] = StringTable.Lookup(46340);
+        this.ResponseFormat[StringTable.Lookup(46363)] = StringTable.Lookup(46352);
+        this.ResponseFormat[StringTable.Lookup(46375)] = StringTable.Lookup(46386);
+        this.ResponseFormat[StringTable.Lookup(46412)] = StringTable.Lookup(46400);
+        this.ResponseFormat[StringTable.Lookup(46426)] = StringTable.Lookup(46446);
+        this.ResponseFormat[StringTable.Lookup(46440)] = StringTable.Lookup(46460);
+        this.ResponseFormat[StringTable.Lookup(46454)] = StringTable.Lookup(46474);
+        this.ResponseFormat[StringTable.Lookup(46468)] = StringTable.Lookup(46488);
     }
 
     /// <summary>
@@ -70,7 +70,7 @@ internal class DeformationHingeTable : DatabaseTableBase
         foreach (TableRow existing in this.Rows)
         {
             string existingName;
-            if (existing.TryGetValue(nameKey, out existingName) && string.Compare(existingName, hinge.Name, false) != 0)
+            if (existing.TryGetValueWithKey(nameKey, out existingName) && string.Compare(existingName, hinge.Name, false) != 0)
                 otherHinges.Add(existingName);
         }
         // Only rows whose name is in the set survive. This drops the current hinge's old rows, and
@@ -214,55 +214,55 @@ internal abstract class DeformationHingeTableBase : DeformationHingeTable
     internal DeformationHingeTableBase(cSapModel sm, string tableKey)
         : base(sm, tableKey)
     {
-        this.FieldNames[StringTable.Lookup(47020)] = StringTable.Lookup(47038);
-        this.FieldNames[StringTable.Lookup(47032)] = StringTable.Lookup(47050);
-        this.FieldNames[StringTable.Lookup(47044)] = StringTable.Lookup(47084);
-        this.FieldNames[StringTable.Lookup(47077)] = StringTable.Lookup(43034);
-        this.FieldNames[StringTable.Lookup(43062)] = StringTable.Lookup(43077);
-        this.FieldNames[StringTable.Lookup(43097)] = StringTable.Lookup(43105);
-        this.FieldNames[StringTable.Lookup(43173)] = StringTable.Lookup(43187);
-        this.FieldNames[StringTable.Lookup(43208)] = StringTable.Lookup(43247);
-        this.FieldNames[StringTable.Lookup(43256)] = StringTable.Lookup(43270);
-        this.FieldNames[StringTable.Lookup(43291)] = StringTable.Lookup(43298);
-        this.FieldNames[StringTable.Lookup(43347)] = StringTable.Lookup(43360);
-        this.FieldNames[StringTable.Lookup(43381)] = StringTable.Lookup(43394);
-        this.FieldNames[StringTable.Lookup(43414)] = StringTable.Lookup(43476);
-        this.FieldNames[StringTable.Lookup(43545)] = StringTable.Lookup(43606);
-        this.FieldNames[StringTable.Lookup(43626)] = StringTable.Lookup(43617);
-        this.FieldNames[StringTable.Lookup(43641)] = StringTable.Lookup(43655);
-        this.FieldNames[StringTable.Lookup(43667)] = StringTable.Lookup(43709);
-        this.FieldNames[StringTable.Lookup(43700)] = StringTable.Lookup(43742);
-        this.FieldNames[StringTable.Lookup(43733)] = StringTable.Lookup(43749);
-        this.FieldNames[StringTable.Lookup(43773)] = StringTable.Lookup(43760);
-        this.FieldNames[StringTable.Lookup(43780)] = StringTable.Lookup(43799);
-        this.FieldNames[StringTable.Lookup(43810)] = StringTable.Lookup(43827);
-        this.FieldNames[StringTable.Lookup(43874)] = StringTable.Lookup(43894);
-        this.FieldNames[StringTable.Lookup(43915)] = StringTable.Lookup(43905);
-        this.FieldNames[StringTable.Lookup(44002)] = StringTable.Lookup(44040);
-        this.FieldNames[StringTable.Lookup(44059)] = StringTable.Lookup(44066);
-        this.FieldNames[StringTable.Lookup(44091)] = StringTable.Lookup(44126);
-        this.FieldNames[StringTable.Lookup(44116)] = StringTable.Lookup(44170);
-        this.FieldNames[StringTable.Lookup(44191)] = StringTable.Lookup(44237);
-        this.FieldNames[StringTable.Lookup(44226)] = StringTable.Lookup(44258);
-        this.FieldNames[StringTable.Lookup(44279)] = StringTable.Lookup(44310);
-        this.FieldNames[StringTable.Lookup(44332)] = StringTable.Lookup(44382);
-        this.FieldNames[StringTable.Lookup(44371)] = StringTable.Lookup(44445);
-        this.FieldNames[StringTable.Lookup(44434)] = StringTable.Lookup(44471);
-        this.FieldNames[StringTable.Lookup(44492)] = StringTable.Lookup(44503);
-        this.FieldNames[StringTable.Lookup(37886)] = StringTable.Lookup(37916);
-        this.FieldNames[StringTable.Lookup(37906)] = StringTable.Lookup(37949);
-        this.FieldNames[StringTable.Lookup(37939)] = StringTable.Lookup(37982);
-        this.FieldNames[StringTable.Lookup(37972)] = StringTable.Lookup(38015);
-        this.FieldNames[StringTable.Lookup(38005)] = StringTable.Lookup(38016);
-        this.FieldNames[StringTable.Lookup(38038)] = StringTable.Lookup(38084);
-        this.FieldNames[StringTable.Lookup(38104)] = StringTable.Lookup(38130);
-        this.FieldNames[StringTable.Lookup(38152)] = StringTable.Lookup(38191);
-        this.FieldNames[StringTable.Lookup(38181)] = StringTable.Lookup(38236);
-        this.FieldNames[StringTable.Lookup(38286)] = StringTable.Lookup(38293);
-        this.FieldNames[StringTable.Lookup(38315)] = StringTable.Lookup(38322);
-        this.FieldNames[StringTable.Lookup(38344)] = StringTable.Lookup(38386);
-        this.FieldNames[StringTable.Lookup(38406)] = StringTable.Lookup(38456);
-        this.FieldNames[StringTable.Lookup(38477)] = StringTable.Lookup(38497);
+        this.ResponseFormat[StringTable.Lookup(47020)] = StringTable.Lookup(47038);
+        this.ResponseFormat[StringTable.Lookup(47032)] = StringTable.Lookup(47050);
+        this.ResponseFormat[StringTable.Lookup(47044)] = StringTable.Lookup(47084);
+        this.ResponseFormat[StringTable.Lookup(47077)] = StringTable.Lookup(43034);
+        this.ResponseFormat[StringTable.Lookup(43062)] = StringTable.Lookup(43077);
+        this.ResponseFormat[StringTable.Lookup(43097)] = StringTable.Lookup(43105);
+        this.ResponseFormat[StringTable.Lookup(43173)] = StringTable.Lookup(43187);
+        this.ResponseFormat[StringTable.Lookup(43208)] = StringTable.Lookup(43247);
+        this.ResponseFormat[StringTable.Lookup(43256)] = StringTable.Lookup(43270);
+        this.ResponseFormat[StringTable.Lookup(43291)] = StringTable.Lookup(43298);
+        this.ResponseFormat[StringTable.Lookup(43347)] = StringTable.Lookup(43360);
+        this.ResponseFormat[StringTable.Lookup(43381)] = StringTable.Lookup(43394);
+        this.ResponseFormat[StringTable.Lookup(43414)] = StringTable.Lookup(43476);
+        this.ResponseFormat[StringTable.Lookup(43545)] = StringTable.Lookup(43606);
+        this.ResponseFormat[StringTable.Lookup(43626)] = StringTable.Lookup(43617);
+        this.ResponseFormat[StringTable.Lookup(43641)] = StringTable.Lookup(43655);
+        this.ResponseFormat[StringTable.Lookup(43667)] = StringTable.Lookup(43709);
+        this.ResponseFormat[StringTable.Lookup(43700)] = StringTable.Lookup(43742);
+        this.ResponseFormat[StringTable.Lookup(43733)] = StringTable.Lookup(43749);
+        this.ResponseFormat[StringTable.Lookup(43773)] = StringTable.Lookup(43760);
+        this.ResponseFormat[StringTable.Lookup(43780)] = StringTable.Lookup(43799);
+        this.ResponseFormat[StringTable.Lookup(43810)] = StringTable.Lookup(43827);
+        this.ResponseFormat[StringTable.Lookup(43874)] = StringTable.Lookup(43894);
+        this.ResponseFormat[StringTable.Lookup(43915)] = StringTable.Lookup(43905);
+        this.ResponseFormat[StringTable.Lookup(44002)] = StringTable.Lookup(44040);
+        this.ResponseFormat[StringTable.Lookup(44059)] = StringTable.Lookup(44066);
+        this.ResponseFormat[StringTable.Lookup(44091)] = StringTable.Lookup(44126);
+        this.ResponseFormat[StringTable.Lookup(44116)] = StringTable.Lookup(44170);
+        this.ResponseFormat[StringTable.Lookup(44191)] = StringTable.Lookup(44237);
+        this.ResponseFormat[StringTable.Lookup(44226)] = StringTable.Lookup(44258);
+        this.ResponseFormat[StringTable.Lookup(44279)] = StringTable.Lookup(44310);
+        this.ResponseFormat[StringTable.Lookup(44332)] = StringTable.Lookup(44382);
+        this.ResponseFormat[StringTable.Lookup(44371)] = StringTable.Lookup(44445);
+        this.ResponseFormat[StringTable.Lookup(44434)] = StringTable.Lookup(44471);
+        this.ResponseFormat[StringTable.Lookup(44492)] = StringTable.Lookup(44503);
+        this.ResponseFormat[StringTable.Lookup(37886)] = StringTable.Lookup(37916);
+        this.ResponseFormat[StringTable.Lookup(37906)] = StringTable.Lookup(37949);
+        this.ResponseFormat[StringTable.Lookup(37939)] = StringTable.Lookup(37982);
+        this.ResponseFormat[StringTable.Lookup(37972)] = StringTable.Lookup(38015);
+        this.ResponseFormat[StringTable.Lookup(38005)] = StringTable.Lookup(38016);
+        this.ResponseFormat[StringTable.Lookup(38038)] = StringTable.Lookup(38084);
+        this.ResponseFormat[StringTable.Lookup(38104)] = StringTable.Lookup(38130);
+        this.ResponseFormat[StringTable.Lookup(38152)] = StringTable.Lookup(38191);
+        this.ResponseFormat[StringTable.Lookup(38181)] = StringTable.Lookup(38236);
+        this.ResponseFormat[StringTable.Lookup(38286)] = StringTable.Lookup(38293);
+        this.ResponseFormat[StringTable.Lookup(38315)] = StringTable.Lookup(38322);
+        this.ResponseFormat[StringTable.Lookup(38344)] = StringTable.Lookup(38386);
+        this.ResponseFormat[StringTable.Lookup(38406)] = StringTable.Lookup(38456);
+        this.ResponseFormat[StringTable.Lookup(38477)] = StringTable.Lookup(38497);
     }
 }
 

@@ -12,7 +12,7 @@ namespace ETABSv1
     public enum eItemTypeElm { ObjectElm, Element, GroupElm, SelectionElm }
     public enum eCNameType { LoadCase, LoadCombo }
     public enum eMatType { Steel = 1, Concrete, NoDesign, Aluminum, ColdFormed, Rebar, Tendon }
-    public enum eLoadCaseType { LinearStatic = 1, NonlinearStatic, Modal, ResponseSpectrum, LinearHistory, NonlinearHistory, LinearDynamic, NonlinearDynamic, MovingLoad, Buckling }
+    public enum eLoadCaseType { LinearStatic = 1, NonlinearStatic, Modal, ResponseSpectrum, LinearHistory, NonlinearHistory, LinearDynamic, NonlinearDynamic, MovingLoad, Buckling, HyperStatic }
     public enum eLoadPatternType
     {
         Dead = 1, SuperDead, Live, ReduceLive, Quake, Wind, Snow, Other, Move, Temperature, Rooflive, Notional, PatternLive, Wave, Braking, Centrifugal, Friction, Ice,

@@ -33,12 +33,13 @@ namespace ETABSv1
         internal cLoadCases(cSapModel s)
         {
             this.s = s;
-            StaticLinear = new cCaseStaticLinear(s); StaticNonlinear = new cCaseStaticNonlinear(s); StaticNonlinearStaged = new cCaseStaticNonlinearStaged(s); ResponseSpectrum = new cCaseResponseSpectrum(s);
+            StaticLinear = new cCaseStaticLinear(s); StaticNonlinear = new cCaseStaticNonlinear(s); StaticNonlinearStaged = new cCaseStaticNonlinearStaged(s); ResponseSpectrum = new cCaseResponseSpectrum(s); HyperStatic = new cCaseHyperStatic(s);
         }
         public cCaseStaticLinear StaticLinear { get; }
         public cCaseStaticNonlinear StaticNonlinear { get; }
         public cCaseStaticNonlinearStaged StaticNonlinearStaged { get; }
         public cCaseResponseSpectrum ResponseSpectrum { get; }
+        public cCaseHyperStatic HyperStatic { get; }
         public int GetNameList(ref int NumberNames, ref string[] MyName, eLoadCaseType CaseType = 0) => U.List(s.D.LC.Where(c => CaseType == 0 || c.T == CaseType).Select(c => c.Name), ref NumberNames, ref MyName);
         public int GetTypeOAPI(string Name, ref eLoadCaseType CaseType, ref int SubType) { var c = s.D.LC.Get(Name); if (c == null) return 1; CaseType = c.T; SubType = c.Sub; return 0; }
     }
@@ -73,6 +74,15 @@ namespace ETABSv1
     {
         internal cCaseStaticLinear(cSapModel s) : base(s, eLoadCaseType.LinearStatic) { }
         public int SetLoads(string Name, int NumberLoads, ref string[] LoadType, ref string[] LoadName, ref double[] SF) => Loads(Name, NumberLoads, LoadType, LoadName, SF);
+        /// <summary>The initial case's loads are carried into this case's results.</summary>
+        public int SetInitialCase(string Name, string InitialCase) => (InitialCase ?? "") != "" && s.D.LC.Get(InitialCase) == null ? 1 : Put(Name, "Initial", InitialCase ?? "");
+    }
+
+    /// <summary>Hyperstatic cases: the base case whose reactions they take.</summary>
+    public class cCaseHyperStatic : cCaseBase
+    {
+        internal cCaseHyperStatic(cSapModel s) : base(s, eLoadCaseType.HyperStatic) { }
+        public int SetBaseCase(string Name, string BaseCase) => s.D.LC.Get(BaseCase) == null ? 1 : Put(Name, "Base", BaseCase);
     }
 
     /// <summary>Settings of nonlinear static cases; a getter of a setting never set gives zeros.</summary>
@@ -146,10 +156,23 @@ namespace ETABSv1
         }
     }
 
-    /// <summary>No call defines a response spectrum case's data: getters give the kept values or zeros.</summary>
+    /// <summary>Response spectrum cases: settings are kept as given; getters of one never set give zeros.</summary>
     public class cCaseResponseSpectrum : cCaseBase
     {
         internal cCaseResponseSpectrum(cSapModel s) : base(s, eLoadCaseType.ResponseSpectrum) { }
+        /// <summary>LoadName holds the directions (U1, U2, U3, R1 …), Func the spectrum functions.</summary>
+        public int SetLoads(string Name, int NumberLoads, ref string[] LoadName, ref string[] Func, ref double[] SF, ref string[] CSys, ref double[] Ang)
+        {
+            var c = C(Name);
+            if (c == null || LoadName.Length < NumberLoads || Func.Length < NumberLoads || SF.Length < NumberLoads) return 1;
+            c.LN = LoadName.Take(NumberLoads).ToList(); c.LT = Func.Take(NumberLoads).ToList(); c.SF = SF.Take(NumberLoads).ToList();
+            return 0;
+        }
+        public int SetModalCase(string Name, string ModalCase) => s.D.LC.Get(ModalCase) == null ? 1 : Put(Name, "Modal", ModalCase);
+        public int SetModalComb(string Name, int MyType, double F1, double F2, double Td) => Put(Name, "ModalComb", MyType, F1, F2, Td);
+        public int SetDirComb(string Name, int MyType, double SF) => Put(Name, "DirComb", MyType, SF);
+        public int SetDampConstant(string Name, double Damp) => Put(Name, "Damp", Damp);
+        public int SetEccentricity(string Name, double Eccen) => Put(Name, "Eccentricity", Eccen);
         public int GetLoads(string Name, ref int NumberLoads, ref string[] LoadName, ref string[] Func, ref double[] SF, ref string[] CSys, ref double[] Ang)
         {
             var c = C(Name);
@@ -177,6 +200,16 @@ namespace ETABSv1
         public int Add(string Name, int ComboType) { if (string.IsNullOrEmpty(Name) || s.D.RC.Contains(Name)) return 1; s.D.RC.Add(new Combo { Name = Name, T = ComboType }); return 0; }
         public int GetNameList(ref int NumberNames, ref string[] MyName) => U.List(s.D.RC.Select(c => c.Name), ref NumberNames, ref MyName);
         public int GetTypeOAPI(string Name, ref int ComboType) { var c = s.D.RC.Get(Name); if (c == null) return 1; ComboType = c.T; return 0; }
+        /// <summary>Adds the case or combination to the combination, or sets its factor when already there.</summary>
+        public int SetCaseList(string Name, ref eCNameType CNameType, string CName, double SF)
+        {
+            var c = s.D.RC.Get(Name);
+            bool known = CNameType == eCNameType.LoadCombo ? s.D.RC.Get(CName) != null : s.D.LC.Get(CName) != null;
+            if (c == null || !known || string.Equals(CName, Name, StringComparison.OrdinalIgnoreCase)) return 1;
+            int i = c.CN.FindIndex(n => string.Equals(n, CName, StringComparison.OrdinalIgnoreCase));
+            if (i < 0) { c.CT.Add(CNameType); c.CN.Add(CName); c.SF.Add(SF); } else { c.CT[i] = CNameType; c.SF[i] = SF; }
+            return 0;
+        }
         public int GetCaseList(string Name, ref int NumberItems, ref eCNameType[] CNameType, ref string[] CName, ref double[] SF)
         {
             var c = s.D.RC.Get(Name);

@@ -71,6 +71,13 @@ namespace ETABSv1
             return 0;
         }
         public int DeleteLoadForce(string Name, string LoadPat, eItemType ItemType = eItemType.Objects) => Loads.Delete(s, T, "P", Name, LoadPat, ItemType);
+        /// <summary>Value: F1, F2, F3, M1, M2, M3; without Replace, added to the point's load of the pattern.</summary>
+        public int SetLoadForce(string Name, string LoadPat, ref double[] Value, bool Replace = false, string CSys = "Global", eItemType ItemType = eItemType.Objects)
+        {
+            var v = Value; var pat = s.D.LP.Get(LoadPat);
+            if (pat == null || v == null || v.Length < 6) return 1;
+            return U.Each(T, Name, ItemType, p => Loads.Set(s, "P", p.Name, pat.Name, Replace, new Ld { CSys = CSys, V = v.Take(6).ToArray() }, true));
+        }
     }
 
     public class cFrameObj
@@ -183,6 +190,34 @@ namespace ETABSv1
             return 0;
         }
         public int DeleteLoadPoint(string Name, string LoadPat, eItemType ItemType = eItemType.Objects) => Loads.Delete(s, T, "FP", Name, LoadPat, ItemType);
+        /// <summary>Dist is relative (0-1) when RelDist, else a length from end I; MyType 1 force, 2 moment.</summary>
+        public int SetLoadPoint(string Name, string LoadPat, int MyType, int Dir, double Dist, double Val, string CSys = "Global", bool RelDist = true, bool Replace = true, eItemType ItemType = eItemType.Objects)
+        {
+            var pat = s.D.LP.Get(LoadPat);
+            if (pat == null) return 1;
+            return U.Each(T, Name, ItemType, f =>
+            {
+                double L = Calc.Length(s.D, f), rel = RelDist ? Dist : L > 0 ? Dist / L : 0;
+                Loads.Set(s, "FP", f.Name, pat.Name, Replace, new Ld { Type = MyType, Dir = Dir, CSys = CSys, V = new[] { rel, rel * L, Val } }, false);
+            });
+        }
+        /// <summary>A load varying linearly from Val1 at Dist1 to Val2 at Dist2 (relative when RelDist).</summary>
+        public int SetLoadDistributed(string Name, string LoadPat, int MyType, int Dir, double Dist1, double Dist2, double Val1, double Val2, string CSys = "Global", bool RelDist = true, bool Replace = true, eItemType ItemType = eItemType.Objects)
+        {
+            var pat = s.D.LP.Get(LoadPat);
+            if (pat == null) return 1;
+            return U.Each(T, Name, ItemType, f =>
+            {
+                double L = Calc.Length(s.D, f), r1 = RelDist ? Dist1 : L > 0 ? Dist1 / L : 0, r2 = RelDist ? Dist2 : L > 0 ? Dist2 / L : 0;
+                Loads.Set(s, "FD", f.Name, pat.Name, Replace, new Ld { Type = MyType, Dir = Dir, CSys = CSys, V = new[] { r1, r2, r1 * L, r2 * L, Val1, Val2 } }, false);
+            });
+        }
+        public int SetLoadTemperature(string Name, string LoadPat, int MyType, double Val, string PatternName = "", bool Replace = true, eItemType ItemType = eItemType.Objects)
+        {
+            var pat = s.D.LP.Get(LoadPat);
+            if (pat == null) return 1;
+            return U.Each(T, Name, ItemType, f => Loads.Set(s, "FT", f.Name, pat.Name, Replace, new Ld { Type = MyType, S = PatternName ?? "", V = new[] { Val } }, false));
+        }
         public int DeleteLoadDistributed(string Name, string LoadPat, eItemType ItemType = eItemType.Objects) => Loads.Delete(s, T, "FD", Name, LoadPat, ItemType);
     }
 
@@ -390,6 +425,16 @@ namespace ETABSv1
             var names = U.Items(t, name, it).Select(o => o.Name).ToList();
             if (names.Count == 0 && it == eItemType.Objects) return null;
             return s.D.Loads.Where(l => l.K == kind && names.Contains(l.O)).ToList();
+        }
+        /// <summary>Keeps a load of an object: Replace drops the object's loads of the pattern first; add
+        /// sums it into an existing load of the pattern instead of listing it again.</summary>
+        internal static void Set(cSapModel s, string kind, string obj, string pat, bool replace, Ld l, bool add)
+        {
+            if (replace) s.D.Loads.RemoveAll(x => x.K == kind && x.O == obj && x.Pat == pat);
+            var old = add ? s.D.Loads.FirstOrDefault(x => x.K == kind && x.O == obj && x.Pat == pat) : null;
+            if (old != null) { for (int i = 0; i < l.V.Length; i++) old.V[i] += l.V[i]; return; }
+            l.K = kind; l.O = obj; l.Pat = pat;
+            s.D.Loads.Add(l);
         }
         internal static int Delete<T>(cSapModel s, Tab<T> t, string kind, string name, string pat, eItemType it) where T : Obj
         {

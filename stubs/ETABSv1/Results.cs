@@ -135,7 +135,7 @@ namespace ETABSv1
             if (lc == null || lc.T != eLoadCaseType.LinearStatic && lc.T != eLoadCaseType.NonlinearStatic) return null;
             for (int i = 0; i < lc.LN.Count; i++) if (d.LP.Get(lc.LN[i]) != null) r.Add(Tuple.Create(d.LP.Get(lc.LN[i]).Name, lc.SF[i]));
             string init = lc.V("Initial", 0, "");
-            if (lc.T == eLoadCaseType.NonlinearStatic && init != "") r.AddRange(Factors(d, init, false, depth + 1) ?? new List<Tuple<string, double>>());
+            if (init != "") r.AddRange(Factors(d, init, false, depth + 1) ?? new List<Tuple<string, double>>());
             return r;
         }
         /// <summary>True when the case, or every case of the combination, has been run.</summary>

@@ -17,6 +17,7 @@ namespace ZenviNia
         internal static RhinoDropTarget mDropTarget = null;
         internal static ggPropDialog mControl = null;
         internal static RHINOEventWatcher mEventWatcher = new RHINOEventWatcher();
+        internal static UserResponse mResponse = new UserResponse();
 
         public GGRhinoUtil()
         {

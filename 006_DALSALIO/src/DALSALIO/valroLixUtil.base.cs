@@ -444,8 +444,8 @@ namespace ZenviNia
             // Document events stay off while drawing, so the new objects do not feed back into the
             // database.
             evW.mEventEnabled = false;
-            if (mModel.layers == null)
-                mModel.layers = new ModelLayers();
+            // The model's layers are made in the document when first asked for.
+            _ = mModel.layers.Parent;
             FrameSection n = mModel.ModelRegistry.Nodes[node.ID];
             if (n == null)
             {
@@ -602,8 +602,8 @@ namespace ZenviNia
             n.Point = node.Point;
             if (GlobalSettings.Current.bSharedDatabase)
                 n.Status = StructObj.STATUS.DOC;
-            if (mModel.layers == null)
-                mModel.layers = new ModelLayers();
+            // The model's layers are made in the document when first asked for.
+            _ = mModel.layers.Parent;
             n.rhDraw();
             return n.Guid;
         }
@@ -939,8 +939,8 @@ namespace ZenviNia
             }
             if (GlobalSettings.Current.bSharedDatabase)
                 bm.Status = StructObj.STATUS.DOC;
-            if (mModel.layers == null)
-                mModel.layers = new ModelLayers();
+            // The model's layers are made in the document when first asked for.
+            _ = mModel.layers.Parent;
             // End nodes not yet in the document are drawn first so the beam has its nodes there.
             FrameSection n = mModel.ModelRegistry.Nodes[bm.mNodes[0]];
             if (n != null && !n.IsBaked)
@@ -1114,8 +1114,8 @@ namespace ZenviNia
             }
             if (GlobalSettings.Current.bSharedDatabase)
                 cLine.Status = StructObj.STATUS.DOC;
-            if (mModel.layers == null)
-                mModel.layers = new ModelLayers();
+            // The model's layers are made in the document when first asked for.
+            _ = mModel.layers.Parent;
             cLine.addCentLine();
             FrameSection n = mModel.ModelRegistry.Nodes[cLine.mNodeIDs[0]];
             // Only nodes that are not local are drawn with the line.
@@ -1735,8 +1735,8 @@ namespace ZenviNia
             }
             if (GlobalSettings.Current.bSharedDatabase)
                 f.Status = StructObj.STATUS.DOC;
-            if (mModel.layers == null)
-                mModel.layers = new ModelLayers();
+            // The model's layers are made in the document when first asked for.
+            _ = mModel.layers.Parent;
             f.rhCLDraw(mModel.layers.m_cl_2d.LayerIndex);
 
             int m = f.mNodes.GetUpperBound(0);
@@ -2162,7 +2162,7 @@ namespace ZenviNia
                 throw new Exception(Strings.message_SorryYourLicenceHasExpired + Strings.message_ForAssistanceContact);
             }
             var id = mModel.ModelRegistry.Loads.maxIndex(1);
-            StructLoad bm = new StructLoad2DFace(area.ID, lc.ID, axisRef, projected, axis, val);
+            StructLoad bm = new SAPLoadAreaUniform(area.ID, lc.ID, val, axisRef, projected, axis);
             bm.ID = id;
             bm.Status = StructObj.STATUS.VIRTUALGH;
             mModel.ModelRegistry.Loads.Add(bm);
@@ -2193,7 +2193,7 @@ namespace ZenviNia
             var ids = list.getIDs(mModel.ModelRegistry.Lists);
             for (int i = 0; i < ids.Count; ++i)
             {
-                StructLoad l = new StructLoad2DFace(ids[i], lc.ID, axisRef, projected, axis, val);
+                StructLoad l = new SAPLoadAreaUniform(ids[i], lc.ID, val, axisRef, projected, axis);
                 l.ID = id;
                 l.Status = StructObj.STATUS.VIRTUALGH;
                 ret.Add(l);
@@ -2455,7 +2455,7 @@ namespace ZenviNia
         /// <param name="load">The value of the load</param>
         /// <param name="projected">Is the load projected on to a surface</param>
         /// <returns></returns>
-        public static StructLoad allocateLoadBeamPoint(IStructList elems, StructLoadCase lc, bool global, DIRECTION dir, double pos, double load, bool projected)
+        public static List<StructLoad> allocateLoadBeamPoint(IStructList elems, StructLoadCase lc, bool global, DIRECTION dir, double pos, double load, bool projected)
         {
             validate();
             var id = mModel.ModelRegistry.Loads.maxIndex(1);
@@ -2465,7 +2465,7 @@ namespace ZenviNia
             bm.ID = id;
             bm.Status = StructObj.STATUS.VIRTUALGH;
             mModel.ModelRegistry.Loads.Add(bm);
-            return bm;
+            return new List<StructLoad> { bm };
         }
 
         /// <summary>

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using ETABSv1;
 using Rhino.Geometry;
+using ZenviNia.Structure.Elements;
 using ZenviNia.Geometry;
 
 namespace ZenviNia.Structure
@@ -13,10 +15,45 @@ namespace ZenviNia.Structure
         /// Set once the node has been written into the analysis program.
         /// </summary>
         internal bool IsBaked;
+        /// <summary>
+        /// How many allocations hold the node besides its elements; its local axis and merge
+        /// setting as allocated.
+        /// </summary>
+        internal int mRefCount, mMerge;
+        internal Plane mLocalAxis;
 
         public FrameSection() { }
 
         internal FrameSection(int id, Point3d pt) : base(id, pt) { }
+
+        internal static new FrameSection Parse(StructureModel m, string str)
+        {
+            return parseFields(m, DefinitionTokenizer.Tokenize(str));
+        }
+
+        /// <summary>
+        /// The node of a "Node, id, x, y, z" record (StructNode.Parse); null for other records.
+        /// The store is not changed.
+        /// </summary>
+        internal static FrameSection parseFields(StructureModel m, List<string> fields)
+        {
+            StructNode n = fields.Count > 0 ? StructNode.Parse(m, fields.ToArray()) : null;
+            return n == null ? null : new FrameSection(n.ID, n.mModelPt);
+        }
+
+        /// <summary>
+        /// The element of the store joining this node to the node of that id; null when none.
+        /// </summary>
+        internal StructElem getStructuralMember(int otherNode)
+        {
+            foreach (int id in mRefElems)
+            {
+                StructElem e = ProjectContext.ModelRegistry.Elements2[id];
+                if (e != null && System.Array.IndexOf(e.mNodes, ID) >= 0 && System.Array.IndexOf(e.mNodes, otherNode) >= 0)
+                    return e;
+            }
+            return null;
+        }
 
         /// <summary>
         /// Writes the node as a point of the analysis model, in its units (lengthScale and

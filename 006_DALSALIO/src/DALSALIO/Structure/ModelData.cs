@@ -48,6 +48,7 @@ namespace ZenviNia.Structure
         internal readonly StructureArray<Props.StructPropSpacer> Spacers;
         internal readonly StructureArray<Props.StructSoapStress1D> SoapStresses1D;
         internal readonly StructureArray<Props.StructSoapStress2D> SoapStresses2D;
+        internal readonly StructureArray<SAP.SAPStage> Stages;
 
         internal ModelData(StructureModel model, double tol)
         {
@@ -82,6 +83,7 @@ namespace ZenviNia.Structure
             Spacers = new StructureArray<Props.StructPropSpacer>(model);
             SoapStresses1D = new StructureArray<Props.StructSoapStress1D>(model);
             SoapStresses2D = new StructureArray<Props.StructSoapStress2D>(model);
+            Stages = new StructureArray<SAP.SAPStage>(model);
         }
 
         /// <summary>
@@ -120,6 +122,7 @@ namespace ZenviNia.Structure
             foreach (Props.StructPropSpacer o in copy.Spacers) Spacers.Add(o);
             foreach (Props.StructSoapStress1D o in copy.SoapStresses1D) SoapStresses1D.Add(o);
             foreach (Props.StructSoapStress2D o in copy.SoapStresses2D) SoapStresses2D.Add(o);
+            foreach (SAP.SAPStage o in copy.Stages) Stages.Add(o);
         }
 
         /// <summary>

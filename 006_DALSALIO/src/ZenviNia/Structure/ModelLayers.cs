@@ -1,3 +1,4 @@
+using Rhino;
 using Rhino.DocObjects;
 
 namespace ZenviNia.Structure
@@ -14,5 +15,44 @@ namespace ZenviNia.Structure
         internal Layer m_cl_2d { get { return GGRhino.GGRhino.findLayer("Centre lines", Parent, true); } }
         internal Layer m_polyLine { get { return GGRhino.GGRhino.findLayer("Polylines", Parent, true); } }
         internal Layer m_3d { get { return GGRhino.GGRhino.findLayer("3D", Parent, true); } }
+        /// <summary>
+        /// Set once initialiseSubLayers has made the layers; a reset of the model clears it.
+        /// </summary>
+        internal bool modificationAutoCommit;
+
+        /// <summary>
+        /// The top layer name (made when missing if create is set), emptied of every object on it
+        /// or on a layer below it; null when there is no such layer.
+        /// </summary>
+        internal Layer ParentLayer(RhinoDoc doc, string name, bool create)
+        {
+            Layer p = GGRhino.GGRhino.findLayer(name, null, create);
+            if (p == null || doc == null)
+                return p;
+            foreach (RhinoObject o in doc.Objects.GetObjectList(new ObjectEnumeratorSettings { HiddenObjects = true }))
+            {
+                string path = doc.Layers[o.Attributes.LayerIndex]?.FullPath ?? "";
+                if (path == p.FullPath || path.StartsWith(p.FullPath + "::"))
+                    doc.Objects.Delete(o, true);
+            }
+            return p;
+        }
+
+        /// <summary>
+        /// Makes the layers the model draws on, with the 3D layer of each of its sections when
+        /// sections is set; clear first empties the parent layer.
+        /// </summary>
+        internal void initialiseSubLayers(RhinoDoc doc, StructureModel model, bool sections, bool clear)
+        {
+            if (clear)
+                ParentLayer(doc, StructureModel.mLayerName, true);
+            foreach (Layer l in new[] { mLayerNodes, mLayerLines, m_cl_2d, m_polyLine, m_3d })
+                if (l == null)
+                    return;
+            if (sections)
+                foreach (SAP.SAPSect s in model.ModelRegistry.Sections)
+                    s.get3DLayer();
+            modificationAutoCommit = true;
+        }
     }
 }

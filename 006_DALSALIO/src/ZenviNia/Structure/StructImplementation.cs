@@ -225,7 +225,7 @@ namespace ZenviNia.Structure
                 if (wp != null)
                 {
                     if (StructureModel.DesignModel.optDraw3DbyLayer)
-                        index = wp.get3DLayer(doc);
+                        index = wp.get3DLayer();
                     thick = wp.mThickness;
                 }
             }

@@ -425,7 +425,7 @@ namespace ZenviNia.Structure
 			a = ModelRegistry.LoadCases.Last + 1;
 			for (int i = 1; i < a; i++)
 			{
-				StructLoadCase sps = ModelRegistry.LoadCases[i];
+				SAPLoadCase sps = ModelRegistry.LoadCases[i];
 				if ((sps != null) && (sps.Status == StructObj.STATUS.EXTERNAL))
 					ModelRegistry.LoadCases.Remove(sps.Index, false);
 			}

@@ -17,7 +17,7 @@ using Rhino.Input.Custom;
 using Eto.Forms;
 using Eto.Drawing;
 
-using ZenviNia.Structure;
+using ZenviNia.Structure.GUI;
 using ZenviNia.Structure.Elements;
 using ZenviNia.Structure.Props;
 using ZenviNia.Structure.SAP;
@@ -78,7 +78,7 @@ namespace ZenviNia.Structure
                             // index Last + 1 only if it is missing.
                             if (mat == null || String.Compare(mat.Name, matname, true) != 0)
                             {
-                                mat = ModelRegistry.Materials[matname] as StructMaterialElasticIso;
+                                mat = ModelRegistry.Materials.getByName(matname) as StructMaterialElasticIso;
                                 if (mat == null)
                                     ModelRegistry.Materials.Add(mat = new StructMaterialElasticIso(ModelRegistry.Materials.Last + 1) { Name = matname });
                             }
@@ -172,7 +172,7 @@ namespace ZenviNia.Structure
                                         {
                                             j++;
                                             string loadname = items[j];
-                                            SAPLoadPattern lctype = ModelRegistry.LoadPatterns[loadname];
+                                            SAPLoadPattern lctype = ModelRegistry.LoadPatterns.getByName(loadname);
                                             if (lctype != null)
                                             {
                                                 double factor = 1;
@@ -248,10 +248,10 @@ namespace ZenviNia.Structure
             ggBasic.ni = ggBasic.niDOT;
 
             bool bEvents = false;
-            if (GGRhinoUtil.Instance.eventManager.enabled)
+            if (GGRhinoUtil.mEventWatcher.mEventEnabled)
             {
                 bEvents = true;
-                GGRhinoUtil.Instance.eventManager.StopEvents();
+                GGRhinoUtil.mEventWatcher.EventCaptureEnabled();
             }
 
             layers.initialiseSubLayers(doc, this, true, false);
@@ -294,7 +294,7 @@ namespace ZenviNia.Structure
             if (ModelRegistry.GridLines.Last > 0)
                 DrawGridLines(doc);
             if (bEvents)
-                GGRhinoUtil.Instance.eventManager.ResumeEvents(true);
+                GGRhinoUtil.mEventWatcher.EnableWatcher(true);
             ggBasic.ni = tmp;
             return Result.Success;
         }
@@ -416,7 +416,7 @@ namespace ZenviNia.Structure
                 {
                     StructPropSec sp = ModelRegistry.Sections[sf.mPropID];
                     if (sp != null)
-                        t = sp.get3DLayer(doc);
+                        t = sp.get3DLayer();
                 }
                 else
                     t = layers.m_cl_2d.LayerIndex;

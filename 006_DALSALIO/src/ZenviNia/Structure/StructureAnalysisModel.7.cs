@@ -219,12 +219,12 @@ namespace ZenviNia.Structure
         {
             // The escape flag is read and cleared before drawing, so DrawAll runs with a clean
             // flag. getResult is called afterwards only if an escape had been pending.
-            bool vb = GGRhinoUtil.Instance.mResponse.mEscaped;
-            GGRhinoUtil.Instance.mResponse.resetEscape();
+            bool vb = GGRhinoUtil.mResponse.mEscaped;
+            GGRhinoUtil.mResponse.resetEscape();
             aDoc.Objects.UnselectAll();
             DrawAll(aDoc);
             if (vb)
-                GGRhinoUtil.Instance.mResponse.getResult(true);
+                GGRhinoUtil.mResponse.getResult(true);
             // The first message is printed only when existing objects were kept.
             if (!StructureModel.DesignModel.optDeleteExisting)
                 ggBasic.printMessage(StringTable.Lookup(35819));
@@ -240,7 +240,7 @@ namespace ZenviNia.Structure
         {
             mSettingsMembraneBoundsMin = getNormalized(options.outputFolder, true);
             mSettingsMembraneBoundsMax = getNormalized(options.outputName, true);
-            IfcConversionCache temp = new IfcConversionCache();
+            Ifc.IfcConversionCache temp = new Ifc.IfcConversionCache();
             ZenviNia.Ifc.ModelView dbView = mv;
             // Structural analysis output needs a view that carries analysis entities. The
             // coordination view is replaced by the unassigned view of the same schema, and any
@@ -565,7 +565,7 @@ namespace ZenviNia.Structure
             // The warning is shown for every validation result other than VALID.
             if (ValidationChecks.LicenseChecker.Validate() != ValidationChecks.VALIDATE.VALID)
             {
-                System.Windows.Forms.MessageBox.Show(StringTable.Lookup(57410) + AppInfo.FileName + StringTable.Lookup(57522), StringTable.Lookup(57662), System.Windows.Forms.MessageBoxButtons.OK);
+                System.Windows.Forms.MessageBox.Show(StringTable.Lookup(57410) + ggAssembly.mName + StringTable.Lookup(57522), StringTable.Lookup(57662), System.Windows.Forms.MessageBoxButtons.OK);
             }
         }
 

@@ -368,7 +368,7 @@ namespace ZenviNia.Structure
         }
         internal static string GetSettingsFolder()
         {
-            string location = GGRhinoUtil.Instance.GetSetting(StringTable.Lookup(7301), "");
+            string location = ggApp.mSettings.GetSetting(StringTable.Lookup(7301), "");
             if (string.IsNullOrEmpty(location))
                 return "";
             if (Directory.Exists(location))
@@ -427,7 +427,7 @@ namespace ZenviNia.Structure
 
         internal bool SaveLinesToFile()
         {
-            SaveFileDialog dialog = new SaveFileDialog();
+            System.Windows.Forms.SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog();
             dialog.Filter = FourthSetting;
             if (dialog.ShowDialog() == DialogResult.OK)
             {

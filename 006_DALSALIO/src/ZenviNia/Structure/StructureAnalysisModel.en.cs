@@ -32,7 +32,7 @@ namespace ZenviNia.Structure
             retryOptions.TemplatePath = options.TemplatePath;
             // When this setting is on, every value later written to tables as text uses the comma
             // format, so it must be set before any table is filled.
-            if (GGRhinoUtil.Instance.GetSetting(FirstSetting + StringTable.Lookup(57666), false))
+            if (ggApp.mSettings.GetSetting(FirstSetting + StringTable.Lookup(57666), false))
                 { ggBasic.ni = ggBasic.niCOMMA; }
             retryOptions.FileAutoMeshOpts = options.FileAutoMeshOpts;
             retryOptions.FilePDeltaOpts = options.FilePDeltaOpts;

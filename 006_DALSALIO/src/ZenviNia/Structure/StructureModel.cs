@@ -58,6 +58,10 @@ namespace ZenviNia.Structure
         internal ScaleFactors mUnitScale = new ScaleFactors();
         internal double mImportTolerance;
         /// <summary>
+        /// Output folder and file name of the last IFC conversion, as getNormalized gives them.
+        /// </summary>
+        internal string mSettingsMembraneBoundsMin = "", mSettingsMembraneBoundsMax = "";
+        /// <summary>
         /// Names given in IFC to materials and to profiles, by lower-case model name.
         /// </summary>
         internal System.Collections.Generic.Dictionary<string, string> mAttributesMapping = new System.Collections.Generic.Dictionary<string, string>(),
@@ -73,6 +77,18 @@ namespace ZenviNia.Structure
         }
 
         /// <summary>
+        /// The path with either slash as this system's separator, trimmed when trim is set; ""
+        /// for none.
+        /// </summary>
+        internal static string getNormalized(string path, bool trim)
+        {
+            if (path == null)
+                return "";
+            path = path.Replace('\\', System.IO.Path.DirectorySeparatorChar).Replace('/', System.IO.Path.DirectorySeparatorChar);
+            return trim ? path.Trim() : path;
+        }
+
+        /// <summary>
         /// tol: distance within which a point is an existing node, in model units.
         /// </summary>
         internal StructureModel(double tol)
@@ -85,6 +101,15 @@ namespace ZenviNia.Structure
         /// Factors between the analysis program's units and model units: length, force, mass per
         /// volume and stress.
         /// </summary>
+        internal static class ImportState
+        {
+            /// <summary>
+            /// The layer the model's drawing from an earlier import is on (its top layer); null
+            /// when there is none.
+            /// </summary>
+            internal static Rhino.DocObjects.Layer PreviewLayer { get { return GGRhino.GGRhino.findLayer(mLayerName, null, false); } }
+        }
+
         internal class ScaleFactors
         {
             internal double LengthFactor = 1, ForceFactor = 1, MassFactor = 1, StressFactor = 1;

@@ -237,6 +237,23 @@ namespace ZenviNia.Structure.StructLists
     }
 
     /// <summary>
+    /// Adds the group to the exchange model as a group of the structural members of its frames
+    /// and areas (those made for it).
+    /// </summary>
+    internal void addGroup(ZenviNia.Ifc.IfcStructuralAnalysisModel analysis)
+    {
+      ModelData d = this.Model.ModelRegistry;
+      ZenviNia.Ifc.IfcGroup group = new ZenviNia.Ifc.IfcGroup(analysis.Database, this.Name);
+      analysis.AddRelated(group);
+      foreach (int id in this.mFrameIds)
+        if (d.Elements2[id] is ZenviNia.Structure.SAP.SAPFrame f && f.mIfcStructuralMember != null)
+          group.AddRelated(f.mIfcStructuralMember);
+      foreach (int id in this.mAreaIds)
+        if (d.Areas[id]?.mIfcStructuralMember != null)
+          group.AddRelated(d.Areas[id].mIfcStructuralMember);
+    }
+
+    /// <summary>
     /// Adds the group's nodes, frames and areas found in the model to the three lists.
     /// </summary>
     internal void GetObjects(List<StructNode> nodes, List<ZenviNia.Structure.SAP.SAPFrame> frames, List<ZenviNia.Structure.Elements.IStructFiniteElement> areas)
@@ -1043,9 +1060,13 @@ namespace ZenviNia.Structure.StructLists
                 {
                   ++num;
                   this.addExcluded(tokens, num, num);
+                  // The rest starts after the excluded token, as after a group.
+                  if (++num >= end)
+                    break;
                 }
               }
               this.mNext = new StructList.ListRecursive(tokens, num, end);
+              break;
             }
           }
           if (!flag)

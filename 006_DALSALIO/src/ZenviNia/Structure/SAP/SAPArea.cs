@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ZenviNia.Structure;
-using ZenviNia.Structure.Base;
+// using ZenviNia.Structure.Base; (no such namespace in the project)
 using ZenviNia.Structure.Props;
 using Rhino.Geometry;
 using ZenviNia.Ifc;
 using static ZenviNia.Structure.Elements.StructElem;
 using ZenviNia.Structure.Elements;
-using static ZenviNia.Structure.FileProcessor;
+// using static ZenviNia.Structure.FileProcessor; (no such class in the project)
 using Rhino.Geometry.Collections;
 namespace ZenviNia.Structure.SAP
 {
@@ -120,7 +120,7 @@ namespace ZenviNia.Structure.SAP
 			{
 				if (strs[j].StartsWith("NumPts=", true, System.Globalization.CultureInfo.CurrentCulture))
 				{
-					int n = int.Parse(strs[j].Substring(10)); a.mNodes = new int[n];
+					int n = int.Parse(strs[j].Substring(7)); a.mNodes = new int[n];
 					if (++j >= i) break;
 				}
 				if (strs[j].StartsWith("Point1=", true, System.Globalization.CultureInfo.CurrentCulture))
@@ -303,7 +303,7 @@ namespace ZenviNia.Structure.SAP
             return bs == null || bs.Length != 1 ? null : bs[0];
         }
         public List<int> Nodes() { return mNodes.ToList(); }
-        internal override IfcStructuralMember ToIfcStructuralMember(IfcStructuralAnalysisModel model, StructureAnalysisModel.ConvertToIfcOptions options, StructureModel.et uoi)
+        internal override IfcStructuralMember ToIfcStructuralMember(IfcStructuralAnalysisModel model, StructureAnalysisModel.ConvertToIfcOptions options, IfcConversionCache uoi)
         {
             List<IfcVertexPoint> vps = new List<IfcVertexPoint>();
             foreach (int i in mNodes)
