@@ -121,6 +121,37 @@ namespace ZenviNia.Ifc
 		internal IfcWall() { }
 	}
 
+	/// <summary>A linear element placed on its axis: X along the line from its start, Y toward
+	/// yAxis; its representation is the axis line in that placement.</summary>
+	public abstract class IfcLinearElement : IfcBuildingElement
+	{
+		protected IfcLinearElement() { }
+		protected IfcLinearElement(IfcSpatialElement host, Line axis, Vector3d yAxis) : base(host.mDays)
+		{
+			var db = mDays; Vector3d x = axis.Direction;
+			ObjectPlacement = new IfcLocalPlacement(host.ObjectPlacement, new IfcAxis2Placement3D(db, new Plane(axis.From, x, yAxis)));
+			var line = new IfcPolyline(new[] { new IfcCartesianPoint(db, 0, 0, 0), new IfcCartesianPoint(db, axis.Length, 0, 0) });
+			Representation = new IfcProductDefinitionShape(new IfcShapeRepresentation(db.Factory.SubContext(IfcGeometricRepresentationSubContext.SubContextIdentifier.Axis), "Axis", "Curve3D", line));
+			host.AddElement(this);
+		}
+	}
+	[Step("PredefinedType@4")]
+	public class IfcBeam : IfcLinearElement
+	{
+		public IfcBeamTypeEnum? PredefinedType;
+		internal IfcBeam() { }
+		public IfcBeam(IfcSpatialElement host, Line axis, Vector3d yAxis) : base(host, axis, yAxis) { }
+	}
+	[Step("PredefinedType@4")]
+	public class IfcColumn : IfcLinearElement
+	{
+		public IfcColumnTypeEnum? PredefinedType;
+		internal IfcColumn() { }
+		public IfcColumn(IfcSpatialElement host, Line axis, Vector3d yAxis) : base(host, axis, yAxis) { }
+	}
+	public enum IfcBeamTypeEnum { BEAM, JOIST, HOLLOWCORE, LINTEL, SPANDREL, T_BEAM, USERDEFINED, NOTDEFINED }
+	public enum IfcColumnTypeEnum { COLUMN, PILASTER, USERDEFINED, NOTDEFINED }
+
 	[Step("ApplicableOccurrence,HasPropertySets")]
 	public abstract class IfcTypeObject : IfcObjectDefinition
 	{

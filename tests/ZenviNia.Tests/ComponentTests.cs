@@ -23,6 +23,9 @@ namespace ZenviNia.Tests
     {
         static ModelData Model => valroLixUtil.mModel.ModelRegistry;
 
+        // The host makes the assembly's loader (and its document event handler) before any component.
+        static ComponentTests() { new ZenviNia.GH.valroLixAssembly(); }
+
         /// <summary>
         /// Solves comp on a new document, with the given input values (null leaves an input as it is).
         /// </summary>
@@ -213,6 +216,61 @@ namespace ZenviNia.Tests
             Assert.Same(Model.Elements2[1], ((GH_Beam)Out(c, 2).Single()).Value);
             var o = ((GH_GroupOptions)Out(Solve(new ggGroupOptions()), 0).Single()).Value;
             Assert.NotNull(o);
+        }
+
+        [Fact]
+        public void J01_ImportingATextModelFileGivesItsMaterialsAndPatterns()
+        {
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "J01.e2k");
+            System.IO.File.WriteAllLines(file, new[] { "UNITS kN m C", "", "$ MATERIAL PROPERTIES", "MATERIAL \"C30\" TYPE \"Concrete\" WEIGHTPERVOLUME 24", "",
+                "$ LOAD PATTERNS", "LOADPATTERN \"Dead\" TYPE \"Dead\" SELFWEIGHT 1", "" });
+            var c = Solve(new fensaNoImportData(), file, false, true);
+            Assert.Equal("C30", ((GH_StructMaterial)Out(c, 4).Single()).Value.Name);
+            Assert.Equal("Dead", ((GH_LoadCase)Out(c, 7).Single()).Value.Name);
+            Assert.Empty(Model.Materials);
+        }
+
+        [Fact]
+        public void J02_DecomposingWithoutAConnectionReportsItAndGivesTheModelsOwnParts()
+        {
+            var c = Solve(new ggPointAtts());
+            Model.addNode(new FrameSection(1, new Point3d(1, 0, 0)));
+            StructureAnalysisModel.EtabsApi = null;
+            var d = Run(new fensaNoDecomposeModel(), new GH_StructModel(new StructModelContainer(false, new StructureAnalysisModel.BakeOptions())), true);
+            Assert.Contains(StringTable.Lookup(7442), Errors(d));
+            Assert.Same(Model.Nodes[1], ((GH_Node)Out(d, 1).Single()).Value);
+        }
+
+        [Fact]
+        public void J26_UniformLoadSetKeepsItsPressureInPascal()
+        {
+            Solve(new ggShellUniformLoadSet(), "Office", null, 3.0, (int)Units.Stress.kPa);
+            Assert.Equal(3 / Units.GetPressureUnitFactor(Units.Stress.kPa), Model.UniformLoadSets.Single().PatternValues.Single().LoadValue, 6);
+        }
+
+        [Fact]
+        public void J28_MassSourceIsStoredOnceAcrossResolves()
+        {
+            var c = Solve(new ggMassSource(), "MS1", null, null, null, null, null, null, null, null, new GH_LoadCase(new SAPLoadPattern(1, "Dead", SAPLoadPattern.LOADTYPE.DEAD, 1)), 1.0);
+            c.Solve();
+            Assert.Equal("MS1", Model.MassSources.Single().Name);
+        }
+
+        [Fact]
+        public void J33_StageTakesTheFirstFreeIdFromItsOwn()
+        {
+            Solve(new ggCreateStage(), "S1", 2);
+            Run(new ggCreateStage(), "S2", 2);
+            Assert.Equal(new[] { 2, 3 }, Model.Stages.Select(st => st.ID));
+        }
+
+        [Fact]
+        public void J35_StoreyForceQueryIsARequestOnTheModelsStoreys()
+        {
+            var c = Solve(new fensaNoQueryStoreyForces(), new GH_Storey(new BuildingStory(4, "L1", 3)), new GH_LoadCase(new SAPLoadPattern(2, "Dead", SAPLoadPattern.LOADTYPE.DEAD, 1)));
+            var q = (Structure.Results.SAPResultsExtractStoreyForces)((GH_ResultsExtract)Out(c, 0).Single()).Value;
+            Assert.Equal(new[] { 4 }, q.ObjectIds);
+            Assert.Same(valroLixUtil.mModel, q.Model);
         }
     }
 }

@@ -33,5 +33,27 @@ namespace ZenviNia.Tests
             Assert.Equal(5.0, store.Elements2[frame.ID].getLine().Length, 9);
             Assert.Contains(frame.ID, b.mRefElems);
         }
+
+        [Fact]
+        public void AFrameGoingOnInLineWithTheFrameBeforeItOfTheSameSectionIsNestedInIt()
+        {
+            Rhino.RhinoDoc.Create();
+            ModelData store = DocModel.Current.ModelRegistry;
+            int id = store.Nodes.maxIndex(1), e = store.Elements2.Last + 1;
+            bool found;
+            int[] n = new int[4];
+            Point3d[] p = { new Point3d(0, 0, 0), new Point3d(2, 0, 0), new Point3d(5, 0, 0), new Point3d(5, 3, 0) };
+            for (int i = 0; i < 4; i++)
+                n[i] = store.findStructNode(p[i], ref id, 0.001, out found).ID;
+            StructElem a = new StructElem(e, 1, n[0], n[1]), b = new StructElem(e + 1, 1, n[1], n[2]), c = new StructElem(e + 2, 1, n[2], n[3]);
+            foreach (StructElem x in new[] { a, b, c })
+                store.addElement(x);
+            Assert.False(a.isNested);
+            Assert.True(b.isNested);
+            // A turn at the shared node ends the run, and so does another section.
+            Assert.False(c.isNested);
+            b.mPropID = 2;
+            Assert.False(b.isNested);
+        }
     }
 }

@@ -12,7 +12,7 @@ using ZenviNia.Structure.StructLists;
 namespace ZenviNia
 {
     /// <summary>
-    /// The model-building calls of the newer components: lookups, springs, constraints, labels,
+    /// The model-building calls of the newer components: lookups, springs, constraints,
     /// grids and reference planes. Each allocate stores a Grasshopper object in the active
     /// model; the matching release takes it out again.
     /// </summary>
@@ -90,29 +90,6 @@ namespace ZenviNia
         {
             foreach (int id in ids)
                 mModel.ModelRegistry.Constraints.Remove(id, false);
-        }
-
-        public static PierLabel allocatePierLabel(string name)
-        {
-            return store(mModel.ModelRegistry.PierLabels, new PierLabel { Name = name });
-        }
-
-        public static void releasePierLabel(int id)
-        {
-            mModel.ModelRegistry.PierLabels.Remove(id, false);
-        }
-
-        /// <summary>
-        /// A spandrel label; multiStory lets its spandrels span more than one storey.
-        /// </summary>
-        public static SpandrelLabel allocateSpandrelLabel(string name, bool multiStory)
-        {
-            return store(mModel.ModelRegistry.SpandrelLabels, new SpandrelLabel { Name = name, mMultiStory = multiStory });
-        }
-
-        public static void releaseSpandrelLabel(int id)
-        {
-            mModel.ModelRegistry.SpandrelLabels.Remove(id, false);
         }
 
         /// <summary>

@@ -15,6 +15,14 @@ namespace ZenviNia.GGRhino
         internal static Transform mXformToCAD = Transform.Identity, mXformFromCAD = Transform.Identity;
 
         /// <summary>
+        /// Opens the plug-in's toolbar file (the .rui beside its assembly); false when there is none.
+        /// </summary>
+        internal static bool LoadPlugInToolbarCollection()
+        {
+            return RhinoApp.ToolbarFiles.Open(System.IO.Path.ChangeExtension(typeof(GGRhino).Assembly.Location, ".rui")) != null;
+        }
+
+        /// <summary>
         /// Reads the document's length unit and sets the scales; false when no document is open,
         /// which leaves them as they were.
         /// </summary>
@@ -78,6 +86,28 @@ namespace ZenviNia.GGRhino
                     return null;
             }
             return doc.Layers[index];
+        }
+
+        /// <summary>
+        /// Colours the layers directly under parent along a contour scale, blue at from to red at
+        /// to (0 to 1 spans the scale), in the order the layers were made.
+        /// </summary>
+        internal static void contourSubLayers(RhinoDoc doc, Layer parent, bool quiet, double from, double to)
+        {
+            if (doc == null || parent == null)
+                return;
+            System.Collections.Generic.List<Layer> subs = new System.Collections.Generic.List<Layer>();
+            for (int i = 0; doc.Layers[i] != null; i++)
+                if (doc.Layers[i].ParentLayerId == parent.Id)
+                    subs.Add(doc.Layers[i]);
+            for (int i = 0; i < subs.Count; i++)
+            {
+                // Four sixths of the colour wheel, from blue (4) down to red (0).
+                double h = 4 * (1 - (subs.Count == 1 ? from : from + (to - from) * i / (subs.Count - 1)));
+                int x = (int)(255 * (1 - System.Math.Abs(h % 2 - 1)));
+                subs[i].Color = h >= 3 ? Color.FromArgb(0, x, 255) : h >= 2 ? Color.FromArgb(0, 255, x) : h >= 1 ? Color.FromArgb(x, 255, 0) : Color.FromArgb(255, x, 0);
+                doc.Layers.Modify(subs[i], subs[i].LayerIndex, quiet);
+            }
         }
 
         /// <summary>

@@ -49,6 +49,13 @@ namespace ZenviNia.Structure
         internal readonly StructureArray<Props.StructSoapStress1D> SoapStresses1D;
         internal readonly StructureArray<Props.StructSoapStress2D> SoapStresses2D;
         internal readonly StructureArray<SAP.SAPStage> Stages;
+        /// <summary>
+        /// Free points, polylines and rigid links between two nodes (Index and Group) drawn with
+        /// the model.
+        /// </summary>
+        internal readonly StructureArray<FrameSection> mcdicCLRPINode;
+        internal readonly StructureArray<StructPolyLine> mcdicPolyLine;
+        internal readonly List<FrameRelease> mdcRigidBodies = new List<FrameRelease>();
 
         internal ModelData(StructureModel model, double tol)
         {
@@ -84,6 +91,8 @@ namespace ZenviNia.Structure
             SoapStresses1D = new StructureArray<Props.StructSoapStress1D>(model);
             SoapStresses2D = new StructureArray<Props.StructSoapStress2D>(model);
             Stages = new StructureArray<SAP.SAPStage>(model);
+            mcdicCLRPINode = new StructureArray<FrameSection>(model);
+            mcdicPolyLine = new StructureArray<StructPolyLine>(model);
         }
 
         /// <summary>
@@ -236,6 +245,17 @@ namespace ZenviNia.Structure
         internal bool RemoveNode(int id, bool removeHigher)
         {
             return Nodes.Remove(id, removeHigher);
+        }
+
+        /// <summary>
+        /// Empties every kind of the store, each object taken out with its drawing (and what is
+        /// built on it when removeHigher), so that a model can be read afresh.
+        /// </summary>
+        internal void UpdateDecomposed(bool removeHigher)
+        {
+            foreach (System.Reflection.FieldInfo f in typeof(ModelData).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
+                f.FieldType.GetMethod("Clear", new[] { typeof(bool) })?.Invoke(f.GetValue(this), new object[] { removeHigher });
+            mdcRigidBodies.Clear();
         }
 
         /// <summary>

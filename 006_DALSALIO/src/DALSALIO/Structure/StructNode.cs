@@ -28,6 +28,14 @@ namespace ZenviNia.Structure
         internal bool mRhDrawn = false;
         protected Point3d mPt;
         internal IfcStructuralPointConnection mIfcConnection;
+        /// <summary>
+        /// The node's connection in the IFC structural analysis model being written.
+        /// </summary>
+        internal ZenviNia.Ifc.IfcStructuralPointConnection mIfcPointConnection;
+        /// <summary>
+        /// Id of the storey (level) the node is assigned to.
+        /// </summary>
+        internal int mLevel;
         internal List<int> mRefActions = new List<int>();
         internal List<int> mRefConstrPlanes = new List<int>();
         internal List<int> mRefElems = new List<int>();
@@ -389,6 +397,24 @@ namespace ZenviNia.Structure
                 Description = ID.ToString()
             };
             return mIfcConnection;
+        }
+
+        /// <summary>
+        /// The node's connection in the IFC structural analysis model (kept in mIfcPointConnection;
+        /// its step id is added to ids), with a support condition fixing its restrained directions
+        /// when it has any; none for a dummy node when IgnoreDummyElements is set.
+        /// </summary>
+        internal ZenviNia.Ifc.IfcStructuralPointConnection getIfcStructuralConnection(ZenviNia.Ifc.IfcStructuralAnalysisModel a, StructureAnalysisModel.ConvertToIfcOptions options, List<int> ids)
+        {
+            if (mDummy && options.IgnoreDummyElements)
+                return mIfcPointConnection = null;
+            StructNodeRestraint r = mRestraint;
+            ZenviNia.Ifc.IfcBoundaryNodeCondition nc = r != null && (r.X || r.Y || r.Z || r.XX || r.YY || r.ZZ) ? new ZenviNia.Ifc.IfcBoundaryNodeCondition(a.Database, Name, r.X, r.Y, r.Z, r.XX, r.YY, r.ZZ) : null;
+            mIfcPointConnection = new ZenviNia.Ifc.IfcStructuralPointConnection(a, mPt, nc, ID) { Name = Name, Description = ID.ToString() };
+            if (Guid != Guid.Empty)
+                mIfcPointConnection.Guid = Guid;
+            ids.Add(mIfcPointConnection.StepId);
+            return mIfcPointConnection;
         }
 
         /// <summary>

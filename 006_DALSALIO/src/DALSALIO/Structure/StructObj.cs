@@ -192,6 +192,7 @@ namespace ZenviNia.Structure
             internal Color mCol = Color.Empty;
             internal bool mDummy;
             internal Guid mGlobalID;
+            public string Name { get { return mName; } set { mName = value; } }
 
             public StructAtts() { }
 

@@ -143,6 +143,16 @@ namespace ZenviNia.Structure
         }
 
         /// <summary>
+        /// Removes every object (Remove), leaving no ids.
+        /// </summary>
+        public void Clear(bool removeHigher)
+        {
+            foreach (T t in new List<T>(this))
+                Remove(t.ID, removeHigher);
+            mItems.RemoveRange(1, mItems.Count - 1);
+        }
+
+        /// <summary>
         /// Drops the empty ids above Last.
         /// </summary>
         public void checkMinimised()

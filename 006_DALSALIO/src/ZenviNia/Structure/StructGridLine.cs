@@ -29,6 +29,20 @@ namespace ZenviNia.Structure
             return c;
         }
 
+        /// <summary>
+        /// The grid axis of the line in db, tagged with the label: a polyline through its ends
+        /// (through its control points when it is a polyline); null when there is no line.
+        /// </summary>
+        internal Ifc.IfcGridAxis getIfcGridAxis(Ifc.DatabaseIfc db)
+        {
+            if (mCurve == null)
+                return null;
+            Polyline pl;
+            if (!mCurve.TryGetPolyline(out pl))
+                pl = new Polyline(new[] { mCurve.PointAtStart, mCurve.PointAtEnd });
+            return new Ifc.IfcGridAxis(db, Name, new Ifc.IfcPolyline(System.Linq.Enumerable.Select(pl, p => new Ifc.IfcCartesianPoint(db, p))));
+        }
+
         /// <summary>Draws the line, named after the label, replacing its earlier drawing.</summary>
         internal bool draw(RhinoDoc doc)
         {

@@ -86,7 +86,7 @@ namespace ZenviNia.Structure
             if (sap != null)
             {
                 Thickness = sap.mThickness;
-                StructMaterial mmm = m.ModelRegistry.Materials[sap.mMatIndex];
+                StructMaterial mmm = m.ModelRegistry.Materials[sap.mMaterialID];
                 if (mmm != null)
                     SectionName = mmm.Name;
             }
@@ -241,7 +241,7 @@ namespace ZenviNia.Structure
                 vect.Unitize();
                 // Geometry is built in model units and moved to CAD space only at the end. That is
                 // why the tolerance is scaled from CAD units.
-                b = BrepGeometry.MakeBoxTubes(b, thick * vect, true, doc.ModelAbsoluteTolerance * GGRhino.GGRhino.mScaleFromCAD);
+                b = GGRhino.GGRhino.extrudeFace(b, thick * vect, true, doc.ModelAbsoluteTolerance * GGRhino.GGRhino.mScaleFromCAD);
                 b.Transform(GGRhino.GGRhino.mXformToCAD);
                 Guid = doc.Objects.AddBrep(b, oa);
                 if (Guid == Guid.Empty)

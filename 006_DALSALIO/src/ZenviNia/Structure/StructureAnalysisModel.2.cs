@@ -585,7 +585,7 @@ namespace ZenviNia.Structure
             int iRet = 0;
             switch (code.DesignMaterial)
             {
-                case SAPDesignCode.Material.Concrete:
+                case SAPDesignCode.Material.ConcreteFrame:
                     iRet = EtabsApi.SapModel.DesignConcrete.StartDesign();
                     break;
                 case SAPDesignCode.Material.Steel:

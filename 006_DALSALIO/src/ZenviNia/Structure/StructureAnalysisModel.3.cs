@@ -109,7 +109,7 @@ namespace ZenviNia.Structure
                         SAP.SapMaterial sm = new SAP.SapMaterial(index++, name, 
                             e * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, u, c * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, w * ff.MassFactor, a, 0);
                         sm.Status = status;
-                        sm.apy = StructMaterial.MaterialTypes.STEEL;
+                        sm.mType = StructMaterial.MaterialTypes.STEEL;
                         ModelRegistry.Materials.Add(sm);
                     }
                 }
@@ -131,7 +131,7 @@ namespace ZenviNia.Structure
                         SAP.SapMaterial sm = new SAP.SapMaterial(index++, name, 
                             e * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, u, c * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, w * ff.MassFactor, a, 0);
                         sm.Status = status;
-                        sm.apy = StructMaterial.MaterialTypes.CONCRETE;
+                        sm.mType = StructMaterial.MaterialTypes.CONCRETE;
                         ModelRegistry.Materials.Add(sm);
                     }
                     catch (Exception r) { warnings.Add("Retrieval material " + name + " failed " + r.Message); }
@@ -154,7 +154,7 @@ namespace ZenviNia.Structure
                         SAP.SapMaterial sm = new SAP.SapMaterial(index++, name, 
                             e * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, u, c * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, w * ff.MassFactor, a, 0);
                         sm.Status = status;
-                        sm.apy = StructMaterial.MaterialTypes.ALUMINIUM;
+                        sm.mType = StructMaterial.MaterialTypes.ALUMINIUM;
                         ModelRegistry.Materials.Add(sm);
                     }
                     catch (Exception r) { warnings.Add("Retrieval material " + name + " failed " + r.Message); }
@@ -178,7 +178,7 @@ namespace ZenviNia.Structure
                         sm.Status = status;
                         // Cold-formed, rebar and tendon materials are all stored with the STEEL
                         // type.
-                        sm.apy = StructMaterial.MaterialTypes.STEEL;
+                        sm.mType = StructMaterial.MaterialTypes.STEEL;
                         ModelRegistry.Materials.Add(sm);
                     }
                     catch (Exception r) { warnings.Add("Retrieval material " + name + " failed " + r.Message); }
@@ -198,7 +198,7 @@ namespace ZenviNia.Structure
                         SAP.SapMaterial sm = new SAP.SapMaterial(index++, name, 
                             e * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, u, c * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, w * ff.MassFactor, a, 0);
                         sm.Status = status;
-                        sm.apy = StructMaterial.MaterialTypes.STEEL;
+                        sm.mType = StructMaterial.MaterialTypes.STEEL;
                         ModelRegistry.Materials.Add(sm);
                     }
                     catch (Exception r) { warnings.Add("Retrieval material " + name + " failed " + r.Message); }
@@ -218,7 +218,7 @@ namespace ZenviNia.Structure
                         SAP.SapMaterial sm = new SAP.SapMaterial(index++, name,
                             e * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, u, c * ff.ForceFactor / ff.LengthFactor / ff.LengthFactor, w * ff.MassFactor, a, 0);
                         sm.Status = status;
-                        sm.apy = StructMaterial.MaterialTypes.STEEL;
+                        sm.mType = StructMaterial.MaterialTypes.STEEL;
                         ModelRegistry.Materials.Add(sm);
                     }
                     catch (Exception r) { warnings.Add("Retrieval material " + name + " failed " + r.Message); }
@@ -240,7 +240,7 @@ namespace ZenviNia.Structure
                         sm.Status = status;
                         // Materials of the NoDesign type are kept with an UNDEF material type, not
                         // dropped.
-                        sm.apy = StructMaterial.MaterialTypes.UNDEF;
+                        sm.mType = StructMaterial.MaterialTypes.UNDEF;
                         ModelRegistry.Materials.Add(sm);
                     }
                     catch (Exception r) { warnings.Add("Retrieval material " + name + " failed " + r.Message); }

@@ -4,7 +4,7 @@ using System.Linq;
 using Newtonsoft.Json;
 using ZenviNia.Ifc;
 using Rhino.Geometry;
-using ggInterface;
+// using ggInterface; (no such namespace in the project)
 using Eto.Forms;
 
 namespace ZenviNia.Structure
@@ -340,7 +340,7 @@ namespace ZenviNia.Structure
                                     if (sp == null)
                                     {
                                         sp = new ZenviNia.Structure.SAP.SAPSect(ModelRegistry.Sections.maxIndex(1), pSection, "");
-                                        sp.m_bIsExplicit = false;
+                                        sp.mIsExplicit = false;
                                         sp.Status = status;
                                         bb.mPropID = sp.ID;
                                         ModelRegistry.Sections.Add(sp);

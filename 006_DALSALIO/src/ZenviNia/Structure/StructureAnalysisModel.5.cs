@@ -244,11 +244,11 @@ namespace ZenviNia.Structure
                             }
                             // Members are stored by ID with factors in a parallel list of the same
                             // order and length.
-                            combo.cases = cases.ConvertAll(x => x.ID);
+                            combo.mCases = cases.ConvertAll(x => x.ID);
                             combo.mFactorsCases = caseFactors;
-                            combo.combos = combos.ConvertAll(x => x.ID);
+                            combo.mCombos = combos.ConvertAll(x => x.ID);
                             combo.mFactorsCombos = comboFactors;
-                            combo.type = (StructLoads.StructLoadCaseCombination.Type)type;
+                            combo.mType = (StructLoads.StructLoadCaseCombination.Type)type;
                             // scaleFactorType is never read from the API here, so it is always
                             // stored as an empty string.
                             combo.scaleFactorType = scaleFactorType;
@@ -458,9 +458,9 @@ namespace ZenviNia.Structure
                     // 1) and both end values agree within 1e-5. Anything else is kept as a
                     // trapezoid with distances scaled by factorL.
                     if (x < .000000001 && Math.Abs(y - 1.0) < 0.000000001 && Math.Abs(factor1 - factor2) < 0.00001)
-                        al = new StructLoads.StructLoadBeamUDL(bs.ID, lp, axisReference, projected, ct, factor * factor1 * factorX);
+                        al = new StructLoads.StructLoadBeamUDL(lp.ID, bs.ID, axisReference, projected, ct, factor * factor1 * factorX);
                     else
-                        al = new StructLoadBeamTrapezoid(lp.ID, bs.ID, axisReference, projected, ct, myType * sf.LengthFactor, factor * factor1 * factorX, cSys * sf.LengthFactor, factor * factor2 * factorX);
+                        al = new StructLoads.StructLoadBeamTrapezoid(lp.ID, bs.ID, axisReference, projected, ct, myType * sf.LengthFactor, factor * factor1 * factorX, cSys * sf.LengthFactor, factor * factor2 * factorX);
                     al.ID = id = ModelRegistry.Loads.maxIndex(id);
                     ModelRegistry.Loads.Add(al);
                 }
@@ -540,9 +540,9 @@ namespace ZenviNia.Structure
                     SAPFrame bs = ModelRegistry.Elements2.getByName(name) as SAPFrame;
                     double value = (double)F1.GetValue(i);
                     int iRef = (int)rd.GetValue(i);
-                    // Reference 1 maps to D, reference 2 to G, and any other value to Temp.
+                    // Reference 1 is a temperature, 2 a gradient along local 2, any other along local 3.
                     // Temperature values are stored without unit scaling.
-                    StructLoads.StructLoadBeamTemp.TYPE refType = iRef == 1 ? StructLoads.StructLoadBeamTemp.TYPE.D : iRef == 2 ? StructLoads.StructLoadBeamTemp.TYPE.G : StructLoads.StructLoadBeamTemp.TYPE.Temp;
+                    StructLoads.StructLoadBeamTemp.TYPE refType = iRef == 1 ? StructLoads.StructLoadBeamTemp.TYPE.TEMP : iRef == 2 ? StructLoads.StructLoadBeamTemp.TYPE.GRAD2 : StructLoads.StructLoadBeamTemp.TYPE.GRAD3;
                     StructLoads.StructLoadBeamTemp al = new StructLoads.StructLoadBeamTemp(lp.ID, bs.ID, value, refType);
                     al.ID = id = ModelRegistry.Loads.maxIndex(id);
                     ModelRegistry.Loads.Add(al);

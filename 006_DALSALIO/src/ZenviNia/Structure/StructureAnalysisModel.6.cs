@@ -87,24 +87,24 @@ namespace ZenviNia.Structure
                             for (int j = 2; j < items.Count; j += 2)
                             {
                                 if (String.Compare(items[j], StringTable.Lookup(19708), true) == 0)
-                                    Enum.TryParse(items[j + 1], true, out mat.meType);
+                                    Enum.TryParse(items[j + 1], true, out mat.mType);
                                 else if (string.Compare(items[j], StringTable.Lookup(19703), true) == 0)
                                 {
                                     // The value is assigned only when parsing succeeds, so an
                                     // unreadable number leaves the previous modulus unchanged.
                                     // Density below works the same way and is scaled by A / E².
                                     if (double.TryParse(items[j + 1], out val))
-                                        mat.mdE = val * rho;
+                                        mat.E = val * rho;
                                 }
                                 else if (string.Compare(items[j], StringTable.Lookup(19719), true) == 0)
                                 {
                                     if (double.TryParse(items[j + 1], out val))
-                                        mat.mdDensity = val * A / E / E;
+                                        mat.ρ = val * A / E / E;
                                 }
                                 else if (string.Compare(items[j], StringTable.Lookup(19712), true) == 0)
                                     double.TryParse(items[j + 1], out mat.mdTemperature);
                                 else if (string.Compare(items[j], StringTable.Lookup(19742), true) == 0)
-                                    double.TryParse(items[j + 1], out mat.mdPoissonRatio);
+                                    double.TryParse(items[j + 1], out mat.ν);
                             }
                         }
                         line = strLines[++i].Trim();
@@ -182,7 +182,7 @@ namespace ZenviNia.Structure
                                                         factor = val;
                                                     j += 2;
                                                 }
-                                                lc.mlstdLoads.Add(new PatternAndFactor(lctype.ID, factor));
+                                                lc.ConditionsAndFactors.Add(new PatternAndFactor(lctype.ID, factor));
                                             }
                                         }
                                     }
@@ -439,7 +439,7 @@ namespace ZenviNia.Structure
                     SAPArea sw = ModelRegistry.Areas[i];
                     if (sw != null)
                     {
-                        sw.drawCL(doc, layers.m_cl_2d.LayerIndex);
+                        sw.rhCLDraw(layers.m_cl_2d.LayerIndex);
                         if (!bValid && iDrawn > iLimit)
                             return false;
                     }
@@ -535,10 +535,10 @@ namespace ZenviNia.Structure
                         // Columns are extruded only when optExtrude2d is set; all other frames are
                         // always extruded.
                         if (DesignModel.optExtrude2d)
-                            fr.AddExtrudedBrep(doc);
+                            fr.rhDraw3d();
                     }
                     else
-                        i = fr.AddExtrudedBrep(doc);
+                        i = fr.rhDraw3d();
                 }
                 if (DesignModel.optExtrude2d)
                 {
@@ -548,7 +548,7 @@ namespace ZenviNia.Structure
                     {
                         SAPArea sw = ModelRegistry.Areas[i];
                         if (sw != null)
-                            sw.AddExtrudedBrep(doc);
+                            sw.rhDraw3d();
                     }
                 }
             }
@@ -673,7 +673,7 @@ namespace ZenviNia.Structure
                         doc.Objects.Show(rhobj, true);
                         SAPFrame f2 = ModelRegistry.Elements2[f.Index] as SAPFrame;
                         if (f2 != null)
-                            doc.Objects.Show(f2.LinkedObjectId, true);
+                            doc.Objects.Show(f2.mUuid3d, true);
                     }
                     else
                     {

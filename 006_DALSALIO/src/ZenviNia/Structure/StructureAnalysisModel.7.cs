@@ -403,7 +403,7 @@ namespace ZenviNia.Structure
                 {
                     SAPShell sh = ModelRegistry.Props2D[kvp.Key];
                     // Face sets whose shell or shell material cannot be found are skipped.
-                    StructMaterial mat = sh == null ? null : ModelRegistry.Materials[sh.mMatIndex];
+                    StructMaterial mat = sh == null ? null : ModelRegistry.Materials[sh.mMaterialID];
                     if (mat == null)
                         continue;
                     Ifc.IfcMaterial stmat = mat.getMaterial(db, temp);
@@ -419,11 +419,11 @@ namespace ZenviNia.Structure
                     Ifc.IfcMaterialLayerSet layerSet = slabType.getLayerSet();
                     // The octree covers only this face set's bounding box and is used to match
                     // vertices while the geometry is optimized.
-                    Geometry.NodeOctree octree = new ZenviNia.Geometry.NodeOctree(ModelRegistry.Vertices, kvp.Value.GetBoundingBox(false));
-                    kvp.Value.optimizeGeometry(new ZenviNia.Ifc.IfcRepresentationItem.GeometryOptimizeOptions(ModelRegistry.Vertices, db.Tolerance, db.ToleranceAngleRadians), octree);
+                    Geometry.NodeOctree octree = new ZenviNia.Geometry.NodeOctree(ModelRegistry.Nodes, kvp.Value.GetBoundingBox(false));
+                    kvp.Value.optimizeGeometry(new ZenviNia.Ifc.IfcRepresentationItem.GeometryOptimizeOptions(ModelRegistry.Nodes, db.Tolerance, db.ToleranceAngleRadians), octree);
                     foreach (ZenviNia.Ifc.IfcFace f in kvp.Value.CfsFaces)
                     {
-                        Rhino.Geometry.Brep brep = f.GetBrep(new Ifc.IfcRepresentationItem.GeometryGenerateOptions(ModelRegistry.Vertices, db.Tolerance, db.ToleranceAngleRadians) { Precise = true });
+                        Rhino.Geometry.Brep brep = f.GetBrep(new Ifc.IfcRepresentationItem.GeometryGenerateOptions(ModelRegistry.Nodes, db.Tolerance, db.ToleranceAngleRadians) { Precise = true });
                         if (brep == null)
                             continue;
                         try
@@ -552,7 +552,7 @@ namespace ZenviNia.Structure
                     if (!checkIntersections || sn1.getStructuralMember(sn2.Index) == null)
                     {
                         Structure.SAP.SAPFrame fr = Structure.SAP.SAPFrame.CreateDefault(count++);
-                        fr.mNodeIndices = new int[2] { sn1.Index, sn2.Index }; fr.mAxisCurve = crv;
+                        fr.mNodes = new int[2] { sn1.Index, sn2.Index }; fr.mCL = crv;
                         ModelRegistry.addElement(fr);
                     }
                 }
@@ -606,7 +606,7 @@ namespace ZenviNia.Structure
                         continue;
                     if (FrameSection.parseFields(this, fields) != null || SAP.SAPFrame.ParseParts(fields, this) != null || SAP.SAPArea.FromLines(fields, this, 1) != null || SAP.SAPSect.parseFields(this, fields) != null)
                         continue;
-                    StructMaterial mat = StructMaterial.parseFields(fields);
+                    StructMaterial mat = StructMaterial.parseFields(fields.ToArray());
                     if (mat != null)
                         ModelRegistry.Materials.Add(mat);
                     else

@@ -184,7 +184,7 @@ namespace ZenviNia.Structure
                     ++numMat;
                     if (options.detailLog != null)
                         { options.detailLog.Append(ss + StringTable.Lookup(57964)); }
-                    material.ApplyToModel(EtabsApi.SapModel, options.lengthScale, options.forceScale, factory);
+                    material.BakeToModel(EtabsApi.SapModel, options.lengthScale, options.forceScale, factory);
                     }
                 options.summaryLog.Append(StringTable.Lookup(57961) + numMat.ToString());
                 }

@@ -17,6 +17,7 @@ namespace ZenviNia.Structure.Elements
     using System;
     using System.Collections.Generic;
     using System.Drawing;
+    using System.Linq;
 
     [Serializable]
     public class StructElem : StructObj, IStructElement
@@ -54,6 +55,10 @@ namespace ZenviNia.Structure.Elements
         internal static IfcBoundaryNodeCondition sEndRelease;
         internal static IfcBoundaryNodeCondition sHingedRelease;
         internal IfcBuildingElement mIfcElement;
+        /// <summary>
+        /// The element's member in the IFC structural analysis model being written.
+        /// </summary>
+        internal ZenviNia.Ifc.IfcStructuralMember mIfcStructuralMember;
 
         public StructElem(IStructElement elem) : base((StructObj)elem)
         {
@@ -754,6 +759,7 @@ namespace ZenviNia.Structure.Elements
             }
 
             mDummy = atts.mDummy;
+            CardinalPoint = atts.mCardinal;
 
             // Offsets are replaced only when either end offset is longer than 0.0005. Otherwise
             // any earlier offsets stay. An invalid end vector is left as a zero vector.
@@ -3225,6 +3231,147 @@ namespace ZenviNia.Structure.Elements
             return null;
         }
 
+        /// <summary>
+        /// Writes the element into the analysis program through its writer updateCOM, lengths in
+        /// the bake's scale; false when it was not written.
+        /// </summary>
+        internal virtual bool BakeToModel(cSapModel m, StructureAnalysisModel.BakeOptions o, StructureAnalysisModel.BakeFactory f)
+        {
+            return updateCOM(m, o.lengthScale);
+        }
+
+        /// <summary>
+        /// The IFC reference of the cardinal point the section is set out from (same numbering).
+        /// </summary>
+        internal virtual ZenviNia.Ifc.IfcCardinalPointReference IfcCardinalPoint
+        {
+            get { return (ZenviNia.Ifc.IfcCardinalPointReference)SAPSect.IfcFromCardinal(CardinalPoint); }
+        }
+
+        /// <summary>
+        /// The id of the element whose data the element's drawn solid stands for (the second id of
+        /// its link text "t:id,ifcID", see createAttributes), else the element's own id.
+        /// </summary>
+        internal virtual int GetIdentifier(RhinoDoc doc)
+        {
+            RhinoObject o = doc.Objects.Find(mUuid3d);
+            string[] f = o == null ? null : o.Attributes.GetUserString(GGConstants.SAP_GUID)?.Split(',');
+            int id;
+            return f != null && f.Length > 1 && int.TryParse(f[1], out id) ? id : ID;
+        }
+
+        /// <summary>
+        /// The IFC structural curve member type, as getIfcStructCurveType (same order); userType
+        /// receives the text of a user-defined type and is left as it is otherwise.
+        /// </summary>
+        internal virtual ZenviNia.Ifc.IfcStructuralCurveMemberTypeEnum getIfcStructCurveType(ref string userType)
+        {
+            return (ZenviNia.Ifc.IfcStructuralCurveMemberTypeEnum)getIfcStructCurveType();
+        }
+
+        /// <summary>
+        /// Whether the element's centre line is drawn in the active document (see rhCLDraw).
+        /// </summary>
+        internal bool bCLVisible()
+        {
+            return Rhino.RhinoDoc.ActiveDoc.Objects.Find(Guid) != null;
+        }
+
+        /// <summary>
+        /// Whether the frame continues the frame before it (id - 1) as the next piece of one straight
+        /// member: same section and dummy flag, starting at its end node, in line with it.
+        /// </summary>
+        internal bool isNested
+        {
+            get
+            {
+                StructElem p = ProjectContext?.ModelRegistry.Elements2[ID - 1];
+                if (p == null || mElemType != ELEMTYPE.CURVE || p.mElemType != ELEMTYPE.CURVE || p.mPropID != mPropID || p.mDummy != mDummy || p.mNodes[1] != mNodes[0])
+                    return false;
+                Line a = p.getLine(), b = getLine();
+                // 0.01745 rad is 1 degree.
+                return a.IsValid && b.IsValid && a.Direction.IsParallelTo(b.Direction, 0.017453292519943295) == 1;
+            }
+        }
+
+        /// <summary>
+        /// The frame's member in the IFC structural analysis model, between its end nodes'
+        /// connections (getIfcStructuralConnection), with its type and local axes; kept in
+        /// mIfcStructuralMember. Null for other kinds of element, without a model, when a node has no
+        /// connection, and for dummies when IgnoreDummyElements is set.
+        /// </summary>
+        internal virtual ZenviNia.Ifc.IfcStructuralMember ToIfcStructuralMember(ZenviNia.Ifc.IfcStructuralAnalysisModel model, StructureAnalysisModel.ConvertToIfcOptions options, ZenviNia.Ifc.IfcConversionCache cache)
+        {
+            mIfcStructuralMember = null;
+            if (model == null || mElemType != ELEMTYPE.CURVE || (mDummy && options.IgnoreDummyElements))
+                return null;
+            StructNode a = ProjectContext.ModelRegistry.Nodes[mNodes[0]], b = ProjectContext.ModelRegistry.Nodes[mNodes[1]];
+            if (a == null || b == null || a.mIfcPointConnection == null || b.mIfcPointConnection == null)
+                return null;
+            string userType = null;
+            // As for the building element, the local Y axis gives the member's axis direction.
+            ZenviNia.Ifc.IfcStructuralCurveMember m = new ZenviNia.Ifc.IfcStructuralCurveMember(model, a.mIfcPointConnection, b.mIfcPointConnection, getIfcStructCurveType(ref userType), getOrientation().YAxis, null, ID) { Name = genName(), ObjectType = userType };
+            if (Guid != Guid.Empty)
+                m.Guid = Guid;
+            return mIfcStructuralMember = m;
+        }
+
+        /// <summary>
+        /// Writes the element's physical counterpart into the building, on the storey of surfaces
+        /// at or below its lowest point (else the lowest). An area adds its face to that storey's
+        /// face set of its shell: horizontal faces to FaceSetsByIdSecond (made into slabs), others
+        /// to FaceSetsByIdFirst. A frame becomes a column (vertical, with VerticalElementsAsColumns,
+        /// drawn upwards) or a beam along its line, together with the frames nested in it: one
+        /// element over the run with MergeAdjacentCurveElements, else one each, each holding the
+        /// structural members of its frames. Dummies are left out with IgnoreDummyElements.
+        /// </summary>
+        internal virtual void convertElement(ZenviNia.Ifc.IfcBuilding building, StructureAnalysisModel.ConvertToIfcOptions options, ZenviNia.Ifc.IfcConversionCache cache, List<ZenviNia.Ifc.IfcStructuralSurfaceMember.SurfaceMemberWrapper> surfaces)
+        {
+            if (mDummy && options.IgnoreDummyElements)
+                return;
+            ZenviNia.Ifc.DatabaseIfc db = building.Database;
+            Func<double, ZenviNia.Ifc.IfcStructuralSurfaceMember.SurfaceMemberWrapper> at = z => surfaces.LastOrDefault(s => !(s.Storey.Elevation > z + db.Tolerance)) ?? surfaces[0];
+            if (mElemType == ELEMTYPE.AREA)
+            {
+                List<Point3d> pts = getNodePoints();
+                if (pts == null || pts.Count < 3)
+                    return;
+                BoundingBox bb = new BoundingBox(pts);
+                var w = at(bb.Min.Z);
+                var sets = bb.Max.Z - bb.Min.Z > db.Tolerance ? w.FaceSetsByIdFirst : w.FaceSetsByIdSecond;
+                ZenviNia.Ifc.IfcFace face = new ZenviNia.Ifc.IfcFace(pts.Select(p => new ZenviNia.Ifc.IfcVertexPoint(new ZenviNia.Ifc.IfcCartesianPoint(db, p))));
+                ZenviNia.Ifc.IfcConnectedFaceSet fs;
+                if (sets.TryGetValue(mPropID, out fs))
+                    fs.CfsFaces.Add(face);
+                else
+                    sets[mPropID] = new ZenviNia.Ifc.IfcConnectedFaceSet(new[] { face });
+                return;
+            }
+            if (mElemType != ELEMTYPE.CURVE)
+                return;
+            List<StructElem> run = new List<StructElem> { this };
+            for (StructElem e; (e = ProjectContext.ModelRegistry.Elements2[run[run.Count - 1].ID + 1]) != null && e.isNested;)
+                run.Add(e);
+            foreach (List<StructElem> part in options.MergeAdjacentCurveElements ? new List<List<StructElem>> { run } : run.ConvertAll(e => new List<StructElem> { e }))
+            {
+                Line l = new Line(part[0].getLine().From, part[part.Count - 1].getLine().To);
+                if (!l.IsValid)
+                    continue;
+                bool column = options.VerticalElementsAsColumns && l.Direction.IsParallelTo(Vector3d.ZAxis, 0.017453292519943295) != 0;
+                if (column && l.From.Z > l.To.Z)
+                    l.Flip();
+                ZenviNia.Ifc.IfcBuildingStorey host = at(Math.Min(l.From.Z, l.To.Z)).Storey;
+                Vector3d y = part[0].getOrientation().YAxis;
+                ZenviNia.Ifc.IfcBuildingElement el = column ? (ZenviNia.Ifc.IfcBuildingElement)new ZenviNia.Ifc.IfcColumn(host, l, y) : new ZenviNia.Ifc.IfcBeam(host, l, y);
+                el.Name = part[0].genName();
+                if (part[0].Guid != Guid.Empty)
+                    el.Guid = part[0].Guid;
+                foreach (StructElem e in part)
+                    if (e.mIfcStructuralMember != null)
+                        el.AddMember(e.mIfcStructuralMember);
+            }
+        }
+
         static StructElem()
         {
             // "TX" is the default release text held for the class.
@@ -3242,6 +3389,30 @@ namespace ZenviNia.Structure.Elements
             internal Vector3d mOA;
             internal Vector3d mOB;
             internal double mCoincTol;
+            internal SAPSect.Cardinal mCardinal = SAPSect.Cardinal.MID;
+            /// <summary>
+            /// Analysis settings the frame takes over (see SAPFrame.setAtts); NaN limits are none.
+            /// </summary>
+            internal bool mTransformFrameStiff;
+            internal SAPFrame.AutoMesh mAutoMesh;
+            internal ZenviNia.Structure.Props.StructPropSec.Section_Analysis mPropertyModifier;
+            internal SAPElem.DESIGNPROCEDURE mDesignProcedure;
+            internal double CompressionLimit = double.NaN, TensionLimit = double.NaN;
+            internal SAPLineSpring mLineSpring;
+            internal List<SAPFrameLateralBracing> mBracing = new List<SAPFrameLateralBracing>();
+            internal List<SAPHingeAssign> mHingeAssignments = new List<SAPHingeAssign>();
+            internal SAPFrameEndLengthOffsets mEndOffsets;
+            internal StationsFrame mFrameStations;
+            /// <summary>
+            /// A copy of a: its own releases and lists, the settings objects shared.
+            /// </summary>
+            public StructCurveElemAtts(StructCurveElemAtts a) : base(a.mLowID, a.mName, a.mGroup, a.mCol, a.mDummy)
+            {
+                mGlobalID = a.mGlobalID; mLowNodeID = a.mLowNodeID; mRA = a.mRA?.Duplicate(); mRB = a.mRB?.Duplicate(); mOA = a.mOA; mOB = a.mOB; mCoincTol = a.mCoincTol;
+                mCardinal = a.mCardinal; mTransformFrameStiff = a.mTransformFrameStiff; mAutoMesh = a.mAutoMesh; mPropertyModifier = a.mPropertyModifier; mDesignProcedure = a.mDesignProcedure;
+                CompressionLimit = a.CompressionLimit; TensionLimit = a.TensionLimit; mLineSpring = a.mLineSpring; mBracing.AddRange(a.mBracing); mHingeAssignments.AddRange(a.mHingeAssignments);
+                mEndOffsets = a.mEndOffsets; mFrameStations = a.mFrameStations;
+            }
             public StructCurveElemAtts()
             {
                 this.mLowNodeID = 1;
@@ -3273,6 +3444,13 @@ namespace ZenviNia.Structure.Elements
             internal Vector3d[] mOffsets;
             internal double mCoincTol;
             internal double mAngle;
+            /// <summary>
+            /// Settings the area takes over: modifiers, spring, wall meshing, pier and spandrel label ids.
+            /// </summary>
+            internal SAPShell.PROP_SHELL_MOD mPropertyModifier;
+            internal SAPAreaSpring mAreaSpring;
+            internal SAPArea.AutoMeshWall mAutoMesh;
+            internal int mPierLabel, mSpandrelLabel;
             public StructFiniteElemAtts()
             {
                 this.mLowNodeID = 1;

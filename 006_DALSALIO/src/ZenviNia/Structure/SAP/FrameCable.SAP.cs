@@ -75,6 +75,14 @@ namespace ZenviNia.Structure.SAP
         {
             AdjustRotation();
         }
+        /// <summary>
+        /// Within 5 degrees of vertical, either way up (the IFC export's rule for columns).
+        /// </summary>
+        internal bool isColumn()
+        {
+            Curve c = getCentLine();
+            return c != null && (c.PointAtEnd - c.PointAtStart).IsParallelTo(Vector3d.ZAxis, 0.08726646259971647) != 0;
+        }
         internal static SAPFrame CreateDefault(int id)
         {
             return new SAPFrame(id, -1, -2, -3);
@@ -440,12 +448,12 @@ namespace ZenviNia.Structure.SAP
             if (section != null)
             {
                 // The order of these eight values is the order in which SetModifiers reads them.
-                double[] arSetValue = { section.dvm, section.dvq, section.dvr, section.dvp, section.dvn, section.dvo, section.dvs, section.dvu };
+                double[] arSetValue = { section.mA, section.mK1, section.mK2, section.mJ, section.mI11, section.mI22, section.mM, section.mW };
                 fo.SetModifiers(name, ref arSetValue, eItemType.Objects);
             }
             return true;
         }
-        internal override IfcCardinalPointReference IfcCardinalPoint { get { return SAPSect.IfcFromCardinal(CardinalPoint); } }
+        internal override IfcCardinalPointReference IfcCardinalPoint { get { return (IfcCardinalPointReference)SAPSect.IfcFromCardinal(CardinalPoint); } }
         internal override void setAtts(StructElem.StructCurveElemAtts s)
         {
             base.setAtts(s);
@@ -541,7 +549,7 @@ namespace ZenviNia.Structure.SAP
             return strDef;
         }
 
-        internal override IfcStructuralCurveMemberTypeEnum __nb50c70715eb4c08cb9cacfe3(ref string type)
+        internal override IfcStructuralCurveMemberTypeEnum getIfcStructCurveType(ref string type)
         {
             type = fensaNo.SYMBOLIC_LINK;
             return IfcStructuralCurveMemberTypeEnum.USERDEFINED;

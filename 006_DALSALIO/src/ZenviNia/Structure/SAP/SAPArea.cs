@@ -309,9 +309,28 @@ namespace ZenviNia.Structure.SAP
             foreach (int i in mNodes)
             {
                 FrameSection t = ProjectContext.ModelRegistry.Nodes[i];
-                vps.Add(t.mVertexCache.Vertex);
+                vps.Add(t.mIfcPointConnection?.GetVertex());
             }
             return getIfcStructuralMember(model, vps, uoi);
+        }
+        /// <summary>
+        /// The area's surface member on a face through the vertices, with its shell's thickness
+        /// and material (membrane, plate or shell as the shell is); kept in mIfcStructuralMember.
+        /// Null without a model or shell, or when a vertex is missing.
+        /// </summary>
+        IfcStructuralMember getIfcStructuralMember(IfcStructuralAnalysisModel model, List<IfcVertexPoint> vertices, IfcConversionCache cache)
+        {
+            mIfcStructuralMember = null;
+            SAPShell sh = ProjectContext.ModelRegistry.Props2D[mPropID];
+            if (model == null || sh == null || vertices.Contains(null))
+                return null;
+            StructMaterial mat = ProjectContext.ModelRegistry.Materials[sh.mMaterialID];
+            IfcStructuralSurfaceMemberTypeEnum type = sh.mShellType == ShellType.Membrane ? IfcStructuralSurfaceMemberTypeEnum.MEMBRANE_ELEMENT
+                : sh.mShellType == ShellType.PlateThin || sh.mShellType == ShellType.PlateThick ? IfcStructuralSurfaceMemberTypeEnum.BENDING_ELEMENT : IfcStructuralSurfaceMemberTypeEnum.SHELL;
+            IfcStructuralSurfaceMember m = new IfcStructuralSurfaceMember(model, new IfcFace(vertices), type, sh.mThickness, mat?.getMaterial(model.Database, cache), ID) { Name = genName() };
+            if (Guid != Guid.Empty)
+                m.Guid = Guid;
+            return mIfcStructuralMember = m;
         }
         internal string GetSectionName()
         {

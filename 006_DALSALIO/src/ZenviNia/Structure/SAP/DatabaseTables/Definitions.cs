@@ -256,6 +256,19 @@ internal class DisplayTable : ModelHelper
     /// <summary>
     /// Selects a single field with no load patterns and without the file-import row filter.
     /// </summary>
+    /// <summary>
+    /// The table's field definitions, as the program gives them, that its rows are read by.
+    /// </summary>
+    private void LoadFields()
+    {
+        int n = 0;
+        string[] keys = Array.Empty<string>(), names = Array.Empty<string>(), desc = Array.Empty<string>(), units = Array.Empty<string>();
+        bool[] importable = Array.Empty<bool>();
+        if (SapModel.DatabaseTables.GetAllFieldsInTable(TableKey, ref FieldsKeyList, ref n, ref keys, ref names, ref desc, ref units, ref importable) == 0)
+            for (int i = 0; i < keys.Length; i++)
+                if (!string.IsNullOrEmpty(keys[i]))
+                    mAllFields.Add(new FieldDefinition("", keys[i], desc[i], units[i], importable[i], i));
+    }
     public void SetSelectedItem(string field, bool value) => ReadDisplayRows(new List<string>(), new List<string>() { field }, new List<bool>() { value }, false);
     public void ReadDisplayRows(List<string> loadpatterns, List<string> fieldNames, List<bool> displayValues, bool importFromFile)
     {
@@ -264,6 +277,8 @@ internal class DisplayTable : ModelHelper
         string[] values = Array.Empty<string>();
         int NumRecords = 0;
 
+        if (mAllFields.Count == 0)
+            LoadFields();
         if (fieldNames.Count > 0)
             ActiveName = fieldNames[0];
 
@@ -447,6 +462,14 @@ internal class BasicLoadTable : DatabaseTableBase
         ResponseFormat[StringTable.Lookup(17338)] = StringTable.Lookup(17359);
         ResponseFormat[StringTable.Lookup(17349)] = StringTable.Lookup(17370);
     }
+    /// <summary>
+    /// True when the program of that version offers this table for editing, so that its rows
+    /// can be read before they are edited.
+    /// </summary>
+    internal bool ensureUnits(double version)
+    {
+        return TryGetPointNames(SapModel, version, out HashSet<string> keys) && keys.Contains(TableKey);
+    }
 }
 internal class BasicMassTable : DatabaseTableBase
 {
@@ -542,13 +565,13 @@ internal class FilledPipeTable : BakedSectionTableBase
             TableRow record = AddRow();
             StructureModel m = fps.ProjectContext;
             record[StringTable.Lookup(18397)] = fps.Name;
-            record[StringTable.Lookup(43676)] = m.ModelRegistry.Materials[fps.mMatIndex].Name;
+            record[StringTable.Lookup(43676)] = m.ModelRegistry.Materials[fps.mMaterialID].Name;
             record[StringTable.Lookup(43819)] = StringTable.Lookup(43830);
             // Lengths are multiplied by options.lengthScale before formatting. For example, 0.3
             // with a scale of 1000 gives 300.
-            record[StringTable.Lookup(44960)] = (fps.fom * options.lengthScale).ToString(ggBasic.ni);
-            record[StringTable.Lookup(44989)] = (fps.fon * options.lengthScale).ToString(ggBasic.ni);
-            record[StringTable.Lookup(44986)] = m.ModelRegistry.Materials[fps.foo].Name;
+            record[StringTable.Lookup(44960)] = (fps.Pipe.d * options.lengthScale).ToString(ggBasic.ni);
+            record[StringTable.Lookup(44989)] = (fps.Pipe.t * options.lengthScale).ToString(ggBasic.ni);
+            record[StringTable.Lookup(44986)] = m.ModelRegistry.Materials[fps.mFillMaterialID].Name;
         }
         WriteToDatabase(true);
     }
@@ -566,14 +589,14 @@ internal class FilledTubeTable : BakedSectionTableBase
             TableRow record = AddRow();
             StructureModel m = fpt.ProjectContext;
             record[StringTable.Lookup(45041)] = fpt.Name;
-            record[StringTable.Lookup(40970)] = m.ModelRegistry.Materials[fpt.mMatIndex].Name;
+            record[StringTable.Lookup(40970)] = m.ModelRegistry.Materials[fpt.mMaterialID].Name;
             record[StringTable.Lookup(40961)] = StringTable.Lookup(40984);
-            record[StringTable.Lookup(40981)] = (fpt.fop * options.lengthScale).ToString(ggBasic.ni);
-            record[StringTable.Lookup(40978)] = (fpt.foq * options.lengthScale).ToString(ggBasic.ni);
-            record[StringTable.Lookup(41007)] = (fpt.fot * options.lengthScale).ToString(ggBasic.ni);
-            record[StringTable.Lookup(40998)] = (fpt.fos * options.lengthScale).ToString(ggBasic.ni);
-            record[StringTable.Lookup(40995)] = (fpt.fou * options.lengthScale).ToString(ggBasic.ni);
-            record[StringTable.Lookup(41017)] = m.ModelRegistry.Materials[fpt.fov].Name;
+            record[StringTable.Lookup(40981)] = (fpt.Tube.h * options.lengthScale).ToString(ggBasic.ni);
+            record[StringTable.Lookup(40978)] = (fpt.Tube.b * options.lengthScale).ToString(ggBasic.ni);
+            record[StringTable.Lookup(41007)] = (fpt.Tube.tw * options.lengthScale).ToString(ggBasic.ni);
+            record[StringTable.Lookup(40998)] = (fpt.Tube.tf * options.lengthScale).ToString(ggBasic.ni);
+            record[StringTable.Lookup(40995)] = (fpt.Tube.r * options.lengthScale).ToString(ggBasic.ni);
+            record[StringTable.Lookup(41017)] = m.ModelRegistry.Materials[fpt.mFillMaterialID].Name;
         }
         WriteToDatabase(true);
     }
@@ -618,7 +641,7 @@ internal class DeckShellTable : BakedSectionTableBase
             TableRow record = FindRow(StringTable.Lookup(41143), shell.UniqueName);
             if (record == null)
                 continue;
-            record[StringTable.Lookup(41138)] = d.ModelRegistry.Materials[shell.mMatIndex].Name;
+            record[StringTable.Lookup(41138)] = d.ModelRegistry.Materials[shell.mMaterialID].Name;
             record[StringTable.Lookup(41158)] = shell.mDeckProfile.DeckMaterial;
             hasAuto = true;
         }
