@@ -43,6 +43,9 @@ static class Program
             Console.WriteLine("Grasshopper assembly loaded: " + info.Name + " " + info.Version + " - " + info.Description
                 + " (" + info.AuthorName + ", " + info.AuthorContact + ")");
         }
+        // Headless: the licence notice would open a message box; the code's own flag suppresses it
+        // (the licence check still refuses).
+        plugin.GetType("ZenviNia.valroLixUtil")?.GetProperty("LicenseSuppression")?.SetValue(null, true);
         string definition = args.FirstOrDefault(a => !a.StartsWith("--"));
         return definition == null ? 0 : Run(plugin, File.ReadAllLines(definition));
     }

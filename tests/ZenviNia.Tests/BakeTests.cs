@@ -1,9 +1,12 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using ETABSv1;
 using Rhino.Geometry;
 using Xunit;
 using ZenviNia.Structure;
+using ZenviNia.Structure.Props;
 using ZenviNia.Structure.SAP;
 using ZenviNia.Structure.StructLoads;
 
@@ -28,6 +31,17 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
+        public void ImportAndDrawRefusesWithoutALicenceBeforeReadingTheFile()
+        {
+            Rhino.RhinoDoc doc = Rhino.RhinoDoc.Create();
+            StructureAnalysisModel.EtabsApi = null;
+            StructureAnalysisModel model = new StructureAnalysisModel();
+            Assert.False(model.ImportAndDraw(doc, true, false, "model.EDB"));
+            Assert.Null(StructureAnalysisModel.EtabsApi);
+            Assert.Equal(0, model.ModelRegistry.Nodes.Count);
+        }
+
+        [Fact]
         public void EachObjectKindIsWrittenThroughTheFactoryAndReadsBackInProgramUnits()
         {
             Rhino.RhinoDoc.Create();
@@ -44,7 +58,7 @@ namespace ZenviNia.Tests
 
             SapMaterial mat = new SapMaterial(1, "C30", 30e9, 0.2, 12.5e9, 25000, 1e-5, 0.05);
             reg.Materials.Add(mat);
-            mat.ApplyToModel(sm, o.lengthScale, o.forceScale, f);
+            mat.BakeToModel(sm, o.lengthScale, o.forceScale, f);
             double e = 0, u = 0, a = 0, g = 0;
             Assert.Equal(0, sm.PropMaterial.GetMPIsotropic("C30", ref e, ref u, ref a, ref g));
             Assert.Equal(30e6, e, 3);
@@ -125,6 +139,111 @@ namespace ZenviNia.Tests
             int sub = 0;
             Assert.Equal(0, sm.LoadCases.GetTypeOAPI("ULS", ref caseType, ref sub));
             Assert.Equal(eLoadCaseType.LinearStatic, caseType);
+        }
+
+        /// <summary>
+        /// Behind the bake: a column written into the program is analysed for the listed case only,
+        /// saved, and read back from the file into a new model.
+        /// </summary>
+        [Fact]
+        public void WrittenModelIsAnalysedSavedAndReadBack()
+        {
+            Rhino.RhinoDoc.Create();
+            StructureAnalysisModel.EtabsApi = null;
+            StructureAnalysisModel model = new StructureAnalysisModel();
+            string message = "";
+            Assert.True(model.InitializeModel(LicenseLevel.NOTDEFINED, true, false, ref message));
+            cSapModel sm = StructureAnalysisModel.EtabsApi.SapModel;
+            ModelData reg = model.ModelRegistry;
+            StructureAnalysisModel.BakeOptions o = new StructureAnalysisModel.BakeOptions(model, true, true, false, true) { lengthScale = 1, forceScale = 0.001 };
+            StructureAnalysisModel.BakeFactory f = new StructureAnalysisModel.BakeFactory(sm);
+            SapMaterial mat = new SapMaterial(1, "C30", 30e9, 0.2, 12.5e9, 25000, 1e-5, 0.05);
+            reg.Materials.Add(mat);
+            mat.BakeToModel(sm, o.lengthScale, o.forceScale, f);
+            SAPSect sec = new SAPSect(1, "COL", "C30", "STD R 500 300", Color.Empty);
+            reg.Sections.Add(sec);
+            sec.ApplyToModel(sm, o, f);
+            FrameSection a = reg.findStructNode(new Point3d(0, 0, 0)), b = reg.findStructNode(new Point3d(0, 0, 3));
+            a.Restraint = new StructNodeRestraint(true, true, true, true, true, true);
+            a.ApplyToModel(sm, o.nodeOctree, o.nodes, o.lengthScale, o.forceScale);
+            b.ApplyToModel(sm, o.nodeOctree, o.nodes, o.lengthScale, o.forceScale);
+            SAPFrame col = new SAPFrame(1, sec.ID, a.ID, b.ID) { Name = "C1" };
+            reg.addElement(col);
+            col.BakeToModel(sm, o, f);
+            SAPLoadPattern dead = new SAPLoadPattern(1, "DEAD", SAPLoadPattern.LOADTYPE.DEAD, 1), live = new SAPLoadPattern(2, "LIVE", SAPLoadPattern.LOADTYPE.LIVE, 0);
+            SAPLoadCaseStatic dl = new SAPLoadCaseStatic("DL", new List<SAPLoadPattern> { dead }, new List<double> { 1 }), ll = new SAPLoadCaseStatic("LL", new List<SAPLoadPattern> { live }, new List<double> { 1 });
+            foreach (SAPLoadPattern p in new[] { dead, live })
+            {
+                reg.LoadPatterns.Add(p);
+                p.AddToModel(sm, o.lengthScale);
+            }
+            foreach (SAPLoadCaseStatic c in new[] { dl, ll })
+            {
+                reg.LoadCases.Add(c);
+                c.AddToModel(sm, o.lengthScale);
+            }
+
+            string path = Path.Combine(Path.GetTempPath(), "bake" + Guid.NewGuid().ToString("N") + StructureAnalysisModel.SaveFileExtension);
+            Assert.True(model.RunAnalysis(path, true, new SolveOptions(new List<SAPLoadCase> { dl }, null, new SAPSolverOptions()), ref message));
+            int n = 0;
+            string[] cases = null;
+            bool[] run = null;
+            sm.Analyze.GetRunCaseFlag(ref n, ref cases, ref run);
+            Assert.Equal(new[] { true, false }, new[] { run[Array.IndexOf(cases, "DL")], run[Array.IndexOf(cases, "LL")] });
+            Assert.True(File.Exists(path));
+
+            // The program holds another model when the file is read back.
+            sm.File.NewBlank();
+            StructureAnalysisModel back = new StructureAnalysisModel();
+            List<string> warnings = new List<string>();
+            Assert.True(back.ImportModel(StructObj.STATUS.EXTERNAL, path, new ImportOptions(), warnings));
+            ModelData r = back.ModelRegistry;
+            SAPFrame c1 = r.Elements2.getByName("C1") as SAPFrame;
+            Assert.Equal(new[] { a.Name, b.Name }, new[] { r.Nodes[c1.mNodes[0]].Name, r.Nodes[c1.mNodes[1]].Name });
+            Assert.True(r.Nodes[c1.mNodes[0]].Restraint.ZZ);
+            Assert.Equal(new Point3d(0, 0, 3), r.Nodes[c1.mNodes[1]].mModelPt);
+            SAPSect s1 = r.Sections[c1.mPropID];
+            Assert.Equal("COL", s1.Name);
+            Assert.Equal(new StructRectProperties("COL", 0.5, 0.3).ToString(), s1.mDef);
+            Assert.Equal(r.Materials.getByName("C30").ID, s1.mMaterialID);
+            Assert.Equal(30e9, r.Materials.getByName("C30").E, 0);
+            Assert.Equal(SAPLoadPattern.LOADTYPE.LIVE, r.LoadPatterns.getByName("LIVE").mLoadType);
+            Assert.NotNull(r.LoadCases.getByName("DL"));
+            File.Delete(path);
+        }
+
+        /// <summary>
+        /// A text model file (.e2k) gives materials, load patterns and load cases with their
+        /// patterns and factors; values are read in the units the file names.
+        /// </summary>
+        [Fact]
+        public void TextModelFileGivesMaterialsPatternsAndCases()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "model" + Guid.NewGuid().ToString("N") + ".e2k");
+            File.WriteAllLines(path, new[]
+            {
+                "UNITS \"kN\" \"m\" \"C\"", "",
+                "$ MATERIAL PROPERTIES", "  MATERIAL \"C30\"  TYPE \"Concrete\"  WEIGHTPERVOLUME 25  U 0.2", "",
+                "$ LOAD PATTERNS", "  LOADPATTERN \"DEAD\"  TYPE  \"Dead\"  SELFWEIGHT  1", "  LOADPATTERN \"WIND\"  TYPE  \"Unknown\"  SELFWEIGHT  0", "",
+                "$ LOAD CASES", "  LOADCASE \"ULS\"  TYPE  \"Linear Static\"  LOADPAT  \"DEAD\"  SF  1.35  LOADPAT  \"WIND\"  SF  1.5",
+                "  LOADCASE \"Modal\"  TYPE  \"Modal - Eigen\"", ""
+            });
+            StructureAnalysisModel model = new StructureAnalysisModel();
+            model.ImportModelFile(path);
+            File.Delete(path);
+            ModelData r = model.ModelRegistry;
+            StructMaterial c30 = r.Materials.getByName("C30");
+            Assert.Equal(StructMaterial.MaterialTypes.CONCRETE, c30.mType);
+            // kN per cubic metre read as N per cubic metre.
+            Assert.Equal(25000, c30.ρ, 6);
+            Assert.Equal(0.2, c30.ν, 9);
+            Assert.Equal(1, r.LoadPatterns.getByName("DEAD").mSelfWeightMltpr);
+            Assert.Equal(SAPLoadPattern.LOADTYPE.OTHER, r.LoadPatterns.getByName("WIND").mLoadType);
+            SAPLoadCase uls = r.LoadCases.getByName("ULS");
+            Assert.IsType<SAPLoadCaseStatic>(uls);
+            Assert.Equal(new[] { r.LoadPatterns.getByName("DEAD").ID, r.LoadPatterns.getByName("WIND").ID }, uls.ConditionsAndFactors.ConvertAll(p => p.Pattern));
+            Assert.Equal(new[] { 1.35, 1.5 }, uls.ConditionsAndFactors.ConvertAll(p => p.mScaleFactor));
+            Assert.IsType<SAPLoadCaseModalEigen>(r.LoadCases.getByName("Modal"));
         }
     }
 }

@@ -204,6 +204,11 @@ namespace ZenviNia
 			kip,
 
 			/// <summary>
+			/// Tonnes force.
+			/// </summary>
+			TONNE,
+
+			/// <summary>
 			/// User defined units.
 			/// </summary>
 			user,
@@ -621,7 +626,7 @@ namespace ZenviNia
 		internal static Force parseForce( string force, double factor )
 			{
 			int i = 0;
-			// Compares names 0 to 4 while ignoring case; slot 5 lines up with Force.user.
+			// Compares names 0 to 5 while ignoring case; slot 6 lines up with Force.user.
 			for ( i = 0; i < Units.mForceStrings.GetUpperBound( 0 ); i++ )
 				{
 				if ( String.Compare( force, Units.mForceStrings[i], true ) == 0 )
@@ -697,11 +702,11 @@ namespace ZenviNia
 		/// </summary>
 		private static String[] mForceStrings =
 			{
-			"N", "kN", "MN", "lbf", "kip", "none"
+			"N", "kN", "MN", "lbf", "kip", "tonf", "none"
 			}; // lbf = lb, kip = kips
 		internal static double[] mForceConversion =
 			{
-			1.0, 1e-3, 1e-6, 0.22480894387, 2.2480894387E-4, 0.0
+			1.0, 1e-3, 1e-6, 0.22480894387, 2.2480894387E-4, 1 / 9806.65, 0.0
 			}; // Multiply Newtons by this to convert
 
 		/// <summary>

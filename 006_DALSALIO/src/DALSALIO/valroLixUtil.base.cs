@@ -3038,7 +3038,7 @@ namespace ZenviNia
         {
             validate();
 
-            var name = ZenviNia.Structure.SAP.SapMaterial.getName(s);
+            var name = ZenviNia.Structure.SAP.SapMaterial.GetSteelGradeName(s);
             return allocateLibraryMaterial("", name);
         }
 
@@ -3050,7 +3050,7 @@ namespace ZenviNia
         public static StructMaterial allocateConcrete(ZenviNia.Structure.SAP.SapMaterial.SapMaterialStdConcrete s)
         {
             validate();
-            var names = ZenviNia.Structure.SAP.SapMaterial.getName(s);
+            var names = ZenviNia.Structure.SAP.SapMaterial.GetConcreteStandard(s);
             if (names != null)
                 return allocateLibraryMaterial(names.Item1, names.Item2);
             return null;

@@ -422,19 +422,19 @@ namespace ZenviNia.Structure
 				if ((sps != null) && (sps.Status == StructObj.STATUS.EXTERNAL))
 					ModelRegistry.RemoveNode(sps.Index, false);
 			}
+			a = ModelRegistry.LoadPatterns.Last + 1;
+			for (int i = 1; i < a; i++)
+			{
+				StructLoadCase sps = ModelRegistry.LoadPatterns[i];
+				if ((sps != null) && (sps.Status == StructObj.STATUS.EXTERNAL))
+					ModelRegistry.LoadPatterns.Remove(sps.Index, false);
+			}
 			a = ModelRegistry.LoadCases.Last + 1;
 			for (int i = 1; i < a; i++)
 			{
-				SAPLoadCase sps = ModelRegistry.LoadCases[i];
+				StructAnalysisCase sps = ModelRegistry.LoadCases[i];
 				if ((sps != null) && (sps.Status == StructObj.STATUS.EXTERNAL))
 					ModelRegistry.LoadCases.Remove(sps.Index, false);
-			}
-			a = ModelRegistry.AnalysisCases.Last + 1;
-			for (int i = 1; i < a; i++)
-			{
-				StructAnalysisCase sps = ModelRegistry.AnalysisCases[i];
-				if ((sps != null) && (sps.Status == StructObj.STATUS.EXTERNAL))
-					ModelRegistry.AnalysisCases.Remove(sps.Index, false);
 			}
 
 		}
@@ -550,7 +550,7 @@ namespace ZenviNia.Structure
                 FrameHingeAssignTable sr = new FrameHingeAssignTable(EtabsApi.SapModel);
                 foreach (AssignHinge ash in assignHinges)
                     sr.WriteHingeAssignments(ash.Frame, new List<SAPHingeAssign>() { ash.Assignment }, dLengthFactor);
-                sr.Commit(true);
+                sr.WriteToDatabase(true);
             }
             EtabsApi.SapModel.View.RefreshWindow(0);
         }
@@ -744,7 +744,7 @@ namespace ZenviNia.Structure
 				// case-sensitive. Two lists with the same new name both reach WriteGroup.
 				if (hsDone.Contains(l.Name))
 					continue;
-				l.WriteGroup(EtabsApi.SapModel);
+				l.AddToModel(EtabsApi.SapModel);
 			}
 		}
 		internal bool ImportActiveFile(string strPath, ImportOptions importOptions, List<string> strErrors)

@@ -204,7 +204,7 @@ namespace ZenviNia.Structure
                         else if (!int.TryParse(stringID, out intID))
                             intID = -1;
                         FrameSection n = new FrameSection(intID, new Point3d(x * sf.LengthFactor, y * sf.LengthFactor, z * sf.LengthFactor));
-                        n.UniqueName = stringID;
+                        n.Name = n.UniqueName = stringID;
                         n.Status = status;
                         // Restraints and springs are applied only when ETABS succeeds and returns
                         // all six degrees of freedom.
@@ -297,7 +297,7 @@ namespace ZenviNia.Structure
                             // whenever the lookups below fail.
                             ZenviNia.Structure.SAP.SAPFrame bb = new ZenviNia.Structure.SAP.SAPFrame(id, -2, -3,-4);
                             bb.ProjectContext = this;
-                            bb.UniqueName = stringID;
+                            bb.Name = bb.UniqueName = stringID;
                             bb.Status = status;
                             ret = frameObj.GetGUID(stringID, ref fName);
                             if (ret == 0)
@@ -448,7 +448,7 @@ namespace ZenviNia.Structure
                         else if (!int.TryParse(stringID, out id))
                             id = -1;
                         ZenviNia.Structure.SAP.SAPLink bb = new ZenviNia.Structure.SAP.SAPLink(id, -2, -3, -4);
-                        bb.UniqueName = stringID;
+                        bb.Name = bb.UniqueName = stringID;
                         bb.Status = status;
                         ret = SapModel.LinkObj.GetGUID(stringID, ref fName);
                         if (ret == 0)

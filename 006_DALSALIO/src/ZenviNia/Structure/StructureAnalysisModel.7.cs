@@ -369,7 +369,7 @@ namespace ZenviNia.Structure
                 // Cached references from an earlier conversion are cleared so this run builds
                 // fresh entities in the new database.
                 sframe.mIfcElement = null;
-                sframe.mIfcStructMember = null;
+                sframe.mIfcStructuralMember = null;
                 if (options.GenerateStructureAnalysis)
                     sframe.ToIfcStructuralMember(analysis, options, temp);
                 // All frames get a structural member first. Only non-nested frames are collected,
@@ -387,7 +387,7 @@ namespace ZenviNia.Structure
                 if (area == null)
                     continue;
                 area.mIfcElement = null;
-                area.mIfcStructMember = null;
+                area.mIfcStructuralMember = null;
                 area.ToIfcStructuralMember(analysis, options, temp);
                 area.convertElement(building, options, temp, surfaceHelper);
             }
@@ -466,7 +466,7 @@ namespace ZenviNia.Structure
                     // Loads whose pattern has no group are also skipped.
                     try
                     {
-                        StructLoads.StructLoadCase lc = ModelRegistry.LoadPatterns[load.mLoadCaseIndex];
+                        StructLoads.StructLoadCase lc = ModelRegistry.LoadPatterns[load.mCaseId];
                         if (lc != null && lc.mLoadGroup != null)
                             load.ApplyToIfcModel(analysis, lc.mLoadGroup);
                     }
@@ -604,7 +604,7 @@ namespace ZenviNia.Structure
                     List<string> fields = DefinitionTokenizer.Tokenize(line0);
                     if (fields.Count < 1)
                         continue;
-                    if (FrameSection.parseFields(this, fields) != null || SAP.SAPFrame.ParseParts(fields, this) != null || SAP.SAPArea.FromLines(fields, this, 1) != null || SAP.SAPSect.parseFields(this, fields) != null)
+                    if (FrameSection.parseFields(this, fields) != null || SAP.SAPFrame.ParseParts(fields, this) != null || SAP.SAPArea.FromLines(fields, this, 1) != null || SAP.SAPSect.Parse(this, fields.ToArray()) != null)
                         continue;
                     StructMaterial mat = StructMaterial.parseFields(fields.ToArray());
                     if (mat != null)

@@ -4,6 +4,7 @@ using Rhino;
 using Rhino.DocObjects;
 using ZenviNia.Structure.Elements;
 using ZenviNia.Structure.SAP;
+using ZenviNia.Structure.StructLists;
 
 namespace ZenviNia.Structure
 {
@@ -33,6 +34,70 @@ namespace ZenviNia.Structure
                 if (a != null)
                     d.RemoveArea(a, false);
             }
+        }
+
+        /// <summary>
+        /// The list last applied (applyListParse), which applyListContinue applies again.
+        /// </summary>
+        StructList mAppliedList;
+        bool mAppliedSelect;
+
+        /// <summary>
+        /// Applies the list definition listDef of that type to the drawing: the nodes and elements
+        /// it takes in (the elements on its nodes, or the nodes of its elements) are selected, or
+        /// with select unset shown and all others hidden. reset first clears the selection (or
+        /// shows every object).
+        /// </summary>
+        internal void applyListParse(StructListType type, bool select, bool reset, string listDef)
+        {
+            RhinoDoc doc = RhinoDoc.ActiveDoc;
+            if (reset && doc != null)
+            {
+                doc.Objects.UnselectAll();
+                foreach (RhinoObject o in doc.Objects.GetObjectList(new ObjectEnumeratorSettings { HiddenObjects = true }))
+                    doc.Objects.Show(o, true);
+            }
+            mAppliedList = new StructList(0, "", type, listDef);
+            mAppliedSelect = select;
+            applyListContinue();
+        }
+
+        /// <summary>
+        /// Applies the last list again (after objects were added or changed); false when there is
+        /// none or no document.
+        /// </summary>
+        internal bool applyListContinue()
+        {
+            RhinoDoc doc = RhinoDoc.ActiveDoc;
+            if (mAppliedList == null || doc == null)
+                return false;
+            HashSet<int> ids = new HashSet<int>(mAppliedList.getIDs(ModelRegistry.Lists)), nodes = new HashSet<int>();
+            bool byNode = mAppliedList.mListType == StructListType.NODE;
+            List<KeyValuePair<Guid, bool>> marks = new List<KeyValuePair<Guid, bool>>();
+            foreach (StructElem e in ModelRegistry.Elements2)
+            {
+                bool inList = byNode ? Array.Exists(e.mNodes, ids.Contains) : ids.Contains(e.ID);
+                if (inList && !byNode)
+                    nodes.UnionWith(e.mNodes);
+                marks.Add(new KeyValuePair<Guid, bool>(e.Guid, inList));
+                marks.Add(new KeyValuePair<Guid, bool>(e.mUuid3d, inList));
+            }
+            foreach (FrameSection n in ModelRegistry.Nodes)
+                marks.Add(new KeyValuePair<Guid, bool>(n.Guid, (byNode ? ids : nodes).Contains(n.ID)));
+            foreach (KeyValuePair<Guid, bool> m in marks)
+            {
+                if (m.Key == Guid.Empty)
+                    continue;
+                if (mAppliedSelect && m.Value)
+                    doc.Objects.Select(m.Key);
+                else if (!mAppliedSelect)
+                    if (m.Value)
+                        doc.Objects.Show(m.Key, true);
+                    else
+                        doc.Objects.Hide(m.Key, true);
+            }
+            doc.Views.Redraw();
+            return true;
         }
 
         /// <summary>

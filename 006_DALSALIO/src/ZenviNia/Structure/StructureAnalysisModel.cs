@@ -522,7 +522,7 @@ namespace ZenviNia.Structure
         }
         private void ApplySectionProperties(cSapModel sapModel, SAPSect section, double lengthFactor)
         {
-            if (section.dth == null)
+            if (section.mSectProps == null)
                 return;
 
             double aValue = 0, as2Value = 0, as3Value = 0, torsion = 0, i22Value = 0, i33Value = 0;
@@ -535,14 +535,14 @@ namespace ZenviNia.Structure
                 // cm². Torsion and inertias use factor⁴, so 1 m⁴ gives 1e8 cm⁴.
                 double mtoModelUnits2 = lengthFactor * lengthFactor;
                 double factor = mtoModelUnits2 * mtoModelUnits2;
-                section.dth.A = mtoModelUnits2 * aValue;
-                section.dth.Asz = mtoModelUnits2 * as2Value;
-                section.dth.Asy = mtoModelUnits2 * as3Value;
-                section.dth.It = torsion * factor;
+                section.mSectProps.A = mtoModelUnits2 * aValue;
+                section.mSectProps.Asz = mtoModelUnits2 * as2Value;
+                section.mSectProps.Asy = mtoModelUnits2 * as3Value;
+                section.mSectProps.It = torsion * factor;
                 // The API's 3-axis is mapped to Iyy and its 2-axis to Izz. Swapping these would
                 // exchange strong-axis and weak-axis stiffness.
-                section.dth.Iyy = i33Value * factor;
-                section.dth.Izz = i22Value * factor;
+                section.mSectProps.Iyy = i33Value * factor;
+                section.mSectProps.Izz = i22Value * factor;
             }
         }
         private bool TryLicense(LicenseLevel level, string path, bool attachToInstance, ref string message)
@@ -601,11 +601,11 @@ namespace ZenviNia.Structure
                 if (memberSection == null || memberSection.ToString() == "")
                     continue;
                 int ardbg = -1;
-                if (!memberSection.dbc.IsEmpty)
-                    ardbg = ggBasic.ToRGB(memberSection.dbc);
+                if (!memberSection.mColor.IsEmpty)
+                    ardbg = ggBasic.ToRGB(memberSection.mColor);
 
                 // Sections are baked first, because members baked later refer to them by name.
-                memberSection.dth.__nac604c3ff41ee254e6d5d064(EtabsApi.SapModel, memberSection.UniqueName, memberSection.Material, ardbg, memberSection.fms, memberSection.Guid == Guid.Empty ? "" : memberSection.Guid.ToString(), a3, b);
+                memberSection.mSectProps.updateCOM(EtabsApi.SapModel, memberSection.UniqueName, memberSection.Material, ardbg, a3.lengthScale, memberSection.mSapNotes, memberSection.Guid == Guid.Empty ? "" : memberSection.Guid.ToString());
             }
 
             EtabsApi.SapModel.GetPresentCoordSystem();
@@ -781,8 +781,8 @@ namespace ZenviNia.Structure
                 ret = EtabsApi.SapModel.Analyze.SetRunCaseFlag("", false, true);
                 foreach (SAPLoadCase lc in cases)
                 {
-                    ret = EtabsApi.SapModel.Analyze.DeleteResults(lc.UniqueName, false);
-                    ret = EtabsApi.SapModel.Analyze.SetRunCaseFlag(lc.UniqueName, true, false);
+                    ret = EtabsApi.SapModel.Analyze.DeleteResults(lc.Name, false);
+                    ret = EtabsApi.SapModel.Analyze.SetRunCaseFlag(lc.Name, true, false);
                 }
             }
 

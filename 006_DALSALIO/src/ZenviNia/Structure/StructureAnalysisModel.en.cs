@@ -291,9 +291,9 @@ namespace ZenviNia.Structure
                     if (section.ApplyToModel(EtabsApi.SapModel, options, factory))
                         {
                         if (section.mIncAutomaticRigidZoneOverCol)
-                            { rigidZone.Add(section.mSap2000Name); }
+                            { rigidZone.Add(section.UniqueName); }
                         }
-                    else if (section.SectionProperties is StructRHSProperties)
+                    else if (section.mSectProps is StructRHSProperties)
                         { sectsRHS.Add(section); continue; }
                     if (section is SAPSectMultiLinearLink linkP && linkP.mStiffnessOptions != null)
                         { sectsMultiLin.Add(linkP); }
@@ -312,7 +312,7 @@ namespace ZenviNia.Structure
                         pm[StringTable.Lookup(58114)] = sectT.Name;
                         pm[StringTable.Lookup(58246)] = sectT.Material;
                         pm[StringTable.Lookup(58269)] = StringTable.Lookup(58263);
-                        StructRHSProperties sect = sectT.SectionProperties as StructRHSProperties;
+                        StructRHSProperties sect = sectT.mSectProps as StructRHSProperties;
                         // A near-zero drt selects tw for the top thickness, otherwise tf; hB uses
                         // the opposite pair based on drs. A NaN radius is written as 0.
                         double h = sect.h * fUnit, wTop = sect.b * fUnit, hT = (sect.drt < 0.00001 ? sect.tw : sect.tf) * fUnit;

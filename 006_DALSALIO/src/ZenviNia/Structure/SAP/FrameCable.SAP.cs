@@ -54,7 +54,6 @@ namespace ZenviNia.Structure.SAP
         internal SAPFrameEndLengthOffsets EndOffsets = null;
         internal SAPLineSpring LineSpring = null;
         internal Point3d InsertionPoint = Point3d.Unset;
-        internal SAPSect.Cardinal CardinalPoint = SAPSect.Cardinal.MID;
         public string Label = "";
         public string Storey = "";
         internal List<SAPHingeAssign> HingeAssignments = new List<SAPHingeAssign>();
@@ -465,6 +464,9 @@ namespace ZenviNia.Structure.SAP
             LateralBracings.AddRange(s.mBracing);
             EndOffsets = s.mEndOffsets;
             FrameStations = s.mFrameStations;
+            TensionLimit = s.TensionLimit;
+            CompressionLimit = s.CompressionLimit;
+            HingeAssignments.AddRange(s.mHingeAssignments);
         }
     
         public string AnalysisSection { get { return ResolveSectionName(); } }

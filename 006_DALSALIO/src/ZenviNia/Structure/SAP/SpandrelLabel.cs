@@ -8,11 +8,13 @@ namespace ZenviNia.Structure.SAP
     /// </summary>
     public class SpandrelLabel : StructObj
     {
+        /// <summary>True when the spandrel spans several storeys.</summary>
+        internal bool mMultiStory;
         public SpandrelLabel() { }
 
         internal bool AddToModel(cSapModel model)
         {
-            return model.SpandrelLabel.SetSpandrel(Name, false) == 0;
+            return model.SpandrelLabel.SetSpandrel(Name, mMultiStory) == 0;
         }
     }
 }
