@@ -137,7 +137,7 @@ namespace ETABSv1
     public class cCaseStaticNonlinearStaged : cCaseStaticNonlinear
     {
         internal cCaseStaticNonlinearStaged(cSapModel s) : base(s, eLoadCaseType.NonlinearStatic) { }
-        public new int SetCase(string Name) { int r = base.SetCase(Name); if (r == 0) C(Name).Sub = 2; return r; }
+        public new int SetCase(string Name) { int r = base.SetCase(Name); if (r == 0) base.C(Name).Sub = 2; return r; }
         internal new Case C(string name) { var c = base.C(name); return c != null && c.Sub == 2 ? c : null; }
         public int SetMaterialNonlinearity(string Name, bool TimeDepMatProp) => Put(Name, "MaterialNonlinearity", TimeDepMatProp);
         public int SetResultsSaved(string Name, int StagedSaveOption, int StagedMinSteps, int StagedMinStepsTD) => Put(Name, "ResultsSaved", StagedSaveOption, StagedMinSteps, StagedMinStepsTD);

@@ -17,6 +17,9 @@ namespace Rhino
         public static void Write(string message) { Console.Write(message); }
 
         public static ToolbarFileCollection ToolbarFiles { get; } = new ToolbarFileCollection();
+        /// <summary>Raised when the user presses Escape: never, headless, unless the host presses it.</summary>
+        public static event EventHandler EscapeKeyPressed;
+        public static void PressEscape() { EscapeKeyPressed?.Invoke(null, EventArgs.Empty); }
 
         /// <summary>The number of commands running (1 while a script's command runs).</summary>
         public static int InCommand() { return s_inCommand; }

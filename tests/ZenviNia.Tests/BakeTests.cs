@@ -64,7 +64,7 @@ namespace ZenviNia.Tests
             Assert.Equal(30e6, e, 3);
             Assert.Equal(0.2, u, 9);
 
-            SAPSect sec = new SAPSect(1, "COL", "C30", "STD R 500 300", Color.Empty);
+            SAPSect sec = new SAPSect(1, "COL", "C30", "", Color.Empty) { mSectProps = new StructRectProperties("COL", 0.5, 0.3), mParseDef = false };
             reg.Sections.Add(sec);
             Assert.True(sec.ApplyToModel(sm, o, f));
             string file = "", secMat = "", notes = "", guid = "";
@@ -160,7 +160,7 @@ namespace ZenviNia.Tests
             SapMaterial mat = new SapMaterial(1, "C30", 30e9, 0.2, 12.5e9, 25000, 1e-5, 0.05);
             reg.Materials.Add(mat);
             mat.BakeToModel(sm, o.lengthScale, o.forceScale, f);
-            SAPSect sec = new SAPSect(1, "COL", "C30", "STD R 500 300", Color.Empty);
+            SAPSect sec = new SAPSect(1, "COL", "C30", "", Color.Empty) { mSectProps = new StructRectProperties("COL", 0.5, 0.3), mParseDef = false };
             reg.Sections.Add(sec);
             sec.ApplyToModel(sm, o, f);
             FrameSection a = reg.findStructNode(new Point3d(0, 0, 0)), b = reg.findStructNode(new Point3d(0, 0, 3));
@@ -244,6 +244,36 @@ namespace ZenviNia.Tests
             Assert.Equal(new[] { r.LoadPatterns.getByName("DEAD").ID, r.LoadPatterns.getByName("WIND").ID }, uls.ConditionsAndFactors.ConvertAll(p => p.Pattern));
             Assert.Equal(new[] { 1.35, 1.5 }, uls.ConditionsAndFactors.ConvertAll(p => p.mScaleFactor));
             Assert.IsType<SAPLoadCaseModalEigen>(r.LoadCases.getByName("Modal"));
+        }
+
+        /// <summary>
+        /// J03: a column under a beam and a slab, with a grid line and a storey, become structural
+        /// members on point connections and the matching building elements in the IFC file.
+        /// </summary>
+        [Fact]
+        public void ModelConvertsToIfcMembersAndBuildingElements()
+        {
+            Rhino.RhinoDoc.Create();
+            StructureAnalysisModel model = new StructureAnalysisModel();
+            ModelData reg = model.ModelRegistry;
+            reg.Materials.Add(new SapMaterial(1, "C30", 30e9, 0.2, 12.5e9, 25000, 1e-5, 0.05));
+            SAPSect sec = new SAPSect(1, "COL", "C30", "", Color.Empty) { mSectProps = new StructRectProperties("COL", 0.5, 0.3), mParseDef = false };
+            reg.Sections.Add(sec);
+            reg.Props2D.Add(new SAPShell(1, "SLAB", ShellType.ShellThin, false, "C30", 0, 0.2, 0.2) { mMaterialID = 1 });
+            List<FrameSection> n = new List<Point3d> { new Point3d(0, 0, 3), new Point3d(4, 0, 3), new Point3d(4, 3, 3), new Point3d(0, 3, 3), new Point3d(0, 0, 0) }.ConvertAll(p => reg.findStructNode(p));
+            n[4].Restraint = new StructNodeRestraint(true, true, true, true, true, true);
+            reg.addElement(new SAPFrame(1, sec.ID, n[4].ID, n[0].ID) { Name = "C1" });
+            reg.addElement(new SAPFrame(2, sec.ID, n[0].ID, n[1].ID) { Name = "B1" });
+            reg.addArea(new SAPArea(1, 1, new[] { n[0].ID, n[1].ID, n[2].ID, n[3].ID }) { Name = "S1" });
+            reg.GridLines.Add(new StructGridLine(1, "A", new LineCurve(new Point3d(0, -1, 0), new Point3d(0, 4, 0))));
+            reg.Levels.Add(new BuildingStory(1, "L1", 3));
+            string path = Path.Combine(Path.GetTempPath(), "model" + Guid.NewGuid().ToString("N") + ".ifc");
+            model.ConvertToIfc(ZenviNia.Ifc.ModelView.Ifc4NotAssigned, new StructureAnalysisModel.ConvertToIfcOptions()).WriteFile(path);
+            string text = File.ReadAllText(path);
+            File.Delete(path);
+            Func<string, int> count = k => text.Split(new[] { k + "(" }, StringSplitOptions.None).Length - 1;
+            Assert.Equal(new[] { 5, 2, 1 }, new[] { count("IFCSTRUCTURALPOINTCONNECTION"), count("IFCSTRUCTURALCURVEMEMBER"), count("IFCSTRUCTURALSURFACEMEMBER") });
+            Assert.Equal(new[] { 1, 1, 1, 1, 1 }, new[] { count("IFCCOLUMN"), count("IFCBEAM"), count("IFCSLAB"), count("IFCGRIDAXIS"), count("IFCBUILDINGSTOREY") });
         }
     }
 }

@@ -27,6 +27,7 @@ namespace ZenviNia.Tests
 
         public ResultTests()
         {
+            Rhino.RhinoDoc.Create();
             s = api.SapModel;
             s.InitializeNewModel(eUnits.kN_m_C);
             s.Story.SetStories(new[] { "L1", "L2" }, new[] { 0.0, 3, 6 }, new double[0], new bool[0], new string[0], new bool[0], new double[0]);

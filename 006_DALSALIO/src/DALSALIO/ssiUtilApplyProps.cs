@@ -8,7 +8,7 @@ namespace ZenviNia
         /// <summary>
         /// Command name used by runCmd; the script passes it with the property ID as its argument.
         /// </summary>
-        public static string mCmdName = string.Concat(PluginInfo.CommandPrefix, "");
+        public static string mCmdName = string.Concat(ggPluginBasic.strCmdPref, "");
 
         public ssiUtilApplyProps()
         {

@@ -10,7 +10,7 @@ namespace ZenviNia
         /// The full command name joins the plug-in prefix and the list command name. applyListCmd
         /// and clearListCmd both build their scripts on it.
         /// </summary>
-        public static string mCmdName = ggAppConst.mCmdPrefix + StringTable.Get(122728);
+        public static string mCmdName = ggPluginBasic.strCmdPref + StringTable.Get(122728);
         public static string mMode = "Mode";
         public static string mSelect = "Select";
         public static string mView = "View";
@@ -89,7 +89,7 @@ namespace ZenviNia
             string excep = "";
             if (ggActivate.checkActivation(ref excep) != ggActivate.ACTIVATION_TYPE.PROFESSIONAL)
             {
-                string holdMsg = StringTable.Get(45649) + ggAppConst.mEvalInfo + StringTable.Get(8298);
+                string holdMsg = StringTable.Get(45649) + GGContentShare.Strings.message_ForAssistanceContact + StringTable.Get(8298);
                 ggBasic.printMessage(holdMsg);
                 return 1;
             }

@@ -1,7 +1,9 @@
 using ETABSv1;
 using ZenviNia;
 using ZenviNia.Structure.SAP;
+using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ZenviNia.Structure.Results
 {
@@ -22,6 +24,59 @@ namespace ZenviNia.Structure.Results
         /// The results of ExtractResults as one entry; an extractor giving several overrides it.
         /// </summary>
         internal virtual List<object> Extract2dResults(cSapModel model, string forceUnit, string lengthUnit) => new List<object>() { ExtractResults(model, forceUnit, lengthUnit) };
+
+        /// <summary>
+        /// Shell strains (AreaStrainShell) of the case at each area's corner nodes: one
+        /// ResultSet2dElements per wanted column, named as given, without unit. Columns index the
+        /// arrays in the order of the call: E11, E22, G12, EMax, EMin, EAngle, EVM at the top
+        /// face (0-6), the same at the bottom (7-13), the averages G13, G23, GMax, GAngle (14-17).
+        /// A corner takes its node's first row (the first step, or an envelope's maximum); areas
+        /// without rows are left out. Nothing when the case cannot be selected.
+        /// </summary>
+        internal List<object> ExtractStrains(cSapModel model, string[] names, int[] columns, bool[] wanted)
+        {
+            List<object> sets = new List<object>();
+            string caseName = "";
+            if (!SelectCasesForOutput(model, ref caseName))
+                return sets;
+            List<int> ids = new List<int>(), pick = Enumerable.Range(0, columns.Length).Where(c => wanted[c]).ToList();
+            List<List<int>> nodes = new List<List<int>>();
+            List<List<List<double>>> values = pick.ConvertAll(c => new List<List<double>>());
+            int n = 0;
+            string[] obj = new string[1], elm = new string[1], pointElm = new string[1], loadCase = new string[1], stepType = new string[1];
+            double[] stepNum = new double[1];
+            double[][] e = new double[18][];
+            foreach (int id in ObjectIds)
+            {
+                SAPArea area = Model.ModelRegistry.Areas[id];
+                if (model.Results.AreaStrainShell(area.Name, eItemTypeElm.ObjectElm, ref n, ref obj, ref elm, ref pointElm, ref loadCase, ref stepType, ref stepNum,
+                    ref e[0], ref e[1], ref e[2], ref e[3], ref e[4], ref e[5], ref e[6], ref e[7], ref e[8], ref e[9], ref e[10], ref e[11], ref e[12], ref e[13],
+                    ref e[14], ref e[15], ref e[16], ref e[17]) != 0 || n == 0)
+                {
+                    ggBasic.printMessage(GlobalStrings.Error_Could_not_get_results_for + area.Name);
+                    continue;
+                }
+                List<int> corners = new List<int>(), rows = new List<int>();
+                foreach (int nd in area.mNodes)
+                {
+                    int r = Array.IndexOf(pointElm, Model.ModelRegistry.Nodes[nd]?.Name, 0, n);
+                    if (r >= 0) { corners.Add(nd); rows.Add(r); }
+                }
+                ids.Add(id);
+                nodes.Add(corners);
+                for (int k = 0; k < pick.Count; k++)
+                {
+                    double[] col = e[columns[pick[k]]];
+                    values[k].Add(rows.ConvertAll(r => mOptions.AbsoluteValues ? Math.Abs(col[r]) : col[r]));
+                }
+            }
+            for (int k = 0; k < pick.Count; k++)
+            {
+                List<double> all = values[k].SelectMany(v => v).ToList();
+                sets.Add(new ResultSet2dElements(ids, caseName, names[pick[k]], "", nodes, values[k], all.Count > 0 ? all.Max() : 0, all.Count > 0 ? all.Min() : 0));
+            }
+            return sets;
+        }
 
 
         /// <summary>
