@@ -114,6 +114,10 @@ namespace ETABSv1
             ref double[] TopAreaMin, ref double[] TopAreaProvided, ref string[] BotCombo, ref double[] BotArea, ref double[] BotAreaReq, ref double[] BotAreaMin, ref double[] BotAreaProvided,
             ref string[] VMajorCombo, ref double[] VMajorArea, ref double[] VMajorAreaReq, ref double[] VMajorAreaMin, ref double[] VMajorAreaProvided, ref string[] TLCombo, ref double[] TLArea,
             ref string[] TTCombo, ref double[] TTArea, ref string[] ErrorSummary, ref string[] WarningSummary, eItemType ItemType = eItemType.Objects) => 1;
+        /// <summary>1: no concrete design is done.</summary>
+        public int GetSummaryResultsColumn(string Name, ref int NumberItems, ref string[] FrameName, ref int[] MyOption, ref double[] Location, ref string[] PMMCombo, ref double[] PMMArea,
+            ref double[] PMMRatio, ref string[] VmajorCombo, ref double[] AVmajor, ref string[] VminorCombo, ref double[] AVminor, ref string[] ErrorSummary, ref string[] WarningSummary,
+            eItemType ItemType = eItemType.Objects) => 1;
     }
 
     public class cDesignShearWall

@@ -309,6 +309,15 @@ namespace ETABSv1
             StepNum = S11Top = S22Top = S12Top = SMaxTop = SMinTop = SAngleTop = SVMTop = S11Bot = S22Bot = S12Bot = SMaxBot = SMinBot = SAngleBot = SVMBot = S13Avg = S23Avg = SMaxAvg = SAngleAvg = new double[0];
             return NoRows(ref NumberResults);
         }
+        public int AreaStrainShell(string Name, eItemTypeElm ItemTypeElm, ref int NumberResults, ref string[] Obj, ref string[] Elm, ref string[] PointElm, ref string[] LoadCase,
+            ref string[] StepType, ref double[] StepNum, ref double[] E11Top, ref double[] E22Top, ref double[] G12Top, ref double[] EMaxTop, ref double[] EMinTop, ref double[] EAngleTop,
+            ref double[] EVMTop, ref double[] E11Bot, ref double[] E22Bot, ref double[] G12Bot, ref double[] EMaxBot, ref double[] EMinBot, ref double[] EAngleBot, ref double[] EVMBot,
+            ref double[] G13Avg, ref double[] G23Avg, ref double[] GMaxAvg, ref double[] GAngleAvg)
+        {
+            Obj = Elm = PointElm = LoadCase = StepType = new string[0];
+            StepNum = E11Top = E22Top = G12Top = EMaxTop = EMinTop = EAngleTop = EVMTop = E11Bot = E22Bot = G12Bot = EMaxBot = EMinBot = EAngleBot = EVMBot = G13Avg = G23Avg = GMaxAvg = GAngleAvg = new double[0];
+            return NoRows(ref NumberResults);
+        }
         public int ModalPeriod(ref int NumberResults, ref string[] LoadCase, ref string[] StepType, ref double[] StepNum, ref double[] Period, ref double[] Frequency, ref double[] CircFreq, ref double[] EigenValue)
         { LoadCase = StepType = new string[0]; StepNum = Period = Frequency = CircFreq = EigenValue = new double[0]; return NoRows(ref NumberResults); }
         public int ModalParticipatingMassRatios(ref int NumberResults, ref string[] LoadCase, ref string[] StepType, ref double[] StepNum, ref double[] Period, ref double[] Ux, ref double[] Uy,

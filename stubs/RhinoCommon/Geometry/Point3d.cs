@@ -54,7 +54,8 @@ namespace Rhino.Geometry
         public static Vector3d Unset { get { return new Vector3d(RhinoMath.UnsetValue, RhinoMath.UnsetValue, RhinoMath.UnsetValue); } }
         public bool IsValid { get { return RhinoMath.IsValidDouble(m_x) && RhinoMath.IsValidDouble(m_y) && RhinoMath.IsValidDouble(m_z); } }
         public bool IsZero { get { return m_x == 0 && m_y == 0 && m_z == 0; } }
-        public double Length { get { return Math.Sqrt(SquareLength); } }
+        /// <summary>0 for an unset vector, so an unset vector is shorter than any set one.</summary>
+        public double Length { get { return IsValid ? Math.Sqrt(SquareLength) : 0; } }
         internal double SquareLength { get { return m_x * m_x + m_y * m_y + m_z * m_z; } }
         public bool IsTiny(double tolerance) { return Math.Abs(m_x) <= tolerance && Math.Abs(m_y) <= tolerance && Math.Abs(m_z) <= tolerance; }
         public bool Unitize()

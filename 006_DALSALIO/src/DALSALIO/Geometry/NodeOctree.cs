@@ -19,6 +19,19 @@ namespace ZenviNia.Geometry
             mTol = tol > 0 ? tol : 1e-6;
         }
 
+        /// <summary>
+        /// The nodes lying in box or within the document's point tolerance of it.
+        /// </summary>
+        internal NodeOctree(IEnumerable<Structure.FrameSection> nodes, BoundingBox box) : this(Structure.StructureModel.DesignModel.pointTol)
+        {
+            foreach (Structure.FrameSection n in nodes)
+            {
+                Point3d p = n.mModelPt;
+                if (p.X >= box.Min.X - mTol && p.Y >= box.Min.Y - mTol && p.Z >= box.Min.Z - mTol && p.X <= box.Max.X + mTol && p.Y <= box.Max.Y + mTol && p.Z <= box.Max.Z + mTol)
+                    Add(n.ID, p);
+            }
+        }
+
         Tuple<long, long, long> Cell(Point3d p, int dx, int dy, int dz)
         {
             return Tuple.Create((long)Math.Floor(p.X / mTol) + dx, (long)Math.Floor(p.Y / mTol) + dy, (long)Math.Floor(p.Z / mTol) + dz);

@@ -166,6 +166,21 @@ namespace ZenviNia.Structure
             mIfcMaterial.SetMechanical(0, E, G, ν, α, ρ / 1000, mGroups);
         }
 
+        Ifc.IfcMaterial mIfcMat;
+        /// <summary>
+        /// The newer-IFC form of toIfcMaterial: this material in db (name mapped as there), made
+        /// once per database and reused by every member and slab of the conversion.
+        /// </summary>
+        internal Ifc.IfcMaterial getMaterial(Ifc.DatabaseIfc db, Ifc.IfcConversionCache cache)
+        {
+            if (mIfcMat != null && mIfcMat.Database.Id == db.Id)
+                return mIfcMat;
+            string nm;
+            if (!ProjectContext.mAttributesMapping.TryGetValue(Name.ToLower(), out nm))
+                nm = Name;
+            return mIfcMat = new Ifc.IfcMaterial(db, nm) { Description = mNotes, Category = mType.ToString(), mStructMaterial = this };
+        }
+
         internal virtual bool updateCOM(cSapModel model, double lenFac, double loadFac)
         {return false;
         }

@@ -313,10 +313,10 @@ namespace ZenviNia.Structure
                         pm[StringTable.Lookup(58246)] = sectT.Material;
                         pm[StringTable.Lookup(58269)] = StringTable.Lookup(58263);
                         StructRHSProperties sect = sectT.mSectProps as StructRHSProperties;
-                        // A near-zero drt selects tw for the top thickness, otherwise tf; hB uses
-                        // the opposite pair based on drs. A NaN radius is written as 0.
-                        double h = sect.h * fUnit, wTop = sect.b * fUnit, hT = (sect.drt < 0.00001 ? sect.tw : sect.tf) * fUnit;
-                        double hB = (sect.drs < 0.00001 ? sect.tf : sect.tw) * fUnit, rRib = double.IsNaN(sect.r) ? 0 : sect.r * fUnit;
+                        // A near-zero tf is replaced by tw for the top thickness, and a near-zero
+                        // tw by tf for the side walls. A NaN radius is written as 0.
+                        double h = sect.h * fUnit, wTop = sect.b * fUnit, hT = (sect.tf < 0.00001 ? sect.tw : sect.tf) * fUnit;
+                        double hB = (sect.tw < 0.00001 ? sect.tf : sect.tw) * fUnit, rRib = double.IsNaN(sect.r) ? 0 : sect.r * fUnit;
                         pm[StringTable.Lookup(58286)] = h.ToString(ggBasic.ni);
                         pm[StringTable.Lookup(58283)] = wTop.ToString(ggBasic.ni);
                         pm[StringTable.Lookup(58280)] = hT.ToString(ggBasic.ni);

@@ -749,6 +749,20 @@ namespace ZenviNia.Structure.SAP
             return updateCOM(model, options.lengthScale, options.forceScale);
         }
 
+        /// <summary>
+        /// For a tube that updateCOM could not write and the bake wrote through the tube table
+        /// (dimensions, corner radius): sets the modifiers, which the table does not carry.
+        /// </summary>
+        internal void ApplyRibSection(cSapModel model, double lengthScale, double forceScale)
+        {
+            if (mMod == null) return;
+            double[] m = { mMod.mA, mMod.mK1, mMod.mK2, mMod.mJ, mMod.mI11, mMod.mI22, mMod.mM, mMod.mW };
+            model.PropFrame.SetModifiers(Name, ref m);
+        }
+
+        /// <summary>The analysis program's default section, given to a frame or link without one.</summary>
+        internal const string DefaultSection = "Default";
+
         internal static string SectionKeyWord;
         internal static string AltKeyWord;
         /// <summary>

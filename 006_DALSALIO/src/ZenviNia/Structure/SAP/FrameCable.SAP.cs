@@ -296,8 +296,8 @@ namespace ZenviNia.Structure.SAP
             double scaleLength = options.lengthScale, scaleForce = options.forceScale;
             string name = Name, nodeAID = "", nodeBID = "";
             ZenviNia.Structure.Props.StructPropSec sec = ProjectContext.ModelRegistry.Sections[mPropID];
-            // If the model has no section for mPropID, the frame uses SAPSect.fcf.
-            string sectScale = SAPSect.fcf;
+            // If the model has no section for mPropID, the frame uses SAPSect.DefaultSection.
+            string sectScale = SAPSect.DefaultSection;
             if (sec != null)
                 sectScale = sec.Name;
             FrameSection nodeA = ProjectContext.ModelRegistry.Nodes[mNodes[0]], nodeB = ProjectContext.ModelRegistry.Nodes[mNodes[1]];
@@ -501,7 +501,7 @@ namespace ZenviNia.Structure.SAP
             double scaleLength = options.lengthScale, scaleForce = options.forceScale;
             string name = Name;
             ZenviNia.Structure.Props.StructPropSec sec = ProjectContext.ModelRegistry.Sections[mPropID];
-            string sectScale = SAPSect.fcf;
+            string sectScale = SAPSect.DefaultSection;
             if (sec != null)
                 sectScale = sec.Name;
             FrameSection nodeA = ProjectContext.ModelRegistry.Nodes[mNodes[0]], nodeB = ProjectContext.ModelRegistry.Nodes[mNodes[1]];
