@@ -36,7 +36,7 @@ namespace ZenviNia.Tests
             var doc = new GH_Document();
             valroLixUtil.changeDatabase(doc.RuntimeID);
             doc.AddObject(comp);
-            return Run(comp);
+            return Run(comp, inputs);
         }
 
         /// <summary>
@@ -244,8 +244,10 @@ namespace ZenviNia.Tests
         [Fact]
         public void J26_UniformLoadSetKeepsItsPressureInPascal()
         {
-            Solve(new ggShellUniformLoadSet(), "Office", null, 3.0, (int)Units.Stress.kPa);
-            Assert.Equal(3 / Units.GetPressureUnitFactor(Units.Stress.kPa), Model.UniformLoadSets.Single().PatternValues.Single().LoadValue, 6);
+            Solve(new ggShellUniformLoadSet(), "Office", new GH_LoadCase(new SAPLoadPattern(2, "Live", SAPLoadPattern.LOADTYPE.LIVE, 0)), 3.0, (int)Units.Stress.kPa);
+            var v = Model.UniformLoadSets.Single().PatternValues.Single();
+            Assert.Equal(3 / Units.GetPressureUnitFactor(Units.Stress.kPa), v.LoadValue, 6);
+            Assert.Equal(2, v.LoadPatternIndex);
         }
 
         [Fact]

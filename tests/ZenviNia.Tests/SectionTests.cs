@@ -147,15 +147,29 @@ namespace ZenviNia.Tests
         {
             cSapModel m = new cOAPI().SapModel;
             m.PropMaterial.SetMaterial("S275", eMatType.Steel);
+            // Written from its description alone: the writer reads it first.
             var s = new SAPSect(1, "B1", "S275", "I0.2x0.1x0.0056x0.0085x0.012", System.Drawing.Color.Empty);
-            s.initSection(false);
-            Assert.True(s.updateCOM(m, 1000, 1));
+            Assert.True(s.ApplyToModel(m, new StructureAnalysisModel.BakeOptions { lengthScale = 1000, forceScale = 1 }, null));
             string file = "", mat = "", notes = "", guid = "";
             double t3 = 0, t2 = 0, tf = 0, tw = 0, t2b = 0, tfb = 0;
             int col = 0;
             Assert.Equal(0, m.PropFrame.GetISection("B1", ref file, ref mat, ref t3, ref t2, ref tf, ref tw, ref t2b, ref tfb, ref col, ref notes, ref guid));
             Near(200, t3, 1e-9);
             Near(5.6, tw, 1e-9);
+        }
+
+        [Fact]
+        public void IfcMaterialIsMadeOncePerDatabaseUnderItsMappedName()
+        {
+            var model = new StructureAnalysisModel();
+            model.mAttributesMapping["s355"] = "Steel S355";
+            var mat = new SapMaterial(1, "S355", 2.1e11, 0.3, 0, 7850, 1.2e-5, 0);
+            model.ModelRegistry.Materials.Add(mat);
+            var db = new ZenviNia.Ifc.DatabaseIfc(ZenviNia.Ifc.ModelView.Ifc4NotAssigned);
+            ZenviNia.Ifc.IfcMaterial a = mat.getMaterial(db, new ZenviNia.Ifc.IfcConversionCache());
+            Assert.Equal("Steel S355", a.Name);
+            Assert.Same(a, mat.getMaterial(db, new ZenviNia.Ifc.IfcConversionCache()));
+            Assert.NotSame(a, mat.getMaterial(new ZenviNia.Ifc.DatabaseIfc(ZenviNia.Ifc.ModelView.Ifc4NotAssigned), null));
         }
 
         [Fact]

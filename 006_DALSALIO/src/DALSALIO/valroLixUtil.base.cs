@@ -31,7 +31,7 @@ namespace ZenviNia
         /// <summary>
         /// The model object of active analysis instance
         /// </summary>
-        internal static StructureAnalysisModel mModel = DocModel.Current;
+        internal static StructureAnalysisModel mModel { get { return DocModel.Current; } set { DocModel.Current = value; } }
 
         /// <summary>
         /// Whether the licence notice is still to be shown

@@ -21,10 +21,12 @@ namespace ZenviNia.GH
 
         public void OnDocumentAdded(GH_DocumentServer sender, GH_Document doc)
         {
+            valroLixUtil.changeDatabase(doc.RuntimeID);
         }
 
         public void OnDocumentRemoved(GH_DocumentServer sender, GH_Document doc)
         {
+            valroLixUtil.closeDatabase(doc.RuntimeID);
         }
     }
 }

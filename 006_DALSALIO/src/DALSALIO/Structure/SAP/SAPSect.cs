@@ -742,10 +742,12 @@ namespace ZenviNia.Structure.SAP
         }
 
         /// <summary>
-        /// Writes the section into the model with the bake's length and force scales.
+        /// Writes the section into the model with the bake's length and force scales; a section not
+        /// yet read from its description (mDef) is read first, as the bake does before writing.
         /// </summary>
         internal virtual bool ApplyToModel(cSapModel model, StructureAnalysisModel.BakeOptions options, StructureAnalysisModel.BakeFactory factory)
         {
+            if (mSectProps == null) initSection(false);
             return updateCOM(model, options.lengthScale, options.forceScale);
         }
 

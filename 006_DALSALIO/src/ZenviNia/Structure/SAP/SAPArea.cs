@@ -398,10 +398,10 @@ namespace ZenviNia.Structure.SAP
         internal List<string> PatternNames = new List<string>();
         internal List<double> PatternFactors = new List<double>();
         public SAPMassSource() { }
-        public SAPMassSource(string name) { UniqueName = name; }
+        public SAPMassSource(string name) { Name = UniqueName = name; }
         public SAPMassSource(string name, bool selfMass, bool massMass, bool massLoads, bool isDefault, List<SAPLoadPattern> patterns, List<double> patternFactors)
         {
-            UniqueName = name;
+            Name = UniqueName = name;
             SelfMass = selfMass;
             MassFromMass = massMass; MassFromLoads = massLoads;
             IsDefault = isDefault;
