@@ -1,10 +1,11 @@
 // The hosts' part: Rhino loads the companion plug-in, then Grasshopper loads the component
 // assembly (its priority loader first, then its banner), then runs a definition file.
-// Usage: example [--no-rhino-plugin] [definition.txt]
+// Usage: example [--no-rhino-plugin] [definition.txt]  |  example --rhino-user
+// --rhino-user: what a Rhino user does instead (RhinoUser below); Grasshopper is not loaded.
 //
 // A definition has one component a line:  label = Component Input=value Input=value ...
 // Component: class name, name or nickname. Input: parameter nickname, or #index.
-// Value: number, true/false, text ("quoted" if it has spaces), point x,y,z, line x,y,z>x,y,z,
+// Value: number, true/false, text ("quoted" if it has spaces), point x,y,z, line x,y,z>x,y,z (polyline with more points),
 // a list a;b;c, or an earlier output label.Nickname (or label.#index). '#' starts a comment.
 using System;
 using System.Collections.Generic;
@@ -25,6 +26,8 @@ static class Program
         if (!args.Contains("--no-rhino-plugin"))
             foreach (PlugIn p in PlugIn.LoadPlugIns(plugin))
                 Console.WriteLine("Rhino plug-in loaded: " + p.GetType().Name + " " + p.Id);
+        Rhino.RhinoDoc.Create(); // Rhino then opens its (new) document.
+        if (args.Contains("--rhino-user")) return RhinoUser(Rhino.RhinoDoc.ActiveDoc);
 
         foreach (Type t in plugin.GetTypes().Where(t => typeof(GH_AssemblyPriority).IsAssignableFrom(t)))
         {
@@ -50,6 +53,31 @@ static class Program
         return definition == null ? 0 : Run(plugin, File.ReadAllLines(definition));
     }
 
+    /// <summary>
+    /// A Rhino user: draws two lines and a point, runs the command making elements and nodes of
+    /// them (the picks answered beforehand), draws the model, extracts it as text (Enter: default
+    /// format), then moves a node's point; at the command's end the event watcher re-reads it.
+    /// </summary>
+    static int RhinoUser(Rhino.RhinoDoc doc)
+    {
+        var picked = new[] { doc.Objects.AddCurve(new LineCurve(new Point3d(0, 0, 0), new Point3d(6, 0, 0))),
+            doc.Objects.AddCurve(new LineCurve(new Point3d(6, 0, 0), new Point3d(6, 0, 3))), doc.Objects.AddPoint(new Point3d(0, 4, 0)) };
+        Rhino.Input.Custom.GetBaseClass.Answers.Enqueue(picked);
+        Console.WriteLine("Elements from 2 lines and a point: " + (Rhino.Commands.Result)ZenviNia.GGRhinoUtil.generateElemsFromCurvesAndPoints());
+        var data = ZenviNia.Structure.DocModel.Current.ModelRegistry;
+        Console.WriteLine("  " + data.Nodes.Count + " nodes; elements (id: nodes, length) " + string.Join(", ", data.Elements2.Select(e => e.ID + ": " + string.Join("-", e.mNodes) + ", " + e.getLine().Length)));
+        Console.WriteLine("Draw: " + (Rhino.Commands.Result)ZenviNia.GGRhinoUtil.drawModel() + ", " + doc.Objects.GetObjectList(new Rhino.DocObjects.ObjectEnumeratorSettings()).Count() + " objects in the document");
+        Rhino.Input.Custom.GetBaseClass.Answers.Enqueue(Rhino.Input.GetResult.Nothing);
+        Console.WriteLine("Extract model text:");
+        ZenviNia.GGRhinoUtil.extractModelText();
+        var node = data.Nodes.Last(n => n.mRefElems.Count > 0);
+        Console.WriteLine("Move the point of " + node + " by 0,2,1");
+        doc.Objects.Transform(node.Guid, Transform.Translation(0, 2, 1), true);
+        ZenviNia.GGRhinoUtil.mEventWatcher.ProcessEvents();
+        Console.WriteLine("  re-identified: " + data.Nodes[node.ID] + ", same point: " + (data.Nodes[node.ID].Guid == node.Guid) + ", on elements " + string.Join(",", data.Nodes[node.ID].mRefElems));
+        return 0;
+    }
+
     static int Run(Assembly plugin, string[] lines)
     {
         var types = plugin.GetTypes().Where(t => typeof(GH_Component).IsAssignableFrom(t) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null).ToList();
@@ -58,7 +86,7 @@ static class Program
         var labels = new Dictionary<string, GH_Component>();
         foreach (string raw in lines)
         {
-            var tokens = Regex.Matches(raw, "\"[^\"]*\"|[^\\s\"]+").Cast<Match>().Select(m => m.Value).ToList();
+            var tokens = Regex.Matches(raw, "(?:\"[^\"]*\"|[^\\s\"])+").Cast<Match>().Select(m => m.Value).ToList();
             int hash = tokens.FindIndex(s => s.StartsWith("#") && !s.Contains("="));
             if (hash >= 0) tokens.RemoveRange(hash, tokens.Count - hash);
             if (tokens.Count < 3 || tokens[1] != "=") continue;
@@ -116,6 +144,7 @@ static class Program
             var pts = points.Select(p => new Point3d(double.Parse(p[0], ci), double.Parse(p[1], ci), double.Parse(p[2], ci))).ToList();
             if (pts.Count == 1) return pts[0];
             if (pts.Count == 2) return new Line(pts[0], pts[1]);
+            return new PolylineCurve(pts);
         }
         return s;
     }

@@ -23,8 +23,9 @@ namespace ZenviNia.Tests
     {
         static ModelData Model => valroLixUtil.mModel.ModelRegistry;
 
-        // The host makes the assembly's loader (and its document event handler) before any component.
-        static ComponentTests() { new ZenviNia.GH.valroLixAssembly(); }
+        // The host has a Rhino document and makes the assembly's loader (and its document event
+        // handler) before any component.
+        static ComponentTests() { Rhino.RhinoDoc.Create(); new ZenviNia.GH.valroLixAssembly(); }
 
         /// <summary>
         /// Solves comp on a new document, with the given input values (null leaves an input as it is).
@@ -58,11 +59,20 @@ namespace ZenviNia.Tests
         static string Errors(GH_Component c) { return string.Join(" ", c.RuntimeMessages(GH_RuntimeMessageLevel.Error)); }
 
         [Fact]
-        public void J04_CreatingANodeIsRefusedWithoutALicence()
+        public void J04_CreatingANodeIsRefusedAndTheNodeBehindTheCheckTakesItsAttributesUntilReleased()
         {
-            var c = Solve(new ggCreateOrFindNodeAttsSS_OBSOLETE(), new Point3d(1, 2, 3));
+            var c = Solve(new ggCreateOrFindNodeAttsSS_OBSOLETE(), new Point3d(1, 2, 3), "110001");
             Assert.Contains(LicenseMessage(), Errors(c));
-            Assert.Empty(Out(c, 0));
+            Assert.Empty(Model.Nodes);
+            // Behind the check, as allocateNode does: the node at the point takes the attributes;
+            // the component's re-solve releases it.
+            int id = 1;
+            FrameSection n = Model.findStructNode(new Point3d(1, 2, 3), ref id, 0.001, out bool found);
+            ++n.mRefCount;
+            n.updateAtts(new StructNodeAttributes { Name = "\"A\"", Restraint = ((GH_NodeRestraint)c.Params.Input[1].VolatileData.AllData(true).Single()).Value });
+            Assert.Equal("A", n.Name);
+            Assert.Equal(new[] { true, true, false, false, false, true }, new[] { n.Restraint.X, n.Restraint.Y, n.Restraint.Z, n.Restraint.XX, n.Restraint.YY, n.Restraint.ZZ });
+            valroLixUtil.releaseNode(n.ID);
             Assert.Empty(Model.Nodes);
         }
 
@@ -94,11 +104,15 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
-        public void J07_CreatingAFrameIsRefusedWithoutALicence()
+        public void J07_CreatingAFrameIsRefusedAndTheFrameBehindTheCheckIsReleasedWithItsNodes()
         {
             var c = Solve(new ggCreateFrame(), 1, new Line(new Point3d(0, 0, 0), new Point3d(0, 0, 3000)));
             Assert.Contains(LicenseMessage(), Errors(c));
             Assert.Empty(Model.Elements2);
+            // Behind the check: the frame between its two nodes, as the component's re-solve releases it.
+            valroLixUtil.releaseElement(AddFrame().ID);
+            Assert.Empty(Model.Elements2);
+            Assert.Empty(Model.Nodes);
         }
 
         [Fact]
@@ -129,11 +143,20 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
-        public void J10_CreatingAnAreaIsRefusedWithoutALicence()
+        public void J10_CreatingAnAreaIsRefusedAndTheAreaBehindTheCheckIsReleasedWithItsNodes()
         {
             var c = Solve(new fensaNoCreateArea(), null, new PolylineCurve(new[] { new Point3d(0, 0, 0), new Point3d(1, 0, 0), new Point3d(1, 1, 0), new Point3d(0, 0, 0) }));
             Assert.Contains("Invalid perimeter!", Errors(c));
             Assert.Empty(Model.Areas);
+            // Behind the check, as allocateArea does: the area over its corner nodes, oriented; then released.
+            int id = 1;
+            int[] corners = new[] { new Point3d(0, 0, 0), new Point3d(1, 0, 0), new Point3d(1, 1, 0) }.Select(p => Model.findStructNode(p, ref id, 0.001, out bool f).ID).ToArray();
+            var a = new SAPArea(Model.Areas.maxIndex(1), 0, corners);
+            Model.addArea(a);
+            Assert.True(a.setOrientationVector(new Vector3d(0, 1, 0), 0));
+            valroLixUtil.releaseFE(a.ID);
+            Assert.Empty(Model.Areas);
+            Assert.Empty(Model.Nodes);
         }
 
         [Fact]

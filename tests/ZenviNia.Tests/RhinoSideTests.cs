@@ -78,10 +78,14 @@ namespace ZenviNia.Tests
         {
             var script = new SSIScript();
             StartWithTwoDrawnNodes(script);
+            var frame = ZenviNia.Structure.SAP.SAPFrame.CreateDefault(1);
+            frame.mNodes = new[] { 1, 2 };
+            DocModel.Current.ModelRegistry.addElement(frame);
 
             string[] lines = script.exportModel().Split('\n');
             Assert.Contains(DocModel.Current.ModelRegistry.Nodes[1].ToString(), lines);
             Assert.Contains(DocModel.Current.ModelRegistry.Nodes[2].ToString(), lines);
+            Assert.Single(lines, frame.ToString());
         }
 
         [Fact]

@@ -222,11 +222,12 @@ namespace ZenviNia
         /// <summary>
         /// The model as text: the records of its nodes, sections, shell properties, frames, areas,
         /// lists, grid axes, stories, constraints, load patterns, load cases and combinations, one a
-        /// line (what extractModelText prints and SSIScript.exportModel returns).
+        /// line (what extractModelText prints and SSIScript.exportModel returns). Frames and areas
+        /// come in one list, given twice, so each list is taken once.
         /// </summary>
         internal static string modelText(StructureAnalysisModel model)
         {
-            return string.Join(StringTable.Get(8298), model.CollectModelStrings(new List<StructNode>(), new List<IStructBeam>(), new List<SAPArea>(), new List<StructMaterial>(), new List<Structure.Props.StructPropSec>(), new List<Structure.Props.Struct2DProp>(), new List<Structure.StructLists.StructList>(), new List<SAPGridAxis>(), new List<BuildingStory>(), new List<SAPConstraint>(), new List<SAPLoadPattern>(), new List<SAPLoadCase>(), new List<Structure.StructLoads.StructLoadCaseCombination>()).SelectMany(part => part));
+            return string.Join(StringTable.Get(8298), model.CollectModelStrings(new List<StructNode>(), new List<IStructBeam>(), new List<SAPArea>(), new List<StructMaterial>(), new List<Structure.Props.StructPropSec>(), new List<Structure.Props.Struct2DProp>(), new List<Structure.StructLists.StructList>(), new List<SAPGridAxis>(), new List<BuildingStory>(), new List<SAPConstraint>(), new List<SAPLoadPattern>(), new List<SAPLoadCase>(), new List<Structure.StructLoads.StructLoadCaseCombination>()).Distinct().SelectMany(part => part));
         }
 
         public static int extractNodes()

@@ -248,13 +248,18 @@ namespace ZenviNia.Structure
         }
 
         /// <summary>
-        /// Empties every kind of the store, each object taken out with its drawing (and what is
-        /// built on it when removeHigher), so that a model can be read afresh.
+        /// Empties every kind of the store, so that a model can be read afresh. With deleteObjs
+        /// each object's drawings (and what is built on them) are deleted too; without, they stay
+        /// in the document (UpdateDisplayState(doc, false): "without deleting objects").
         /// </summary>
-        internal void UpdateDecomposed(bool removeHigher)
+        internal void UpdateDecomposed(bool deleteObjs)
         {
             foreach (System.Reflection.FieldInfo f in typeof(ModelData).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
-                f.FieldType.GetMethod("Clear", new[] { typeof(bool) })?.Invoke(f.GetValue(this), new object[] { removeHigher });
+            {
+                if (!deleteObjs && f.GetValue(this) is IEnumerable<StructObj> objs)
+                    foreach (StructObj o in objs) o.Guid = System.Guid.Empty;
+                f.FieldType.GetMethod("Clear", new[] { typeof(bool) })?.Invoke(f.GetValue(this), new object[] { deleteObjs });
+            }
             mdcRigidBodies.Clear();
         }
 

@@ -14,7 +14,7 @@ namespace ZenviNia.Structure
         /// </summary>
         internal static void createWorkSessionPreview(StructureAnalysisModel model, Layer layer, RhinoDoc doc)
         {
-            model.layers.ParentLayer(doc, layer.FullPath, false);
+            model.layers.Empty(doc, layer);
             model.layers.modificationAutoCommit = false;
         }
     }

@@ -21,21 +21,27 @@ namespace ZenviNia.Structure
         internal bool modificationAutoCommit;
 
         /// <summary>
-        /// The top layer name (made when missing if create is set), emptied of every object on it
-        /// or on a layer below it; null when there is no such layer.
+        /// The top layer name (made when missing if create is set); null when there is no such
+        /// layer. Its objects stay: a reset (UpdateDisplayState) deletes drawings only when asked.
         /// </summary>
         internal Layer ParentLayer(RhinoDoc doc, string name, bool create)
         {
-            Layer p = GGRhino.GGRhino.findLayer(name, null, create);
+            return GGRhino.GGRhino.findLayer(name, null, create);
+        }
+
+        /// <summary>
+        /// Deletes every object on layer p or on a layer below it.
+        /// </summary>
+        internal void Empty(RhinoDoc doc, Layer p)
+        {
             if (p == null || doc == null)
-                return p;
+                return;
             foreach (RhinoObject o in doc.Objects.GetObjectList(new ObjectEnumeratorSettings { HiddenObjects = true }))
             {
                 string path = doc.Layers[o.Attributes.LayerIndex]?.FullPath ?? "";
                 if (path == p.FullPath || path.StartsWith(p.FullPath + "::"))
                     doc.Objects.Delete(o, true);
             }
-            return p;
         }
 
         /// <summary>
@@ -45,7 +51,7 @@ namespace ZenviNia.Structure
         internal void initialiseSubLayers(RhinoDoc doc, StructureModel model, bool sections, bool clear)
         {
             if (clear)
-                ParentLayer(doc, StructureModel.mLayerName, true);
+                Empty(doc, ParentLayer(doc, StructureModel.mLayerName, true));
             foreach (Layer l in new[] { mLayerNodes, mLayerLines, m_cl_2d, m_polyLine, m_3d })
                 if (l == null)
                     return;
