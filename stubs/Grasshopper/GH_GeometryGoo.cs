@@ -32,11 +32,12 @@ namespace Grasshopper.Kernel.Types
         public override bool IsValid { get { return Value.IsValid; } }
         public override string TypeName { get { return "Vector"; } }
         public override string TypeDescription { get { return "A 3D vector"; } }
-        /// <summary>Takes a Vector3d or "x,y,z" text.</summary>
+        /// <summary>Takes a Vector3d, "x,y,z" text or a plane (its Z axis, as the decomposers give an orientation).</summary>
         public override bool CastFrom(object source)
         {
             double[] xyz = GH_GeometryText.Parse(GH_Convert.Unwrap(source), 3);
             if (xyz != null) { Value = new Vector3d(xyz[0], xyz[1], xyz[2]); return true; }
+            if (GH_Convert.Unwrap(source) is Plane pl) { Value = pl.ZAxis; return true; }
             return base.CastFrom(source);
         }
     }
