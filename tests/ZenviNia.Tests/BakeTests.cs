@@ -1,3 +1,4 @@
+using System.Linq;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -269,11 +270,12 @@ namespace ZenviNia.Tests
             reg.Levels.Add(new BuildingStory(1, "L1", 3));
             string path = Path.Combine(Path.GetTempPath(), "model" + Guid.NewGuid().ToString("N") + ".ifc");
             model.ConvertToIfc(ZenviNia.Ifc.ModelView.Ifc4NotAssigned, new StructureAnalysisModel.ConvertToIfcOptions()).WriteFile(path);
-            string text = File.ReadAllText(path);
+            var read = ZenviNia.Ifc.DatabaseIfc.ReadFile(path).Entities.ToList();
             File.Delete(path);
-            Func<string, int> count = k => text.Split(new[] { k + "(" }, StringSplitOptions.None).Length - 1;
+            Func<string, int> count = k => read.Count(e => e.GetType().Name.Equals(k, StringComparison.OrdinalIgnoreCase));
             Assert.Equal(new[] { 5, 2, 1 }, new[] { count("IFCSTRUCTURALPOINTCONNECTION"), count("IFCSTRUCTURALCURVEMEMBER"), count("IFCSTRUCTURALSURFACEMEMBER") });
             Assert.Equal(new[] { 1, 1, 1, 1, 1 }, new[] { count("IFCCOLUMN"), count("IFCBEAM"), count("IFCSLAB"), count("IFCGRIDAXIS"), count("IFCBUILDINGSTOREY") });
+            Assert.True(count("IFCMATERIAL") >= 1 && read.Any(e => e.GetType().Name.EndsWith("ProfileDef")));
         }
     }
 }
