@@ -166,9 +166,9 @@ namespace ZenviNia.GH.Structure
 			DA.GetData(2, ref mergejoints);
 			DA.GetData(3, ref FloorSize);
 			DA.GetData(4, ref WallSize);
-			// fini is not used, so the sizes are passed in CAD units exactly as they were entered.
+			// The sizes come in CAD units (their defaults are 1.2 model units scaled to CAD) and go on in model units.
 			double fini = GGRhino.GGRhino.mScaleFromCAD;
-			SAPModelAutoMeshOptions res = new SAPModelAutoMeshOptions(opt, localized, mergejoints, FloorSize, WallSize);
+			SAPModelAutoMeshOptions res = new SAPModelAutoMeshOptions(opt, localized, mergejoints, FloorSize * fini, WallSize * fini);
 			DA.SetData(0, new GH_FileMeshOptions(res));
 		}
 

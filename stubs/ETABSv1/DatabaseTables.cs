@@ -29,8 +29,8 @@ namespace ETABSv1
         const string H0 = "Name,HingeName,DOF,Symmetric,PointID,Force,Disp,ForceSF,DispSF,UseYieldForce,UseYieldDisp,HysType,GUID,Notes";
         const string H1 = "Name,DOF,Symmetric,PointID,Force,Disp,FDType,UseYieldForce,UseYieldDisp,PosForceSF,PosDispSF,NegForceSF,NegDispSF,PosMomentSF,NegMomentSF,PosRotSF,NegRotSF,BeyondE,LengthType,RelLength,AbsLength,IOPos,LSPos,CPPos,IONeg,LSNeg,CPNeg,HysType,Alpha1,Alpha2,Beta1,Beta2,Eta,FyPos,FyNeg,DyPos,DyNeg,IsDefault,IsAuto,AcceptType,ShowAccept,StrengthLoss,DegradType,ForceUnits,LengthUnits,Color,GUID,Notes,Units";
         /// <summary>
-        /// The fields the plug-in uses of each documented table it edits, for a table the model
-        /// does not hold yet. The names are those of the plug-in's StringTable and must stay equal to them.
+        /// The fields the plug-in uses of each documented table it edits (the auto-seismic tables also
+        /// take the plug-in's own keys, such as LPNAME and DIR), for a table the model does not hold yet. The names are those of the plug-in's StringTable and must stay equal to them.
         /// </summary>
         static readonly Dictionary<string, string> Edit = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
@@ -71,9 +71,9 @@ namespace ETABSv1
             ["Grid Definitions - Grid Lines"] = "Name,LineType,ID,Ordinate,X1,Y1,X2,Y2",
             ["Load Pattern Definitions - Auto Seismic - User Coefficient"] = "Name,IsAuto,OverStory,OverDiaph,OverEcc,XDir,XDirPlusE,XDirMinusE,YDir,YDirPlusE,YDirMinusE,EccRatio,TopStory,BotStory,C,K,Reference",
             ["Load Pattern Definitions - Auto Seismic - User Loads"] = "Name,IsAuto,XDir,Reference,XDirPlusE,XDirMinusE,YDir,YDirPlusE,YDirMinusE,EccRatio,TopStory,BotStory,OverStory,Item,Story,Diaphragm,FX,FY,MZ,X,Y,NumLoadSets,Reversible",
-            ["Load Pattern Definitions - Auto Seismic - UBC97"] = "ISAUTO,ZONE_FACTOR,Name,IsAuto,XDir,Reference,XDirPlusE,XDirMinusE,YDir,YDirPlusE,YDirMinusE,EccRatio,TopStory,BotStory,OverStory",
-            ["Load Pattern Definitions - Auto Seismic - NZS 1170 2004"] = "PeriodType,UserT,SiteClass,DuctFactor,STORY_TOP,STORY_BOT,ISAUTO,USER_PERIOD,Name,IsAuto,XDir,Reference,XDirPlusE,XDirMinusE,YDir,YDirPlusE,YDirMinusE,EccRatio,TopStory,BotStory,OverStory",
-            ["Load Pattern Definitions - Auto Seismic - AS 1170 2007"] = "ISAUTO,Name,IsAuto,XDir,Reference,XDirPlusE,XDirMinusE,YDir,YDirPlusE,YDirMinusE,EccRatio,TopStory,BotStory,OverStory",
+            ["Load Pattern Definitions - Auto Seismic - UBC97"] = "ISAUTO,ZONE_FACTOR,Name,IsAuto,XDir,Reference,XDirPlusE,XDirMinusE,YDir,YDirPlusE,YDirMinusE,EccRatio,TopStory,BotStory,OverStory,CA,CT,CV,DIR,ECC,I,LPNAME,MANUAL_NA,MANUAL_NV,NFACTOR,PERIOD_TYPE,RWX,SDIST,SEISMC_COEFF,SOIL,SRCTYPE,STORY_BOT,STORY_TOP,USER_PERIOD,XNEGDIR,XPOSDIR,YDIR,YNEGDIR,YPOSDIR,Z",
+            ["Load Pattern Definitions - Auto Seismic - NZS 1170 2004"] = "PeriodType,UserT,SiteClass,DuctFactor,STORY_TOP,STORY_BOT,ISAUTO,USER_PERIOD,Name,IsAuto,XDir,Reference,XDirPlusE,XDirMinusE,YDir,YDirPlusE,YDirMinusE,EccRatio,TopStory,BotStory,OverStory,DIR,DUCT_FACTOR,ECC,LPNAME,NF_DISTANCE,PERIOD_TYPE,Rmu,SITE_CLASS,Sp,XNEGDIR,XPOSDIR,YDIR,YNEGDIR,YPOSDIR,Z",
+            ["Load Pattern Definitions - Auto Seismic - AS 1170 2007"] = "ISAUTO,Name,IsAuto,XDir,Reference,XDirPlusE,XDirMinusE,YDir,YDirPlusE,YDirMinusE,EccRatio,TopStory,BotStory,OverStory,DIR,DUCT_FACTOR,ECC,KP,KT,LPNAME,PERIOD_TYPE,SITE_CLASS,SP,STORY_BOT,STORY_TOP,USER_PERIOD,XNEGDIR,XPOSDIR,YDIR,YNEGDIR,YPOSDIR,Z",
             ["Load Pattern Definitions - Auto Seismic - ASCE 7-16"] = "PeriodType,CtType,UserT,R,Omega,Cd,I,Ss,S1,TL,SiteClass,Name,IsAuto,XDir,Reference,XDirPlusE,XDirMinusE,YDir,YDirPlusE,YDirMinusE,EccRatio,TopStory,BotStory,OverStory",
             ["Load Pattern Definitions - Auto Wind - ASCE 7-16"] = "Name,IsAuto,ExposeFrom,TopStory,BotStory,IncludeParapet,UserCp,WindwardCp,LeewardCp,ASCECase,e1,e2,WindSpeed,ExposureType,Ke,Kzt,GustFactor,Kd,SolidGrossRatio,DirAngle,XDir,Reference,XDirPlusE,XDirMinusE,YDir,YDirPlusE,YDirMinusE,EccRatio,OverStory",
             ["Load Pattern Definitions - Auto Wind - User Loads"] = "Story,Diaphragm,LoadSet,Name,IsAuto,XDir,Reference,XDirPlusE,XDirMinusE,YDir,YDirPlusE,YDirMinusE,EccRatio,TopStory,BotStory,OverStory,Item,FX,FY,MZ,X,Y,NumLoadSets,Reversible",

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using ETABSv1;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Types;
 using Rhino.Geometry;
@@ -7,16 +9,20 @@ using Xunit;
 using ZenviNia.GH.Structure;
 using ZenviNia.Structure;
 using ZenviNia.Structure.Elements;
+using ZenviNia.Structure.Props;
+using ZenviNia.Structure.Results;
 using ZenviNia.Structure.SAP;
 using ZenviNia.Structure.StructLists;
+using ZenviNia.Structure.StructLoads;
 
 namespace ZenviNia.Tests
 {
     /// <summary>
-    /// The model-building jobs (J04-J17) through their components, solved on a Grasshopper
-    /// document of their own (so on a model of their own). Allocations behind a licence check
-    /// refuse; the objects those would make are put into the model directly for the components
-    /// that read them.
+    /// The jobs through their components, solved on a Grasshopper document of their own (so on a
+    /// model of their own). Allocations behind a licence check refuse; the objects those would
+    /// make are put into the model directly for the components that read them, and written into
+    /// the analysis program (the stand-in) as the bake writes them. Queries are extracted as the
+    /// model extracts them for the (missing) solve component.
     /// </summary>
     [Collection("host")]
     public class ComponentTests
@@ -296,6 +302,257 @@ namespace ZenviNia.Tests
             var q = (Structure.Results.SAPResultsExtractStoreyForces)((GH_ResultsExtract)Out(c, 0).Single()).Value;
             Assert.Equal(new[] { 4 }, q.ObjectIds);
             Assert.Same(valroLixUtil.mModel, q.Model);
+        }
+
+        /// <summary>The rows of a database table the program holds, field to value.</summary>
+        static List<Dictionary<string, string>> Table(cSapModel sm, string key)
+        {
+            int v = 0, n = 0;
+            string[] f = null, d = null;
+            sm.DatabaseTables.GetTableForEditingArray(key, "", ref v, ref f, ref n, ref d);
+            var rows = new List<Dictionary<string, string>>();
+            for (int i = 0; i < n; i++)
+                rows.Add(Enumerable.Range(0, f.Length).ToDictionary(j => f[j], j => d[i * f.Length + j]));
+            return rows;
+        }
+
+        static double Num(string s) { return double.Parse(s, CultureInfo.InvariantCulture); }
+
+        /// <summary>
+        /// What the missing solve component does with a query: the model extracts it from the
+        /// program, and the result sets are wrapped as the canvas takes them.
+        /// </summary>
+        static List<IGH_Goo> Extract(cOAPI api, IGH_Goo query)
+        {
+            StructureAnalysisModel.EtabsApi = api;
+            var rows = new List<List<object>>();
+            string e = "";
+            valroLixUtil.mModel.ExtractResults(LicenseLevel.NOTDEFINED, true, new List<ResultsExtract> { ((GH_ResultsExtract)query).Value }, rows, ref e);
+            StructureAnalysisModel.EtabsApi = null;
+            return GH_ResultsExtract.convert(rows.Single());
+        }
+
+        [Fact]
+        public void J20_FramePropertyParametersGoWithTheSectionIntoTheProgram()
+        {
+            const string guid = "0f8fad5b-d9cb-469f-a165-70867728950e";
+            var c = Solve(new ggFramePropertyParameters(), System.Drawing.Color.FromArgb(0, 0, 255), null, null, null, null, "Edge beam", guid);
+            // Behind allocateSection's check: the section made with the parameters, then written.
+            var c30 = new SapMaterial(1, "C30", 30e9, 0.2, 12.5e9, 25000, 1e-5, 0.05);
+            Model.Materials.Add(c30);
+            var s = new SAPSect(1, "B1", c30, ((GH_StructPropSecParams)Out(c, 0).Single()).Value) { mSectProps = StructBaseProperties.Parse("R0.5x0.3"), mParseDef = false };
+            Model.Sections.Add(s);
+            cSapModel sm = new cOAPI().SapModel;
+            sm.PropMaterial.SetMaterial("C30", eMatType.Concrete);
+            Assert.True(s.ApplyToModel(sm, new StructureAnalysisModel.BakeOptions { lengthScale = 1, forceScale = 1 }, null));
+            string file = "", mat = "", notes = "", g = "";
+            double t3 = 0, t2 = 0;
+            int colour = 0;
+            Assert.Equal(0, sm.PropFrame.GetRectangle("B1", ref file, ref mat, ref t3, ref t2, ref colour, ref notes, ref g));
+            Assert.Equal(new object[] { 255 << 16, "Edge beam", guid }, new object[] { colour, notes, g });
+        }
+
+        [Fact]
+        public void J23_SeismicPatternIsRefusedAndBehindTheCheckWritesItsCoefficientAndOverride()
+        {
+            var l2 = new BuildingStory(2, "L2", 6);
+            var d1 = new SAPConstraintDiaphragm("D1") { ID = 1 };
+            var o = Solve(new fensaNoAutoSeismicEccOverwrite(), new GH_Storey(l2), new GH_Diaphragm(d1), 0.5);
+            var c = Run(new ggLoadPatternAutoSeismicUserCoeff(), "EQX", null, null, null, null, null, null, 0.08, null, null, null, null, Out(o, 0).Single());
+            Assert.Contains(LicenseMessage(), Errors(c));
+            // Behind allocateLoadCase's check: the pattern in the model of its storeys and
+            // diaphragm, written as the bake writes it (model in metres, program in millimetres).
+            SAPLoadPattern p = ((GH_LoadCase)Out(c, 0).Single()).Value;
+            Model.Levels.Add(new BuildingStory(1, "L1", 3));
+            Model.Levels.Add(l2);
+            Model.Constraints.Add(d1);
+            Model.LoadPatterns.Add(p);
+            cSapModel sm = new cOAPI().SapModel;
+            Assert.True(p.AddToModel(sm, 1000));
+            var r = Table(sm, "Load Pattern Definitions - Auto Seismic - User Coefficient").Single();
+            Assert.Equal(new[] { "EQX", "L2", "D1", "L2", "Base" }, new[] { r["Name"], r["OverStory"], r["OverDiaph"], r["TopStory"], r["BotStory"] });
+            Assert.Equal(new[] { 0.08, 0.5 * GGRhino.GGRhino.mScaleFromCAD * 1000 }, new[] { Num(r["C"]), Num(r["OverEcc"]) });
+        }
+
+        [Fact]
+        public void J24_WindPatternIsRefusedAndBehindTheCheckWritesItsSpeedExposureAndStoreys()
+        {
+            var c = Solve(new ggLoadPatternAutoWindASCE_7_16(), "WX", null, null, null, null, null, null, null, 115.0, 1);
+            Assert.Contains(LicenseMessage(), Errors(c));
+            SAPLoadPattern p = ((GH_LoadCase)Out(c, 0).Single()).Value;
+            Model.Levels.Add(new BuildingStory(1, "L1", 3));
+            Model.Levels.Add(new BuildingStory(2, "L2", 6));
+            Model.LoadPatterns.Add(p);
+            cSapModel sm = new cOAPI().SapModel;
+            Assert.True(p.AddToModel(sm, 1));
+            var r = Table(sm, "Load Pattern Definitions - Auto Wind - ASCE 7-16").Single();
+            Assert.Equal(new[] { "WX", "115", "C", "All", "L2", "Base" }, new[] { r["Name"], r["WindSpeed"], r["ExposureType"], r["ASCECase"], r["TopStory"], r["BotStory"] });
+        }
+
+        [Fact]
+        public void J27_APatternDecomposesIntoItsFrameLoadAndTheLoadIntoItsValueInTheChosenUnit()
+        {
+            Solve(new ggPointAtts());
+            SAPFrame f = AddFrame();
+            var live = new SAPLoadPattern(1, "LIVE", SAPLoadPattern.LOADTYPE.LIVE, 0);
+            Model.LoadPatterns.Add(live);
+            Model.Loads.Add(new StructLoadBeamUDL(live.ID, f.ID, AxisReference.LOCAL, false, DIRECTION.Y, 2000));
+            var d = Run(new ggDecomposeLoadPattern(), new GH_LoadCase(live));
+            Assert.Equal("FRAMELOAD", Out(d, 3).Single().ToString());
+            var u = Run(new ggDecomposeLoadFrameUniform(), Out(d, 2).Single(), (int)Units.ForcePerLength.KiloNewtonPerMetre);
+            Assert.Same(live, ((GH_LoadCase)Out(u, 0).Single()).Value);
+            Assert.Same(f, ((GH_Beam)Out(u, 1).Single()).Value);
+            Assert.Equal(2.0, ((GH_Number)Out(u, 2).Single()).Value, 9);
+        }
+
+        [Fact]
+        public void J30_ModalCaseIsRefusedAndBehindTheCheckIsWrittenWithItsAppliedLoad()
+        {
+            var al = Solve(new ggAppliedLoadModal(), null, new GH_LoadCase(new SAPLoadPattern(1, "DEAD", SAPLoadPattern.LOADTYPE.DEAD, 1)), null, null, true, 95.0);
+            var c = Run(new fensaNoAnalysisModalEigen(), "Modal", null, Out(al, 0).Single(), 6);
+            Assert.Contains(LicenseMessage(), Errors(c));
+            // Behind allocateAnalysisCase's check: the bake writes modal cases through their table.
+            cSapModel sm = new cOAPI().SapModel;
+            var t = new EigenLoadCaseTable(sm);
+            t.WriteEigenLoadCase((SAPLoadCaseModalEigen)((GH_AnalysisCase)Out(c, 0).Single()).Value, DatabaseTableBase.EditMode.Add);
+            Assert.True(t.WriteToDatabase(true));
+            var r = Table(sm, "Load Case Definitions - Modal - Eigen").Single();
+            Assert.Equal(new[] { "Modal", "Load", "DEAD", "95", "Yes", "6", "Zero" }, new[] { r["Name"], r["LoadType"], r["LoadName"], r["TargetPar"], r["StaticCorr"], r["MaxModes"], r["InitialCond"] });
+        }
+
+        [Fact]
+        public void J31_SpectrumCaseIsRefusedAndBehindTheCheckAppliesItsFunctionScaledToTheProgram()
+        {
+            var fn = new SAPResponseSpectrumUserDefined(1, "RS1", new List<double> { 0, 1 }, new List<double> { 0.5, 0.2 }, 5);
+            var al = Solve(new ggAppliedLoadResponseSpectrum(), new GH_ResponseSpectra(fn), 0, 9.81);
+            var c = Run(new fensaNoAnalysisResponseSpectrum(), "RSX", new GH_AnalysisCase(new SAPLoadCaseModalEigen("Modal")), Out(al, 0).Single(), null, 0.03);
+            Assert.Contains(LicenseMessage(), Errors(c));
+            cSapModel sm = new cOAPI().SapModel;
+            Assert.True(((GH_AnalysisCase)Out(c, 0).Single()).Value.AddToModel(sm, 1000));
+            int n = 0;
+            string[] dir = null, func = null, csys = null;
+            double[] sf = null, ang = null;
+            double damp = 0;
+            Assert.Equal(0, sm.LoadCases.ResponseSpectrum.GetLoads("RSX", ref n, ref dir, ref func, ref sf, ref csys, ref ang));
+            Assert.Equal(new[] { "U1", "RS1" }, new[] { dir[0], func[0] });
+            Assert.Equal(9.81 * GGRhino.GGRhino.mScaleFromCAD * 1000, sf[0], 9);
+            sm.LoadCases.ResponseSpectrum.GetDampConstant("RSX", ref damp);
+            Assert.Equal(0.03, damp);
+        }
+
+        [Fact]
+        public void J32_NonlinearOptionsReachTheProgramThroughTheCaseTheyControl()
+        {
+            var sol = ((GH_NonLinearSolutionOptions)Out(Solve(new fensaNoNonLinearSolOptions(), 300), 0).Single()).Value;
+            var tf = ((GH_TargetForceOptions)Out(Run(new fensaNoTargetForceOptions(), 20, 0.005), 0).Single()).Value;
+            var dc = ((GH_FullLoadApplicationControl)Out(Run(new ssiDisplacementLoadApplicationControl(), false, 50.0, new GH_Node(new FrameSection(2, Point3d.Origin) { Name = "N2" })), 0).Single()).Value;
+            // The nonlinear case component is not in this code base: the case as it takes them,
+            // written as the bake writes it.
+            var nl = new SAPLoadCaseNonLinear("NL", SAPGeometricNonLinearity.PDelta, null, dc, sol, tf, SAPHingeUnloading.UnloadEntireStructure, new List<SAPLoadPattern>(), null);
+            cSapModel sm = new cOAPI().SapModel;
+            Assert.True(nl.AddToModel(sm, 1));
+            var s = sm.LoadCases.StaticNonlinear;
+            int steps = 0, zero = 0, cs = 0, nr = 0, ls = 0, iter = 0, control = 0, type = 0, monitor = 0, dof = 0;
+            double tol = 0, ev = 0, lst = 0, lsf = 0, tolF = 0, acc = 0, displ = 0;
+            bool events = false, noStop = false;
+            string point = "", g = "";
+            s.GetSolControlParameters("NL", ref steps, ref zero, ref cs, ref nr, ref tol, ref events, ref ev, ref ls, ref lst, ref lsf);
+            s.GetTargetForceParameters("NL", ref tolF, ref iter, ref acc, ref noStop);
+            s.GetLoadApplication("NL", ref control, ref type, ref displ, ref monitor, ref dof, ref point, ref g);
+            Assert.Equal(new[] { 300, 50, 20, 2, 2 }, new[] { steps, zero, iter, control, type });
+            Assert.Equal(new[] { 0.005, 50 }, new[] { tolF, displ });
+            Assert.Equal("N2", point);
+        }
+
+        [Fact]
+        public void J34_ModelOptionsAreWrittenInProgramUnitsAsTheBakeWritesThem()
+        {
+            var pd = Solve(new fensaNoModelPDeltaOptions(), 2, new GH_LoadCase(new SAPLoadPattern(1, "DEAD", SAPLoadPattern.LOADTYPE.DEAD, 1)), 1.2);
+            // Mesh sizes are given in document units, millimetres here.
+            Rhino.RhinoDoc.ActiveDoc.ModelUnitSystem = Rhino.UnitSystem.Millimeters;
+            GGRhino.GGRhino.setScales();
+            var am = Run(new fensaNoModelAutoMeshOptions(), null, null, null, 1500.0);
+            Rhino.RhinoDoc.ActiveDoc.ModelUnitSystem = Rhino.UnitSystem.Meters;
+            GGRhino.GGRhino.setScales();
+            var o = ((GH_ModelOptions)Out(Run(new fensaNoModelOptions(), Out(pd, 0).Single(), Out(am, 0).Single()), 0).Single()).Value;
+            // Behind BakeModel's check: the file options' tables, the program in metres.
+            cSapModel sm = new cOAPI().SapModel;
+            var mesh = new AutoMeshOptionsTable(sm);
+            mesh.LoadRowsFromDatabase();
+            mesh.WriteAutoMeshOptions(o.mAutoMeshOptions, 1);
+            mesh.WriteTables();
+            var p = new PDeltaOptionsTable(sm);
+            p.LoadRowsFromDatabase();
+            p.WritePDeltaOptions(o.mPDeltaOptions, 1);
+            p.WriteTables();
+            Assert.True(DatabaseTableBase.CommitEditedTables(sm));
+            var m = Table(sm, "Automatic Mesh Settings for Floors").Single();
+            Assert.Equal("Rectangular", m["MeshOption"]);
+            Assert.Equal(1.5, Num(m["MaxMeshSize"]), 9);
+            var d = Table(sm, "P-Delta Options").Single();
+            Assert.Equal(new[] { "Iterative - Based on Loads", "DEAD", "1.2" }, new[] { d["Method"], d["LoadPattern"], d["ScaleFactor"] });
+        }
+
+        [Fact]
+        public void J36_DriftQueryOnACombinationIsOneRequestForTheStoreys()
+        {
+            var c = Solve(new fensaNoQueryStoryDrifts(), null, new GH_LoadCaseCombo(new StructLoadCaseCombination { Name = "ENV", ID = 3 }));
+            c.Params.Input[0].SetPersistentData(new GH_Storey(new BuildingStory(1, "L1", 3)), new GH_Storey(new BuildingStory(2, "L2", 6)));
+            c.Solve();
+            var q = (SAPResultsExtractStoreyDrifts)((GH_ResultsExtract)Out(c, 0).Single()).Value;
+            Assert.Equal(new[] { 1, 2 }, q.ObjectIds);
+            Assert.True(q.IsCombo);
+            Assert.Equal(3, q.ResultCaseIndex);
+        }
+
+        [Fact]
+        public void J38_StrainQueryGivesOneSetPerStrainAskedForInTheCase()
+        {
+            Solve(new ggPointAtts());
+            for (int i = 1; i <= 3; i++)
+                Model.addNode(new FrameSection(i, new Point3d(i == 2 ? 1 : 0, i == 3 ? 1 : 0, 0)));
+            var a = new SAPArea(1, 0, new[] { 1, 2, 3 }) { Name = "A1" };
+            Model.addArea(a);
+            var dead = new SAPLoadCase { Name = "DEAD" };
+            Model.LoadCases.Add(dead);
+            var q = Out(Run(new fensaNoResult2dProjectedStrains(), new GH_SAPArea(a), new GH_AnalysisCase(dead), true, null, true), 0).Single();
+            var api = new cOAPI();
+            api.SapModel.LoadPatterns.Add("DEAD", eLoadPatternType.Dead, 1);
+            var sets = Extract(api, q).ConvertAll(x => ((GH_ResultSet2dElements)x).Value);
+            Assert.Equal(new[] { "E11", "G12" }, sets.Select(x => x.mResult));
+            Assert.All(sets, x => Assert.Equal("DEAD", x.mCase));
+        }
+
+        [Fact]
+        public void J41_ColumnDesignQueryLeavesOutAFrameWithoutDesignResults()
+        {
+            Solve(new ggPointAtts());
+            var q = Out(Run(new ggQueryConcColumnUtilisationSummary(), new GH_Beam(AddFrame())), 0).Single();
+            Assert.Equal(new[] { 1 }, ((GH_ResultsExtract)q).Value.ObjectIds);
+            var set = ((GH_ResultSetConcColumnUtilisationSummary)Extract(new cOAPI(), q).Single()).Value;
+            Assert.Equal("Concrete Column Design", set.mResult);
+            Assert.Empty(set.mIDs);
+        }
+
+        [Fact]
+        public void J42_CompositeBeamQueryLeavesOutABeamWithoutDesignResults()
+        {
+            Solve(new ggPointAtts());
+            var q = Out(Run(new ggQueryCompositeBeamUtilisationSummary(), new GH_Beam(AddFrame())), 0).Single();
+            Assert.Equal(new[] { 1 }, ((GH_ResultsExtract)q).Value.ObjectIds);
+            var set = ((GH_ResultSetCompositeBeamUtilisationSummary)Extract(new cOAPI(), q).Single()).Value;
+            Assert.Empty(set.mIDs);
+        }
+
+        [Fact]
+        public void J43_PierQueryDecomposesIntoThePierAndItsStoreys()
+        {
+            var pier = Out(Solve(new ggCreatePierLabel(), "P1"), 0).Single();
+            Model.Levels.Add(new BuildingStory(1, "L1", 3));
+            var q = Out(Run(new ggQueryShearWallDesignPierSummary(), pier, new GH_Storey(Model.Levels[1])), 0).Single();
+            var d = Run(new ggResultSetShearWallDesignPierSummaryDecompose(), Extract(new cOAPI(), q).Single());
+            Assert.Equal("P1", Out(d, 0).Single().ToString());
+            Assert.Equal("1", Out(d, 1).Single().ToString());
         }
     }
 }

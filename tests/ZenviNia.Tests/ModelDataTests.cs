@@ -12,6 +12,8 @@ namespace ZenviNia.Tests
         public void NodesAndAFrameBetweenThemGoIntoTheCurrentModelsStore()
         {
             Rhino.RhinoDoc.Create();
+            // A model of its own: without the Rhino plug-in's event watcher a new document keeps the last model.
+            DocModel.Current = new StructureAnalysisModel();
             ModelData store = DocModel.Current.ModelRegistry;
             int id = store.Nodes.maxIndex(1), first = id;
             bool found;

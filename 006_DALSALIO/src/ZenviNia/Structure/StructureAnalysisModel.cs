@@ -269,11 +269,11 @@ namespace ZenviNia.Structure
                     autoMeshTable.WriteAutoMeshOptions(options.FileAutoMeshOpts, options.lengthScale);
                     autoMeshTable.WriteTables();
                 }
-                AutoMeshOptionsTable meshTable = new AutoMeshOptionsTable(EtabsApi.SapModel);
+                AutoMeshWallTable meshTable = new AutoMeshWallTable(EtabsApi.SapModel);
                 if (factory.allowedTypes.Contains(meshTable.TableKey))
                 {
                     meshTable.LoadRowsFromDatabase();
-                    meshTable.WriteAutoMeshOptions(options.FileAutoMeshOpts, options.lengthScale);
+                    meshTable.WriteMaxWallMeshSize(options.FileAutoMeshOpts, options.lengthScale, dPointTol);
                     meshTable.WriteTables();
                 }
             }
