@@ -105,16 +105,14 @@ namespace ZenviNia.Ifc
 		public IfcAxis2Placement3D RelativePlacement;
 		internal IfcLocalPlacement() { }
 		public IfcLocalPlacement(IfcObjectPlacement relativeTo, IfcAxis2Placement3D placement) : base(placement.mDays) { PlacementRelTo = relativeTo; RelativePlacement = placement; }
-		public override Plane PlacementPlane
+		public override Plane PlacementPlane { get { return Place(RelativePlacement.Plane, PlacementRelTo?.PlacementPlane); } }
+		/// <summary>The local plane l placed in the parent plane (l itself without one).</summary>
+		internal static Plane Place(Plane l, Plane? parent)
 		{
-			get
-			{
-				Plane l = RelativePlacement.Plane;
-				if (PlacementRelTo == null) return l;
-				Plane p = PlacementRelTo.PlacementPlane;
-				Func<Vector3d, Vector3d> v = a => a.X * p.XAxis + a.Y * p.YAxis + a.Z * p.ZAxis;
-				return new Plane(p.Origin + v(new Vector3d(l.Origin)), v(l.XAxis), v(l.YAxis));
-			}
+			if (parent == null) return l;
+			Plane p = parent.Value;
+			Func<Vector3d, Vector3d> v = a => a.X * p.XAxis + a.Y * p.YAxis + a.Z * p.ZAxis;
+			return new Plane(p.Origin + v(new Vector3d(l.Origin)), v(l.XAxis), v(l.YAxis));
 		}
 	}
 

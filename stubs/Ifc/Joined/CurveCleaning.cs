@@ -82,10 +82,8 @@ namespace ZenviNia.IFC
             foreach (Point3d p in input)
                 if (pts.Count == 0 || pts[pts.Count - 1].DistanceTo(p) > length) pts.Add(p);
             for (int i = pts.Count - 2; i > 0 && pts.Count - 1 > minSegments; i--)
-                if (Angle(pts[i] - pts[i - 1], pts[i + 1] - pts[i]) < angle) pts.RemoveAt(i);
+                if (Geometry.BasicOpenNurbs.calcAngleBetweenVectors(pts[i] - pts[i - 1], pts[i + 1] - pts[i]) < angle) pts.RemoveAt(i);
             return pts;
         }
-
-        static double Angle(Vector3d a, Vector3d b) { return Math.Acos(Math.Max(-1, Math.Min(1, a * b / (a.Length * b.Length)))); }
     }
 }

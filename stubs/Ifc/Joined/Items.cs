@@ -7,6 +7,7 @@ using System.Linq;
 using Rhino.Geometry;
 using ZenviNia.Ifc;
 using ZenviNia.STEP;
+using static ZenviNia.Ifc.IfcIShapeProfileDef;
 
 namespace ZenviNia.IFC
 {
@@ -93,17 +94,7 @@ namespace ZenviNia.IFC
 		}
 		/// <summary>Places the product at the plane (in world coordinates).</summary>
 		public IfcLocalPlacement(STPModelData m, Plane plane, IfcProduct product, List<int> genData) : this(m, null, null, plane, genData) { if (product != null) product.ObjectPlacement = this; }
-		public override Plane PlacementPlane
-		{
-			get
-			{
-				Plane l = RelativePlacement.Plane;
-				if (PlacementRelTo == null) return l;
-				Plane p = PlacementRelTo.PlacementPlane;
-				Func<Vector3d, Vector3d> v = a => a.X * p.XAxis + a.Y * p.YAxis + a.Z * p.ZAxis;
-				return new Plane(p.Origin + v(new Vector3d(l.Origin)), v(l.XAxis), v(l.YAxis));
-			}
-		}
+		public override Plane PlacementPlane { get { return Ifc.IfcLocalPlacement.Place(RelativePlacement.Plane, PlacementRelTo?.PlacementPlane); } }
 	}
 	[Step("ContextOfItems,RepresentationIdentifier,RepresentationType,Items")]
 	public abstract class IfcRepresentation : STPEntity
@@ -343,7 +334,6 @@ namespace ZenviNia.IFC
 		}
 		protected abstract IEnumerable<object> Dims();
 		internal override string STPData() { return base.STPData() + "," + ParserSTEP.Write(Position) + string.Concat(Dims().Select(d => "," + ParserSTEP.Write(d))); }
-		internal static double Opt(double v) { return v > 0 ? v : double.NaN; }
 		internal bool Is2x3 { get { return mModel.schema == Schema.IFC2x3; } }
 	}
 	public class IfcRectangleProfileDef : IfcParameterizedProfileDef

@@ -11,7 +11,7 @@ namespace GGContentShare
     internal static class Strings
     {
         internal static string String_Quote => "\"";
-        internal static string String_Auto_Named => "VIRTUAL";
+        internal static string String_Auto_Named => StringTable.Get(9360);
         internal static string String_ParenthesisGlue => " ";
         internal static string String_Separator => "\n";
         internal static string String_Grid => "Grid";

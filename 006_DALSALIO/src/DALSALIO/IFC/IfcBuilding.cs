@@ -19,7 +19,7 @@ namespace ZenviNia.IFC
                 base.STPData(),
                 "," + UtilityIFC.STPValue(mElevationOfRefHeight),
                 "," + UtilityIFC.STPValue(mElevationOfTerrain),
-                "," + UtilityIFC.STPLink(mIfcPostalAddress)
+                "," + UtilityIFC.Step.LinkToString(mIfcPostalAddress)
                 });
         }
 

@@ -71,7 +71,7 @@ namespace ZenviNia.IFC {
     internal static IfcProfileDef Parse(string strDef) {
       IfcProfileDef p = new IfcProfileDef();
       int ipos = 0;
-      parseFields(p, UtilityIFC.StringConv.SplitFields(strDef), ref ipos);
+      parseFields(p, UtilityIFC.ExtractParameters(strDef), ref ipos);
       return p;
     }
     /// <summary>

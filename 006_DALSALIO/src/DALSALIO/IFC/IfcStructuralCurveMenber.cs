@@ -86,7 +86,7 @@ namespace ZenviNia.IFC
         internal static IfcStructuralCurveMember Parse(string strDef)
         {
             IfcStructuralCurveMember c = new IfcStructuralCurveMember(); int ipos = 0;
-            parseFields(c, UtilityIFC.Step.SplitLineFields(strDef), ref ipos);
+            parseFields(c, UtilityIFC.ExtractParameters(strDef), ref ipos);
             return c;
         }
 

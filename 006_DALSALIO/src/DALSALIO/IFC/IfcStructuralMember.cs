@@ -26,7 +26,7 @@ namespace ZenviNia.IFC
         internal static IfcStructuralMember Parse(string strDef)
         {
             IfcStructuralMember c = new IfcStructuralMember(); int ipos = 0;
-            parseFields(c, UtilityIFC.Step.SplitLineFields(strDef), ref ipos);
+            parseFields(c, UtilityIFC.ExtractParameters(strDef), ref ipos);
             return c;
         }
 

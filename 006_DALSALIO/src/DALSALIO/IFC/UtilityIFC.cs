@@ -44,8 +44,6 @@ namespace ZenviNia.IFC
         /// </summary>
         internal static double STPLength(string field) => read(field) is double d ? d : double.NaN;
 
-        internal static string STPLink(int id) => Step.LinkToString(id);
-
         static object read(string field)
         {
             int p = 0;
@@ -54,8 +52,6 @@ namespace ZenviNia.IFC
 
         internal static class Step
         {
-            internal static List<string> SplitLineFields(string strDef) => ParserSTEP.SplitLineFields(strDef);
-
             /// <summary>
             /// The step id of a link field; 0 for $.
             /// </summary>
@@ -79,8 +75,6 @@ namespace ZenviNia.IFC
             }
 
             internal static string Unescape(string s) => read("'" + s + "'") as string;
-
-            internal static List<string> SplitFields(string strDef) => ParserSTEP.SplitLineFields(strDef);
         }
     }
 }

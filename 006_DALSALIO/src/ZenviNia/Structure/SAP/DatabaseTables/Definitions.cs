@@ -254,9 +254,6 @@ internal class DisplayTable : ModelHelper
     public DisplayTable(ETABSv1.cSapModel sm, string name) : base(sm, name, name) { DisplayTableName = ""; }
     public DisplayTable(ETABSv1.cSapModel sm, string name, string fileName) : base(sm, name, fileName) { DisplayTableName = ""; }
     /// <summary>
-    /// Selects a single field with no load patterns and without the file-import row filter.
-    /// </summary>
-    /// <summary>
     /// The table's field definitions, as the program gives them, that its rows are read by.
     /// </summary>
     private void LoadFields()
@@ -269,6 +266,9 @@ internal class DisplayTable : ModelHelper
                 if (!string.IsNullOrEmpty(keys[i]))
                     mAllFields.Add(new FieldDefinition("", keys[i], desc[i], units[i], importable[i], i));
     }
+    /// <summary>
+    /// Selects a single field with no load patterns and without the file-import row filter.
+    /// </summary>
     public void SetSelectedItem(string field, bool value) => ReadDisplayRows(new List<string>(), new List<string>() { field }, new List<bool>() { value }, false);
     public void ReadDisplayRows(List<string> loadpatterns, List<string> fieldNames, List<bool> displayValues, bool importFromFile)
     {
