@@ -164,31 +164,6 @@ namespace ETABSv1
             return new[] { F, M };
         }
         internal static IEnumerable<Pt> Supports(Db d) => d.P.Where(p => p.R.Any(x => x) || p.K.Any(x => x != 0));
-        /// <summary>The story nearest to elevation z ("Base" for the base level).</summary>
-        internal static string StoryAt(Db d, double z) => d.St.Select(s => Tuple.Create(s.Name, s.Z)).Concat(new[] { Tuple.Create("Base", d.BaseZ) }).OrderBy(t => Math.Abs(t.Item2 - z)).First().Item1;
-
-        /// <summary>Masses as (position, mass, object): element self mass, and the downward loads of the mass source's patterns divided by g.</summary>
-        internal static List<Force> Masses(Db d)
-        {
-            var r = new List<Force>();
-            bool self = d.Set.V("MassSource", 0, true), loads = d.Set.V("MassSource", 2, false);
-            if (self)
-            {
-                foreach (var f in d.F) r.Add(new Force { At = Add(d.P.Get(f.I).C, Add(d.P.Get(f.J).C, d.P.Get(f.I).C, -1), 0.5), F = new[] { FrameWeight(d, f) * Length(d, f) / d.Gravity, 0, 0 }, On = "F:" + f.Name });
-                foreach (var a in d.A) { var pg = Polygon(d, a); r.Add(new Force { At = pg[1], F = new[] { AreaWeight(d, a) * Math.Sqrt(Dot(pg[0], pg[0])) / d.Gravity, 0, 0 }, On = "A:" + a.Name }); }
-            }
-            if (loads)
-            {
-                string[] pats = d.Set.V("MassSource", 3, new string[0]); double[] sf = d.Set.V("MassSource", 4, new double[0]);
-                for (int i = 0; i < pats.Length; i++)
-                    foreach (var f in Pattern(d, pats[i])) if (f.F[2] < 0) r.Add(new Force { At = f.At, F = new[] { -f.F[2] * sf[i] / d.Gravity, 0, 0 }, On = f.On });
-            }
-            r.RemoveAll(m => m.F[0] == 0);
-            return r;
-        }
-        /// <summary>The diaphragm an object's mass belongs to ("" for none).</summary>
-        internal static string Diaphragm(Db d, string on) =>
-            on.StartsWith("P:") ? d.P.Get(on.Substring(2))?.Dia ?? "" : on.StartsWith("A:") && d.A.Get(on.Substring(2))?.Dia is string s && s != "None" ? s : "";
     }
 
     public class cAnalyze

@@ -6,7 +6,7 @@ namespace GGContentShare
     /// worked out from its use. String_Quote wraps a list name inside a list definition, so it
     /// is the double quote StructList.tokenize looks for. String_Auto_Named is the name prefix of
     /// objects made in Grasshopper; it is the generated-name prefix BakeToEtabs looks for
-    /// (StringTable 9360), whose 7 characters are followed by the object's id.
+    /// (the hidden string 9360).
     /// </summary>
     internal static class Strings
     {
