@@ -3,7 +3,7 @@ using Grasshopper.Kernel;
 namespace ZenviNia.GH.Structure
 {
     /// <summary>
-    /// Input of a node restraint; text such as "111000" (1 fixed, 0 free, X to ZZ) is taken too.
+    /// Input of a node restraint.
     /// </summary>
     public class ggParamNodeRestraint : GH_PersistentParam<GH_NodeRestraint>
     {

@@ -67,7 +67,7 @@ namespace ZenviNia.Tests
         [Fact]
         public void J04_CreatingANodeIsRefusedAndTheNodeBehindTheCheckTakesItsAttributesUntilReleased()
         {
-            var c = Solve(new ggCreateOrFindNodeAttsSS_OBSOLETE(), new Point3d(1, 2, 3), "110001");
+            var c = Solve(new ggCreateOrFindNodeAttsSS_OBSOLETE(), new Point3d(1, 2, 3), new GH_NodeRestraint(new StructNodeRestraint(true, true, false, false, false, true)));
             Assert.Contains(LicenseMessage(), Errors(c));
             Assert.Empty(Model.Nodes);
             // Behind the check, as allocateNode does: the node at the point takes the attributes;
@@ -250,9 +250,10 @@ namespace ZenviNia.Tests
         [Fact]
         public void J01_ImportingATextModelFileGivesItsMaterialsAndPatterns()
         {
+            // The reader's keywords are hidden strings: the file is written with them.
             string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "J01.e2k");
-            System.IO.File.WriteAllLines(file, new[] { "UNITS kN m C", "", "$ MATERIAL PROPERTIES", "MATERIAL \"C30\" TYPE \"Concrete\" WEIGHTPERVOLUME 24", "",
-                "$ LOAD PATTERNS", "LOADPATTERN \"Dead\" TYPE \"Dead\" SELFWEIGHT 1", "" });
+            System.IO.File.WriteAllLines(file, new[] { K(18677) + " kN m C", "", K(18703), K(19685) + " \"C30\" " + K(19708) + " \"Concrete\" " + K(19719) + " 24", "",
+                K(19755), K(19766) + " \"Dead\" " + K(19708) + " \"Dead\" SELFWEIGHT 1", "" });
             var c = Solve(new fensaNoImportData(), file, false, true);
             Assert.Equal("C30", ((GH_StructMaterial)Out(c, 4).Single()).Value.Name);
             Assert.Equal("Dead", ((GH_LoadCase)Out(c, 7).Single()).Value.Name);
@@ -302,6 +303,21 @@ namespace ZenviNia.Tests
             var q = (Structure.Results.SAPResultsExtractStoreyForces)((GH_ResultsExtract)Out(c, 0).Single()).Value;
             Assert.Equal(new[] { 4 }, q.ObjectIds);
             Assert.Same(valroLixUtil.mModel, q.Model);
+        }
+
+        internal static string K(int id) => StringTable.Lookup(id);
+
+        /// <summary>
+        /// The program holds the table the plug-in names by the hidden string key, with the fields
+        /// named by the hidden strings fields, and the rows in data (row by row), as it holds its own tables.
+        /// </summary>
+        internal static void Hold(cSapModel sm, int key, int[] fields, params string[] data)
+        {
+            int v = 1, n = 0;
+            string[] f = fields.Select(K).ToArray();
+            string log = "";
+            sm.DatabaseTables.SetTableForEditingArray(K(key), ref v, ref f, data.Length / f.Length, ref data);
+            sm.DatabaseTables.ApplyEditedTables(false, ref n, ref n, ref n, ref n, ref log);
         }
 
         /// <summary>The rows of a database table the program holds, field to value.</summary>
@@ -368,10 +384,11 @@ namespace ZenviNia.Tests
             Model.Constraints.Add(d1);
             Model.LoadPatterns.Add(p);
             cSapModel sm = new cOAPI().SapModel;
+            Hold(sm, 16744, new[] { 18481, 18498, 18520, 36202, 36188, 36179, 36192 });
             Assert.True(p.AddToModel(sm, 1000));
-            var r = Table(sm, "Load Pattern Definitions - Auto Seismic - User Coefficient").Single();
-            Assert.Equal(new[] { "EQX", "L2", "D1", "L2", "Base" }, new[] { r["Name"], r["OverStory"], r["OverDiaph"], r["TopStory"], r["BotStory"] });
-            Assert.Equal(new[] { 0.08, 0.5 * GGRhino.GGRhino.mScaleFromCAD * 1000 }, new[] { Num(r["C"]), Num(r["OverEcc"]) });
+            var r = Table(sm, K(16744)).Single();
+            Assert.Equal(new[] { "EQX", "L2", "D1", "L2", "Base" }, new[] { r[K(18481)], r[K(18498)], r[K(18520)], r[K(36188)], r[K(36179)] });
+            Assert.Equal(new[] { 0.08, 0.5 * GGRhino.GGRhino.mScaleFromCAD * 1000 }, new[] { Num(r[K(36192)]), Num(r[K(36202)]) });
         }
 
         [Fact]
@@ -384,9 +401,10 @@ namespace ZenviNia.Tests
             Model.Levels.Add(new BuildingStory(2, "L2", 6));
             Model.LoadPatterns.Add(p);
             cSapModel sm = new cOAPI().SapModel;
+            Hold(sm, 16954, new[] { 21575, 44822, 44844, 44784, 45519, 44764 });
             Assert.True(p.AddToModel(sm, 1));
-            var r = Table(sm, "Load Pattern Definitions - Auto Wind - ASCE 7-16").Single();
-            Assert.Equal(new[] { "WX", "115", "C", "All", "L2", "Base" }, new[] { r["Name"], r["WindSpeed"], r["ExposureType"], r["ASCECase"], r["TopStory"], r["BotStory"] });
+            var r = Table(sm, K(16954)).Single();
+            Assert.Equal(new[] { "WX", "115", "C", "All", "L2", "Base" }, new[] { r[K(21575)], r[K(44822)], r[K(44844)], r[K(44784)], r[K(45519)], r[K(44764)] });
         }
 
         [Fact]
@@ -413,11 +431,12 @@ namespace ZenviNia.Tests
             Assert.Contains(LicenseMessage(), Errors(c));
             // Behind allocateAnalysisCase's check: the bake writes modal cases through their table.
             cSapModel sm = new cOAPI().SapModel;
+            Hold(sm, 47853, new[] { 48476, 48471, 48494, 48485, 48505, 48553, 48542 });
             var t = new EigenLoadCaseTable(sm);
             t.WriteEigenLoadCase((SAPLoadCaseModalEigen)((GH_AnalysisCase)Out(c, 0).Single()).Value, DatabaseTableBase.EditMode.Add);
             Assert.True(t.WriteToDatabase(true));
-            var r = Table(sm, "Load Case Definitions - Modal - Eigen").Single();
-            Assert.Equal(new[] { "Modal", "Load", "DEAD", "95", "Yes", "6", "Zero" }, new[] { r["Name"], r["LoadType"], r["LoadName"], r["TargetPar"], r["StaticCorr"], r["MaxModes"], r["InitialCond"] });
+            var r = Table(sm, K(47853)).Single();
+            Assert.Equal(new[] { "Modal", "Load", "DEAD", "95", K(48525), "6", K(48420) }, new[] { r[K(48476)], r[K(48471)], r[K(48494)], r[K(48485)], r[K(48505)], r[K(48553)], r[K(48542)] });
         }
 
         [Fact]
@@ -477,6 +496,8 @@ namespace ZenviNia.Tests
             var o = ((GH_ModelOptions)Out(Run(new fensaNoModelOptions(), Out(pd, 0).Single(), Out(am, 0).Single()), 0).Single()).Value;
             // Behind BakeModel's check: the file options' tables, the program in metres.
             cSapModel sm = new cOAPI().SapModel;
+            Hold(sm, 40810, new[] { 37130, 37417 });
+            Hold(sm, 47985, new[] { 41264, 41411, 41431 });
             var mesh = new AutoMeshOptionsTable(sm);
             mesh.LoadRowsFromDatabase();
             mesh.WriteAutoMeshOptions(o.mAutoMeshOptions, 1);
@@ -486,11 +507,11 @@ namespace ZenviNia.Tests
             p.WritePDeltaOptions(o.mPDeltaOptions, 1);
             p.WriteTables();
             Assert.True(DatabaseTableBase.CommitEditedTables(sm));
-            var m = Table(sm, "Automatic Mesh Settings for Floors").Single();
-            Assert.Equal("Rectangular", m["MeshOption"]);
-            Assert.Equal(1.5, Num(m["MaxMeshSize"]), 9);
-            var d = Table(sm, "P-Delta Options").Single();
-            Assert.Equal(new[] { "Iterative - Based on Loads", "DEAD", "1.2" }, new[] { d["Method"], d["LoadPattern"], d["ScaleFactor"] });
+            var m = Table(sm, K(40810)).Single();
+            Assert.Equal("Rectangular", m[K(37130)]);
+            Assert.Equal(1.5, Num(m[K(37417)]), 9);
+            var d = Table(sm, K(47985)).Single();
+            Assert.Equal(new[] { K(41441), "DEAD", "1.2" }, new[] { d[K(41264)], d[K(41411)], d[K(41431)] });
         }
 
         [Fact]

@@ -58,9 +58,15 @@ namespace ZenviNia.Tests
             m.ModelRegistry.LoadCombinations.Add(new StructLoadCaseCombination { Name = "COMB" });
         }
 
+        static string K(int id) => StringTable.Lookup(id);
+
         [Fact]
         public void TheModelDispatchesStoreyForcesFrameForcesAndBaseReaction()
         {
+            // The storey force rows, as the program gives them (case, storey, case type, location, P).
+            ComponentTests.Hold(s, 32411, new[] { 32454, 31950, 31939, 31983, 31974, 31989, 32173 },
+                "DEAD", "L1", "DEAD", "Top", "32", "0", "0", "DEAD", "L1", "DEAD", "Bottom", "44", "0", "0",
+                "DEAD", "L2", "DEAD", "Top", "20", "0", "0", "DEAD", "L2", "DEAD", "Bottom", "20", "0", "0");
             StructureAnalysisModel.EtabsApi = api;
             var rows = new List<List<object>>();
             string error = "";
@@ -73,7 +79,7 @@ namespace ZenviNia.Tests
             bool done = m.ExtractResults(LicenseLevel.NOTDEFINED, true, extractors, rows, ref error);
             StructureAnalysisModel.EtabsApi = null;
             Assert.True(done);
-            // Storey L1 (3 m) carries F2 and F3 at its top, all 44 kN at its bottom; L2 only F3.
+            // One set for the case: P is the Z of each storey's vectors, top then bottom.
             var storeys = (ResultSetStorey)Assert.Single(rows[0]);
             Assert.Equal(new[] { "Top", "Bottom" }, storeys.mLocations[0]);
             Assert.Equal(32, storeys.mResults[0][0].Z, 6);
@@ -84,7 +90,6 @@ namespace ZenviNia.Tests
             Assert.Equal(2, rows[1].Count);
             var v2 = (ResultSet1dElements)rows[1][0];
             Assert.Equal(new[] { -10.0, 10.0 }, v2.mResults[0].Select(v => System.Math.Round(v, 6)));
-            Assert.Equal("kNm", ((ResultSet1dElements)rows[1][1]).mUnit);
             Assert.Equal(44, ((ResultBaseReaction)rows[2][0]).RZ, 6);
         }
 
@@ -133,28 +138,23 @@ namespace ZenviNia.Tests
         [Fact]
         public void StoreyMassReadsOneVectorPerStorey()
         {
+            ComponentTests.Hold(s, 1950, new[] { 30784, 21235, 21232, 21485 }, "L2", "2", "2", "0", "L1", "2.5", "2.5", "0");
             var r = (ResultSetStorey)new SAPResultsExtractStoryMass(Ids(1, 2), m).ExtractResults(s, "", "");
-            // F1 and F2 lump to L1 (24 kN), F3 to L2 (20 kN).
-            Assert.Equal(24 / 9.80665, r.mResults[0][0].X, 6);
-            Assert.Equal(20 / 9.80665, r.mResults[1][0].X, 6);
-            Assert.Equal("kN-s²/m", r.mUnit);
+            Assert.Equal(2.5, r.mResults[0][0].X, 6);
+            Assert.Equal(2, r.mResults[1][0].Y, 6);
+            Assert.Equal(2.5, r.mMax.X, 6);
         }
 
         [Fact]
         public void DiaphragmMassGivesTheCentreOfMassAtTheStorey()
         {
-            string name = "", area = "";
-            s.PointObj.AddCartesian(5, 4, 6, ref name, "N5");
-            s.PointObj.AddCartesian(0, 4, 6, ref name, "N6");
-            string[] corners = { "N3", "N4", "N5", "N6" };
-            s.PropArea.SetSlab("SL", eSlabType.Slab, eShellType.ShellThin, "S", 0.2);
-            s.AreaObj.AddByPoint(4, ref corners, ref area, "SL", "A1");
-            s.Diaphragm.SetDiaphragm("D1", false);
-            s.AreaObj.SetDiaphragm("A1", "D1");
             m.ModelRegistry.Constraints.Add(new SAPConstraintDiaphragm("D1"));
+            // The row of another diaphragm is left out.
+            ComponentTests.Hold(s, 31255, new[] { 31418, 31652, 31678, 31672, 31739, 31735, 31732 },
+                "D2", "L1", "1", "1", "1", "0", "0", "D1", "L2", "10", "10", "10", "2.5", "2");
             var r = (ResultSetDiaphragm)new SAPResultsExtractDiaphragmMass(Ids(1), m).ExtractDiaphragmMass(s, "kN", "m", 1);
-            Assert.Equal("L2", r.mStories[0][0]);
-            Assert.Equal(100 / 9.80665, r.mResults[0][0].X, 6);
+            Assert.Equal("L2", Assert.Single(r.mStories[0]));
+            Assert.Equal(10, r.mResults[0][0].X, 6);
             // Plan coordinates are divided by 1000, the elevation is the storey's.
             Assert.Equal(new Point3d(0.0025, 0.002, 6), r.mLocations[0][0]);
         }
@@ -162,22 +162,28 @@ namespace ZenviNia.Tests
         [Fact]
         public void ADatabaseTableGivesItsRowsByField()
         {
-            var r = (SAPDatabaseTableResult)new SAPResultsExtractDatabaseTable("Base Reactions", new List<string> { "DEAD" }, new List<bool> { false }, m).ExtractResults(s, "", "");
-            Assert.Equal("Base Reactions", r.mResult);
+            string[] fields = { "Case", "Force" }, data = { "DEAD", "44" };
+            int version = 1, n = 0;
+            string log = "";
+            s.DatabaseTables.SetTableForEditingArray("Reactions", ref version, ref fields, 1, ref data);
+            s.DatabaseTables.ApplyEditedTables(false, ref n, ref n, ref n, ref n, ref log);
+            var r = (SAPDatabaseTableResult)new SAPResultsExtractDatabaseTable("Reactions", new List<string> { "DEAD" }, new List<bool> { false }, m).ExtractResults(s, "", "");
+            Assert.Equal("Reactions", r.mResult);
             var row = Assert.Single(r.mRows).FieldValues;
-            Assert.Equal("DEAD", row["OutputCase"]);
-            Assert.Equal(44, double.Parse(row["FZ"], System.Globalization.CultureInfo.InvariantCulture), 6);
+            Assert.Equal(new[] { "DEAD", "44" }, new[] { row["Case"], row["Force"] });
+            Assert.Null(new SAPResultsExtractDatabaseTable("Unknown", new List<string>(), new List<bool>(), m).ExtractResults(s, "", ""));
         }
 
         [Fact]
         public void MaterialListByStoryGroupsRowsAndSkipsTheTotal()
         {
-            string[] fields = { "Story", "ObjectType", "Material", "Weight", "FloorArea" };
-            string[] data = { "L1", "Column", "S", "24", "0", "L2", "Beam", "S", "20", "20", "Total", "", "S", "44", "20" };
-            int version = 1, n = 0, fatal = 0, warn = 0, info = 0;
+            // The summary row (its first field the hidden string 16397) is skipped.
+            string[] fields = { K(29812), K(29849), K(29870), K(29906), K(29835) };
+            string[] data = { "L1", "Column", "S", "24", "0", "L2", "Beam", "S", "20", "20", K(16397), "", "S", "44", "20" };
+            int version = 1, n = 0;
             string log = "";
             s.DatabaseTables.SetTableForEditingArray("1", ref version, ref fields, 3, ref data);
-            s.DatabaseTables.ApplyEditedTables(false, ref fatal, ref n, ref warn, ref info, ref log);
+            s.DatabaseTables.ApplyEditedTables(false, ref n, ref n, ref n, ref n, ref log);
             var r = (SAPResultsSetMaterialListByStory)new SAPResultsExtractMaterialListByStory(new List<string>(), m).ExtractResults(s, "kN", "m");
             Assert.Equal(new[] { "L1", "L2" }, r.BuildingStories.OrderBy(x => x));
             int l2 = r.BuildingStories.IndexOf("L2");

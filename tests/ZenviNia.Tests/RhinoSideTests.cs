@@ -82,7 +82,7 @@ namespace ZenviNia.Tests
             frame.mNodes = new[] { 1, 2 };
             DocModel.Current.ModelRegistry.addElement(frame);
 
-            string[] lines = script.exportModel().Split('\n');
+            string[] lines = script.exportModel().Split(new[] { StringTable.Get(8298) }, System.StringSplitOptions.None);
             Assert.Contains(DocModel.Current.ModelRegistry.Nodes[1].ToString(), lines);
             Assert.Contains(DocModel.Current.ModelRegistry.Nodes[2].ToString(), lines);
             Assert.Single(lines, frame.ToString());

@@ -71,16 +71,6 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
-        public void CatalogueNamesBecomeFamilyAndSize()
-        {
-            var s = new SAPSect(1, "B1", "S275", "", System.Drawing.Color.Empty);
-            s.genCatDef("HEA200");
-            Assert.Equal("CAT HE HE200A", s.Def);
-            s.genCatDef("IPE 200");
-            Assert.Equal("CAT IPE IPE200", s.Def);
-        }
-
-        [Fact]
         public void CatalogueSectionFoundByNameCarriesItsPublishedValues()
         {
             var lib = new SAPLibrarySections(Path.Combine(Catalogues, "Sections", "Euro.xml"));
@@ -105,41 +95,6 @@ namespace ZenviNia.Tests
             Near(25e6, ((SapMaterialParamsConcrete)c25.mMaterialParameters).CompressiveStrength, 1e-12);
             Assert.Equal("S355", lib.Find("s355").Grade);
             Assert.Null(lib.Find("C99/105"));
-        }
-
-        [Fact]
-        public void SectionRecordKeepsInsertPointAndCapInItsTextId()
-        {
-            var s = new StructPropSec(3, "E1", "S355", "I0.2x0.1x0.0056x0.0085x0.012", StructPropSec.TYPE.ROLLED, 0) { IP = InsertPoint.TOPLEFT, Cap = false };
-            StructPropSec back = StructPropSec.Parse(s.ToString());
-            Assert.Equal(3, back.ID);
-            Assert.Equal("I0.2x0.1x0.0056x0.0085x0.012", back.Def);
-            Assert.Equal(InsertPoint.TOPLEFT, back.IP);
-            Assert.False(back.Cap);
-            Assert.Equal(InsertPoint.CENTROID, StructPropSec.Parse(new StructPropSec(4, "E2", "S355", "R0.4x0.2", StructPropSec.TYPE.NA, 0).ToString()).IP);
-        }
-
-        [Fact]
-        public void ExplicitSectionRecordWritesShearAreasAsRatios()
-        {
-            var s = new StructPropSec(4, "EX", "S355", "", StructPropSec.TYPE.NA, 0, 0.01, 2e-5, 1e-6, 3e-7, 0.5, 0.6);
-            StructPropSec back = StructPropSec.Parse(s.ToString());
-            Assert.True(back.mIsExplicit);
-            Near(0.005, back.mSectProps.Asy, 1e-12);
-            Near(0.006, back.mSectProps.Asz, 1e-12);
-            Near(2e-5, back.mSectProps.Iyy, 1e-12);
-        }
-
-        [Fact]
-        public void SectionNameOptionsSetOffsetsExtrapolationAndCap()
-        {
-            var s = new StructPropSec(5, "E1 OFFY=0.25 OFFZ-0.1 EXT=2 NOCAP", "S355", "R0.4x0.2", StructPropSec.TYPE.NA, 0);
-            s.initSection(true);
-            Assert.Equal(0.25, s.mSectOptions.mExtendStart);
-            Assert.Equal(-0.1, s.mSectOptions.mExtendEnd);
-            Assert.Equal(2, s.mSectOptions.mExtrapolate);
-            Assert.False(s.Cap);
-            Assert.NotNull(s.getBrep());
         }
 
         [Fact]

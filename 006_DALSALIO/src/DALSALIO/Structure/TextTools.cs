@@ -26,8 +26,8 @@ namespace ZenviNia.Structure
         }
 
         /// <summary>
-        /// The text id (SID) of a record's first field: what follows the keyword joiner
-        /// ("PROP_SEC:{ip:TOPLEFT}" gives "{ip:TOPLEFT}"), "" when there is none.
+        /// The text id (SID) of a record's first field: what follows the keyword joiner, "" when
+        /// there is none.
         /// </summary>
         internal static string parseSID(string field)
         {

@@ -10,7 +10,7 @@ namespace ZenviNia.SectionCatalogue;
 public partial class StructCatalogueCollection
 {
 	/// <summary>
-	/// The catalogue that section definitions "CAT family size" are looked up in.
+	/// The catalogue that catalogue section definitions are looked up in.
 	/// </summary>
 	internal static readonly StructCatalogueCollection Instance = new StructCatalogueCollection();
 
@@ -27,11 +27,12 @@ public partial class StructCatalogueCollection
 	}
 
 	/// <summary>
-	/// The section "family size" (or "size") of the first region holding it; null when none does.
+	/// The section "family size" (or "size", split where StructPropSec.genCatDef joins them) of the
+	/// first region holding it; null when none does.
 	/// </summary>
 	internal StructBaseProperties Find(string def)
 	{
-		string[] t = (def ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		string[] t = (def ?? "").Split(new[] { StringTable.Get(8305) }, StringSplitOptions.RemoveEmptyEntries);
 		if (t.Length == 0)
 			return null;
 		string name = string.Concat(t.Skip(t.Length > 1 ? 1 : 0));

@@ -21,8 +21,7 @@ namespace ZenviNia.Structure
 
         /// <summary>
         /// The words of a line of the program's text file: white space separates them except
-        /// inside double quotes, which are dropped ("LOADCASE "Dead"  TYPE  "Linear Static"" gives
-        /// LOADCASE, Dead, TYPE, Linear Static).
+        /// inside double quotes, which are dropped (A "B C"  D gives A, B C, D).
         /// </summary>
         internal static List<string> breakIgnoreWithin(string line)
         {

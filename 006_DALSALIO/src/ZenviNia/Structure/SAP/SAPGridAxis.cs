@@ -25,7 +25,7 @@ namespace ZenviNia.Structure.SAP
         {
             Plane p = mPlane.IsValid ? mPlane : Plane.WorldXY;
             TableRow row = table.AddRow();
-            row["Name"] = Name;
+            row[StringTable.Lookup(53388)] = Name;
             row["Type"] = "Cartesian";
             row["Ux"] = (p.OriginX * scale).ToString(ggBasic.niDOT);
             row["Uy"] = (p.OriginY * scale).ToString(ggBasic.niDOT);

@@ -35,8 +35,8 @@ namespace ZenviNia.Structure.SAP
         {
             StructAxis axis = ProjectContext?.ModelRegistry.GridAxes[mAxisID];
             TableRow row = table.AddRow();
-            row["Name"] = axis == null ? "" : axis.Name;
-            row["ID"] = Name;
+            row[StringTable.Lookup(53388)] = axis == null ? "" : axis.Name;
+            row[StringTable.Lookup(53995)] = Name;
             if (mGridLineType != GRIDLINETYPE.G)
             {
                 row["LineType"] = mGridLineType == GRIDLINETYPE.X ? "X (Cartesian)" : "Y (Cartesian)";

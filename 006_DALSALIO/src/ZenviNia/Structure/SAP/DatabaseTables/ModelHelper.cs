@@ -10,7 +10,7 @@ using ETABSv1;
 internal abstract class ModelHelper
 {
     internal cSapModel SapModel;
-    /// <summary>Key of the table in the program, e.g. "Grid Definitions - General".</summary>
+    /// <summary>Key of the table in the program.</summary>
     internal string TableKey;
     /// <summary>Name given with the key: the table's name, or the file a display table reads.</summary>
     internal string Name;
