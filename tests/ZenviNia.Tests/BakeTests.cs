@@ -37,7 +37,7 @@ namespace ZenviNia.Tests
             Rhino.RhinoDoc doc = Rhino.RhinoDoc.Create();
             StructureAnalysisModel.EtabsApi = null;
             StructureAnalysisModel model = new StructureAnalysisModel();
-            Assert.False(model.ImportAndDraw(doc, true, false, "model.EDB"));
+            Assert.False(model.ImportAndDraw(doc, true, false, "model" + StructureAnalysisModel.SaveFileExtension));
             Assert.Null(StructureAnalysisModel.EtabsApi);
             Assert.Equal(0, model.ModelRegistry.Nodes.Count);
         }

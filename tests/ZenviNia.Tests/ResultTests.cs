@@ -65,8 +65,8 @@ namespace ZenviNia.Tests
         {
             // The storey force rows, as the program gives them (case, storey, case type, location, P).
             ComponentTests.Hold(s, 32411, new[] { 32454, 31950, 31939, 31983, 31974, 31989, 32173 },
-                "DEAD", "L1", "DEAD", "Top", "32", "0", "0", "DEAD", "L1", "DEAD", "Bottom", "44", "0", "0",
-                "DEAD", "L2", "DEAD", "Top", "20", "0", "0", "DEAD", "L2", "DEAD", "Bottom", "20", "0", "0");
+                "DEAD", "L1", "DEAD", "Up", "32", "0", "0", "DEAD", "L1", "DEAD", "Down", "44", "0", "0",
+                "DEAD", "L2", "DEAD", "Up", "20", "0", "0", "DEAD", "L2", "DEAD", "Down", "20", "0", "0");
             StructureAnalysisModel.EtabsApi = api;
             var rows = new List<List<object>>();
             string error = "";
@@ -79,9 +79,9 @@ namespace ZenviNia.Tests
             bool done = m.ExtractResults(LicenseLevel.NOTDEFINED, true, extractors, rows, ref error);
             StructureAnalysisModel.EtabsApi = null;
             Assert.True(done);
-            // One set for the case: P is the Z of each storey's vectors, top then bottom.
+            // One set for the case: P is the Z of each storey's vectors, in the rows' order.
             var storeys = (ResultSetStorey)Assert.Single(rows[0]);
-            Assert.Equal(new[] { "Top", "Bottom" }, storeys.mLocations[0]);
+            Assert.Equal(new[] { "Up", "Down" }, storeys.mLocations[0]);
             Assert.Equal(32, storeys.mResults[0][0].Z, 6);
             Assert.Equal(44, storeys.mMax.Z, 6);
             Assert.Equal(20, storeys.mMin.Z, 6);
@@ -162,7 +162,7 @@ namespace ZenviNia.Tests
         [Fact]
         public void ADatabaseTableGivesItsRowsByField()
         {
-            string[] fields = { "Case", "Force" }, data = { "DEAD", "44" };
+            string[] fields = { "Case", "Value" }, data = { "DEAD", "44" };
             int version = 1, n = 0;
             string log = "";
             s.DatabaseTables.SetTableForEditingArray("Reactions", ref version, ref fields, 1, ref data);
@@ -170,7 +170,7 @@ namespace ZenviNia.Tests
             var r = (SAPDatabaseTableResult)new SAPResultsExtractDatabaseTable("Reactions", new List<string> { "DEAD" }, new List<bool> { false }, m).ExtractResults(s, "", "");
             Assert.Equal("Reactions", r.mResult);
             var row = Assert.Single(r.mRows).FieldValues;
-            Assert.Equal(new[] { "DEAD", "44" }, new[] { row["Case"], row["Force"] });
+            Assert.Equal(new[] { "DEAD", "44" }, new[] { row["Case"], row["Value"] });
             Assert.Null(new SAPResultsExtractDatabaseTable("Unknown", new List<string>(), new List<bool>(), m).ExtractResults(s, "", ""));
         }
 

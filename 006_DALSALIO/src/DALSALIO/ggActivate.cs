@@ -1,7 +1,7 @@
 namespace ZenviNia
 {
     /// <summary>
-    /// Licence activation of the Rhino plug-in. Licensing refuses (PLAN decision 5): no activation
+    /// Licence activation of the Rhino plug-in. Licensing refuses: no activation
     /// is ever found, no user id is issued and no licence update succeeds.
     /// </summary>
     internal static class ggActivate

@@ -140,16 +140,16 @@ namespace ZenviNia
         }
 
         /// <summary>
-        /// Reads a model file and returns its parts: an analysis program file (the save
-        /// extension) is opened in the program (application: its folder or path), any other is
-        /// read as a text model file. Into the active model when append, else into a new one.
+        /// Reads a model file and returns its parts: an analysis program file (the plug-in's model
+        /// file extension) is opened in the program (application: its folder or path), any other
+        /// is read as a text model file. Into the active model when append, else into a new one.
         /// </summary>
         public static void extractModel(string filePath, string application, bool append, List<StructNode> nodes, List<IStructBeam> frames, List<SAPArea> areas, List<StructMaterial> materials, List<StructPropSec> sections, List<Struct2DProp> shells, List<StructList> lists, List<SAPGridAxis> axes, List<BuildingStory> stories, List<SAPConstraint> constraints, List<SAPLoadPattern> patterns, List<SAPLoadCase> cases, List<Structure.StructLoads.StructLoadCaseCombination> combos, List<string> messages)
         {
             var mod = append ? mModel : new StructureAnalysisModel();
             if (!string.IsNullOrEmpty(application))
                 mod.DefaultModelPath = application;
-            if (filePath.EndsWith(StructureAnalysisModel.SaveFileExtension, StringComparison.OrdinalIgnoreCase))
+            if (filePath.EndsWith(ggPluginBasic.mExt, StringComparison.OrdinalIgnoreCase))
                 mod.ImportModel(StructObj.STATUS.EXTERNAL, filePath, new ImportOptions(), messages);
             else
                 mod.ImportModelFile(filePath);

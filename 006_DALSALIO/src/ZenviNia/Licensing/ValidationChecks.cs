@@ -1,4 +1,4 @@
-// Licensing stand-in (PLAN decision 5): every check refuses. There is no key, setting or bypass;
+// Licensing stand-in: every check refuses. There is no key, setting or bypass;
 // code guarded by these checks is reached only by calling it directly (as the tests do).
 namespace ZenviNia.Structure
 {
