@@ -12,7 +12,8 @@ namespace ZenviNia.Structure.Props
     /// Base of every cross-section shape: the section constants in SI (area, shear areas, second
     /// moments about y and z, torsion), the outline drawn in the local YZ plane (width along Y,
     /// depth along Z, centred on the origin) and the definition text Parse reads back
-    /// ("R0.4x0.2", or a catalogue section). Used alone it is an explicit section whose constants are given.
+    /// ("R0.4x0.2", or a catalogue section). Used alone it is an explicit section whose constants
+    /// are given.
     /// </summary>
     public class StructBaseProperties : IStructProfile
     {
@@ -129,9 +130,10 @@ namespace ZenviNia.Structure.Props
         internal static Curve circle(double d) { return new ArcCurve(new Circle(Plane.WorldYZ, d / 2)); }
 
         /// <summary>
-        /// Reads a definition: the catalogue prefix, then family and size, looks the section up in the catalogue; otherwise the
-        /// leading letters name the shape and the numbers after them, joined by x, are its sizes in
-        /// metres ("I0.2x0.1x0.0056x0.0085x0.012"). Null when the text names no shape.
+        /// Reads a definition: the catalogue prefix, then family and size, looks the section up in
+        /// the catalogue; otherwise the leading letters name the shape and the numbers after them,
+        /// joined by x, are its sizes in metres ("I0.2x0.1x0.0056x0.0085x0.012"). Null when the
+        /// text names no shape.
         /// </summary>
         internal static StructBaseProperties Parse(string text)
         {
