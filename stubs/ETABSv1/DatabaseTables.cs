@@ -3,7 +3,6 @@
 // the editing and display getters return them. A table the model does not hold is unknown: the
 // getters give 1.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace ETABSv1

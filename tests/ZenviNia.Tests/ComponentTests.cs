@@ -311,12 +311,14 @@ namespace ZenviNia.Tests
         /// The program holds the table the plug-in names by the hidden string key, with the fields
         /// named by the hidden strings fields, and the rows in data (row by row), as it holds its own tables.
         /// </summary>
-        internal static void Hold(cSapModel sm, int key, int[] fields, params string[] data)
+        internal static void Hold(cSapModel sm, int key, int[] fields, params string[] data) => Hold(sm, K(key), fields.Select(K).ToArray(), data);
+
+        /// <summary>The program holds the table under key, with these fields and rows.</summary>
+        internal static void Hold(cSapModel sm, string key, string[] fields, params string[] data)
         {
             int v = 1, n = 0;
-            string[] f = fields.Select(K).ToArray();
             string log = "";
-            sm.DatabaseTables.SetTableForEditingArray(K(key), ref v, ref f, data.Length / f.Length, ref data);
+            sm.DatabaseTables.SetTableForEditingArray(key, ref v, ref fields, data.Length / fields.Length, ref data);
             sm.DatabaseTables.ApplyEditedTables(false, ref n, ref n, ref n, ref n, ref log);
         }
 

@@ -162,11 +162,7 @@ namespace ZenviNia.Tests
         [Fact]
         public void ADatabaseTableGivesItsRowsByField()
         {
-            string[] fields = { "Case", "Value" }, data = { "DEAD", "44" };
-            int version = 1, n = 0;
-            string log = "";
-            s.DatabaseTables.SetTableForEditingArray("Reactions", ref version, ref fields, 1, ref data);
-            s.DatabaseTables.ApplyEditedTables(false, ref n, ref n, ref n, ref n, ref log);
+            ComponentTests.Hold(s, "Reactions", new[] { "Case", "Value" }, "DEAD", "44");
             var r = (SAPDatabaseTableResult)new SAPResultsExtractDatabaseTable("Reactions", new List<string> { "DEAD" }, new List<bool> { false }, m).ExtractResults(s, "", "");
             Assert.Equal("Reactions", r.mResult);
             var row = Assert.Single(r.mRows).FieldValues;
@@ -178,12 +174,8 @@ namespace ZenviNia.Tests
         public void MaterialListByStoryGroupsRowsAndSkipsTheTotal()
         {
             // The summary row (its first field the hidden string 16397) is skipped.
-            string[] fields = { K(29812), K(29849), K(29870), K(29906), K(29835) };
-            string[] data = { "L1", "Column", "S", "24", "0", "L2", "Beam", "S", "20", "20", K(16397), "", "S", "44", "20" };
-            int version = 1, n = 0;
-            string log = "";
-            s.DatabaseTables.SetTableForEditingArray("1", ref version, ref fields, 3, ref data);
-            s.DatabaseTables.ApplyEditedTables(false, ref n, ref n, ref n, ref n, ref log);
+            ComponentTests.Hold(s, "1", new[] { K(29812), K(29849), K(29870), K(29906), K(29835) },
+                "L1", "Column", "S", "24", "0", "L2", "Beam", "S", "20", "20", K(16397), "", "S", "44", "20");
             var r = (SAPResultsSetMaterialListByStory)new SAPResultsExtractMaterialListByStory(new List<string>(), m).ExtractResults(s, "kN", "m");
             Assert.Equal(new[] { "L1", "L2" }, r.BuildingStories.OrderBy(x => x));
             int l2 = r.BuildingStories.IndexOf("L2");
