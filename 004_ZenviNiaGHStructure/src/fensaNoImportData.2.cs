@@ -65,16 +65,18 @@ namespace ZenviNia.GH.Structure {
       protected override void SolveInstance(IGH_DataAccess DA) {
             string pathFile = "";
             bool overrideButton = false;
+            bool appendDatabase = false;
             DA.GetData<string>(0, ref pathFile);
             if(!File.Exists(pathFile)) {
                 AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "File not found!");
                 return;
             }
-            DA.GetData<bool>(1, ref mAppendDatabase);
+            DA.GetData<bool>(1, ref appendDatabase);
             DA.GetData<bool>(2, ref overrideButton);
             // Everything below runs only on an explicit trigger, so a file is not re-read on every
             // recompute.
             if(ButtonActivate() || overrideButton) {
+                mAppendDatabase = mAppendDatabase || appendDatabase;
                 var structCurves = new System.Collections.Generic.List<StructNode>();
                 var elementsCurve = new System.Collections.Generic.List<ZenviNia.Structure.Elements.IStructBeam>();
                 var elementsArea = new System.Collections.Generic.List<SAPArea>();
@@ -94,7 +96,7 @@ namespace ZenviNia.GH.Structure {
                 // extractModel fills all the lists passed in and collects its problems as text in
                 // strs instead of throwing. When mAppendDatabase is true, the data also goes into
                 // the shared store.
-                valroLixUtil.extractModel(pathFile, "", mAppendDatabase, structCurves, elementsCurve, elementsArea, materials, Section, areaSectionList, lists, gridAxes, stories, constraints, loadPatterns, loadCases, combinations, strs);
+                valroLixUtil.extractModel(pathFile, "", appendDatabase, structCurves, elementsCurve, elementsArea, materials, Section, areaSectionList, lists, gridAxes, stories, constraints, loadPatterns, loadCases, combinations, strs);
                 // Each collected problem becomes its own error message. The outputs are still set
                 // afterwards with whatever was extracted.
                 foreach(var item in strs)
