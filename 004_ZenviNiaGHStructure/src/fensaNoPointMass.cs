@@ -167,7 +167,7 @@ namespace ZenviNia.GH.Structure
                 List<GH_NodeSupportLink> links = new List<GH_NodeSupportLink>();
                 List<SAPNodeSupportLink> propLinks = new List<SAPNodeSupportLink>();
                 if (DA.GetDataList(7, links))
-                    propLinks = new List<SAPNodeSupportLink>(links.Select(x => x.Value));
+                    propLinks = new List<SAPNodeSupportLink>(links.Select(lk => lk.Value));
 
                 // Unset stiffnesses stay 0. For example, supplying only Z = 5000 gives a property
                 // that is stiff in Z only.
