@@ -36,9 +36,8 @@ namespace ZenviNia.GH.Structure
             pManager.AddTextParameter("GUID", "G", "Optional Global Unique Identifier", GH_ParamAccess.item, "");
             pManager.AddNumberParameter("Tolerance for geometry detection", "T", "Tolerance for converting Geometry to user profile", GH_ParamAccess.item, 0.01 * GGRhino.GGRhino.mScaleToCAD);
 
-            // Index 1, the modifier, is not marked optional. With it unconnected Grasshopper
-            // reports a missing input.
-            pManager[0].Optional = pManager[2].Optional = pManager[4].Optional = true;
+            // Index 1, the modifier, is marked optional so it may be left unconnected.
+            pManager[0].Optional = pManager[1].Optional = pManager[2].Optional = pManager[4].Optional = true;
         }
         protected override void SolveInstance(IGH_DataAccess DA)
         {
