@@ -35,8 +35,8 @@ namespace ZenviNia.GH.Structure
             pManager.AddGenericParameter("Struct Load Patterns", "P", "Struct Load Patterns", GH_ParamAccess.list);
             pManager.AddNumberParameter("Load Factors", "F", "Load Case Factors", GH_ParamAccess.list);
             pManager.AddBooleanParameter("Is Default", "D", "Set mass source as default for mass source for modal load cases. Only one can be nominated as default", GH_ParamAccess.item, false);
-            // Only the lateral and vertical flags are optional; both have defaults anyway.
-            pManager[3].Optional = pManager[4].Optional = true;
+            // The load pattern and factor lists are optional; the flags have defaults.
+            pManager[9].Optional = pManager[10].Optional = true;
         }
 
         protected override void RegisterOutputParams(GH_OutputParamManager pManager)
