@@ -33,6 +33,7 @@ namespace ZenviNia.GH.Structure
             // Flatten mapping collapses a label tree into a single list, so queries come out as
             // one flat list.
             pManager[0].DataMapping = GH_DataMapping.Flatten;
+            pManager[1].Optional = true;
         }
         protected override void RegisterOutputParams(GH_OutputParamManager pManager)
         {
