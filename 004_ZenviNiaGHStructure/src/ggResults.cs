@@ -392,15 +392,15 @@ namespace ZenviNia.GH.Structure
                     // outputs.
                     sectionNames.Append(new GH_String(sectionName), DA.ParameterTargetPath(0).AppendElement(i));
 
-                    // This indexes MaterialListResults directly. If Properties is non-empty and
-                    // MaterialListResults is empty, it throws ArgumentOutOfRangeException.
-                    ghResultObjectType.Append(new GH_ResultSetMaterialListObject(res.MaterialListResults[0]), DA.ParameterTargetPath(1).AppendElement(i));
+                    // This indexes MaterialListResults directly. If MaterialListResults has fewer
+                    // entries than Properties, it throws ArgumentOutOfRangeException.
+                    ghResultObjectType.Append(new GH_ResultSetMaterialListObject(res.MaterialListResults[i]), DA.ParameterTargetPath(1).AppendElement(i));
 
 
                 }
 
                 DA.SetDataTree(0, sectionNames);
-                DA.SetDataList(1, ghResultObjectType);
+                DA.SetDataTree(1, ghResultObjectType);
             }
 
         }
@@ -465,14 +465,14 @@ namespace ZenviNia.GH.Structure
                     // trees refers to the same story.
                     ghStoryAreas.Append(new GH_Number(storyArea), DA.ParameterTargetPath(1).AppendElement(i));
 
-                    // The same indexing rule applies here: an empty MaterialListResults throws as
-                    // soon as there is at least one story.
-                    ghResultObjectType.Append(new GH_ResultSetMaterialListObject(res.MaterialListResults[0]), DA.ParameterTargetPath(2).AppendElement(i));
+                    // The same indexing rule applies here: MaterialListResults with fewer entries
+                    // than BuildingStories throws.
+                    ghResultObjectType.Append(new GH_ResultSetMaterialListObject(res.MaterialListResults[i]), DA.ParameterTargetPath(2).AppendElement(i));
 
                 }
                 DA.SetDataTree(0, storyNames);
                 DA.SetDataTree(1, ghStoryAreas);
-                DA.SetDataList(2, ghResultObjectType);
+                DA.SetDataTree(2, ghResultObjectType);
 
 
             }
