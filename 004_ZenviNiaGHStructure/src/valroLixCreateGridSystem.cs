@@ -70,7 +70,7 @@ namespace ZenviNia.GH.Structure
       {
         // Both storeys must be supplied for either one to be used. If only one is wired in, both
         // stay null and the axis is built without storeys.
-        if (DA.GetData(2, ref mUpperStoryGH) && DA.GetData(3, ref mLowerStoryGH))
+        if (DA.GetData(3, ref mUpperStoryGH) && DA.GetData(2, ref mLowerStoryGH))
         {
           upperStory = mUpperStoryGH.Value;
           lowerStory = mLowerStoryGH.Value;
