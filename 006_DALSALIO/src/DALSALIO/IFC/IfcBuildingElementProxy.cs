@@ -82,10 +82,10 @@ namespace ZenviNia.IFC
 
         internal override string STPData()
         {
-            // Under IFC2X3, NOTDEFINED, PROVISIONFORVOID and USERDEFINED are written as an empty
-            // field; every other value and schema writes the prefixed enum.
+            // Under IFC2X3, NOTDEFINED, PROVISIONFORVOID and USERDEFINED are written as the unset
+            // marker "$"; every other value and schema writes the prefixed enum.
             return base.STPData()
-                + (mModel.schema == Schema.IFC2X3 && (mPredefinedType == IfcBuildingElementProxyTypeEnum.NOTDEFINED || mPredefinedType == IfcBuildingElementProxyTypeEnum.PROVISIONFORVOID || mPredefinedType == IfcBuildingElementProxyTypeEnum.USERDEFINED) ? "," : "," + UtilityIFC.typePrefix + mPredefinedType.ToString() + UtilityIFC.typePrefix);
+                + (mModel.schema == Schema.IFC2X3 && (mPredefinedType == IfcBuildingElementProxyTypeEnum.NOTDEFINED || mPredefinedType == IfcBuildingElementProxyTypeEnum.PROVISIONFORVOID || mPredefinedType == IfcBuildingElementProxyTypeEnum.USERDEFINED) ? ",$" : "," + UtilityIFC.typePrefix + mPredefinedType.ToString() + UtilityIFC.typePrefix);
         }
 
         internal static IfcBuildingElementProxy Parse(string strDef)
