@@ -54,7 +54,8 @@ namespace ZenviNia.IFC
         {
             IfcSystem.parseFields(a, arrFields, ref ipos);
 
-            string str = arrFields[ipos++];
+            string str = ipos < arrFields.Count ? arrFields[ipos] : "";
+            ipos++;
             if (str.StartsWith(UtilityIFC.typePrefix))
             {
                 // An unknown enum name throws here, unlike in the proxy parsers.
@@ -72,8 +73,8 @@ namespace ZenviNia.IFC
             // Long name and predefined type are written only for schemas newer than IFC2X3,
             // matching the optional read above.
             return base.STPData()
-                + (mModel.schema != Schema.IFC2X3 ? "," + (mLongName == "$" ? "$" : UtilityIFC.stepPrpFlag + mLongName + UtilityIFC.stepPrpFlag) + ","
-                + UtilityIFC.typePrefix + mPredefinedType.ToString() + UtilityIFC.typePrefix : "");
+                + (mModel.schema != Schema.IFC2X3 ? "," + UtilityIFC.typePrefix + mPredefinedType.ToString() + UtilityIFC.typePrefix + ","
+                + (mLongName == "$" ? "$" : UtilityIFC.stepPrpFlag + mLongName + UtilityIFC.stepPrpFlag) : "");
         }
     }
 }
