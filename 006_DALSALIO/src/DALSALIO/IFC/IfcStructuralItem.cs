@@ -82,8 +82,8 @@ namespace ZenviNia.IFC
             for (int i = 0; i < assignments.Count; i++)
             { IfcRelAssignsToGroup ra = assignments[i] as IfcRelAssignsToGroup; while (ra != null)
                 { IfcStructuralAnalysisModel m = ra.RelatingGroup as IfcStructuralAnalysisModel; if (m != null) { return m; } ra = null; } }
-            // When strict is false the base lookup is still called with strict set to true.
-            return strict ? null : base.FindStructAnalysisModel(true);
+            // When strict is false the base lookup is called with strict set to false as well.
+            return strict ? null : base.FindStructAnalysisModel(false);
         }
 
         public override IfcStructuralAnalysisModel CreateOrFindStructAnalysisModel()
