@@ -88,6 +88,14 @@ namespace Rhino.Geometry
                 c[i] = new Point3d((i & 1) == 0 ? Min.X : Max.X, (i & 2) == 0 ? Min.Y : Max.Y, (i & 4) == 0 ? Min.Z : Max.Z);
             return c;
         }
+        public bool Transform(Transform xform)
+        {
+            if (!IsValid) return false;
+            Point3d[] corners = GetCorners();
+            this = Empty;
+            foreach (Point3d c in corners) Union(xform * c);
+            return true;
+        }
         public override string ToString() { return Min + " - " + Max; }
     }
 

@@ -47,8 +47,8 @@ namespace ZenviNia.Structure.Props
 
 
         /// <summary>
-        /// Breps and the filleted meshes are duplicated. The sharp meshes are not copied, and the
-        /// curve lists are shared with the source, so adding to one list adds to both.
+        /// Breps, meshes and curves are duplicated, and the curve lists are new lists, so the copy
+        /// shares no geometry with the source.
         /// </summary>
         internal GeomXsect(GeomXsect source)
         {
@@ -75,9 +75,11 @@ namespace ZenviNia.Structure.Props
 
             if (source.filletedCappedMesh != null) filletedCappedMesh = source.filletedCappedMesh.DuplicateMesh();
             if (source.filletedOpenMesh != null) filletedOpenMesh = source.filletedOpenMesh.DuplicateMesh();
+            if (source.sharpCappedMesh != null) sharpCappedMesh = source.sharpCappedMesh.DuplicateMesh();
+            if (source.sharpOpenMesh != null) sharpOpenMesh = source.sharpOpenMesh.DuplicateMesh();
 
-            filletedCurves = source.filletedCurves;
-            sharpCurves = source.sharpCurves;
+            filletedCurves = source.filletedCurves == null ? null : source.filletedCurves.Select(c => c.DuplicateCurve()).ToList();
+            sharpCurves = source.sharpCurves == null ? null : source.sharpCurves.Select(c => c.DuplicateCurve()).ToList();
 
             sectionName = source.sectionName;
         }
@@ -333,8 +335,8 @@ namespace ZenviNia.Structure.Props
         /// <summary>
         /// Rotation is about the world X axis, the member axis, through the origin. Each item is
         /// replaced by a rotated duplicate, so objects shared with a copy made by the copy
-        /// constructor are not altered. The curve lists are shared with such a copy, but their
-        /// items are replaced, not changed in place. Pass updateOffsets false only when offsets
+        /// constructor are not altered. The curve list items are replaced, not changed in place.
+        /// Pass updateOffsets false only when offsets
         /// will be recomputed later.
         /// </summary>
         internal bool Rotate(double angle, bool updateOffsets)
@@ -639,9 +641,9 @@ namespace ZenviNia.Structure.Props
             else
             {
                 // With no planar section brep, the first profile curve stands in for the section,
-                // both for the centroid and for the bounding box. An empty curve list reaches here
-                // only if BuildFromCurves ran with no curves, which returns early, so the offsets
-                // stay zero.
+                // both for the centroid and for the bounding box. With no curves, as for a section
+                // built from meshes, the offsets are left as they are.
+                if (filletedCurves == null || filletedCurves.Count == 0) return;
                 AreaMassProperties curveProps = AreaMassProperties.Compute(filletedCurves[0]);
 
                 if (curveProps == null)
@@ -659,8 +661,8 @@ namespace ZenviNia.Structure.Props
             }
 
             // When this flag is set, the geometry itself is moved so its centroid sits at the
-            // origin, and the centroid offset is zeroed. Offsets computed below then use the box
-            // from before the move.
+            // origin, and the centroid offset is zeroed. The box is moved with it, so offsets
+            // computed below match the moved geometry.
             if (Structure.DocModel.Current.mEnabled)
             {
                 // The move is skipped when the centroid is already within the model tolerance,
@@ -669,6 +671,7 @@ namespace ZenviNia.Structure.Props
                 {
                     Transform toCentroid = Transform.Translation(centroidOffset);
                     TransformGeometry(toCentroid);
+                    box.Transform(toCentroid);
                 }
 
                 centroidOffset = new Vector3d(0, 0, 0);
