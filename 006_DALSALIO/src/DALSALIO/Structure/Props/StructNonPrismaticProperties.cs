@@ -124,16 +124,26 @@ namespace ZenviNia.Structure.Props
 
             
             var aMP = MeshingParameters.Minimal;
-            // Each mesh is taken from the first element Mesh.CreateFromBrep returns; a brep that
-            // makes no mesh is not guarded against here.
-            Mesh om1 = br1 == null ? null : Mesh.CreateFromBrep(br1, aMP)[0];
-            Mesh om2 = br4 == null ? null : Mesh.CreateFromBrep(br4, aMP)[0];
-            Mesh om3 = br2 == null ? null : Mesh.CreateFromBrep(br2, aMP)[0];
-            Mesh om4 = br3 == null ? null : Mesh.CreateFromBrep(br3, aMP)[0];
+            // Each mesh joins all the face meshes Mesh.CreateFromBrep returns; a brep that
+            // makes no mesh gives null.
+            Mesh om1 = MeshFromBrep(br1, aMP);
+            Mesh om2 = MeshFromBrep(br4, aMP);
+            Mesh om3 = MeshFromBrep(br2, aMP);
+            Mesh om4 = MeshFromBrep(br3, aMP);
 
             // The argument order differs from the brep build order: br2 (vertical parts) goes
             // first and br1 (outer surface) goes last, in both the mesh group and the brep group.
             this.mGeom = new GeomXsect(this.mName, om3, om2, om4, om1, br2, br4, br3, br1);
+        }
+
+        private static Mesh MeshFromBrep(Brep br, MeshingParameters mp)
+        {
+            if (br == null) return null;
+            Mesh[] ms = Mesh.CreateFromBrep(br, mp);
+            if (ms == null || ms.Length == 0) return null;
+            Mesh m = new Mesh();
+            foreach (Mesh mi in ms) m.Append(mi);
+            return m;
         }
     }
 }
