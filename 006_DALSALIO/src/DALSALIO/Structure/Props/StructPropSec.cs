@@ -114,6 +114,8 @@ namespace ZenviNia.Structure.Props
                 this.mJ = psm.mJ;
                 this.mK1 = psm.mK1;
                 this.mK2 = psm.mK2;
+                this.mM = psm.mM;
+                this.mW = psm.mW;
             }
             /// <remarks/>
             public Section_Analysis(double areaMod, double shear1Mod, double shear2Mod, double JMod, double I1Mod, double I2Mod, double massMod , double weightMod)
@@ -624,6 +626,7 @@ namespace ZenviNia.Structure.Props
         /// <remarks/>
         public StructPropSec(SerializationInfo info, StreamingContext context)
         {
+            init();
             this.initFromFields(getFields(info.GetString(StructureModel.mUserStringKey)));
         }
 
@@ -1175,7 +1178,7 @@ namespace ZenviNia.Structure.Props
                 }
                 // A curve that is not already in the YZ plane through the origin is moved into it.
                 // A curve in the XY plane at zero height is taken as drawn in plan.
-                bool flag4 = Math.Abs(plane.OriginX) > tol || plane.ZAxis.IsParallelTo(Vector3d.XAxis, angleTol) != 0;
+                bool flag4 = Math.Abs(plane.OriginX) > tol || plane.ZAxis.IsParallelTo(Vector3d.XAxis, angleTol) == 0;
                 if (flag4)
                 {
                     bool flag5 = Math.Abs(plane.OriginZ) < tol && plane.ZAxis.IsParallelTo(Vector3d.ZAxis, angleTol) != 0;
@@ -1459,7 +1462,7 @@ namespace ZenviNia.Structure.Props
             bool flag = pathCurve.IsLinear(dtol) && Mesh;
             if (flag)
             {
-                Mesh mesh = this.mSectProps.getMesh( mIP , this.mCap , Fillets);
+                Mesh mesh = this.mSectProps.getMesh( (ip == InsertPoint.UNKNOWN) ? mIP : ip , this.mCap , Fillets);
                 bool flag3 = mesh != null;
                 if (flag3)
                 {
@@ -1574,7 +1577,7 @@ namespace ZenviNia.Structure.Props
                                         {
                                             Curve[] array = Curve.JoinCurves(nakedEdgeCurves, tol);
                                             int num = array.Length;
-                                            bool flag10 = num >= 1;
+                                            bool flag10 = num >= 2;
                                             if (flag10)
                                             {
                                                 list.Add(array[0]);
