@@ -83,9 +83,9 @@ namespace ZenviNia.Structure.Results
                 ref StepNum,
                 ref fx, ref fy, ref fz, ref mx, ref my, ref mz,
                 ref CentX, ref CentY, ref CentZ);
-            // The return code of BaseReact is not checked; only the count is used. Each component
+            // A nonzero return code of BaseReact or a zero count yields no result. Each component
             // falls back to 0 if its array came back empty, and only the first row is kept.
-            if (NumberResults > 0)
+            if (ret == 0 && NumberResults > 0)
                 return new ResultBaseReaction(sCase.Name, GlobalStrings.Base_Reaction, "", fx.Length > 0 ? fx[0] : 0,
                     fy.Length > 0 ? fy[0] : 0, fz.Length > 0 ? fz[0] : 0, mx.Length > 0 ? mx[0] : 0, my.Length > 0 ? my[0] : 0, mz.Length > 0 ? mz[0] : 0
                     , new Point3d(CentX, CentY, CentZ)); //return the first there should only be 1
