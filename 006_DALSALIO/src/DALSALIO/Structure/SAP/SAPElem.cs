@@ -152,7 +152,7 @@ namespace ZenviNia.Structure.SAP
                 for (int n = 1; n < f; n++) {
                     // 1st field is ID.
                     if (strDef[n].StartsWith(" AllowHole", true, System.Globalization.CultureInfo.CurrentCulture)) {
-                        int numN = int.Parse(strDef[n].Substring(10));
+                        int numN = int.Parse(strDef[n].Substring(11));
                         // The hole count resizes the node array before any joint field is read, so
                         // it must come first on the line.
                         surf.mNodes = new int[numN]; // can be more than 4
@@ -162,24 +162,24 @@ namespace ZenviNia.Structure.SAP
                         if (n > f) break;
                     }
                     if (strDef[n].StartsWith(" Joint1=", true, System.Globalization.CultureInfo.CurrentCulture)) {
-                        // The substring starts at index 7, directly after the "=" of the
+                        // The substring starts at index 8, directly after the "=" of the
                         // eight-character " Joint1=" prefix; int.Parse throws on a bad number.
-                        surf.mNodes[0] = int.Parse(strDef[n].Substring(7));
+                        surf.mNodes[0] = int.Parse(strDef[n].Substring(8));
                         n++;
                         if (n > f) break;
                     }
                     if (strDef[n].StartsWith(" Joint2=", true, System.Globalization.CultureInfo.CurrentCulture)) {
-                        surf.mNodes[1] = int.Parse(strDef[n].Substring(7));
+                        surf.mNodes[1] = int.Parse(strDef[n].Substring(8));
                         n++;
                         if (n > f) break;
                     }
                     if (strDef[n].StartsWith(" Joint3=", true, System.Globalization.CultureInfo.CurrentCulture)) {
-                        surf.mNodes[2] = int.Parse(strDef[n].Substring(7));
+                        surf.mNodes[2] = int.Parse(strDef[n].Substring(8));
                         n++;
                         if (n > f) break;
                     }
                     if (strDef[n].StartsWith(" Joint4=", true, System.Globalization.CultureInfo.CurrentCulture)) {
-                        surf.mNodes[3] = int.Parse(strDef[n].Substring(7));
+                        surf.mNodes[3] = int.Parse(strDef[n].Substring(8));
                         n++;
                         if (n > f) break;
                     }
@@ -202,7 +202,7 @@ namespace ZenviNia.Structure.SAP
             for (int iLine = 1; iLine <= lineNumMax; iLine++)
             {
                 // Joints are numbered from 1 in the text while the array is indexed from 0.
-                strOut += " Joint" + iLine + " =" + mNodes[iLine - 1];
+                strOut += " Joint" + iLine + "=" + mNodes[iLine - 1];
             }
             return strOut;
         }
