@@ -91,7 +91,7 @@ namespace ZenviNia.Structure.SAP
                                 string strregion = rc.Attributes["Value"].Value;
                                 foreach (XmlNode e in rc.ChildNodes)
                                 {
-                                    XmlAttribute atttype = e.Attributes["Name"];
+                                    XmlAttribute atttype = (e.Attributes != null) ? e.Attributes["Name"] : null;
                                     if ((atttype != null) && (string.Compare(atttype.Value, "Add_New_Items", true) == 0))
                                     {
                                         foreach (XmlNode e2 in e.ChildNodes)
