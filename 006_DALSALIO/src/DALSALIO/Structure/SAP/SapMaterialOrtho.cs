@@ -33,17 +33,16 @@ namespace ZenviNia.Structure.SAP
         {
             int IntColor = (mColor.IsEmpty) ? -1 : ggBasic.ToRGB(mColor);
             double[] Ex = { this.mE * loadFac / lenFac / lenFac, this.mEy * loadFac / lenFac / lenFac, this.mEz * loadFac / lenFac / lenFac };
-            // The array order x, yz, zx follows the ToString field order. The API reads each array
+            // The Poisson and shear arrays follow the API order 12, 13, 23 (xy, zx, yz). The API reads each array
             // by position.
-            double[] Nu = { this.mNu, this.mνyz, this.mνzx };
+            double[] Nu = { this.mNu, this.mνzx, this.mνyz };
             double[] Alpha = { this.mα, this.mαy, this.mαz };
-            double[] G = { this.mG * loadFac / lenFac / lenFac, this.mGyz * loadFac / lenFac / lenFac, this.mGzx * loadFac / lenFac / lenFac };
+            double[] G = { this.mG * loadFac / lenFac / lenFac, this.mGzx * loadFac / lenFac / lenFac, this.mGyz * loadFac / lenFac / lenFac };
 
             model.PropMaterial.SetMaterial(mName, eMatType.NoDesign, IntColor, mStandard, "");
             model.PropMaterial.SetMPOrthotropic(mName, ref Ex, ref Nu, ref Alpha, ref G, 0);
-            // Option 2 sends ρ as a mass per unit volume. Unlike the isotropic path, it is not
-            // multiplied by gravity or unit factors here.
-            model.PropMaterial.SetWeightAndMass(mName, 2, this.mρ, 0);
+            // Option 2 sends ρ as a mass per unit volume, converted to model units.
+            model.PropMaterial.SetWeightAndMass(mName, 2, this.mρ * loadFac / lenFac / lenFac / lenFac / lenFac, 0);
             return true;
         }
 
