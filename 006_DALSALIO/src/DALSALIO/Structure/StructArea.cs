@@ -65,6 +65,7 @@ namespace ZenviNia.Structure
         internal StructArea(int aID, int propID, Polyline polyline, StructModelBase sapModel) : base(aID)
         {
             this.mPropertyID = propID;
+            this.mModel = sapModel;
             if (polyline != null)
             {
                 this.mPolyline = new Polyline(polyline);
