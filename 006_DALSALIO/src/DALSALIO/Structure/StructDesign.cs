@@ -55,9 +55,12 @@ namespace ZenviNia.Structure
 		/// </summary>
 		internal StructDesign(int id, string name, List<sll.StructList> groups, List<StructLoads.StructLoadCaseCombination> strengthCombos, List<StructLoads.StructLoadCaseCombination> deflectionCombos, List<Objectives> objectives)
 		{
-			// This constructor keeps only the groups and objectives; the ID, name and combo lists
-			// passed in are not stored, so the combo ID lists stay empty.
+			// This constructor stores the ID, name, groups, combo lists and objectives.
+			this.mID = id;
+			this.mName = name;
 			this.mGroupIDs = groups.ConvertAll<int>((sll.StructList grp) => grp.mID);
+			this.mStrengthComboIDs = strengthCombos.ConvertAll<int>((StructLoads.StructLoadCaseCombination cmb) => cmb.mID);
+			this.mDeflectionComboIDs = deflectionCombos.ConvertAll<int>((StructLoads.StructLoadCaseCombination cmb) => cmb.mID);
 			this.mObjectives = objectives;
 		}
 		#endregion
