@@ -213,15 +213,16 @@ namespace ZenviNia.Structure.StructLoads
 
             if (string.Compare(key, "LOAD_TITLE", true) == 0)
             {
-                // Exactly five fields are required: keyword, ID, name, type and bridge flag.
-                if (fields.Length != 5) return null;
+                // At least five fields are required: keyword, ID, name, type and bridge flag;
+                // a name containing spaces spans the middle fields.
+                if (fields.Length < 5) return null;
                 // An unknown type name makes Enum.Parse throw and int.Parse throws on a
                 // non-numeric ID; any value other than "BRIDGE" counts as false.
                 return new StructLoadCase(
                     int.Parse(fields[1]),
-                    fields[2],
-                    (TYPE)Enum.Parse(typeof(TYPE), fields[3]),
-                    (fields[4] == "BRIDGE")
+                    string.Join(" ", fields, 2, fields.Length - 4),
+                    (TYPE)Enum.Parse(typeof(TYPE), fields[fields.Length - 2]),
+                    (fields[fields.Length - 1] == "BRIDGE")
                 );
             }
             return null;        // unrecognised structure, so abort
@@ -241,8 +242,8 @@ namespace ZenviNia.Structure.StructLoads
                 id_out = id_out + " SID " + mSID;
             }
 
-            // The name is written unquoted, so a name containing spaces yields more fields than
-            // parseFields accepts.
+            // The name is written unquoted, so a name containing spaces spans several fields,
+            // which parseFields joins back together.
             return id_out + " " + ID + " " + Name + " "
                 + mType.ToString() + " " + (mBridge ? "BRIDGE" : "NONE");
         }
