@@ -58,13 +58,15 @@ namespace ZenviNia.Structure.StructLoads
         }
 
         /// <summary>
-        /// The copy does not carry over the axis ID or the average flag.
+        /// The copy carries over the axis ID and the average flag.
         /// </summary>
         protected StructLoadDist(StructLoadDist ld) : base(ld)
         {
             this.mDirection = ld.mDirection;
             this.mAxisRef = ld.mAxisRef;
+            this.mAxisID = ld.mAxisID;
             this.mProjected = ld.mProjected;
+            this.mAverage = ld.mAverage;
         }
 
         protected StructLoadDist(string list, int caseID, int axis, bool projected, DIRECTION dir, double load) : this(list, caseID, projected, dir, load)
