@@ -109,7 +109,7 @@ namespace ZenviNia.Structure
 
         /// <summary>
         /// Names are matched without regard to case. Any other string is read as an integer ID and
-        /// throws if it is not numeric. GLASS has no branch, so "GLASS" also goes to int.Parse.
+        /// throws if it is not numeric.
         /// </summary>
         internal static StructMaterial fromTypeName(string str)
         {
@@ -123,6 +123,8 @@ namespace ZenviNia.Structure
             { return new StructMaterial(MaterialTypes.UNDEF); }
             else if (String.Compare(MaterialTypes.TIMBER.ToString(), str, true) == 0)
             { return new StructMaterial(MaterialTypes.TIMBER); }
+            else if (String.Compare(MaterialTypes.GLASS.ToString(), str, true) == 0)
+            { return new StructMaterial(MaterialTypes.GLASS); }
 
             else return new StructMaterial(int.Parse(str), "Material" + str);
         }
@@ -132,9 +134,9 @@ namespace ZenviNia.Structure
         internal static string mapTypeName(string str)
         {
             if (String.Compare("CONC_SHORT", str, true) == 0)
-                return MaterialTypes.STEEL.ToString();
+                return MaterialTypes.CONCRETE.ToString();
             else if (String.Compare("CONC_LONG", str, true) == 0)
-                return MaterialTypes.STEEL.ToString();
+                return MaterialTypes.CONCRETE.ToString();
             else if (String.Compare("Steel_Mat", str, true) == 0 || String.Compare("SteelAlias", str, true) == 0)
                 return MaterialTypes.STEEL.ToString();
             else if (String.Compare("Concrete_01", str, true) == 0 || String.Compare("Conc N/mm2", str, true) == 0)
@@ -142,7 +144,7 @@ namespace ZenviNia.Structure
             else if (String.Compare("Aluminium", str, true) == 0 || String.Compare("AluminiumAlias", str, true) == 0)
                 return MaterialTypes.ALUMINIUM.ToString();
             else if (String.Compare("STEEL", str, true) == 0 || String.Compare("CONCRETE", str, true) == 0)
-                return MaterialTypes.STEEL.ToString();
+                return str.ToUpperInvariant();
             return str;
         }
         public override string ToString()
