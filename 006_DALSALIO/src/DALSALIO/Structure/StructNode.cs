@@ -92,14 +92,14 @@ namespace ZenviNia.Structure
         }
         /// <summary>
         /// The copy duplicates restraint and support rather than sharing them, so that editing the
-        /// copy leaves the source node alone. Both must be non-null here, or Duplicate will throw.
+        /// copy leaves the source node alone. A null restraint or support stays null in the copy.
         /// </summary>
         internal StructNode(StructNode a)
             : base(a)
         {
             this.mModelPt = a.mModelPt;
-            mRestraint = a.mRestraint.Duplicate();
-            mSupportStiffness = a.mSupportStiffness.Duplicate();
+            if (a.mRestraint != null) mRestraint = a.mRestraint.Duplicate();
+            if (a.mSupportStiffness != null) mSupportStiffness = a.mSupportStiffness.Duplicate();
         }
         public StructNode()
         {
