@@ -652,6 +652,7 @@ namespace ZenviNia
 				}
 
 			// Any failure to parse yields user.
+			Units.mStressConversions[(int)Stress.user] = factor;
 			return Units.Stress.user;
 			}
 
@@ -744,7 +745,7 @@ namespace ZenviNia
 			{ 1, 1000000, 1000000000, 1.30795062, 35.3146667, 61023.7441, 1000, 264.172052 };
 
 		internal static double[] mMassConversion =// Multiply kg by this to convert
-			{ 1.0, 1e-3, 1e-6, 1000, 2.20462262185, 9.84207E-4, 6.85401E-2, 6.85218E-5, 5.71004E-6, 6.85218E-2, 5.71004E-3, 2.20462E-3 };
+			{ 1.0, 1e-3, 1e-6, 1000, 2.20462262185, 9.84207E-4, 6.85401E-2, 6.85218E-5, 5.71004E-6, 6.85218E-2, 5.71004E-3, 2.20462E-3, 1.0 };
 
 		/// <summary>
 		/// The entries for Pa and Nm2 are both 1 because the two units are equal. PSF is derived
