@@ -145,11 +145,11 @@ internal class DeformationHingeTable : DatabaseTableBase
             row[StringTable.Lookup(46731)] = control.mImmediateOccupancyPos.ToString();
             row[StringTable.Lookup(46725)] = control.mLifeSafetyPos.ToString();
             row[StringTable.Lookup(46751)] = control.mCollapsePreventionPos.ToString();
-            // The three negative acceptance criteria are filled only when the hinge is symmetric,
+            // The three negative acceptance criteria are filled only when the hinge is non-symmetric,
             // and are empty otherwise.
-            row[StringTable.Lookup(46745)] = control.mIsSymetric ? control.mImmediateOccupancyNeg.ToString() : "";
-            row[StringTable.Lookup(46739)] = control.mIsSymetric ? control.mLifeSafetyNeg.ToString() : "";
-            row[StringTable.Lookup(46765)] = control.mIsSymetric ? control.mCollapsePreventionNeg.ToString() : "";
+            row[StringTable.Lookup(46745)] = !control.mIsSymetric ? control.mImmediateOccupancyNeg.ToString() : "";
+            row[StringTable.Lookup(46739)] = !control.mIsSymetric ? control.mLifeSafetyNeg.ToString() : "";
+            row[StringTable.Lookup(46765)] = !control.mIsSymetric ? control.mCollapsePreventionNeg.ToString() : "";
             row[StringTable.Lookup(46759)] = control.mHyteresisType.ToString();
             // Cleared after the first written point. A skipped symmetric point does not clear it.
             first = false;
