@@ -51,9 +51,8 @@ class RitzLoadCaseTable : DatabaseTableBase
             data[StringTable.Lookup(44267)] = ct.mLoadType.ToString();
             data[StringTable.Lookup(44496)] = loadPattern;
             data[StringTable.Lookup(44519)] = ct.mMaximumCycles.ToString();
-            // Unlike the eigen table, this ratio is formatted with the current culture and not
-            // ggBasic.ni, so the decimal separator can vary between machines.
-            data[StringTable.Lookup(44541)] = ct.mDynamicParRatio.ToString();
+            // As in the eigen table, this ratio is formatted with ggBasic.ni.
+            data[StringTable.Lookup(44541)] = ct.mDynamicParRatio.ToString(ggBasic.ni);
             // Only the first row of a case carries the stiffness and mode-count settings.
             if (first)
             {
