@@ -45,13 +45,13 @@ class FrameHingeAssignTable : DatabaseTableBase
             data[StringTable.Lookup(46831)] = frame.Name;
             data[StringTable.Lookup(46820)] = hinge.mHingeProp.Name.ToString();
             data[StringTable.Lookup(46840)] = hinge.mDistType.ToString();
-            // An absolute location is written unscaled and goes in one column. Any other location
-            // type is multiplied by scale and goes in a different column, so the scaling and the
-            // column choice are the opposite of the bracing tables.
+            // An absolute location is multiplied by scale and goes in one column. Any other location
+            // type is written unscaled and goes in a different column, so the column choice is the
+            // opposite of the bracing tables.
             if (hinge.mDistType == eHingeLocationType.LocationAbsolute)
-                data[StringTable.Lookup(46863)] = hinge.mDistance.ToString(ggBasic.ni);
+                data[StringTable.Lookup(46863)] = (hinge.mDistance * scale).ToString(ggBasic.ni);
             else
-                data[StringTable.Lookup(46855)] = (hinge.mDistance * scale).ToString(ggBasic.ni);
+                data[StringTable.Lookup(46855)] = hinge.mDistance.ToString(ggBasic.ni);
         }
     }
 }
