@@ -40,8 +40,8 @@ class FrameRigidZoneTable : DatabaseTableBase
         TableRow data = AddRow();
         data[StringTable.Lookup(45265)] = frame.Name;
         data[StringTable.Lookup(45286)] = StringTable.Lookup(45308);
-        // The factor is formatted with the current culture, not ggBasic.ni.
-        data[StringTable.Lookup(45303)] = frame.EndOffsets.RigidZoneFactor.ToString();
+        // The factor is formatted with ggBasic.ni.
+        data[StringTable.Lookup(45303)] = frame.EndOffsets.RigidZoneFactor.ToString(ggBasic.ni);
     }
 }
 /// <summary>
