@@ -165,10 +165,10 @@ namespace ZenviNia.Structure.Results
                         results.Add(new SAPResultMaterialListByObject(story, "", objectType, material, weight, unitweight, "", pieces, studs));
                     }
                 }
-                // Takes the first area found for the story and throws if no row for that story
+                // Takes the first area found for the story, or 0 if no row for that story
                 // carried an area value. BuildingStories, StoryAreas and MaterialListResults stay
                 // index-aligned, one entry per story.
-                ret.StoryAreas.Add(storyAreas[0]);
+                ret.StoryAreas.Add(storyAreas.Count > 0 ? storyAreas[0] : 0);
                 ret.MaterialListResults.Add(new SAPResultsSetMaterialListByObject(results, "Material List " + story, message + "\n CaseName:" + version));
             }
             return ret;
