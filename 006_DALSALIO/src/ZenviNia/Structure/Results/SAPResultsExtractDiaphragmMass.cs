@@ -87,7 +87,7 @@ namespace ZenviNia.Structure.Results
                             // this diaphragm. They are compared by vector length across all
                             // diaphragms, and the first vector of equal length wins.
                             double maxmass = m.Max(l => l.Length);
-                            if (maxmass > largestmass.Length)
+                            if (!largestmass.IsValid || maxmass > largestmass.Length)
                                 largestmass = m.First(l => l.Length == maxmass);
                             double minmass = m.Min(l => l.Length);
                             // smallestmass starts Unset, so the first value seen is taken without
