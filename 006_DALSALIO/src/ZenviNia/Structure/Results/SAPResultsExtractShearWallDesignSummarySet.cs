@@ -93,10 +93,9 @@ namespace ZenviNia.Structure.Results
                     designSummary.mBZoneLength.Add(valueLeg.Select(x => x.BZoneLength).ToList());
                     designSummary.mWarnMsg.Add(valueLeg.Select(x => x.WarnMsg).ToList());
                     designSummary.mErrMsg.Add(valueLeg.Select(x => x.ErrMsg).ToList());
-                    // This adds the same summary object once per leg, so pierDesignSummaries holds
-                    // repeated references: a storey with three legs contributes three entries that
-                    // all point at one summary holding all three legs' data.
-                    pierDesignSummaries.Add(designSummary);
+                    // The summary object is added once, on the first leg, so a storey with three
+                    // legs contributes one entry holding all three legs' data.
+                    if (legName == legNames[0]) pierDesignSummaries.Add(designSummary);
 
                     reoSummary.mPierLabel = mPier;
                     reoSummary.mStory = story.Name;
@@ -113,9 +112,9 @@ namespace ZenviNia.Structure.Results
                     reoSummary.mShearAv.Add(valueLeg.Select(x => x.ShearAv).ToList());
                     reoSummary.mWarnMsg.Add(valueLeg.Select(x => x.WarnMsg).ToList());
                     reoSummary.mErrMsg.Add(valueLeg.Select(x => x.ErrMsg).ToList());
-                    // As with the design summary, the storey's reo summary is added once per leg,
+                    // As with the design summary, the storey's reo summary is added once per storey,
                     // and a storey with no legs adds nothing here.
-                    pierReoSummaries.Add(reoSummary);
+                    if (legName == legNames[0]) pierReoSummaries.Add(reoSummary);
                 }
             }
 
