@@ -37,10 +37,9 @@ namespace ZenviNia.Structure.SAP
         }
         public override string ToString()
         {
-            // The labels and values below do not line up: each label is printed next to a
-            // different field's value.
+            // Each label below is printed next to the value of the field it names.
             return "Solution Nature\t" + SolverNature.ToString() + "\tSolution Process Option:\t" + RunProcess.ToString()
-              + "\tNumberAnalysisThreads:\t" + NumberParallelRuns.ToString() + "\tNumberParallelRuns:\t" + MaximumSizeResponseFile.ToString() + "\tMaximumSizeResponseFile:\t" + NumberAnalysisThreads.ToString() + (string.IsNullOrEmpty(StiffnessCaseName) ? "" : "\tStiffness Case:\t" + StiffnessCaseName);
+              + "\tNumberAnalysisThreads:\t" + NumberAnalysisThreads.ToString() + "\tNumberParallelRuns:\t" + NumberParallelRuns.ToString() + "\tMaximumSizeResponseFile:\t" + MaximumSizeResponseFile.ToString() + (string.IsNullOrEmpty(StiffnessCaseName) ? "" : "\tStiffness Case:\t" + StiffnessCaseName);
         }
     }
 }
