@@ -47,7 +47,7 @@ namespace ZenviNia.Structure.SAP
 				location = System.IO.Path.Combine(location, "catalogues");
 			// A Material subfolder is used when it exists. Otherwise the catalogues folder is
 			// used.
-			string directory = System.IO.Path.Combine(location, "Material");
+			string directory = System.IO.Path.Combine(location ?? "", "Material");
 			if (System.IO.Directory.Exists(directory))
 				location = directory;
 			if (System.IO.Directory.Exists(location))
