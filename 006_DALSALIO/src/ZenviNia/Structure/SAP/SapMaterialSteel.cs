@@ -23,7 +23,7 @@ namespace ZenviNia.Structure.SAP
 			model.PropMaterial.SetMaterial(Name, eMatType.Steel, col, mNotes, "");
 			model.PropMaterial.SetMPIsotropic(Name, E * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter, ν, α, 0);
 			// Option 2 means mass per unit volume.
-			model.PropMaterial.SetWeightAndMass(Name, 2, ρ);
+			model.PropMaterial.SetWeightAndMass(Name, 2, ρ * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter / ModelUnits4Meter / ModelUnits4Meter);
 			return true;
 		}
 		public static SapMaterial parseFields(string[] fields)
