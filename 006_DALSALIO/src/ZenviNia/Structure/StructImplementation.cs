@@ -352,7 +352,7 @@ namespace ZenviNia.Structure
 
     public class StructDesign : StructObj
     {
-        internal string DesignCodeName = DesignCode.AISCvASD01.ToString();
+        internal string DesignCodeName = adjust(DesignCode.AISCvASD01);
         internal List<int> ListIds = new List<int>(), StrengthComboIds = new List<int>(), DeflectionComboIds = new List<int>();
         internal List<Objectives> Objectives = new List<Objectives>();
         internal StructDesign(DesignCode dc, List<StructList> l) : base()
@@ -367,8 +367,11 @@ namespace ZenviNia.Structure
             return c.ToString().Replace('_', ' ').Replace('x', '-').Replace('v', '/').Replace('z', ':');
         }
         internal StructDesign(int nextid, string name, List<StructList> l, List<StructLoadCaseCombination> ld, List<StructLoadCaseCombination> lw, List<Objectives> o)
+            : base(nextid, name)
         {
             ListIds = l.ConvertAll(x => x.ID);
+            StrengthComboIds = ld.ConvertAll(x => x.ID);
+            DeflectionComboIds = lw.ConvertAll(x => x.ID);
             Objectives = o;
         }
 
@@ -539,8 +542,8 @@ internal class FrameRelease : StructObj
         // group in field 9.
         if (vals.Count == 11)
         {
-            if (!string.IsNullOrEmpty(vals[10]) && string.Compare(vals[10], "UNDEFINED", true) == 0)
-                int.TryParse(vals[9], out val);
+            if (!string.IsNullOrEmpty(vals[10]) && string.Compare(vals[10], "UNDEFINED", true) != 0)
+                int.TryParse(vals[10], out val);
 
             bool x = false;
             bool y = false;
@@ -562,9 +565,9 @@ internal class FrameRelease : StructObj
                 yy = true;
             if (int.Parse(vals[8]) == 1)
                 zz = true;
-            return new FrameRelease(int.Parse(vals[3]), x, y, z, xx, yy, zz, int.Parse(vals[9]), val) { Name = vals[1] };
+            return new FrameRelease(int.Parse(vals[2]), x, y, z, xx, yy, zz, int.Parse(vals[9]), val) { Name = vals[1] };
         }
-        if (vals.Count > 9 && !string.IsNullOrEmpty(vals[9]) && string.Compare(vals[9], "UNDEFINED", true) == 0)
+        if (vals.Count > 9 && !string.IsNullOrEmpty(vals[9]) && string.Compare(vals[9], "UNDEFINED", true) != 0)
             int.TryParse(vals[9], out val);
 
         // The shorter layout has the index in field 1, the flags in fields 2-7 and the group in
