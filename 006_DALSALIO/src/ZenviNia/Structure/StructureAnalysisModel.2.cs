@@ -22,7 +22,7 @@ namespace ZenviNia.Structure
         internal bool ExtractResults(LicenseLevel licLevel, bool preferAttach, List<Results.ResultsExtract> extractors, List<List<object>> rows, ref string errorMessage)
         {
             // OLE warnings are switched off for the whole extraction and switched back on only
-            // after the loop finishes.
+            // after the loop finishes or when no connection can be made.
             ggBasic.warningsOLE(false);
             cOAPI oapi = EtabsApi;
             if (oapi == null)
@@ -31,6 +31,12 @@ namespace ZenviNia.Structure
                 // The empty path makes ConnectToApplication fall back to DefaultModelPath, and
                 // then to the install folder.
                 ConnectToApplication(licLevel, "", preferAttach, ref strError);
+                if (EtabsApi == null)
+                {
+                    errorMessage = strError;
+                    ggBasic.warningsOLE(true);
+                    return false;
+                }
             }
             double dLengthFactor = 1, dForceFactor = 1;
             // Only the diaphragm mass extractor receives a factor; every other extractor gets unit
@@ -94,6 +100,10 @@ namespace ZenviNia.Structure
                     break;
                 case UNITS.Ton_mm_C:
                     sLength = StringTable.Lookup(4468);
+                    sForce = StringTable.Lookup(4509);
+                    break;
+                case UNITS.Ton_m_C:
+                    sLength = StringTable.Lookup(4415);
                     sForce = StringTable.Lookup(4509);
                     break;
             }
@@ -372,7 +382,7 @@ namespace ZenviNia.Structure
         }
 		internal bool IsConnected()
 		{
-			return EtabsApi.SapModel != null;
+			return EtabsApi != null && EtabsApi.SapModel != null;
 		}
 		internal void ImportFile(string name, bool attach, List<string> strErrors)
         {
@@ -467,6 +477,11 @@ namespace ZenviNia.Structure
                 if (!string.IsNullOrEmpty(strErrors))
                     ggBasic.printMessage(strErrors);
             }
+            if (EtabsApi == null)
+            {
+                ggBasic.warningsOLE(true);
+                return false;
+            }
             return OpenModelFile(_strPath);
         }
 		private bool OpenModelFile(string strPath)
@@ -508,8 +523,10 @@ namespace ZenviNia.Structure
             InitializeModel(eLevel, false, preferAttach, ref strErrors);
             if (!string.IsNullOrEmpty(strErrors))
                 ggBasic.printMessage(strErrors);
-            EtabsApi.SapModel.File.OpenFile(path);
-            ggBasic.printMessage(path + StringTable.Lookup(30468));
+            if (EtabsApi != null && EtabsApi.SapModel.File.OpenFile(path) == 0)
+                ggBasic.printMessage(path + StringTable.Lookup(30468));
+            else
+                ggBasic.printMessage(StringTable.Lookup(29385) + path);
             ggBasic.warningsOLE(true);
         }
         internal void ApplyModifications(List<ModifyModel> mods, ref string strError)
