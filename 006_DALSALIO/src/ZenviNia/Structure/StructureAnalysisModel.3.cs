@@ -36,7 +36,7 @@ namespace ZenviNia.Structure
             double kg = newton / 9.8061 / m / m / m;
             // Stress converts as force over length squared; this value is stored in StressFactor, while the
             // material conversions below build their own factor from ForceFactor and LengthFactor.
-            double pa = m * m;
+            double pa = newton / m / m;
             // ff replaces f for every later import, so each step converts through these reciprocal
             // factors and not through the raw ones from GetScaleFactors.
             ScaleFactors ff = new ScaleFactors() { LengthFactor = m, ForceFactor = newton, MassFactor = kg, StressFactor = pa };
