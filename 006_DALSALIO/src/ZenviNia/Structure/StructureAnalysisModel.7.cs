@@ -77,6 +77,7 @@ namespace ZenviNia.Structure
             result.Add(strings);
 
             int numAreas = ModelRegistry.Areas.Last + 1;
+            strings = new List<string>(numAreas);
             for (int i = 1; i < numAreas; i++)
             {
                 SAPArea area = ModelRegistry.Areas[i];
