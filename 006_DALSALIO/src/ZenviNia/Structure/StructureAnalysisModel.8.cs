@@ -785,14 +785,14 @@ namespace ZenviNia.Structure
 					{
 						if (item2.Status != StructObj.STATUS.EXTERNAL)
 						{
-							// With nothing selected, the SelectedObjects deletes act on no
-							// objects; only the area delete uses Objects.
+							// Every object is selected first, so the SelectedObjects deletes act
+							// on all objects.
 							EtabsApi.SapModel.SelectObj.All(false);
 							EtabsApi.SapModel.PointObj.DeleteLoadForce("", item2.Name, eItemType.SelectedObjects);
 							EtabsApi.SapModel.LoadPatterns.SetSelfWTMultiplier(item2.Name, item2.mSelfWeightMltpr);
 							EtabsApi.SapModel.FrameObj.DeleteLoadDistributed("", item2.Name, eItemType.SelectedObjects);
 							EtabsApi.SapModel.FrameObj.DeleteLoadPoint("", item2.Name, eItemType.SelectedObjects);
-							EtabsApi.SapModel.AreaObj.DeleteLoadUniform("", item2.Name, eItemType.Objects);
+							EtabsApi.SapModel.AreaObj.DeleteLoadUniform("", item2.Name, eItemType.SelectedObjects);
 						}
 						EtabsApi.SapModel.SelectObj.ClearSelection();
 						continue;
