@@ -25,8 +25,8 @@ namespace ZenviNia.Structure
             // caller's options further down.
             StructureAnalysisModel.BakeOptions retryOptions = new StructureAnalysisModel.BakeOptions(options);
             options.ComBake = true;
-            // The shared number format is swapped below and put back only on the success path; the
-            // early validation return and the catch block both leave the swapped format in place.
+            // The shared number format is swapped below and put back on the success path, the
+            // early validation return and in the catch block.
             System.Globalization.NumberFormatInfo nfiOld = ggBasic.ni;
             retryOptions.LicenseLevel = options.LicenseLevel;
             retryOptions.TemplatePath = options.TemplatePath;
@@ -40,7 +40,7 @@ namespace ZenviNia.Structure
             // Validation runs before any model is acquired, so a failed check leaves the target
             // model untouched.
             if (ValidationChecks.Instance.Validate(ref sError) != ValidationChecks.VALIDATE.VALID)
-                { ggBasic.printMessage(sError); return false; }
+                { ggBasic.printMessage(sError); ggBasic.ni = nfiOld; ggBasic.warningsOLE(true); return false; }
             try
                 {
                 bool bLocal = true;
@@ -133,6 +133,8 @@ namespace ZenviNia.Structure
                 if (!string.IsNullOrEmpty(s) && s.Length > 2)
                     { ggBasic.printMessage(s.Substring(2)); }
                 ggBasic.printMessage(StringTable.Lookup(57810) + ex.Message + StringTable.Lookup(57830) + ex.StackTrace + StringTable.Lookup(57830));
+                ggBasic.ni = nfiOld;
+                ggBasic.warningsOLE(true);
                 return false;
                 }
             ggBasic.ni = nfiOld;
@@ -599,7 +601,8 @@ namespace ZenviNia.Structure
             if (gridName.Count > 0)
                 {
                 SelectionTable mOP = new SelectionTable(EtabsApi.SapModel);
-                if (factory.allowedTypes.Contains(mOP.TableKey))
+                bool bSelLoaded = factory.allowedTypes.Contains(mOP.TableKey);
+                if (bSelLoaded)
                     {
                     mOP.LoadRowsFromDatabase();
                     }
@@ -607,10 +610,13 @@ namespace ZenviNia.Structure
                     {
                     ggBasic.printMessage(StringTable.Lookup(53949) + mOP.TableName);
                     }
-                // This table is loaded only when it is available, but the rows are still filtered
-                // and written when it is not.
-                mOP.KeepRowsIn(mOP.GetField(StringTable.Lookup(53388)), gridName);
-                mOP.WriteToDatabase(true);
+                // This table is loaded only when it is available; when it is not, its rows and the
+                // grid lines are skipped.
+                if (bSelLoaded)
+                    {
+                    mOP.KeepRowsIn(mOP.GetField(StringTable.Lookup(53388)), gridName);
+                    mOP.WriteToDatabase(true);
+                    }
                 modNumPts = ModelRegistry.GridLines.Last;
                 HashSet<string> gridNameN = new HashSet<string>();
                 // Grid lines are not filtered by status, and numDone keeps counting the axes, so
@@ -618,7 +624,7 @@ namespace ZenviNia.Structure
                 for (int j2 = 1; j2 <= modNumPts; j2++)
                     {
                     SAPGridLine grid = ModelRegistry.GridLines[j2] as SAPGridLine;
-                    if (grid == null)
+                    if (grid == null || !bSelLoaded)
                         { continue; }
                     ++numDone;
                     string ss = grid.ToString();
