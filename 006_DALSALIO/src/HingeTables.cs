@@ -1,3 +1,4 @@
+using ZenviNia;
 using System.Collections.Generic;
 using ETABSv1;
 using ZenviNia.Structure.SAP;
@@ -95,9 +96,9 @@ internal class DeformationHingeTable : DatabaseTableBase
             row[nameKey] = hinge.Name;
             row[StringTable.Lookup(46523)] = control.mIsSymetric ? StringTable.Lookup(46540) : StringTable.Lookup(46543);
             row[StringTable.Lookup(46536)] = point.Key;
-            // Values are written with the current culture's default double formatting.
-            row[StringTable.Lookup(46530)] = point.Value.X.ToString();
-            row[StringTable.Lookup(46556)] = point.Value.Y.ToString();
+            // Values are written with ggBasic.ni.
+            row[StringTable.Lookup(46530)] = point.Value.X.ToString(ggBasic.ni);
+            row[StringTable.Lookup(46556)] = point.Value.Y.ToString(ggBasic.ni);
 
             // Hinge-wide properties are written on the first row only. Later rows leave those
             // columns unset.
@@ -116,20 +117,20 @@ internal class DeformationHingeTable : DatabaseTableBase
             if (hinge.IsForceHinge())
             {
                 // A scale factor is left empty when the matching yield value is used instead.
-                row[StringTable.Lookup(46603)] = control.mUseYieldForce ? "" : control.mFDPosForSF.ToString();
-                row[StringTable.Lookup(46592)] = control.mUseYieldDisplacement ? "" : control.mFDPosDisSF.ToString();
+                row[StringTable.Lookup(46603)] = control.mUseYieldForce ? "" : control.mFDPosForSF.ToString(ggBasic.ni);
+                row[StringTable.Lookup(46592)] = control.mUseYieldDisplacement ? "" : control.mFDPosDisSF.ToString(ggBasic.ni);
                 // Negative-side factors are also left empty for symmetric hinges. In this force
                 // branch they are filled only when the yield option is on, the reverse of the rule
                 // for positive factors.
-                row[StringTable.Lookup(46612)] = !control.mUseYieldForce || control.mIsSymetric ? "" : control.mFDNegForSF.ToString();
-                row[StringTable.Lookup(46633)] = !control.mUseYieldDisplacement || control.mIsSymetric ? "" : control.mFDNegDisSF.ToString();
+                row[StringTable.Lookup(46612)] = !control.mUseYieldForce || control.mIsSymetric ? "" : control.mFDNegForSF.ToString(ggBasic.ni);
+                row[StringTable.Lookup(46633)] = !control.mUseYieldDisplacement || control.mIsSymetric ? "" : control.mFDNegDisSF.ToString(ggBasic.ni);
             }
             else
             {
-                row[StringTable.Lookup(46783)] = control.mUseYieldForce ? "" : control.mFDPosForSF.ToString();
-                row[StringTable.Lookup(46772)] = control.mUseYieldForce || control.mIsSymetric ? "" : control.mFDNegForSF.ToString();
-                row[StringTable.Lookup(46592)] = control.mUseYieldDisplacement ? "" : control.mFDPosDisSF.ToString();
-                row[StringTable.Lookup(46633)] = control.mUseYieldDisplacement || control.mIsSymetric ? "" : control.mFDNegDisSF.ToString();
+                row[StringTable.Lookup(46783)] = control.mUseYieldForce ? "" : control.mFDPosForSF.ToString(ggBasic.ni);
+                row[StringTable.Lookup(46772)] = control.mUseYieldForce || control.mIsSymetric ? "" : control.mFDNegForSF.ToString(ggBasic.ni);
+                row[StringTable.Lookup(46592)] = control.mUseYieldDisplacement ? "" : control.mFDPosDisSF.ToString(ggBasic.ni);
+                row[StringTable.Lookup(46633)] = control.mUseYieldDisplacement || control.mIsSymetric ? "" : control.mFDNegDisSF.ToString(ggBasic.ni);
             }
 
             row[StringTable.Lookup(46653)] = control.mCarryCapacityIsExtrapolated ? StringTable.Lookup(46663) : StringTable.Lookup(46645);
@@ -139,17 +140,17 @@ internal class DeformationHingeTable : DatabaseTableBase
             // A relative length is written unscaled. An absolute length is multiplied by the
             // length scale, so a length of 0.5 with a scale of 1000 is written as 500.
             if (control.mRelativeLength)
-                row[StringTable.Lookup(46717)] = control.mHingeLength.ToString();
+                row[StringTable.Lookup(46717)] = control.mHingeLength.ToString(ggBasic.ni);
             else
-                row[StringTable.Lookup(46708)] = (control.mHingeLength * lengthScale).ToString();
-            row[StringTable.Lookup(46731)] = control.mImmediateOccupancyPos.ToString();
-            row[StringTable.Lookup(46725)] = control.mLifeSafetyPos.ToString();
-            row[StringTable.Lookup(46751)] = control.mCollapsePreventionPos.ToString();
+                row[StringTable.Lookup(46708)] = (control.mHingeLength * lengthScale).ToString(ggBasic.ni);
+            row[StringTable.Lookup(46731)] = control.mImmediateOccupancyPos.ToString(ggBasic.ni);
+            row[StringTable.Lookup(46725)] = control.mLifeSafetyPos.ToString(ggBasic.ni);
+            row[StringTable.Lookup(46751)] = control.mCollapsePreventionPos.ToString(ggBasic.ni);
             // The three negative acceptance criteria are filled only when the hinge is non-symmetric,
             // and are empty otherwise.
-            row[StringTable.Lookup(46745)] = !control.mIsSymetric ? control.mImmediateOccupancyNeg.ToString() : "";
-            row[StringTable.Lookup(46739)] = !control.mIsSymetric ? control.mLifeSafetyNeg.ToString() : "";
-            row[StringTable.Lookup(46765)] = !control.mIsSymetric ? control.mCollapsePreventionNeg.ToString() : "";
+            row[StringTable.Lookup(46745)] = !control.mIsSymetric ? control.mImmediateOccupancyNeg.ToString(ggBasic.ni) : "";
+            row[StringTable.Lookup(46739)] = !control.mIsSymetric ? control.mLifeSafetyNeg.ToString(ggBasic.ni) : "";
+            row[StringTable.Lookup(46765)] = !control.mIsSymetric ? control.mCollapsePreventionNeg.ToString(ggBasic.ni) : "";
             row[StringTable.Lookup(46759)] = control.mHyteresisType.ToString();
             // Cleared after the first written point. A skipped symmetric point does not clear it.
             first = false;

@@ -49,7 +49,7 @@ class PointSpringTable : DatabaseTableBase
                     // Direction text is a sign lookup, negative or positive, followed by the
                     // direction name.
                     data[StringTable.Lookup(40651)] = (link.mNegativeDirc ? StringTable.Lookup(40640) : StringTable.Lookup(40642)) + link.mDirection.ToString();
-                    data[StringTable.Lookup(40670)] = link.mAngle.ToString();
+                    data[StringTable.Lookup(40670)] = link.mAngle.ToString(ggBasic.ni);
                     // The spring type and the six stiffnesses go only on the first link row of
                     // each spring. The following rows add only link data.
                     if (i == 0)

@@ -149,7 +149,7 @@ namespace ZenviNia.Structure.SAP
                     row[StringTable.Lookup(18520)] = ProjectContext.ModelRegistry.Constraints.getByID(target.Diaphragm).Name;
                     // The override length is scaled by SF. Numbers here use culture-dependent
                     // ToString, unlike the wind export.
-                    row[StringTable.Lookup(36202)] = (target.OverwriteLength * SF).ToString();
+                    row[StringTable.Lookup(36202)] = (target.OverwriteLength * SF).ToString(ggBasic.ni);
                     if (i == 0)
                     {
                         // Every true flag maps to one lookup string and every false flag to
@@ -161,11 +161,11 @@ namespace ZenviNia.Structure.SAP
                         row[StringTable.Lookup(35952)] = mYDir ? StringTable.Lookup(35823) : StringTable.Lookup(18501);
                         row[StringTable.Lookup(35979)] = mYDirPosEcc ? StringTable.Lookup(35823) : StringTable.Lookup(18501);
                         row[StringTable.Lookup(36007)] = mYDirNegEcc ? StringTable.Lookup(35823) : StringTable.Lookup(18501);
-                        row[StringTable.Lookup(36165)] = mEccentricity.ToString();
+                        row[StringTable.Lookup(36165)] = mEccentricity.ToString(ggBasic.ni);
                         row[StringTable.Lookup(36188)] = topStoryName;
                         row[StringTable.Lookup(36179)] = bottomStoryName;
-                        row[StringTable.Lookup(36192)] = mBaseShearCoeff.ToString();
-                        row[StringTable.Lookup(36310)] = mBuildingHeightExp.ToString();
+                        row[StringTable.Lookup(36192)] = mBaseShearCoeff.ToString(ggBasic.ni);
+                        row[StringTable.Lookup(36310)] = mBuildingHeightExp.ToString(ggBasic.ni);
                     }
                 }
             }
@@ -180,11 +180,11 @@ namespace ZenviNia.Structure.SAP
                 row[StringTable.Lookup(35952)] = mYDir ? StringTable.Lookup(35823) : StringTable.Lookup(18501);
                 row[StringTable.Lookup(35979)] = mYDirPosEcc ? StringTable.Lookup(35823) : StringTable.Lookup(18501);
                 row[StringTable.Lookup(36007)] = mYDirNegEcc ? StringTable.Lookup(35823) : StringTable.Lookup(18501);
-                row[StringTable.Lookup(36165)] = mEccentricity.ToString();
+                row[StringTable.Lookup(36165)] = mEccentricity.ToString(ggBasic.ni);
                 row[StringTable.Lookup(36188)] = topStoryName;
                 row[StringTable.Lookup(36179)] = bottomStoryName;
-                row[StringTable.Lookup(36192)] = mBaseShearCoeff.ToString();
-                row[StringTable.Lookup(36310)] = mBuildingHeightExp.ToString();
+                row[StringTable.Lookup(36192)] = mBaseShearCoeff.ToString(ggBasic.ni);
+                row[StringTable.Lookup(36310)] = mBuildingHeightExp.ToString(ggBasic.ni);
             }
             // The rows reach the model only through this write. Rows added to the table after this
             // point would not be saved.
@@ -503,25 +503,25 @@ namespace ZenviNia.Structure.SAP
             if (!double.IsNaN(Cpw) || !double.IsNaN(Cpl))
             {
                 row[StringTable.Lookup(44779)] = StringTable.Lookup(44772);
-                row[StringTable.Lookup(44768)] = Cpw.ToString();
-                row[StringTable.Lookup(44792)] = Cpl.ToString();
+                row[StringTable.Lookup(44768)] = Cpw.ToString(ggBasic.ni);
+                row[StringTable.Lookup(44792)] = Cpl.ToString(ggBasic.ni);
             }
             row[StringTable.Lookup(44784)] = ASCECase == 0 ? "All" : ASCECase.ToString();
-            row[StringTable.Lookup(44828)] = ExposureCoefficientOne.ToString();
-            row[StringTable.Lookup(44825)] = ExposureCoefficientTwo.ToString();
-            row[StringTable.Lookup(44822)] = WindSpeed.ToString();
+            row[StringTable.Lookup(44828)] = ExposureCoefficientOne.ToString(ggBasic.ni);
+            row[StringTable.Lookup(44825)] = ExposureCoefficientTwo.ToString(ggBasic.ni);
+            row[StringTable.Lookup(44822)] = WindSpeed.ToString(ggBasic.ni);
             // Exposure is written as the enum member's name: B, C or D.
             row[StringTable.Lookup(44844)] = Exposure.ToString();
             // GroundElevationFactor, Kzt, GustFactor and Kd are written unscaled, using
             // culture-dependent number formatting.
-            row[StringTable.Lookup(44836)] = GroundElevationFactor.ToString();
-            row[StringTable.Lookup(44856)] = Kzt.ToString();
-            row[StringTable.Lookup(44874)] = GustFactor.ToString();
-            row[StringTable.Lookup(44902)] = Kd.ToString();
+            row[StringTable.Lookup(44836)] = GroundElevationFactor.ToString(ggBasic.ni);
+            row[StringTable.Lookup(44856)] = Kzt.ToString(ggBasic.ni);
+            row[StringTable.Lookup(44874)] = GustFactor.ToString(ggBasic.ni);
+            row[StringTable.Lookup(44902)] = Kd.ToString(ggBasic.ni);
             // Fields not written here include TopZ, BottomZ, CeWindward, CeLeeward, Terrain and
             // UserExposure. Changing them has no effect on the exported row.
-            row[StringTable.Lookup(44899)] = SolidGrossRatio.ToString();
-            row[StringTable.Lookup(44920)] = DirAngle.ToString();
+            row[StringTable.Lookup(44899)] = SolidGrossRatio.ToString(ggBasic.ni);
+            row[StringTable.Lookup(44920)] = DirAngle.ToString(ggBasic.ni);
             table.WriteToDatabase(true);
             return true;
         }

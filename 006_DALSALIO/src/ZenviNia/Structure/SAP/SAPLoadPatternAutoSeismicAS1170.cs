@@ -104,23 +104,22 @@ namespace ZenviNia.Structure.SAP
          param["YDIR"] = mYDir ? "YES" : "NO"; 
          param["YPOSDIR"] = mYDirPosEcc ? "YES" : "NO"; 
          param["YNEGDIR"] = mYDirNegEcc ? "YES" : "NO"; 
-         param["ECC"] = mEccentricity.ToString();
+         param["ECC"] = mEccentricity.ToString(ggBasic.ni);
          param["STORY_TOP"] = topStory;
          param["STORY_BOT"] = end;
          // Enum names become table text by replacing underscores with spaces, e.g. User_Defined
          // becomes "User Defined".
          param["PERIOD_TYPE"] = PeriodMode.ToString().Replace('_', ' ');
          // Written even when the period mode is not approximate.
-         param["KT"] = PeriodFactor.ToString();
+         param["KT"] = PeriodFactor.ToString(ggBasic.ni);
          // Unlike the NZS and UBC patterns, the user period is written whatever the period mode,
          // so 0 is sent when it is unset.
-         param["USER_PERIOD"] = mUserT.ToString();
+         param["USER_PERIOD"] = mUserT.ToString(ggBasic.ni);
          param["SITE_CLASS"] = Site.ToString();
-         // ToString uses the current culture, so a comma decimal separator can reach the table.
-         param["KP"] = ProbabilityFactor.ToString();
-         param["Z"] = Z.ToString();
-         param["SP"] = Sp.ToString();
-         param["DUCT_FACTOR"] = DuctilityFactor.ToString();
+         param["KP"] = ProbabilityFactor.ToString(ggBasic.ni);
+         param["Z"] = Z.ToString(ggBasic.ni);
+         param["SP"] = Sp.ToString(ggBasic.ni);
+         param["DUCT_FACTOR"] = DuctilityFactor.ToString(ggBasic.ni);
          // Returns true without checking the result of the write.
          aw.WriteToDatabase(true);
          return true;

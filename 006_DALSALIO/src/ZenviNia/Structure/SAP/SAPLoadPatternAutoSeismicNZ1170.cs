@@ -100,21 +100,21 @@ namespace ZenviNia.Structure.SAP
          param["YDIR"] = mYDir ? "YES" : "NO"; 
          param["YPOSDIR"] = mYDirPosEcc ? "YES" : "NO"; 
          param["YNEGDIR"] = mYDirNegEcc ? "YES" : "NO"; 
-         param["ECC"] = mEccentricity.ToString();
+         param["ECC"] = mEccentricity.ToString(ggBasic.ni);
          param["STORY_TOP"] = topStory;
          param["STORY_BOT"] = end;
          param["PERIOD_TYPE"] = PeriodMode.ToString().Replace('_', ' ');
          // The user period is sent only in User_Defined mode and is left empty otherwise, so a
          // stale mUserT is not used.
-         param[StringTable.Lookup(22090)] = PeriodMode == PeriodFlag.User_Defined ? mUserT.ToString() : "";
+         param[StringTable.Lookup(22090)] = PeriodMode == PeriodFlag.User_Defined ? mUserT.ToString(ggBasic.ni) : "";
          param["SITE_CLASS"] = Site.ToString();
-         param["Z"] = mZ.ToString();
+         param["Z"] = mZ.ToString(ggBasic.ni);
          // mR is written to the return period column Rmu.
-         param["Rmu"] = mR.ToString();
-         param["NF_DISTANCE"] = mDistance.ToString();
+         param["Rmu"] = mR.ToString(ggBasic.ni);
+         param["NF_DISTANCE"] = mDistance.ToString(ggBasic.ni);
          // mSp is written to the Sp column.
-         param["Sp"] = mSp.ToString();
-         param["DUCT_FACTOR"] = mDuctilityFactor.ToString();
+         param["Sp"] = mSp.ToString(ggBasic.ni);
+         param["DUCT_FACTOR"] = mDuctilityFactor.ToString(ggBasic.ni);
          // Writes the table and reports success regardless of the outcome.
          aw.WriteToDatabase(true);
          return true;

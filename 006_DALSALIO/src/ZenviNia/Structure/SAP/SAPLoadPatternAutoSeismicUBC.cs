@@ -124,39 +124,39 @@ namespace ZenviNia.Structure.SAP
          param["YDIR"] = mYDir ? "YES" : "NO"; 
          param["YPOSDIR"] = mYDirPosEcc ? "YES" : "NO"; 
          param["YNEGDIR"] = mYDirNegEcc ? "YES" : "NO"; 
-         param["ECC"] = mEccentricity.ToString();
+         param["ECC"] = mEccentricity.ToString(ggBasic.ni);
          param["STORY_TOP"] = topStory;
          param["STORY_BOT"] = end;
          param["PERIOD_TYPE"] = PeriodMode.ToString().Replace('_', ' ');
-         param["CT"] = mCT.ToString();
+         param["CT"] = mCT.ToString(ggBasic.ni);
          // Empty unless the period mode is User_Defined.
-         param["USER_PERIOD"] = PeriodMode == PeriodFlag.User_Defined ? mUserT.ToString() : "";
+         param["USER_PERIOD"] = PeriodMode == PeriodFlag.User_Defined ? mUserT.ToString(ggBasic.ni) : "";
          param["SEISMC_COEFF"] = mSeismicCoeffFlagPerCode ? "YES" : "NO";
          // In per-code mode the soil type and zone factor are written, and the zone factor also
          // fills the CA and CV columns, so mCa and mCv are not written.
          if(mSeismicCoeffFlagPerCode)
          {
             param["SOIL"] = mSoilProfileType.ToString();
-            param["Z"] = mSeismicZoneFactor.ToString();
-            param[StringTable.Lookup(22033)] = mSeismicZoneFactor.ToString();
-            param["CA"] = mSeismicZoneFactor.ToString();
-            param["CV"] = mSeismicZoneFactor.ToString();
+            param["Z"] = mSeismicZoneFactor.ToString(ggBasic.ni);
+            param[StringTable.Lookup(22033)] = mSeismicZoneFactor.ToString(ggBasic.ni);
+            param["CA"] = mSeismicZoneFactor.ToString(ggBasic.ni);
+            param["CV"] = mSeismicZoneFactor.ToString(ggBasic.ni);
          }
          else
          {
             // In user mode only CA and CV are written, and SOIL and Z are left out.
-            param["CA"] = mCa.ToString();
-            param["CV"] = mCv.ToString();
+            param["CA"] = mCa.ToString(ggBasic.ni);
+            param["CV"] = mCv.ToString(ggBasic.ni);
          }
          // Near-source inputs are written in both modes; NFACTOR selects which of them the table
          // uses.
          param["NFACTOR"] = mNearSourceFlagPerCode ? "YES" : "NO";
          param["SRCTYPE"] = mSourceType.ToString();
-         param["SDIST"] = mDistanceToSource.ToString();
-         param["MANUAL_NA"] = mNa.ToString(); ;
-         param["MANUAL_NV"] = mNv.ToString();
-         param["I"] = mImportance.ToString();
-         param["RWX"] = mR.ToString();
+         param["SDIST"] = mDistanceToSource.ToString(ggBasic.ni);
+         param["MANUAL_NA"] = mNa.ToString(ggBasic.ni); ;
+         param["MANUAL_NV"] = mNv.ToString(ggBasic.ni);
+         param["I"] = mImportance.ToString(ggBasic.ni);
+         param["RWX"] = mR.ToString(ggBasic.ni);
          // The write result is ignored and the method always returns true.
          aw.WriteToDatabase(true);
          return true;

@@ -67,9 +67,9 @@ namespace ZenviNia.Structure.SAP
 						return false;
 					}
 					TableRow ifqpt = h.FindRow(StringTable.Lookup(22284), Name);
-					// Values are written as text in the current culture's number format.
-					ifqpt["ShrinkBase"] = td.RelativeHumidity.ToString();
-					ifqpt["ShrinkStart"] = td.ShrinkageStart.ToString();
+					// Values are written as text with ggBasic.ni.
+					ifqpt["ShrinkBase"] = td.RelativeHumidity.ToString(ggBasic.ni);
+					ifqpt["ShrinkStart"] = td.ShrinkageStart.ToString(ggBasic.ni);
 					// For example, class N is written as "CEMENT_CLASS_N".
 					ifqpt["CementMnemonic"] = "CEMENT_CLASS_"+td.mCementClass.ToString();
 					// This table is applied before the second table is loaded.
