@@ -15,16 +15,16 @@ namespace ZenviNia.Structure.SAP
 		{
 			int col = mColor.IsEmpty ? -1 : ggBasic.ToRGB(mColor);
 			model.PropMaterial.SetMaterial(Name, eMatType.NoDesign, col, mNotes, "");
-			// The arrays are ordered x, y, z, and the shear moduli xy, yz, zx, because the model
-			// reads them in that order.
+			// The moduli are ordered x, y, z; the Poisson ratios and shear moduli follow the API
+			// order 12, 13, 23 (xy, zx, yz).
 			double[] E = new double[] { this.E * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter, mEy * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter, mEz * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter };
-			double[] ν = new double[] { this.ν, mνyz, mνzx };
-			double[] G = new double[] { this.G * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter, mGyz * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter, mGzx * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter };
+			double[] ν = new double[] { this.ν, mνzx, mνyz };
+			double[] G = new double[] { this.G * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter, mGzx * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter, mGyz * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter };
 			double[] alpha = new double[] { α, mαy, mαz };
 			model.PropMaterial.SetMPOrthotropic(Name, ref E, ref ν, ref alpha, ref G);
 			// Option 2 means mass per unit volume, unlike the weight option used for isotropic
 			// materials.
-			model.PropMaterial.SetWeightAndMass(Name, 2, ρ * ModelForce4Newton);
+			model.PropMaterial.SetWeightAndMass(Name, 2, ρ * ModelForce4Newton / ModelUnits4Meter / ModelUnits4Meter / ModelUnits4Meter / ModelUnits4Meter);
 			return true;
 		}
 	}
