@@ -36,7 +36,7 @@ namespace ZenviNia.Tests
         /// <summary>
         /// Solves comp on a new document, with the given input values (null leaves an input as it is).
         /// </summary>
-        static T Solve<T>(T comp, params object[] inputs) where T : GH_Component
+        internal static T Solve<T>(T comp, params object[] inputs) where T : GH_Component
         {
             Rhino.RhinoDoc.Create();
             valroLixUtil.LicenseSuppression = true;
@@ -60,7 +60,7 @@ namespace ZenviNia.Tests
             return comp;
         }
 
-        static List<IGH_Goo> Out(GH_Component c, int i) { return c.Params.Output[i].VolatileData.AllData(true).ToList(); }
+        internal static List<IGH_Goo> Out(GH_Component c, int i) { return c.Params.Output[i].VolatileData.AllData(true).ToList(); }
 
         static string Errors(GH_Component c) { return string.Join(" ", c.RuntimeMessages(GH_RuntimeMessageLevel.Error)); }
 
@@ -219,6 +219,11 @@ namespace ZenviNia.Tests
             Assert.Equal(new[] { "A", "B" }, Out(d, 4).Select(g => ((GH_String)g).Value));
             Run(new ggCreateReferencePlane(), 3000.0);
             Assert.Equal(3000 * GGRhino.GGRhino.mScaleFromCAD, Model.GridPlanes.Single().mElevation, 9);
+            // Each storey goes where it is wired in.
+            var lower = new BuildingStory(1, "L1", 3); var upper = new BuildingStory(2, "L2", 6);
+            var axis = (SAPGridAxis)((GH_StructAxis)Out(Solve(new ggCreateGridSystem(), "G2", Plane.WorldXY, new GH_Storey(lower), new GH_Storey(upper)), 0).Single()).Value;
+            Assert.Same(lower, axis.mLowerStory);
+            Assert.Same(upper, axis.mUpperStory);
         }
 
         [Fact]
@@ -286,6 +291,9 @@ namespace ZenviNia.Tests
             var c = Solve(new ggMassSource(), "MS1", null, null, null, null, null, null, null, null, new GH_LoadCase(new SAPLoadPattern(1, "Dead", SAPLoadPattern.LOADTYPE.DEAD, 1)), 1.0);
             c.Solve();
             Assert.Equal("MS1", Model.MassSources.Single().Name);
+            // The pattern and factor lists may be left unconnected.
+            Solve(new ggMassSource(), "MS2");
+            Assert.Equal("MS2", Model.MassSources.Single().Name);
         }
 
         [Fact]

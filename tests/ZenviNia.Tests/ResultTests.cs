@@ -181,6 +181,10 @@ namespace ZenviNia.Tests
             int l2 = r.BuildingStories.IndexOf("L2");
             Assert.Equal(20, r.StoryAreas[l2]);
             Assert.Equal("Beam", Assert.Single(r.MaterialListResults[l2].MaterialListResults).ObjectType);
+            // Decomposed, each storey's branch holds its own list.
+            var d = ComponentTests.Solve(new ZenviNia.GH.Structure.fensaNoMaterialListByStoryDecompose(), new ZenviNia.GH.Structure.GH_ResultSetMaterialListByStory(r));
+            Assert.Equal(r.BuildingStories.Select(st => st == "L2" ? "Beam" : "Column"),
+                ComponentTests.Out(d, 2).Select(x => ((ZenviNia.GH.Structure.GH_ResultSetMaterialListObject)x).Value.MaterialListResults.Single().ObjectType));
         }
 
         [Fact]
