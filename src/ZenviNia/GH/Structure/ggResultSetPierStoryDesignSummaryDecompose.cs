@@ -63,8 +63,8 @@ namespace ZenviNia.GH.Structure {
                 GH_Structure<GH_Number> ghLeftLimit = new GH_Structure<GH_Number>();
                 GH_Structure<GH_Number> ghRightLimit = new GH_Structure<GH_Number>();
                 GH_Structure<GH_Number> ghCDepthLeft = new GH_Structure<GH_Number>();
-                GH_Structure<GH_Number> ghCDepthRight = new GH_Structure<GH_Number>();
                 GH_Structure<GH_Number> ghCDepthLimitLeft = new GH_Structure<GH_Number>();
+                GH_Structure<GH_Number> ghCDepthRight = new GH_Structure<GH_Number>();
                 GH_Structure<GH_Number> ghCDepthLimitRight = new GH_Structure<GH_Number>();
                 GH_Structure<GH_Number> ghDemand = new GH_Structure<GH_Number>();
                 GH_Structure<GH_Number> ghCapacity = new GH_Structure<GH_Number>();
@@ -88,8 +88,8 @@ namespace ZenviNia.GH.Structure {
                     ghLeftLimit.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(7).AppendElement(i));
                     ghRightLimit.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(8).AppendElement(i));
                     ghCDepthLeft.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(9).AppendElement(i));
-                    ghCDepthRight.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(10).AppendElement(i));
-                    ghCDepthLimitLeft.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(11).AppendElement(i));
+                    ghCDepthLimitLeft.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(10).AppendElement(i));
+                    ghCDepthRight.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(11).AppendElement(i));
                     ghCDepthLimitRight.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(12).AppendElement(i));
                     ghDemand.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(13).AppendElement(i));
                     ghCapacity.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(14).AppendElement(i));
@@ -113,8 +113,8 @@ namespace ZenviNia.GH.Structure {
                 DA.SetDataTree(7, ghLeftLimit);
                 DA.SetDataTree(8, ghRightLimit);
                 DA.SetDataTree(9, ghCDepthLeft);
-                DA.SetDataTree(10, ghCDepthRight);
-                DA.SetDataTree(11, ghCDepthLimitLeft);
+                DA.SetDataTree(10, ghCDepthLimitLeft);
+                DA.SetDataTree(11, ghCDepthRight);
                 DA.SetDataTree(12, ghCDepthLimitRight);
                 DA.SetDataTree(13, ghDemand);
                 DA.SetDataTree(14, ghCapacity);
