@@ -282,10 +282,21 @@ namespace ZenviNia.Structure.Props
             Brep brep = mesh == null ? GetBrep(ip, cap, fillets) : null;
             if (brep == null)
                 return mesh;
-            mesh = new Mesh();
-            foreach (Mesh m in Mesh.CreateFromBrep(brep, MeshingParameters.Minimal) ?? new Mesh[0])
-                mesh.Append(m);
-            return mesh;
+            return MeshFromBrep(brep, MeshingParameters.Minimal) ?? new Mesh();
+        }
+
+        /// <summary>
+        /// One mesh joining the face meshes Mesh.CreateFromBrep gives; null for a null brep or one
+        /// that makes no mesh.
+        /// </summary>
+        protected static Mesh MeshFromBrep(Brep br, MeshingParameters mp)
+        {
+            if (br == null) return null;
+            Mesh[] ms = Mesh.CreateFromBrep(br, mp);
+            if (ms == null || ms.Length == 0) return null;
+            Mesh m = new Mesh();
+            foreach (Mesh mi in ms) m.Append(mi);
+            return m;
         }
 
         internal double getDepth() { return _depth; }

@@ -135,15 +135,5 @@ namespace ZenviNia.Structure.Props
             // first and br1 (outer surface) goes last, in both the mesh group and the brep group.
             this.mGeom = new GeomXsect(this.mName, om3, om2, om4, om1, br2, br4, br3, br1);
         }
-
-        private static Mesh MeshFromBrep(Brep br, MeshingParameters mp)
-        {
-            if (br == null) return null;
-            Mesh[] ms = Mesh.CreateFromBrep(br, mp);
-            if (ms == null || ms.Length == 0) return null;
-            Mesh m = new Mesh();
-            foreach (Mesh mi in ms) m.Append(mi);
-            return m;
-        }
     }
 }
