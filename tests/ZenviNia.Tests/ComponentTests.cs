@@ -376,6 +376,16 @@ namespace ZenviNia.Tests
             int colour = 0;
             Assert.Equal(0, sm.PropFrame.GetRectangle("B1", ref file, ref mat, ref t3, ref t2, ref colour, ref notes, ref g));
             Assert.Equal(new object[] { 255 << 16, "Edge beam", guid }, new object[] { colour, notes, g });
+            // The older variant's insert point input keeps the enum value it shows.
+            var old = Solve(new ggFramePropertyParametersSS_OBSOLETE());
+            Assert.Equal(SAPSect.Cardinal.CENTROID, ((GH_StructPropSecParams)Out(old, 0).Single()).Value.mCardinal);
+        }
+
+        [Fact]
+        public void J21_AShellLayerKeepsItsShellType()
+        {
+            var c = Solve(new ggCreateShellPropLayer(), "L1", 0.0, 200.0, (int)SapShellMaterialLayer.ShellType.Membrane, null, "C30");
+            Assert.Equal(SapShellMaterialLayer.ShellType.Membrane, ((GH_ShellMaterialLayer)Out(c, 0).Single()).Value.Type);
         }
 
         [Fact]

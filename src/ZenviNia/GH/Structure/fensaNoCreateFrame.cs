@@ -94,11 +94,12 @@ namespace ZenviNia.GH.Structure
                     return;
                 else
                     p2 = p;
-                // cogA is the reference point used to derive the orientation point. When either
-                // end is a node ID, p1 or p2 stays Unset, so cogA stays at the origin. For
-                // example, ends (0,0,0) and (4,2,6) give (2,1,3).
-                if (p1.IsValid && p2.IsValid)
-                    cogA = new Point3d((p1.X + p2.X) / 2, (p1.Y + p2.Y) / 2, (p1.Z + p2.Z) / 2);
+                // cogA is the reference point used to derive the orientation point, the middle of
+                // the two ends, a node ID standing for its node's point. For example, ends
+                // (0,0,0) and (4,2,6) give (2,1,3).
+                Point3d e1 = valroLixUtil.endPoint(nodeId1, p1), e2 = valroLixUtil.endPoint(nodeId2, p2);
+                if (e1.IsValid && e2.IsValid)
+                    cogA = new Point3d((e1.X + e2.X) / 2, (e1.Y + e2.Y) / 2, (e1.Z + e2.Z) / 2);
             }
             else
             {

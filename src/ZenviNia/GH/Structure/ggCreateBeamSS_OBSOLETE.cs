@@ -89,9 +89,10 @@ namespace ZenviNia.GH.Structure {
 				} else
 					return;
 			}
-			// Orientation surfaces and vectors are measured from the element's midpoint. With two
-			// nodes given by ids the points are Unset, so the origin is used instead.
-			Point3d cc = c == null ? (node.IsValid && node2.IsValid ? new Point3d((node.X + node2.X) / 2, (node.Y + node2.Y) / 2, (node.Z + node2.Z) / 2) : Point3d.Origin) : c.PointAt(c.Domain.Mid);
+			// Orientation surfaces and vectors are measured from the element's midpoint, an end
+			// given by id standing for its node's point.
+			Point3d e1 = valroLixUtil.endPoint(nodeID, node), e2 = valroLixUtil.endPoint(node2ID, node2);
+			Point3d cc = c == null ? (e1.IsValid && e2.IsValid ? new Point3d((e1.X + e2.X) / 2, (e1.Y + e2.Y) / 2, (e1.Z + e2.Z) / 2) : Point3d.Origin) : c.PointAt(c.Domain.Mid);
 			if (DA.GetData(3, ref gkOrientation)) {
 				Brep br = null;
 				Surface srf = null;

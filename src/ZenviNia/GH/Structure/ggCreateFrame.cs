@@ -87,9 +87,8 @@ namespace ZenviNia.GH.Structure
             else
               return;
           }
-          // The midpoint is the reference for surface and vector orientation. It stays at the
-          // origin when either end is given by node ID, because only two explicit points can be
-          // averaged.
+          // The midpoint is the reference for surface and vector orientation. An end given by
+          // node ID stands for its node's point.
           Point3d Midpoint = new Point3d();
           if (crvCL != null)
           {
@@ -110,8 +109,9 @@ namespace ZenviNia.GH.Structure
                 pB = pt;
               else
                 return;
-              if (pA.IsValid && pB.IsValid)
-                Midpoint = new Point3d((pA.X + pB.X) / 2, (pA.Y + pB.Y) / 2, (pA.Z + pB.Z) / 2);
+              Point3d eA = valroLixUtil.endPoint(iNodIDA, pA), eB = valroLixUtil.endPoint(iNodIDB, pB);
+              if (eA.IsValid && eB.IsValid)
+                Midpoint = new Point3d((eA.X + eB.X) / 2, (eA.Y + eB.Y) / 2, (eA.Z + eB.Z) / 2);
             }
             else
               return;

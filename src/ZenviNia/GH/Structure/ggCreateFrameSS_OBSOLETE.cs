@@ -83,8 +83,8 @@ namespace ZenviNia.GH.Structure
           else
             return;
         }
-        // Stays at the origin unless a curve or two explicit points are given, which affects
-        // surface and vector orientation.
+        // The reference for surface and vector orientation: the curve's middle, or the middle of
+        // the two ends, an end given by node ID standing for its node's point.
         Point3d Midpoint = new Point3d();
         if (crvCL != null)
         {
@@ -103,8 +103,9 @@ namespace ZenviNia.GH.Structure
               pB = pt;
             else
               return;
-            if (pA.IsValid && pB.IsValid)
-              Midpoint = new Point3d((pA.X + pB.X) / 2, (pA.Y + pB.Y) / 2, (pA.Z + pB.Z) / 2);
+            Point3d eA = valroLixUtil.endPoint(iNodIDA, pA), eB = valroLixUtil.endPoint(iNodIDB, pB);
+            if (eA.IsValid && eB.IsValid)
+              Midpoint = new Point3d((eA.X + eB.X) / 2, (eA.Y + eB.Y) / 2, (eA.Z + eB.Z) / 2);
           }
           else
             return;

@@ -57,11 +57,11 @@ namespace ZenviNia.GH.Structure
 
         int t = 0;
         int np = 0;
+        SapShellMaterialLayer.ShellType st = SapShellMaterialLayer.ShellType.Shell;
         if (DA.GetData(3, ref t))
         {
-          // The cast result is discarded, and a C# cast from int to enum does not throw on
-          // out-of-range values. Shell type therefore never reaches the layer.
-          try { SapShellMaterialLayer.ShellType st = (SapShellMaterialLayer.ShellType)t; }
+          // A C# cast from int to enum does not throw on out-of-range values.
+          try { st = (SapShellMaterialLayer.ShellType)t; }
           catch { }
         }
 
@@ -86,6 +86,7 @@ namespace ZenviNia.GH.Structure
         // they reach the layer. For example, with a factor of 0.001, 200 becomes 0.2.
         double sc = GGRhino.GGRhino.mScaleFromCAD;
         SapShellMaterialLayer sl = new SapShellMaterialLayer(name, distance * sc, thickness * sc, matName);
+        sl.Type = st;
         // Integration points are set only when the input yields a value. Otherwise the layer keeps
         // whatever its constructor set.
         if (DA.GetData(4, ref np))

@@ -31,8 +31,7 @@ namespace ZenviNia.GH.Structure
         protected override void RegisterInputParams(GH_InputParamManager pManager)
         {
             pManager.AddColourParameter("Color", "C", "Color", GH_ParamAccess.item, Color.Empty);//0
-            // The default value stored here is the raw AxialCentroid enum value, but the solve
-            // adds 1 to whatever index it reads.
+            // The default value stored here is the raw enum value, which the solve reads back.
             ParameterInsertPoint ppAnalPoint = new ParameterInsertPoint();
             ppAnalPoint.SetPersistentData(new Grasshopper.Kernel.Types.GH_Integer((int)SAPSect.Cardinal.CENTROID));
             valroLixBasic.setIntParameterWithEnum(ppAnalPoint, Enum.GetNames(typeof(SAPSect.Cardinal)));
@@ -57,14 +56,13 @@ namespace ZenviNia.GH.Structure
             if (DA.GetData(0, ref ghClr))
                 clrD = ghClr.Value;
             int index = 0;
-            // Input 1 is read as an integer index. It is shifted by one to get the enum, so index
-            // 0 maps to Cardinal value 1.
+            // Input 1 is read as an integer index: the position of the name, which is the enum value.
             DA.GetData(1, ref index);
             try
             {
                 // Casting an int to an enum never throws, so an out-of-range index gives an
                 // undefined Cardinal value rather than falling back.
-                eInsert = (SAPSect.Cardinal)(index + 1);
+                eInsert = (SAPSect.Cardinal)index;
             }
             catch (Exception) { }
             if (DA.GetData(2, ref ghMod))

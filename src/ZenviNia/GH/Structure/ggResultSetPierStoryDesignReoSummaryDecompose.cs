@@ -33,8 +33,8 @@ namespace ZenviNia.GH.Structure
             pManager.AddTextParameter("Story", "S", "Pier Story", GH_ParamAccess.item);
             pManager.AddTextParameter("Pier Leg", "L", "Pier Design Leg", GH_ParamAccess.list);
             pManager.AddTextParameter("Leg Design Station", "S", "Pier Design Leg Station", GH_ParamAccess.tree);
-            pManager.AddNumberParameter("EdgeBar", "B", "EdgeBar", GH_ParamAccess.tree);
-            pManager.AddNumberParameter("EndBar", "B", "EndBar", GH_ParamAccess.tree);
+            pManager.AddTextParameter("EdgeBar", "B", "EdgeBar", GH_ParamAccess.tree);
+            pManager.AddTextParameter("EndBar", "B", "EndBar", GH_ParamAccess.tree);
             pManager.AddNumberParameter("BarSpacing", "S", "BarSpacing", GH_ParamAccess.tree);
             pManager.AddNumberParameter("ReinfPercent", "RP", "ReinfPercent", GH_ParamAccess.tree);
             pManager.AddNumberParameter("CurrPercent", "CP", "CurrPercent", GH_ParamAccess.tree);
@@ -62,9 +62,7 @@ namespace ZenviNia.GH.Structure
                 DA.SetData(0, r.mPierLabel);
                 DA.SetData(1, r.mStory);
                 DA.SetDataList(2, r.mPierLegs);
-                // EdgeBar and EndBar are collected as text although their outputs were registered
-                // as numbers; Grasshopper converts each GH_String when the tree is set, and text
-                // that does not parse fails conversion on that output.
+                // EdgeBar and EndBar are bar size labels, so they are collected as text.
                 Grasshopper.Kernel.Data.GH_Structure<GH_String> stations = new Grasshopper.Kernel.Data.GH_Structure<GH_String>();
                 Grasshopper.Kernel.Data.GH_Structure<GH_String> edgeBar = new Grasshopper.Kernel.Data.GH_Structure<GH_String>();
                 Grasshopper.Kernel.Data.GH_Structure<GH_String> endBar = new Grasshopper.Kernel.Data.GH_Structure<GH_String>();

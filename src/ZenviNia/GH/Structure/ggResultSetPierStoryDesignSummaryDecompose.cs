@@ -75,29 +75,29 @@ namespace ZenviNia.GH.Structure {
                 GH_Structure<GH_Number> ghBZoneLength = new GH_Structure<GH_Number>();
                 GH_Structure<GH_String> ghErrors = new GH_Structure<GH_String>();
                 GH_Structure<GH_String> ghWarnings = new GH_Structure<GH_String>();
-                // The leg count drives the loop, so mStations, mDCRatio, mErrMsg and mWarnMsg must
-                // each hold at least that many inner lists. Otherwise the indexer throws.
+                // The leg count drives the loop, so every per-leg list must hold at least that many
+                // inner lists. Otherwise the indexer throws.
                 for (int i = 0; i < ss.mPierLegs.Count; ++i) {
                     // The branch path is the output's own target path with the leg index added.
                     // For example, a target path {0;2} and leg 1 give {0;2;1}, so results from
                     // several inputs stay apart and each leg sits in its own branch.
                     ghStations.AppendRange(ss.mStations[i].ConvertAll(x => new GH_String(x)), DA.ParameterTargetPath(3).AppendElement(i));
                     ghDCRatio.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(4).AppendElement(i));
-                    ghStressLeft.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(5).AppendElement(i));
-                    ghStressRight.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(6).AppendElement(i));
-                    ghLeftLimit.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(7).AppendElement(i));
-                    ghRightLimit.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(8).AppendElement(i));
-                    ghCDepthLeft.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(9).AppendElement(i));
-                    ghCDepthLimitLeft.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(10).AppendElement(i));
-                    ghCDepthRight.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(11).AppendElement(i));
-                    ghCDepthLimitRight.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(12).AppendElement(i));
-                    ghDemand.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(13).AppendElement(i));
-                    ghCapacity.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(14).AppendElement(i));
-                    ghStress.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(15).AppendElement(i));
-                    ghLimit.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(16).AppendElement(i));
-                    ghBZoneL.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(17).AppendElement(i));
-                    ghBZoneR.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(18).AppendElement(i));
-                    ghBZoneLength.AppendRange(ss.mDCRatio[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(19).AppendElement(i));
+                    ghStressLeft.AppendRange(ss.mStressCompLeft[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(5).AppendElement(i));
+                    ghStressRight.AppendRange(ss.mStressCompRight[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(6).AppendElement(i));
+                    ghLeftLimit.AppendRange(ss.mStressLimitLeft[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(7).AppendElement(i));
+                    ghRightLimit.AppendRange(ss.mStressLimitRight[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(8).AppendElement(i));
+                    ghCDepthLeft.AppendRange(ss.mCDepthLeft[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(9).AppendElement(i));
+                    ghCDepthLimitLeft.AppendRange(ss.mCLimitLeft[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(10).AppendElement(i));
+                    ghCDepthRight.AppendRange(ss.mCDepthRight[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(11).AppendElement(i));
+                    ghCDepthLimitRight.AppendRange(ss.mCLimitRight[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(12).AppendElement(i));
+                    ghDemand.AppendRange(ss.mInelasticRotDemand[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(13).AppendElement(i));
+                    ghCapacity.AppendRange(ss.mInelasticRotCapacity[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(14).AppendElement(i));
+                    ghStress.AppendRange(ss.mNormCompStress[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(15).AppendElement(i));
+                    ghLimit.AppendRange(ss.mNormCompStressLimit[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(16).AppendElement(i));
+                    ghBZoneL.AppendRange(ss.mBZoneL[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(17).AppendElement(i));
+                    ghBZoneR.AppendRange(ss.mBZoneR[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(18).AppendElement(i));
+                    ghBZoneLength.AppendRange(ss.mBZoneLength[i].ConvertAll(x => new GH_Number(x)), DA.ParameterTargetPath(19).AppendElement(i));
                     // Error and warning text is kept per leg, so a leg with no messages has no
                     // items in its branch while other legs keep theirs.
                     ghErrors.AppendRange(ss.mErrMsg[i].ConvertAll(x=> new GH_String(x)), DA.ParameterTargetPath(20).AppendElement(i));
