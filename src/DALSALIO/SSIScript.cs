@@ -320,6 +320,7 @@ namespace ZenviNia
                 Vector3d vector3d2 = convertArrVector(varVecOff2);
                 vector3d2.Transform(mXformFromCAD);
                 updateoffset(sAPElem, vector3d, vector3d2);
+                updateRelease(sAPElem, StructElementRelease.Parse(release1), StructElementRelease.Parse(release2));
             }
             return num;
         }

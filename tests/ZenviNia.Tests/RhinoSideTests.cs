@@ -122,6 +122,43 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
+        public void ACopiedAreaBecomesANewAreaAndTheOriginalKeepsItsObject()
+        {
+            var script = new SSIScript();
+            RhinoDoc doc = StartWithTwoDrawnNodes(script);
+            script.addNode(new double[] { 2, 2, 0 });
+            ModelData data = DocModel.Current.ModelRegistry;
+            data.Areas.Add(new ZenviNia.Structure.SAP.SAPArea(1, 1, new[] { 1, 2, 3 }));
+            Assert.True(script.drawModel());
+            RhinoObject original = doc.Objects.Find(data.Areas[1].Guid);
+
+            var copy = doc.Objects.AddMesh((Mesh)original.Geometry, original.Attributes);
+            GGRhinoUtil.mEventWatcher.ProcessEvents();
+
+            Assert.Equal(original.Id, data.Areas[1].Guid);
+            Assert.Equal(copy, data.Areas[2].Guid);
+        }
+
+        [Fact]
+        public void AnElementRecordReadsBackAsWritten()
+        {
+            var e = new StructElem(1, 1, 1, 2) { mReleases = new[] { new StructElementRelease(false, false, false, false, true, true), new StructElementRelease() } };
+            Assert.Equal(e.ToString(), StructElem.Parse(e.ToString(), DocModel.Current).ToString());
+        }
+
+        [Fact]
+        public void TheScriptGivesABeamItsEndReleases()
+        {
+            Start();
+            var script = new SSIScript();
+            script.addNodeName("A", new double[] { 0, 0, 0 });
+            script.addNodeName("B", new double[] { 4, 0, 0 });
+            double[] none = { 0, 0, 0 };
+            int id = script.addBeamEccOrientNodeRelease("B1", "R", none, none, new double[] { 0, 0, 1 }, "A", "B", "FFFRRR", "FFFFFF");
+            Assert.Equal(new[] { "FFFRRR", "FFFFFF" }, DocModel.Current.ModelRegistry.Elements2[id].mReleases.Select(r => r.ToString()));
+        }
+
+        [Fact]
         public void ADeletedNodePointTakesTheNodeOutOfTheModel()
         {
             RhinoDoc doc = StartWithTwoDrawnNodes(new SSIScript());

@@ -620,11 +620,14 @@ namespace ZenviNia.GGRhino
                             SAPArea nextGeneration = DocModel.Current.ModelRegistry.Areas[nextArea.ID];
                             if (nextGeneration != null)
                             {
-                                if (nextGeneration.Guid != nextArea.Guid)
+                                if (nextGeneration.Guid != nextGUID)
                                 {
                                     RhinoObject oldContainer = Rhino.RhinoDoc.ActiveDoc.Objects.Find(nextGeneration.Guid);
                                     if (oldContainer != null)
                                     {
+                                        // The parse hands back the registered area, so a copy
+                                        // becomes an area of its own.
+                                        nextArea = new SAPArea(nextArea.ID, nextArea.mPropID, (int[])nextArea.mNodes.Clone());
                                         bool change = false;
                                         if (objAttribs.Name == nextArea.genName())
                                         {

@@ -524,6 +524,7 @@ namespace ZenviNia.Structure.Elements
                     // 5 marks the x, y, z, xx, yy and zz direction as released, and any other
                     // character leaves it fixed.
                     string str = fields[num7];
+                    this.mReleases[k] = new StructElementRelease();
                     if (str[0] == 'R')
                     {
                         this.mReleases[k].x = true;
@@ -557,8 +558,6 @@ namespace ZenviNia.Structure.Elements
             this.mSectTransform = BasicOpenNurbs.XFormFromString(fields[num7++]);
             this.mOrientionAxisWhenVertical = (AXIS) int.Parse(fields[num7++]);
             this.mOrientationAxisWhenNonVertical = (AXIS) int.Parse(fields[num7++]);
-            // One field is passed over before the three direction vectors are read.
-            num7++;
             this.mVerticalDirection = BasicOpenNurbs.VecFromString(fields[num7++]);
             this.mDefaultDirectionWhenVertical = BasicOpenNurbs.VecFromString(fields[num7++]);
             this.mDefaultDirectionWhenNonVertical = BasicOpenNurbs.VecFromString(fields[num7++]);

@@ -29,6 +29,14 @@ namespace ZenviNia.Structure.Elements
         }
 
         /// <summary>
+        /// Reads the text ToString writes: an 'R' at positions 0 to 5 releases x to zz.
+        /// </summary>
+        internal static StructElementRelease Parse(string str)
+        {
+            return new StructElementRelease(str[0] == 'R', str[1] == 'R', str[2] == 'R', str[3] == 'R', str[4] == 'R', str[5] == 'R');
+        }
+
+        /// <summary>
         /// One letter per direction, x to zz: R released, F fixed (e.g. "FFFRRR").
         /// </summary>
         public override string ToString()
