@@ -188,6 +188,43 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
+        public void StoreyMomentsGiveEachStoreyTheRowsOfTheCase()
+        {
+            // The moment rows (group, storey, name, case type, location, the three values).
+            ComponentTests.Hold(s, 21499, new[] { 21518, 28735, 28748, 21375, 21415, 21438, 21441, 21470 },
+                "DEAD", "L1", "DEAD", "DEAD", "Top", "1", "2", "3", "DEAD", "L2", "DEAD", "DEAD", "Top", "4", "5", "6");
+            var r = (ResultSetStorey)Assert.Single(new SAPResultsExtractStoreyMoments(Ids(1, 2), 1, false, m).CollectStoreyMoments(s, "kN", "m"));
+            Assert.Equal(new Vector3d(5, 6, 4), r.mResults[1].Single());
+        }
+
+        /// <summary>Each per-leg field of the set, one leg of one station, a value of its own.</summary>
+        static T OneLeg<T>(T set) where T : ResultSet
+        {
+            int k = 0;
+            foreach (var f in typeof(T).GetFields())
+                if (f.FieldType == typeof(List<List<double>>))
+                    f.SetValue(set, new List<List<double>> { new List<double> { ++k } });
+                else if (f.FieldType == typeof(List<List<string>>))
+                    f.SetValue(set, new List<List<string>> { new List<string> { "#" + ++k } });
+            typeof(T).GetField("mPierLegs").SetValue(set, new List<string> { "Leg 1" });
+            return set;
+        }
+
+        [Fact]
+        public void PierStoreyDecomposersGiveEachFieldItsOwnOutput()
+        {
+            var d = OneLeg(new SAPResultsSetPierSummaryDesign());
+            var dc = ComponentTests.Solve(new ZenviNia.GH.Structure.ggResultSetPierStoryDesignSummaryDecompose(), new ZenviNia.GH.Structure.GH_ResultSetPierStoryDesignSummary(d));
+            var fields = new[] { d.mDCRatio, d.mStressCompLeft, d.mStressCompRight, d.mStressLimitLeft, d.mStressLimitRight, d.mCDepthLeft, d.mCLimitLeft,
+                d.mCDepthRight, d.mCLimitRight, d.mInelasticRotDemand, d.mInelasticRotCapacity, d.mNormCompStress, d.mNormCompStressLimit, d.mBZoneL, d.mBZoneR, d.mBZoneLength };
+            Assert.Equal(fields.Select(x => x[0][0]), Enumerable.Range(4, 16).Select(i => ((Grasshopper.Kernel.Types.GH_Number)ComponentTests.Out(dc, i).Single()).Value));
+            // Edge and end bars are bar size labels.
+            var r = OneLeg(new SAPResultsSetPierSummaryReo());
+            var rc = ComponentTests.Solve(new ZenviNia.GH.Structure.ggResultSetPierStoryDesignReoSummaryDecompose(), new ZenviNia.GH.Structure.GH_ResultSetPierStoryDesignReoSummary(r));
+            Assert.Equal(new[] { r.mEdgeBar[0][0], r.mEndBar[0][0] }, new[] { 4, 5 }.Select(i => ComponentTests.Out(rc, i).Single().ToString()));
+        }
+
+        [Fact]
         public void SteelDesignSummaryKeepsTheRatioItsTypeAndSection()
         {
             s.DesignSteel.StartDesign();

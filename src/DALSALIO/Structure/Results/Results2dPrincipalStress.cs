@@ -74,15 +74,15 @@ namespace ZenviNia.Structure.Results
                     // equals the averaged stress value that goes with it.
                     major.Unitize(); minor.Unitize();
                     List<double> ang = ass.SAngleTop;
-                    List<double> nt1 = ass.S11Top;
-                    List<double> nt2 = ass.S12Top;
+                    List<double> nt1 = ass.SMaxTop;
+                    List<double> nt2 = ass.SMinTop;
                     // Top-face results are used by default; only when avy.mTop is false are all
                     // three lists swapped to the bottom face.
                     if (!mOptions.Top)
                     {
                         ang = ass.SAngleBot;
-                        nt1 = ass.S11Bot;
-                        nt2 = ass.S12Bot;
+                        nt1 = ass.SMaxBot;
+                        nt2 = ass.SMinBot;
                     }
                     // Four values means a quadrilateral. Any other count is treated as a triangle,
                     // so only the first three values are read and an element with fewer than three

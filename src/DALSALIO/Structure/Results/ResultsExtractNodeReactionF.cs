@@ -83,9 +83,7 @@ namespace ZenviNia.Structure.Results
             while ((idx < ObjectIds.Count) && (!hadPoint))
                 {
                 StructNode nd = Model.ModelRegistry.Nodes[ObjectIds[idx]];
-                // This seeding call asks for Element results, while the loop below asks for
-                // ObjectElm; the item type therefore differs between the seed node and the rest.
-                ret = model.Results.JointReact(nd.Name, eItemTypeElm.Element, ref NumberResults,
+                ret = model.Results.JointReact(nd.Name, eItemTypeElm.ObjectElm, ref NumberResults,
                     ref Obj, ref Elm, ref LoadCase, ref StepType, ref StepNum, ref F1, ref F2, ref F3, ref M1, ref M2, ref M3);
                     if (ret == 0)
                         {

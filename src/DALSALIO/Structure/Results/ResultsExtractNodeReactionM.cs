@@ -76,9 +76,7 @@ namespace ZenviNia.Structure.Results
             while ((idx < ObjectIds.Count) && (!hadPoint))
             {
                 StructNode nd = Model.ModelRegistry.Nodes[ObjectIds[idx]];
-                // The seed uses Element results and the loop below uses ObjectElm, the same as in
-                // the force extractor.
-                ret = model.Results.JointReact(nd.Name, eItemTypeElm.Element, ref NumberResults,
+                ret = model.Results.JointReact(nd.Name, eItemTypeElm.ObjectElm, ref NumberResults,
                     ref Obj, ref Elm, ref LoadCase, ref StepType, ref StepNum, ref F1, ref F2, ref F3, ref M1, ref M2, ref M3);
                 if (ret == 0)
                 {

@@ -188,7 +188,7 @@ namespace ZenviNia.Structure.Results
         }
         /// <summary>
         /// Same per-storey collection as the force version. Here the row filter also compares
-        /// loadCase with caseType, which is read from the previous matching row.
+        /// loadCase with the row's case type.
         /// </summary>
         internal object ExtractStoreyMoment(ETABSv1.cSapModel SapModel, DisplayTable rc, string loadCase, string units, string unitKN)
         {
@@ -214,7 +214,7 @@ namespace ZenviNia.Structure.Results
                 foreach (TableRow ef in rc.Rows)
                 {
                     string v1 = "", v2 = "", v3 = "", loc = "";
-                    if (ef.TryGetValueWithKey(StringTable.Lookup(28735), out val) &&  string.Compare(val, bs.Name, true) == 0 && loadCase == caseType)
+                    if (ef.TryGetValueWithKey(StringTable.Lookup(28735), out val) &&  string.Compare(val, bs.Name, true) == 0 && ef.TryGetValueWithKey(StringTable.Lookup(21375), out caseType) && loadCase == caseType)
                     {
                         add = true;
                         ef.TryGetValueWithKey(StringTable.Lookup(28748), out name);
