@@ -158,6 +158,8 @@ namespace ZenviNia.Tests
             Assert.Equal(new List<int> { 1 }, env.mCombos);
             foreach (StructLoadCaseCombination c in reg.LoadCombinations)
                 Assert.True(c.AddToModel(sm));
+            // One the program holds already is not taken.
+            Assert.False(uls.AddToModel(sm));
             int n = 0;
             eCNameType[] types = null;
             string[] names = null;

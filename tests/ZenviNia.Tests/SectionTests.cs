@@ -98,6 +98,23 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
+        public void ARectangularSectionRecordReadsAsItsRectangle()
+        {
+            var sect = SAPSect.Parse(new StructureAnalysisModel(), new[] { "FRAMESECTION\"R1\"", "SHAPE=Rectangular", "T3=0.5", "T2=0.3" });
+            var r = Assert.IsType<StructRectProperties>(sect.mSectProps);
+            r.computeAttributes();
+            Near(0.15, r.A, 1e-12);
+        }
+
+        [Fact]
+        public void AMaterialRecordReadsBackItsNameAndSid()
+        {
+            var mat = new StructMaterialElasticIso(1, "C30", 30e9, 0.2, 12.5e9, 2500, 1e-5, 0.05) { mSID = "S7" };
+            StructMaterialElasticIso back = StructMaterialElasticIso.Parse(mat.ToString());
+            Assert.Equal(new[] { "C30", "S7" }, new[] { back.Name, back.mSID });
+        }
+
+        [Fact]
         public void FrameSectionIsWrittenInModelUnits()
         {
             cSapModel m = new cOAPI().SapModel;

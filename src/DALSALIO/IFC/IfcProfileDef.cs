@@ -227,16 +227,17 @@ namespace ZenviNia.IFC {
       };
       psec.initSection(true);
       if (psec == null) return;
-      mCurves = psec.getProfileCurves();
-      if (mCurves == null) return;
+      List<Curve> curves = psec.getProfileCurves();
+      if (curves == null) return;
+      if (precise) mCurves = curves; else mCurvesSimp = curves;
       Transform tr = this.Transform;
       // Section curves come out in SI units, so they are divided by ScaleSI to get back to model
       // units. This inverts the multiplication by ScaleSI done in GetProperties.
       double s = 1 / IfcSettings.ScaleSI;
-      for (int i = 0; i < mCurves.Count; i++) {
-        mCurves[i].Scale(s);
-        mCurves[i].Transform(Rhino.Geometry.Transform.ChangeBasis(Rhino.Geometry.Plane.WorldXY, Rhino.Geometry.Plane.WorldYZ));
-        if (tr.IsValid) mCurves[i].Transform(tr);
+      for (int i = 0; i < curves.Count; i++) {
+        curves[i].Scale(s);
+        curves[i].Transform(Rhino.Geometry.Transform.ChangeBasis(Rhino.Geometry.Plane.WorldXY, Rhino.Geometry.Plane.WorldYZ));
+        if (tr.IsValid) curves[i].Transform(tr);
       }
     }
 

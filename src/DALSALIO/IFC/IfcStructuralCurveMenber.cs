@@ -171,9 +171,8 @@ namespace ZenviNia.IFC
                 if(!string.IsNullOrEmpty(matname)){ var sct = strmod.ModelRegistry.Sections.establishByName(matname); if (profdef != null) sct.mSectProps = profdef.GetProperties(); if (im != null) sct.Material = im.Name; mem.mPropID = sct.ID; }
 
                 mem.mKeyWord = mKeyWord; mem.mNodes = new System.Int32[2];
-                // Nodes are read from the first two relations in mConnectedBy, which are assumed
-                // to be point connections; the filtered lpt list is used only for the count.
-                IfcRelConnectsStructuralMember sd = mConnectedBy[0]; IfcRelConnectsWithEccentricity cg = sd as IfcRelConnectsWithEccentricity; mem.mNodes[0] = ((IfcStructuralPointConnection)sd.RelatedStructuralConnection).mID;
+                // Nodes are read from the relations of the two point connections in lpt.
+                IfcRelConnectsStructuralMember sd = elmParts.Find(r => r.RelatedStructuralConnection == lpt[0]); IfcRelConnectsWithEccentricity cg = sd as IfcRelConnectsWithEccentricity; mem.mNodes[0] = lpt[0].mID;
                 // Offsets are created only when an end is eccentric; the missing end is filled
                 // with a zero vector.
                 if(cg != null){IfcConnectionPointEccentricity itmp = cg.ConnectionConstraint as IfcConnectionPointEccentricity; mem.mOffsets = new Vector3d[]{ (itmp == null) ? new Vector3d(0.0, 0.0, 0.0) : itmp.Eccentricity, new Vector3d(0.0, 0.0, 0.0)}; } 
@@ -181,7 +180,7 @@ namespace ZenviNia.IFC
                 // Releases likewise exist only when an end has a node condition, with a default
                 // release at the other end.
                 if(cond != null){ mem.mReleases= new StructElementRelease[]{cond.GetRelease(), (new StructElementRelease()) }; }
-                sd = mConnectedBy[1]; mem.mNodes[1] = ((IfcStructuralPointConnection)sd.RelatedStructuralConnection).mID; cg = sd as IfcRelConnectsWithEccentricity;
+                sd = elmParts.Find(r => r.RelatedStructuralConnection == lpt[1]); mem.mNodes[1] = lpt[1].mID; cg = sd as IfcRelConnectsWithEccentricity;
                 if(cg != null){IfcConnectionPointEccentricity itmp = cg.ConnectionConstraint as IfcConnectionPointEccentricity; if(itmp != null ) {if (mem.mOffsets == null){ mem.mOffsets = new Vector3d[]{new Vector3d(0.0, 0.0, 0.0), itmp.Eccentricity}; } else { mem.mOffsets[1] = itmp.Eccentricity; } }  }
                 cond = sd.AppliedCondition as IfcBoundaryNodeCondition;
                 if(cond != null){ if(mem.mReleases != null){ mem.mReleases[1] = cond.GetRelease(); } else { mem.mReleases= new StructElementRelease[]{ (new StructElementRelease()), cond.GetRelease()}; } }

@@ -294,15 +294,14 @@ namespace ZenviNia.Structure
                         return;
                     path = lvDialog.FileName;
                 }
-                StructModelBase.aks.SapModel.File.OpenFile(path);
+                StructModelBase.aks?.SapModel.File.OpenFile(path);
             }
             else if (!String.IsNullOrEmpty(filename))
             {
                 StructModelBase.aks.SapModel.File.OpenFile(filename);
             }
             #endregion
-            // This check follows the calls above, so if alp leaves aks null, OpenFile has already
-            // been called on it.
+            // If alp leaves aks null, the file was not opened and the import stops here.
             if (StructModelBase.aks == null)
             {
                 MessageBox.Show(CurrentApp + " is not running."

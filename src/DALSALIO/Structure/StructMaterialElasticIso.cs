@@ -97,8 +97,8 @@ namespace ZenviNia.Structure
             return
                 "MATERIAL " +
                 ID + " " +
-                Name + " " +
                 mSID + " " +
+                Name + " " +
                 E.ToString(ggBasic.emptyCulture) + " " +
                 ν.ToString(ggBasic.emptyCulture) + " " +
                 G.ToString(ggBasic.emptyCulture) + " " +

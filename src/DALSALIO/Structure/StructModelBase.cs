@@ -3124,6 +3124,7 @@ namespace ZenviNia.Structure
 					}
 				}
 			}
+			ParseDataLines(datalines);
 			if (doDraw)
 			{
 				((SAPModel)aco.isb).anp(status, "");

@@ -286,7 +286,7 @@ namespace ZenviNia.IFC
 		{
 			foreach (var p in points.Where(x => x != null)) new IfcStructuralPointAction(this, name, p, load, global, genData);
 		}
-		public void addLinearLoad(string name, List<IfcStructuralCurveMember> members, IfcStructuralLoadSingleForceWarping load, bool global, bool projected, List<int> genData)
+		public void addLinearLoad(string name, List<IfcStructuralCurveMember> members, IfcStructuralLoadLinearForce load, bool global, bool projected, List<int> genData)
 		{
 			addCurveActions(name, members, load, global, projected, IfcStructuralCurveActivityTypeEnum.CONST, genData);
 		}

@@ -129,9 +129,8 @@ namespace ZenviNia.Structure.Props
 
             string pre = "";
 
-            // Log10 of 0 is negative infinity, so the loop condition is never true and mID 0 gets
-            // no padding.
-            for (int i = 0; i < prefixLength - Math.Floor(Math.Log10((double)ID)); i++)
+            // mID 0 has one digit, as 1 does (Log10 of 0 would be negative infinity).
+            for (int i = 0; i < prefixLength - Math.Floor(Math.Log10((double)(ID == 0 ? 1 : ID))); i++)
                 pre += "0";
 
             name = pre + ID + "_" + Name;

@@ -477,7 +477,7 @@ namespace ZenviNia.Structure.SAP
                                     sect.initSection(false);
                                     return sect;
                                 }
-                                if (string.Compare(shape, "Tee", true) == 0)
+                                if (string.Compare(shape, "Tee", true) == 0 || string.Compare(shape, "Rectangular", true) == 0)
                                 {
                                     double depth = 0;
                                     double width = 0;
@@ -530,7 +530,7 @@ namespace ZenviNia.Structure.SAP
                                 }
                                 // This branch reads only T3 and builds a circular section of that
                                 // diameter. Any other dimension in the record is ignored.
-                                if (string.Compare(shape, "Rectangular", true) == 0)
+                                if (string.Compare(shape, "Circle", true) == 0)
                                 {
                                     double diameter = 0;
                                     index += 1;

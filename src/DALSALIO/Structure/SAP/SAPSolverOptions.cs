@@ -19,13 +19,13 @@ namespace ZenviNia.Structure.SAP
             this.m32 = solve32;
             if (stiffCase != null)
             {
-                this.mStiffnessCase = "";
+                this.mStiffnessCase = " " + stiffCase.Name;
             }
         }
 
         /// <summary>
         /// Produces for example "SOLVER Standard Auto OPTWIN64", with the enum names written
-        /// verbatim.
+        /// verbatim and the stiffness case's name, when one is given, last.
         /// </summary>
         public override string ToString() =>
             ("SOLVER " + this.mNature.ToString() + " " + this.mProcess.ToString() + (this.m32 ? " OPTWIN32" : " OPTWIN64") + this.mStiffnessCase);

@@ -96,7 +96,7 @@ namespace ZenviNia.Structure.StructLoads
             // XX, YY and ZZ give the moment part. For example, a ZZ load of 5 gives a moment of
             // (0, 0, 5) with no force.
             Vector3d vectord2 = base.mLoad * ((this.mDirection == DIRECTION.XX) ? Vector3d.XAxis : ((this.mDirection == DIRECTION.YY) ? Vector3d.YAxis : ((this.mDirection == DIRECTION.ZZ) ? Vector3d.ZAxis : Vector3d.Zero)));
-            IfcStructuralLoadSingleForceWarping force = new IfcStructuralLoadSingleForceWarping(sam.Unit, this.Name, u, vectord2, genData);
+            IfcStructuralLoadLinearForce force = new IfcStructuralLoadLinearForce(sam.Unit, this.Name, u, vectord2, genData);
             // A load not marked as average is exported as a global load.
             lc.addLinearLoad(this.Name, base.getCurveMembers(), force, !this.mAverage, this.mProjected, genData);
         }

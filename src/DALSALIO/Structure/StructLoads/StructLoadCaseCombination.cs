@@ -59,22 +59,20 @@ namespace ZenviNia.Structure.StructLoads
 
 		internal bool updateCOM(ETABSv1.cSapModel model)
 		{
-      // Only the name and type are sent, so the cases, combinations and factors here are not
-      // transferred by this call. The result code of Add is ignored and true is always returned.
-      model.RespCombo.Add(this.Name , (int)mType);
-			return true;
+      // Only the name and type are sent; AddToModel adds the cases, combinations and factors.
+      // False when Add is not taken.
+      return model.RespCombo.Add(this.Name , (int)mType) == 0;
 		}
 
 		/// <summary>
 		/// Adds the combination (see updateCOM), then its load cases and the combinations it names,
-		/// each with its factor; those must be in the model already. False when one is missing or
-		/// not taken.
+		/// each with its factor; those must be in the model already. False when the combination or
+		/// one of them is missing or not taken.
 		/// </summary>
 		internal bool AddToModel(ETABSv1.cSapModel model)
 		{
-			updateCOM(model);
+			bool ok = updateCOM(model);
 			ModelData d = this.ProjectContext.ModelRegistry;
-			bool ok = true;
 			for (int i = 0; i < mCases.Count; i++)
 				ok &= addCase(model, ETABSv1.eCNameType.LoadCase, d.LoadCases[mCases[i]], mFactorsCases[i]);
 			for (int i = 0; i < mCombos.Count; i++)
