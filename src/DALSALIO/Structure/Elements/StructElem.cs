@@ -520,35 +520,9 @@ namespace ZenviNia.Structure.Elements
                 this.mReleases = new StructElementRelease[length];
                 for (int k = 0; k < length; num7++)
                 {
-                    // Each release is a text of at least six characters. An 'R' at positions 0 to
-                    // 5 marks the x, y, z, xx, yy and zz direction as released, and any other
-                    // character leaves it fixed.
-                    string str = fields[num7];
-                    this.mReleases[k] = new StructElementRelease();
-                    if (str[0] == 'R')
-                    {
-                        this.mReleases[k].x = true;
-                    }
-                    if (str[1] == 'R')
-                    {
-                        this.mReleases[k].y = true;
-                    }
-                    if (str[2] == 'R')
-                    {
-                        this.mReleases[k].z = true;
-                    }
-                    if (str[3] == 'R')
-                    {
-                        this.mReleases[k].xx = true;
-                    }
-                    if (str[4] == 'R')
-                    {
-                        this.mReleases[k].yy = true;
-                    }
-                    if (str[5] == 'R')
-                    {
-                        this.mReleases[k].zz = true;
-                    }
+                    // Each release is a text of at least six characters, as StructElementRelease
+                    // writes it.
+                    this.mReleases[k] = StructElementRelease.Parse(fields[num7]);
                     k++;
                 }
             }
