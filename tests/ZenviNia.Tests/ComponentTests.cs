@@ -107,6 +107,9 @@ namespace ZenviNia.Tests
             Assert.Equal(5000, spring.mStiffZ);
             var m = ((GH_PointMass)Out(Solve(new fensaNoPointMass(), 10.0, null, 2.0), 0).Single()).Value;
             Assert.Equal(new[] { 10.0, 10.0, 2.0 }, new[] { m.MassTranslation1, m.MassTranslation2, m.MassTranslation3 });
+            // A line spring's rotational stiffness is given in the force of its unit: kip for kip per foot.
+            var ls = ((GH_LineSupport)Out(Solve(new ggLineSpring(), "LS", null, null, null, 1.0, null, null, (int)Units.ForcePerLength.KipPerFoot), 0).Single()).Value;
+            Assert.Equal(1 / Units.getForceUnitFactor(Units.Force.kip), ls.Rotation1, 6);
         }
 
         [Fact]
@@ -294,6 +297,10 @@ namespace ZenviNia.Tests
             // The pattern and factor lists may be left unconnected.
             Solve(new ggMassSource(), "MS2");
             Assert.Equal("MS2", Model.MassSources.Single().Name);
+            // Mass from loads with no pattern listed is still written, as one row of its settings.
+            var table = new DatabaseTableBase(new cOAPI().SapModel, "MassSource");
+            new SAPMassSource("MS3", true, false, true, true, new List<SAPLoadPattern>(), new List<double>()).WriteMassSourceTable(table, 1, 1);
+            Assert.Equal(new[] { "MS3", "Yes" }, new[] { table.Rows.Single()["Name"], table.Rows.Single()["SelfMassIncluded"] });
         }
 
         [Fact]
@@ -396,6 +403,8 @@ namespace ZenviNia.Tests
             var o = Solve(new fensaNoAutoSeismicEccOverwrite(), new GH_Storey(l2), new GH_Diaphragm(d1), 0.5);
             var c = Run(new ggLoadPatternAutoSeismicUserCoeff(), "EQX", null, null, null, null, null, null, 0.08, null, null, null, null, Out(o, 0).Single());
             Assert.Contains(LicenseMessage(), Errors(c));
+            // A UBC pattern is made with the period and near source left to the code.
+            Assert.Single(Out(Run(new ggLoadPatternAutoSeismicUBC(), "EQY"), 0));
             // Behind allocateLoadCase's check: the pattern in the model of its storeys and
             // diaphragm, written as the bake writes it (model in metres, program in millimetres).
             SAPLoadPattern p = ((GH_LoadCase)Out(c, 0).Single()).Value;

@@ -80,15 +80,16 @@ namespace ZenviNia.GH.Structure
           {
             // The translational stiffnesses U1 to U3 are scaled by the force-per-length factor.
             unitFactor = UI.getForcePerLengthUnitFactor(fpl);
-            // The rotational stiffness R1 is divided by a force factor chosen by unit family: N
-            // for N_PER_M, KN for KIP_PER_FT and KN_PER_M, and TONNE for KIP_PER_INCH. Any other
-            // unit keeps the factor at 1.
+            // The rotational stiffness R1 is divided by the force factor of the unit's family: N
+            // for N_PER_M, KN for KN_PER_M, KIP for the kip units and LBF for the pound units.
             if (fpl == UI.ForcePerLength.NewtonPerMetre)
               unitLFactor = UI.getForceUnitFactor(UI.Force.N);
-            else if (fpl == UI.ForcePerLength.KipPerFoot || fpl == UI.ForcePerLength.KiloNewtonPerMetre)
+            else if (fpl == UI.ForcePerLength.KiloNewtonPerMetre)
               unitLFactor = UI.getForceUnitFactor(UI.Force.kN);
-            else if (fpl == UI.ForcePerLength.KipPerInch)
-              unitLFactor = UI.getForceUnitFactor(UI.Force.TONNE);
+            else if (fpl == UI.ForcePerLength.KipPerFoot || fpl == UI.ForcePerLength.KipPerInch)
+              unitLFactor = UI.getForceUnitFactor(UI.Force.kip);
+            else if (fpl == UI.ForcePerLength.PoundsPerInch || fpl == UI.ForcePerLength.PoundsPerFoot)
+              unitLFactor = UI.getForceUnitFactor(UI.Force.lbf);
           }
         }
         DA.GetData(8, ref notes);

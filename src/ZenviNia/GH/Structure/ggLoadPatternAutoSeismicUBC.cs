@@ -50,9 +50,9 @@ namespace ZenviNia.GH.Structure
             pManager.AddBooleanParameter("XDirNegEcc", "YN", "Include Global X or Global Y if false", GH_ParamAccess.item, true);
             pManager.AddGenericParameter("Top Story","T", "Top Building Story in which to apply Load Pattern. Defaults to the Top most building story", GH_ParamAccess.item);
             pManager.AddGenericParameter("Btm Story","B", "Btm Building Story in which to apply Load Pattern. Defaults to the building story closest to Elevation Zero", GH_ParamAccess.item);
-            // Only the two story inputs are optional; every other input has a default except UserT
-            // and Distance, which stay unchanged on the pattern when left empty.
-            pManager[23].Optional = pManager[24].Optional = true;
+            // The two story inputs, UserT and Distance are optional; every other input has a
+            // default. UserT and Distance stay unchanged on the pattern when left empty.
+            pManager[9].Optional = pManager[12].Optional = pManager[23].Optional = pManager[24].Optional = true;
         }
         protected override void RegisterOutputParams(GH_OutputParamManager pManager)
         {

@@ -439,10 +439,10 @@ namespace ZenviNia.Structure.SAP
         }
         internal bool WriteMassSourceTable(DatabaseTableBase csvFileIO, double fi, double ff)
         {
-            if (MassFromLoads)
+            if (MassFromLoads && PatternNames.Count > 0)
             {
                 // One row is written per load pattern, and the shared settings go only on the
-                // first row. With no patterns listed, no row is written at all.
+                // first row. With no patterns listed, the single row below is written.
                 for (int i = 0; i < PatternNames.Count; i++)
                 {
                     TableRow row = csvFileIO.AddRow();
