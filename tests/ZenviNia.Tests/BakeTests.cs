@@ -157,6 +157,7 @@ namespace ZenviNia.Tests
             a.ApplyToModel(sm, o.nodeOctree, o.nodes, o.lengthScale, o.forceScale);
             b.ApplyToModel(sm, o.nodeOctree, o.nodes, o.lengthScale, o.forceScale);
             SAPFrame col = new SAPFrame(1, sec.ID, a.ID, b.ID) { Name = "C1" };
+            col.mReleases = new[] { new Structure.Elements.StructElementRelease(false, false, false, false, true, false), new Structure.Elements.StructElementRelease(false, false, false, false, false, false) };
             reg.addElement(col);
             col.BakeToModel(sm, o, f);
             SAPLoadPattern dead = new SAPLoadPattern(1, "DEAD", SAPLoadPattern.LOADTYPE.DEAD, 1), live = new SAPLoadPattern(2, "LIVE", SAPLoadPattern.LOADTYPE.LIVE, 0);
@@ -171,6 +172,12 @@ namespace ZenviNia.Tests
                 reg.LoadCases.Add(c);
                 c.AddToModel(sm, o.lengthScale);
             }
+            // A point load held by the program in its units (kN, kN m), in the group of all objects,
+            // whose name is a hidden string.
+            double[] load = { 0, 0, -1, 0, 0, 2 };
+            sm.PointObj.SetLoadForce(b.Name, "DEAD", ref load);
+            sm.GroupDef.SetGroup(StringTable.Lookup(22697));
+            sm.PointObj.SetGroupAssign(b.Name, StringTable.Lookup(22697));
 
             string path = Path.Combine(Path.GetTempPath(), "bake" + Guid.NewGuid().ToString("N") + StructureAnalysisModel.SaveFileExtension);
             Assert.True(model.RunAnalysis(path, true, new SolveOptions(new List<SAPLoadCase> { dl }, null, new SAPSolverOptions()), ref message));
@@ -190,6 +197,9 @@ namespace ZenviNia.Tests
             SAPFrame c1 = r.Elements2.getByName("C1") as SAPFrame;
             Assert.Equal(new[] { a.Name, b.Name }, new[] { r.Nodes[c1.mNodes[0]].Name, r.Nodes[c1.mNodes[1]].Name });
             Assert.True(r.Nodes[c1.mNodes[0]].Restraint.ZZ);
+            Assert.Equal(new[] { true, false }, new[] { c1.mReleases[0].yy, c1.mReleases[0].zz });
+            StructLoadNode topBack = Assert.IsType<StructLoadNode>(r.Loads.Single());
+            Assert.Equal(new Vector3d(0, 0, 2000), topBack.mvMoment);
             Assert.Equal(new Point3d(0, 0, 3), r.Nodes[c1.mNodes[1]].mModelPt);
             SAPSect s1 = r.Sections[c1.mPropID];
             Assert.Equal("COL", s1.Name);
@@ -199,6 +209,23 @@ namespace ZenviNia.Tests
             Assert.Equal(SAPLoadPattern.LOADTYPE.LIVE, r.LoadPatterns.getByName("LIVE").mLoadType);
             Assert.NotNull(r.LoadCases.getByName("DL"));
             File.Delete(path);
+        }
+
+        [Fact]
+        public void AFrameRecordReadsBackItsEndsSectionAndAngle()
+        {
+            Rhino.RhinoDoc.Create();
+            StructureAnalysisModel model = new StructureAnalysisModel();
+            ModelData reg = model.ModelRegistry;
+            reg.Sections.Add(new SAPSect(1, "B1", "C30", "", Color.Empty) { mSectProps = new StructRectProperties("B1", 0.5, 0.3), mParseDef = false });
+            FrameSection a = reg.findStructNode(new Point3d(0, 0, 0)), b = reg.findStructNode(new Point3d(4, 0, 0));
+            a.Name = "N" + a.ID;
+            b.Name = "N" + b.ID;
+            SAPFrame f = new SAPFrame(1, 1, a.ID, b.ID) { OrientAngle = 30.5 };
+            reg.addElement(f);
+            SAPFrame back = SAPFrame.Parse("Frame=2" + f.ToString().Substring(7), model);
+            Assert.Equal(new[] { a.ID, b.ID, 1 }, new[] { back.mNodes[0], back.mNodes[1], back.mPropID });
+            Assert.Equal(30.5, back.OrientAngle);
         }
 
         /// <summary>
@@ -216,7 +243,9 @@ namespace ZenviNia.Tests
                 k(18677) + " \"kN\" \"m\" \"C\"", "",
                 k(18703), "  " + k(19685) + " \"C30\"  " + k(19708) + " \"Concrete\"  " + k(19719) + " 25  " + k(19742) + " 0.2", "",
                 k(19755), "  " + k(19766) + " \"DEAD\"  T  \"Dead\"  S  1", "  " + k(19766) + " \"WIND\"  T  \"Unknown\"  S  0", "",
-                k(20034), "  " + k(38661) + " \"ULS\"  T  \"" + k(38695) + "\"  " + k(35231) + "  \"DEAD\"  " + k(35223) + "  1.35  " + k(35231) + "  \"WIND\"  " + k(35223) + "  1.5",
+                // ULS goes on over a second row with its name.
+                k(20034), "  " + k(38661) + " \"ULS\"  T  \"" + k(38695) + "\"  " + k(35231) + "  \"DEAD\"  " + k(35223) + "  1.35",
+                "  " + k(38661) + " \"ULS\"  " + k(35231) + "  \"WIND\"  " + k(35223) + "  1.5",
                 "  " + k(38661) + " \"Modal\"  T  \"" + k(38711) + "\"", ""
             });
             StructureAnalysisModel model = new StructureAnalysisModel();

@@ -91,6 +91,35 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
+        public void AnAreaLoadIsWrittenInTheSystemOfItsAxisReference()
+        {
+            ModelData reg = Model(out cSapModel sm);
+            string p = "";
+            sm.PointObj.AddCartesian(4, 3, 0, ref p, "N3");
+            FrameSection c = reg.findStructNode(new Point3d(4, 3, 0));
+            c.Name = "N3";
+            reg.addArea(new SAPArea(1, 1, new[] { 1, 2, c.ID }) { Name = "A1" });
+            string[] points = { "N1", "N2", "N3" };
+            sm.AreaObj.AddByPoint(3, ref points, ref p, "Default", "A1");
+            SAPLoadPattern live = new SAPLoadPattern(1, "LIVE", SAPLoadPattern.LOADTYPE.LIVE, 0);
+            reg.LoadPatterns.Add(live);
+            Assert.True(live.AddToModel(sm, 1));
+            foreach (AxisReference axes in new[] { AxisReference.LOCAL, AxisReference.GLOBAL })
+            {
+                StructLoad l = new SAPLoadAreaUniform(1, live.ID, -2000, axes, false, AXIS.Z);
+                reg.Loads.Add(l);
+                Assert.True(l.AddToModel(sm, 1, 1));
+            }
+            int n = 0;
+            string[] areas = null, patterns = null, systems = null;
+            int[] dirs = null;
+            double[] values = null;
+            Assert.Equal(0, sm.AreaObj.GetLoadUniform("A1", ref n, ref areas, ref patterns, ref systems, ref dirs, ref values));
+            Assert.Equal(new[] { "Local", "Global" }, systems);
+            Assert.Equal(new[] { 3, 6 }, dirs);
+        }
+
+        [Fact]
         public void AStaticCaseAppliesItsPatternsWithFactorsThatDefaultToOne()
         {
             ModelData reg = Model(out cSapModel sm);

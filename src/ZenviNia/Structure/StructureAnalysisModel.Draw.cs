@@ -141,10 +141,11 @@ namespace ZenviNia.Structure
                 else if (line.ToUpper().StartsWith(StringTable.Lookup(20034)))
                 {
                     line = strLines[++i].Trim();
+                    // A case goes on over the rows that follow with its name.
+                    SAPLoadCase lc = null;
                     while (String.IsNullOrEmpty(line.Trim()) == false)
                     {
                         items = DefinitionTokenizer.breakIgnoreWithin(line);
-                        SAPLoadCase lc = null;
                         if (String.Compare(items[0], StringTable.Lookup(38661), true) == 0)
                         {
                             string casename = items[1];
@@ -158,32 +159,37 @@ namespace ZenviNia.Structure
                                     lc = new SAPLoadCaseStatic(casename, new List<SAPLoadPattern>(), new List<double>());
                                 else if (String.Compare(type, StringTable.Lookup(38711), true) == 0)
                                     lc = new SAPLoadCaseModalEigen() { Name = casename };
+                                else
+                                    lc = null;
                                 if (lc != null)
                                 {
                                     lc.Index = ModelRegistry.LoadCases.Last + 1;
                                     ModelRegistry.LoadCases.Add(lc);
-                                    // After each pattern keyword comes a pattern name, optionally
-                                    // followed by the factor keyword and a number. "name, keyword,
-                                    // 1.2" adds the pattern with factor 1.2; a bare name adds it
-                                    // with factor 1. Names not in the registry are skipped.
-                                    for (int j = 2; j < items.Count; j++)
+                                }
+                            }
+                            if (lc != null)
+                            {
+                                // After each pattern keyword comes a pattern name, optionally
+                                // followed by the factor keyword and a number. "name, keyword,
+                                // 1.2" adds the pattern with factor 1.2; a bare name adds it
+                                // with factor 1. Names not in the registry are skipped.
+                                for (int j = 2; j < items.Count; j++)
+                                {
+                                    if (String.Compare(items[j], StringTable.Lookup(35231), true) == 0)
                                     {
-                                        if (String.Compare(items[j], StringTable.Lookup(35231), true) == 0)
+                                        j++;
+                                        string loadname = items[j];
+                                        SAPLoadPattern lctype = ModelRegistry.LoadPatterns.getByName(loadname);
+                                        if (lctype != null)
                                         {
-                                            j++;
-                                            string loadname = items[j];
-                                            SAPLoadPattern lctype = ModelRegistry.LoadPatterns.getByName(loadname);
-                                            if (lctype != null)
+                                            double factor = 1;
+                                            if (string.Compare(items[j + 1], StringTable.Lookup(35223), true) == 0)
                                             {
-                                                double factor = 1;
-                                                if (string.Compare(items[j + 1], StringTable.Lookup(35223), true) == 0)
-                                                {
-                                                    if (double.TryParse(items[j + 2], out val))
-                                                        factor = val;
-                                                    j += 2;
-                                                }
-                                                lc.ConditionsAndFactors.Add(new PatternAndFactor(lctype.ID, factor));
+                                                if (double.TryParse(items[j + 2], out val))
+                                                    factor = val;
+                                                j += 2;
                                             }
+                                            lc.ConditionsAndFactors.Add(new PatternAndFactor(lctype.ID, factor));
                                         }
                                     }
                                 }

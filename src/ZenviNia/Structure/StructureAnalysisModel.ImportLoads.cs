@@ -295,11 +295,10 @@ namespace ZenviNia.Structure
                     name = (string)c.GetValue(i);
                     SAPLoadPattern lp = GetOrLoadPattern((string)LoadPat.GetValue(i), lps);
                     FrameSection node = ModelRegistry.Nodes.getByName(name);
-                    // Forces scale by factorF and moments by factorL, matching the arguments as
-                    // written. A node or pattern missing from the registry throws here and ends
-                    // the whole import.
+                    // Forces scale by factorF and moments by factorF times factorL. A node or
+                    // pattern missing from the registry throws here and ends the whole import.
                     ModelRegistry.Loads.Add(new StructLoads.StructLoadNode(lp.ID, node.ID, sf.ForceFactor * new Vector3d((double)F1.GetValue(i), (double)F2.GetValue(i), (double)F3.GetValue(i)),
-                        sf.LengthFactor * new Vector3d((double)M1.GetValue(i), (double)M2.GetValue(i), (double)M3.GetValue(i))) { ID = id = ModelRegistry.Loads.maxIndex(id) });
+                        sf.ForceFactor * sf.LengthFactor * new Vector3d((double)M1.GetValue(i), (double)M2.GetValue(i), (double)M3.GetValue(i))) { ID = id = ModelRegistry.Loads.maxIndex(id) });
                 }
             }
             if (SapModel.AreaObj.GetLoadUniform(StringTable.Lookup(22693), ref b, ref c, ref LoadPat, ref CSys, ref MyType, ref F1, ET.eItemType.Group) == 0)

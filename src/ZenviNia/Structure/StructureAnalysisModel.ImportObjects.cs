@@ -393,7 +393,7 @@ namespace ZenviNia.Structure
                                 if(startReleases[0] || startReleases[1]|| startReleases[2]|| startReleases[3]|| startReleases[4]|| startReleases[5]||endReleases[0]|| endReleases[1]|| endReleases[2]|| endReleases[3]|| endReleases[4]||endReleases[5])
                                 {
                                     bb.mReleases = new Elements.StructElementRelease[2];
-                                    bb.mReleases[0] = new Elements.StructElementRelease(startReleases[0], startReleases[2], startReleases[1], startReleases[3], startReleases[5], startReleases[4]);
+                                    bb.mReleases[0] = new Elements.StructElementRelease(startReleases[0], startReleases[1], startReleases[2], startReleases[3], startReleases[4], startReleases[5]);
                                     bb.mReleases[1] = new Elements.StructElementRelease(endReleases[0], endReleases[1], endReleases[2], endReleases[3], endReleases[4], endReleases[5]);
                                 }
                             }

@@ -139,10 +139,7 @@ namespace ZenviNia.Structure.SAP
             {
                 if (list[i].StartsWith("FrameSect=", true, System.Globalization.CultureInfo.CurrentCulture))
                 {
-                    // The token is parsed from position 7, which is past "FrameSect" but not past
-                    // the '='. For "FrameSect=12", line becomes "ct=12", so TryParse fails and the
-                    // lookup goes by name.
-                    line = list[i].Substring(7);
+                    line = list[i].Substring(10);
                     FrameSection nodeA = null;
                     if (int.TryParse(line, out nodeIDA))
                     {
@@ -180,9 +177,7 @@ namespace ZenviNia.Structure.SAP
                 }
                 if (list[i].StartsWith("Section=", true, System.Globalization.CultureInfo.CurrentCulture))
                 {
-                    // The substring starts one past the end of "Section=" (8 characters), so the
-                    // first character of the value is dropped.
-                    string sectionName = list[i].Substring(9);
+                    string sectionName = list[i].Substring(8);
                     // The static one-entry cache is shared by every frame. A case-insensitive
                     // match skips the model lookup entirely.
                     if (string.Compare(sectionName, cachedSectionName, true) == 0)
@@ -205,9 +200,7 @@ namespace ZenviNia.Structure.SAP
                 }
                 if (list[i].StartsWith("ANG=", true, System.Globalization.CultureInfo.CurrentCulture))
                 {
-                    // The value is read from position 6, two characters past "ANG=". For
-                    // "ANG=30.5", the parsed text is ".5".
-                    SAP_Frame.OrientAngle = double.Parse(list[i].Substring(6), ggBasic.ni);
+                    SAP_Frame.OrientAngle = double.Parse(list[i].Substring(4), ggBasic.ni);
                 }
                 i++;
             }

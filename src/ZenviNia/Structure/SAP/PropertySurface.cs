@@ -136,7 +136,7 @@ namespace ZenviNia.Structure.SAP
                     else if (mDeckType == DECKPROPTYPE.Unfilled)
                         m.PropArea.SetDeckUnfilled(Name, prof.RibDepth * factorL, prof.RibWidthTop * factorL, prof.RibWidthBot * factorL, prof.RibSpacing * factorL, prof.ShearThickness * factorL, prof.UnitWeight * factorF / factorL);
                     else if (mDeckType == DECKPROPTYPE.Solid_Slab)
-                        m.PropArea.SetDeckSolidSlab(Name, mThickness * factorL, prop.StudDiameter * factorL, prop.StudHeight * factorL, prop.StudTensileStrength * Math.Pow(10, -6) * factorF / factorL / factorL);
+                        m.PropArea.SetDeckSolidSlab(Name, mThickness * factorL, prop.StudDiameter * factorL, prop.StudHeight * factorL, prop.StudTensileStrength * factorF / factorL / factorL);
                 }
                 // Layers are written only for a layered shell with at least one layer, after the
                 // base section exists.

@@ -48,13 +48,12 @@ namespace ZenviNia.Structure.SAP
          // quantity, e.g. 5 with scale 1 and length factor 1000 gives 5e-6.
          double val = mLoad * scale / lengthFactor / lengthFactor;
          int direction;
-         string direct = "Local";
-         // The LOCAL axis reference maps to codes 1 to 3, yet it is sent with the "Global" system
-         // string.
+         string direct = "Global";
+         // The LOCAL axis reference maps to codes 1 to 3, sent with the "Local" system string.
          if (mAxisRef == StructLoads.AxisReference.LOCAL)
          {
             direction = (mDirection == DIRECTION.X ? 1 : (mDirection == DIRECTION.Y ? 2 : 3));
-            direct = "Global";
+            direct = "Local";
          }
          else if (mProjected)
             direction = (mDirection == DIRECTION.X ? 7 : (mDirection == DIRECTION.Y ? 8 : 9));
