@@ -1319,7 +1319,7 @@ namespace ZenviNia
                 // allocateFE sets this only when it splits a quadrilateral, so it must be cleared
                 // before each face.
                 fea = null;
-                elems.Add(allocateFE(pid, groupID, nids[nidOne], nids[nidTwo], nids[nidThree], nids[nidFour], Point3d.Unset, Point3d.Unset, Point3d.Unset, Point3d.Unset, orientNode, Orientations, 0, ref fea, lowNodeID, lowElemID, triangulate, dummy));
+                elems.Add(allocateFE(pid, groupID, nids[nidOne], nids[nidTwo], nids[nidThree], nids[nidFour], Point3d.Unset, Point3d.Unset, Point3d.Unset, Point3d.Unset, orientNode, Orientations, atts.mAngle, ref fea, lowNodeID, lowElemID, triangulate, dummy));
 
                 // A split face yields two elements. Its outline, shrunk to 90% about the face
                 // centroid, is added in red to reshapedFaces so split faces can be shown.

@@ -159,6 +159,21 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
+        public void AnElementDrawnForARunLinksTheOtherElementsOfTheRun()
+        {
+            RhinoDoc doc = Start();
+            var script = new SSIScript();
+            script.addNodeName("A", new double[] { 0, 0, 0 });
+            script.addNodeName("B", new double[] { 2, 0, 0 });
+            script.addNodeName("C", new double[] { 4, 0, 0 });
+            StructElem first = DocModel.Current.ModelRegistry.Elements2[script.addBeamNodeNames("B1", "R", "A", "B", "")];
+            int last = script.addBeamNodeNames("B2", "R", "B", "C", "");
+            // The run's solid is drawn with the first element's attributes, linked up to the last.
+            first.mUuid3d = doc.Objects.AddPoint(Point3d.Origin, first.createAttributes(last));
+            Assert.Equal(new[] { last }, first.getLinkedIDs());
+        }
+
+        [Fact]
         public void ADeletedNodePointTakesTheNodeOutOfTheModel()
         {
             RhinoDoc doc = StartWithTwoDrawnNodes(new SSIScript());

@@ -98,12 +98,31 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
-        public void ARectangularSectionRecordReadsAsItsRectangle()
+        public void RectangleAndTeeSectionRecordsReadAsTheirShapes()
         {
             var sect = SAPSect.Parse(new StructureAnalysisModel(), new[] { "FRAMESECTION\"R1\"", "SHAPE=Rectangular", "T3=0.5", "T2=0.3" });
             var r = Assert.IsType<StructRectProperties>(sect.mSectProps);
             r.computeAttributes();
             Near(0.15, r.A, 1e-12);
+            sect = SAPSect.Parse(new StructureAnalysisModel(), new[] { "FRAMESECTION\"T1\"", "SHAPE=Tee", "T3=0.5", "T2=0.3", "TF=0.05", "TW=0.02" });
+            Assert.IsType<StructTapTeeProperties>(sect.mSectProps);
+        }
+
+        /// <summary>
+        /// Profile sizes are in model units (here millimetres, ScaleSI 0.001); outlines come back in them.
+        /// </summary>
+        [Fact]
+        public void IfcProfileOutlinesAreInModelUnits()
+        {
+            double si = IFC.IfcSettings.ScaleSI;
+            IFC.IfcSettings.ScaleSI = 0.001;
+            try
+            {
+                var m = new IFC.STPModelData(false, IFC.Schema.IFC4);
+                Near(Math.Sqrt(200 * 200 + 100 * 100), new IFC.IfcRectangleProfileDef(m, "R", 200, 100, null).getOuterProfileCurve(false).GetBoundingBox(true).Diagonal.Length, 1e-6);
+                Near(Math.Sqrt(2) * 100, new IFC.IfcCircleProfileDef(m, "C", 50, null).getProfileCurves(false)[0].GetBoundingBox(true).Diagonal.Length, 1e-6);
+            }
+            finally { IFC.IfcSettings.ScaleSI = si; }
         }
 
         [Fact]

@@ -126,8 +126,10 @@ namespace ZenviNia.IFC {
           if (psecPrecise == null) return null;
           Curve pcPrecise = psecPrecise.getOuterProfileCurve();
           if (pcPrecise == null) return null;
-          // Section outlines are built in XY, and this change of basis maps them into the model's
-          // profile plane before the profile's own placement is applied.
+          // Section outlines are built in XY in SI units: they are scaled back to model units, and
+          // this change of basis maps them into the model's profile plane before the profile's own
+          // placement is applied.
+          pcPrecise.Scale(1 / IfcSettings.ScaleSI);
           pcPrecise.Transform(Rhino.Geometry.Transform.ChangeBasis(Rhino.Geometry.Plane.WorldXY, Rhino.Geometry.Plane.WorldYZ));
           Transform trPrecise = this.Transform;
           if (trPrecise.IsValid) pcPrecise.Transform(trPrecise);
@@ -151,6 +153,7 @@ namespace ZenviNia.IFC {
           if (psec == null) return null;
           pc = psec.getOuterProfileCurve();
           if (pc == null) return null;
+          pc.Scale(1 / IfcSettings.ScaleSI);
           pc.Transform(Rhino.Geometry.Transform.ChangeBasis(Rhino.Geometry.Plane.WorldXY, Rhino.Geometry.Plane.WorldYZ));
           Transform tr = this.Transform;
           if (tr.IsValid) pc.Transform(tr);
@@ -389,8 +392,7 @@ namespace ZenviNia.IFC {
     internal Structure.Props.StructBaseProperties GetProperties() {
       switch (this) {
         case IfcCircleHollowProfileDef ch: return new Structure.Props.StructCHSProperties(Name, ch.mRadius * 2 * IfcSettings.ScaleSI, ch.mWallThickness * IfcSettings.ScaleSI);
-        // This case applies no ScaleSI, unlike the neighbouring cases.
-        case IfcCircleProfileDef c: return new Structure.Props.StructCircProperties(Name, c.mRadius * 2);
+        case IfcCircleProfileDef c: return new Structure.Props.StructCircProperties(Name, c.mRadius * 2 * IfcSettings.ScaleSI);
         case IfcCShapeProfileDef ch: return new Structure.Props.StructCProperties(Name, ch.mDepth * IfcSettings.ScaleSI, ch.mWidth * IfcSettings.ScaleSI, ch.mWebThickness * IfcSettings.ScaleSI, ch.mFlangeThickness * IfcSettings.ScaleSI, ch.mGirth * IfcSettings.ScaleSI);
         case IfcEllipseProfileDef e: return new Structure.Props.StructEllipseProperties(Name, e.mSemiAxis1 * IfcSettings.ScaleSI, e.mSemiAxis2 * IfcSettings.ScaleSI);
         case IfcTShapeProfileDef ts: return new Structure.Props.StructTapIProperties(Name, ts.mOverallDepth * IfcSettings.ScaleSI, ts.mEndDepth * IfcSettings.ScaleSI, ts.mOverallWidth * IfcSettings.ScaleSI, ts.mWebThickness * IfcSettings.ScaleSI,

@@ -18,7 +18,7 @@ namespace ZenviNia.IFC
         internal IfcStructuralCurveTypeEnum mPredefinedType;
         internal int mAxis;
         internal IfcStructuralCurveMember() : base() { }
-        internal IfcStructuralCurveMember(IfcStructuralCurveMember a) : base(a) { mPredefinedType = a.mPredefinedType; }
+        internal IfcStructuralCurveMember(IfcStructuralCurveMember a) : base(a) { mPredefinedType = a.mPredefinedType; mAxis = a.mAxis; }
         /// <summary>
         /// Zero offsets and an unset direction, so both ends get plain connections and no axis is
         /// written.

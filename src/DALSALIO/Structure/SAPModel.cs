@@ -1188,7 +1188,7 @@ namespace ZenviNia.Structure
                     // joint name was not imported stops the import at this line.
                     SapPointLoad lvPointLoad = new SapPointLoad(lvPattern.mID, lvNode.mID,
                         dForce * new Vector3d((double)f1.GetValue(j), (double)f2.GetValue(j), (double)f3.GetValue(j)),
-                        dLength * new Vector3d((double)m1.GetValue(j), dLength * (double)m2.GetValue(j), dLength * (double)m3.GetValue(j))
+                        dForce * dLength * new Vector3d((double)m1.GetValue(j), (double)m2.GetValue(j), (double)m3.GetValue(j))
                    );
                     // Load IDs share a single running search across point and area loads, so the
                     // two kinds never collide.

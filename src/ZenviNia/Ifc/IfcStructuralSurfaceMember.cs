@@ -413,10 +413,14 @@ namespace ZenviNia.Ifc
                                     Polyline bound = f.Bounds[0].Bound.Polyline(tolerance);
                                     if (bound != null && bound.Count < 6)
                                     {
+                                        // As for a face, the bound is scaled to SI and its repeated
+                                        // closing point is dropped.
+                                        bound.Transform(scale);
                                         List<int> indexIds = new List<int>();
-                                        for (int i = 0; i < bound.Count; ++i)
+                                        for (int i = 0; i < bound.Count - 1; ++i)
                                             indexIds.Add(destinationModel.ModelRegistry.findStructNode(bound[i]).Index);
                                         areaIds.Add(maxAreaIndex);
+                                        destinationModel.ModelRegistry.addArea(new ZenviNia.Structure.SAP.SAPArea(maxAreaIndex, propId, indexIds.ToArray()));
                                         maxAreaIndex = destinationModel.ModelRegistry.Areas.maxIndex(maxAreaIndex);
                                     }
                                 }

@@ -153,10 +153,10 @@ namespace ZenviNia.Structure.Elements
                 }
                 Curve curve = value;
                 // The setter stores a duplicate, so later edits to the caller's curve do not move
-                // this element. The duplicate receives the same mXformToCAD transform that the
-                // getter applies to its copy.
+                // this element. The duplicate receives mXformFromCAD, the inverse of the transform
+                // that the getter applies to its copy.
                 this.mCL = curve.DuplicateCurve();
-                this.mCL.Transform(GGRhino.mXformToCAD);
+                this.mCL.Transform(GGRhino.mXformFromCAD);
             }
         }
 
@@ -1892,10 +1892,10 @@ namespace ZenviNia.Structure.Elements
             {
                 return list;
             }
-            string[] strArray = str.Split(",".ToCharArray());
-            // At least three comma fields are required. The IDs from field 1 to field 2,
-            // inclusive, are returned without this element's own ID. Example: fields "x,4,7" on
-            // element 5 give 4, 6, 7.
+            string[] strArray = str.Split(":,".ToCharArray());
+            // At least three fields, split at ':' and ',', are required. The IDs from field 1 to
+            // field 2, inclusive, are returned without this element's own ID. Example: the link
+            // text "t:4,7" on element 5 gives 4, 6, 7.
             if (strArray.Length < 3)
             {
                 return null;

@@ -123,10 +123,11 @@ namespace ZenviNia.Structure.Results
             string[] obj = new string[0];
             string[] loadCases = new string[0];
 
-            // This call overwrites modes and numberresults. The modes array passed to
-            // ResultSetModalFreq holds whatever ModeShape returned when the call ran.
+            // This call overwrites numberresults. Its mode numbers, one per node row, go into
+            // rowModes, so modes keeps one entry per mode for ResultSetModalFreq.
+            double[] rowModes = new double[0];
             int outRet = model.Results.ModeShape(StringTable.Get(11751), eItemTypeElm.GroupElm, ref numberresults,
-                 ref obj, ref node, ref loadCases, ref stepType, ref modes,
+                 ref obj, ref node, ref loadCases, ref stepType, ref rowModes,
                              ref U1, ref U2, ref U3, ref R1, ref R2, ref R3);
             List<List<Point3d>> PointMode = new List<List<Point3d>>();
             if (outRet == 0)
@@ -134,10 +135,10 @@ namespace ZenviNia.Structure.Results
                 List<Point3d> points = new List<Point3d>();
                 // The rows are grouped by consecutive mode number, and a new point list starts
                 // each time the mode value changes. Rows of one mode must therefore be adjacent.
-                int modenumber = (int)modes[0];
+                int modenumber = (int)rowModes[0];
                 for (int i = 0; i < numberresults; ++i)
                 {
-                    int newModeValue = (int)modes[i];
+                    int newModeValue = (int)rowModes[i];
                     if (newModeValue != modenumber)
                     {
                         modenumber = newModeValue;

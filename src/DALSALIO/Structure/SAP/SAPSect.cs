@@ -513,10 +513,15 @@ namespace ZenviNia.Structure.SAP
                                         }
                                         index += 1;
                                     }
-                                    // With no flange or web thickness, this shape becomes a solid
-                                    // rectangle of depth by width. Otherwise a hollow rectangular
-                                    // section is built from the four values.
-                                    if (flange == 0 || web == 0)
+                                    // A tee is built from the four values. With no flange or web
+                                    // thickness, a rectangular shape becomes a solid rectangle of
+                                    // depth by width. Otherwise a hollow rectangular section is
+                                    // built from the four values.
+                                    if (string.Compare(shape, "Tee", true) == 0)
+                                    {
+                                        sect.mSectProps = new StructTapTeeProperties(name, depth, width, web, web, flange);
+                                    }
+                                    else if (flange == 0 || web == 0)
                                     {
                                         sect.mSectProps = new StructRectProperties(name, depth, width);
                                     }

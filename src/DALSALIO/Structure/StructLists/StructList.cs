@@ -1238,12 +1238,12 @@ namespace ZenviNia.Structure.StructLists
             line = new StructList.ListRecursive.ListLine(AXIS.X, structNode.Point);
             return true;
           }
-          if (string.Compare(token.Substring(0, 2), StringTable.Get(8727), true) == 0)
+          if (string.Compare(token.Substring(0, 1), StringTable.Get(8727), true) == 0)
           {
             line = new StructList.ListRecursive.ListLine(AXIS.Y, structNode.Point);
             return true;
           }
-          if (string.Compare(token.Substring(0, 2), StringTable.Get(8725), true) == 0)
+          if (string.Compare(token.Substring(0, 1), StringTable.Get(8725), true) == 0)
           {
             line = new StructList.ListRecursive.ListLine(AXIS.Z, structNode.Point);
             return true;
