@@ -639,6 +639,14 @@ namespace ZenviNia
 
 
         /// <summary>
+        /// The CAD point of a frame end: the node's point when the end is a node id, else pt.
+        /// </summary>
+        internal static Rhino.Geometry.Point3d endPoint(int nodeID, Rhino.Geometry.Point3d pt)
+        {
+            return nodeID > 0 ? mModel.ModelRegistry.Nodes[nodeID]?.Point ?? Point3d.Unset : pt;
+        }
+
+        /// <summary>
         /// Add new beam in the Database
         /// </summary>
         /// <param name="atts"></param>
@@ -652,13 +660,6 @@ namespace ZenviNia
         /// <param name="ptOrient"></param>
         /// <param name="angle">Angle of elem. from Y axis (rad)</param>
         /// <returns></returns>
-        /// <summary>
-        /// The CAD point of a frame end: the node's point when the end is a node id, else pt.
-        /// </summary>
-        internal static Rhino.Geometry.Point3d endPoint(int nodeID, Rhino.Geometry.Point3d pt)
-        {
-            return nodeID > 0 ? mModel.ModelRegistry.Nodes[nodeID]?.Point ?? Point3d.Unset : pt;
-        }
         public static IStructBeam allocateBeam(StructElem.StructCurveElemAtts atts, int propID, int nodeIDOne, int nodeIDTwo, Rhino.Geometry.Point3d nPt1, Rhino.Geometry.Point3d nPt2, Rhino.Geometry.Curve cl, int nodeIDOrient, Rhino.Geometry.Point3d ptOrient, Double angle, ref bool flipped)
         {
             return genBeam(atts, propID, nodeIDOne, nodeIDTwo, nPt1, nPt2, cl, nodeIDOrient, ptOrient, angle, ref flipped);
