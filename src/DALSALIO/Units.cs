@@ -37,6 +37,11 @@ namespace ZenviNia
 			/// Inches.
 			/// </summary>
 			inch,
+
+			/// <summary>
+			/// User defined units.
+			/// </summary>
+			user,
 			};
 
 		/// <summary>
@@ -615,12 +620,12 @@ namespace ZenviNia
 				if ( String.Compare( length, Units.mLengthStrings[i], true ) == 0 )
 					return (Length)i;
 				}
-			// An unmatched name and its factor overwrite slot 5, so each new unmatched unit
-			// replaces the previous one. Metres is still returned.
+			// An unmatched name and its factor overwrite slot 5, the user slot, so each new
+			// unmatched unit replaces the previous one.
 			Units.mLengthStrings[i] = length;
 			Units.mLengthConversion[i] = factor;
 
-			return Length.m;
+			return Length.user;
 			}
 
 		internal static Force parseForce( string force, double factor )
@@ -717,7 +722,7 @@ namespace ZenviNia
 			{ 1.0, 1e3, 1e-3, 0.73756214728, 8.8507457676, 8.8507457676 * 1e-3, 0.0 };
 
 		/// <summary>
-		/// The entry "none" sits in slot 5, the slot that parseLength overwrites.
+		/// The entry "none" sits in slot 5, the user slot that parseLength overwrites.
 		/// </summary>
 		private static String[] mLengthStrings =
 			{

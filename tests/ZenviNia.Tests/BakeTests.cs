@@ -178,6 +178,10 @@ namespace ZenviNia.Tests
             sm.PointObj.SetLoadForce(b.Name, "DEAD", ref load);
             sm.GroupDef.SetGroup(StringTable.Lookup(22697));
             sm.PointObj.SetGroupAssign(b.Name, StringTable.Lookup(22697));
+            // A projected gravity point load (type 11) of 4 kN on the column, in the group of all frames.
+            sm.GroupDef.SetGroup(StringTable.Lookup(22693));
+            sm.FrameObj.SetGroupAssign(col.Name, StringTable.Lookup(22693), false, StructObj.DefaultItemType);
+            sm.FrameObj.SetLoadPoint(col.Name, "DEAD", 1, 11, 1.5, 4, "Global", false, false, StructObj.DefaultItemType);
 
             string path = Path.Combine(Path.GetTempPath(), "bake" + Guid.NewGuid().ToString("N") + StructureAnalysisModel.SaveFileExtension);
             Assert.True(model.RunAnalysis(path, true, new SolveOptions(new List<SAPLoadCase> { dl }, null, new SAPSolverOptions()), ref message));
@@ -198,7 +202,8 @@ namespace ZenviNia.Tests
             Assert.Equal(new[] { a.Name, b.Name }, new[] { r.Nodes[c1.mNodes[0]].Name, r.Nodes[c1.mNodes[1]].Name });
             Assert.True(r.Nodes[c1.mNodes[0]].Restraint.ZZ);
             Assert.Equal(new[] { true, false }, new[] { c1.mReleases[0].yy, c1.mReleases[0].zz });
-            StructLoadNode topBack = Assert.IsType<StructLoadNode>(r.Loads.Single());
+            StructLoadNode topBack = r.Loads.OfType<StructLoadNode>().Single();
+            Assert.Equal(-4000, r.Loads.OfType<StructLoadBeamPoint>().Single().mLoad);
             Assert.Equal(new Vector3d(0, 0, 2000), topBack.mvMoment);
             Assert.Equal(new Point3d(0, 0, 3), r.Nodes[c1.mNodes[1]].mModelPt);
             SAPSect s1 = r.Sections[c1.mPropID];
@@ -226,6 +231,11 @@ namespace ZenviNia.Tests
             SAPFrame back = SAPFrame.Parse("Frame=2" + f.ToString().Substring(7), model);
             Assert.Equal(new[] { a.ID, b.ID, 1 }, new[] { back.mNodes[0], back.mNodes[1], back.mPropID });
             Assert.Equal(30.5, back.OrientAngle);
+            reg.Sections.Add(new SAPSect(2, "SectionMember / Section / B2", "C30", "", Color.Empty));
+            SAPFrame g = new SAPFrame(3, 2, a.ID, b.ID);
+            reg.addElement(g);
+            Assert.Contains(" SECTION=B2 ", g.ToString());
+            Assert.Equal("SectionMember / Section / B2", g.AnalysisSection);
         }
 
         /// <summary>
@@ -240,8 +250,8 @@ namespace ZenviNia.Tests
             string path = Path.Combine(Path.GetTempPath(), "model" + Guid.NewGuid().ToString("N") + ".e2k");
             File.WriteAllLines(path, new[]
             {
-                k(18677) + " \"kN\" \"m\" \"C\"", "",
-                k(18703), "  " + k(19685) + " \"C30\"  " + k(19708) + " \"Concrete\"  " + k(19719) + " 25  " + k(19742) + " 0.2", "",
+                k(18677) + " \"tonf\" \"m\" \"C\"", "",
+                k(18703), "  " + k(19685) + " \"C30\"  " + k(19708) + " \"Concrete\"  " + k(19719) + " 2.5  " + k(19742) + " 0.2", "",
                 k(19755), "  " + k(19766) + " \"DEAD\"  T  \"Dead\"  S  1", "  " + k(19766) + " \"WIND\"  T  \"Unknown\"  S  0", "",
                 // ULS goes on over a second row with its name.
                 k(20034), "  " + k(38661) + " \"ULS\"  T  \"" + k(38695) + "\"  " + k(35231) + "  \"DEAD\"  " + k(35223) + "  1.35",
@@ -254,8 +264,8 @@ namespace ZenviNia.Tests
             ModelData r = model.ModelRegistry;
             StructMaterial c30 = r.Materials.getByName("C30");
             Assert.Equal(StructMaterial.MaterialTypes.CONCRETE, c30.mType);
-            // kN per cubic metre read as N per cubic metre.
-            Assert.Equal(25000, c30.ρ, 6);
+            // Tonne-force per cubic metre read as N per cubic metre.
+            Assert.Equal(2.5 * 9806.65, c30.ρ, 6);
             Assert.Equal(0.2, c30.ν, 9);
             Assert.Equal(1, r.LoadPatterns.getByName("DEAD").mSelfWeightMltpr);
             Assert.Equal(SAPLoadPattern.LOADTYPE.OTHER, r.LoadPatterns.getByName("WIND").mLoadType);

@@ -119,10 +119,11 @@ namespace ZenviNia.Tests
             Assert.Equal(new Point3d(0, 0, 0), data.Nodes[1].mModelPt);
             Assert.Equal(copy, data.Nodes[3].Guid);
             Assert.Equal(new Point3d(0, 7, 0), data.Nodes[3].mModelPt);
+            Assert.Equal(data.Nodes[3].ToString(), doc.Objects.Find(copy).Attributes.GetUserString(StructureModel.mUserStringKey));
         }
 
         [Fact]
-        public void ACopiedAreaBecomesANewAreaAndTheOriginalKeepsItsObject()
+        public void ACopiedAreaOrElementBecomesANewOneAndTheOriginalKeepsItsObject()
         {
             var script = new SSIScript();
             RhinoDoc doc = StartWithTwoDrawnNodes(script);
@@ -137,6 +138,16 @@ namespace ZenviNia.Tests
 
             Assert.Equal(original.Id, data.Areas[1].Guid);
             Assert.Equal(copy, data.Areas[2].Guid);
+
+            // A copied element carries the same record text as its original.
+            data.addElement(new StructElem(1, 1, 1, 2));
+            Assert.True(script.drawModel());
+            RhinoObject line = doc.Objects.Find(data.Elements2[1].Guid);
+            doc.Objects.AddCurve((Curve)line.Geometry, line.Attributes);
+            GGRhinoUtil.mEventWatcher.ProcessEvents();
+
+            Assert.Equal(line.Id, data.Elements2[1].Guid);
+            Assert.NotNull(data.Elements2[2]);
         }
 
         [Fact]

@@ -98,14 +98,20 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
-        public void RectangleAndTeeSectionRecordsReadAsTheirShapes()
+        public void RectangleTeeAndISectionRecordsReadAsTheirShapes()
         {
-            var sect = SAPSect.Parse(new StructureAnalysisModel(), new[] { "FRAMESECTION\"R1\"", "SHAPE=Rectangular", "T3=0.5", "T2=0.3" });
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            SAPSect sect;
+            try { sect = SAPSect.Parse(new StructureAnalysisModel(), new[] { "FRAMESECTION\"R1\"", "SHAPE=Rectangular", "T3=0.5", "T2=0.3" }); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
             var r = Assert.IsType<StructRectProperties>(sect.mSectProps);
             r.computeAttributes();
             Near(0.15, r.A, 1e-12);
             sect = SAPSect.Parse(new StructureAnalysisModel(), new[] { "FRAMESECTION\"T1\"", "SHAPE=Tee", "T3=0.5", "T2=0.3", "TF=0.05", "TW=0.02" });
             Assert.IsType<StructTapTeeProperties>(sect.mSectProps);
+            sect = SAPSect.Parse(new StructureAnalysisModel(), new[] { "FRAMESECTION\"I1\"", "SHAPE=I/Wide Flange", "T3=0.5", "T2=0.3", "TF=0.02", "TW=0.01", "TFB=0.2", "TFT=0.03" });
+            Assert.Equal(new[] { 0.5, 0.3, 0.2, 0.01, 0.01, 0.02, 0.03 }, Assert.IsType<StructTapIProperties>(sect.mSectProps).dims);
         }
 
         /// <summary>

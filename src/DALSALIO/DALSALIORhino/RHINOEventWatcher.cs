@@ -537,6 +537,7 @@ namespace ZenviNia.GGRhino
                                     // The updated reference, which may carry a new ID, is written
                                     // back so the object and the model agree.
                                     objAttribs.SetUserString(StructureModel.mUserStringKey, parsedVal.ToString());
+                                    Rhino.RhinoDoc.ActiveDoc.Objects.ModifyAttributes(objectRhino.Id, objAttribs, true);
                                 }
                                 else
                                     GUIDsDocumentReferences.Add(MyPointGuid);
@@ -572,9 +573,11 @@ namespace ZenviNia.GGRhino
                             StructElem CoordTripletContainer = DocModel.Current.ModelRegistry.Elements2[CoordModeledElem.ID];
                             if (CoordTripletContainer != null)
                             {
-                                // The text matches the model entry exactly, so only the drawing
-                                // object GUID is rebound and the rest of the update is skipped.
-                                if (string.Compare(CoordModeledElem.ToString(), CoordTripletContainer.ToString(), true) == 0)
+                                // The text matches the model entry exactly and no other live
+                                // object holds it, so only the drawing object GUID is rebound and
+                                // the rest of the update is skipped. A copy goes on to get an ID
+                                // of its own below.
+                                if (string.Compare(CoordModeledElem.ToString(), CoordTripletContainer.ToString(), true) == 0 && (CoordTripletContainer.Guid == nextGUID || Rhino.RhinoDoc.ActiveDoc.Objects.Find(CoordTripletContainer.Guid) == null))
                                 {
                                     lLineIDs.Add(CoordModeledElem.ID);
                                     CoordTripletContainer.Guid = referencedObj.Id;

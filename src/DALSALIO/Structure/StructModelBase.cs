@@ -1772,8 +1772,8 @@ namespace ZenviNia.Structure
 			}
 			ggBasic.printMessage(StringTable.Get(10263));
 			List<string> list = new List<string>();
-			// A file is read only for preview together with allOrNothing. Otherwise the list stays
-			// empty.
+			// A file, the model's own or the one given, is read only for preview together with
+			// allOrNothing. Otherwise the list stays empty.
 			if (preview && allOrNothing)
 			{
 				if (fileToOpen == "")
@@ -1783,6 +1783,7 @@ namespace ZenviNia.Structure
 				else
 				{
 					text = fileToOpen;
+					list = mReader.aui(fileToOpen);
 				}
 				this.mData.isg = text;
 				this.mData.isf = Path.GetFileNameWithoutExtension(text);

@@ -61,7 +61,7 @@ namespace ZenviNia.Ifc
             Enum.TryParse(token.GetValue<string>(), true, out mPredefinedType);
          token = obj["Thickness"];
          if (token != null)
-            double.TryParse(token.GetValue<string>(), out thicknessValue);
+            double.TryParse(token.GetValue<string>(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out thicknessValue);
       }
       protected override void setJSON(JObject obj, BaseClassIfc host, SetJsonOptions options)
 		{

@@ -512,6 +512,8 @@ namespace ZenviNia.Structure
                         else if (itype == 8)
                             ct = DIRECTION.Y;
                         else ct = DIRECTION.Z;
+                        if (itype == 11)
+                            factorX = -1;
                     }
                     if (refType == 2)
                     {

@@ -468,8 +468,10 @@ namespace ZenviNia.Structure
                 x.ForceFactor = 0.001;
             else if (force == eForce.lb)
                 x.ForceFactor = 0.22480894387;
+            else if (force == eForce.kgf)
+                x.ForceFactor = 1 / 9.80665;
             else if (force == eForce.tonf)
-                x.ForceFactor = 0.001;
+                x.ForceFactor = 1 / 9806.65;
 
             if (length == eLength.cm)
                 x.LengthFactor = 100;
@@ -489,9 +491,11 @@ namespace ZenviNia.Structure
             switch (units)
             {
                 case eUnits.kgf_cm_C:
-                    return new ScaleFactors() { LengthFactor = 100 };
+                    return new ScaleFactors() { ForceFactor = 1 / 9.80665, LengthFactor = 100 };
                 case eUnits.kgf_mm_C:
-                    return new ScaleFactors() { LengthFactor = 1000 };
+                    return new ScaleFactors() { ForceFactor = 1 / 9.80665, LengthFactor = 1000 };
+                case eUnits.kgf_m_C:
+                    return new ScaleFactors() { ForceFactor = 1 / 9.80665 };
                 case eUnits.kip_ft_F:
                     return new ScaleFactors() { ForceFactor = 0.00022480894387, LengthFactor = 3.28084 };
                 case eUnits.kip_in_F:
@@ -513,9 +517,11 @@ namespace ZenviNia.Structure
                 case eUnits.N_mm_C:
                     return new ScaleFactors() { LengthFactor = 1000 };
                 case eUnits.Ton_cm_C:
-                    return new ScaleFactors() { LengthFactor = 100 };
+                    return new ScaleFactors() { ForceFactor = 1 / 9806.65, LengthFactor = 100 };
                 case eUnits.Ton_mm_C:
-                    return new ScaleFactors() { LengthFactor = 1000 };
+                    return new ScaleFactors() { ForceFactor = 1 / 9806.65, LengthFactor = 1000 };
+                case eUnits.Ton_m_C:
+                    return new ScaleFactors() { ForceFactor = 1 / 9806.65 };
                 default:
                     return new ScaleFactors();
             }
@@ -616,9 +622,8 @@ namespace ZenviNia.Structure
                 if (localNode == null)
                     continue;
                 Point3d coor = localNode.mModelPt;
-                string key = localNode.UniqueName;
-                // AddCartesian may rename the point and writes the final name back into UniqueName.
-                // Restraints below use the name captured before the call.
+                // AddCartesian may rename the point and writes the final name back into UniqueName,
+                // the name the restraints below are set on.
                 int ret = EtabsApi.SapModel.PointObj.AddCartesian(coor.X * asq, coor.Y * asq, coor.Z * asq, ref localNode.UniqueName, localNode.UniqueName, StringTable.Lookup(7377), true, 0);
                 StructNodeRestraint restraints = localNode.Restraint;
                 if (restraints != null)
@@ -628,7 +633,7 @@ namespace ZenviNia.Structure
                     if (restraints.X || restraints.Y || restraints.Z || restraints.XX || restraints.YY || restraints.ZZ)
                     {
                         bool[] restr = new bool[] { restraints.X, restraints.Y, restraints.Z, restraints.XX, restraints.YY, restraints.ZZ };
-                        EtabsApi.SapModel.PointObj.SetRestraint(key, ref restr, StructObj.DefaultItemType);
+                        EtabsApi.SapModel.PointObj.SetRestraint(localNode.UniqueName, ref restr, StructObj.DefaultItemType);
                     }
                 }
             }

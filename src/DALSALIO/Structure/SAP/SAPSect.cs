@@ -360,8 +360,8 @@ namespace ZenviNia.Structure.SAP
         /// record has fewer than two fields. The factor scales every dimension, for example T3 of
         /// 0.5 with factor 1000 gives a depth of 500. A name that already exists reuses and
         /// overwrites the existing section. Otherwise a new one is added with id one past the
-        /// current last id, or 1 for an empty list. Values go through double.Parse with the current
-        /// culture, so a malformed or culture-mismatched number throws.
+        /// current last id, or 1 for an empty list. Values go through double.Parse with the number
+        /// format ggBasic.ni, so a malformed number throws.
         /// </summary>
         internal static SAPSect Parse(StructureModel model, string[] fields, double factor)
         {
@@ -419,43 +419,42 @@ namespace ZenviNia.Structure.SAP
                                     index += 1;
                                     while (index < count)
                                     {
-                                        // Checks stop at the first matching prefix. Because "TF"
-                                        // is tested before "TFB" and "TFT", those two fields are
-                                        // read as TF, and width2 and flange2 keep their zero
-                                        // defaults.
+                                        // Checks stop at the first matching prefix, so TF takes
+                                        // only a field whose third character is not a letter and
+                                        // leaves "TFB" and "TFT" to their own checks.
                                         if (fields[index].StartsWith("T3", true, CultureInfo.CurrentCulture))
                                         {
-                                            depth = double.Parse(fields[index].Substring(3)) * factor;
+                                            depth = double.Parse(fields[index].Substring(3), ggBasic.ni) * factor;
                                         }
                                         else
                                         {
                                             if (fields[index].StartsWith("T2", true, CultureInfo.CurrentCulture))
                                             {
-                                                width = double.Parse(fields[index].Substring(3)) * factor;
+                                                width = double.Parse(fields[index].Substring(3), ggBasic.ni) * factor;
                                             }
                                             else
                                             {
-                                                if (fields[index].StartsWith("TF", true, CultureInfo.CurrentCulture))
+                                                if (fields[index].StartsWith("TF", true, CultureInfo.CurrentCulture) && !char.IsLetter(fields[index], 2))
                                                 {
-                                                    flange = double.Parse(fields[index].Substring(3)) * factor;
+                                                    flange = double.Parse(fields[index].Substring(3), ggBasic.ni) * factor;
                                                 }
                                                 else
                                                 {
                                                     if (fields[index].StartsWith("TW", true, CultureInfo.CurrentCulture))
                                                     {
-                                                        web = double.Parse(fields[index].Substring(3)) * factor;
+                                                        web = double.Parse(fields[index].Substring(3), ggBasic.ni) * factor;
                                                     }
                                                     else
                                                     {
                                                         if (fields[index].StartsWith("TFB", true, CultureInfo.CurrentCulture))
                                                         {
-                                                            width2 = double.Parse(fields[index].Substring(4)) * factor;
+                                                            width2 = double.Parse(fields[index].Substring(4), ggBasic.ni) * factor;
                                                         }
                                                         else
                                                         {
                                                             if (fields[index].StartsWith("TFT", true, CultureInfo.CurrentCulture))
                                                             {
-                                                                flange2 = double.Parse(fields[index].Substring(4)) * factor;
+                                                                flange2 = double.Parse(fields[index].Substring(4), ggBasic.ni) * factor;
                                                             }
                                                         }
                                                     }
@@ -488,25 +487,25 @@ namespace ZenviNia.Structure.SAP
                                     {
                                         if (fields[index].StartsWith("T3", true, CultureInfo.CurrentCulture))
                                         {
-                                            depth = double.Parse(fields[index].Substring(3)) * factor;
+                                            depth = double.Parse(fields[index].Substring(3), ggBasic.ni) * factor;
                                         }
                                         else
                                         {
                                             if (fields[index].StartsWith("T2", true, CultureInfo.CurrentCulture))
                                             {
-                                                width = double.Parse(fields[index].Substring(3)) * factor;
+                                                width = double.Parse(fields[index].Substring(3), ggBasic.ni) * factor;
                                             }
                                             else
                                             {
                                                 if (fields[index].StartsWith("TF", true, CultureInfo.CurrentCulture))
                                                 {
-                                                    flange = double.Parse(fields[index].Substring(3)) * factor;
+                                                    flange = double.Parse(fields[index].Substring(3), ggBasic.ni) * factor;
                                                 }
                                                 else
                                                 {
                                                     if (fields[index].StartsWith("TW", true, CultureInfo.CurrentCulture))
                                                     {
-                                                        web = double.Parse(fields[index].Substring(3)) * factor;
+                                                        web = double.Parse(fields[index].Substring(3), ggBasic.ni) * factor;
                                                     }
                                                 }
                                             }
@@ -543,7 +542,7 @@ namespace ZenviNia.Structure.SAP
                                     {
                                         if (fields[index].StartsWith("T3", true, CultureInfo.CurrentCulture))
                                         {
-                                            diameter = double.Parse(fields[index].Substring(3)) * factor;
+                                            diameter = double.Parse(fields[index].Substring(3), ggBasic.ni) * factor;
                                         }
                                         index += 1;
                                     }
@@ -561,13 +560,13 @@ namespace ZenviNia.Structure.SAP
                                     {
                                         if (fields[index].StartsWith("T3", true, CultureInfo.CurrentCulture))
                                         {
-                                            diameter = double.Parse(fields[index].Substring(3)) * factor;
+                                            diameter = double.Parse(fields[index].Substring(3), ggBasic.ni) * factor;
                                         }
                                         else
                                         {
                                             if (fields[index].StartsWith("TW", true, CultureInfo.CurrentCulture))
                                             {
-                                                wall = double.Parse(fields[index].Substring(3)) * factor;
+                                                wall = double.Parse(fields[index].Substring(3), ggBasic.ni) * factor;
                                             }
                                         }
                                         index += 1;
@@ -588,25 +587,25 @@ namespace ZenviNia.Structure.SAP
                                     {
                                         if (fields[index].StartsWith("T3", true, CultureInfo.CurrentCulture))
                                         {
-                                            depth = double.Parse(fields[index].Substring(3)) * factor;
+                                            depth = double.Parse(fields[index].Substring(3), ggBasic.ni) * factor;
                                         }
                                         else
                                         {
                                             if (fields[index].StartsWith("T2", true, CultureInfo.CurrentCulture))
                                             {
-                                                width = double.Parse(fields[index].Substring(3)) * factor;
+                                                width = double.Parse(fields[index].Substring(3), ggBasic.ni) * factor;
                                             }
                                             else
                                             {
                                                 if (fields[index].StartsWith("TF", true, CultureInfo.CurrentCulture))
                                                 {
-                                                    flange = double.Parse(fields[index].Substring(3)) * factor;
+                                                    flange = double.Parse(fields[index].Substring(3), ggBasic.ni) * factor;
                                                 }
                                                 else
                                                 {
                                                     if (fields[index].StartsWith("TW", true, CultureInfo.CurrentCulture))
                                                     {
-                                                        web = double.Parse(fields[index].Substring(3)) * factor;
+                                                        web = double.Parse(fields[index].Substring(3), ggBasic.ni) * factor;
                                                     }
                                                 }
                                             }
@@ -629,25 +628,25 @@ namespace ZenviNia.Structure.SAP
                                     {
                                         if (fields[index].StartsWith("T3", true, CultureInfo.CurrentCulture))
                                         {
-                                            depth = double.Parse(fields[index].Substring(3)) * factor;
+                                            depth = double.Parse(fields[index].Substring(3), ggBasic.ni) * factor;
                                         }
                                         else
                                         {
                                             if (fields[index].StartsWith("T2", true, CultureInfo.CurrentCulture))
                                             {
-                                                width = double.Parse(fields[index].Substring(3)) * factor;
+                                                width = double.Parse(fields[index].Substring(3), ggBasic.ni) * factor;
                                             }
                                             else
                                             {
                                                 if (fields[index].StartsWith("TF", true, CultureInfo.CurrentCulture))
                                                 {
-                                                    flange = double.Parse(fields[index].Substring(3)) * factor;
+                                                    flange = double.Parse(fields[index].Substring(3), ggBasic.ni) * factor;
                                                 }
                                                 else
                                                 {
                                                     if (fields[index].StartsWith("TW", true, CultureInfo.CurrentCulture))
                                                     {
-                                                        web = double.Parse(fields[index].Substring(3)) * factor;
+                                                        web = double.Parse(fields[index].Substring(3), ggBasic.ni) * factor;
                                                     }
                                                 }
                                             }

@@ -1307,12 +1307,12 @@ namespace ZenviNia.Structure.StructLists
           }
           else if (string.Compare(token.Substring(0, 2), StringTable.Get(12718), true) == 0)
           {
-            plane = new StructList.ListRecursive.ListPlane(StructList.ListRecursive.ListPlaneTYPE.YZ, structNode.Point);
+            plane = new StructList.ListRecursive.ListPlane(StructList.ListRecursive.ListPlaneTYPE.ZX, structNode.Point);
             return true;
           }
           else if (string.Compare(token.Substring(0, 2), StringTable.Get(12715), true) == 0)
           {
-            plane = new StructList.ListRecursive.ListPlane(StructList.ListRecursive.ListPlaneTYPE.YZ, structNode.Point);
+            plane = new StructList.ListRecursive.ListPlane(StructList.ListRecursive.ListPlaneTYPE.ZX, structNode.Point);
             return true;
           }
           else

@@ -215,17 +215,15 @@ namespace ZenviNia.Structure.SAP
                 " OrientationPlane=" + (InsertionPoint.IsValid ? "VALID" : " UNSET") + " ANG=" + OrientAngle.ToString(ggBasic.niDOT);
             if (mPropID > 0)
             {
-                // A hit on the cached id reuses the stored name, which had the prefix stripped
-                // when it was cached here.
+                // A hit on the cached id reuses the stored full name, with the prefix stripped
+                // here as for a name looked up.
                 if (mPropID == cachedSectionId)
-                    strDef += " SECTION=" + cachedSectionName;
+                    strDef += " SECTION=" + cachedSectionName.Replace(fensaNo.SAP_SECTION + fensaNo.SAP_MEMBER + " / " + fensaNo.SAP_SECTION + " / ", "");
                 else if (ProjectContext.ModelRegistry.Sections[mPropID] is ZenviNia.Structure.Props.StructPropSec ss)
                 {
                     strDef += " SECTION=" + ss.Name.Replace(fensaNo.SAP_SECTION + fensaNo.SAP_MEMBER + " / " + fensaNo.SAP_SECTION + " / ", "");
-                    // This stores the stripped name in the cache, whereas ResolveSectionName
-                    // caches the full name. The cache content therefore depends on which of the
-                    // two methods filled it last.
-                    cachedSectionName = ss.Name.Replace(fensaNo.SAP_SECTION + fensaNo.SAP_MEMBER + " / " + fensaNo.SAP_SECTION + " / ", "");
+                    // The cache keeps the full name, as ResolveSectionName and Parse store it.
+                    cachedSectionName = ss.Name;
                     cachedSectionId = mPropID;
                 }
             }
