@@ -105,6 +105,15 @@ namespace ZenviNia.Tests
             Assert.Equal(new[] { n[0].Name, n[1].Name }, new[] { pi, pj });
             sm.FrameObj.GetSection(beam.Name, ref prop, ref auto);
             Assert.Equal("COL", prop);
+            // The frame, already in the program, is written again after its end moved: it stands
+            // on its new points alone.
+            beam.Flagged = true;
+            beam.mNodes[1] = n[2].ID;
+            Assert.True(beam.BakeToModel(sm, o, f));
+            Assert.Equal(0, sm.FrameObj.GetPoints(beam.Name, ref pi, ref pj));
+            Assert.Equal(new[] { n[0].Name, n[2].Name }, new[] { pi, pj });
+            sm.FrameObj.GetNameList(ref count, ref names);
+            Assert.Equal(new[] { beam.Name }, names);
 
             SAPArea slab = new SAPArea(reg.Areas.maxIndex(1), 0, new[] { n[0].ID, n[1].ID, n[2].ID, n[3].ID }) { Name = "S1" };
             reg.addArea(slab);

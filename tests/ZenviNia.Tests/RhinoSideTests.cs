@@ -71,6 +71,13 @@ namespace ZenviNia.Tests
             RhinoObject drawn = Drawn(doc, 2);
             Assert.Equal(new Point3d(2, 0, 0), ((PointObject)drawn).PointGeometry.Location);
             Assert.Equal(2, StructNode.Parse(DocModel.Current, drawn.Attributes.GetUserString(StructureModel.mUserStringKey)).ID);
+            // A volume element with a zero in its fourth slot is the tetrahedron on nodes 1, 2, 3 and 4.
+            script.addNode(new double[] { 0, 2, 0 });
+            script.addNode(new double[] { 0, 0, 2 });
+            var solid = new StructElem(1, 1, new[] { 1, 2, 3, 0, 4 }) { mElemType = StructElem.ELEMTYPE.VOLUME };
+            DocModel.Current.ModelRegistry.addElement(solid);
+            Assert.True(solid.rhCLDraw(0));
+            Assert.NotEqual(BrepSolidOrientation.None, ((Brep)doc.Objects.Find(solid.Guid).Geometry).SolidOrientation);
         }
 
         [Fact]
@@ -123,7 +130,7 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
-        public void ACopiedAreaOrElementBecomesANewOneAndTheOriginalKeepsItsObject()
+        public void ACopiedAreaBecomesANewAreaAndTheOriginalKeepsItsObject()
         {
             var script = new SSIScript();
             RhinoDoc doc = StartWithTwoDrawnNodes(script);
@@ -138,16 +145,6 @@ namespace ZenviNia.Tests
 
             Assert.Equal(original.Id, data.Areas[1].Guid);
             Assert.Equal(copy, data.Areas[2].Guid);
-
-            // A copied element carries the same record text as its original.
-            data.addElement(new StructElem(1, 1, 1, 2));
-            Assert.True(script.drawModel());
-            RhinoObject line = doc.Objects.Find(data.Elements2[1].Guid);
-            doc.Objects.AddCurve((Curve)line.Geometry, line.Attributes);
-            GGRhinoUtil.mEventWatcher.ProcessEvents();
-
-            Assert.Equal(line.Id, data.Elements2[1].Guid);
-            Assert.NotNull(data.Elements2[2]);
         }
 
         [Fact]

@@ -245,11 +245,12 @@ namespace ZenviNia.IFC {
     }
 
     /// <summary>
-    /// Applies the profile's own Transform after tr, so that tr acts on the already placed outline.
+    /// The outline comes already placed by the profile's own Transform, so only tr acts on it.
     /// </summary>
     internal virtual BoundingBox GetBoundingBox(bool accurate, Transform tr) {
       Curve ocv = getOuterProfileCurve(false);
-      ocv.Transform(tr * this.Transform);
+      if (ocv == null) return BoundingBox.Empty;
+      ocv.Transform(tr);
       return ocv.GetBoundingBox(true);
     }
     internal virtual Polyline getPolyline(bool accurate) {

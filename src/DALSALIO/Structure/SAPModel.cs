@@ -1132,11 +1132,12 @@ namespace ZenviNia.Structure
                     //  Get section property
                     if (StructModelBase.aks.SapModel.AreaObj.GetProperty(name, ref sItem1) == 0)
                     {
-                        // Areas whose property is named Deck are collected but never added, so
-                        // loads and groups cannot find them later.
+                        // Areas whose property is named Deck are collected and added with no
+                        // area property, so loads and groups still find them later.
                         if (String.Compare(sItem1, "Deck", true)==0)
                         {
                             lvDeckAreas.Add(lvArea);
+                            akf.iub(lvArea);
                             continue;
                         }
                         Rg.SAP.SAPAreaProp lvProp = akf.ise.atf(sItem1);
@@ -1213,8 +1214,8 @@ namespace ZenviNia.Structure
                     // gravity directions, maps to Z.
                     AXIS lvRefGC = (mType == 2) ? AXIS.Y :
                         (mType == 1) ? AXIS.X : AXIS.Z;
-                    // lvArea and lvPattern are not null-checked. This covers areas skipped as
-                    // Deck, which were never added to ith, and names that failed to import.
+                    // lvArea and lvPattern are not null-checked. This covers names that failed to
+                    // import.
                     SAPLoadAreaUniform lvAreaLoad = new SAPLoadAreaUniform(lvArea.mID, lvPattern.mID,
                         dShellLoadFactor *(double)f1.GetValue(j), StructLoads.AxisReference.GLOBAL, false, lvRefGC);
                     lvLoadID = lvAreaLoad.mID = akf.ita.atg(lvLoadID);

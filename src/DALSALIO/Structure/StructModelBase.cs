@@ -2279,6 +2279,7 @@ namespace ZenviNia.Structure
 			}
 			list.Add(list2);
 			qqn = this.mData.ith.qqn + 1;
+			list2 = new List<string>(qqn);
 			for (int i = 1; i < qqn; i++)
 			{
 				ZenviNia.Structure.SAP.SAPArea sAPArea = this.mData.ith[i];
@@ -2772,7 +2773,7 @@ namespace ZenviNia.Structure
 				int n = newStories.Count;
 				// Arrays for the stories above the base have n - 1 entries. Each height reaches to
 				// the next story, and the top story uses 3.0. For example, elevations 0, 3.5 and 7
-				// give heights 3.5 and 3.0.
+				// give heights 3.5 and 3.0. Elevations and heights are sent scaled by the length factor.
 				string[] names = new string[n - 1];
 				string[] similar = new string[n - 1];
 				double[] storyElevations = new double[n];
@@ -2783,11 +2784,11 @@ namespace ZenviNia.Structure
 				for (int i = 0; i < n; i++)
 				{
 					acy story = newStories[i];
-					storyElevations[i] = story.ixu;
+					storyElevations[i] = story.ixu * factor;
 					if (i > 0)
 					{
 						names[i - 1] = story.mName;
-						storyHeights[i - 1] = ((i < n - 1) ? (newStories[i + 1].ixu - story.ixu) : 3.0);
+						storyHeights[i - 1] = ((i < n - 1) ? (newStories[i + 1].ixu - story.ixu) : 3.0) * factor;
 						similar[i - 1] = "";
 					}
 				}

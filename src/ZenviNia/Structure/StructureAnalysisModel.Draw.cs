@@ -604,11 +604,11 @@ namespace ZenviNia.Structure
                 if (sf.mNodes[0] == nodeID)
                 {
                     Curve c = sf.getCentLine(); c.Transform(GGRhino.GGRhino.mXformToCAD);
-                    if (c.PointAtEnd.DistanceTo(p3d) < DesignModel.dNodeTol)
+                    if (c.PointAtStart.DistanceTo(p3d) < DesignModel.dNodeTol)
                     {
-                        Vector3d vEnd = c.TangentAtEnd;
-                        vEnd.Unitize();
-                        Vector3d v3s = vEnd - v3;
+                        Vector3d vStart = c.TangentAtStart;
+                        vStart.Unitize();
+                        Vector3d v3s = vStart - v3;
                         if (v3s.IsTiny(dTol))
                         {
                             dBestDist = 0; bNeedToFlip = false;
@@ -617,7 +617,7 @@ namespace ZenviNia.Structure
 
                         // If rounding pushes the dot product above 1, Acos returns NaN and the
                         // comparison fails, so that element is passed over.
-                        double tmp = Math.Acos(v3 * vEnd);
+                        double tmp = Math.Acos(v3 * vStart);
                         if (tmp < dBestDist)
                         {
                             dBestDist = tmp; bNeedToFlip = false;

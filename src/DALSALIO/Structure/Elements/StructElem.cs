@@ -1743,15 +1743,18 @@ namespace ZenviNia.Structure.Elements
                 }
                 breakdown.Add(node2.mModelPt);
             }
+            // The outline is closed on its first corner, and only the first planar surface built
+            // from it is returned.
+            breakdown.Add(breakdown[0]);
             Curve[] curveArray = new Curve[] { new PolylineCurve(breakdown) };
-            // Only the first planar surface built from the outline is returned.
             return Brep.CreatePlanarBreps(new CurveList(curveArray))[0];
         }
 
         private Brep createVolumeBrep()
         {
             Brep item = null;
-            // A zero in the fourth slot selects the five-node layout built from four triangles.
+            // A zero in the fourth slot selects the tetrahedron on nodes 0, 1, 2 and 4, built from
+            // four triangles.
             // Any other value selects the eight-node layout: bottom 0-3, top 4-7 and four sides,
             // six quads in all.
             switch (this.mNodes[3])
@@ -1762,7 +1765,7 @@ namespace ZenviNia.Structure.Elements
                     brepArray[0] = this.createPlanarFace(new int[] { this.mNodes[0], this.mNodes[1], this.mNodes[2] });
                     brepArray[1] = this.createPlanarFace(new int[] { this.mNodes[0], this.mNodes[1], this.mNodes[4] });
                     brepArray[2] = this.createPlanarFace(new int[] { this.mNodes[1], this.mNodes[2], this.mNodes[4] });
-                    brepArray[3] = this.createPlanarFace(new int[] { this.mNodes[2], this.mNodes[3], this.mNodes[4] });
+                    brepArray[3] = this.createPlanarFace(new int[] { this.mNodes[2], this.mNodes[0], this.mNodes[4] });
                     item = Brep.JoinBreps(brepArray, RhinoDoc.ActiveDoc.ModelAbsoluteTolerance)[0];
                     return item;
                 }

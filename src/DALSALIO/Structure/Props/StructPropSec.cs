@@ -670,8 +670,11 @@ namespace ZenviNia.Structure.Props
             {
                 ID = Int32.Parse(arrText[i++]);
                 Name = arrText[i++];
-                // The colour and material fields are skipped in this layout.
-                i = i + 2;
+                // The colour is NO_RGB or red + green*256 + blue*65536; the material is its name.
+                int rgb;
+                if (int.TryParse(arrText[i++], NumberStyles.Integer, ggBasic.niDOT, out rgb))
+                    mColor = Color.FromArgb(rgb & 255, (rgb >> 8) & 255, (rgb >> 16) & 255);
+                mStrMaterial = arrText[i++];
                 mDef = arrText[i++];
                 // A malformed tail stops the parse without an error. Fields already read keep
                 // their values.
@@ -849,7 +852,7 @@ namespace ZenviNia.Structure.Props
 				}
 				if (this.mSectProps != null)
 				{
-					this.mDepthB = this.mSectProps.getDepth();
+					this.mDepthB = this.mSectProps.getWidth();
 				}
 			}
 			return this.mDepthB;

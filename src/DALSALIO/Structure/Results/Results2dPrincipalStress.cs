@@ -52,6 +52,7 @@ namespace ZenviNia.Structure.Results
             List<Vector3d> MinorAxisVectors = new List<Vector3d>();
             List<double> maj = new List<double>();
             List<double> min = new List<double>();
+            List<int> ids = new List<int>();
             string caseName = "";
             for (int i = 0; i < ObjectIds.Count; i++)
             {
@@ -59,13 +60,14 @@ namespace ZenviNia.Structure.Results
                 // lookup throws rather than being skipped.
                 SAPArea area = Model.ModelRegistry.Areas[ObjectIds[i]];//wrap using unique interface
                 // A null result means this area has no shell stresses for mCase; the area is left
-                // out of every list, so the lists can end up shorter than ObjectIds.
+                // out of every list, its id included.
                 AreaStressShell ass = AreaStressShell.extractStress(model, Model, area, ResultCaseIndex);
                 if (ass != null)
                 {
                     // Every area that succeeds overwrites this, so the result set is labelled with
                     // the name taken from the last area that had stresses.
                     caseName = ass.lcase.Name;
+                    ids.Add(ObjectIds[i]);
                     Plane orientation = area.getOrientation();
                     points.Add(orientation.Origin);
                     Vector3d major = orientation.XAxis;
@@ -179,9 +181,8 @@ namespace ZenviNia.Structure.Results
                     ggBasic.printMessage(GlobalStrings.Error_Could_not_get_results_for + area.Name);
                 }
             }
-            // ObjectIds is passed unchanged even when areas were skipped, so the ids may not line up
-            // with the other lists by position.
-            return new ResultSet2dElementsPrincipalStress(ObjectIds, caseName, points, MajorAxisVectors, MinorAxisVectors, maj, min);
+            // Only the ids of the areas with stresses are passed, so they line up with the other lists.
+            return new ResultSet2dElementsPrincipalStress(ids, caseName, points, MajorAxisVectors, MinorAxisVectors, maj, min);
         }//end extractResultList
     }//end class
 }

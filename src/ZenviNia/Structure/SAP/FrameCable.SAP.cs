@@ -312,8 +312,9 @@ namespace ZenviNia.Structure.SAP
                 }
                 if (string.Compare(nodeAID, nodeA.Name, true) != 0 || string.Compare(nodeBID, nodeB.Name, true) != 0)
                 {
-                    // The re-add passes UniqueName of each node, while the comparison above uses Name.
-                    if (fo.AddByPoint(nodeA.UniqueName, nodeB.UniqueName, ref name, sectScale, name) != 0)
+                    // The old frame gives way to one on the points named in the comparison above.
+                    fo.Delete(Name, StructObj.DefaultItemType);
+                    if (fo.AddByPoint(nodeA.Name, nodeB.Name, ref name, sectScale, name) != 0)
                     {
                         ggBasic.printMessage("Failed to add new Frame " + name);
                         return false;

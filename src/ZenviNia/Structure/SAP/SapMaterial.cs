@@ -287,7 +287,7 @@ namespace ZenviNia.Structure.SAP
 
 		public SapMaterialParamsConcreteTimeDependendEC mTimeDependent = null;
 
-		public SapMaterialParamsConcrete() { }
+		public SapMaterialParamsConcrete() : base(SAPMaterialType.MATERIAL_CONCRETE) { }
 		public SapMaterialParamsConcrete(double fc) : base(SAPMaterialType.MATERIAL_CONCRETE) { CompressiveStrength = fc; }
 		public SapMaterialParamsConcrete(double fc, bool lightweight, bool setbyWeight) : base(SAPMaterialType.MATERIAL_CONCRETE) { CompressiveStrength = fc; Lightweight = lightweight; mOverrideMass = setbyWeight; }
 	}
