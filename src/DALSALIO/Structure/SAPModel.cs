@@ -136,7 +136,7 @@ namespace ZenviNia.Structure
 
         /// <summary>
         /// This returns SI-to-application factors as (force, length, temperature). Units not listed
-        /// keep 1, so N, kgf, Ton and m are left unscaled.
+        /// keep 1, so N and m are left unscaled.
         /// </summary>
         internal static Tuple<double, double, double> ann(YM.eForce eForce, YM.eLength eLength, YM.eTemperature eTemperature)
         {
@@ -148,7 +148,9 @@ namespace ZenviNia.Structure
             else if (eForce == YM.eForce.lb)
                 dForceFactor = 0.22480894387;
             else if (eForce == YM.eForce.tonf)
-                dForceFactor = 1 / 1000.0;
+                dForceFactor = 1 / 9806.65;
+            else if (eForce == YM.eForce.kgf)
+                dForceFactor = 1 / 9.80665;
 
             double dLengthFactor = 1;
             if (eLength == YM.eLength.cm)
@@ -321,8 +323,8 @@ namespace ZenviNia.Structure
             // reciprocals take the application's values back to SI. In kN-mm, Item2 is 1000, so
             // dLength becomes 0.001 and 2500 mm becomes 2.5.
             double dLength = 1.0 / lvFactors.Item2;
-            // With kN, Item1 is 1/1000, so dForce is 1000 and 3 kN becomes 3000 N. For kgf, N and
-            // Ton, ann leaves the factor at 1, so those values pass through unscaled.
+            // With kN, Item1 is 1/1000, so dForce is 1000 and 3 kN becomes 3000 N. For N, ann
+            // leaves the factor at 1, so those values pass through unscaled.
             double dForce = 1.0 / lvFactors.Item1;
             // Mass density factor: force is divided by 9.8061 to turn a weight into a mass and by
             // length cubed for volume. For example, in kN-mm units dForce is 1000 and dLength is
@@ -851,9 +853,10 @@ namespace ZenviNia.Structure
                     {
                         id = akf.isd.ify(id);
                         Rg.SAP.SAPSect sect = new Rg.SAP.SAPSect(id, name, sString1, "", System.Drawing.Color.FromArgb(nColor));
-                        // General section values are passed as read, with no unit scaling, unlike
-                        // the geometric kinds above.
-                        sect.awu = new Rp.StructBaseProperties(name, gArea, gI33, gI22, gTorsion, gAs2, gAs3);
+                        // Areas take length squared and inertias length to the fourth, as the
+                        // geometric kinds above take length.
+                        double l2 = dLength * dLength, l4 = l2 * l2;
+                        sect.awu = new Rp.StructBaseProperties(name, gArea * l2, gI33 * l4, gI22 * l4, gTorsion * l4, gAs2 * l2, gAs3 * l2);
                         sect.axb = false;
                         sect.axc = sect.awu.ToString();
                         sect.mStatus = a;
@@ -886,10 +889,10 @@ namespace ZenviNia.Structure
                     if (StructModelBase.aks.SapModel.PropArea.GetWall(name, ref vv0, ref vv2, ref sString1,
                         ref dThickness, ref nColor, ref sNotes, ref sGUID) == 0)
                     {
-                        // Shell thickness is stored unscaled, both as membrane and as bending
+                        // Shell thickness is stored in SI, both as membrane and as bending
                         // thickness.
                         Rg.SAP.SAPShell lvsect = new Rg.SAP.SAPShell(akf.ise.atg(1), name, vv2, false, sString1, 0,
-                            dThickness, dThickness, System.Drawing.Color.FromArgb(nColor), (Rg.SAP.SAPShell.PROP_SHELL_MOD)null);
+                            dThickness * dLength, dThickness * dLength, System.Drawing.Color.FromArgb(nColor), (Rg.SAP.SAPShell.PROP_SHELL_MOD)null);
                         lvsect.mStatus = a;
                         akf.ise.atk(lvsect);
                     }
@@ -897,7 +900,7 @@ namespace ZenviNia.Structure
                         ref dThickness, ref nColor, ref sNotes, ref sGUID) == 0)
                     {
                         Rg.SAP.SAPShell lvsect = new Rg.SAP.SAPShell(akf.ise.atg(1), name, vv2, false, sString1, 0,
-                            dThickness, dThickness, System.Drawing.Color.FromArgb(nColor), (Rg.SAP.SAPShell.PROP_SHELL_MOD)null);
+                            dThickness * dLength, dThickness * dLength, System.Drawing.Color.FromArgb(nColor), (Rg.SAP.SAPShell.PROP_SHELL_MOD)null);
                         lvsect.mAreaType = Rg.SAP.SAPShell.AreaType.Slab;
                         lvsect.mStatus = a;
                         akf.ise.atk(lvsect);
@@ -906,7 +909,7 @@ namespace ZenviNia.Structure
                         ref dThickness, ref nColor, ref sNotes, ref sGUID) == 0)
                     {
                         Rg.SAP.SAPShell lvsect = new Rg.SAP.SAPShell(akf.ise.atg(1), name, vv2, false, sString1, 0,
-                            dThickness, dThickness, System.Drawing.Color.FromArgb(nColor), (Rg.SAP.SAPShell.PROP_SHELL_MOD)null);
+                            dThickness * dLength, dThickness * dLength, System.Drawing.Color.FromArgb(nColor), (Rg.SAP.SAPShell.PROP_SHELL_MOD)null);
                         lvsect.mAreaType = Rg.SAP.SAPShell.AreaType.Slab;
                         lvsect.mStatus = a;
                         akf.ise.atk(lvsect);
@@ -1210,14 +1213,14 @@ namespace ZenviNia.Structure
                     Rg.SAP.SAPLoadPattern lvPattern = akf.isz.atf((string)LPat.GetValue(j));
                     Rg.SAP.SAPArea lvArea = akf.ith.atf(name);
                     int mType = (int)myType.GetValue(j);
-                    // The load direction code maps 1 to X and 2 to Y. Every other value, including
-                    // gravity directions, maps to Z.
-                    AXIS lvRefGC = (mType == 2) ? AXIS.Y :
-                        (mType == 1) ? AXIS.X : AXIS.Z;
+                    // Direction codes 1 to 3 are the area's local axes and 4 to 6 global X, Y and Z.
+                    // Every other value, including gravity directions, maps to global Z.
+                    AXIS lvRefGC = (mType == 2 || mType == 5) ? AXIS.Y :
+                        (mType == 1 || mType == 4) ? AXIS.X : AXIS.Z;
                     // lvArea and lvPattern are not null-checked. This covers names that failed to
                     // import.
                     SAPLoadAreaUniform lvAreaLoad = new SAPLoadAreaUniform(lvArea.mID, lvPattern.mID,
-                        dShellLoadFactor *(double)f1.GetValue(j), StructLoads.AxisReference.GLOBAL, false, lvRefGC);
+                        dShellLoadFactor *(double)f1.GetValue(j), mType <= 3 ? StructLoads.AxisReference.LOCAL : StructLoads.AxisReference.GLOBAL, false, lvRefGC);
                     lvLoadID = lvAreaLoad.mID = akf.ita.atg(lvLoadID);
                     akf.ita.atk(lvAreaLoad);
                 }
@@ -1242,11 +1245,13 @@ namespace ZenviNia.Structure
                     for (int s = 0; s < lvCmbs; ++s)
                     {
                         Rg.SAP.SAPLoadPattern lvPatEntry = akf.isz.ati((string)lvLoadNames.GetValue(s));
-                        // A missing pattern is dropped from the name list, but its factor is still
-                        // added. After that, names and factors no longer line up by index.
+                        // A missing pattern is dropped with its factor, so names and factors line
+                        // up by index.
                         if (lvPatEntry != null)
+                        {
                             lvNMES.Add(lvPatEntry);
-                        lvFactrs.Add((double)lvSc.GetValue(s));
+                            lvFactrs.Add((double)lvSc.GetValue(s));
+                        }
                     }
                     Rg.SAP.SAPLoadCase lvCase = new Rg.SAP.SAPLoadCase(lvNme, lvNMES, lvFactrs);
                     lvCase.mID = akf.itc.atg(1);

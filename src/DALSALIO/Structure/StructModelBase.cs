@@ -2318,12 +2318,14 @@ namespace ZenviNia.Structure
 		}
 		internal void CloseEtabs()
 		{
-			// Any exception from closing is ignored, and mEtabs keeps its old reference.
+			// Any exception from closing is ignored, and mEtabs then keeps its old reference. After
+			// a clean exit it is cleared, so the next call starts a new instance.
 			try
 			{
 				if (mEtabs != null)
 				{
 					mEtabs.ApplicationExit(false);
+					mEtabs = null;
 				}
 			}
 			catch (Exception)
@@ -3078,7 +3080,7 @@ namespace ZenviNia.Structure
 			for (int i = 1; i < qqn; i++)
 			{
 				ZenviNia.Structure.StructLoads.StructLoad structLoad = this.mData.ita[i];
-				if (structLoad.mStatus == StructObj.STATUS.VIRTUALGH || bake.mAll)
+				if (structLoad != null && (structLoad.mStatus == StructObj.STATUS.VIRTUALGH || bake.mAll))
 				{
 					string text2 = structLoad.ToString();
 					if (bake.mClip != null)

@@ -589,6 +589,11 @@ namespace ZenviNia.Structure
                 InitializeModel(level, true, false, ref omessage);
                 if (!string.IsNullOrEmpty(omessage))
                     ggBasic.printMessage(omessage);
+                if (EtabsApi == null)
+                {
+                    ggBasic.warningsOLE(true);
+                    return;
+                }
             }
             // When the geometry is baked into an open model, the model's own present units decide
             // the scale factors, not this model's Units.

@@ -387,13 +387,22 @@ namespace ZenviNia.Structure.StructLists
       return false;
     }
 
+    /// <summary>
+    /// Rebuilds the definition from its tokens. It returns false when a quoted name names no list
+    /// of the current model.
+    /// </summary>
     internal bool checkDef()
     {
       string[] strArray = StructList.tokenize(this.mDef);
       this.mDef = "";
+      bool valid = true;
       for (int index = 0; index <= strArray.GetUpperBound(0); ++index)
-        strArray[index].StartsWith(StringTable.Get(8927));
-      return true;
+      {
+        if (strArray[index].StartsWith(StringTable.Get(8927)) && DocModel.Current.ModelRegistry.Lists.getByName(strArray[index].Replace(StringTable.Get(8927), "")) == null)
+          valid = false;
+        this.mDef = this.mDef + strArray[index] + StringTable.Get(8305);
+      }
+      return valid;
     }
 
     internal bool isValid()
@@ -804,19 +813,22 @@ namespace ZenviNia.Structure.StructLists
           }
           index += skip;
           // This prefix refers to other lists by number. With resolveLists set, each numbered list
-          // in the range is expanded from the library and wrapped in the nesting markers.
+          // in the range is expanded from the library and wrapped in the nesting markers. A number
+          // with no list in the library is dropped, as a quoted name that is not found is.
           if (string.Compare(prefix, StringTable.Get(12843), true) == 0)
           {
             if (resolveLists)
             {
               if (step == 0)
               {
-                result = result + StringTable.Get(12827) + library[listToken1.mNumber].expand(library) + StringTable.Get(12839);
+                if (library[listToken1.mNumber] != null)
+                  result = result + StringTable.Get(12827) + library[listToken1.mNumber].expand(library) + StringTable.Get(12839);
               }
               else
               {
                 for (int number = listToken1.mNumber; number <= last; number += step)
-                  result = result + StringTable.Get(12827) + library[number].expand(library) + StringTable.Get(12839);
+                  if (library[number] != null)
+                    result = result + StringTable.Get(12827) + library[number].expand(library) + StringTable.Get(12839);
               }
             }
             else
