@@ -97,8 +97,12 @@ namespace ZenviNia.Tests
             sm.PointObj.GetNameList(ref count, ref names);
             Assert.Equal(4, count);
 
-            SAPFrame beam = new SAPFrame(reg.Elements2.maxIndex(1), sec.ID, n[0].ID, n[1].ID) { Name = "B1" };
+            // The beam rests on a line spring; each bake assigns it to the frame without a complaint.
+            SAPFrame beam = new SAPFrame(reg.Elements2.maxIndex(1), sec.ID, n[0].ID, n[1].ID) { Name = "B1", LineSpring = new SAPLineSpring("LS", 0, 0, 1000, 0, SAPSpring.SIMPLESPRINGTYPE.TENSION_COMPRESSION, SAPSpring.SIMPLESPRINGTYPE.TENSION_COMPRESSION, "") };
             reg.addElement(beam);
+            TextWriter console = Console.Out;
+            StringWriter said = new StringWriter();
+            Console.SetOut(said);
             Assert.True(beam.BakeToModel(sm, o, f));
             string pi = "", pj = "", prop = "", auto = "";
             Assert.Equal(0, sm.FrameObj.GetPoints(beam.Name, ref pi, ref pj));
@@ -112,6 +116,8 @@ namespace ZenviNia.Tests
             Assert.True(beam.BakeToModel(sm, o, f));
             Assert.Equal(0, sm.FrameObj.GetPoints(beam.Name, ref pi, ref pj));
             Assert.Equal(new[] { n[0].Name, n[2].Name }, new[] { pi, pj });
+            Console.SetOut(console);
+            Assert.Equal("", said.ToString());
             sm.FrameObj.GetNameList(ref count, ref names);
             Assert.Equal(new[] { beam.Name }, names);
 
@@ -260,11 +266,11 @@ namespace ZenviNia.Tests
             File.WriteAllLines(path, new[]
             {
                 k(18677) + " \"tonf\" \"m\" \"C\"", "",
-                k(18703), "  " + k(19685) + " \"C30\"  " + k(19708) + " \"Concrete\"  " + k(19719) + " 2.5  " + k(19742) + " 0.2", "",
+                k(18703), "  " + k(19685) + " \"C30\"  " + k(19708) + " \"Concrete\"  " + k(19703) + " 3000000  " + k(19719) + " 2.5  " + k(19742) + " 0.2", "",
                 k(19755), "  " + k(19766) + " \"DEAD\"  T  \"Dead\"  S  1", "  " + k(19766) + " \"WIND\"  T  \"Unknown\"  S  0", "",
-                // ULS goes on over a second row with its name.
+                // ULS goes on over a second row with its name, which ends on a bare pattern name.
                 k(20034), "  " + k(38661) + " \"ULS\"  T  \"" + k(38695) + "\"  " + k(35231) + "  \"DEAD\"  " + k(35223) + "  1.35",
-                "  " + k(38661) + " \"ULS\"  " + k(35231) + "  \"WIND\"  " + k(35223) + "  1.5",
+                "  " + k(38661) + " \"ULS\"  " + k(35231) + "  \"WIND\"  " + k(35223) + "  1.5  " + k(35231) + "  \"DEAD\"",
                 "  " + k(38661) + " \"Modal\"  T  \"" + k(38711) + "\"", ""
             });
             StructureAnalysisModel model = new StructureAnalysisModel();
@@ -273,15 +279,16 @@ namespace ZenviNia.Tests
             ModelData r = model.ModelRegistry;
             StructMaterial c30 = r.Materials.getByName("C30");
             Assert.Equal(StructMaterial.MaterialTypes.CONCRETE, c30.mType);
-            // Tonne-force per cubic metre read as N per cubic metre.
+            // Tonne-force per cubic metre read as N per cubic metre, and per square metre as Pa.
             Assert.Equal(2.5 * 9806.65, c30.ρ, 6);
+            Assert.Equal(3e6 * 9806.65, c30.E, 3);
             Assert.Equal(0.2, c30.ν, 9);
             Assert.Equal(1, r.LoadPatterns.getByName("DEAD").mSelfWeightMltpr);
             Assert.Equal(SAPLoadPattern.LOADTYPE.OTHER, r.LoadPatterns.getByName("WIND").mLoadType);
             SAPLoadCase uls = r.LoadCases.getByName("ULS");
             Assert.IsType<SAPLoadCaseStatic>(uls);
-            Assert.Equal(new[] { r.LoadPatterns.getByName("DEAD").ID, r.LoadPatterns.getByName("WIND").ID }, uls.ConditionsAndFactors.ConvertAll(p => p.Pattern));
-            Assert.Equal(new[] { 1.35, 1.5 }, uls.ConditionsAndFactors.ConvertAll(p => p.mScaleFactor));
+            Assert.Equal(new[] { r.LoadPatterns.getByName("DEAD").ID, r.LoadPatterns.getByName("WIND").ID, r.LoadPatterns.getByName("DEAD").ID }, uls.ConditionsAndFactors.ConvertAll(p => p.Pattern));
+            Assert.Equal(new[] { 1.35, 1.5, 1 }, uls.ConditionsAndFactors.ConvertAll(p => p.mScaleFactor));
             Assert.IsType<SAPLoadCaseModalEigen>(r.LoadCases.getByName("Modal"));
         }
 

@@ -70,9 +70,11 @@ namespace ZenviNia.Tests
             StructureAnalysisModel.EtabsApi = api;
             var rows = new List<List<object>>();
             string error = "";
+            // Storey L3 has no rows: it keeps its place with empty lists.
+            m.ModelRegistry.Levels.Add(new BuildingStory(3, "L3", 9));
             var extractors = new List<ResultsExtract>
             {
-                new SAPResultsExtractStoreyForces(Ids(1, 2), 1, false, m),
+                new SAPResultsExtractStoreyForces(Ids(1, 3, 2), 1, false, m),
                 new Results1dForceExtract(Ids(3), 1, false, true, false, false, false, true, new Results1DOption(false, false), false, m),
                 new ResultsExtractBaseReaction(1, false, m),
             };
@@ -83,6 +85,8 @@ namespace ZenviNia.Tests
             var storeys = (ResultSetStorey)Assert.Single(rows[0]);
             Assert.Equal(new[] { "Up", "Down" }, storeys.mLocations[0]);
             Assert.Equal(32, storeys.mResults[0][0].Z, 6);
+            Assert.Empty(storeys.mResults[1]);
+            Assert.Equal(20, storeys.mResults[2][0].Z, 6);
             Assert.Equal(44, storeys.mMax.Z, 6);
             Assert.Equal(20, storeys.mMin.Z, 6);
             Assert.Equal("DEAD", storeys.mCase);
@@ -136,12 +140,13 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
-        public void StoreyMassReadsOneVectorPerStorey()
+        public void StoreyMassReadsOneVectorPerStoreyRow()
         {
-            ComponentTests.Hold(s, 1950, new[] { 30784, 21235, 21232, 21485 }, "L2", "2", "2", "0", "L1", "2.5", "2.5", "0");
+            // L2 has two rows, both in its own list.
+            ComponentTests.Hold(s, 1950, new[] { 30784, 21235, 21232, 21485 }, "L2", "2", "2", "0", "L1", "2.5", "2.5", "0", "L2", "1", "1", "0");
             var r = (ResultSetStorey)new SAPResultsExtractStoryMass(Ids(1, 2), m).ExtractResults(s, "", "");
             Assert.Equal(2.5, r.mResults[0][0].X, 6);
-            Assert.Equal(2, r.mResults[1][0].Y, 6);
+            Assert.Equal(new[] { 2.0, 1 }, r.mResults[1].Select(v => v.Y));
             Assert.Equal(2.5, r.mMax.X, 6);
         }
 
@@ -193,8 +198,10 @@ namespace ZenviNia.Tests
             // The moment rows (group, storey, name, case type, location, the three values).
             ComponentTests.Hold(s, 21499, new[] { 21518, 28735, 28748, 21375, 21415, 21438, 21441, 21470 },
                 "DEAD", "L1", "DEAD", "DEAD", "Top", "1", "2", "3", "DEAD", "L2", "DEAD", "DEAD", "Top", "4", "5", "6");
-            var r = (ResultSetStorey)Assert.Single(new SAPResultsExtractStoreyMoments(Ids(1, 2), 1, false, m).CollectStoreyMoments(s, "kN", "m"));
-            Assert.Equal(new Vector3d(5, 6, 4), r.mResults[1].Single());
+            m.ModelRegistry.Levels.Add(new BuildingStory(3, "L3", 9));
+            var r = (ResultSetStorey)Assert.Single(new SAPResultsExtractStoreyMoments(Ids(1, 3, 2), 1, false, m).CollectStoreyMoments(s, "kN", "m"));
+            Assert.Empty(r.mResults[1]);
+            Assert.Equal(new Vector3d(5, 6, 4), r.mResults[2].Single());
         }
 
         /// <summary>Each per-leg field of the set, one leg of one station, a value of its own.</summary>

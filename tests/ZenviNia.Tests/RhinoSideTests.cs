@@ -80,6 +80,33 @@ namespace ZenviNia.Tests
             Assert.NotEqual(BrepSolidOrientation.None, ((Brep)doc.Objects.Find(solid.Guid).Geometry).SolidOrientation);
         }
 
+        /// <summary>
+        /// Two pieces in line, 0.2 and 0.4 square, taper into one lofted solid; its extended ends
+        /// go on with the taper (0.6 square, half a metre past the end of a 2 m piece).
+        /// </summary>
+        [Fact]
+        public void ATaperedRunIsLoftedOnToItsExtendedEnds()
+        {
+            var script = new SSIScript();
+            RhinoDoc doc = StartWithTwoDrawnNodes(script);
+            script.addNode(new double[] { 4, 0, 0 });
+            ModelData reg = DocModel.Current.ModelRegistry;
+            var a = new ZenviNia.Structure.SAP.SAPSect(1, "A", "", "", System.Drawing.Color.Empty) { mSectProps = new ZenviNia.Structure.Props.StructRectProperties("A", 0.2, 0.2), mParseDef = false };
+            var b = new ZenviNia.Structure.SAP.SAPSect(2, "B", "", "", System.Drawing.Color.Empty) { mSectProps = new ZenviNia.Structure.Props.StructRectProperties("B", 0.4, 0.4), mParseDef = false };
+            a.mSectOptions.mTaper = b.mSectOptions.mTaper = true;
+            a.mSectOptions.mExtendStart = 0.5;
+            b.mSectOptions.mExtendEnd = 1;
+            reg.Sections.Add(a);
+            reg.Sections.Add(b);
+            StructElem first = new StructElem(1, 1, 1, 2) { Status = StructObj.STATUS.OK }, second = new StructElem(2, 2, 2, 3) { Status = StructObj.STATUS.OK };
+            reg.addElement(first);
+            reg.addElement(second);
+            Assert.True(script.drawModel());
+            Assert.Equal(2, first.rhDraw3d());
+            BoundingBox box = doc.Objects.Find(first.mUuid3d).Geometry.GetBoundingBox(true);
+            Assert.Equal(new[] { -0.5, -0.3, 5, 0.3 }, new[] { box.Min.X, box.Min.Y, box.Max.X, box.Max.Y }.Select(v => System.Math.Round(v, 6)));
+        }
+
         [Fact]
         public void TheModelIsExtractedAsTextOneRecordALine()
         {

@@ -118,7 +118,7 @@ namespace ZenviNia.Tests
         /// Profile sizes are in model units (here millimetres, ScaleSI 0.001); outlines come back in them.
         /// </summary>
         [Fact]
-        public void IfcProfileOutlinesAreInModelUnits()
+        public void IfcProfilesAreInModelUnitsAndAHollowInnerCornerFitsTheWall()
         {
             double si = IFC.IfcSettings.ScaleSI;
             IFC.IfcSettings.ScaleSI = 0.001;
@@ -127,6 +127,9 @@ namespace ZenviNia.Tests
                 var m = new IFC.STPModelData(false, IFC.Schema.IFC4);
                 Near(Math.Sqrt(200 * 200 + 100 * 100), new IFC.IfcRectangleProfileDef(m, "R", 200, 100, null).getOuterProfileCurve(false).GetBoundingBox(true).Diagonal.Length, 1e-6);
                 Near(Math.Sqrt(2) * 100, new IFC.IfcCircleProfileDef(m, "C", 50, null).getProfileCurves(false)[0].GetBoundingBox(true).Diagonal.Length, 1e-6);
+                // A hollow rectangle's inner corner is its outer corner less the wall.
+                var box = (IFC.IfcRectangleHollowProfileDef)IFC.IfcProfileDef.fromProfile(m, "B", new StructRHSProperties("B", 200, 100, 10, 10, 25, 15), null, 1);
+                Assert.Equal(15, box.mInnerFilletRadius, 9);
             }
             finally { IFC.IfcSettings.ScaleSI = si; }
         }

@@ -485,9 +485,9 @@ namespace ZenviNia.IFC {
             prof2.Add(icp);
             return new IfcArbitraryProfileDefWithVoids(psName, new IfcPolyline(prof1, gendat), new IfcPolyline(prof2, gendat), gendat);
           }
-          // The inner fillet is the outer radius plus the wall thickness, or zero when there is no
-          // outer radius.
-          return new IfcRectangleHollowProfileDef(pm, psName, rc.h * unitConv, rc.b * unitConv, rc.tf * unitConv, rc.r * unitConv, rc.r > 0 ? (rc.r + rc.tf) * unitConv : 0, gendat);
+          // The inner fillet is the outer radius less the wall thickness, or zero when the outer
+          // radius is no larger than the wall.
+          return new IfcRectangleHollowProfileDef(pm, psName, rc.h * unitConv, rc.b * unitConv, rc.tf * unitConv, rc.r * unitConv, rc.r > rc.tf ? (rc.r - rc.tf) * unitConv : 0, gendat);
         case IStructRectProfile r: return new IfcRectangleProfileDef(pm, psName, r.h * unitConv, r.b * unitConv, gendat);
         case StructChannelDoubleProperties sd: return sd.getIFC(pm, psName, gendat);
         case IStructChannelProfile u: return new IfcUShapeProfileDef(pm, psName, u.h * unitConv, u.b * unitConv, u.tw * unitConv, u.tf * unitConv, u.r * unitConv, u.er * unitConv, 0, gendat);

@@ -35,8 +35,8 @@ namespace ZenviNia.Structure
             double E = 1 / scales.LengthFactor;
             double A = 1 / scales.ForceFactor;
             // These factors are recomputed whenever a units row is read, so they must stay in step
-            // with GetScaleFactors. With both scale factors equal to 1, E = A = 1 and rho = 1 /
-            // 9.8061 ≈ 0.102, so a modulus of 200000 is stored as about 20396.
+            // with GetScaleFactors. A modulus is a force per area and takes A / E²; rho is the
+            // mass-density factor.
             double rho = A / 9.8061 / E / E / E;
             double val;
             string[] strLines = File.ReadAllLines(strPath);
@@ -94,7 +94,7 @@ namespace ZenviNia.Structure
                                     // unreadable number leaves the previous modulus unchanged.
                                     // Density below works the same way and is scaled by A / E².
                                     if (double.TryParse(items[j + 1], out val))
-                                        mat.E = val * rho;
+                                        mat.E = val * A / E / E;
                                 }
                                 else if (string.Compare(items[j], StringTable.Lookup(19719), true) == 0)
                                 {
@@ -183,7 +183,7 @@ namespace ZenviNia.Structure
                                         if (lctype != null)
                                         {
                                             double factor = 1;
-                                            if (string.Compare(items[j + 1], StringTable.Lookup(35223), true) == 0)
+                                            if (j + 1 < items.Count && string.Compare(items[j + 1], StringTable.Lookup(35223), true) == 0)
                                             {
                                                 if (double.TryParse(items[j + 2], out val))
                                                     factor = val;

@@ -315,6 +315,7 @@ namespace ZenviNia.Structure.Elements
             // own values.
             this.mVerticalDirection = new Vector3d(a.mVerticalDirection.X, a.mVerticalDirection.Y, a.mVerticalDirection.Z);
             this.mDefaultDirectionWhenVertical = new Vector3d(a.mDefaultDirectionWhenVertical.X, a.mDefaultDirectionWhenVertical.Y, a.mDefaultDirectionWhenVertical.Z);
+            this.mDefaultDirectionWhenNonVertical = new Vector3d(a.mDefaultDirectionWhenNonVertical.X, a.mDefaultDirectionWhenNonVertical.Y, a.mDefaultDirectionWhenNonVertical.Z);
             // An unset orientation vector stays Unset in the copy. Otherwise the components are
             // copied.
             if (!a.mOrientVector.IsValid)
@@ -2289,13 +2290,13 @@ namespace ZenviNia.Structure.Elements
                 axz += Math.Max(prop.mSectProps.getWidth(), prop.mSectProps.getDepth()) / Math.Atan(mtGeomStart.mAngle);
             }
             Curve item = curve.DuplicateCurve();
-            item.Extend(CurveEnd.Start, axz, CurveExtensionStyle.Smooth);
+            item = item.Extend(CurveEnd.Start, axz, CurveExtensionStyle.Smooth);
             Curve curve3 = this.getCentLine();
             Curve curve4 = ProjectContext.ModelRegistry.Elements2[ID + 1].getCentLine();
             Point3d point = curve4.PointAt(curve4.Domain.Mid);
             // The ratio of the distance from the extended start to the next piece's midpoint over
             // the distance between the two midpoints sets how far the first profile is
-            // extrapolated from this section toward the next.
+            // extrapolated from the next section past this one.
             double num4 = curve3.PointAt(curve3.Domain.Mid).DistanceTo(point);
             Point3d pointAtStart = item.PointAtStart;
             Curve curve6 = ProjectContext.ModelRegistry.Elements2[ID + 1].getCentLine();
@@ -2374,7 +2375,7 @@ namespace ZenviNia.Structure.Elements
                 // The end extension uses section width over atan of the end mitre angle.
                 num7 += prop.mSectProps.getWidth() / Math.Atan(mtGeomEnd.mAngle);
             }
-            item.Extend(CurveEnd.End, num7, CurveExtensionStyle.Smooth);
+            item = item.Extend(CurveEnd.End, num7, CurveExtensionStyle.Smooth);
             atZAxis = Point3d.Unset;
             node = ProjectContext.ModelRegistry.Nodes[lastElem.mOrientNode];
             if (node != null)
@@ -2382,8 +2383,8 @@ namespace ZenviNia.Structure.Elements
                 atZAxis = node.mModelPt;
             }
             this.mRotation = lastElem.mRotation;
-            // The end plane is taken at the extended parameter on the unextended path curve.
-            plane = this.getPlaneAt(item.Domain.Max, atZAxis, curve);
+            // The end plane is taken at the end of the extended path.
+            plane = this.getPlaneAt(item.Domain.Max, atZAxis, item);
             this.mRotation = rotation;
             xform = Transform.ChangeBasis(plane, Rhino.Geometry.Plane.WorldXY);
             Point3d point3 = item.PointAtEnd;
@@ -2594,8 +2595,8 @@ namespace ZenviNia.Structure.Elements
             {
                 geometry.Transform(this.mSectTransform);
             }
-            // The transforms act from right to left: shift, then stretch, then place.
-            geometry.Transform(orientationTransform * transform * transform2);
+            // The transforms act from right to left: stretch, then shift, then place.
+            geometry.Transform(orientationTransform * transform2 * transform);
             if ((mtGeomStart == null) && (mtGeomEnd == null))
             {
                 return geometry;

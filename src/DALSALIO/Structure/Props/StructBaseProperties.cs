@@ -339,22 +339,24 @@ namespace ZenviNia.Structure.Props
         /// </summary>
         public virtual StructBaseProperties extrapSect2d(StructBaseProperties sect2, double t)
         {
-            return morph2DProfile(sect2, t, Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.GGRhino.mScaleFromCAD);
+            return morph2DProfile(sect2, 1 - t, Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance * GGRhino.GGRhino.mScaleFromCAD);
         }
 
         /// <summary>
-        /// As extrapSect2d; outlines of different shapes are blended point by point, at points about
-        /// tol apart (16 to 256 of them).
+        /// The section at t between sect2 (0) and this (1), t above 1 extrapolating past this: for a
+        /// tapered run, a point's distance from sect2's station over the distance between the two
+        /// stations. Outlines of different shapes are blended point by point, at points about tol
+        /// apart (16 to 256 of them).
         /// </summary>
         internal StructBaseProperties morph2DProfile(StructBaseProperties sect2, double t, double tol)
         {
             if (code != null && code == sect2.code)
-                return Parse(code + string.Join("x", dims.Zip(sect2.dims, (a, b) => (a + (b - a) * t).ToString(ggBasic.niDOT))));
+                return Parse(code + string.Join("x", dims.Zip(sect2.dims, (a, b) => (b + (a - b) * t).ToString(ggBasic.niDOT))));
             Curve c0 = getOuterProfileCurveSI(InsertPoint.CENTROID, true), c1 = sect2.getOuterProfileCurveSI(InsertPoint.CENTROID, true);
             if (c0 == null || c1 == null)
                 return null;
             int n = (int)Math.Min(256, Math.Max(16, Math.Max(c0.GetLength(), c1.GetLength()) / Math.Max(tol, 1e-9)));
-            List<Point3d> pts = Enumerable.Range(0, n + 1).Select(i => c0.PointAtNormalizedLength((double)i / n) * (1 - t) + c1.PointAtNormalizedLength((double)i / n) * t).ToList();
+            List<Point3d> pts = Enumerable.Range(0, n + 1).Select(i => c0.PointAtNormalizedLength((double)i / n) * t + c1.PointAtNormalizedLength((double)i / n) * (1 - t)).ToList();
             return new StructUserCurveProperties("", new List<Curve> { new PolylineCurve(pts) });
         }
 

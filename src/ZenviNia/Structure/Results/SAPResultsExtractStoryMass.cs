@@ -35,6 +35,8 @@ namespace ZenviNia.Structure.Results
                     continue;
                 }
                 stories.Add(bs);
+                List<string> csl = new List<string>();
+                List<Vector3d> mds = new List<Vector3d>();
                 foreach (TableRow rt in table.Rows)
                 {
                     string str;
@@ -42,8 +44,6 @@ namespace ZenviNia.Structure.Results
                     // for other storeys are ignored.
                     if (!rt.TryGetValueWithKey(StringTable.Lookup(30784), out str) || string.Compare(str, bs.Name, false) != 0)
                         continue;
-                    List<string> csl = new List<string>();
-                    List<Vector3d> mds = new List<Vector3d>();
                     string vxStr, vyStr, vzStr;
                     // The return values are not checked, so a missing field leaves the string null
                     // and the Parse call below then throws.
@@ -54,8 +54,8 @@ namespace ZenviNia.Structure.Results
                     // The vector uses the three mass components, for example (10, 20, 0), which
                     // gives a length of about 22.36.
                     mds.Add(new Vector3d(Double.Parse(vxStr), Double.Parse(vyStr), Double.Parse(vzStr)));
-                    // mds holds one vector here, so the max and min steps only compare that
-                    // vector's length with the running extremes.
+                    // The max and min steps compare the storey's vectors so far with the running
+                    // extremes.
                     double maxMrXM = mds.Max(o => o.Length);
                     // Vector3d.Unset is invalid, so the first storey row always sets max and min.
                     if (!max.IsValid || maxMrXM > max.Length)
@@ -68,12 +68,12 @@ namespace ZenviNia.Structure.Results
                     }
                     else
                         min = mds.First(o => o.Length == minMrXM);
-                    csLabel.Add(csl);
-                    md.Add(mds);
                 }
+                csLabel.Add(csl);
+                md.Add(mds);
             }
             // Column 1 of the table supplies the unit text; csLabel and md have one entry per
-            // matched row, not per storey.
+            // storey, with one label and vector per matched row.
             return new ResultSetStorey(stories.ConvertAll(x => x.ID), StringTable.Lookup(21482), StringTable.Lookup(21530), table.mAllFields[1].Units, StringTable.Lookup(21550), StringTable.Lookup(21550), csLabel, md, max, min);
         }
         internal List<object>  ExtractStoryMassObjects(cSapModel db, string casecombo, string eleKey)

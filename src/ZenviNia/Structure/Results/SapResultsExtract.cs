@@ -92,12 +92,12 @@ namespace ZenviNia.Structure.Results
                         }
                     }
                 }
-                // A storey with no matching rows gets no location or vector list. It is still in
-                // stories, so stories can hold more entries than locations and forceMoments.
-                if (!add)
-                    continue;
+                // A storey with no matching rows gets empty lists, so locations and forceMoments
+                // stay in step with stories.
                 locations.Add(storylocation);
                 forceMoments.Add(storyForce);
+                if (!add)
+                    continue;
                 // storyForce always has at least one vector here because add was set, so Max and
                 // Min cannot throw on an empty sequence.
                 double max = (double)storyForce.Max(X=> X.Length); 
@@ -229,10 +229,10 @@ namespace ZenviNia.Structure.Results
                         storyForce.Add(new Vector3d(double.Parse(v2), double.Parse(v3), double.Parse(v1))); //XYZ Order
                     }
                 }
-                if (!add)
-                    continue;
                 locations.Add(storylocation);
                 forceMoments.Add(storyForce);
+                if (!add)
+                    continue;
                 double max = (double)storyForce.Max(X => X.Length);
                 if (max > maxVal.Length)
                     maxVal = storyForce.First(X => X.Length == max);

@@ -413,13 +413,13 @@ namespace ZenviNia.Structure.SAP
                 if (model.PropLineSpring.GetNameList(ref num, ref AvailSprings) == 0)
                 {
                     if (AvailSprings.Contains(spring.LineName))
-                        ret = fo.SetSpringAssignment(UniqueName, spring.LineName, eItemType.Objects);
+                        ret = fo.SetSpringAssignment(name, spring.LineName, eItemType.Objects);
                     else
                     {
                         ret = model.PropLineSpring.SetLineSpringProp(spring.LineName, spring.Translation1 * scaleLength * scaleLength * scaleForce, spring.Translation2 * scaleLength * scaleLength * scaleForce
                             , spring.Translation3 * scaleLength * scaleLength * scaleForce, spring.Rotation1 * scaleForce, (int)spring.Nonlinear2Type, (int)spring.Nonlinear3Type, 0, spring.Notes, "");
                         if (ret == 0)
-                            fo.SetSpringAssignment(UniqueName, spring.LineName, eItemType.Objects);
+                            ret = fo.SetSpringAssignment(name, spring.LineName, eItemType.Objects);
                     }
                 }
                 if (ret != 0)
